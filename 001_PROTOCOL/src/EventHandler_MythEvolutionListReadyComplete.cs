@@ -1,0 +1,11 @@
+using System;
+
+public class EventHandler_MythEvolutionListReadyComplete
+{
+	//-- 기본 이벤트
+	public event EventHandler callback;
+
+	public void OnTrigger() {
+		if (callback != null) callback(null, null);
+	}
+}

@@ -1,0 +1,9 @@
+using ICSharpCode.SharpZipLib.Zip;
+using NORBELIO;
+using NORBELIO.Event;
+using UnityEngine;
+
+/// <summary>
+/// Data arrives as object, so a handler must cast it before use.
+/// </summary>
+public delegate void UpdatePackFunc(object Data);
