@@ -294,10 +294,10 @@ public class AchieveMent_Main_DLG : Form
 	private void OnButtonPlayerHelp(IUIObject obj)
 	{
 		// The help dialog is reused when it already exists and loaded only when it does not.
-		AchieveMent_PlayerInfo_DLG achieveMent_PlayerInfo_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACHIEVE_PLAYER_INFO_DLG) as AchieveMent_PlayerInfo_DLG;
+		AchieveMent_PlayerInfo_DLG achieveMent_PlayerInfo_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACHIEVEMENT_PLAYERINFO_DLG) as AchieveMent_PlayerInfo_DLG;
 		if (achieveMent_PlayerInfo_DLG == null)
 		{
-			achieveMent_PlayerInfo_DLG = (NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ACHIEVE_PLAYER_INFO_DLG) as AchieveMent_PlayerInfo_DLG);
+			achieveMent_PlayerInfo_DLG = (NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ACHIEVEMENT_PLAYERINFO_DLG) as AchieveMent_PlayerInfo_DLG);
 		}
 		achieveMent_PlayerInfo_DLG.Show();
 	}
@@ -461,7 +461,7 @@ public class AchieveMent_Main_DLG : Form
 		this.SetPlayerAchieveMent();
 		this.SetPlayerSkillInfo();
 		this.SetUseSkillEffect();
-		MyCharInfoDlg myCharInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.CHARINFO_DLG) as MyCharInfoDlg;
+		MyCharInfoDlg myCharInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MYCHARINFO_DLG) as MyCharInfoDlg;
 		if (myCharInfoDlg != null)
 		{
 			myCharInfoDlg.SetAchieveMentData();
@@ -1214,10 +1214,10 @@ public class AchieveMent_Main_DLG : Form
 	private void OnPlayerSkillDetailButton(IUIObject obj)
 	{
 		int skillUnique = (int)((IEZDragDrop)obj).Data;
-		AchieveMent_PlayerSkillUpdate_DLG achieveMent_PlayerSkillUpdate_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACHIEVE_PLAYER_SKILL_UPDATE_DLG) as AchieveMent_PlayerSkillUpdate_DLG;
+		AchieveMent_PlayerSkillUpdate_DLG achieveMent_PlayerSkillUpdate_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACHIEVEMENT_SKILLUPDATE_DLG) as AchieveMent_PlayerSkillUpdate_DLG;
 		if (achieveMent_PlayerSkillUpdate_DLG == null)
 		{
-			achieveMent_PlayerSkillUpdate_DLG = (NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ACHIEVE_PLAYER_SKILL_UPDATE_DLG) as AchieveMent_PlayerSkillUpdate_DLG);
+			achieveMent_PlayerSkillUpdate_DLG = (NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ACHIEVEMENT_SKILLUPDATE_DLG) as AchieveMent_PlayerSkillUpdate_DLG);
 		}
 		achieveMent_PlayerSkillUpdate_DLG.SetPlayerSkillUnique(this.m_eSkillType, skillUnique);
 	}

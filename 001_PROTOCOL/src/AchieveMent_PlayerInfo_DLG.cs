@@ -23,7 +23,7 @@ public class AchieveMent_PlayerInfo_DLG : Form
 	}
 	public override void InitializeComponent()
 	{
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref _form, "AchieveMent/DLG_Achievement_PlayerInfo", G_ID.ACHIEVEMENT_PLAYERINFO_DLG, false);
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref m_Form, "AchieveMent/DLG_Achievement_PlayerInfo", G_ID.ACHIEVEMENT_PLAYERINFO_DLG, false);
 	}
 	public override void SetComponent()
 	{

@@ -34,7 +34,7 @@ public class AchieveMent_PlayerSkillUpdate_DLG : Form
 	}
 	public override void InitializeComponent()
 	{
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref _form, "AchieveMent/DLG_Achievement_PlayerSkillUpdate", G_ID.ACHIEVEMENT_SKILLUPDATE_DLG, false);
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref m_Form, "AchieveMent/DLG_Achievement_PlayerSkillUpdate", G_ID.ACHIEVEMENT_SKILLUPDATE_DLG, false);
 	}
 	public override void SetComponent()
 	{

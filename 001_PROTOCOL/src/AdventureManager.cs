@@ -471,15 +471,15 @@ public class AdventureManager : NrTSingleton<AdventureManager>
             return;
         }
 
-        DLG_Board kForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLELOBY_BOARD_DLG) as DLG_Board;
+        DLG_Board kForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.DLG_BOARD_SINGLE) as DLG_Board;
         if (kForm != null)
         {
-            NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.BATTLELOBY_BOARD_DLG);
+            NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.DLG_BOARD_SINGLE);
         }
         else
         {
             // 모험에서 오픈 나머지 루틴은 DLG_Board 에서 구현
-            kForm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BATTLELOBY_BOARD_DLG) as DLG_Board;
+            kForm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.DLG_BOARD_SINGLE) as DLG_Board;
             if (null == kForm)
             {
                 return;
@@ -859,7 +859,7 @@ public class AdventureManager : NrTSingleton<AdventureManager>
             }
         }
 
-        PROTOCOL.SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.eGAME_PACKET_ID_C2S_CHARACTER_ADVENTURE_REQ, req);
+        PROTOCOL.SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GS_CHARACTER_ADVENTURE_REQ, req);
         {
             // Last Check
             if (1 == _RoomInfo.ui8Difficulty)

@@ -1,4 +1,4 @@
-using Protocol;
+using PROTOCOL;
 using UnityEngine;
 using UnityForms;
 
@@ -154,7 +154,7 @@ public class AdventureResetDlg : Form
         byte i32VipLevel = NrTSingleton<NrTableVipManager>.Instance.GetLevelExp((int)kMyCharInfo.GetCharSubData(GAME.eCHAR_SUBDATA.eCS_VIP));
         if (NrTSingleton<ContentsLimitManager>.Instance.IsVipChina())
         {
-            China_VipInfo_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.CHINAVIPINFO_DLG) as China_VipInfo_DLG;
+            China_VipInfo_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.CHINA_VIPINFO_DLG) as China_VipInfo_DLG;
             if (dlg != null)
             {
                 dlg.Set_Level(i32VipLevel, false);
@@ -227,7 +227,7 @@ public class AdventureResetDlg : Form
         kPacket.ui8Difficulty = (byte)m_eAdventureMode;
         // Tells the server which currency to take, matching the item count checked above.
         kPacket.bIsUseChargeItem = m_cbUseChargeItem.IsChecked();
-        PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GA_ADVENTURE_RESET_PLAY_COUNT_REQ, kPacket);
+        PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_ADVENTURE_RESET_PLAY_COUNT_REQ, kPacket);
     }
 
     //! 취소 버튼 클릭 이벤트

@@ -1,4 +1,4 @@
-using Protocol;
+using PROTOCOL;
 using System;
 using UnityEngine;
 using UnityForms;

@@ -1,12 +1,8 @@
 using UnityEngine;
-using Mydbg = MydbgUtil;
-using EZ_gui;
+using UnityForms;
 using GAME;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using PROTOCOL.GAME_DB;
-using GameStruct;
-using GameTableData;
 
 public class Agit_CollectResetBoxDlg : UnityForms.Form
 {
@@ -35,15 +31,15 @@ public class Agit_CollectResetBoxDlg : UnityForms.Form
 	public override void SetComponent()
 	{
 		m_btOk = GetControl("Button_ok") as UnityForms.Button;
-		m_btOk.Click += new EZ_gui.EZValueChangedDelegate(OnClickOk);
+		m_btOk.Click += new EZValueChangedDelegate(OnClickOk);
 
 		m_btCancel = GetControl("Button_Cancel") as UnityForms.Button;
-		m_btCancel.Click += new EZ_gui.EZValueChangedDelegate(OnClickCancel);
+		m_btCancel.Click += new EZValueChangedDelegate(OnClickCancel);
 
 		m_lbVipLv = GetControl("LB_Lv") as UnityForms.Label;
 		m_dtVIPMark = GetControl("DT_VIPMark") as UnityForms.DrawTexture;
 		m_btVip = GetControl("Btn_VIP") as UnityForms.Button;
-		m_btVip.Click += new EZ_gui.EZValueChangedDelegate(OnClickVip);
+		m_btVip.Click += new EZValueChangedDelegate(OnClickVip);
 
 		m_lbVipLabel = GetControl("Label_Label17") as UnityForms.Label;
 		m_lbResetCount = GetControl("LB_Count") as UnityForms.Label;

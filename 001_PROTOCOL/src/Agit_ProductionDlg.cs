@@ -380,7 +380,7 @@ public class Agit_ProductionDlg : Form
 			gS_EXCHANGE_AGIT_PRODUCTION_REQ.i8Type = 2;
 			gS_EXCHANGE_AGIT_PRODUCTION_REQ.i32ProductionIndex = this.m_SelectData.m_nProductionIndex;
 			gS_EXCHANGE_AGIT_PRODUCTION_REQ.i32ItemNum = 1;
-			SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GAME_PACKET_AGIT_PRODUCION_EXCHANGE_REQ, gS_EXCHANGE_AGIT_PRODUCTION_REQ);
+			SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GS_EXCHANGE_AGIT_PRODUCTION_REQ, gS_EXCHANGE_AGIT_PRODUCTION_REQ);
 			TsAudioManager.Instance.AudioContainer.RequestAudioClip("UI_SFX", "ETC", "COMMON-SUCCESS", new TsBundle.PostProcPerItem(NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay));
 		}
 		else

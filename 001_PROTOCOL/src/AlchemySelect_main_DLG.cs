@@ -1,4 +1,5 @@
 using UnityEngine;
+using GAME;
 using UnityForms;
 
 /// <summary>
@@ -12,7 +13,7 @@ public class AlchemySelect_main_DLG : Form
 	}
 	public override void InitializeComponent()
 	{
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref _form, "uibutton/DLG_AlchemySelect_main", G_ID.ALCHEMYSELECT_MAIN_DLG, true);
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref m_Form, "uibutton/DLG_AlchemySelect_main", G_ID.ALCHEMYSELECT_MAIN_DLG, true);
 	}
 	public override void SetComponent()
 	{

@@ -1,8 +1,7 @@
 using System;
 using UnityEngine;
 using UnityForms;
-using ProtoGame;
-using Protocol;
+using PROTOCOL;
 
 /// <summary>
 /// Drag helper for one portrait at a time; the dragged object and fighter are static, so only one
@@ -23,7 +22,7 @@ public class ArebaSolGridSave_MovingTexture : MonoBehaviour
 		// removed.
 		if (NkInputManager.GetMouseButtonUp(0))
 		{
-			SoldierGridSaveDlg cCurform = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_GRID_SAVE_DLG) as SoldierGridSaveDlg;
+			SoldierGridSaveDlg cCurform = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLGRIDSAVE_DLG) as SoldierGridSaveDlg;
 			{
 				if (cCurform != null)
 				{
@@ -36,7 +35,7 @@ public class ArebaSolGridSave_MovingTexture : MonoBehaviour
 				}
 			}
 
-			ArenaSolGridSaveDlg cCurform2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_SOLGRID_SAVE_DLG) as ArenaSolGridSaveDlg;
+			ArenaSolGridSaveDlg cCurform2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_GRID_SAVE_DLG) as ArenaSolGridSaveDlg;
 			{
 				if (cCurform2 != null)
 				{

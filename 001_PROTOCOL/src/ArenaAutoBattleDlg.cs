@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityForms;
-using ProtoBuf;
 using PROTOCOL;
 using PROTOCOL.GAME;
 

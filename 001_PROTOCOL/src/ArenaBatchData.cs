@@ -1,5 +1,5 @@
 using UnityEngine;
-using Protocol;
+using PROTOCOL;
 
 /// <summary>
 /// One fighter entry in a lineup: its grid cell, its attack order and whether it uses its skill.

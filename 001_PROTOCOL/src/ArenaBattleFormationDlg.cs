@@ -3,6 +3,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using PROTOCOL;
 using PROTOCOL.GAME;
+using GAME;
 using UnityForms;
 
 public class ArenaBattleFormationDlg : Form
@@ -553,9 +554,9 @@ public class ArenaBattleFormationDlg : Form
 
 	private void LoadBattleFormationSlotDlg()
 	{
-		if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ARENA_BATTLE_FORM_SLOT_DLG))
+		if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ARENA_BATTLE_FORMATION_SLOT_DLG))
 		{
-            ArenaBattleFormationSlotDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARENA_BATTLE_FORM_SLOT_DLG) as ArenaBattleFormationSlotDlg;
+            ArenaBattleFormationSlotDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARENA_BATTLE_FORMATION_SLOT_DLG) as ArenaBattleFormationSlotDlg;
 			if (dlg != null)
 			{
 				dlg.Show();
@@ -565,9 +566,9 @@ public class ArenaBattleFormationDlg : Form
 
 	private void CloseBattleFormationSlotDlg()
 	{
-		if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ARENA_BATTLE_FORM_SLOT_DLG))
+		if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ARENA_BATTLE_FORMATION_SLOT_DLG))
 		{
-			NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.ARENA_BATTLE_FORM_SLOT_DLG);
+			NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.ARENA_BATTLE_FORMATION_SLOT_DLG);
 		}
 	}
 

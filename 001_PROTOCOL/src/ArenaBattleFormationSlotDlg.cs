@@ -66,7 +66,7 @@ internal class ArenaBattleFormationSlotDlg : Form
 
     private void SetDlgLocation()
     {
-        this.m_FormationDlg = (NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_BATTLE_FORMATION_DLG) as ArenaBattleFormationDlg);
+        this.m_FormationDlg = (NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_BATTLE_FORM_DLG) as ArenaBattleFormationDlg);
         if (this.m_FormationDlg != null)
         {
             base.SetLocation(this.m_FormationDlg.GetSlotDLGPos());

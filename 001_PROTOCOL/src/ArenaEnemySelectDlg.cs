@@ -452,9 +452,9 @@ public class ArenaEnemySelectDlg : Form
             }
         }
         // When the formation dialog is already open, nothing new is loaded.
-        if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ARENA_BATTLE_FORMATION_DLG))
+        if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ARENA_BATTLE_FORM_DLG))
         {
-            ArenaBattleFormationDlg arenaBattleFormationDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARENA_BATTLE_FORMATION_DLG) as ArenaBattleFormationDlg;
+            ArenaBattleFormationDlg arenaBattleFormationDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARENA_BATTLE_FORM_DLG) as ArenaBattleFormationDlg;
             int value = ARENA_CONSTANT_Manager.GetInstance().GetValue(GAME.eARENA_CONSTANT.ARENA_MATCHING_ICON_LEVEL);
             for (int j = 0; j < this.m_GSArenaMatchACK.TARGET_INFO.Length; j++)
             {

@@ -1,5 +1,6 @@
 using System;
 using PROTOCOL;
+using PROTOCOL.GAME;
 using UnityEngine;
 using UnityForms;
 
@@ -624,9 +625,9 @@ public class ArenaMainDlg : Form
 			{
 				// The save dialog is only loaded when it is not already showing, so repeated
 				// clicks do not stack copies.
-				if (false == NrTSingleton<UnityForms.FormsManager>.Instance.IsShow(G_ID.ARENASOLGRIDSAVE_DLG))
+				if (false == NrTSingleton<UnityForms.FormsManager>.Instance.IsShow(G_ID.SOL_GRID_SAVE_DLG))
 				{
-					ArenaSolGridSaveDlg saveDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARENASOLGRIDSAVE_DLG) as ArenaSolGridSaveDlg;
+					ArenaSolGridSaveDlg saveDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOL_GRID_SAVE_DLG) as ArenaSolGridSaveDlg;
 					if (null != saveDlg)
 					{
 						saveDlg.Show();

@@ -423,7 +423,7 @@ public class ArenaRankDlg : Form
 		pakage.i32StartRank = StartRank;
 		pakage.i32RankCount = 10;
 		
-		PROTOCOL.SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.GP_ARENA_RANK_REQ, pakage );
+		PROTOCOL.SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_ARENA_RANK_REQ, pakage );
 	}	
 	
 	void RequestLastWeekRank()
@@ -436,7 +436,7 @@ public class ArenaRankDlg : Form
 		
 		pakage.i64PersonID = pMyCharInfo.m_PersonID;
 		
-		PROTOCOL.SendPacket.GetInstance().SendObject( (int)PROTOCOL.GAME.ID.eGAME_PACKET_ID.GP_ARENA_REWARD_INFO_REQ, pakage );
+		PROTOCOL.SendPacket.GetInstance().SendObject( (int)PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_ARENA_REWARDINFO_REQ, pakage );
 	}
 
 	void UpdateNoticeLabel()
@@ -631,7 +631,7 @@ public class ArenaRankDlg : Form
 		PROTOCOL.GAME.GS_ARENA_GET_REWARDINFO_REQ pakage = new PROTOCOL.GAME.GS_ARENA_GET_REWARDINFO_REQ();
 		pakage.i64PersonID = myCharInfo.m_PersonID;
 		pakage.param = 1;
-		PROTOCOL.SendPacket.GetInstance().SendObject( (int)PROTOCOL.GAME.ID.eGAME_PACKET_ID.GP_ARENA_GET_REWARDINFO_REQ, pakage );
+		PROTOCOL.SendPacket.GetInstance().SendObject( (int)PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_ARENA_GET_REWARDINFO_REQ, pakage );
 		
 		// The dialog closes after asking for reward info; the reward dialog is expected to fill in
 		// from the reply.
@@ -670,17 +670,17 @@ public class ArenaRankDlg : Form
 		// The rank sent is always 0; only the target ID and world type pick the opponent.
 		pakage.i32Rank = 0;
 
-		PROTOCOL.SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.GP_ARENA_PRACTICE_START_REQ, pakage );
+		PROTOCOL.SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_ARENA_PRACTICE_START_REQ, pakage );
 	}
 
 	void OnClickRewardGet( IUIObject Obj )
 	{
 		// Loads the reward dialog only if it is not already open, so repeated clicks do not stack
 		// forms.
-		ArenaRankRewardDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.ARENA_RANK_REWARD ) as ArenaRankRewardDlg;
+		ArenaRankRewardDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.ARENA_RANK_REWARD_DLG ) as ArenaRankRewardDlg;
 		if( null == dlg )
 		{
-			NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.ARENA_RANK_REWARD );
+			NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.ARENA_RANK_REWARD_DLG );
 		}
 	}
 
@@ -716,7 +716,7 @@ public class ArenaRankDlg : Form
 
 	void OnClickPageSet( IUIObject Obj )
 	{
-		InputNumberDlg pkInputForm = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.DLG_INPUTNUMBER ) as InputNumberDlg;
+		InputNumberDlg pkInputForm = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.INPUTNUMBER_DLG ) as InputNumberDlg;
 
 		pkInputForm.SetCallback( CallbackPageSet, null, CallbackClosePageSet, null );
 		// Limits input to 1..mMaxPage; when mMaxPage is 0 the range is empty.
@@ -732,7 +732,7 @@ public class ArenaRankDlg : Form
 			nSetPage = 1;
 		}
 
-		NrTSingleton<FormsManager>.Instance.CloseForm( G_ID.DLG_INPUTNUMBER );
+		NrTSingleton<FormsManager>.Instance.CloseForm( G_ID.INPUTNUMBER_DLG );
 
 		// Clamped again because the input is read back as a long; here mCurrentPage is not updated
 		// before the request, unlike paging by buttons.
@@ -747,6 +747,6 @@ public class ArenaRankDlg : Form
 
 	void CallbackClosePageSet( InputNumberDlg InputForm, System.Object OwnerObject )
 	{
-		NrTSingleton<FormsManager>.Instance.CloseForm( G_ID.DLG_INPUTNUMBER );
+		NrTSingleton<FormsManager>.Instance.CloseForm( G_ID.INPUTNUMBER_DLG );
 	}
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityForms;
 using PROTOCOL;
+using PROTOCOL.GAME;
 
 /// <summary>
 /// Dialog for current arena points, win rate and the battle history list, with replay buttons.

@@ -24,7 +24,7 @@ class ArenaResultContentDlg : Form
 	public override void InitializeComponent()
 	{
 		Scale = true;
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll( ref form,
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll( ref m_Form,
 															"Arena/DLG_Arena_Result_content",
 															G_ID.ARENA_RESULT_CONTENT_DLG,
 															true );

@@ -132,7 +132,7 @@ public class ArenaResultDlg : Form
 		{
 			GS_WARP_REQ kGS_WARP_REQ = new GS_WARP_REQ();
 			kGS_WARP_REQ.nMode = (byte)eWARP_REQ.VILLAGE_WARP;
-			PROTOCOL.SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GSC_BATTLE_NPC, kGS_WARP_REQ);
+			PROTOCOL.SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GS_WARP_REQ, kGS_WARP_REQ);
 		}
 		base.OnClose();
 		
@@ -890,7 +890,7 @@ public class ArenaResultDlg : Form
 	{
 		// 아레나->메인 창 열기 전,
 		// ArenaMainDlg가 열려있는지 체크
-		ArenaMainDlg PvpMainForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PVP_MATCH_DLG) as ArenaMainDlg;
+		ArenaMainDlg PvpMainForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.DLG_ARENA_MAIN) as ArenaMainDlg;
 		
 		// The ranking is requested only when the arena main window is not already open.
 		if(null == PvpMainForm)

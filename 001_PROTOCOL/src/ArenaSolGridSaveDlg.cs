@@ -673,7 +673,7 @@ public class ArenaSolGridSaveDlg : Form
 
 	public void OnClickCombinationBook(IUIObject Obj)
 	{
-		if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.SOL_COMBI_FORM))
+		if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.SOLCOMBINATION_DLG))
 		{
 			List<NkSoldierInfo> solList = this.GetSolList();
 			List<int> list = new List<int>();
@@ -684,14 +684,14 @@ public class ArenaSolGridSaveDlg : Form
 					list.Add(current.GetCharKind());
 				}
 			}
-			SolCombination_Dlg solCombination_Dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOL_COMBI_FORM) as SolCombination_Dlg;
+			SolCombination_Dlg solCombination_Dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLCOMBINATION_DLG) as SolCombination_Dlg;
 			if (solCombination_Dlg == null)
 			{
 				Debug.LogError("ERROR, MainMenuDlg.cs, SolCombination(), SolCombination_Dlg is Null");
 				return;
 			}
 			SoldierBatch.SOLDIER_BATCH_MODE = eSOLDIER_BATCH_MODE.MODE_ARENA;
-			solCombination_Dlg._solCombinationRowItemMaker.SetOption(new SolCombinationDlg.SoldierBatchCllback(this.CombinationSoldierBatchCallBack), true);
+			solCombination_Dlg._solCombinationRowItemMaker.SetOption(new SolCombination_Dlg.SoldierBatchCllback(this.CombinationSoldierBatchCallBack), true);
 			solCombination_Dlg.MakeCombinationSolUI(list, -1);
 		}
 	}
@@ -801,9 +801,9 @@ public class ArenaSolGridSaveDlg : Form
 			}
 		}
 		this.SetCombination();
-		if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.SOL_COMBI_FORM))
+		if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.SOLCOMBINATION_DLG))
 		{
-			NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.SOL_COMBI_FORM);
+			NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.SOLCOMBINATION_DLG);
 		}
 	}
 
@@ -860,9 +860,9 @@ public class ArenaSolGridSaveDlg : Form
 
 	private void LoadBattleFormationSlotDlg()
 	{
-		if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.BATTLEFORMATION_SLOT_DLG))
+		if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ARENA_BATTLE_FORMATION_SLOT_DLG))
 		{
-			ArenaBattleFormationSlotDlg arenaBattleFormationSlotDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BATTLEFORMATION_SLOT_DLG) as ArenaBattleFormationSlotDlg;
+			ArenaBattleFormationSlotDlg arenaBattleFormationSlotDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARENA_BATTLE_FORMATION_SLOT_DLG) as ArenaBattleFormationSlotDlg;
 			if (arenaBattleFormationSlotDlg != null)
 			{
 				arenaBattleFormationSlotDlg.Show();
@@ -872,9 +872,9 @@ public class ArenaSolGridSaveDlg : Form
 
 	private void CloseBattleFormationSlotDlg()
 	{
-		if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.BATTLEFORMATION_SLOT_DLG))
+		if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ARENA_BATTLE_FORMATION_SLOT_DLG))
 		{
-			NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.BATTLEFORMATION_SLOT_DLG);
+			NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.ARENA_BATTLE_FORMATION_SLOT_DLG);
 		}
 	}
 

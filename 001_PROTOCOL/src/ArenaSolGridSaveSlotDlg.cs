@@ -1,7 +1,6 @@
-using Protocol;
+using PROTOCOL;
 using UnityEngine;
 using UnityForms;
-using ProtoGame;
 
 /// <summary>
 /// Slot picker shown beside the arena lineup dialog; button index 1..4 maps to saved lineup 0..3.
@@ -47,7 +46,7 @@ class ArenaSolGridSaveSlotDlg : Form
 		// Must run after InitButton, since it moves the buttons that InitButton looked up.
 		RepositionButton();
 
-		m_SolGridSaveDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_SOLGRID_SAVE_DLG) as ArenaSolGridSaveDlg;
+		m_SolGridSaveDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_GRID_SAVE_DLG) as ArenaSolGridSaveDlg;
 	}
 
 	public override void Update()

@@ -291,7 +291,7 @@ public class ArtifactsExpUpDlg : Form
 
 	private void OnClickNumPad(IUIObject obj)
 	{
-		InputNumberDlg inputNumberDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.INPUT_NUMBER_DLG) as InputNumberDlg;
+		InputNumberDlg inputNumberDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.INPUTNUMBER_DLG) as InputNumberDlg;
 		if (inputNumberDlg == null)
 		{
 			return;
@@ -313,12 +313,12 @@ public class ArtifactsExpUpDlg : Form
 		}
 		this.m_itemUseCount = num;
 		this.SetItemCountReferenceVariable(true);
-		NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.INPUT_NUMBER_DLG);
+		NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.INPUTNUMBER_DLG);
 	}
 
 	private void OnCloseNumPad(InputNumberDlg a_cForm, object a_oObject)
 	{
-		NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.INPUT_NUMBER_DLG);
+		NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.INPUTNUMBER_DLG);
 	}
 
 	private void OnChangeSlide(IUIObject obj)

@@ -240,7 +240,7 @@ public class ArtifactsGuide_Dlg : Form
 		// Only items carrying this attribute flag open the artifact tooltip.
 		if (itemInfo.IsItemATB(137438953472L))
 		{
-			ArtifactsToolTip artifactsToolTip = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARTIFACTSTOOLTIP_DLG) as ArtifactsToolTip;
+			ArtifactsToolTip artifactsToolTip = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARTIFACTS_INFO) as ArtifactsToolTip;
 			if (artifactsToolTip != null)
 			{
 				artifactsToolTip.SetToolTip_FromGuide(itemInfo);

@@ -583,7 +583,7 @@ public class ArtifactsManager : NrTSingleton<ArtifactsManager>
         solArtifactInfo.i32ArtifactBonus = Send_GS_Artifact_Set.i32ArtifactBonus;
         artifactSol.SetArtifactData(solArtifactInfo);
 
-        SolMilitaryGroupRenew_DLG solMilitaryGroupdlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARYGROUP2_DLG) as SolMilitaryGroupRenew_DLG;
+        SolMilitaryGroupRenew_DLG solMilitaryGroupdlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
         if (solMilitaryGroupdlg != null)
         {
             solMilitaryGroupdlg.RefereshSelectSolInfo(artifactSol);
@@ -648,7 +648,7 @@ public class ArtifactsManager : NrTSingleton<ArtifactsManager>
         solArtifactInfo.i32ArtifactBonus = Send_GS_Artifact_Get.i32ArtifactBonus;
         artifactSol.SetArtifactData(solArtifactInfo);
 
-        SolMilitaryGroupRenew_DLG solMilitaryGroupdlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARYGROUP2_DLG) as SolMilitaryGroupRenew_DLG;
+        SolMilitaryGroupRenew_DLG solMilitaryGroupdlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
         if (solMilitaryGroupdlg != null)
         {
             solMilitaryGroupdlg.RefereshSelectSolInfo(artifactSol);
@@ -749,7 +749,7 @@ public class ArtifactsManager : NrTSingleton<ArtifactsManager>
         if (artifactSol == null)
             return;
 
-        SolMilitaryGroupRenew_DLG solMilitaryGroupdlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARYGROUP2_DLG) as SolMilitaryGroupRenew_DLG;
+        SolMilitaryGroupRenew_DLG solMilitaryGroupdlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
         if (solMilitaryGroupdlg != null)
         {
             solMilitaryGroupdlg.RefereshSelectSolInfo(artifactSol);

@@ -162,7 +162,7 @@ public class ArtifactsSelectDlg : Form
 		}
 		else
 		{
-			SolMilitaryGroupRenew_DLG DlgRenew = (SolMilitaryGroupRenew_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLMILITARYGROUPRENEW_DLG);
+			SolMilitaryGroupRenew_DLG DlgRenew = (SolMilitaryGroupRenew_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG);
 			if ( DlgRenew != null)
 			{
 				DlgRenew.SetArtifactAttach(item);

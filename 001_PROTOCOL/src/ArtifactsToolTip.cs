@@ -1,6 +1,5 @@
 using GameMessage;
 using System.Text;
-using TsPlatform;
 using UnityEngine;
 using UnityForms;
 
@@ -355,7 +354,7 @@ public class ArtifactsToolTip : Form
 					itemSellDlg2.SetItemBreak(item, item_BREAK.i32ItemUnique, itemNum_Min, itemNum_Max);
 				}
 				// The challenge quest inventory, if open, is told the maximum yield only.
-				Inventory_Dlg_ChallengeQuest inventory_Dlg_ChallengeQuest = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.CHALLENGEQUEST_P_INVEN) as Inventory_Dlg_ChallengeQuest;
+				Inventory_Dlg_ChallengeQuest inventory_Dlg_ChallengeQuest = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEM_DLG) as Inventory_Dlg_ChallengeQuest;
 				if (inventory_Dlg_ChallengeQuest != null)
 				{
 					inventory_Dlg_ChallengeQuest.SetBreakItem(item_BREAK.i32ItemUnique, itemNum_Max);
@@ -363,7 +362,7 @@ public class ArtifactsToolTip : Form
 			}
 			// The inventory is told about the break for both artifact and normal items, after the
 			// sell dialog has been set up.
-			Inventory_Dlg inventory_Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.INVENTORY_P) as Inventory_Dlg;
+			Inventory_Dlg inventory_Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.INVENTORY_DLG) as Inventory_Dlg;
 			if (inventory_Dlg != null)
 			{
 				inventory_Dlg.AddBreakItem(item);
@@ -406,7 +405,7 @@ public class ArtifactsToolTip : Form
 						"targetname1",
 						NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(this.m_cItem.m_nItemUnique)
 					});
-					MsgBoxUI msgBoxUI = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_ITEMUSE_P) as MsgBoxUI;
+					MsgBoxUI msgBoxUI = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
 					if (msgBoxUI != null)
 					{
 						msgBoxUI.SetMsg(new YesDelegate(this.MsgBoxOKEvent), null, null, null, text, empty, eMsgType.QUESTION_OKCANCLE);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NsNetwork;
 using PROTOCOL;
 using System.Text;
 using System;

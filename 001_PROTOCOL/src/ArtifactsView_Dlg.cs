@@ -1,5 +1,4 @@
 using System.Collections;
-using ResourceLibrary;
 using TsLibs;
 using UnityForms;
 using UnityEngine;

@@ -9,7 +9,7 @@ public class AvaliableManager {
 	private static StackTrace m_StackTrace = null;
 
 	#region nullptr
-	public static bool IsNullptr(object Obj)
+	public static bool IsNullptr<T>(T Obj)
 	{
 		if(Obj == null)
 		{

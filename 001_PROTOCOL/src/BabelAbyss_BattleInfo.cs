@@ -133,7 +133,7 @@ public class BabelAbyss_BattleInfo : Form
         string strText = NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox("94");
         string format;
         string strContext = string.Empty;
-        MsgBoxUI msgBoxUI = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_CHECK_DLG) as MsgBoxUI;
+        MsgBoxUI msgBoxUI = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
 
         // A squad under five asks for confirmation first, showing e.g. "3 / 5"; a full squad of
         // five skips the box and goes straight to the slot check.

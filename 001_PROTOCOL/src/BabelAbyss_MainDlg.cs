@@ -547,7 +547,7 @@ public class BabelAbyss_MainDlg : Form
 		NrTSingleton<EventConditionHandler>.Instance.ButtonClick.Value.Set(((G_ID)base.WindowID).ToString(), "NewListBox_floor_" + floor.ToString());
 		NrTSingleton<EventConditionHandler>.Instance.ButtonClick.OnTrigger();
 
-		BabelAbyss_FloorInfo popupDlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.BABELABYSS_INFO_BATTLE_DLG ) as BabelAbyss_FloorInfo;
+		BabelAbyss_FloorInfo popupDlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.DLG_BABELABYSS_INFO ) as BabelAbyss_FloorInfo;
 		if(popupDlg != null)
 		{
 			popupDlg.SetFloorInfo(floor, m_nChallengeFloor, m_nRewardFloor);
@@ -567,7 +567,7 @@ public class BabelAbyss_MainDlg : Form
 			TsAudioManager.Instance.AudioContainer.RequestAudioClip( "UI_SFX", "MERCENARY-INFORMATION", "CLOSE", new TsBundle.PostProcPerItem(NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay));
 		}
 
-		SolMilitarySelectDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.SOL_MILITARY_SELECTDLG ) as SolMilitarySelectDlg;
+		SolMilitarySelectDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.SOL_MILITARY_SELECT_DLG ) as SolMilitarySelectDlg;
 		if( dlg != null )
 		{
 			// 편성 팝업창 이미 열려있으면 닫아줌
@@ -587,7 +587,7 @@ public class BabelAbyss_MainDlg : Form
 
 		if(0 == m_nRewardFloor)
 		{
-			BabelAbyss_DailyRewardDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.BABELABYSS_DAILYREWARD_DLG ) as BabelAbyss_DailyRewardDlg;
+			BabelAbyss_DailyRewardDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.DLG_BABELABYSS_END ) as BabelAbyss_DailyRewardDlg;
 			if(dlg != null)
 				dlg.SetInfo(m_nChallengeFloor);
 		}
@@ -628,7 +628,7 @@ public class BabelAbyss_MainDlg : Form
 		{
 			if(nMyLevel < maxlevel)
 			{
-				DirectionDLG direct = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.DIRECT_DLG ) as DirectionDLG;
+				DirectionDLG direct = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.DIRECTION_DLG ) as DirectionDLG;
 				if(direct!=null)
 					direct.ShowDirection(DirectionDLG.eDIRECTIONTYPE.eDIRECTION_BABEL, 1);
 			}
@@ -668,7 +668,7 @@ public class BabelAbyss_MainDlg : Form
 			ui.Close();
 		}
 		
-		Battle_NewResultDlg Battleui = (Battle_NewResultDlg)FormsManager.Instance.GetForm(G_ID.BATTLE_NEWRESULT_DLG);
+		Battle_NewResultDlg Battleui = (Battle_NewResultDlg)FormsManager.Instance.GetForm(G_ID.BATTLE_RESULT);
 		if( Battleui != null )
 		{
 			Battleui.Close();
@@ -686,7 +686,7 @@ public class BabelAbyss_MainDlg : Form
 			// and a battle speed count remains. Otherwise the macro starts with every option off.
 			if(msgbox.IsFastChecked() && nBattleSpeedCount > 0)
 			{
-				MsgBoxAutoSellUI dlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.MSGBOX_AUTOSELL_DLG ) as MsgBoxAutoSellUI;
+				MsgBoxAutoSellUI dlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.MSGBOX_AUTO_SELL ) as MsgBoxAutoSellUI;
 				dlg.SetLoadData( msgbox.IsFastChecked(), msgbox.IsFastChecked(), msgbox.IsFriendChecked(), MsgBoxAutoSellUI.eMODE.BABEL_TOWER, false );
 			}
 			else

@@ -16,7 +16,7 @@ public class BabelTower_ContinueBattle_Dlg : Form
 
     public override void InitializeComponent()	
     {
-        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref m_tForm, "BabelTower/DLG_Msgbox_AutoClear", G_ID.DLG_MSGBOX_AUTOCLEAR_DLG, false);
+        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref m_Form, "BabelTower/DLG_Msgbox_AutoClear", G_ID.DLG_MSGBOX_AUTOCLEAR_DLG, false);
     }
 
     public override void SetComponent()	
@@ -99,7 +99,7 @@ public class BabelTower_ContinueBattle_Dlg : Form
         // is always true, because this branch only runs when the box is checked.
         if (m_CheckBox_QuickBattle.IsChecked())		// 전투 스킵 YES
         {
-            MsgBoxAutoSellUI dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.DLG_MSGBOX_FAST_AUTOCLEAR_DLG) as MsgBoxAutoSellUI;
+            MsgBoxAutoSellUI dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_AUTO_SELL) as MsgBoxAutoSellUI;
             dlg.SetLoadData(true, m_CheckBox_QuickBattle.IsChecked(), m_CheckBox_FriendBattle.IsChecked(), MsgBoxAutoSellUI.eMODE.BABEL_TOWER, true);
             dlg.SetLocationZ(this.GetLocationZ() - 5.0f);
             Close();

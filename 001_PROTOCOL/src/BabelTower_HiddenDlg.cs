@@ -281,7 +281,7 @@ public class BabelTower_HiddenDlg : Form
             GAME.ITEM itemdata = ((IEZDragDrop)obj).Data as GAME.ITEM;
             if (itemdata.m_nItemUnique != 0)
             {
-                ItemTooltipDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEMTOOLTIP_DLG) as ItemTooltipDlg;
+                ItemTooltipDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_TOOLTIP_DLG) as ItemTooltipDlg;
                 dlg.Set_Tooltip((G_ID)WindowID, itemdata, null, false);
             }
         }
@@ -290,7 +290,7 @@ public class BabelTower_HiddenDlg : Form
             int itemUnique = (int)((IEZDragDrop)obj).Data;
             if (itemUnique != 0)
             {
-                ItemTooltipDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEMTOOLTIP_DLG) as ItemTooltipDlg;
+                ItemTooltipDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_TOOLTIP_DLG) as ItemTooltipDlg;
                 dlg.Set_Tooltip((G_ID)WindowID, itemUnique);
             }
         }

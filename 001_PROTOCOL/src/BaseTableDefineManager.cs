@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GameDefine;
+using static GameDefine;
 
 /// <summary>
 /// Registry of the client's data tables. It maps table file names to E_BASETABLE_TYPE, builds the

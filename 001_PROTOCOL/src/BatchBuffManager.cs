@@ -4,7 +4,6 @@ using UnityEngine;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
-using PROTOCOL.GAME.COMMON;
 using System.Linq;
 
 public class BatchBuffManager : NrTSingleton<BatchBuffManager>
@@ -189,7 +188,7 @@ public class BatchBuffManager : NrTSingleton<BatchBuffManager>
 		if(null == kBatchBuffInfo)
 			return false;
 
-		NrPersonInfoUser kPersonInfo = NrTSingleton<NkCharManager>.Instance.GetCharPersonInfo((int)Protocol.USER);
+		NrPersonInfoUser kPersonInfo = NrTSingleton<NkCharManager>.Instance.GetCharPersonInfo(eCharInfoPosType.INFOPOS_USER);
 		if(null == kPersonInfo)
 			return false;
 

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using PROTOCOL.GAME;
 
 public class BattleBatchCharInfo
 {

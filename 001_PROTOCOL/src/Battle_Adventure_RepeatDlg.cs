@@ -1,5 +1,4 @@
 using GAME;
-using PublicClass;
 using UnityEngine;
 using UnityForms;
 

@@ -214,14 +214,14 @@ public class Battle_Adventure_ResultDlg : Form
         {
             string strName = string.Format("ItemName{0}", i + 1);
 
-            m_lbSpecialRewardCount[i] = UICreateControl.Label(strName, strName, false, 257f, 28f, SpriteText.Font_Effect.STROKE, SpriteText.Anchor_Pos.Upper_Center,
+            m_lbSpecialRewardCount[i] = UICreateControl.Label(strName, strName, false, 257f, 28f, SpriteText.Font_Effect.Stroke, SpriteText.Anchor_Pos.Upper_Center,
                 SpriteText.Alignment_Type.LEFT, Color.white, false, false);
 
             m_lbSpecialRewardCount[i].Visible = false;
 
             strName = string.Format("ItemNameGet{0}", i + 1);
 
-            m_lbSpecialRewardItemCount[i] = UICreateControl.Label(strName, strName, false, 257f, 28f, SpriteText.Font_Effect.STROKE, SpriteText.Anchor_Pos.Upper_Center,
+            m_lbSpecialRewardItemCount[i] = UICreateControl.Label(strName, strName, false, 257f, 28f, SpriteText.Font_Effect.Stroke, SpriteText.Anchor_Pos.Upper_Center,
                 SpriteText.Alignment_Type.LEFT, Color.white, false, false);
 
             m_lbSpecialRewardItemCount[i].Hide(true);
@@ -777,7 +777,7 @@ public class Battle_Adventure_ResultDlg : Form
 
     void LoadRepeatForm()
     {
-        if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.BATTLE_ADVENTURE_REPEATE_LOAD_DLG) == true)
+        if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.BATTLE_ADVENTURE_REPEAT_LOAD_DLG) == true)
             return;
 
         if (false == NrTSingleton<AdventureManager>.Instance.IsRepeatBattle())
@@ -835,12 +835,12 @@ public class Battle_Adventure_ResultDlg : Form
         }
 
         Battle_Adventure_Repeat_LoadDlg RepeatLoadForm =
-            NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_ADVENTURE_REPEATE_LOAD_DLG) as Battle_Adventure_Repeat_LoadDlg;
+            NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_ADVENTURE_REPEAT_LOAD_DLG) as Battle_Adventure_Repeat_LoadDlg;
         // If a repeat loader form already exists, a second one is not created.
         if (RepeatLoadForm != null)
             return;
 
-        RepeatLoadForm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BATTLE_ADVENTURE_REPEATE_LOAD_DLG) as Battle_Adventure_Repeat_LoadDlg;
+        RepeatLoadForm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BATTLE_ADVENTURE_REPEAT_LOAD_DLG) as Battle_Adventure_Repeat_LoadDlg;
 
         if (null == RepeatLoadForm)
             return;

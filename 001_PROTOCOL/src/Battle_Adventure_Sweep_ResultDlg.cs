@@ -1,8 +1,7 @@
 using UnityForms;
 using GAME;
-using Protocol;
+using PROTOCOL;
 using PROTOCOL.GAME;
-using PROTOCOL.WEB.LOBBY.GS;
 
 /// <summary>
 /// Loads the adventure auto-clear result layout; SetComponent binds nothing, so the dialog only
@@ -14,7 +13,7 @@ public class Battle_Adventure_Sweep_ResultDlg : Form
 	{
 		Main_UI_SystemMessage.CloseUI();
 		Form f = this;
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll (ref f, UIFILE.DLG_ADVENTURE_SWEEP, G_ID.ADVENTURE_SWEEP_RESULT_DLG, false);
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll (ref f, "Battle/DLG_Adventure_Sweep", G_ID.ADVENTURE_SWEEP_RESULT_DLG, false);
 	}
 	
 	public override void SetComponent ()

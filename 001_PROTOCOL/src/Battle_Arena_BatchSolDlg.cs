@@ -16,7 +16,7 @@ public class Battle_Arena_BatchSolDlg : Form
 	{
 		Form f = this;
 		base.ShowSceneType = FormsManager.FORM_TYPE_MAIN;
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll (ref f, UIFILE.DLG_ARENA_BATTLE_ACTIVE_SOLLIST, G_ID.ARENA_BATTLE_ACTIVE_SOL_DLG, false);
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll (ref f, "Battle/DLG_Arena_Battle_Active_SolList", G_ID.ARENA_BATTLE_ACTIVE_SOL_DLG, false);
 	}
 	
 	public override void SetComponent ()

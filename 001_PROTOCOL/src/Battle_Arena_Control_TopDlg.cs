@@ -33,7 +33,7 @@ public class Battle_Arena_Control_TopDlg : Form
     public override void InitializeComponent()
     {
         base.ShowSceneType = FormsManager.FORM_TYPE_MAIN;
-        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref instance, "Battle/DLG_ArenaBattle_Control_Top", G_ID.BATTLE_ARENA_CONTROL_TOP_DLG);
+        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref m_Form, "Battle/DLG_ArenaBattle_Control_Top", G_ID.BATTLE_ARENA_CONTROL_TOP_DLG);
     }
     public override void SetComponent()
     {
@@ -162,23 +162,23 @@ public class Battle_Arena_Control_TopDlg : Form
         // stale death, stun or finished marks.
         SetActiveClearTargetSol();
 
-		if (!NrTSingleton<FormsManager>.Instance.IsShow (G_ID.BATTLE_ARENA_BATCHSOL_DLG)) {
-			NrTSingleton<FormsManager>.Instance.LoadForm (G_ID.BATTLE_ARENA_BATCHSOL_DLG);
-			m_Arena_BatchSol_DLG = NrTSingleton<FormsManager> .Instance.GetForm(G_ID.BATTLE_ARENA_BATCHSOL_DLG) as Battle_Arena_BatchSolDlg;
+		if (!NrTSingleton<FormsManager>.Instance.IsShow (G_ID.ARENA_BATTLE_ACTIVE_SOL_DLG)) {
+			NrTSingleton<FormsManager>.Instance.LoadForm (G_ID.ARENA_BATTLE_ACTIVE_SOL_DLG);
+			m_Arena_BatchSol_DLG = NrTSingleton<FormsManager> .Instance.GetForm(G_ID.ARENA_BATTLE_ACTIVE_SOL_DLG) as Battle_Arena_BatchSolDlg;
 		} else {
-			m_Arena_BatchSol_DLG = NrTSingleton<FormsManager> .Instance.GetForm(G_ID.BATTLE_ARENA_BATCHSOL_DLG) as Battle_Arena_BatchSolDlg;
+			m_Arena_BatchSol_DLG = NrTSingleton<FormsManager> .Instance.GetForm(G_ID.ARENA_BATTLE_ACTIVE_SOL_DLG) as Battle_Arena_BatchSolDlg;
 		}
 
-		if (!NrTSingleton<FormsManager>.Instance.IsShow (G_ID.BATTLE_ARENA_CONTROL_DLG)) {
-			NrTSingleton<FormsManager> .Instance.LoadForm (G_ID.BATTLE_ARENA_CONTROL_DLG);
-			m_Arena_Control_DLG = NrTSingleton<FormsManager> .Instance.GetForm(G_ID.BATTLE_ARENA_CONTROL_DLG) as Battle_Arena_ControlDlg;
+		if (!NrTSingleton<FormsManager>.Instance.IsShow (G_ID.ARENA_BATTLE_CONTROL_DLG)) {
+			NrTSingleton<FormsManager> .Instance.LoadForm (G_ID.ARENA_BATTLE_CONTROL_DLG);
+			m_Arena_Control_DLG = NrTSingleton<FormsManager> .Instance.GetForm(G_ID.ARENA_BATTLE_CONTROL_DLG) as Battle_Arena_ControlDlg;
 		} else {
-			m_Arena_Control_DLG = NrTSingleton<FormsManager> .Instance.GetForm(G_ID.BATTLE_ARENA_CONTROL_DLG) as Battle_Arena_ControlDlg;
+			m_Arena_Control_DLG = NrTSingleton<FormsManager> .Instance.GetForm(G_ID.ARENA_BATTLE_CONTROL_DLG) as Battle_Arena_ControlDlg;
 		}
 				
-		if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.BATTLE_ARENA_SPEED_PLAY_BTN_DLG))
+		if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.BATTLE_ARENA_SPEED))
         {
-            Battle_arena_speedplay btnDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BATTLE_ARENA_SPEED_PLAY_BTN_DLG) as Battle_arena_speedplay;
+            Battle_arena_speedplay btnDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BATTLE_ARENA_SPEED) as Battle_arena_speedplay;
             if (btnDlg != null)
             {
                 // The speed-play button is placed one unit behind this dialog on z, and its depth
@@ -285,7 +285,7 @@ public class Battle_Arena_Control_TopDlg : Form
     {
         m_LB_Turninfo.SetText(iTurnCount.ToString());
 
-        Battle_Arena_BatchSolDlg BatchSolDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_ARENA_BATCHSOL_DLG) as Battle_Arena_BatchSolDlg;
+        Battle_Arena_BatchSolDlg BatchSolDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_BATTLE_ACTIVE_SOL_DLG) as Battle_Arena_BatchSolDlg;
         if (BatchSolDlg != null)
         {
             BatchSolDlg.SetTurnClearSol();

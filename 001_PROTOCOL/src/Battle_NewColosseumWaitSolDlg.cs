@@ -1,12 +1,9 @@
 using System;
 using UnityEngine;
 
-using Ntreev.Library.Commands;
-using Ntreev.Library.Psd;
 
 using PROTOCOL;
 using PROTOCOL.GAME;
-using Protocol_ITEM;
 
 using GAME;
 

@@ -151,7 +151,7 @@ public class Battle_SaveSolListDlg : Form
 
 	private void OnClickBatchStart(IUIObject obj)
 	{
-		MineSearchDetailInfoDlg mineSearchDetailInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MINE_DETAIL) as MineSearchDetailInfoDlg;
+		MineSearchDetailInfoDlg mineSearchDetailInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MINE_SEARCH_DETAIL_INFO_DLG) as MineSearchDetailInfoDlg;
 		// If the mine detail dialog is not open, this click does nothing.
 		if (mineSearchDetailInfoDlg != null)
 		{

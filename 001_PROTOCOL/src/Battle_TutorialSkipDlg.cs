@@ -33,8 +33,8 @@ public class Battle_TutorialSkipDlg : Form
 
 		// Shown only alongside the battle control dialog, whose retreat handler the skip reuses;
 		// disabled while the skip dialog is open.
-		m_btSkip.Visible = NrTSingleton<FormsManager>.Instance.IsShow(G_ID.BATTLE_C_DLG);
-		m_btSkip.controlIsEnabled = !NrTSingleton<FormsManager>.Instance.IsShow(G_ID.SKIP_DLG);
+		m_btSkip.Visible = NrTSingleton<FormsManager>.Instance.IsShow(G_ID.BATTLE_CONTROL_DLG);
+		m_btSkip.controlIsEnabled = !NrTSingleton<FormsManager>.Instance.IsShow(G_ID.SKIPBUTTON_DLG);
 	}
 
 	void OnClickSkip(IUIObject _Obj)
@@ -44,7 +44,7 @@ public class Battle_TutorialSkipDlg : Form
 		if (Battle.BATTLE.GetBattleRoomState() != eBATTLE_ROOM_STATE.BATTLE)
 			return;
 
-		Battle_Control_Dlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_C_DLG) as Battle_Control_Dlg;
+		Battle_Control_Dlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_CONTROL_DLG) as Battle_Control_Dlg;
 		if (dlg != null)
 			dlg.OnClickRetreat(null);
 	}

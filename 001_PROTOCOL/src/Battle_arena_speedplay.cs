@@ -71,7 +71,7 @@ public class Battle_arena_speedplay : Form
 	{
 		GS_BATTLE_SPEED_REQ req = new GS_BATTLE_SPEED_REQ();
 		req.fAddBattleSpeedRate = Speed;
-		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GSARG_BATTLE_SPEED_REQ, req);
+		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_BATTLE_SPEED_REQ, req);
 	}
 	public void SetBattleSpeedAck(float Speed)
 	{

@@ -144,12 +144,12 @@ public class Behavior_ChallengeQuestComplete : EventTriggerItem_Behavior
 	{
 		PROTOCOL.GAME.GS_MISSION_SET_REQ _Req = new PROTOCOL.GAME.GS_MISSION_SET_REQ();
 		_Req.i32MissionUnique = nMissonUnique;
-		PROTOCOL.SendPacket.GetInstance().SendObject((PROTOCOL.GAME.ID.eGAME_PACKET_ID)GAME.eGAME_PACKET.MISSION_SET_REQ, _Req);	
+		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_MISSION_SET_REQ, _Req);	
 	}
 			
 	void OnShowHelpDlg(GAME.eHELP_LIST helpInfo)
 	{
-		GameHelpList_Dlg pDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.HELPLIST_DLG) as GameHelpList_Dlg;
+		GameHelpList_Dlg pDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.GAMEHELP_LIST_DLG) as GameHelpList_Dlg;
 		if (pDlg != null)
 		{
 			pDlg.SetViewType(helpInfo.ToString() );

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UF_Tool;
 
 // 블렌딩 데이터
 [System.Serializable]

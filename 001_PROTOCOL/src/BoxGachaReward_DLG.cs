@@ -78,9 +78,9 @@ public class BoxGachaReward_DLG : UnityForms.Form
 	/// </summary>
 	public override void Update()
 	{
-        if (NrTSingleton<UnityForms.FormsManager>.Instance.IsShow(G_ID.ITEMCASH_DLG))
+        if (NrTSingleton<UnityForms.FormsManager>.Instance.IsShow(G_ID.ITEMMALL_DLG))
         {
-            ItemMallDlg itemMallDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.ITEMCASH_DLG) as ItemMallDlg;
+            ItemMallDlg itemMallDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.ITEMMALL_DLG) as ItemMallDlg;
             SetLocation(GetLocationX(), GetLocationY(), (itemMallDlg.GetLocationZ() - 15.0f));
         }
 
@@ -176,7 +176,7 @@ public class BoxGachaReward_DLG : UnityForms.Form
 			m_IT_Itemicon.GetSize());
 	}
 
-	private void OnRewardEffect(string effectKey, UnityForms.IUIObject control, GameObject effect, object param)
+	private void OnRewardEffect(string effectKey, IUIObject control, GameObject effect, object param)
 	{
 		// The effect can finish loading after the root has been destroyed. In that case it is
 		// ignored, and the dialog stays in NONE.
@@ -222,7 +222,7 @@ public class BoxGachaReward_DLG : UnityForms.Form
 		m_i64WinBoxGachaEffectTime = PublicMethod.GetCurTime();
 	}
 
-	private void OnRewardItemEffect(string effectKey, UnityForms.IUIObject control, GameObject effect, object param)
+	private void OnRewardItemEffect(string effectKey, IUIObject control, GameObject effect, object param)
 	{
 		GameObject goEffect = null;
 		goEffect = effect.transform.GetChild(0).gameObject;
@@ -304,7 +304,7 @@ public class BoxGachaReward_DLG : UnityForms.Form
 	/// ////////
 	// Function
 	/// ////////
-	private void OnClickGachaBG(UnityForms.IUIObject obj)
+	private void OnClickGachaBG(IUIObject obj)
 	{
 		Close();
 	}

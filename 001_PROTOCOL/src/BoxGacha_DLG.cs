@@ -34,7 +34,7 @@ public class BoxGacha_DLG : UnityForms.Form
     private long m_UpdateTime;
 
 
-    private Dictionary<byte, List<BOXGACHAREWARD_INFO>> m_DicBoxGachaInfo = new Dictionary<byte, List<BOXGACHAREWARD_INFO>>();
+    private Dictionary<byte, List<BoxGachaRewardInfo>> m_DicBoxGachaInfo = new Dictionary<byte, List<BoxGachaRewardInfo>>();
     private List<BOXGACHAWIN_INFO> m_LtBoxGachaWinList = new List<BOXGACHAWIN_INFO>();
 
     private UnityForms.Label m_LB_todaycount;
@@ -226,7 +226,7 @@ public class BoxGacha_DLG : UnityForms.Form
 
         m_LB_Count.SetText(strValue);
 
-        BOXGACHAREWARD_INFO jp = GetBoxGachaJackpotRewardInfo(m_NowBoxGachaInfo.i8BoxGachaIndex);
+        BoxGachaRewardInfo jp = GetBoxGachaJackpotRewardInfo(m_NowBoxGachaInfo.i8BoxGachaIndex);
         NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strValue
                                                                 ,NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("2544")
                                                                 ,"itemname",NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(jp.i32RewardItemUnique)
@@ -281,7 +281,7 @@ public class BoxGacha_DLG : UnityForms.Form
                 break;
             
 
-            BOXGACHAREWARD_INFO wn = GetBoxGachaRewawrdInfo(m_NowBoxGachaInfo.i8BoxGachaIndex,bwi.i8RewardIndex);
+            BoxGachaRewardInfo wn = GetBoxGachaRewawrdInfo(m_NowBoxGachaInfo.i8BoxGachaIndex,bwi.i8RewardIndex);
             // A winner whose reward index is not in the current box's list is skipped and not
             // counted.
             if (null == wn)
@@ -500,13 +500,13 @@ public class BoxGacha_DLG : UnityForms.Form
     private void OnClickDetail(IUIObject obj)
     {
         m_NLB_DetailList.Clear();
-      	List<BOXGACHAREWARD_INFO> item = m_DicBoxGachaInfo[m_NowBoxGachaInfo.i8BoxGachaIndex];
+      	List<BoxGachaRewardInfo> item = m_DicBoxGachaInfo[m_NowBoxGachaInfo.i8BoxGachaIndex];
 		if (null == item)
         {
 			return;
         }
 
-		foreach (BOXGACHAREWARD_INFO rewardInfo in item)
+		foreach (BoxGachaRewardInfo rewardInfo in item)
 		{
          	UnityForms.NewListItem kNewListItem = new UnityForms.NewListItem(m_NLB_DetailList.ColumnNum, true);
 
@@ -526,17 +526,17 @@ public class BoxGacha_DLG : UnityForms.Form
             string strItemName = string.Empty;
             NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strItemName ,NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("7503")
                                                                     ,"itemname",strValue
-                                                                    ,"count",rewardInfo.i32RewardCount);
+                                                                    ,"count",rewardInfo.i32GachaCount);
 
             kNewListItem.SetListItemData(4, strItemName, true, SpriteText.Font_Effect.NONE);
 
 
-            // Both markers are cleared first, then exactly one is turned on from bIsJackopt.
+            // Both markers are cleared first, then exactly one is turned on from bIsJackpot.
             kNewListItem.SetListItemData(1, false);
             kNewListItem.SetListItemData(2, false);
 
 
-            if (true == rewardInfo.bIsJackopt)
+            if (true == rewardInfo.bIsJackpot)
             {
                 kNewListItem.SetListItemData(1, true);
             }
@@ -563,14 +563,14 @@ public class BoxGacha_DLG : UnityForms.Form
     /// Returns the first reward flagged as jackpot that has a positive item unique, or null when
     /// there is none.
     /// </summary>
-    private BOXGACHAREWARD_INFO  GetBoxGachaJackpotRewardInfo(byte GachaIndex)
+    private BoxGachaRewardInfo  GetBoxGachaJackpotRewardInfo(byte GachaIndex)
     {
-        foreach (BOXGACHAREWARD_INFO rewardInfo in m_DicBoxGachaInfo[GachaIndex])
+        foreach (BoxGachaRewardInfo rewardInfo in m_DicBoxGachaInfo[GachaIndex])
         {
             if (0 >= rewardInfo.i32RewardItemUnique)
                 continue;
 
-            if (true == rewardInfo.bIsJackopt)
+            if (true == rewardInfo.bIsJackpot)
                 return rewardInfo;
         }
 
@@ -581,7 +581,7 @@ public class BoxGacha_DLG : UnityForms.Form
     /// Looks up a reward by box and reward index. It returns null for a missing table, a missing
     /// box or an unmatched index, and skips null entries.
     /// </summary>
-    private BOXGACHAREWARD_INFO GetBoxGachaRewawrdInfo(byte GachaIdex,byte RewardIndex)
+    private BoxGachaRewardInfo GetBoxGachaRewawrdInfo(byte GachaIdex,byte RewardIndex)
     {
         if (null == m_DicBoxGachaInfo)
             return null;
@@ -594,7 +594,7 @@ public class BoxGacha_DLG : UnityForms.Form
 
         for (int i = 0; i < m_DicBoxGachaInfo[GachaIdex].Count; ++i)
         {
-            BOXGACHAREWARD_INFO rewardInfo = m_DicBoxGachaInfo[GachaIdex][i];
+            BoxGachaRewardInfo rewardInfo = m_DicBoxGachaInfo[GachaIdex][i];
 
             if (null == rewardInfo)
                 continue;
@@ -607,7 +607,7 @@ public class BoxGacha_DLG : UnityForms.Form
 
     }
 
-    private void OnJackpotItemEffect(string effectKey, UnityForms.IUIObject control, GameObject effect, object param)
+    private void OnJackpotItemEffect(string effectKey, IUIObject control, GameObject effect, object param)
     {
         // Keeps the loaded effect under the holder created in SetGachaData.
         effect.transform.parent = this.m_GOJackpotItemEffect.transform;

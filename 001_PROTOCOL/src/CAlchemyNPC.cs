@@ -63,7 +63,7 @@ public class CAlchemyNPC : CNpcUI
 				info.i8ElementType = 4;
 				info.i32CharKind = 0;
 
-				PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.CG_SOLGUIDE_INFO_REQ, info);
+				PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_SOLGUIDE_INFO_REQ, info);
 			}
 		}
 	}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityForms;
 
 public class CDivorceSystem
 {
@@ -13,6 +14,11 @@ public class CDivorceSystem
 		eDivorceRequestResult_Success,
 		eDivorceRequestResult_TypeFailed,
 		eDivorceRequestResult_SoulJemFailed,
+	}
+	public enum eDivorceResult
+	{
+		eDivorceResult_Success,
+		eDivorceResult_AlreadyFullBelong,
 	}
 
     public CDivorceSystem()
@@ -37,7 +43,7 @@ public class CDivorceSystem
 
 			NrTSingleton<CTextParser>.Instance.ReplaceParam( ref sMsg, sMessage, "param1", iUseSoulJem );
 
-			pBox.SetMsg( new YesDelegate( this.OnClickRequestOK ), eType, null, null, sTitle, sMsg, (eMsgType)MsgBoxType.MBT_OKCANCLE );
+			pBox.SetMsg( new YesDelegate( this.OnClickRequestOK ), eType, null, null, sTitle, sMsg, eMsgType.MBT_OKCANCEL );
 		}
 	}
 
@@ -65,7 +71,7 @@ public class CDivorceSystem
 
 			// Despite the method name, accepting this dialog sends a forced-divorce request with
 			// no fields set.
-			pBox.SetMsg( new YesDelegate( this.OnClickHouseMateCheckOK ), null, null, null, sTitle, sMessage, (eMsgType)MsgBoxType.MBT_OKCANCLE );
+			pBox.SetMsg( new YesDelegate( this.OnClickHouseMateCheckOK ), null, null, null, sTitle, sMessage, eMsgType.MBT_OKCANCEL );
 		}
 	}
 

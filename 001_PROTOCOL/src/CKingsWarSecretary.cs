@@ -27,7 +27,7 @@ public class CKingsWarSecretary : CNpcUI
 		ownerForm.Clear();
 		ownerForm.Close();
 
-		Kingswar_Control_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.KINGSWAR_CONTROL_DLG) as Kingswar_Control_DLG;
+		Kingswar_Control_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.KINGSWAR_CONTROL) as Kingswar_Control_DLG;
 		dlg.Show();
 
 		base.OpenUI(nSelect);

@@ -68,7 +68,7 @@ public class CNPCDungeon : CNpcUI
 			PROTOCOL.GAME.GS_EVENTDUNGEON_REQUEST_REQ kPacket = new PROTOCOL.GAME.GS_EVENTDUNGEON_REQUEST_REQ();
 			kPacket.i8Index = bySelect;
 			kPacket.i32CharKind = m_i32CharKind;
-			PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GU_EVENTDUNGEON_REQUEST_REQ, kPacket);
+			PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_EVENTDUNGEON_REQUEST_REQ, kPacket);
 
 			// The wait dialog is shown after the request is sent.
 			Wait_Dlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.WAIT_DLG) as Wait_Dlg;

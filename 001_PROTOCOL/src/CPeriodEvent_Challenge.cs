@@ -195,7 +195,7 @@ public class CPeriodEvent_Challenge : CPeriodEvent
                                     evendlg.Close();
                                 }
 
-                                NewEventMain_DLG evendlg_NEW = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PERIOD_MAIN_DLG) as NewEventMain_DLG;
+                                NewEventMain_DLG evendlg_NEW = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWEVENT_MAIN_DLG) as NewEventMain_DLG;
                                 if (evendlg_NEW != null)
                                 {
                                     evendlg_NEW.Close();
@@ -203,7 +203,7 @@ public class CPeriodEvent_Challenge : CPeriodEvent
 
                                 int BabelLimmitLv = COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.DIRECTION_TOOL_BABEL);
 
-                                if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.BABELTOWERMAIN_DLG))
+                                if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.BABELTOWER_MAIN_DLG))
                                 {
                                     // Below the direction-tool level, the guided direction is
                                     // shown instead of the Babel window.
@@ -225,7 +225,7 @@ public class CPeriodEvent_Challenge : CPeriodEvent
                                 {
                                     // If the tower main dialog is already showing, it is closed
                                     // instead of opened.
-                                    NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.BABELTOWERMAIN_DLG);
+                                    NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.BABELTOWER_MAIN_DLG);
                                 }
                             }
                         }
@@ -367,7 +367,7 @@ public class CPeriodEvent_Challenge : CPeriodEvent
         // Reached only when a destination was handled; chat event and period main windows are
         // closed afterward.
         NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.CHAT_EVENT_DLG);
-        NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.PERIOD_MAIN_DLG);
+        NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.NEWEVENT_MAIN_DLG);
     }
 
     /// <summary>

@@ -23,6 +23,19 @@ public class CProposeSystem
 		eProposeRequestResult_ReceiverLevelFailed	= 14,
 		eProposeRequestResult_Max
 	}
+	public enum eProposeResult
+	{
+		eProposeResult_Success,
+		eProposeResult_ReciveFull,
+		eProposeResult_OneSelfNotCommit,
+		eProposeResult_FirstOneNotCommit,
+		eProposeResult_AfterOneNotProposeConfirm,
+		eProposeResult_AlreadyWeddingComplete,
+		eProposeResult_OneMarriageFull,
+		eProposeResult_AllowLevelError,
+		eProposeResult_AllowLevelErrorLittle,
+		eProposeResult_AlreadyCoupling,
+	}
 	public enum eProposeRoomDeleteResult
 	{
 		eProposeRoomDeleteResult_Success,
@@ -38,6 +51,10 @@ public class CProposeSystem
 		eProposeRoomDeleteType_Reject,
 		eProposeRoomDeleteType_AutoReject,
 		eProposeRoomDeleteType_Timeout,
+		eProposeRoomDeleteType_Cancel,
+		eProposeRoomDeleteType_CommitReject,
+		eProposeRoomDeleteType_Sender_AutoReject,
+		eProposeRoomDeleteType_CommitLimitTimeOver,
 		eProposeRoomDeleteType_Max,
 	}
 	

@@ -1,4 +1,3 @@
-using PacketStructs;
 
 public class CSelQuestInfo
 {

@@ -49,7 +49,7 @@ public class CSpecialEvent : CNpcUI
         kPacket.i32CharUnique = ownerForm.NPCCharUnique;
         // The chosen slot index (0 to 2 from this menu) is sent as the selection number.
         kPacket.i32SelectNum = nSelect;
-        PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GU_TREASUREBOX_CLICK_REQ, kPacket);
+        PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_TREASUREBOX_CLICK_REQ, kPacket);
 
         base.OpenUI(nSelect);
     }

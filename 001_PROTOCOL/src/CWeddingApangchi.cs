@@ -47,7 +47,7 @@ public class CWeddingApangchi : CNpcUI
 			if (CWeddingSystem.Instance.IsMarried())
 			{
 				//이미 결혼 함
-				WeddingMarriedMainDLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.DLG_WEDDING_MARRIED_MAIN) as WeddingMarriedMainDLG;
+				WeddingMarriedMainDLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.WEDDING_MARRIED_MAIN_DLG) as WeddingMarriedMainDLG;
 
 				if (null != dlg)
 					dlg.Show();

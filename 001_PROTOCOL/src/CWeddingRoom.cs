@@ -3,7 +3,6 @@ using System.Text;
 using UnityEngine;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using PROTOCOL.LOBBY;
 using Teldetec.Framework.Stage;
 
 public class CWeddingRoom
@@ -16,6 +15,12 @@ public class CWeddingRoom
 		eWeddingRoomEnterResult_AlreayEnter,
 
 		eWeddingRoomEnterResult_Max,
+	}
+
+	public enum eWeddingRoomResult
+	{
+		eWeddingRoomResult_Success,
+		eWeddingRoomResult_HostRoomMove,
 	}
 
 	public enum eWeddingRoomState

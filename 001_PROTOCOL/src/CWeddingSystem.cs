@@ -26,6 +26,12 @@ public class CWeddingSystem : MonoBehaviour
 		eWeddingAttendanceResult_AlreadyGet,					// 이미 오늘 받음 //
 	}
 
+	public enum eAttendanceRewardResult
+	{
+		eAttendanceRewardResult_Success,
+		eAttendanceRewardResult_AlreadyReceive,
+	}
+
 	static GameObject		SYSTEM_ROOT;
 	static string			GAMEOBJECT_NAME = "WeddingSystem";
 	static CWeddingSystem	Inst;

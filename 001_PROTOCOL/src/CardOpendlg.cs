@@ -1,4 +1,3 @@
-using Shared.Regulation;
 using System;
 using UnityEngine;
 using UnityForms;
@@ -324,7 +323,7 @@ public class CardOpendlg : Form
 
             // The skip dialog's depth is set both as location Z and m_posZ at -700 so it sits
             // above the effect.
-            SkipButtonDlg aniStopDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SKIP_BTN_DLG) as SkipButtonDlg;
+            SkipButtonDlg aniStopDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SKIPBUTTON_DLG) as SkipButtonDlg;
             if (null != aniStopDlg)
             {
                 aniStopDlg.m_onClickEvent = OnClickMainAniStop;
@@ -371,7 +370,7 @@ public class CardOpendlg : Form
                     NrTSingleton<NkClientLogic>.Instance.SetEditorShaderConvert(ref m_CardOpenSpecial_Main);
                 }
 
-                SkipButtonDlg aniStopDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SKIP_BTN_DLG) as SkipButtonDlg;
+                SkipButtonDlg aniStopDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SKIPBUTTON_DLG) as SkipButtonDlg;
                 if (null != aniStopDlg)
                 {
                     aniStopDlg.m_onClickEvent = OnClickMainAniStop;
@@ -709,7 +708,7 @@ public class CardOpendlg : Form
                     // Runs when the main animation ends, either naturally or when it is stopped by
                     // the skip button through OnClickMainAniStop.
                     if (an.isPlaying == false) {
-                        NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.SKIP_BTN_DLG);
+                        NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.SKIPBUTTON_DLG);
 
                         m_dtGachaBack.SetTextureFromBundle("ui/soldier/background");
                         m_dtGachaBack.Visible = true;
@@ -726,7 +725,7 @@ public class CardOpendlg : Form
                         else {
                             // The special myth recruit hands off to the success dialog with a
                             // count of 1 instead of laying out cards here.
-                            SolRecruitSuccessDlg newDlg = (SolRecruitSuccessDlg)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLRECRUITSUCCESS_DLG);
+                            SolRecruitSuccessDlg newDlg = (SolRecruitSuccessDlg)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLRECRUIT_SUCCESS_DLG);
                             if (newDlg != null) {
                                 newDlg.StartSoldierGetBundle((int)GAME.eSolRecruitType.SRT_MYTH_RECRUIT_ELEVEN, 1);
                                 newDlg.SetImage(m_solinfo);
@@ -1461,7 +1460,7 @@ public class CardOpendlg : Form
 
     public void OnClickItemBuy(IUIObject obj)
     {
-        SpecialRecruitDlg recruitDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SPECIALRECRUIT_DLG) as SpecialRecruitDlg;
+        SpecialRecruitDlg recruitDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.INITHIRE_DLG) as SpecialRecruitDlg;
         if (recruitDlg != null)
         {
             if(eRecruitType == GAME.eSolRecruitType.SRT_LEGENDSOCIETY)
@@ -1572,13 +1571,13 @@ public class CardOpendlg : Form
             MonoBehaviour.Destroy(m_CardOpen_Loop);
         }
 
-		SolRecruitSuccessDlg solRecruitDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLRECRUITSUCCESS_DLG) as SolRecruitSuccessDlg;
+		SolRecruitSuccessDlg solRecruitDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLRECRUIT_SUCCESS_DLG) as SolRecruitSuccessDlg;
 		// The recruit-success dialog is closed together with this one only for eleven-card
 		// batches.
 		if (solRecruitDlg != null && m_iSolCount == 11)
         {
 			solRecruitDlg.bCloseCardOpenDlg = true;
-            NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.SOLRECRUITSUCCESS_DLG);
+            NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.SOLRECRUIT_SUCCESS_DLG);
         }
 
         TsAudio.RestoreMuteAllAudio ();

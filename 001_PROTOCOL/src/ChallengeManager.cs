@@ -274,6 +274,19 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 		// Challenge
 		CHALLENGE_GUIDE = 10,
 
+		// Short names the packet handlers use, same values.
+		NONE = CHALLENGE_NONE,
+		RECOMMAND = CHALLENGE_RECOMMEND,
+		DAILY = CHALLENGE_DAILY,
+		WEEKLY = CHALLENGE_WEEKLY,
+		MONTHLY = CHALLENGE_MONTHLY,
+		CONTINUE = CHALLENGE_CONTINUE,
+		EVENT = CHALLENGE_EVENT,
+		GOOGLE_ACHIVEMENT = CHALLENGE_GOOGLE,
+		POPUP_PERIOD = CHALLENGE_POPUP_PERIOD,
+		POPUP_DAILY = CHALLENGE_POPUP_DAILY,
+		GUIDE = CHALLENGE_GUIDE,
+
 		/// <summary>
 		/// One past the last real type.
 		/// </summary>
@@ -645,16 +658,16 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 			
 			// Acts as a toggle: it requests the rank data when the dialog is closed and closes the
 			// dialog when it is open.
-			if ( NrTSingleton<FormsManager>.Instance.IsShow(G_ID.INFIBATTLE_RANK_DLG) == false )
+			if ( NrTSingleton<FormsManager>.Instance.IsShow(G_ID.INFIBATTLERANK_DLG) == false )
 			{
 				PROTOCOL.GAME.GS_INFIBATTLE_RANK_GET_REQ sendpacket = new PROTOCOL.GAME.GS_INFIBATTLE_RANK_GET_REQ();
 				sendpacket.i64PersonID = charInfo.m_PersonID;
 
-				SendPacket.GetInstance().SendObject( (int)PROTOCOL.GAME.ID.eGAME_PACKET_ID.GAME_INFIBATTLE_RANK_REQ, sendpacket );
+				SendPacket.GetInstance().SendObject( (int)PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_INFIBATTLE_RANK_GET_REQ, sendpacket );
 			}
 			else
 			{
-				NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.INFIBATTLE_RANK_DLG);
+				NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.INFIBATTLERANK_DLG);
 			}
 		}
 		else if ( OpenUiTemp == GAME.eChallenge_OpenUi.Bounty.ToString() )
@@ -686,9 +699,9 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 			}
 			else
 			{
-				if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.NEWBOUNTY_MAIN_DLG))
+				if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.NEWBOUNTY_DLG))
 				{
-					NewBountyMain bounty = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWBOUNTY_MAIN_DLG) as NewBountyMain;
+					NewBountyMain bounty = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWBOUNTY_DLG) as NewBountyMain;
 					if (bounty != null)
 					{
 						bounty.RequestBountyInfo();
@@ -720,7 +733,7 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 				return;
 			}
 
-			if ( NrTSingleton<FormsManager>.Instance.IsShow(G_ID.BABELTOWERMAIN_DLG) == false )
+			if ( NrTSingleton<FormsManager>.Instance.IsShow(G_ID.BABELTOWER_MAIN_DLG) == false )
 			{
 				int nBabelCheckLevel = COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.BABEL_SHOP_ENTER_LEVEL);
 				// A second, separate threshold decides between the direction guide and the Babel
@@ -738,7 +751,7 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 			}
 			else
 			{
-				NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.BABELTOWERMAIN_DLG);
+				NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.BABELTOWER_MAIN_DLG);
 			}
 		}
 		else if ( OpenUiTemp == GAME.eChallenge_OpenUi.Mythraid.ToString() )
@@ -821,10 +834,10 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 		}
 		else if ( OpenUiTemp == GAME.eChallenge_OpenUi.Reforge.ToString() )
 		{
-			if ( NrTSingleton<FormsManager>.Instance.IsShow(G_ID.REFORGEMAIN_DLG) == false )
+			if ( NrTSingleton<FormsManager>.Instance.IsShow(G_ID.REFORGE_MAIN_DLG) == false )
 			{
 				NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.REFORGESELECT_DLG);
-				ReforgeMainDlg reforgeDlg = (ReforgeMainDlg)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.REFORGEMAIN_DLG);
+				ReforgeMainDlg reforgeDlg = (ReforgeMainDlg)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.REFORGE_MAIN_DLG);
 				reforgeDlg.Show();
 			}
 		}
@@ -851,7 +864,7 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 		else if ( OpenUiTemp == GAME.eChallenge_OpenUi.TicketShop.ToString() )
 		{
 			PROTOCOL.GAME.GS_TICKET_SELL_INFO_REQ sendPacket = new PROTOCOL.GAME.GS_TICKET_SELL_INFO_REQ();
-			SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.GAME_TICKET_SELL_INFO_REQ, sendPacket );
+			SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_TICKET_SELL_INFO_REQ, sendPacket );
 		}
 		else if ( OpenUiTemp == GAME.eChallenge_OpenUi.Playguide.ToString() )
 		{
@@ -872,7 +885,7 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 			}
 
 			PROTOCOL.GAME.GS_CHARACTER_DAILYDUNGEON_GET_REQ sendPacket = new PROTOCOL.GAME.GS_CHARACTER_DAILYDUNGEON_GET_REQ();
-			SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.GAME_CHARACTER_DAILYDUNGEON_GET_REQ, sendPacket );
+			SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_CHARACTER_DAILYDUNGEON_GET_REQ, sendPacket );
 		}
 		else if ( OpenUiTemp == GAME.eChallenge_OpenUi.NewExploration.ToString() )
 		{
@@ -899,7 +912,7 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 		}
 		else if ( OpenUiTemp == GAME.eChallenge_OpenUi.Re_Invitemember.ToString() )
 		{
-			Inventory_Dlg_ChallengeQuest pForm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.INVENTORY_CHALLENGEQUEST_DLG) as Inventory_Dlg_ChallengeQuest;
+			Inventory_Dlg_ChallengeQuest pForm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_DLG) as Inventory_Dlg_ChallengeQuest;
 			if(pForm != null)
 			{
 				pForm.ChallengeQuestUnique = unique;
@@ -944,7 +957,7 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 		}
 		else if ( OpenUiTemp == GAME.eChallenge_OpenUi.CostumeGuide.ToString() )
 		{
-			CostumeGuide_Dlg_ChallengeQuest pForm = (CostumeGuide_Dlg_ChallengeQuest)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.COSTUMEGUIDE_CHALLENGEQUEST_DLG);
+			CostumeGuide_Dlg_ChallengeQuest pForm = (CostumeGuide_Dlg_ChallengeQuest)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.CHALLENGEQUEST_COSTUMEGUIDE_DLG);
 			if( pForm != null )
 				pForm.InitDummyUI();
 		}
@@ -962,7 +975,7 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 			PROTOCOL.GAME.GS_ARENA_RANK_GET_REQ sendpacket = new PROTOCOL.GAME.GS_ARENA_RANK_GET_REQ();
 			sendpacket.i64PersonID = 0;
 
-			SendPacket.GetInstance().SendObject( (int)PROTOCOL.GAME.ID.eGAME_PACKET_ID.GAME_ARENA_RANK_REQ, sendpacket );
+			SendPacket.GetInstance().SendObject( (int)PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_ARENA_RANK_GET_REQ, sendpacket );
 		}
 		else if ( OpenUiTemp == GAME.eChallenge_OpenUi.Guild.ToString()	 ) //길드가입 가입
 		{
@@ -1008,7 +1021,7 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 				return;
 			}
 
-			BabelTowerMainDlg pForm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BABELTOWERMAIN_DLG) as BabelTowerMainDlg;
+			BabelTowerMainDlg pForm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BABELTOWER_MAIN_DLG) as BabelTowerMainDlg;
 			if( pForm != null ) pForm.Show();
 		}
 		else if ( OpenUiTemp == GAME.eChallenge_OpenUi.DirectionBabelTower2.ToString() )
@@ -1051,7 +1064,7 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 			PROTOCOL.GAME.GS_SOLGUIDE_INFO_REQ sendPacket = new PROTOCOL.GAME.GS_SOLGUIDE_INFO_REQ();
 			sendPacket.i8ElementType = 1;
 			sendPacket.i32CharKind = 1053;
-			SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.GAME_SOLGUIDE_INFO_REQ, sendPacket );
+			SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_SOLGUIDE_INFO_REQ, sendPacket );
 
 			NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.CHALLENGE_RENEWAL_DLG);
 		}
@@ -1069,7 +1082,7 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 		}
 		else if ( OpenUiTemp == GAME.eChallenge_OpenUi.Myth_evolution_1.ToString() )
 		{
-			Myth_Evolution_Main_DLG_ChallengeQuest pForm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MYTH_EVOLUTION_MAIN_DLG) as Myth_Evolution_Main_DLG_ChallengeQuest;
+			Myth_Evolution_Main_DLG_ChallengeQuest pForm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MYTH_EVOLUTION_MAIN_CHALLENGEQUEST_DLG) as Myth_Evolution_Main_DLG_ChallengeQuest;
 			if(pForm != null)
 			{
 				pForm.ChallengeQuestUnique = unique;
@@ -1105,7 +1118,7 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 
 			PROTOCOL.GAME.GS_NEWCOLOSSEUM_INFO_REQ sendpacket = new PROTOCOL.GAME.GS_NEWCOLOSSEUM_INFO_REQ();
 
-			SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.GAME_NEWCOLOSSEUM_INFO_REQ, sendpacket );
+			SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_NEWCOLOSSEUM_INFO_REQ, sendpacket );
 		}
 
 		// Reached only by branches that do not return early. A refused level or limit check
@@ -1186,7 +1199,7 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 			if(NrTSingleton<FormsManager>.Instance.IsShow( G_ID.TICKET_SELL_DLG ) == false)
 			{
 				PROTOCOL.GAME.GS_TICKET_SELL_INFO_REQ sendPacket = new PROTOCOL.GAME.GS_TICKET_SELL_INFO_REQ();
-				SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.GAME_TICKET_SELL_INFO_REQ, sendPacket );
+				SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_TICKET_SELL_INFO_REQ, sendPacket );
 			}
 			NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.CHALLENGE_RENEWAL_DLG);
 		}

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityForms;
-using CHAR_FLY;
 
 public class CharFlyDlg : Form
 {

@@ -184,7 +184,7 @@ public class CharFlyExpUPDlg : Form
 
 		GS_FLY_EXP_UP_REQ cInfo		= new GS_FLY_EXP_UP_REQ();
 		cInfo.i32ExpUpCount			= m_itemUseCount;
-		SendPacket.GetInstance().SendObject( ID.eGAME_PACKET_ID.GS_FLY_EXP_UP_REQ, cInfo );
+		SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_FLY_EXP_UP_REQ, cInfo );
 
 		// The effect loads asynchronously once the request is sent. The dialog stays open until
 		// OnEffectLoad runs, and it closes only if the effect bundle loaded and CharFlyDlg is

@@ -177,7 +177,7 @@ public class ChatRenewal_DLG : Form
 		base.Show();
 		NrTSingleton<WhisperManager>.Instance.Set_AllMiniWhispers();
 		this.Set_Init();
-		LobbyMain_DLG lobbyMain_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.LOBBY_MAIN_DLG) as LobbyMain_DLG;
+		LobbyMain_DLG lobbyMain_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.LOBBY_DLG) as LobbyMain_DLG;
 		if (null != lobbyMain_DLG)
 		{
 			lobbyMain_DLG.Update_ChatNotice(false);
@@ -604,7 +604,7 @@ public class ChatRenewal_DLG : Form
 		{
 			return;
 		}
-		EmoticonDlg emoticonDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.CHAT_EMOTICON) as EmoticonDlg;
+		EmoticonDlg emoticonDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.EMOTICON_DLG) as EmoticonDlg;
 		if (emoticonDlg != null)
 		{
 			// Depth offsets keep the popups in front of this window, 8 for the emoticons and 16
@@ -727,7 +727,7 @@ public class ChatRenewal_DLG : Form
 		}
 		PROTOCOL.GAME.GS_CHATCHANNEL_CHANGE_REQ gS_CHATCHANNEL_CHANGE_REQ = new PROTOCOL.GAME.GS_CHATCHANNEL_CHANGE_REQ();
 		gS_CHATCHANNEL_CHANGE_REQ.i32Change_ChatChannel = i32Change_ChatChannel;
-		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.CS_CHATCHANNEL_CHANGE_REQ, gS_CHATCHANNEL_CHANGE_REQ);
+		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_CHATCHANNEL_CHANGE_REQ, gS_CHATCHANNEL_CHANGE_REQ);
 	}
 	private void On_Input_CancelChannel(InputNumberDlg a_cForm, object a_oObject)
 	{

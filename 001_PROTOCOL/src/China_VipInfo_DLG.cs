@@ -523,7 +523,7 @@ public class China_VipInfo_DLG : Form
 		{
 			return;
 		}
-		ItemTooltipDlg itemTooltipDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEMTOOLTIP_DLG) as ItemTooltipDlg;
+		ItemTooltipDlg itemTooltipDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_TOOLTIP_DLG) as ItemTooltipDlg;
 		if (itemTooltipDlg != null)
 		{
 			itemTooltipDlg.Set_Tooltip((G_ID)base.WindowID, num);

@@ -146,7 +146,7 @@ public class ContentsLimitManager : NrTSingleton<ContentsLimitManager>
 		{
 			myCharInfoDlg.SetCurrentNoticeUpdate();
 		}
-		LobbyMain_DLG lobbyMain_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.LOBBYMAIN_DLG) as LobbyMain_DLG;
+		LobbyMain_DLG lobbyMain_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.LOBBY_DLG) as LobbyMain_DLG;
 		if (lobbyMain_DLG != null)
 		{
 			lobbyMain_DLG.Set_LimitInit();

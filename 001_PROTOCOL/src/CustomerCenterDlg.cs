@@ -311,7 +311,7 @@ public class CustomerCenterDlg : Form
 		}
 
 		GS_INQUIRE_ANSWER_COUNT_REQ req = new GS_INQUIRE_ANSWER_COUNT_REQ();
-		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.INQUIRE_ANSWER_COUNT_REQ, req);
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_INQUIRE_ANSWER_COUNT_REQ, req);
 	}
 
 	void ShowFAQ()

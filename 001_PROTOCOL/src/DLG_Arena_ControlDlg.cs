@@ -48,7 +48,7 @@ public class Battle_Arena_ControlDlg : Form
 	{
 		Form f = this;
 		base.ShowSceneType = FormsManager.FORM_TYPE_MAIN;
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll (ref f, UIFILE.DLG_ARENABATTLE_CONTROL, G_ID.ARENA_BATTLE_CONTROL_DLG, false);
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll (ref f, "Battle/DLG_ArenaBattle_Control", G_ID.ARENA_BATTLE_CONTROL_DLG, false);
 	}
 	
 	public override void SetComponent ()
@@ -361,11 +361,11 @@ public class Battle_Arena_ControlDlg : Form
 		const int nEffectSize = 5;
 		const int nAlphaCount = 2;
 		UnityEngine.Transform[] aryTransEffect = new UnityEngine.Transform[nEffectSize];
-		aryTransEffect[0] = Teldetec.Framework.Util.NkUtil.GetChild(_Effect.transform, "fx_ring");
-		aryTransEffect[1] = Teldetec.Framework.Util.NkUtil.GetChild(_Effect.transform, "fx_ring_01");
-		aryTransEffect[2] = Teldetec.Framework.Util.NkUtil.GetChild(_Effect.transform, "fx_ring_02");
-		aryTransEffect[3] = Teldetec.Framework.Util.NkUtil.GetChild(_Effect.transform, "fx_fire_01");
-		aryTransEffect[4] = Teldetec.Framework.Util.NkUtil.GetChild(_Effect.transform, "fx_fire_02");
+		aryTransEffect[0] = NkUtil.GetChild(_Effect.transform, "fx_ring");
+		aryTransEffect[1] = NkUtil.GetChild(_Effect.transform, "fx_ring_01");
+		aryTransEffect[2] = NkUtil.GetChild(_Effect.transform, "fx_ring_02");
+		aryTransEffect[3] = NkUtil.GetChild(_Effect.transform, "fx_fire_01");
+		aryTransEffect[4] = NkUtil.GetChild(_Effect.transform, "fx_fire_02");
 		UnityEngine.Color[] aryColor = new UnityEngine.Color[nEffectSize];
 		aryColor[0] = new UnityEngine.Color(0.9764706f, 0.7843137f, 0.2980392f, 1.0f);
 		aryColor[1] = new UnityEngine.Color(0.7294118f, 0.5058824f, 0.1490196f, 0.2156862f);
@@ -396,7 +396,7 @@ public class Battle_Arena_ControlDlg : Form
 	void RequestDemiGodPointAll()
 	{
 		PROTOCOL.GAME.GS_DEMIGOD_POINT_REQ kReq = new PROTOCOL.GAME.GS_DEMIGOD_POINT_REQ();
-		PROTOCOL.SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.PS_GS_DEMIGOD_POINT_REQ, kReq);
+		PROTOCOL.SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_DEMIGOD_POINT_REQ, kReq);
 	}
 
 	/// <summary>

@@ -462,7 +462,7 @@ public class DemigodAlchemy_DLG : Form
 		// Returns to the NPC conversation only when the alchemy-select path does not apply.
 		if(NrTSingleton<ContentsLimitManager>.Instance.IsAlchemySelect() == false)
 		{
-			NpcTalkUI_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPCTALK_DLG) as NpcTalkUI_DLG;
+			NpcTalkUI_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPC_TALK_DLG) as NpcTalkUI_DLG;
 			dlg.SetNpcID(base.p_nCharKind, 0);
 			dlg.Show();
 		}
@@ -484,7 +484,7 @@ public class DemigodAlchemy_DLG : Form
 		if(kSkillInfo == null)
 			return;
 
-		SolDetail_Skill_Dlg kSolSkill = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOL_DETAIL_SKILL) as SolDetail_Skill_Dlg;
+		SolDetail_Skill_Dlg kSolSkill = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLDETAIL_SKILL_DLG) as SolDetail_Skill_Dlg;
 		if (kSolSkill != null)
 		{		
 			kSolSkill.SetSkillData(kSkillInfo.m_nSkillUnique, kSkillInfo.m_nSkillUnique, kSkillInfo.IsMythSkillType(), false, 1);
@@ -501,7 +501,7 @@ public class DemigodAlchemy_DLG : Form
 
 		int nIndex = (int)obj.Data;
 
-		SolMilitarySelectDlg kSolMilitarySelectDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLMILITARYSEL_DLG) as SolMilitarySelectDlg;
+		SolMilitarySelectDlg kSolMilitarySelectDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOL_MILITARY_SELECT_DLG) as SolMilitarySelectDlg;
 		if( kSolMilitarySelectDlg != null )
 		{
 			bool bIsSpecialSol = false;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using PROTOCOL;
 using GAME;
 using PROTOCOL.GAME;
-using Protocol_GAME;
 using UnityForms;
 
 /// <summary>

@@ -536,7 +536,7 @@ public class EventAttendanceDlg : Form
 		evetItem.m_nItemNum = m_ItemToolTipCount[index];
 
 		ItemTooltipDlg tooltip_dlg 
-			= NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.TOOLTIP_DLG) as ItemTooltipDlg;
+			= NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_TOOLTIP_DLG) as ItemTooltipDlg;
 
 		tooltip_dlg.Set_Tooltip((G_ID)base.WindowID, evetItem);
 	}

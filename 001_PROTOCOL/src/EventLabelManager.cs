@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GAME;
-using SERVICE_CENTER_MESSAGE;
 using UnityEngine;
 using UnityForms;
 

@@ -30,7 +30,7 @@ public class EventLabel_DLG : Form
 
         if (Teldetec.Framework.Stage.Scene.CurScene == Teldetec.Framework.Stage.Scene.Type.LOBBY )
         {
-            LobbyMain_DLG lobbyMainForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.LOBBY_MAIN_DLG) as LobbyMain_DLG;
+            LobbyMain_DLG lobbyMainForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.LOBBY_DLG) as LobbyMain_DLG;
             if (null != lobbyMainForm)
             {
                 Vector2 pos = lobbyMainForm.GetEventLabelPosition();

@@ -284,7 +284,7 @@ public class EventPopUp_Dlg : Form
 		pkBuf.i16ChallengeUnique = ChallengeData.i16ChallengeUnique;
 		pkBuf.i16ChallengeVaule = ChallengeData.i16ChallengeValue;
 		
-		SendPacket.GetInstance().SendObject((int)OPCODE.CS_CHALLENGE_RENEW_REWARD_REQ, pkBuf);
+		SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_CHALLENGE_RENEW_REWARD_REQ, pkBuf);
 		
 		ChallengeTable table = NrTSingleton<ChallengeManager>.Instance.GetChallengeTable(nData);
 		if (ChallengeData == null)
@@ -319,7 +319,7 @@ public class EventPopUp_Dlg : Form
 		pkBuf.i16ChallengeUnique		= ChallengeData.i16ChallengeUnique;
 		pkBuf.i16ChallengeVaule			= ChallengeData.i16ChallengeValue;
 		
-		SendPacket.GetInstance().SendObject((int)OPCODE.CS_CHALLENGE_RENEW_REWARD_REQ, pkBuf);
+		SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_CHALLENGE_RENEW_REWARD_REQ, pkBuf);
 		
 		ChallengeTable table = NrTSingleton<ChallengeManager>.Instance.GetChallengeTable(nData);
 		if (ChallengeData == null)

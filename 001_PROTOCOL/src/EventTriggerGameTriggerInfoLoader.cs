@@ -7,7 +7,6 @@ using System.IO;
 
 using TsBundle;
 using TsLibs;
-using TsLog;
 
 /// <summary>
 /// Loads the event-trigger table as soon as an instance is built, so the first use of Instance

@@ -497,7 +497,7 @@ public class ExchangeJewelryDlg : Form
 
     void ClickHelp(IUIObject obj)
     {
-        GameHelpList_Dlg pHelpDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.GAMEHELPLIST_DLG) as GameHelpList_Dlg;
+        GameHelpList_Dlg pHelpDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.GAMEHELP_LIST_DLG) as GameHelpList_Dlg;
         if (pHelpDlg != null)
         {
             pHelpDlg.SetViewType( eHELP_LIST.ADVANCE.ToString() );

@@ -65,7 +65,7 @@ public class ExchangeTicketDlg : ExchangeJewelryDlg
 		m_nGetItemNum = m_nSelectItemNum * ticketTable.m_nExchangeNum;
 		m_nUseTicketNum = m_nSelectItemNum * ticketTable.m_nNeedNum;
 		m_tfSellNum.Text = m_nGetItemNum.ToString();
-		NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.DLG_INPUTNUMBER);
+		NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.INPUTNUMBER_DLG);
 		Set_UserItemNum();
 	}
 

@@ -200,7 +200,7 @@ public class Facebook_InviteReward_DLG : Form
     {
         PROTOCOL.GAME.GS_FACEBOOK_INVITEREWARD_REQ pkNetSend = new PROTOCOL.GAME.GS_FACEBOOK_INVITEREWARD_REQ();
         pkNetSend.i8Type = 1;
-        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.SERVICE.GS_FACEBOOK_INVITEREWARD_REQ, pkNetSend);
+        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_FACEBOOK_INVITEREWARD_REQ, pkNetSend);
     }
 
     private void ClickInviteButton(IUIObject obj)
@@ -209,7 +209,7 @@ public class Facebook_InviteReward_DLG : Form
         // Type 0 is sent before the invite opens. ClickGetReward sends type 1 for the same
         // request.
         pkNetSend.i8Type = 0;
-        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.SERVICE.GS_FACEBOOK_INVITEREWARD_REQ, pkNetSend);
+        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_FACEBOOK_INVITEREWARD_REQ, pkNetSend);
 
         NmFacebookManager.instance.InviteUser();
     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityForms;
 using System.Collections.Generic;
 using PROTOCOL;
 using PROTOCOL.GAME;
@@ -171,7 +172,7 @@ public class GachaManager : NrTSingleton<GachaManager> {
 			// The win record is read before the reward record for a jackpot, and this order must
 			// match the packet layout.
 			BOXGACHAWIN_INFO WinInfo = kDeserializePacket.GetPacket<BOXGACHAWIN_INFO>();
-			BOXGACHAREWARD_INFO RewardInfo = kDeserializePacket.GetPacket<BOXGACHAREWARD_INFO>();
+			BoxGachaRewardInfo RewardInfo = kDeserializePacket.GetPacket<BoxGachaRewardInfo>();
 
 			// 보상 받을 수 없으니 닫는다.
 			BoxGacha_DLG boxGachaDlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.BOXGACHA_DLG ) as BoxGacha_DLG;
@@ -213,7 +214,7 @@ public class GachaManager : NrTSingleton<GachaManager> {
 		
 		for (int i = 0; i < Ack.i8RewardDataCount; i++)
 		{
-			BOXGACHAREWARD_INFO RewardInfo = kDeserializePacket.GetPacket<BOXGACHAREWARD_INFO>();
+			BoxGachaRewardInfo RewardInfo = kDeserializePacket.GetPacket<BoxGachaRewardInfo>();
 			
 			if( RewardInfo == null )
 				continue;

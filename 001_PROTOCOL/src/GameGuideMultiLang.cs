@@ -4,12 +4,6 @@ using GAME;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.WORLD;
-using PROTOCOL.LOCAL_SERVER;
-using PROTOCOL.ITEM;
-using Tutorial_Set;
-using FXAnimation;
-using StageInfo_MGR;
-using PROTOCOL.SHOP;
 using UnityForms;
 
 public class GameGuideMultiLang : GameGuideInfo {

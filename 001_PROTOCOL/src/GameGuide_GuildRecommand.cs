@@ -3,11 +3,7 @@ using UnityForms;
 using GAME;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using PROTOCOL.LOCAL_SERVER;
-using StageInfo_MGR;
-using Tutorial_Set;
 using PROTOCOL.WORLD;
-using FXAnimation;
 
 
 
@@ -47,7 +43,7 @@ public class GameGuide_GuildRecommand : GameGuideInfo
 		// 검색 요청을 한다.
 		GS_NEWGUILD_DETAILINFO_REQ pData = new GS_NEWGUILD_DETAILINFO_REQ();
 		pData.i64GuildID = m_GuildName.i64GuildID;
-		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GAME_GS_NEWGUILD_DETAILINFO_REQ, pData);
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_NEWGUILD_DETAILINFO_REQ, pData);
 		
 		// Restart the check timer only after the request has been sent.
 		InitData();

@@ -255,7 +255,7 @@ public class HeroMythskilllist_Dlg : Form
 
 		BATTLESKILL_BASE battleSkillBase = (BATTLESKILL_BASE)((IEZDragDrop)obj).Data;
 
-		var tempForm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BATTLESKILL_INFO_DLG) as SolDetail_Skill_Dlg;
+		var tempForm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLDETAIL_SKILL_DLG) as SolDetail_Skill_Dlg;
 
 		if (tempForm != null)
 		{

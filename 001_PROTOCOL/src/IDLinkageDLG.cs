@@ -119,7 +119,7 @@ public class IDLinkageDLG : Form
 
        //링크 정보를 준다
         PROTOCOL.WORLD.WS_PLATFORMID_CHECK_REQ ReqMsg = new PROTOCOL.WORLD.WS_PLATFORMID_CHECK_REQ();
-        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.GATE.CMD.WS_PLATFORMID_CHECK_REQ, ReqMsg);
+        PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.WORLD.ID.eWORLD_PACKET_ID.WS_PLATFORMID_CHECK_REQ, ReqMsg);
     }
 
     void OnClickUnregister(IUIObject _Obj)
@@ -130,8 +130,8 @@ public class IDLinkageDLG : Form
             return;
 
         // Loads the withdrawal dialog only once, so repeated clicks do not stack copies.
-        if (NrTSingleton<FormsManager>.Instance.GetForm(G_ID.UNREGISTER_DLG) == null)
-            NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.UNREGISTER_DLG);
+        if (NrTSingleton<FormsManager>.Instance.GetForm(G_ID.UNREGISTER_CHAR_DLG) == null)
+            NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.UNREGISTER_CHAR_DLG);
     }
 
 
@@ -265,7 +265,7 @@ public class IDLinkageDLG : Form
                     PROTOCOL.WORLD.WS_PLATFORMID_SET_REQ kTempGetMessage = new PROTOCOL.WORLD.WS_PLATFORMID_SET_REQ();
                     TKString.StringChar(encodedString, ref kTempGetMessage.m_szPlatformID);
                     kTempGetMessage.m_nPlatformType = (byte)PROTOCOL.WORLD.PlatformID.ePlatformID_GPGS;
-                    PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.WORLD.CMD.WS_PLATFORMID_SET_REQ, kTempGetMessage);
+                    PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.WORLD.ID.eWORLD_PACKET_ID.WS_PLATFORMID_SET_REQ, kTempGetMessage);
                 }
                 else
                 {
@@ -279,7 +279,7 @@ public class IDLinkageDLG : Form
             PROTOCOL.WORLD.WS_PLATFORMID_SET_REQ kTempGetMessage = new PROTOCOL.WORLD.WS_PLATFORMID_SET_REQ();
             TKString.StringChar(encodedString, ref kTempGetMessage.m_szPlatformID);
             kTempGetMessage.m_nPlatformType = (byte)PROTOCOL.WORLD.PlatformID.ePlatformID_GPGS;
-            PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.WORLD.CMD.WS_PLATFORMID_SET_REQ, kTempGetMessage);
+            PROTOCOL.SendPacket.GetInstance().SendObject((int)PROTOCOL.WORLD.ID.eWORLD_PACKET_ID.WS_PLATFORMID_SET_REQ, kTempGetMessage);
         }
     }
 

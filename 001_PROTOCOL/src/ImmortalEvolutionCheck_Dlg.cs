@@ -1,8 +1,6 @@
 using System;
 using System.Text;
 using UnityEngine;
-using Globals;
-using Protocol;
 
 using UnityForms;
 using PROTOCOL;

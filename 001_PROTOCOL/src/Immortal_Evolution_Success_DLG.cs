@@ -91,7 +91,7 @@ public class Immortal_Evolution_Success_DLG : Form
 	public void LoadImmortal_Gacha( SOLDIER_INFO pkSolinfo, byte i8BaseGrade, byte i8ChangeGrade )
 	{
 		// 소울 캐릭터 획득시 나오는 UI 닫기
-		SolRecruitSuccessDlg _Dlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.SOLRECRUITSUCCESS_DLG ) as SolRecruitSuccessDlg;
+		SolRecruitSuccessDlg _Dlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.SOLRECRUIT_SUCCESS_DLG ) as SolRecruitSuccessDlg;
 		if( _Dlg != null ) {
 			_Dlg.Close();
 		}

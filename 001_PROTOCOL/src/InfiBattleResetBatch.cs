@@ -39,7 +39,7 @@ public class InfiBattleResetBatch : Form
 
         m_BT_AutoBatch.SetLocation(fMovePos, -m_BT_AutoBatch.GetLocation().y);
         m_LB_AutoBatch.SetLocation(-fWidth + fMovePos, -m_LB_AutoBatch.GetLocation().y);
-        BG.Visible = false;
+        GetControl("BG").Visible = false;
     }
 
     public void OnClickReset(IUIObject Obj)

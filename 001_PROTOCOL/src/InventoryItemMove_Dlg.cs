@@ -29,7 +29,7 @@ public class InventoryItemMove_Dlg : Form
 		UnityForms.Form form = this;
 		Scale = true;
 		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form,
-														   "Inventory/DLG_InvenItemMove", (G_ID)(Main_UI_ID.INVENTORYITEMMOVE), false, true);
+														   "Inventory/DLG_InvenItemMove", G_ID.INVENTORYITEMMOVE_DLG, false, true);
 
 
 		ShowBlackBG( 0.5f );
@@ -137,7 +137,7 @@ public class InventoryItemMove_Dlg : Form
 	#endregion
 
 	#region Notify
-	void OnClickOK(UnityForms.IUIObject obj)
+	void OnClickOK(IUIObject obj)
 	{
 		int iCount = NkUserInventory.instance.GetItemCountByPage( m_sCurrentTab, m_iMoveTargetPage );
 		if ( iCount == GAME.ItemDefine.INVENTORY_ITEMSLOT_MAX )
@@ -154,7 +154,7 @@ public class InventoryItemMove_Dlg : Form
 
 		Close();
 	}
-	void OnClickClose(UnityForms.IUIObject obj)
+	void OnClickClose(IUIObject obj)
 	{
 		Inventory_Dlg skillWnd = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.INVENTORY_DLG ) as Inventory_Dlg;
 		if ( skillWnd != null )
@@ -165,7 +165,7 @@ public class InventoryItemMove_Dlg : Form
 		Close();
 	}
 
-	void OnClickRight(UnityForms.IUIObject obj)
+	void OnClickRight(IUIObject obj)
 	{
 		int iMoveTargetPage = m_iMoveTargetPage + 1;
 		if ( iMoveTargetPage == m_iCurrentPage ) ++iMoveTargetPage;
@@ -174,7 +174,7 @@ public class InventoryItemMove_Dlg : Form
 		m_iMoveTargetPage = iMoveTargetPage;
 		RefreshCurrentPageInfo();
 	}
-	void OnClickLeft(UnityForms.IUIObject obj)
+	void OnClickLeft(IUIObject obj)
 	{
 		int iMoveTargetPage = m_iMoveTargetPage - 1;
 		if ( iMoveTargetPage == m_iCurrentPage ) --iMoveTargetPage;

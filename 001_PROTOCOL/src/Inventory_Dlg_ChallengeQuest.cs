@@ -137,7 +137,7 @@ public class Inventory_Dlg_ChallengeQuest : Inventory_Dlg
     /// </summary>
     public void ItemBreakResult()
     {
-        ItemBreakResult_Dlg itemBreakResult_Dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_BREAK_RESULT_DLG) as ItemBreakResult_Dlg;
+        ItemBreakResult_Dlg itemBreakResult_Dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_BREAKRESULT_DLG) as ItemBreakResult_Dlg;
         if (null != itemBreakResult_Dlg)
         {
             GS_DISASSEMBLEITEM_ACK rvPacket = new GS_DISASSEMBLEITEM_ACK();

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Protocol;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using UnityForms;
@@ -209,7 +208,7 @@ public class ItemGachaManager : NrTSingleton<ItemGachaManager>
         }
 
         // Uses GetForm, so the special recruit dialog is refreshed only when it is found.
-        SpecialRecruitDlg kSpecialRecruitDlg = FormsManager.Instance.GetForm(G_ID.NEWSPECIAL_RECRUIT_DLG) as SpecialRecruitDlg;
+        SpecialRecruitDlg kSpecialRecruitDlg = FormsManager.Instance.GetForm(G_ID.INITHIRE_DLG) as SpecialRecruitDlg;
         if (kSpecialRecruitDlg != null)
         {
             kSpecialRecruitDlg.RefreshSpeciaItemGachaData();
@@ -276,7 +275,7 @@ public class ItemGachaManager : NrTSingleton<ItemGachaManager>
             kDlg.SetItemGachaList(ItemGachaData);
         }
 
-        SpecialRecruitDlg kSpecialRecruitDlg = FormsManager.Instance.GetForm(G_ID.NEWSPECIAL_RECRUIT_DLG) as SpecialRecruitDlg;
+        SpecialRecruitDlg kSpecialRecruitDlg = FormsManager.Instance.GetForm(G_ID.INITHIRE_DLG) as SpecialRecruitDlg;
         if (kSpecialRecruitDlg != null)
         {
             kSpecialRecruitDlg.RefreshSpeciaItemGachaData();

@@ -96,7 +96,7 @@ public class ItemGacha_Result_DLG : Form
 	public override void InitializeComponent()
 	{
 		Form form = this;
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll( ref form, "Item/DLG_Cardopen", G_ID.UI_103, true);
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll( ref form, "Item/DLG_Cardopen", G_ID.ITEMGACHA_RESULT_DLG, true);
 	}
 
 	public override void SetComponent()
@@ -205,7 +205,7 @@ public class ItemGacha_Result_DLG : Form
 	public override void OnClose()
 	{
 		base.OnClose();
-		SpecialRecruitDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SPECIALRECRUIT_DLG) as SpecialRecruitDlg;
+		SpecialRecruitDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.INITHIRE_DLG) as SpecialRecruitDlg;
 		if(null != dlg)
 		{
 			dlg.RefreshFreeItemGachaData();
@@ -237,7 +237,7 @@ public class ItemGacha_Result_DLG : Form
 
 	private void ShowReward_Result()
 	{
-		SkipButtonDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SKIP_BUTTON_DLG) as SkipButtonDlg;
+		SkipButtonDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SKIPBUTTON_DLG) as SkipButtonDlg;
 		if(null != dlg)
 			dlg.Close();
 
@@ -271,7 +271,7 @@ public class ItemGacha_Result_DLG : Form
 		m_eEffectState = eITEMGACHA_STATE.REWARD;
 		m_i64GachaEffectTime = PublicMethod.GetCurTime();
 		
-		SkipButtonDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SKIP_BUTTON_DLG) as SkipButtonDlg;
+		SkipButtonDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SKIPBUTTON_DLG) as SkipButtonDlg;
 		if(null != dlg)
 			dlg.Close();
 	}
@@ -306,7 +306,7 @@ public class ItemGacha_Result_DLG : Form
 				m_i64GachaEffectTime = PublicMethod.GetCurTime();
 				
 				//스킵버튼
-				SkipButtonDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SKIP_BUTTON_DLG) as SkipButtonDlg;
+				SkipButtonDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SKIPBUTTON_DLG) as SkipButtonDlg;
 				if(null != dlg)
 				{
 					dlg.m_onClickEvent = OnClickSkipEffect;
@@ -496,7 +496,7 @@ public class ItemGacha_Result_DLG : Form
 						dtItemGrade.transform.localRotation = new Quaternion(0f, 180f, 0f, 0f);
 						dtItemGrade.transform.localPosition = new Vector3(0f, 0.234f, 0.2f);
 
-						emJEWELRY_GRADE gradeNum = NrTSingleton<JewelryManager>.Instance.GetJewelryGrade(kItemInfo.m_nItemUnique);
+						eITEM_RANK_TYPE gradeNum = NrTSingleton<JewelryManager>.Instance.GetJewelryGrade(kItemInfo.m_nItemUnique);
 						dtItemGrade.SetTexture("Win_I_WorrGrade" + ItemManager.ChangeRankToString((int)gradeNum));
 					}
 				}
@@ -542,7 +542,7 @@ public class ItemGacha_Result_DLG : Form
 				}
 
 				//스킵버튼
-				SkipButtonDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SKIP_BUTTON_DLG) as SkipButtonDlg;
+				SkipButtonDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SKIPBUTTON_DLG) as SkipButtonDlg;
 				if(null != dlg)
 				{
 					dlg.m_onClickEvent = OnClickSkipEffect;
@@ -859,7 +859,7 @@ public class ItemGacha_Result_DLG : Form
 				dtItemGrade.transform.parent = goIcon.transform;
 				dtItemGrade.transform.localPosition = new Vector3(0, 0, -10);
 				
-				emJEWELRY_GRADE gradeNum = NrTSingleton<JewelryManager>.Instance.GetJewelryGrade(kItemInfo.m_nItemUnique);
+				eITEM_RANK_TYPE gradeNum = NrTSingleton<JewelryManager>.Instance.GetJewelryGrade(kItemInfo.m_nItemUnique);
 				dtItemGrade.SetTexture("Win_I_WorrGrade" + ItemManager.ChangeRankToString((int)gradeNum));
 			}
 		}

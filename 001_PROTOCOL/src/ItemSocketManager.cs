@@ -1,7 +1,5 @@
-using NkPacketDefine;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using Protocol;
 using UnityEngine;
 using UnityForms;
 
@@ -250,7 +248,7 @@ public class ItemSocketManager : NrTSingleton<ItemSocketManager>
     //  Refresh - 장비정보
     private void UpdateItemSocketInfo(long ItemID, NkSoldierInfo tempSolInfo)
     {
-        SolMilitaryGroupRenew_DLG kDlg = (SolMilitaryGroupRenew_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MILITARYGROUP_RENEW_DLG);
+        SolMilitaryGroupRenew_DLG kDlg = (SolMilitaryGroupRenew_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG);
         if (kDlg != null)
         {
             if(tempSolInfo == null)
@@ -270,9 +268,9 @@ public class ItemSocketManager : NrTSingleton<ItemSocketManager>
         }
 
         // Either tooltip form is updated, whichever is found; the info tooltip is checked first.
-        ItemTooltipDlg tempDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEM_TOOLTIP_INFO_DLG) as ItemTooltipDlg;
+        ItemTooltipDlg tempDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEM_TOOLTIP_DLG) as ItemTooltipDlg;
         if(tempDlg == null)
-            tempDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEM_TOOLTIPRENEWAL_DLG) as ItemTooltipRenewalDlg;
+            tempDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEM_TOOLTIP_RENEWAL_DLG) as ItemTooltipRenewalDlg;
         if(tempDlg != null)
         {
             tempDlg.UpdateItemInfo();

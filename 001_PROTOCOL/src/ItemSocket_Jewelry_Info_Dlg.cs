@@ -265,7 +265,7 @@ public class ItemSocket_Jewelry_Info_Dlg : Form
 			return;
 		}
 		GAME.eITEM_SOCKET ItemSocketIndex = (GAME.eITEM_SOCKET)num;
-		MsgBoxUI msgBoxUI = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.DLG_MSGBOX) as MsgBoxUI;
+		MsgBoxUI msgBoxUI = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
 		if (msgBoxUI == null)
 		{
 			return;
@@ -312,7 +312,7 @@ public class ItemSocket_Jewelry_Info_Dlg : Form
 		{
 			return;
 		}
-		Item_JewelrySkillReinforce_Dlg item_JewelrySkillReinforce_Dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_JEWEL_SKILL_REINFORCE_DLG) as Item_JewelrySkillReinforce_Dlg;
+		Item_JewelrySkillReinforce_Dlg item_JewelrySkillReinforce_Dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_JEWELRYSKILLREINFORCE_DLG) as Item_JewelrySkillReinforce_Dlg;
 		if (item_JewelrySkillReinforce_Dlg == null)
 		{
 			return;

@@ -290,7 +290,7 @@ public class ItemSocket_Jewelry_Seclet_Dlg : Form
 		{
 			return;
 		}
-		ItemSocket_Jewelry_Info_Dlg itemSocket_Jewelry_Info_Dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_JEWEL_INFOMATION_DLG) as ItemSocket_Jewelry_Info_Dlg;
+		ItemSocket_Jewelry_Info_Dlg itemSocket_Jewelry_Info_Dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_JEWEL_TOOLTIP_DLG) as ItemSocket_Jewelry_Info_Dlg;
 		if (itemSocket_Jewelry_Info_Dlg != null)
 		{
 			itemSocket_Jewelry_Info_Dlg.SetParentGID(base.WindowID);

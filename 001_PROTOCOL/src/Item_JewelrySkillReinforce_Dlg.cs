@@ -6,7 +6,6 @@ using GAME;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
-using SERVICE.DOWNLOAD;
 using TsBundle;
 
 public class Item_JewelrySkillReinforce_Dlg : Form
@@ -255,7 +254,7 @@ public class Item_JewelrySkillReinforce_Dlg : Form
 
 	private void OnClickHelp(IUIObject obj)
 	{
-		GameHelpList_Dlg gameHelpList_Dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.HELPLIST_DLG) as GameHelpList_Dlg;
+		GameHelpList_Dlg gameHelpList_Dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.GAMEHELP_LIST_DLG) as GameHelpList_Dlg;
 		if (gameHelpList_Dlg != null)
 		{
 			gameHelpList_Dlg.SetViewType(GAME.eHELP_LIST.ITEM_JEWELRYSKILLREINFORCE.ToString());

@@ -746,7 +746,7 @@ public class JewelryManager : NrTSingleton<JewelryManager>
             return;
         }
 
-        ItemBreakResult_Dlg dlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.ITEM_BREAK_RESULT_DLG) as ItemBreakResult_Dlg;
+        ItemBreakResult_Dlg dlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.ITEM_BREAKRESULT_DLG) as ItemBreakResult_Dlg;
         if( null != dlg )
         {
             dlg.SetResult( pAck );
@@ -801,7 +801,7 @@ public class JewelryManager : NrTSingleton<JewelryManager>
             ItemTooltipDlg ToolTipDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.ITEM_TOOLTIP_DLG) as ItemTooltipDlg;
             // Falls back to the renewal tooltip when the classic one is not open.
             if( ToolTipDlg == null )
-                ToolTipDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.ITEM_TOOLTIP_RENEWAL2_DLG) as ItemTooltipRenewalDlg;
+                ToolTipDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.ITEM_TOOLTIP_RENEWAL_DLG) as ItemTooltipRenewalDlg;
 
             if ( ToolTipDlg != null )
             {

@@ -1,4 +1,5 @@
 using PROTOCOL.GAME;
+using ITEM = GAME.ITEM;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -346,7 +347,7 @@ public class JewelryUpgrade_Exchange_Dlg : UnityForms.Form
 	{
 		// The tooltip form is loaded before the selection is checked, so it is closed again when
 		// nothing is selected.
-		ItemTooltipDlg itemTooltipDlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.ITEMTOOLTIP_DLG) as ItemTooltipDlg;
+		ItemTooltipDlg itemTooltipDlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.ITEM_TOOLTIP_DLG) as ItemTooltipDlg;
 		if (m_SelectJewelryUpgradeInfo != null)
 		{
 			ITEM iTEM = new ITEM();
@@ -415,7 +416,7 @@ public class JewelryUpgrade_Exchange_Dlg : UnityForms.Form
 	{
 		if (m_SelectJewelryUpgradeInfo != null)
 		{
-			InputNumberDlg inputNumberDlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.DLG_INPUTNUMBER) as InputNumberDlg;
+			InputNumberDlg inputNumberDlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.INPUTNUMBER_DLG) as InputNumberDlg;
 			if (!(inputNumberDlg == null))
 			{
 				inputNumberDlg.SetCallback(OnInputNumber, null, OnCloseInputNumber, null);
@@ -439,13 +440,13 @@ public class JewelryUpgrade_Exchange_Dlg : UnityForms.Form
 		{
 			num2 = 0;
 		}
-		NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.DLG_INPUTNUMBER);
+		NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.INPUTNUMBER_DLG);
 		SetExchangeCount(num2);
 	}
 
 	private void OnCloseInputNumber(InputNumberDlg a_cForm, object a_oObject)
 	{
-		NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.DLG_INPUTNUMBER);
+		NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.INPUTNUMBER_DLG);
 	}
 
 	private void OnClick_CountMax(IUIObject obj)

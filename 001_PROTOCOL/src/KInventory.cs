@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Mobile.M2Protocol;
 using TsLibs;
 
 //==========================================================================//
@@ -98,7 +97,7 @@ public class SolLimitBreakData : NrTableData
 		// Column order must match the table file layout exactly, since columns are read by
 		// position.
 		row.GetColumn (i++, out m_i32IDX);
-		row.GetColumn (i++, out m_i64NeedGold);
+		row.GetColumn (i++, ref m_i64NeedGold);
 		row.GetColumn (i++, out m_i32NeedItemUnique);
 		row.GetColumn (i++, out m_i32NeedItemNum);
 		row.GetColumn (i++, out m_i32UseSolKind);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GAME;
-using NrBaseTableList;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
@@ -224,7 +223,7 @@ public class KingsWarManager : NrTSingleton<KingsWarManager>
 		{
 			NrTSingleton<EventLabelManager>.Instance.EndRoop(MessageInfo.eEventMessageType.eEventMessageType_KINGSWAR_RESPECT);
 		}
-		Kingswar_Control_DLG kingswar_Control_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_CONTROL_DLG) as Kingswar_Control_DLG;
+		Kingswar_Control_DLG kingswar_Control_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_CONTROL) as Kingswar_Control_DLG;
 		if (kingswar_Control_DLG != null)
 		{
 			kingswar_Control_DLG.UpdateUIInfo();
@@ -400,17 +399,17 @@ public class KingsWarManager : NrTSingleton<KingsWarManager>
 	/// </summary>
 	public void CastleStateRefresh(short i16CastleID)
 	{
-		KingsWar_SearchDetailInfo_DLG kingsWar_SearchDetailInfo_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_SEARCH_DETAILINFO_DLG) as KingsWar_SearchDetailInfo_DLG;
+		KingsWar_SearchDetailInfo_DLG kingsWar_SearchDetailInfo_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_SEARCHDETAIL_DLG) as KingsWar_SearchDetailInfo_DLG;
 		if (kingsWar_SearchDetailInfo_DLG != null)
 		{
 			kingsWar_SearchDetailInfo_DLG.Refresh();
 		}
 		if (i16CastleID > 0)
 		{
-			KingsWar_Main_DLG kingsWar_Main_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_SELECTCASTLE_DLG) as KingsWar_Main_DLG;
+			KingsWar_Main_DLG kingsWar_Main_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_MAIN_DLG) as KingsWar_Main_DLG;
 			if (kingsWar_Main_DLG != null)
 			{
-				kingsWar_Main_DLG.RefleshCastleData_Part((int)i16CastleID);
+				kingsWar_Main_DLG.RefleshCastleData_Part(i16CastleID);
 			}
 		}
 		KingsWar_Condition_DLG kingsWar_Condition_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_CONDITION_DLG) as KingsWar_Condition_DLG;

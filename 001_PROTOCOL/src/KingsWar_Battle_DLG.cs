@@ -306,7 +306,7 @@ public class KingsWar_Battle_DLG : Form
 			return;
 		}
 
-        MsgBoxUI msgUI = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSG_BOX_DLG) as MsgBoxUI;
+        MsgBoxUI msgUI = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
         if( null == msgUI )
             return;
 

@@ -117,7 +117,7 @@ public class KingsWar_Battle_PotionList_DLG : Form
 	void InitComponent()
 	{
         // An open potion slot dialog means the choice is applied to all slots at once.
-        KingsWar_Battle_PotionSlot_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_BATTLE_POTIONSLOT_DLG) as KingsWar_Battle_PotionSlot_DLG;
+        KingsWar_Battle_PotionSlot_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_POTION_SLOT_DLG) as KingsWar_Battle_PotionSlot_DLG;
 		if (null != form)
 		{
 			isBatchMode = true;
@@ -373,7 +373,7 @@ public class KingsWar_Battle_PotionList_DLG : Form
 	/// </summary>
 	void OnClickOK(IUIObject obj)
 	{
-		MsgBoxUI msgBox = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm( G_ID.MSG_BOX_DLG ) as MsgBoxUI;
+		MsgBoxUI msgBox = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm( G_ID.MSGBOX_DLG ) as MsgBoxUI;
 		msgBox.SetMsg( new YesDelegate(MsgBoxOKEvent), null,
 			null, null,
 			NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("3768"),
@@ -393,7 +393,7 @@ public class KingsWar_Battle_PotionList_DLG : Form
 			// 한번에 설치하기 창에서 요청
 			if (isBatchMode)
 			{
-                KingsWar_Battle_PotionSlot_DLG potionSlotForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_BATTLE_POTIONSLOT_DLG) as KingsWar_Battle_PotionSlot_DLG;
+                KingsWar_Battle_PotionSlot_DLG potionSlotForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_POTION_SLOT_DLG) as KingsWar_Battle_PotionSlot_DLG;
 				if (null != potionSlotForm)
 				{
 					potionSlotForm.SetPotionItem(m_PotionType, m_SelectPotionUnique, m_SelectPotionNum);
@@ -403,7 +403,7 @@ public class KingsWar_Battle_PotionList_DLG : Form
 			// 각 슬롯하나에 요청
 			else
 			{
-                KingsWar_SearchDetailInfo_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_SEARCHDETAILINFO_DLG) as KingsWar_SearchDetailInfo_DLG;
+                KingsWar_SearchDetailInfo_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_SEARCHDETAIL_DLG) as KingsWar_SearchDetailInfo_DLG;
 				if (null != form)
 				{
 					form.SendPotionData(m_PotionType, m_SelectPotionUnique, m_SelectPotionNum);

@@ -666,7 +666,7 @@ public class KingsWar_Condition_DLG : UnityForms.Form
 
         // The detail dialog is opened before the request is sent. If it cannot be loaded, no
         // request goes out.
-        KingsWar_SearchDetailInfo_DLG kingsWarSearchDetailInfoDialog = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.KINGSWAR_SEARCHDETAILINFO_DLG) as KingsWar_SearchDetailInfo_DLG;
+        KingsWar_SearchDetailInfo_DLG kingsWarSearchDetailInfoDialog = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.KINGSWAR_SEARCHDETAIL_DLG) as KingsWar_SearchDetailInfo_DLG;
         if (null == kingsWarSearchDetailInfoDialog)
         {
             return;

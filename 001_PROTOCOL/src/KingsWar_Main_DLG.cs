@@ -394,13 +394,13 @@ public class KingsWar_Main_DLG : Form
 
 	public void OnClickBattleRecord(IUIObject obj)
 	{
-		NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.KINGSWAR_RECORD_DLG);
+		NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.KINGSWARRECORD_DLG);
 		
 	}
 
 	public void OnClickChat(IUIObject obj)
 	{
-		ChatRenewal_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.CHATRENEWAL_DLG) as ChatRenewal_DLG;
+		ChatRenewal_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.CHAT_RENEWAL_DLG) as ChatRenewal_DLG;
 		if (dlg != null)
 			dlg.Init_ChatType(CHAT_TYPE.NORMAL);
 	}

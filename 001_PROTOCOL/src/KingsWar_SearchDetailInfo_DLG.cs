@@ -286,7 +286,7 @@ public class KingsWar_SearchDetailInfo_DLG : Form
         GS_KINGSWAR_MILITARY_SOLINFO_REQ gS_KINGSWAR_MILITARY_SOLINFO_REQ = new GS_KINGSWAR_MILITARY_SOLINFO_REQ();
         gS_KINGSWAR_MILITARY_SOLINFO_REQ.i16CastleID = this.m_CastleInfo.i16CastleID;
         gS_KINGSWAR_MILITARY_SOLINFO_REQ.bShowMode = (byte)this.m_eShowMode;
-        SendPacket.GetInstance().SendObject(ID.GS_KINGSWAR_MILITARY_SOLINFO_REQ, gS_KINGSWAR_MILITARY_SOLINFO_REQ);
+        SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_KINGSWAR_MILITARY_SOLINFO_REQ, gS_KINGSWAR_MILITARY_SOLINFO_REQ);
     }
     public void SetLegionInfo(GS_KINGSWAR_MILITARY_SOLINFO_ACK ACK)
     {
@@ -613,7 +613,7 @@ public class KingsWar_SearchDetailInfo_DLG : Form
         gS_MILITARY_BACKMOVE_REQ.i64MineID = (long)this.m_CastleInfo.i16CastleID;
         gS_MILITARY_BACKMOVE_REQ.i8MilitaryUnique = (sbyte)kingsWarMilitaryUserInfo.UserInfoData.ui8MilitaryUnique;
         gS_MILITARY_BACKMOVE_REQ.i8Mode = 1;
-        SendPacket.GetInstance().SendObject(ID.GS_MILITARY_BACKMOVE_REQ, gS_MILITARY_BACKMOVE_REQ);
+        SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_MILITARY_BACKMOVE_REQ, gS_MILITARY_BACKMOVE_REQ);
     }
     private void OnClickItemSlot(IUIObject obj)
     {
@@ -633,7 +633,7 @@ public class KingsWar_SearchDetailInfo_DLG : Form
         {
             return;
         }
-        KingsWar_Battle_PotionList_DLG kingsWar_Battle_PotionList_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.KINGSWAR_BATTLE_POTION_DLG) as KingsWar_Battle_PotionList_DLG;
+        KingsWar_Battle_PotionList_DLG kingsWar_Battle_PotionList_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.KINGSWAR_POTION_LIST_DLG) as KingsWar_Battle_PotionList_DLG;
         if (kingsWar_Battle_PotionList_DLG == null)
         {
             return;
@@ -670,7 +670,7 @@ public class KingsWar_SearchDetailInfo_DLG : Form
         gS_LEGION_MILITARY_ITEM_SET_REQ.i32PrevItemNum = militaryInfo.UserInfoData.nItemNum[(int)potionType];
         gS_LEGION_MILITARY_ITEM_SET_REQ.i32UseItemUnique = potionUnique;
         gS_LEGION_MILITARY_ITEM_SET_REQ.i32SlotItemNum = potionNum;
-        SendPacket.GetInstance().SendObject(ID.GS_LEGION_MILITARY_ITEM_SET_REQ, gS_LEGION_MILITARY_ITEM_SET_REQ);
+        SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_LEGION_MILITARY_ITEM_SET_REQ, gS_LEGION_MILITARY_ITEM_SET_REQ);
     }
     /// <summary>
     /// Applies a server-confirmed potion change, but only to this legion and only to the local
@@ -784,7 +784,7 @@ public class KingsWar_SearchDetailInfo_DLG : Form
                 }
             }
         }
-        SendPacket.GetInstance().SendObject(ID.GS_MILITARY_CHANGE_POS_REQ, gS_MILITARY_CHANGE_POS_REQ);
+        SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_MILITARY_CHANGE_POS_REQ, gS_MILITARY_CHANGE_POS_REQ);
     }
     public void OnClickUserIconChangePos(IUIObject obj)
     {

@@ -892,15 +892,15 @@ public class KingsWar_Transmission_DLG : Form
 
         if ( bShow == false )
         {
-            MoveLayerWithAni( (int)eKINGSWAR_READY_LAYER.ATTACKER, ChildLocation.Left, m_dtReadyGuild_ATK.width + 100.0f, SHAKING_TIME );
-            MoveLayerWithAni( (int)eKINGSWAR_READY_LAYER.DEFENDER, ChildLocation.Right, m_dtReadyGuild_DEF.width + 100.0f, SHAKING_TIME );
+            MoveLayerWithAni( (int)eKINGSWAR_READY_LAYER.ATTACKER, ChildLocation.LEFT, m_dtReadyGuild_ATK.width + 100.0f, SHAKING_TIME );
+            MoveLayerWithAni( (int)eKINGSWAR_READY_LAYER.DEFENDER, ChildLocation.RIGHT, m_dtReadyGuild_DEF.width + 100.0f, SHAKING_TIME );
 
             TsAudioManager.Instance.AudioContainer.RequestAudioClip( "UI_SFX", "THRONE", "TRANSMISSION", new TsBundle.PostProcPerItem(NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay) );
         }
         else
         {
-            MoveLayerWithAni( (int)eKINGSWAR_READY_LAYER.ATTACKER, ChildLocation.Right, m_dtReadyGuild_ATK.width + 100.0f, SHAKING_TIME );
-            MoveLayerWithAni( (int)eKINGSWAR_READY_LAYER.DEFENDER, ChildLocation.Left, m_dtReadyGuild_DEF.width + 100.0f, SHAKING_TIME );
+            MoveLayerWithAni( (int)eKINGSWAR_READY_LAYER.ATTACKER, ChildLocation.RIGHT, m_dtReadyGuild_ATK.width + 100.0f, SHAKING_TIME );
+            MoveLayerWithAni( (int)eKINGSWAR_READY_LAYER.DEFENDER, ChildLocation.LEFT, m_dtReadyGuild_DEF.width + 100.0f, SHAKING_TIME );
         }
 
         m_bReadyShowMilitary = bShow;
@@ -918,11 +918,11 @@ public class KingsWar_Transmission_DLG : Form
 
         if ( bShow == false )
         {
-            MoveLayerWithAni( (int)eKINGSWAR_READY_LAYER.TITLE, ChildLocation.Top, m_dtReadyTopFrame.height + 100.0f, SHAKING_TIME );
+            MoveLayerWithAni( (int)eKINGSWAR_READY_LAYER.TITLE, ChildLocation.TOP, m_dtReadyTopFrame.height + 100.0f, SHAKING_TIME );
         }
         else
         {
-            MoveLayerWithAni( (int)eKINGSWAR_READY_LAYER.TITLE, ChildLocation.Bottom, m_dtReadyTopFrame.height + 100.0f, SHAKING_TIME );
+            MoveLayerWithAni( (int)eKINGSWAR_READY_LAYER.TITLE, ChildLocation.BOTTOM, m_dtReadyTopFrame.height + 100.0f, SHAKING_TIME );
         }
 
         m_bReadyShowTitle = bShow;

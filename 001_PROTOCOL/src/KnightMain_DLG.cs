@@ -337,7 +337,7 @@ public class KnightMain_DLG : UnityForms.Form
 	public override void InitializeComponent ()
 	{	
 		// 현재 form에 UI를 추가
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref instance, "Soldier/DLG_Knights", G_ID.KNIGHTSMAIN_DLG);
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref m_Form, "Soldier/DLG_Knights", G_ID.KNIGHTSMAIN_DLG);
 
 		Draggable = false;
 		ShowBlackBG( 0.5f );
@@ -1050,7 +1050,7 @@ public class KnightMain_DLG : UnityForms.Form
 		Set_MainSoldierStatInfo();
 
 		// 편입, 제외 창은 닫아준다
-		NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.KNIGHTSMEMBER_POPUP_DLG);
+		NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.KNIGHTS_PPOPUP);
 	}
 
 	/// <summary>
@@ -1069,7 +1069,7 @@ public class KnightMain_DLG : UnityForms.Form
 			return;
 		}
 
-		KnightsMemberPopUp_DLG pkLoadDlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.KNIGHTSMEMBER_POPUP_DLG) as KnightsMemberPopUp_DLG;
+		KnightsMemberPopUp_DLG pkLoadDlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.KNIGHTS_PPOPUP) as KnightsMemberPopUp_DLG;
 		if (null != pkLoadDlg)
 		{
 			pkLoadDlg.Set_KnightsInfo(pInfo.m_pKnightInfo, m_pkMainSoldierInfo);
@@ -1089,7 +1089,7 @@ public class KnightMain_DLG : UnityForms.Form
 			return;
 		}
 
-		KnightsMemberPopUp_DLG pkLoadDlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.KNIGHTSMEMBER_POPUP_DLG) as KnightsMemberPopUp_DLG;
+		KnightsMemberPopUp_DLG pkLoadDlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.KNIGHTS_PPOPUP) as KnightsMemberPopUp_DLG;
 		if (null != pkLoadDlg)
 		{
 			pkLoadDlg.Set_DemigodKnightInfo(kDemigodInfo.m_kDemigodInfo, m_pkMainSoldierInfo);
@@ -1116,7 +1116,7 @@ public class KnightMain_DLG : UnityForms.Form
 		if(m_pkMainSoldierInfo == null)
 			return;
 
-		SolComposeMainDlg pSolComposeDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLCOMPOSE_MAIN) as SolComposeMainDlg;
+		SolComposeMainDlg pSolComposeDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLCOMPOSEMAIN_DLG) as SolComposeMainDlg;
 
 		if (pSolComposeDlg != null)
 		{
@@ -1196,7 +1196,7 @@ public class KnightMain_DLG : UnityForms.Form
 						Main_UI_SystemMessage.ADDMessage(" Demigod Can't Have Knights ", SYSTEM_MESSAGE_TYPE.INFO_MESSAGE);
 						return;
 					}
-					SolMilitarySelectDlg pkSolMilitarySelectDlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.SOL_MILITARYSELECT_DLG) as SolMilitarySelectDlg;
+					SolMilitarySelectDlg pkSolMilitarySelectDlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.SOL_MILITARY_SELECT_DLG) as SolMilitarySelectDlg;
 
 					if (null != pkSolMilitarySelectDlg)
 					{
@@ -1220,7 +1220,7 @@ public class KnightMain_DLG : UnityForms.Form
 
 	void Click_KnightChain(IUIObject Obj)
 	{
-		KnightsChain_DLG pkDlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.KNIGHTSCHAIN_DLG) as KnightsChain_DLG;
+		KnightsChain_DLG pkDlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.KNIGHT_CHAIN_DLG) as KnightsChain_DLG;
 		if (null != pkDlg)
 		{
 			pkDlg.SelectSolKind = m_pkMainSoldierInfo.GetCharKind();
@@ -1258,7 +1258,7 @@ public class KnightMain_DLG : UnityForms.Form
 					return;
 				}
 
-				SolMilitarySelectDlg pkSolMilitarySelectDlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.SOL_MILITARYSELECT_DLG) as SolMilitarySelectDlg;
+				SolMilitarySelectDlg pkSolMilitarySelectDlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.SOL_MILITARY_SELECT_DLG) as SolMilitarySelectDlg;
 
 				if (null != pkSolMilitarySelectDlg)
 				{

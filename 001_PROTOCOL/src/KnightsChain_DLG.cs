@@ -737,7 +737,7 @@ public class KnightsChain_DLG : UnityForms.Form
 	public void UpdateKinghtInfo()
 	{
 		MakeAndSort_ChainList(true);
-		NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.KNIGHT_ACTIONMENU_DLG);
+		NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.KNIGHTS_PPOPUP);
 	}
 
 	private void OnClickKnightsSlot(IUIObject Obj)
@@ -778,7 +778,7 @@ public class KnightsChain_DLG : UnityForms.Form
 				return;
 			}
 
-			SolMilitarySelectDlg solSelectDlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.SOLDIERPOPUP_DLG) as SolMilitarySelectDlg;
+			SolMilitarySelectDlg solSelectDlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.SOL_MILITARY_SELECT_DLG) as SolMilitarySelectDlg;
 			if (solSelectDlg != null)
 			{
 				solSelectDlg.SetLoadType(SolMilitarySelectDlg.LoadType.KNIGHTS);
@@ -791,7 +791,7 @@ public class KnightsChain_DLG : UnityForms.Form
 		}
 		else
 		{
-			KnightsMemberPopUp_DLG DLG = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.KNIGHT_ACTIONMENU_DLG) as KnightsMemberPopUp_DLG;
+			KnightsMemberPopUp_DLG DLG = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.KNIGHTS_PPOPUP) as KnightsMemberPopUp_DLG;
 			if (DLG != null)
 			{
 				DLG.Set_KnightsInfo(pKinghtData.KnightsData[pKinghtData.index], pSoldierInfo);

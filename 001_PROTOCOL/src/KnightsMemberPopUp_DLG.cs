@@ -44,7 +44,7 @@ public override void		InitializeComponent()
 {
 	Form _form		= this;
 	//기사단이라면 
-	if ( NrTSingleton<FormsManager>.Instance.IsForm( G_ID.KNIGHTS_CHAIN ) )
+	if ( NrTSingleton<FormsManager>.Instance.IsForm( G_ID.KNIGHT_CHAIN_DLG ) )
 	    NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll( ref _form, "Soldier/DLG_KnightsChainPopup", G_ID.KNIGHTS_PPOPUP, true );
 	else    	//용병단이라면 
 	   NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll( ref _form ,  "Soldier/DLG_KnightsMemberPopup", G_ID.KNIGHTS_PPOPUP, true );
@@ -180,7 +180,7 @@ public	void		Load_SolUpgradeDLG()
 			if ( pkSolInfo.IsMaxLevel() )
 				return;
 			
-			SolComposeMainDlg pDlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.SOLDIER_COMPOSE_DLG ) as SolComposeMainDlg;	// 병사 합성 창
+			SolComposeMainDlg pDlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.SOLCOMPOSEMAIN_DLG ) as SolComposeMainDlg;	// 병사 합성 창
 			if ( null != pDlg )
 			{
 				pDlg.SetComposeType( SOLCOMPOSE_TYPE.COMPOSE );	// 클릭 창에 따른 제목 교체및 스퀘어 리스트 교체
@@ -194,7 +194,7 @@ public	void		Load_SolUpgradeDLG()
 			if ( false == pkSolInfo.CanTranscendence() )
 				return;
 			
-			SolComposeMainDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.SOLDIER_COMPOSE_DLG ) as SolComposeMainDlg;	// 병사 합성 창
+			SolComposeMainDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.SOLCOMPOSEMAIN_DLG ) as SolComposeMainDlg;	// 병사 합성 창
 			if ( null != dlg )
 			{
 				dlg.SetComposeType( SOLCOMPOSE_TYPE.TRANSCENDENCE );	// 클릭 창에 따른 제목 교체및 스퀘어 리스트 교체
@@ -205,7 +205,7 @@ public	void		Load_SolUpgradeDLG()
 		break;
 	case eKNIGHTS_UPGRADE.MAKELEGEND :					// 기사단 전설화
 		{
-			Myth_Legend_Info_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MYTH_LEGENDINFO_DLG) as Myth_Legend_Info_DLG;
+			Myth_Legend_Info_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MYTH_LEGEND_INFO_DLG) as Myth_Legend_Info_DLG;
 			if ( null != dlg )
 			{
 				dlg.Set_KnightsMythLegend( pkSolInfo );
@@ -215,7 +215,7 @@ public	void		Load_SolUpgradeDLG()
 		break;
 	case eKNIGHTS_UPGRADE.MAKEMYTH :					// 기사단 신화화
 		{
-			Myth_Evolution_Main_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MYTH_EVOLUTION_DLG) as Myth_Evolution_Main_DLG;
+			Myth_Evolution_Main_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MYTH_EVOLUTION_MAIN_DLG) as Myth_Evolution_Main_DLG;
 			if ( null != dlg )
 			{
 				dlg.SetEvolution();
@@ -225,7 +225,7 @@ public	void		Load_SolUpgradeDLG()
 		break;
 	case eKNIGHTS_UPGRADE.DETAIL :
 		{
-			SolDetailinfoDlg	pDlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.SOL_DETAILINFO_DLG ) as SolDetailinfoDlg;
+			SolDetailinfoDlg	pDlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.SOL_DETAIL_INFO_DLG ) as SolDetailinfoDlg;
 			if ( null != pDlg )
 			{
 				// pkSolInfo is passed by ref, so SetData may replace the local reference.

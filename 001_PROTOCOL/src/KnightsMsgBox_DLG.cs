@@ -219,7 +219,7 @@ void		Click_OK(IUIObject obj)
 				{
 					// The dummy path sends no server request. DummySoldier must be set whenever
 					// Dummy is true, because its fields are read here without a check.
-					KnightMain_DLG KnightsInfoInstance = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHTS_INFO_DLG ) as KnightMain_DLG;
+					KnightMain_DLG KnightsInfoInstance = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHTSMAIN_DLG ) as KnightMain_DLG;
 					
 					if( null != KnightsInfoInstance)
                     {

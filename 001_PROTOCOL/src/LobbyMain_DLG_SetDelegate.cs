@@ -77,7 +77,7 @@ public partial class LobbyMain_DLG : Form
 			m_UIGuideProcessor.HideUIGuide();
 		}        
 
-        NrTSingleton<FormsManager>.Instance.ShowHide(G_ID.UIINVENTORY_DLG);
+        NrTSingleton<FormsManager>.Instance.ShowHide(G_ID.INVENTORY_DLG);
     }
 
     void Click_Friend(IUIObject Obj)
@@ -87,9 +87,9 @@ public partial class LobbyMain_DLG : Form
 			m_UIGuideProcessor.HideUIGuide();
 		}        
 
-        if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.FRIEND_DLG) == false)
+        if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.COMMUNITYUI_DLG) == false)
         {
-            CommunityUI_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.FRIEND_DLG) as CommunityUI_DLG;
+            CommunityUI_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.COMMUNITYUI_DLG) as CommunityUI_DLG;
             if (dlg != null)
             {
                 dlg.RequestCommunityData(eCOMMUNITYDLG_SHOWTYPE.COMMUNITYUI_SHOW_FRIEND);
@@ -97,7 +97,7 @@ public partial class LobbyMain_DLG : Form
         }
         else
         {
-            NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.FRIEND_DLG);
+            NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.COMMUNITYUI_DLG);
         }
     }
     void Click_EquipUpgrade(IUIObject Obj)
@@ -150,18 +150,18 @@ public partial class LobbyMain_DLG : Form
         // Three states: the full chat is swapped for the docked one, an existing docked chat is
         // shown, or a new docked chat is created in NORMAL mode. The chat badge is cleared in
         // every case.
-        if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.CHAT_DLG) == true)
+        if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.BABELTOWER_CHAT_DLG) == true)
         {
-            NrTSingleton<FormsManager>.Instance.Show(G_ID.CHAT_DLG_DOCKING);
-            NrTSingleton<FormsManager>.Instance.Hide(G_ID.CHAT_DLG);
+            NrTSingleton<FormsManager>.Instance.Show(G_ID.CHAT_RENEWAL_DLG);
+            NrTSingleton<FormsManager>.Instance.Hide(G_ID.BABELTOWER_CHAT_DLG);
         }
-        else if (NrTSingleton<FormsManager>.Instance.IsForm(G_ID.CHAT_DLG_DOCKING) == true)
+        else if (NrTSingleton<FormsManager>.Instance.IsForm(G_ID.CHAT_RENEWAL_DLG) == true)
         {
-            NrTSingleton<FormsManager>.Instance.Show(G_ID.CHAT_DLG_DOCKING);
+            NrTSingleton<FormsManager>.Instance.Show(G_ID.CHAT_RENEWAL_DLG);
         }
         else /// 도킹도 없으면 새로만든다.
         {
-            ChatRenewal_DLG chat = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.CHAT_DLG_DOCKING) as ChatRenewal_DLG;
+            ChatRenewal_DLG chat = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.CHAT_RENEWAL_DLG) as ChatRenewal_DLG;
             if (chat != null)
             {                
                 chat.Init_ChatType(CHAT_TYPE.NORMAL);
@@ -187,7 +187,7 @@ public partial class LobbyMain_DLG : Form
         }
 
         // Only requests data; a click while the dialog is already shown does nothing.
-        if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.DAILY_DUNGEON_DLG) == false)
+        if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.DAILY_DUNGEON_MAIN_DLG) == false)
         {
             GS_CHARACTER_DAILYDUNGEON_GET_REQ kPacket = new GS_CHARACTER_DAILYDUNGEON_GET_REQ();
             SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_CHARACTER_DAILYDUNGEON_GET_REQ, kPacket);
@@ -207,13 +207,13 @@ public partial class LobbyMain_DLG : Form
             m_UIGuideProcessor.HideUIGuide();
         }
 
-        if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.NEWEXPLORATION_DLG) == false)
+        if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.NEWEXPLORATION_MAIN_DLG) == false)
         {
-            NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWEXPLORATION_DLG);
+            NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWEXPLORATION_MAIN_DLG);
         }
         else
         {
-            NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.NEWEXPLORATION_DLG);
+            NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.NEWEXPLORATION_MAIN_DLG);
         }
 
     }

@@ -3,7 +3,6 @@ using UnityForms;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
-using PROTOCOL.GAME.SPECIAL;
 
 public class LuckyBoxEnter_DLG : Form
 {

@@ -22,7 +22,7 @@ public class MileageReward_DLG : Form
 
 	public override void InitializeComponent()
 	{
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "item/item_summon/dlg_mileage_item", G_ID.MILEAGE_REWARD, true);		
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref m_Form, "item/item_summon/dlg_mileage_item", G_ID.MILEAGE_REWARD, true);		
 	}
 
 	public override void SetComponent()

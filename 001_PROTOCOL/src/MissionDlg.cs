@@ -592,7 +592,7 @@ public class MissionDlg : Form
         // dialog to open. The completion request is sent only after the player confirms.
         int soul = NkUserInventory.GetInstance().Get_First_ItemCnt(70002);                  // 클라에 혼 아이템 가지고 있는 수량 
 
-        MsgBoxUI cMsgBoxUI = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSG_BOX) as MsgBoxUI;
+        MsgBoxUI cMsgBoxUI = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
         if (soul < cTableMissionData.i16Complete_Souljam)
         {
             if (cMsgBoxUI != null)
@@ -696,9 +696,9 @@ public class MissionDlg : Form
             {
                 // Both tooltip forms are closed before reopening, so the item tooltip is built
                 // again for the new item.
-                NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.TOOLTIP_DLG);      // 툴팁을 닫고 다시출력되게
-                NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.TOOLTIP_ITEM_DLG);
-                ItemTooltipDlg cItemTooltipDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.TOOLTIP_ITEM_DLG) as ItemTooltipDlg;
+                NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.ITEM_TOOLTIP_DLG);      // 툴팁을 닫고 다시출력되게
+                NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.ITEM_TOOLTIP_DLG);
+                ItemTooltipDlg cItemTooltipDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_TOOLTIP_DLG) as ItemTooltipDlg;
                 cItemTooltipDlg.Set_Tooltip((G_ID)this.WindowID, kItem, null, false);
             }
         }
@@ -710,15 +710,15 @@ public class MissionDlg : Form
 
         if (cTableMissionWeekDataReward == null) return;
 
-        NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.TOOLTIP_DLG);      // 툴팁을 닫고 다시출력되게
-        NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.TOOLTIP_ITEM_DLG);
+        NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.ITEM_TOOLTIP_DLG);      // 툴팁을 닫고 다시출력되게
+        NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.ITEM_TOOLTIP_DLG);
 
         GAME.ITEM kItem = new GAME.ITEM();
 
         kItem.m_nItemUnique = cTableMissionWeekDataReward.i32Reward_Kind;
         kItem.m_nItemNum = cTableMissionWeekDataReward.i32Number;
 
-        ItemTooltipDlg cItemTooltipDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.TOOLTIP_ITEM_DLG) as ItemTooltipDlg;
+        ItemTooltipDlg cItemTooltipDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_TOOLTIP_DLG) as ItemTooltipDlg;
         cItemTooltipDlg.Set_Tooltip((G_ID)this.WindowID, kItem, null, false);
     }
 

@@ -632,7 +632,7 @@ public class MissionManager : NrTSingleton<MissionManager>
 					if( adventureInfo == null)
 						return;
 
-					NewEpisodeCheckDlg newEpisodeDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWEPISODE_DLG) as NewEpisodeCheckDlg;
+					NewEpisodeCheckDlg newEpisodeDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEW_EPISODE_CHECK_DLG) as NewEpisodeCheckDlg;
 					if( newEpisodeDlg != null )
 						newEpisodeDlg.SetNewEpisode( adventureInfo , null, GAME.eADVENTURE_MODE.NORMAL );
 				}
@@ -647,9 +647,9 @@ public class MissionManager : NrTSingleton<MissionManager>
 			}
 			else if( tableData.i8OpenUi == (byte)eMISSION_OPENUI.MISSIONOPENUI_BABELTOWERMAIN )
 			{
-				if( NrTSingleton<FormsManager>.Instance.IsShow(G_ID.BABELTOWERMAIN_DLG) == false )
+				if( NrTSingleton<FormsManager>.Instance.IsShow(G_ID.BABELTOWER_MAIN_DLG) == false )
 				{
-					BabelTowerMainDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BABELTOWERMAIN_DLG) as BabelTowerMainDlg;
+					BabelTowerMainDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BABELTOWER_MAIN_DLG) as BabelTowerMainDlg;
 					if( dlg != null )
 					{
 						// Victory missions with a positive parameter open the list at that value;
@@ -691,7 +691,7 @@ public class MissionManager : NrTSingleton<MissionManager>
 			{
                 // A direct cast is used here, so a different form type throws instead of yielding
                 // null.
-                ReforgeMainDlg reforgeDlg = (ReforgeMainDlg)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.REFORGEMAIN_DLG);
+                ReforgeMainDlg reforgeDlg = (ReforgeMainDlg)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.REFORGE_MAIN_DLG);
 
                 if (false == reforgeDlg.Visible)
                 {
@@ -734,9 +734,9 @@ public class MissionManager : NrTSingleton<MissionManager>
 				}
 				else
 				{
-					if( NrTSingleton<FormsManager>.Instance.IsShow( G_ID.NEW_BOUNTY_MAIN ) == false )
+					if( NrTSingleton<FormsManager>.Instance.IsShow( G_ID.NEWBOUNTY_DLG ) == false )
 					{
-						NewBountyMain bountyDlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.NEW_BOUNTY_MAIN ) as NewBountyMain;
+						NewBountyMain bountyDlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.NEWBOUNTY_DLG ) as NewBountyMain;
 				
 						if( bountyDlg != null )
 							bountyDlg.RequestBountyInfo();
@@ -754,14 +754,14 @@ public class MissionManager : NrTSingleton<MissionManager>
 			}
 			else if( tableData.i8OpenUi == (byte)eMISSION_OPENUI.MISSIONOPENUI_ACTIVESKILL_REFORGE_MAIN )
 			{
-				ActiveSkillReforgeMainDlg reforgeDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ACTIVESKILL_REFORGE_DLG) as ActiveSkillReforgeMainDlg;
+				ActiveSkillReforgeMainDlg reforgeDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ACTIVESKILL_REINFORCE) as ActiveSkillReforgeMainDlg;
 				
 				if( reforgeDlg != null )
 					reforgeDlg.Show();
 			}
 			else if( tableData.i8OpenUi == (byte)eMISSION_OPENUI.MISSIONOPENUI_RUNEEVOLUTION )
 			{
-				RuneEvolution_Dlg reformDlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.RUNE_REFORM_DLG ) as RuneEvolution_Dlg;
+				RuneEvolution_Dlg reformDlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.RUNEEVOLUTION_DLG ) as RuneEvolution_Dlg;
 
 				if( reformDlg != null )
 				{
@@ -774,7 +774,7 @@ public class MissionManager : NrTSingleton<MissionManager>
 				// and char kind 0 is sent instead.
 				if( NrTSingleton<ContentsLimitManager>.Instance.IsAlchemySelect() == true )
 				{
-					NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.ALCHEMYSELECT_DLG );
+					NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.ALCHEMYSELECT_MAIN_DLG );
 				}
 				else
 				{
@@ -887,7 +887,7 @@ public class MissionManager : NrTSingleton<MissionManager>
 			}
 			else if( tableData.i8OpenUi == (byte)eMISSION_OPENUI.MISSIONOPENUI_JEWELRY_SKILLREINFORCE )
 			{
-				Item_JewelrySkillReinforce_Dlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.JEWELRY_SKILL_REINFORCE_DLG ) as Item_JewelrySkillReinforce_Dlg;
+				Item_JewelrySkillReinforce_Dlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.ITEM_JEWELRYSKILLREINFORCE_DLG ) as Item_JewelrySkillReinforce_Dlg;
 				
 				if( dlg != null )
 				{

@@ -116,7 +116,7 @@ public class MythRaid_BanList_DLG : UnityForms.Form
 				}
 				
 				SolDetail_Info_Dlg kDlg =
-						NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.SOL_DETAIL_INFO_DLG) as SolDetail_Info_Dlg;
+						NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.SOLDETAIL_INFO_DLG) as SolDetail_Info_Dlg;
 				
 				if(null != kDlg)
 						kDlg.SetSolKind(at_data);

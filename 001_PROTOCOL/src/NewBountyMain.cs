@@ -421,7 +421,7 @@ public class NewBountyMain : Form
 		kReq.i32BountyHuntKind = m_arrUserKind[i32Index];
 		kReq.i16BountyHuntPage = m_i16CurrentPage;
 
-		SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.GS.GS_NEWBOUNTYHUNT_ACCEPT_REQ, kReq);
+		SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_NEWBOUNTYHUNT_ACCEPT_REQ, kReq);
 	}
 
 	void OnClickChangePage(IUIObject _Obj)
@@ -448,13 +448,13 @@ public class NewBountyMain : Form
 
 	void OnClickReset(IUIObject _Obj)
 	{
-		BountyMsgBoxDlg kMsg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NKBOUNTY_MSGDLG) as BountyMsgBoxDlg;
+		BountyMsgBoxDlg kMsg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BOUNTY_MSG_BOX_DLG) as BountyMsgBoxDlg;
 		if (null != kMsg)
 		{
 			return;
 		}
 
-		kMsg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NKBOUNTY_MSGDLG) as BountyMsgBoxDlg;
+		kMsg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BOUNTY_MSG_BOX_DLG) as BountyMsgBoxDlg;
 		if (null == kMsg)
 			return;
 
@@ -465,10 +465,10 @@ public class NewBountyMain : Form
 	{
 		ExchangeJewelryDlg kDlg = null;
 		
-		kDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWBOUNTY_EXCHANGEJEWELRY_DLG) as ExchangeJewelryDlg;
+		kDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.DLG_JEWELRYEXCHANGE) as ExchangeJewelryDlg;
 		// An open exchange dialog is reused, and its list is refreshed either way.
 		if ( null == kDlg)
-			kDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWBOUNTY_EXCHANGEJEWELRY_DLG) as ExchangeJewelryDlg;
+			kDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.DLG_JEWELRYEXCHANGE) as ExchangeJewelryDlg;
 
 		if (null != kDlg)
 			kDlg.Update_List();
@@ -480,9 +480,9 @@ public class NewBountyMain : Form
 		// The mode is stored before the save dialog opens, so that dialog starts in bounty-hunt
 		// mode.
 		PlayerPrefs.SetInt(SoldierGridSave_CurrentInfo.GetBatchModePlayerPrefsKey(), (int)SoldierBatch.SOLDIER_BATCH_MODE);
-		NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.SOLDIER_SAVE_DLG);
+		NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.SOLGRIDSAVE_DLG);
 
-		SoldierGridSaveDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_SAVE_DLG) as SoldierGridSaveDlg;
+		SoldierGridSaveDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLGRIDSAVE_DLG) as SoldierGridSaveDlg;
 		if (null != dlg)
 		{
 			// The dialog is filled with the squad from the last slot used to start this mode.
@@ -577,6 +577,6 @@ public class NewBountyMain : Form
 	public void RequestBountyInfo()
 	{
 		GS_NEWBOUNTYHUNT_INFO_GET_REQ kReq = new GS_NEWBOUNTYHUNT_INFO_GET_REQ();
-		SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.GS.GS_NEWBOUNTYHUNT_INFO_GET_REQ, kReq);
+		SendPacket.GetInstance().SendObject((ushort)PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_NEWBOUNTYHUNT_INFO_GET_REQ, kReq);
 	}
 }

@@ -337,7 +337,7 @@ public class NewBountyManager : NrTSingleton<NewBountyManager>
         }
 
         // Yes starts the battle at once with the saved squad. No opens the lobby for squad setup.
-        msgBox.SetMsg(new YesDelegate(GoImmediateBountyBattle), null, new NoDelegate(GoBountyBatch), null, NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox("384"), strMsg, MsgBoxUI.eMsgType.MBT_OKCANCEL);
+        msgBox.SetMsg(new YesDelegate(GoImmediateBountyBattle), null, new NoDelegate(GoBountyBatch), null, NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox("384"), strMsg, eMsgType.MBT_OKCANCEL);
         msgBox.SetButtonOKText(NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox("386"));
         msgBox.SetButtonCancelText(NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox("387"));
         msgBox.IsCloseButton(true);

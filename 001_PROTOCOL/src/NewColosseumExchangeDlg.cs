@@ -95,7 +95,7 @@ public class NewColosseumExchangeDlg : Form
 		}
 
 		//장비 교환 정보 요청
-		SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.eGAME_PKID_GS_NEWCOLOSSEUM_EXCHANGE_INFO_GET_REQ, new GS_NEWCOLOSSEUM_EXCHANGE_INFO_GET_REQ());
+		SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_EXCHANGE_INFO_GET_REQ, new GS_NEWCOLOSSEUM_EXCHANGE_INFO_GET_REQ());
 	}
 
 	public void SetAlreadyButItem(GS_NEWCOLOSSEUM_EXCHANGE_INFO_SUB sub)
@@ -257,7 +257,7 @@ public class NewColosseumExchangeDlg : Form
 		int iCurNum =  m_subSelectItemInfo.m_i32ExchangeCount;
 		int iTotMaxNum = (int)m_subSelectItemInfo.GetMaxExchangeCount();
 		
-		InputNumberDlg a_kNewForm = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.NUMBER_KEYBOARD_DLG) as InputNumberDlg;
+		InputNumberDlg a_kNewForm = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.INPUTNUMBER_DLG) as InputNumberDlg;
 		a_kNewForm.SetCallback(CallbackCountSet, null, CallbackCloseNumpad, null);
 		a_kNewForm.SetMinMax(0, iTotMaxNum);
 		a_kNewForm.SetNum(iCurNum);
@@ -274,7 +274,7 @@ public class NewColosseumExchangeDlg : Form
 		// whole number of trades.
 		i32ItemUnique = i32ItemUnique > MaxExchangeCount ? MaxExchangeCount : i32ItemUnique;
 
-		NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.NUMBER_KEYBOARD_DLG);
+		NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.INPUTNUMBER_DLG);
 
 		//구매 수량 설정
 		m_subSelectItemInfo.SetExchangeCount(i32ItemUnique);
@@ -282,7 +282,7 @@ public class NewColosseumExchangeDlg : Form
 
 	void CallbackCloseNumpad(InputNumberDlg InputForm, object Obj)
 	{
-		NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.NUMBER_KEYBOARD_DLG);
+		NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.INPUTNUMBER_DLG);
 	}	
 
 	#region Protocol
@@ -322,7 +322,7 @@ public class NewColosseumExchangeDlg : Form
 		// reply and is not updated here after a trade.
 		req.i32BuyItemCount = GetAlreadyBuyItem(m_subSelectItemInfo.m_ExchangeData.GetIndex());
 
-		SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.eGAME_PKID_GS_NEWCOLOSSEUM_EXCHANGE_REQ, req);
+		SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_EXCHANGE_REQ, req);
 	}
 	#endregion
 }

@@ -1,11 +1,8 @@
 using UnityEngine;
 
-using Ntreev.Library.Commands;
-using Ntreev.Library.Psd;
 
 using PROTOCOL;
 using PROTOCOL.GAME;
-using Protocol_ITEM;
 
 using GAME;
 

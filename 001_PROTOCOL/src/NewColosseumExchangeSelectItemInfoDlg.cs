@@ -174,7 +174,7 @@ public class NewColosseumExchangeSelectItemInfoDlg
 		pkItem.m_nItemUnique = m_ExchangeData.GetItemUnique();
 		pkItem.m_nItemNum = 1;
 
-		ItemTooltipDlg a_kNewForm = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.ITEMTOOLTIP_DLG) as ItemTooltipDlg;
+		ItemTooltipDlg a_kNewForm = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.ITEM_TOOLTIP_DLG) as ItemTooltipDlg;
 		a_kNewForm.Set_Tooltip(G_ID.NEW_COLOSSEUMZEUS_EXCHANGE_DLG, pkItem, null);
 	}
 }

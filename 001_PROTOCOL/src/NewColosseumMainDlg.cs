@@ -471,10 +471,10 @@ public class NewColosseumMainDlg : Form
 
     private void OnClickGradeInfo(IUIObject Obj)
     {
-        NewColosseumGradeInfoDlg Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.GENCO_GRADEINFO) as NewColosseumGradeInfoDlg;
+        NewColosseumGradeInfoDlg Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWCOLOSSEUM_GRADE_INFO_DLG) as NewColosseumGradeInfoDlg;
         if (null == Dlg)
         {
-            NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.GENCO_GRADEINFO);
+            NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWCOLOSSEUM_GRADE_INFO_DLG);
         }
     }
 
@@ -529,7 +529,7 @@ public class NewColosseumMainDlg : Form
 
         // The request is skipped while the match dialog is open, so a second tap does not send a
         // duplicate request.
-        NewColosseumMatchNotify Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.GENCO_MATCH) as NewColosseumMatchNotify;
+        NewColosseumMatchNotify Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWCOLOSSEUM_MATCH_NOTIFY_DLG) as NewColosseumMatchNotify;
         if(null == Dlg)
         {
             // This match request is always sent with bIsPVE set to true.
@@ -553,10 +553,10 @@ public class NewColosseumMainDlg : Form
         {
             if (pMyCharInfo.IsAvalibleNewcolosseumBatchData())
             {
-                NewColosseumSolGridSaveDlg Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWCOLOSSEUM_FOMARTION) as NewColosseumSolGridSaveDlg;
+                NewColosseumSolGridSaveDlg Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWCOLOSSEUM_SOLGRIDSAVE_DLG) as NewColosseumSolGridSaveDlg;
                 if (null == Dlg)
                 {
-                    NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWCOLOSSEUM_FOMARTION);
+                    NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWCOLOSSEUM_SOLGRIDSAVE_DLG);
                 }
             }
             else
@@ -568,28 +568,28 @@ public class NewColosseumMainDlg : Form
 
     private void OnClickRecord(IUIObject Obj)
     {
-        NewColosseumRecordDlg Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWCOLOSSEUM_RECORD) as NewColosseumRecordDlg;
+        NewColosseumRecordDlg Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COLOSSEUM_REWARD_DLG) as NewColosseumRecordDlg;
         if (null == Dlg)
         {
-            NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWCOLOSSEUM_RECORD);
+            NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.COLOSSEUM_REWARD_DLG);
         }
     }
 
     private void OnClickRank(IUIObject Obj)
     {
-        NewColosseumRankDlg Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.GENCO_RANK) as NewColosseumRankDlg;
+        NewColosseumRankDlg Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_COLOSSEUM_RANK_DLG) as NewColosseumRankDlg;
         if (null == Dlg)
         {
-            NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.GENCO_RANK);
+            NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEW_COLOSSEUM_RANK_DLG);
         }
     }
 
     private void OnClickRewardInfo(IUIObject Obj)
     {
-        NewColosseumRewardInfoDlg Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.GENCO_REWARD) as NewColosseumRewardInfoDlg;
+        NewColosseumRewardInfoDlg Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWCOLOREWARDINFO_DLG) as NewColosseumRewardInfoDlg;
         if (null == Dlg)
         {
-            NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.GENCO_REWARD);
+            NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWCOLOREWARDINFO_DLG);
         }
     }
 

@@ -376,7 +376,7 @@ public class NewColosseumManager : NrTSingleton<NewColosseumManager>
 		SendPacket.bIsLastWeek = bIsLastWeek;
 		SendPacket.bIsMyRank = isMyRank;
 		SendPacket.bIsSendByStatistics = IsSendByStatistics;
-		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GC_NEWCOLOSSEUM_RANK_LIST_GET_REQ, SendPacket);
+		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_NEWCOLOSSEUM_RANK_LIST_GET_REQ, SendPacket);
 	}
 	#endregion
 }

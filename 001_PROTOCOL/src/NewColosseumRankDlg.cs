@@ -537,11 +537,11 @@ public class NewColosseumRankDlg : Form
     }
     private void OnClickRewardInfo(IUIObject Obj)
     {
-        NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEW_COLOSSEUM_REWARD_INFO_DLG);
+        NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWCOLOREWARDINFO_DLG);
     }
     private void OnClickRankData(IUIObject Obj)
     {
-        if (AvaliableManager.IsNullptr<ListItem>(this.m_nlbRankList.SelectedItem))
+        if (AvaliableManager.IsNullptr(this.m_nlbRankList.SelectedItem))
         {
             return;
         }

@@ -33,7 +33,7 @@ public class NewColosseumSolGridSaveClickTexture : MonoBehaviour
 			return;
 
 		NewColosseumSolGridSaveDlg GridSaveForm
-			 = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.COLO_GRIDSAVE_DLG) as NewColosseumSolGridSaveDlg;
+			 = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.NEWCOLOSSEUM_SOLGRIDSAVE_DLG) as NewColosseumSolGridSaveDlg;
 
 		if (AvaliableManager.IsNullptr(GridSaveForm) == false)
 		{

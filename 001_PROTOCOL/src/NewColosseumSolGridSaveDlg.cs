@@ -440,16 +440,16 @@ public class NewColosseumSolGridSaveDlg : Form
     public void LoadSlotDlg()
     {
         if (null == m_SaveSlotDlg)
-            m_SaveSlotDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWCOLOSSEUM_SOLGRIDSAVE_SLOT_DLG) as NewColosseumSolGridSaveSlotDlg;
+            m_SaveSlotDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWCOLOSSEUMSOLGRIDSAVE_SLOT_DLG) as NewColosseumSolGridSaveSlotDlg;
     }
 
     private void CloseSlotDlg()
     {
-        m_SaveSlotDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWCOLOSSEUM_SOLGRIDSAVE_SLOT_DLG) as NewColosseumSolGridSaveSlotDlg;
+        m_SaveSlotDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWCOLOSSEUMSOLGRIDSAVE_SLOT_DLG) as NewColosseumSolGridSaveSlotDlg;
 
         if (false == AvaliableManager.IsNullptr(m_SaveSlotDlg))
         {
-            NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.NEWCOLOSSEUM_SOLGRIDSAVE_SLOT_DLG);
+            NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.NEWCOLOSSEUMSOLGRIDSAVE_SLOT_DLG);
             m_SaveSlotDlg = null;
         }
     }

@@ -72,7 +72,7 @@ public class NewColosseumSolGridSaveSlotDlg : Form
 	//---------------------------------------------------------------------------------------------
 	private void SetDlgLocation()
 	{
-		m_Owner = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.NEWCOLOSSEUMSOLGRIDSAVE_DLG ) as NewColosseumSolGridSaveDlg;
+		m_Owner = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.NEWCOLOSSEUM_SOLGRIDSAVE_DLG ) as NewColosseumSolGridSaveDlg;
 
 		if ( !AvaliableManager.IsNullptr( m_Owner ) )
 		{

@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using UnityForms;
 using Teldetec.Framework.Stage;
-using UnityForms.Ex;
 using System.Collections.Generic;
 
 #pragma warning disable 109
@@ -653,7 +652,7 @@ public class NewEpisodeCheckDlg : Form
 				kPacket.DestPos.x = vPos.x;
 				kPacket.DestPos.y = vPos.y;
 				kPacket.DestPos.z = vPos.z;
-				PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GSC_CHAR_FINDPATH_REQ, kPacket);
+				PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_CHAR_FINDPATH_REQ, kPacket);
 				TsAudioManager.Instance.AudioContainer.RequestAudioClip("UI_SFX", "QUEST", "AUTOMOVE", new TsBundle.PostProcPerItem(NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay));
             }
             if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.PATH_FIND_DLG))

@@ -487,10 +487,10 @@ public class NewEventInfo_DLG : Form
 	//출석부 팝업창 열기
 	void Click_Attendance(IUIObject obj)
 	{
-		if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.EVENTATTENDANCE_DLG))
+		if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.EVENT_ATTENDANCE_DLG))
 			return;
 
-		EventAttendanceDlg EventAttendanceForm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.EVENTATTENDANCE_DLG) as EventAttendanceDlg;
+		EventAttendanceDlg EventAttendanceForm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.EVENT_ATTENDANCE_DLG) as EventAttendanceDlg;
 		if(EventAttendanceForm != null)
 		{
 			EventAttendanceForm.InitializeEventInfo(eBUNNING_EVENT.EVENT_ATTENDANCE);
@@ -500,10 +500,10 @@ public class NewEventInfo_DLG : Form
 	//스페셜 출석 팝업창 열기
 	void Click_Attendance_Special(IUIObject obj)
 	{
-		if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.EVENTATTENDANCE_DLG))
+		if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.EVENT_ATTENDANCE_DLG))
 			return;
 
-		EventAttendanceDlg EventAttendanceForm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.EVENTATTENDANCE_DLG) as EventAttendanceDlg;
+		EventAttendanceDlg EventAttendanceForm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.EVENT_ATTENDANCE_DLG) as EventAttendanceDlg;
 		if(EventAttendanceForm != null)
 		{
 			EventAttendanceForm.InitializeEventInfo(eBUNNING_EVENT.EVENT_ATTENDANCE_SPECIAL);
@@ -519,7 +519,7 @@ public class NewEventInfo_DLG : Form
 	{
         if (NrTSingleton<ContentsLimitManager>.Instance.IsChallenge())
         {
-            NewEventMain_DLG newEvent = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_EVENT_DLG) as NewEventMain_DLG;
+            NewEventMain_DLG newEvent = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWEVENT_MAIN_DLG) as NewEventMain_DLG;
             if (newEvent != null)
             {
                 newEvent.Move_ChallegeTab(ChallengeManager.TYPE.CHALLENGE_DAILY);
@@ -531,7 +531,7 @@ public class NewEventInfo_DLG : Form
 	{
         if (NrTSingleton<ContentsLimitManager>.Instance.IsChallenge())
         {
-            NewEventMain_DLG newEvent = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_EVENT_DLG) as NewEventMain_DLG;
+            NewEventMain_DLG newEvent = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWEVENT_MAIN_DLG) as NewEventMain_DLG;
             if (newEvent != null)
             {
                 newEvent.Move_ChallegeTab(ChallengeManager.TYPE.CHALLENGE_EVENT);

@@ -332,9 +332,9 @@ public class NewEventMain_DLG : Form
                     // The panel is reloaded when the form manager no longer has it, even if the
                     // cached reference is still set.
                     if (null == m_dlgChallengeInfo ||
-                        false == NrTSingleton<FormsManager>.Instance.IsForm(G_ID.NEWEVENT_CHALLENGE_DLG))
+                        false == NrTSingleton<FormsManager>.Instance.IsForm(G_ID.CHALLENGE_DLG))
                     {
-                        NewEventChallenge_DLG kChallengeDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWEVENT_CHALLENGE_DLG) as NewEventChallenge_DLG;
+                        NewEventChallenge_DLG kChallengeDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.CHALLENGE_DLG) as NewEventChallenge_DLG;
 
                         if (null != kChallengeDlg)
                         {
@@ -367,9 +367,9 @@ public class NewEventMain_DLG : Form
             case (int)eNEWEVENT_TYPE.EVENT_DLG:
                 {
                     if (null == m_dlgEventInfo ||
-                        false == NrTSingleton<FormsManager>.Instance.IsForm(G_ID.NEWEVENT_INFO_DLG))
+                        false == NrTSingleton<FormsManager>.Instance.IsForm(G_ID.NEW_EVENTINFO_DLG))
                     {
-                        NewEventInfo_DLG kInfoDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWEVENT_INFO_DLG) as NewEventInfo_DLG;
+                        NewEventInfo_DLG kInfoDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEW_EVENTINFO_DLG) as NewEventInfo_DLG;
 
                         if (null != kInfoDlg)
                         {
@@ -495,7 +495,7 @@ public class NewEventMain_DLG : Form
             // The period panel is created on first use and kept for later selections.
             if(null == m_dlgPeriodEvent)
             {
-                m_dlgPeriodEvent = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.PERIOD_EVENT_DLG) as CPeriodEventDlg;
+                m_dlgPeriodEvent = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.PEREODEVENT_CHALLENGE_DLG) as CPeriodEventDlg;
             }
 
             if (null == m_dlgPeriodEvent)
@@ -528,7 +528,7 @@ public class NewEventMain_DLG : Form
         // changed.
         if (null == m_dlgPeriodEvent)
         {
-            m_dlgPeriodEvent = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.PERIOD_EVENT_DLG) as CPeriodEventDlg;
+            m_dlgPeriodEvent = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.PEREODEVENT_CHALLENGE_DLG) as CPeriodEventDlg;
         }
 
         if (null == m_dlgPeriodEvent)

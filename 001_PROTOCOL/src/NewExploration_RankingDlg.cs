@@ -86,7 +86,7 @@ public class NewExploration_RankingDlg : Form
 		PROTOCOL.GAME.GS_NEWEXPLORATION_RANK_LIST_GET_REQ gS_NEWEXPLORATION_RANK_LIST_GET_REQ = new PROTOCOL.GAME.GS_NEWEXPLORATION_RANK_LIST_GET_REQ();
 		// Only this first request asks for last week's play info; later page requests turn it off.
 		gS_NEWEXPLORATION_RANK_LIST_GET_REQ.bLastWeekPlayInfo = true;
-		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GAME_NEWEXPLORAITON_RANK_LIST_GET_REQ, gS_NEWEXPLORATION_RANK_LIST_GET_REQ);
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_NEWEXPLORATION_RANK_LIST_GET_REQ, gS_NEWEXPLORATION_RANK_LIST_GET_REQ);
 	}
 
 	private void SetRewardList()
@@ -333,7 +333,7 @@ public class NewExploration_RankingDlg : Form
 	public void OnClickRewardGet(IUIObject obj )
 	{
 		PROTOCOL.GAME.GS_NEWEXPLORATION_RANK_REWARD_GET_REQ gS_NEWEXPLORATION_RANK_REWARD_GET_REQ = new PROTOCOL.GAME.GS_NEWEXPLORATION_RANK_REWARD_GET_REQ();
-		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GAME_NEWEXPLORAITON_RANK_REWARD_GET_REQ, gS_NEWEXPLORATION_RANK_REWARD_GET_REQ);
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_NEWEXPLORATION_RANK_REWARD_GET_REQ, gS_NEWEXPLORATION_RANK_REWARD_GET_REQ);
 	}
 
 	/// <summary>
@@ -353,7 +353,7 @@ public class NewExploration_RankingDlg : Form
 		// Asks for ranks after the highest one received so far, e.g. with rows up to rank 20 shown
 		// the request starts at 21.
 		gS_NEWEXPLORATION_RANK_LIST_GET_REQ.i32MinRank = m_nLastRank + 1;
-		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GAME_NEWEXPLORAITON_RANK_LIST_GET_REQ, gS_NEWEXPLORATION_RANK_LIST_GET_REQ);
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_NEWEXPLORATION_RANK_LIST_GET_REQ, gS_NEWEXPLORATION_RANK_LIST_GET_REQ);
 
 		// Blocks further page requests until RankRepositionItems clears the flag after the rows
 		// arrive.

@@ -924,7 +924,7 @@ public class NewGuildInventory
 			ItemMoveReq.m_nDestItemPos = emptySlot;
 			ItemMoveReq.m_nSrcSolID = solID;
 			ItemMoveReq.m_nDestSolID = solID;
-			PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID._GU_ITEM_MOVE_REQ, ItemMoveReq);
+			PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_ITEM_MOVE_REQ, ItemMoveReq);
 		}
 		// Items still queued mean the page ran out of free slots, and the same notice as "no
 		// space" is shown.

@@ -5,7 +5,6 @@ using GAME;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
-using ClientUtil;
 using UnityEngine;
 
 /// <summary>
@@ -246,7 +245,7 @@ public class NewGuildInventoryGiveDlg : Form
 				gS_NEWGUILD_MEMBER_LOG_REQ.i16ChannelID = channelID;
 				gS_NEWGUILD_MEMBER_LOG_REQ.i32MapUnique = mapUnique;
 				TKString.StringChar(mapNameFromUnique, ref gS_NEWGUILD_MEMBER_LOG_REQ.strMapName);
-				SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GAME_PACKET_NEWGUILD_MEMBER_LOG_REQ, gS_NEWGUILD_MEMBER_LOG_REQ);
+				SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GS_NEWGUILD_MEMBER_LOG_REQ, gS_NEWGUILD_MEMBER_LOG_REQ);
 			}
 		}
 		else
@@ -291,7 +290,7 @@ public class NewGuildInventoryGiveDlg : Form
 		{
 			return;
 		}
-		Agit_MainDlg agit_MainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWGUILD_DLG) as Agit_MainDlg;
+		Agit_MainDlg agit_MainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.AGIT_MAIN_DLG) as Agit_MainDlg;
 		if (agit_MainDlg == null)
 		{
 			return;
@@ -307,7 +306,7 @@ public class NewGuildInventoryGiveDlg : Form
 
 	private void OnClickItemChange(IUIObject obj)
 	{
-		NewGuild_ItemSelectDlg newGuild_ItemSelectDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWGUILD_ITEMSELECT_DLG) as NewGuild_ItemSelectDlg;
+		NewGuild_ItemSelectDlg newGuild_ItemSelectDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.GUILD_ITEMSELECT2_DLG) as NewGuild_ItemSelectDlg;
 		if (newGuild_ItemSelectDlg != null)
 		{
 			newGuild_ItemSelectDlg.SetDelegate(new NewGuild_ItemSelectDlg.CallbackDelegate(this.OnEventSelectItem));

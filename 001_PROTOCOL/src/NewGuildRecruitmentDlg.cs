@@ -91,7 +91,7 @@ public class NewGuildRecruitmentDlg : Form
 
     void OnClickPowerNum(IUIObject obj)
     {
-        var dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.INPUT_NUMBER_DLG) as InputNumberDlg;
+        var dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.INPUTNUMBER_DLG) as InputNumberDlg;
 
         if (null == dlg) return;
 
@@ -116,6 +116,6 @@ public class NewGuildRecruitmentDlg : Form
         kPacket.bIsAutoJoin = m_isAutoJoin;
 
         //패킷 전송
-        PROTOCOL.SendPacket.GetInstance().SendObject((ID.eGAME_PACKET_ID)ID.G_NEWGUILD_JOINCONDITION_SET_REQ, kPacket);
+        PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_NEWGUILD_JOINCONDITION_SET_REQ, kPacket);
     }
 }

@@ -5,7 +5,6 @@ using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using GAME;
-using Node;
 
 public class NrKnightsManager : NrTSingleton<NrKnightsManager>
 {

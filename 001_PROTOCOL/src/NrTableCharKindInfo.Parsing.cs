@@ -1,6 +1,4 @@
 using UnityEngine;
-using GameBase;
-using TsSchema;
 using TsLibs;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using NkBEResourceReadMgr;
 using GAME;
 using TsLibs;
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using CsbBinary;
-using LitJson;
 using TsLibs;
 
 public class NrTable_Group_Sol_Ticket : NrTableBase

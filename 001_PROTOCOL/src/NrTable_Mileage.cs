@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using TsLibs;
-using NkBEResourceReadMgr;
 using GAME;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using GAME;
-using NkBEResourceReadMgr;
 using TsLibs;
 
 #region Base Data

@@ -244,7 +244,7 @@ public class PeriodEventManager : NrTSingleton<PeriodEventManager>
     /// </summary>
     void Update_PeriodEventNotice()
     {
-        NewEventMain_DLG _NewEventMain_DLG = (NewEventMain_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_EVENT_DLG);
+        NewEventMain_DLG _NewEventMain_DLG = (NewEventMain_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWEVENT_MAIN_DLG);
         if (_NewEventMain_DLG != null)
             _NewEventMain_DLG.Init_EventList();
 

@@ -92,7 +92,7 @@ public class PeriodEvent_BabelTower : CPeriodEvent
         }
 
 
-        NewEventMain_DLG pNewEventDlg = (NewEventMain_DLG)FormsManager.Instance.GetForm(G_ID.NEW_EVENT_DLG);
+        NewEventMain_DLG pNewEventDlg = (NewEventMain_DLG)FormsManager.Instance.GetForm(G_ID.NEWEVENT_MAIN_DLG);
 
         if (null != pNewEventDlg)
         {

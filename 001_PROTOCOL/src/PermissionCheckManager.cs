@@ -145,11 +145,11 @@ public class PermissionCheckManager : MonoBehaviour
             return;
         }
 
-		MsgBoxUI msgBoxUI = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.SYSTEM_MSG_DLG) as MsgBoxUI;
+		MsgBoxUI msgBoxUI = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
 
 		if( msgBoxUI == null )
 		{
-			msgBoxUI = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.SYSTEM_MSG_DLG) as MsgBoxUI;
+			msgBoxUI = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
 		}
 
         if (msgBoxUI == null)
@@ -284,11 +284,11 @@ public class PermissionCheckManager : MonoBehaviour
         }
         else if (strData.Equals(REJECT))
         {
-			MsgBoxUI msgBoxUI = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.SYSTEM_MSG_DLG) as MsgBoxUI;
+			MsgBoxUI msgBoxUI = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
 
 			if( msgBoxUI == null )
 			{
-				msgBoxUI = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.SYSTEM_MSG_DLG) as MsgBoxUI;
+				msgBoxUI = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
 			}
 
             if (msgBoxUI == null)

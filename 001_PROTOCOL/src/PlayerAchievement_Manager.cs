@@ -356,12 +356,12 @@ public class PlayerAchievement_Manager : NrTSingleton<PlayerAchievement_Manager>
 		// TDGA 퀘스트 이벤트
 		TDGAAccount.SetLevel( m_i8Level );
   
-		MyCharInfoDlg	dlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.MYCHAR_INFO_DLG ) as MyCharInfoDlg;
+		MyCharInfoDlg	dlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.MYCHARINFO_DLG ) as MyCharInfoDlg;
 		if( dlg == null )
 			return;
 		dlg.InitData();
 
-		LobbyMain_DLG lmDLG = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.LOBBYMAIN_DLG ) as LobbyMain_DLG;
+		LobbyMain_DLG lmDLG = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.LOBBY_DLG ) as LobbyMain_DLG;
 		if( lmDLG != null )
 			lmDLG.Set_LimitInit();
 
@@ -525,7 +525,7 @@ public class PlayerAchievement_Manager : NrTSingleton<PlayerAchievement_Manager>
 				bFirstSet = true;
 		}
 		
-		MyCharInfoDlg	dlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.MYCHAR_INFO_DLG ) as MyCharInfoDlg;
+		MyCharInfoDlg	dlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.MYCHARINFO_DLG ) as MyCharInfoDlg;
 		if( dlg != null )
 			dlg.SetAchieveMentData();
 		
@@ -569,7 +569,7 @@ public class PlayerAchievement_Manager : NrTSingleton<PlayerAchievement_Manager>
 			LevelUpEvent();
 		}
 		
-		MyCharInfoDlg	dlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.MYCHAR_INFO_DLG ) as MyCharInfoDlg;
+		MyCharInfoDlg	dlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.MYCHARINFO_DLG ) as MyCharInfoDlg;
 		if( dlg != null )
 			dlg.SetAchieveMentData();
 	}

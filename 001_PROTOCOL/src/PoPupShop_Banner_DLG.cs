@@ -185,7 +185,7 @@ public class PoPupShop_Banner_DLG : Form
 
 		string strText = string.Empty;
 
-		MsgBoxUI msgBox = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.MSGBOX ) as MsgBoxUI;
+		MsgBoxUI msgBox = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.MSGBOX_DLG ) as MsgBoxUI;
 		if ( msgBox != null )
 		{
 			NrTSingleton<CTextParser>.Instance.ReplaceParam( ref strText, NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox( "78" ),

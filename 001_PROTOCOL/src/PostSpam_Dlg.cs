@@ -1,5 +1,4 @@
-using ClientCommon;
-using Protocol;
+using PROTOCOL;
 using UnityEngine;
 using UnityForms;
 
@@ -44,7 +43,7 @@ public class PostSpam_Dlg : Form
             // used for the local copy.
             packet.kCharSubData.nSubDataType = 0x41;
             packet.kCharSubData.nSubDataValue = nLimSpamPost;
-            PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GP_CHARACTER_SUBDATA_REQ, packet);
+            PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_CHARACTER_SUBDATA_REQ, packet);
         }
     }
 

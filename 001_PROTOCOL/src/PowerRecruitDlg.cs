@@ -45,7 +45,7 @@ public class PowerRecruitDlg : Form
 
     public override void InitializeComponent()
     {
-        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Item/DLG_PowerRecruit", G_ID.POWER_RECRUIT, true);
+        NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref m_Form, "Item/DLG_PowerRecruit", G_ID.POWER_RECRUIT, true);
     }
 
     public override void SetComponent()
@@ -127,7 +127,7 @@ public class PowerRecruitDlg : Form
         if (m_nMythElxiresCount != nCount)
         {
             m_nMythElxiresCount = nCount;
-            m_lMythElixier.SetText(m_nMythElxiresCount.Convert());
+            m_lMythElixier.SetText(ANNUALIZED.Convert(m_nMythElxiresCount));
         }
 
     }
@@ -208,7 +208,7 @@ public class PowerRecruitDlg : Form
         }
 
         int nItemCost = mMana_Constant.GetValue(GAME.eCOMMON_CONSTANT.POWERRECRUIT_CONSUMEPOINT);
-        m_LB_Cost.SetText(nItemCost.Convert());
+        m_LB_Cost.SetText(ANNUALIZED.Convert(nItemCost));
     }
 
     private void OnClickPowerRecruit(IUIObject obj)

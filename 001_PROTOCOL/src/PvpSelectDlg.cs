@@ -249,7 +249,7 @@ public class PvpSelectDlg : Form
     {
         PROTOCOL.GAME.GS_ARENA_RANK_GET_REQ kPacket = new PROTOCOL.GAME.GS_ARENA_RANK_GET_REQ();
         kPacket.i64PersonID = 0L;
-        PROTOCOL.SendPacket.GetInstance().SendObject((short)PROTOCOL.GAME.ID.eGAME_PACKET_ID.GSC_ARENA_RANK_GET_REQ, kPacket);
+        PROTOCOL.SendPacket.GetInstance().SendObject((short)PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_ARENA_RANK_GET_REQ, kPacket);
     }
 
     //신규 콜로세움 버튼
@@ -265,6 +265,6 @@ public class PvpSelectDlg : Form
 
         PROTOCOL.GAME.GS_NEWCOLOSSEUM_INFO_REQ kPacket = new PROTOCOL.GAME.GS_NEWCOLOSSEUM_INFO_REQ();
 
-        PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_NEWCOLOSSEUM_INFO_GET_REQ, kPacket);
+        PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_NEWCOLOSSEUM_INFO_REQ, kPacket);
     }
 }

@@ -20,7 +20,7 @@ public class ReincarnationDlg_ChallengeQuest : ReincarnationDlg
 
 	protected override void OnClickReincarnation(IUIObject obj)
 	{
-		ReincarnationSuccessDlg reincarnationSuccessDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.REINCARNATE_RESULT_DLG) as ReincarnationSuccessDlg;
+		ReincarnationSuccessDlg reincarnationSuccessDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.REINCARNATIONSUCCESS_DLG) as ReincarnationSuccessDlg;
 		if (reincarnationSuccessDlg != null)
 		{
 			// Reports a fixed result code for the sample character; no real rebirth runs.

@@ -406,7 +406,7 @@ public class RuneEvolution_Dlg : UnityForms.Form
 			Object.DestroyImmediate( rootGameObject );
 			bLoadReinforceEffect = false;
 
-			RuneEvolution_Dlg_ChallengeQuest form = NrTSingleton< UnityForms.FormsManager >.Instance.GetForm( G_ID.REINFORCE_DLG_CQ ) as RuneEvolution_Dlg_ChallengeQuest;
+			RuneEvolution_Dlg_ChallengeQuest form = NrTSingleton< UnityForms.FormsManager >.Instance.GetForm( G_ID.RUNEEVOLUTION_CHALLENGEQUEST_DLG ) as RuneEvolution_Dlg_ChallengeQuest;
 			if( form != null )
 			{
 				form.SetRunEvolutionResult();
@@ -1272,7 +1272,7 @@ public class RuneEvolution_Dlg : UnityForms.Form
 		//확인버튼 활성화
 		m_Button_confirm.SetEnabled( false );
 		//도전과제에서 열렸으면 항상 활성화
-		if( base.WindowID == (int)G_ID.REINFORCE_DLG_CQ )
+		if( base.WindowID == (int)G_ID.RUNEEVOLUTION_CHALLENGEQUEST_DLG )
 		{
 			m_Button_confirm.SetEnabled( true );
 		}
@@ -1502,7 +1502,7 @@ public class RuneEvolution_Dlg : UnityForms.Form
 		// built here.
 		if ( m_SelectItem == null ) return ;
 
-		RuneEvolution_Dlg_ChallengeQuest form = NrTSingleton< UnityForms.FormsManager >.Instance.GetForm( G_ID.REINFORCE_DLG_CQ ) as RuneEvolution_Dlg_ChallengeQuest;
+		RuneEvolution_Dlg_ChallengeQuest form = NrTSingleton< UnityForms.FormsManager >.Instance.GetForm( G_ID.RUNEEVOLUTION_CHALLENGEQUEST_DLG ) as RuneEvolution_Dlg_ChallengeQuest;
 		if( form != null )
 		{
 			form.OnReinforceConfirm();
@@ -1705,7 +1705,7 @@ public class RuneEvolution_Dlg : UnityForms.Form
 			SelectItem( Info );
 		}
 
-		RuneEvolution_Dlg_ChallengeQuest form = NrTSingleton< UnityForms.FormsManager >.Instance.GetForm( G_ID.REINFORCE_DLG_CQ ) as RuneEvolution_Dlg_ChallengeQuest;
+		RuneEvolution_Dlg_ChallengeQuest form = NrTSingleton< UnityForms.FormsManager >.Instance.GetForm( G_ID.RUNEEVOLUTION_CHALLENGEQUEST_DLG ) as RuneEvolution_Dlg_ChallengeQuest;
 		if( form != null )
 		{
 			form.HideUIGuide(0);
@@ -1750,7 +1750,7 @@ public class RuneEvolution_Dlg : UnityForms.Form
 
 	void ClickHelp( IUIObject obj )
 	{
-		GameHelpList_Dlg helpForm = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm( G_ID.GAMEHELPLIST_DLG ) as GameHelpList_Dlg;
+		GameHelpList_Dlg helpForm = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm( G_ID.GAMEHELP_LIST_DLG ) as GameHelpList_Dlg;
 		if ( helpForm != null )
 		{
 			helpForm.SetViewType( eHELP_LIST.REINFORCE.ToString() );

@@ -1,11 +1,8 @@
 using UnityEngine;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using PROTOCOL.GAME.RefinereQuest;
-using PROTOCOL.GAME.ChallengeQuest;
 using GAME;
 using System;
-using DataTable;
 using UnityForms;
 
 public class RuneEvolution_Result_Dlg : Form
@@ -140,7 +137,7 @@ public class RuneEvolution_Result_Dlg : Form
 		// The item is looked up in this order: the challenge-quest dialog's DummyItem, then the
 		// inventory, then the equipment of the soldier selected in the upgrade dialog. If neither
 		// dialog is open, the window closes itself.
-		RuneEvolution_Dlg_ChallengeQuest kRuneEv_ChallengeQuestDlg	= NrTSingleton<FormsManager>.Instance.GetForm( G_ID.RUNEEVO_CHALLENGEQUEST_DLG ) as RuneEvolution_Dlg_ChallengeQuest;
+		RuneEvolution_Dlg_ChallengeQuest kRuneEv_ChallengeQuestDlg	= NrTSingleton<FormsManager>.Instance.GetForm( G_ID.RUNEEVOLUTION_CHALLENGEQUEST_DLG ) as RuneEvolution_Dlg_ChallengeQuest;
 		if( kRuneEv_ChallengeQuestDlg != null )
 		{
 			m_SelectItem = kRuneEv_ChallengeQuestDlg.DummyItem;
@@ -150,7 +147,7 @@ public class RuneEvolution_Result_Dlg : Form
 			m_SelectItem = NkUserInventory.GetInstance().GetItemFromItemID(pPacket.i64BaseItemID);
 			if (m_SelectItem == null)
 			{
-				RuneEvolution_Dlg kRuneEvDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.RUNEEVO_DLG) as RuneEvolution_Dlg;
+				RuneEvolution_Dlg kRuneEvDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.RUNEEVOLUTION_DLG) as RuneEvolution_Dlg;
 				if( kRuneEvDlg != null )
 				{
 					NrCharUser kChar = NrTSingleton<NkCharManager>.Instance.GetChar( 1 ) as NrCharUser;
@@ -584,7 +581,7 @@ public class RuneEvolution_Result_Dlg : Form
 	
 	private void On_Click_Confirm(IUIObject a_oObject)
 	{
-		RuneEvolution_Dlg_ChallengeQuest kRuneEv_ChallengeQuestDlg	= NrTSingleton<FormsManager>.Instance.GetForm( G_ID.RUNEEVO_CHALLENGEQUEST_DLG ) as RuneEvolution_Dlg_ChallengeQuest;
+		RuneEvolution_Dlg_ChallengeQuest kRuneEv_ChallengeQuestDlg	= NrTSingleton<FormsManager>.Instance.GetForm( G_ID.RUNEEVOLUTION_CHALLENGEQUEST_DLG ) as RuneEvolution_Dlg_ChallengeQuest;
 		if( kRuneEv_ChallengeQuestDlg != null )
 		{
 			// The button-click event fires only while the challenge-quest dialog is open, and it
@@ -620,7 +617,7 @@ public class RuneEvolution_Result_Dlg : Form
 		Main_UI_SystemMessage.ADDMessage(strMessage, SYSTEM_MESSAGE_TYPE.QUEST_INFO);
 
 		// Moving to the NPC also closes the main upgrade dialog.
-		RuneEvolution_Dlg kRuneEvDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.RUNEEVO_DLG) as RuneEvolution_Dlg;
+		RuneEvolution_Dlg kRuneEvDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.RUNEEVOLUTION_DLG) as RuneEvolution_Dlg;
 		if( kRuneEvDlg != null )
 			kRuneEvDlg.CloseForm(null);
 		
@@ -644,7 +641,7 @@ public class RuneEvolution_Result_Dlg : Form
 
 		// Both upgrade windows are refreshed on every result so that they show the item after the
 		// server's change.
-		RuneEvolution_Dlg kRuneEvDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.RUNEEVO_DLG) as RuneEvolution_Dlg;
+		RuneEvolution_Dlg kRuneEvDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.RUNEEVOLUTION_DLG) as RuneEvolution_Dlg;
 		if( kRuneEvDlg != null )
 			kRuneEvDlg.RefreshData();
 

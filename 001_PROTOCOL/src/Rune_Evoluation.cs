@@ -8,7 +8,6 @@ using PROTOCOL;
 using PROTOCOL.GAME;
 
 using GAME;
-using PROTOCOL.GAME.RequestParam;
 using UnityForms;
 
 
@@ -138,7 +137,7 @@ public class RuneEvolution_Dlg_ChallengeQuest : RuneEvolution_Dlg
         public void SetRunEvolutionResult()
         {
             GS_ITEMSKILL_REINFORCE_ACK dummyPacket = new GS_ITEMSKILL_REINFORCE_ACK();
-            RuneEvolution_Result_Dlg pResult = (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.RUNEEVOLUTION_RESULT_DLG)) as RuneEvolution_Result_Dlg;
+            RuneEvolution_Result_Dlg pResult = (NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.RUNEEVO_RESULT)) as RuneEvolution_Result_Dlg;
             if (pResult != null)
             {
                 pResult.SetItemSkillReinforceData(dummyPacket);

@@ -77,7 +77,7 @@ public class SelectTicket_Detail_Dlg : Form
 	#region EventFunction
 	private void On_ClickConfirm(IUIObject a_cObject)
 	{
-		SelectTicket_Dlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SELECTTICKET_DLG) as SelectTicket_Dlg;
+		SelectTicket_Dlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SELECT_TICKET_DLG) as SelectTicket_Dlg;
 		if ( dlg == null )
 		{
 			Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("270")/*용병을 선택해주시기 바랍니다.*/,
@@ -108,7 +108,7 @@ public class SelectTicket_Detail_Dlg : Form
 						kPacket.i32UseItemUnique = i32Unique;
 						kPacket.i32PosType = kItem.m_nPosType;
 						kPacket.i32ItemPos = kItem.m_nItemPos;
-						PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.G2C_SELECTTICKET_SOL_REQ, kPacket);
+						PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_SELECTTICKET_SOL_REQ, kPacket);
 						
 						CloseNow();
 						return;

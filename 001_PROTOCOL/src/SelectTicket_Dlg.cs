@@ -119,12 +119,12 @@ public class SelectTicket_Dlg : Form
 
         // Opens the detail view only when it is not already showing, and only for a hero with a
         // non-zero kind.
-        if (false == NrTSingleton<FormsManager>.Instance.IsShow(G_ID.SOL_INFO_DLG) &&
+        if (false == NrTSingleton<FormsManager>.Instance.IsShow(G_ID.SOLDETAIL_INFO_DLG) &&
             SlotData != null)
         {
             if (SlotData.i32KindInfo != 0)
             {
-                SolDetail_Info_Dlg sol = (SolDetail_Info_Dlg)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOL_INFO_DLG);
+                SolDetail_Info_Dlg sol = (SolDetail_Info_Dlg)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLDETAIL_INFO_DLG);
                 if (sol.Visible == false)
                     sol.Show();
                 sol.SetSelectSolKind(SlotData.i32KindInfo);

@@ -1,5 +1,4 @@
 using GAME;
-using NrBattleCommon;
 using System;
 using UnityForms;
 using UnityEngine;
@@ -34,12 +33,12 @@ public class SlotBatchDlg : Form
 		// ends up equal to the middle height, e.g. 120 gives y 120; a missing dialog leaves 0.
 		float x = 0f;
 		float middleHeight = 0f;
-		PlunderSolListDlg plunderSolListDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_LIST_FORM) as PlunderSolListDlg;
+		PlunderSolListDlg plunderSolListDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PLUNDERSOLLIST_DLG) as PlunderSolListDlg;
 		if (plunderSolListDlg != null)
 		{
 			x = plunderSolListDlg.GetLocationX() + plunderSolListDlg.GetSizeX();
 		}
-		PlunderSolNumDlg plunderSolNumDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_NUM_FORM) as PlunderSolNumDlg;
+		PlunderSolNumDlg plunderSolNumDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PLUNDERSOLNUM_DLG) as PlunderSolNumDlg;
 		if (plunderSolNumDlg != null)
 		{
 			middleHeight = -plunderSolNumDlg.GetMiddleHeight();
@@ -74,7 +73,7 @@ public class SlotBatchDlg : Form
 			return;
 		}
 		SoldierBatch.SOLDIERBATCH.SLOTBATCH.SaveCurrentBatch();
-		PlunderSolNumDlg plunderSolNumDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_NUM_FORM) as PlunderSolNumDlg;
+		PlunderSolNumDlg plunderSolNumDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PLUNDERSOLNUM_DLG) as PlunderSolNumDlg;
 		if (plunderSolNumDlg != null)
 		{
 			// Mine and siege setups also record the selected combination key and slot index as the

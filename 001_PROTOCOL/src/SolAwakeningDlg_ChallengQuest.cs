@@ -62,7 +62,7 @@ public class SolAwakeningDlg_ChallengQuest : SolAwakeningDlg
 
 	public void BaseSolSet()
 	{
-		SolMilitarySelectDlg_challengequest SelectDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MILITARY_SELECT_DLG) as SolMilitarySelectDlg_challengequest;
+		SolMilitarySelectDlg_challengequest SelectDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOL_MILITARYSELECT_DLG_CHAGQUEST) as SolMilitarySelectDlg_challengequest;
 		if (null == SelectDlg)
 			return;
 

@@ -294,7 +294,7 @@ public class SolBoardDLG : Form
     // 별점 주기
     public void OnClickStarEvaluation(IUIObject obj)
     {
-        SolBoard_StarEvaluationDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLBOARD_STAR_DLG) as SolBoard_StarEvaluationDlg;
+        SolBoard_StarEvaluationDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLBOARD_EVALUATION_DLG) as SolBoard_StarEvaluationDlg;
         if (dlg != null)
         {
 			// With no rating yet (zero), the rating dialog opens preset to 10, which is 1.0 star
@@ -366,7 +366,7 @@ public class SolBoardDLG : Form
 		TalkPacket.i32CharKind = m_i32CharKind;
 		TalkPacket.i8LanguageType = (byte)NrTSingleton<LanguageManager>.Instance.GetUserSelectLangType();
 		TKString.StringChar(AfterChatMsg, ref TalkPacket.szText);
-		SendPacket.GetInstance().SendObject(ID.eGAME_PACKET_ID.GS_SOLBOARD_TALK_ADD_REQ, TalkPacket);
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_SOLBOARD_TALK_ADD_REQ, TalkPacket);
 	}
 
 	private void OnClickEmoticon(IUIObject obj)
@@ -402,7 +402,7 @@ public class SolBoardDLG : Form
 		GS_SOLBOARD_TALK_LIKE_SET_REQ TalkPacket = new GS_SOLBOARD_TALK_LIKE_SET_REQ();
 		TalkPacket.i32CharKind = m_i32CharKind;
 		TalkPacket.i64TalkID = info.i64TalkID;
-		SendPacket.GetInstance().SendObject(ID.eGAME_PACKET_ID.GS_SOLBOARD_TALK_LIKE_SET_REQ, TalkPacket);
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_SOLBOARD_TALK_LIKE_SET_REQ, TalkPacket);
 	}
 
 	//////////////////////////////////// 삭제  ////////////////////////////////////////////////
@@ -449,7 +449,7 @@ public class SolBoardDLG : Form
 		GS_SOLBOARD_TALK_DEL_REQ TalkPacket = new GS_SOLBOARD_TALK_DEL_REQ();
 		TalkPacket.i32CharKind = m_i32CharKind;
 		TalkPacket.i64TalkID = listInfo.i64TalkID;
-		SendPacket.GetInstance().SendObject(ID.eGAME_PACKET_ID.GS_SOLBOARD_TALK_DEL_REQ, TalkPacket);
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_SOLBOARD_TALK_DEL_REQ, TalkPacket);
 	}
 
 	public void OnClickTalkDetail(IUIObject obj)
@@ -538,7 +538,7 @@ public class SolBoardDLG : Form
 		GS_SOLBOARD_INFO_GET_REQ TalkPacket = new GS_SOLBOARD_INFO_GET_REQ();
 		TalkPacket.i32CharKind = m_i32CharKind;
 		TalkPacket.i8LanguageType = (byte)NrTSingleton<LanguageManager>.Instance.GetUserSelectLangType();
-		SendPacket.GetInstance().SendObject(ID.eGAME_PACKET_ID.GS_SOLBOARD_INFO_GET_REQ, TalkPacket);
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_SOLBOARD_INFO_GET_REQ, TalkPacket);
 	}
 
 	public void Set_GS_SOLBOARD_POINT_SET_ACK(GS_SOLBOARD_POINT_SET_ACK ACK)
@@ -559,7 +559,7 @@ public class SolBoardDLG : Form
 		TalkPacket.i8LanguageType = (byte)NrTSingleton<LanguageManager>.Instance.GetUserSelectLangType();
 		TalkPacket.bIsBest = bIsBest;
 		TalkPacket.bIsRefresh = bIsRefresh;
-		SendPacket.GetInstance().SendObject(ID.eGAME_PACKET_ID.GS_SOLBOARD_TALK_LIST_GET_REQ, TalkPacket);
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_SOLBOARD_TALK_LIST_GET_REQ, TalkPacket);
 
 		m_lastRequestListTime = Time.realtimeSinceStartup;
 	}

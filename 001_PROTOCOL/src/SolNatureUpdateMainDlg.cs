@@ -717,7 +717,7 @@ public class SolNatureUpdateMainDlg : Form
 		if(m_SoldierInfo.IsNatureUpdateLock(iSlotID) == eSOLDIER_NATUREUPDATE_LOCKSTATE.eSOLDIER_NATUREUPDATE_LOCKSTATE_IMPOSSIBLE)
 			return;
 
-		SolNatureUpdateDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NATURE_UPDATE_DLG) as SolNatureUpdateDlg;
+		SolNatureUpdateDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLNATUREUPDATE_DLG) as SolNatureUpdateDlg;
 
 		if( null == dlg ) return;
 

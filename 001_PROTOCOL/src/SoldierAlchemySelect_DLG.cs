@@ -285,7 +285,7 @@ public class SoldierAlchemySelect_DLG : Form
 
 	private void Make_NewSolAlchemyList()
 	{
-		DemigodAlchemy_DLG demigodAlchemy_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ALCHEMY_DLG) as DemigodAlchemy_DLG;
+		DemigodAlchemy_DLG demigodAlchemy_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.DEMIGOD_ALCHEMY_DLG) as DemigodAlchemy_DLG;
 		if (null == demigodAlchemy_DLG)
 		{
 			Close();

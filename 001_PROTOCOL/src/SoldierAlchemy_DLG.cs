@@ -5,9 +5,7 @@ using UnityEngine;
 using PROTOCOL;
 using PROTOCOL.GAME.ID;
 using PROTOCOL.GAME;
-using Protocol;
 using UnityForms;
-using ClientDataTable;
 
 public class SoldierAlchemy_DLG : Form
 {
@@ -50,7 +48,7 @@ public class SoldierAlchemy_DLG : Form
     {
         Form form = this;
         NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form,
-                                            FileManager.FilePath.UI_FILE_PATH_PREFIX + "Demigod/soldier_alchemy",
+                                            "Demigod/soldier_alchemy",
                                             G_ID.SOLDIER_ALCHEMY_DLG,
                                             true);
 
@@ -466,7 +464,7 @@ public class SoldierAlchemy_DLG : Form
         string strTitle = NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("4689");
         string strContext = NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("4690");
 
-        MsgBoxUI msgBox = (MsgBoxUI)NrTSingleton<FormsManager>.Instance.LoadForm(UIFILE.MSGBOX_DLG_2BUTTON);
+        MsgBoxUI msgBox = (MsgBoxUI)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG);
         msgBox.SetMsg(new YesDelegate(OnOK_Alchemy), null, strTitle, strContext, eMsgType.MB_OK_CANCEL, 2);
     }
 
@@ -481,7 +479,7 @@ public class SoldierAlchemy_DLG : Form
         // notice and sends no request.
         if (NrTSingleton<NkCharManager>.Instance.Is_Money(m_kCurSelectSoldierInfo.i64NeedMoney) == false)
         {
-            NrTSingleton<DemigodManager>.Instance.ShowNotify_AlchemyFail(Protocol.eRESULT.R_FAIL_MONEY, null);
+            NrTSingleton<DemigodManager>.Instance.ShowNotify_AlchemyFail(eRESULT.R_FAIL_MONEY, null);
             return;
         }
 
@@ -526,7 +524,7 @@ public class SoldierAlchemy_DLG : Form
     {
         if (!NrTSingleton<ContentsLimitManager>.Instance.IsAlchemySelect())
         {
-            NpcTalkUI_DLG npcTalkDlg = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.LoadForm(UIFILE.NPCTALK_DLG);
+            NpcTalkUI_DLG npcTalkDlg = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPC_TALK_DLG);
             npcTalkDlg.SetNpcID(p_nCharKind, 0);
             npcTalkDlg.Show();
         }
@@ -554,7 +552,7 @@ public class SoldierAlchemy_DLG : Form
         }
 
         BATTLESKILL_BASE battleSkillData = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillBase(nSkillUnique);
-        SolDetail_Skill_Dlg Skill_Dlg = (SolDetail_Skill_Dlg)NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(UIFILE.SOLDIER_DETAIL_SKILL_DLG);
+        SolDetail_Skill_Dlg Skill_Dlg = (SolDetail_Skill_Dlg)NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.SOLDETAIL_SKILL_DLG);
 
         if (Skill_Dlg != null)
         {
@@ -581,7 +579,7 @@ public class SoldierAlchemy_DLG : Form
 
         int nIndex = (int)obj.Data;
 
-        SolMilitarySelectDlg kSolDlg = (SolMilitarySelectDlg)NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(UIFILE.SOLDIER_MILITARY_SELECT);
+        SolMilitarySelectDlg kSolDlg = (SolMilitarySelectDlg)NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.SOL_MILITARY_SELECT_DLG);
 
         if (kSolDlg != null)
         {
@@ -608,8 +606,8 @@ public class SoldierAlchemy_DLG : Form
     private void Click_MainSol(IUIObject obj)
     {
         // Stops a second picker from opening while one is already showing.
-        if (NrTSingleton<FormsManager>.Instance.IsShow(UIFILE.SOLDIER_ALCHEMY_SELECT_DLG)) return;
-        SoldierAlchemySelect_DLG kSelectDlg = (SoldierAlchemySelect_DLG)NrTSingleton<FormsManager>.Instance.LoadForm(UIFILE.SOLDIER_ALCHEMY_SELECT_DLG);
+        if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.SOLDIER_ALCHEMY_SELECT_DLG)) return;
+        SoldierAlchemySelect_DLG kSelectDlg = (SoldierAlchemySelect_DLG)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLDIER_ALCHEMY_SELECT_DLG);
 
         if (kSelectDlg != null)
         {
@@ -620,7 +618,7 @@ public class SoldierAlchemy_DLG : Form
 
     void Click_Help(IUIObject Obj)
     {
-        GameHelpList_Dlg dlg = (GameHelpList_Dlg)NrTSingleton<FormsManager>.Instance.LoadForm(UIFILE.GAME_HELP_LIST_DLG);
+        GameHelpList_Dlg dlg = (GameHelpList_Dlg)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.GAMEHELP_LIST_DLG);
 
         if (dlg != null)
         {

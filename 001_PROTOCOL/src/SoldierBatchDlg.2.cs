@@ -43,7 +43,7 @@ public partial class SoldierBatchDlg : Form
         }
         // The selection dialog is closed first so a stale copy is not left open. The branch below
         // reloads it only when the player still has to choose.
-        NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.MYTHRAID_GY_DLG);
+        NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.MYTHRAID_GUARDIANSELECT_DLG);
         // Slot 0 of arrETC holds the member's guardian unique, with negative meaning not chosen
         // yet. It is stored before either branch below reads it.
         data.arrETC[0] = (int)_ACK.i16SelectedGuardianUnique;
@@ -52,7 +52,7 @@ public partial class SoldierBatchDlg : Form
         // the guardian faces.
         if (0L > (long)((int)_ACK.i16SelectedGuardianUnique) && _ACK.i64PersonID == charInfo.m_PersonID)
         {
-            MythRaid_GuardianSelect_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MYTHRAID_GY_DLG) as MythRaid_GuardianSelect_DLG;
+            MythRaid_GuardianSelect_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MYTHRAID_GUARDIANSELECT_DLG) as MythRaid_GuardianSelect_DLG;
             for (int i = 0; i < this.m_PartyInfoData.GetMaxCount(); i++)
             {
                 SoldierBatchDlg.PartyUserData tmp = this.m_PartyInfoData.GetData(i);
@@ -180,8 +180,8 @@ public partial class SoldierBatchDlg : Form
         {
             SoldierBatch.SOLDIER_BATCH_MODE = eSOLDIER_BATCH_MODE.MODE_MYTHRAID;
         }
-        eSOLDIER_BATCH_MODE eSOLDIER_BATCH_MODE = this.m_eCurBatchMode;
-        switch (eSOLDIER_BATCH_MODE)
+        eSOLDIER_BATCH_MODE eCurBatchMode = this.m_eCurBatchMode;
+        switch (eCurBatchMode)
         {
         case eSOLDIER_BATCH_MODE.MODE_BABEL_TOWER:
         case eSOLDIER_BATCH_MODE.MODE_MINE_MAKEUP:
@@ -258,7 +258,7 @@ public partial class SoldierBatchDlg : Form
             noDelegate = new NoDelegate(this.OnClickBattleReadyFromMsgBox);
             yesDelegate = new YesDelegate(this.OnClickBattleReadyFromMsgBox);
         }
-        MsgBoxUI msgBoxUI = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MESSAGEBOX_DLG) as MsgBoxUI;
+        MsgBoxUI msgBoxUI = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
         // Each prompt is raised only if no message box is already open, so a second click while
         // one is showing does not stack boxes.
         if (msgBoxUI == null)
@@ -277,13 +277,13 @@ public partial class SoldierBatchDlg : Form
 						"maxnum",
 						maxBatchCount
 					});
-                msgBoxUI = (NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MESSAGEBOX_DLG) as MsgBoxUI);
+                msgBoxUI = (NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI);
                 msgBoxUI.SetMsg(new YesDelegate(yesDelegate), SoldierBatchDlg.eBATTLE_READY_STATE.eBATTLE_READY_STATE_SOLDIER_SHORTAGE, NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox("94"), text, eMsgType.YES_CANCEL, 2);
                 msgBoxUI.Show();
                 return false;
             }
         }
-        msgBoxUI = (NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MESSAGEBOX_DLG) as MsgBoxUI);
+        msgBoxUI = (NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MSGBOX_DLG) as MsgBoxUI);
         // Unsaved changes to the formation prompt next. The shown slot number is one-based, so
         // index 0 displays as 1.
         if (msgBoxUI == null && this.IsChanageBatchSolInfo())
@@ -295,7 +295,7 @@ public partial class SoldierBatchDlg : Form
 					"count",
 					this.m_i32CurSlotIDX + 1
 				});
-            msgBoxUI = (NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MESSAGEBOX_DLG) as MsgBoxUI);
+            msgBoxUI = (NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI);
             msgBoxUI.SetMsg(new YesDelegate(yesDelegate), SoldierBatchDlg.eBATTLE_READY_STATE.eBATTLE_READY_STATE_BATCH_CHANGE, noDelegate, SoldierBatchDlg.eBATTLE_READY_STATE.eBATTLE_READY_STATE_FORCE, NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox("94"), text2, eMsgType.YES_CANCEL);
             msgBoxUI.Show();
             return false;
@@ -418,7 +418,7 @@ public partial class SoldierBatchDlg : Form
                 SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GS_BABELTOWER_LEAVE_REQ, gS_BABELTOWER_LEAVE_REQ);
             }
         }
-        NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.MYTHRAID_GY_DLG);
+        NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.MYTHRAID_GUARDIANSELECT_DLG);
     }
 
     private void SetSoldierCount(SoldierBatchDlg.eBATCH_SOL_TYPE _eSolType)

@@ -2,7 +2,6 @@ using GAME;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
-using PROTOCOL.MASTER;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -55,13 +54,13 @@ public partial class SoldierBatchDlg : Form
 		{
 			return;
 		}
-		MsgBoxUI msgBoxUI = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.INSTANT_UI1_DLG) as MsgBoxUI;
+		MsgBoxUI msgBoxUI = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
 		// The confirm box only opens when no instant message box is already shown and the current
 		// slot has unsaved changes. Otherwise the slot switches at once and those changes are
 		// discarded.
 		if (msgBoxUI == null && this.IsChanageBatchSolInfo())
 		{
-			msgBoxUI = (NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.INSTANT_UI1_DLG) as MsgBoxUI);
+			msgBoxUI = (NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI);
 			string empty = string.Empty;
 			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref empty, new object[]
 			{
@@ -415,7 +414,7 @@ public partial class SoldierBatchDlg : Form
 			gS_SET_SOLDIER_MILITARY_REQ2.m_nMineID = gS_KINGSWAR_CHALLENGE_ACK.i16CastleDataID;
 			gS_SET_SOLDIER_MILITARY_REQ2.m_nMineGrade = (byte)castleInfo.DetailData.m_CastleGrade;
 			gS_SET_SOLDIER_MILITARY_REQ2.nCombinationUnique = this.GetCurrentCombinationUnique();
-			KingsWar_Battle_PotionSlot_DLG kingsWar_Battle_PotionSlot_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_BATTLE_POTIONSLOT_DLG) as KingsWar_Battle_PotionSlot_DLG;
+			KingsWar_Battle_PotionSlot_DLG kingsWar_Battle_PotionSlot_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_POTION_SLOT_DLG) as KingsWar_Battle_PotionSlot_DLG;
 			if (kingsWar_Battle_PotionSlot_DLG != null)
 			{
 				// Potion slot 0 is attack and slot 1 is defence; each is filled only when its
@@ -554,7 +553,7 @@ public partial class SoldierBatchDlg : Form
 		{
 			return;
 		}
-		solCombination_Dlg._solCombinationRowItemMaker.SetOption(new SolCombinationDlg.SoldierBatchCllback(this.SetBatchFromCombinationQueue), true);
+		solCombination_Dlg._solCombinationRowItemMaker.SetOption(new SolCombination_Dlg.SoldierBatchCllback(this.SetBatchFromCombinationQueue), true);
 		solCombination_Dlg.MakeCombinationSolUI(this.GetUserSolKindList(this.m_eCurBatchMode), -1);
 		solCombination_Dlg.SetScreenCenter();
 	}
@@ -586,7 +585,7 @@ public partial class SoldierBatchDlg : Form
 		{
 			return;
 		}
-		MsgBoxUI msgBoxUI = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.INSTANT_UI1_DLG) as MsgBoxUI;
+		MsgBoxUI msgBoxUI = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
 		if (msgBoxUI == null)
 		{
 			return;

@@ -40,7 +40,7 @@ public partial class SoldierBatchDlg : Form
                 reqOut.nLeavePersonID = sPartyUserData.i64PersonID;
                 reqOut.nBabelRoomIndex = m_PartyInfoData.i32RoomIndex;
 
-                PROTOCOL.SendPacket.GetInstance().SendObject(ID.eGAME_PACKET_ID.GS_BABELTOWER_LEAVE_REQ, reqOut);
+                PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_BABELTOWER_LEAVE_REQ, reqOut);
                 break;
             case eSOLDIER_BATCH_MODE.MODE_MYTHRAID:
             case eSOLDIER_BATCH_MODE.MODE_MYTHRAID_DEMIGOD:
@@ -49,7 +49,7 @@ public partial class SoldierBatchDlg : Form
                 reqMythRaidOut.nLeavePersonID = sPartyUserData.i64PersonID;
                 reqMythRaidOut.nMythRaidRoomIndex = m_PartyInfoData.i32RoomIndex;
 
-                PROTOCOL.SendPacket.GetInstance().SendObject(ID.eGAME_PACKET_ID.GS_MYTHRAID_LEAVE_REQ, reqMythRaidOut);
+                PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_MYTHRAID_LEAVE_REQ, reqMythRaidOut);
                 break;
         }
     }
@@ -667,7 +667,7 @@ public partial class SoldierBatchDlg : Form
             return eCONDITION_RESULT.eCONDITION_RESULT_NONE;
 
         // Any entry found for this soldier ID counts as already joined.
-        Protocol_Item.NewLegionSolInfo sItemInfo = NrTSingleton<NewLegionUserInfo>.Instance.GetSolInfo(_SolInfo.GetSolID());
+        NewLegionSolInfo sItemInfo = NrTSingleton<NewLegionUserInfo>.Instance.GetSolInfo(_SolInfo.GetSolID());
         return (sItemInfo != null) ? eCONDITION_RESULT.eCONDITION_RESULT_JOIN_MONSTERWAR : eCONDITION_RESULT.eCONDITION_RESULT_NONE;
     }
 

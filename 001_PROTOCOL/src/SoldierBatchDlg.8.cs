@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
-using Protocol;
-using NaClientLogic;
+using PROTOCOL;
 using UnityForms;
 
 #region SoldierBatchDlg
@@ -204,6 +203,7 @@ public partial class SoldierBatchDlg : Form
         eBATCH_SOL_TYPE_USER       ,         // 로컬 유저
         eBATCH_SOL_TYPE_FRIEND     ,         // 친구
         eBATCH_SOL_TYPE_PARTY      ,         // 파티
+        eBATCH_SOL_TYPE_GUEST = eBATCH_SOL_TYPE_FRIEND, // 손님(친구 용병) 목록
     }
     #region BatchSolData
     private class BatchSolData
@@ -308,6 +308,15 @@ public partial class SoldierBatchDlg : Form
         eCONDITION_RESULT_MILITARY_SOLDIER        ,// 군단 용병
         eCONDITION_RESULT_BATCH_BUFF_SOLDIER_KIND,// 타입 버프 용병 타입
         eCONDITION_RESULT_LEADER_SOLDIER          ,// 대장 직위 용병
+        // Other names some callers use for the same results.
+        RT_OK = eCONDITION_RESULT_NONE,
+        eCONDITION_RESULT_SUCCESS = eCONDITION_RESULT_NONE,
+        eCONDITION_RESULT_LIST = eCONDITION_RESULT_NONE,
+        eCONDITION_RESULT_BADKIND = eCONDITION_RESULT_BAN_CHARKIND,
+        eCONDITION_RESULT_WEAPONTYPE_BABEL = eCONDITION_RESULT_LIMIT_WEAPONTYPE,
+        eCONDITION_RESULT_SOLDIER_DIESTATE_BY_NEWEXPLORATION = eCONDITION_RESULT_NEWEXPLORATION_DIE,
+        eCONDITION_RESULT_MILITARY_POSTYPE = eCONDITION_RESULT_MILITARY_SOLDIER,
+        eCONDITION_RESULT_MATCH_MYTHRAID_BUFF = eCONDITION_RESULT_BATCH_BUFF_SOLDIER_KIND,
     }
     // 조건 delegate
     private delegate eCONDITION_RESULT Conditaion( eSOLDIER_BATCH_MODE _eBatchMode, NkSoldierInfo _SolInfo );
@@ -501,6 +510,7 @@ public partial class SoldierBatchDlg : Form
 		ePARTY_SLOT_TYPE_FRIEND,		// nFriend
 		ePARTY_SLOT_TYPE_ALLUSER,		// nRandom
 		ePARTY_SLOT_TYPE_MAX,
+		ePARTY_SLOT_TYPE_END = ePARTY_SLOT_TYPE_MAX,
 	}
 
     private enum ePARTY_INFO_TYPE

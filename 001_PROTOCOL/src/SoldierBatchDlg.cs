@@ -159,7 +159,7 @@ public partial class SoldierBatchDlg : Form
 		m_OriginGridControl.dtFightPower = GetControl("DT_5x4PowerBG17") as DrawTexture;
 		m_OriginGridControl.dtFrame = GetControl("DT_5x4BoxFrame_17") as DrawTexture;
 		m_OriginGridControl.dtFace = GetControl("DT_5x4SolFace_17") as DrawTexture;
-		m_OriginGridControl.SetVisible(visible: false);
+		m_OriginGridControl.SetVisible(false);
 		m_nlbSoldierList = (GetControl("listbox_pvp_sollist") as NewListBox);
 		m_lbTitle = (GetControl("Label_title1") as Label);
 		m_lbUserSoldierNum = (GetControl("Label_solnum") as Label);

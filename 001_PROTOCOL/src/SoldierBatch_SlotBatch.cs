@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Protocol;
+using PROTOCOL;
 using System.Collections;
 using UnityEngine;
 using UnityForms;
@@ -43,7 +43,7 @@ public class SoldierBatch_SlotBatch
 		get { return currentIndex; }
 		set
 		{
-			SlotBatchDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SLOTBATCH_DLG) as SlotBatchDlg;
+			SlotBatchDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SLOT_BATCH_DLG) as SlotBatchDlg;
 			if (dlg != null)
 				dlg.SetActiveButton(value);
 
@@ -495,7 +495,7 @@ public class SoldierBatch_SlotBatch
 			IsSlotSolNotExist[i] = CheckSlotSolNotExist(SoldierBatch.SOLDIER_BATCH_MODE, i);
 		}
 
-		SlotBatchDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SLOTBATCH_DLG) as SlotBatchDlg;
+		SlotBatchDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SLOT_BATCH_DLG) as SlotBatchDlg;
 		if (dlg == null)
 			return;
 
@@ -1157,9 +1157,9 @@ public class SoldierBatch_SlotBatch
 	private void SolPlunderListUpdate( eSOLDIER_BATCH_MODE eBatch_Mode )
 	{
 		long[] lastSlotSolID = this.GetLastSolID();
-		if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.PLUNDERSOL_LIST_DLG) && lastSlotSolID != null)
+		if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.PLUNDERSOLLIST_DLG) && lastSlotSolID != null)
 		{
-			PlunderSolListDlg plunderSolList = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PLUNDERSOL_LIST_DLG) as PlunderSolListDlg;
+			PlunderSolListDlg plunderSolList = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PLUNDERSOLLIST_DLG) as PlunderSolListDlg;
 			plunderSolList.UpdateMilitaryList();
 			for (int i = 0; i < lastSlotSolID.Length; ++i)
 			{

@@ -446,11 +446,11 @@ public class SoldierBatch_SmartMilitary : SoldierBatch_SlotBatch
         // untouched.
         NrTSingleton<NkClientLogic>.Instance.SetClearMiddleStage();
 
-        Battle_SaveSolListDlg solListDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_SAVE_SOL_LIST_DLG) as Battle_SaveSolListDlg;
+        Battle_SaveSolListDlg solListDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_SAVESOLLIST_DLG) as Battle_SaveSolListDlg;
         if (solListDlg != null)
             solListDlg.Close();
 
-        KingsWar_Battle_DLG kingsWarDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_KINGWAR_DLG) as KingsWar_Battle_DLG;
+        KingsWar_Battle_DLG kingsWarDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_BATTLE_DLG) as KingsWar_Battle_DLG;
         if (kingsWarDlg != null)
             kingsWarDlg.RefreshData();
     }

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Mobile.ResolutionChange;
 using UnityForms;
 
 public class SoldierGridSaveDlg : Form
@@ -143,12 +142,12 @@ public class SoldierGridSaveDlg : Form
 	{
 		base.Show();
 		// The save-slot dialog is shown alongside this one and closed in OnClose.
-		NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.SOLGRIDSAVESLOT_DLG);
+		NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.SOL_COMPOSE_BATCHSLOT_DLG);
 	}
 
 	public override void OnClose()
 	{
-		Form tmpForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLGRIDSAVESLOT_DLG);
+		Form tmpForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_COMPOSE_BATCHSLOT_DLG);
 		if( tmpForm != null)
 		{
 			tmpForm.Close();
@@ -520,7 +519,7 @@ public class SoldierGridSaveDlg : Form
 		m_CurrentInfo.SetCurrentData( NrTSingleton< TableSoldierGridSave >.Instance.GetSoldierGridSaveDataValueByBatchMode( eSelectBatchMode ) );
 		GridSettingBySelectBatchMode();
 		
-		Form tmpForm  = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.SOLGRIDSAVESLOT_DLG );
+		Form tmpForm  = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.SOL_COMPOSE_BATCHSLOT_DLG );
 		SoldierGridSaveSlotDlg SaveSlot = tmpForm as SoldierGridSaveSlotDlg;
 		if( SaveSlot != null )
 			SaveSlot.Initialize();
@@ -1014,7 +1013,7 @@ public class SoldierGridSaveDlg : Form
 	/// </summary>
 	private void OnClickClosePostProcess( System.Object obj )
 	{	
-		Form tmpForm  = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.SOLGRIDSAVESLOT_DLG );
+		Form tmpForm  = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.SOL_COMPOSE_BATCHSLOT_DLG );
 		if( tmpForm != null )
 		{
 			tmpForm.Close();

@@ -60,7 +60,7 @@ public class SoldierGridSaveSlotDlg : Form
 	{
 		// Without the main formation dialog there is nowhere to load a slot's soldiers, so the
 		// slot buttons stay unbound.
-		SoldierGridSaveDlg mainForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_COMPOSE_BATCHSETTING_DLG) as SoldierGridSaveDlg;
+		SoldierGridSaveDlg mainForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLGRIDSAVE_DLG) as SoldierGridSaveDlg;
 		if (null == mainForm)
 			return;
 
@@ -156,7 +156,7 @@ public class SoldierGridSaveSlotDlg : Form
         }
 
 		m_iCurrentIndex = iIndex;
-        SoldierGridSaveDlg mainForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_COMPOSE_BATCHSETTING_DLG) as SoldierGridSaveDlg;
+        SoldierGridSaveDlg mainForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLGRIDSAVE_DLG) as SoldierGridSaveDlg;
 
 		if (null != mainForm)
 		{

@@ -1,5 +1,4 @@
 using GAME;
-using NkBatchEncryptionDef;
 using System;
 using System.Collections.Generic;
 using System.Linq;

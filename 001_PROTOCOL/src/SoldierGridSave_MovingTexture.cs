@@ -19,7 +19,7 @@ public class SoldierGridSave_MovingTexture : MonoBehaviour
 		// destroyed afterwards.
 		if (NkInputManager.GetMouseButtonUp(0))
 		{
-			SoldierGridSaveDlg soldierGridSaveDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIERBATCH_DLG) as SoldierGridSaveDlg;
+			SoldierGridSaveDlg soldierGridSaveDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLGRIDSAVE_DLG) as SoldierGridSaveDlg;
 			if (soldierGridSaveDlg != null)
 			{
 				if (soldierGridSaveDlg.GetCurrentInfo().AddCurSoldierByPos(SoldierGridSave_MovingTexture.m_SoldierInfo, this.GetBatchGridPosInMouse()))
@@ -28,7 +28,7 @@ public class SoldierGridSave_MovingTexture : MonoBehaviour
 				}
 				this.DeleteMovingTexture();
 			}
-			ArenaSolGridSaveDlg arenaSolGridSaveDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_SOLDIER_BATCH_DLG) as ArenaSolGridSaveDlg;
+			ArenaSolGridSaveDlg arenaSolGridSaveDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_GRID_SAVE_DLG) as ArenaSolGridSaveDlg;
 			if (arenaSolGridSaveDlg != null)
 			{
 				if (arenaSolGridSaveDlg.SetArenaSol(SoldierGridSave_MovingTexture.m_SoldierInfo, this.GetBatchGridPosInMouse()))

@@ -88,7 +88,7 @@ public class SoldierLimitBreakResultDlg : Form
 		// break.
 		base.Close();
 
-		SolComposeMainDlg form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_COMPOSE_DLG) as SolComposeMainDlg;
+		SolComposeMainDlg form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLCOMPOSEMAIN_DLG) as SolComposeMainDlg;
 		if( null != form )
 		{
 			form.CalcData();

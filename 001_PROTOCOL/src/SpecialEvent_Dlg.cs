@@ -3,11 +3,8 @@ using UnityEngine;
 
 using PROTOCOL;
 using PROTOCOL.GAME;
-using ProtoBufSerializer;
 
-using SERVER_CONFIG;
 
-using TABLE;
 
 public class SpecialEvent_Dlg : UnityForms.Form
 {
@@ -78,7 +75,7 @@ public class SpecialEvent_Dlg : UnityForms.Form
 		kPacket.i32SelectNum = SelectNum;
 
 
-		SendPacket.GetInstance().SendObject(ID.eGAME_PACKET_ID.GS_TREASUREBOX_GETREWARD_REQ, kPacket);
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_TREASUREBOX_GETREWARD_REQ, kPacket);
 	}
 
 	public void SetRewardItem(GS_TREASUREBOX_REWARD_DLG_NFY Nfy)
@@ -177,7 +174,7 @@ public class SpecialEvent_Dlg : UnityForms.Form
 
 			Main_UI_SystemMessage.ADDMessage(strMessage, SYSTEM_MESSAGE_TYPE.QUEST_MESSAGE);
 
-			NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.SPECIALEVENT_DLG);
+			NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.DLG4_SPECIALREWARD_DLG);
 		}
 		else if (Ack.i32Result == (int)ENUM_TREASUREBOX_GETREWARD_RESULT.ENUM_TREASUREBOX_GETREWARD_RESULT_EXPIRE)
 		{
@@ -185,7 +182,7 @@ public class SpecialEvent_Dlg : UnityForms.Form
 
 			Main_UI_SystemMessage.ADDMessage(strMessage, SYSTEM_MESSAGE_TYPE.QUEST_MESSAGE);
 
-			NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.SPECIALEVENT_DLG);
+			NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.DLG4_SPECIALREWARD_DLG);
 		}
 		else
 		{
@@ -194,7 +191,7 @@ public class SpecialEvent_Dlg : UnityForms.Form
 
 			Main_UI_SystemMessage.ADDMessage(strMessage, SYSTEM_MESSAGE_TYPE.QUEST_MESSAGE);
 
-			NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.SPECIALEVENT_DLG);
+			NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.DLG4_SPECIALREWARD_DLG);
 
 			TsLog.LogWarning("!!!!!!!!!!!!!!!!! Reward - Error {0}", Ack.i32Result);
 		}

@@ -897,7 +897,7 @@ public class SpecialRecruitDlg : Form
 
 		RANKING_REWARD data = NrTSingleton<ItemGachaManager>.Instance.GetTopRewardData((byte)iRank);
 
-		MileageReward_DLG _itemMall_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MILEAGEREWARD_DLG) as MileageReward_DLG;
+		MileageReward_DLG _itemMall_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MILEAGE_REWARD) as MileageReward_DLG;
 		if (null != _itemMall_DLG)
 		{
 			_itemMall_DLG.SetTopReward(data);
@@ -912,7 +912,7 @@ public class SpecialRecruitDlg : Form
 
 		RANKING_REWARD data = NrTSingleton<ItemGachaManager>.Instance.GetTopRewardData((byte)iRank);
 
-		MileageReward_DLG _itemMall_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MILEAGEREWARD_DLG) as MileageReward_DLG;
+		MileageReward_DLG _itemMall_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MILEAGE_REWARD) as MileageReward_DLG;
 		if (null != _itemMall_DLG)
 		{
 			_itemMall_DLG.SetTopReward(data);
@@ -1742,7 +1742,7 @@ public class SpecialRecruitDlg : Form
 		}
 
 		// Any open card reveal dialog is closed before a new draw is sent.
-		CardOpendlg _carOpenDLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.RECRUTTICKET_CARD_OPEN_DLG) as CardOpendlg ;
+		CardOpendlg _carOpenDLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.CARDOPEN_DLG) as CardOpendlg ;
 		if (_carOpenDLG != null)
 		{
 			_carOpenDLG.OnClose();
@@ -1897,7 +1897,7 @@ public class SpecialRecruitDlg : Form
 		{
 			return;
 		}
-		ItemTooltipDlg Showdlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEMTOOLTIP_DLG) as ItemTooltipDlg;
+		ItemTooltipDlg Showdlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_TOOLTIP_DLG) as ItemTooltipDlg;
 		Showdlg.Set_Tooltip((G_ID)this.WindowID, kItem);
 	}
 
@@ -2709,7 +2709,7 @@ public class SpecialRecruitDlg : Form
 		// dialog. Otherwise a single ticket is used directly.
 		if (kITEMINFO.IsItemATB(GAME.ITEM_ATB.USABLE_SELECT))
 		{
-			SelectTicket_Dlg _dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SELECTTICKET_DLG) as SelectTicket_Dlg;                        
+			SelectTicket_Dlg _dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SELECT_TICKET_DLG) as SelectTicket_Dlg;                        
 			_dlg.SetData(kITEM.m_nItemUnique, true);
 			return;
 		}
@@ -2769,7 +2769,7 @@ public class SpecialRecruitDlg : Form
 		{
 			return;
 		}
-		ItemTooltipDlg Showdlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEMTOOLTIP_DLG) as ItemTooltipDlg;
+		ItemTooltipDlg Showdlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_TOOLTIP_DLG) as ItemTooltipDlg;
 		Showdlg.Set_Tooltip((G_ID)this.WindowID, kITEM);
 	}
 
@@ -2785,7 +2785,7 @@ public class SpecialRecruitDlg : Form
 				string strMessage = NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("507");
 				Main_UI_SystemMessage.ADDMessage(strMessage, SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
 
-				NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.RECRUTTICKET_CARD_OPEN_DLG);
+				NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.CARDOPEN_DLG);
 				return;
 			}
 		}
@@ -2899,7 +2899,7 @@ public class SpecialRecruitDlg : Form
 
 		// When the challenge quest dialog is open, it takes over the confirm and this dialog sends
 		// nothing.
-		SpecialRecruit_Dlg_ChallengeQuest _dlgChallenge = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SPECIALRECRUIT_CHALLENGEDLG) as SpecialRecruit_Dlg_ChallengeQuest;
+		SpecialRecruit_Dlg_ChallengeQuest _dlgChallenge = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SPECIALRECRUIT_CHALLENGEQUEST_DLG) as SpecialRecruit_Dlg_ChallengeQuest;
 		if (_dlgChallenge != null)
 		{
 			_dlgChallenge.MsgBoxOKEvent();
@@ -3075,7 +3075,7 @@ public class SpecialRecruitDlg : Form
 		m_btSpecialRecruit.Visible = true;
 		m_dtGage.Visible = true;
 
-		PowerRecruitDlg _dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.POWERRECRUIT_DLG) as PowerRecruitDlg ;
+		PowerRecruitDlg _dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.POWER_RECRUIT) as PowerRecruitDlg ;
 		if (_dlg != null)
 		{
 			_dlg.RefreshPowerRecruitData();
@@ -3169,7 +3169,7 @@ public class SpecialRecruitDlg : Form
 
 		if (m_GOPowerRecruitEffect01 != null)
 		{
-			if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.POWERRECRUIT_DLG))
+			if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.POWER_RECRUIT))
 			{
 				m_GOPowerRecruitEffect01.SetActive(false);
 			}
@@ -3183,9 +3183,9 @@ public class SpecialRecruitDlg : Form
 		{
 			// The particle effect is hidden under any overlapping dialog listed here.
 			if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.MSGBOX_DLG) ||
-			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.RECRUTTICKET_CARD_OPEN_DLG) ||
+			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.CARDOPEN_DLG) ||
 			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.CARDINVENTORY_DLG) ||
-			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.POWERRECRUIT_DLG) ||
+			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.POWER_RECRUIT) ||
 			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ITEMMALL_DLG) ||
 			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.TIMESHOP_DLG) ||
 			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ITEMSHOP_DIAMOND_DLG))
@@ -3206,9 +3206,9 @@ public class SpecialRecruitDlg : Form
 			return;
 		}
 
-		if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.POWERRECRUIT_DLG))
+		if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.POWER_RECRUIT))
 		{
-			NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.POWERRECRUIT_DLG);
+			NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.POWER_RECRUIT);
 		}
 	}
 
@@ -3469,7 +3469,7 @@ public class SpecialRecruitDlg : Form
 
 		GACHA_MILEAGE data = NrTSingleton<ItemGachaManager>.Instance.GetGachaMileageData((byte)iMileage);
 
-		MileageReward_DLG _itemMall_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MILEAGEREWARD_DLG) as MileageReward_DLG;
+		MileageReward_DLG _itemMall_DLG = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MILEAGE_REWARD) as MileageReward_DLG;
 		if (null != _itemMall_DLG)
 		{
 			//보상에 대한 정보를 준비한다.
@@ -3698,7 +3698,7 @@ public class SpecialRecruitDlg : Form
 		m_btSpecialItemGacha.Visible = true;
 		m_dtGage01.Visible = true;
 
-		ItemSpecialGachaDlg _dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEMSPECIALGACHA_DLG) as ItemSpecialGachaDlg;
+		ItemSpecialGachaDlg _dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEM_SPECIAL_GACHA_DLG) as ItemSpecialGachaDlg;
 		if (_dlg != null)
 		{
 			_dlg.RefreshSpecialItemGachaData();
@@ -3783,7 +3783,7 @@ public class SpecialRecruitDlg : Form
 
 		if (m_GOSpecialItemGachaEffect01 != null)
 		{
-			if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ITEMSPECIALGACHA_DLG) ||
+			if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ITEM_SPECIAL_GACHA_DLG) ||
 			    NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ITEMSPECIALGACHA_DETAILINFO_DLG))
 			{
 				m_GOSpecialItemGachaEffect01.SetActive(false);
@@ -3797,9 +3797,9 @@ public class SpecialRecruitDlg : Form
 		if (m_GOSpecialItemGachaEffect03 != null)
 		{
 			if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.MSGBOX_DLG) ||
-			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.RECRUTTICKET_CARD_OPEN_DLG) ||
+			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.CARDOPEN_DLG) ||
 			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.CARDINVENTORY_DLG) ||
-			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.POWERRECRUIT_DLG) ||
+			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.POWER_RECRUIT) ||
 			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ITEMMALL_DLG) ||
 			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.TIMESHOP_DLG) ||
 			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ITEMSHOP_DIAMOND_DLG) ||
@@ -3821,9 +3821,9 @@ public class SpecialRecruitDlg : Form
 			return;
 		}
 
-		if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ITEMSPECIALGACHA_DLG))
+		if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ITEM_SPECIAL_GACHA_DLG))
 		{
-			var _dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEMSPECIALGACHA_DLG) as ItemSpecialGachaDlg;
+			var _dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_SPECIAL_GACHA_DLG) as ItemSpecialGachaDlg;
 			if (_dlg != null)
 			{
 				// The special gacha dialog is given the banner stored under key 0. Dictionary
@@ -4025,7 +4025,7 @@ public class SpecialRecruitDlg : Form
 
 	private void SendToServerNormalRecruit(int ItemUnique, int RecruitType, int Subdata = 0)
 	{
-		CardOpendlg _carOpenDLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.RECRUTTICKET_CARD_OPEN_DLG) as CardOpendlg;
+		CardOpendlg _carOpenDLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.CARDOPEN_DLG) as CardOpendlg;
 		if (_carOpenDLG != null)
 		{
 			_carOpenDLG.OnClose();

@@ -198,7 +198,7 @@ public class StageLobby : AStage
     {
         GS_LOAD_COMPLETED_REQ req = new GS_LOAD_COMPLETED_REQ();
         req.Status = (long)GAME.eMAP_USERSTATE.IDLE;
-        SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.PACKET_GS_LOAD_COMPLETED_REQ, req);
+        SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_LOAD_COMPLETED_REQ, req);
     }
 
 	IEnumerator EndLobbyLoad()
@@ -277,7 +277,7 @@ public class StageLobby : AStage
                     yield break;
 
                 int type = (int)kChar.GetCharSubData(GAME.eCHAR_SUBDATA.DAILY_ATTEND);
-                long dailyAttend = kChar.GetCharDetail((int)eCHAR_DETAIL.DAILY_ATTEND);       // 출석 데이터
+                long dailyAttend = kChar.GetCharDetail((int)GAME.eCHAR_DETAIL.DAILY_ATTEND);       // 출석 데이터
 
                 // A dialog opens only when the attendance detail is 0. Type 1 or 3 opens the
                 // normal dialog, type 2 the new one, and any other type shows nothing.
@@ -382,7 +382,7 @@ public class StageLobby : AStage
         //튜토리얼용 Adventure정보를 요청한다.
         GS_QUEST_SCENARIOBATTLE_REQ req = new GS_QUEST_SCENARIOBATTLE_REQ();
         req.m_nScenarioBattleUnique = 99999999;
-        SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.eGAME_PACKET_ID.PACKET_GS_LORD_OF_DARKNESS_AREA_SCENARIOBATTLE_REQ, req);
+        SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_QUEST_SCENARIOBATTLE_REQ, req);
 
         // Setting the flag here makes InitLobbyBGM skip the lobby BGM request while the tutorial
         // is not finished. It works because FirstFrameProcess runs before InitLobbyBGM in the same
@@ -416,7 +416,7 @@ public class StageLobby : AStage
         req.i64PersonID = kMyChar.m_PersonID;
         req.i64Idx = shopMall.m_Idx;
         req.i32ATB = 1;
-        SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.eGAME_PACKET_ID.PACKET_GS_ITEMSHOP_POPUP_INFO_REQ, req);
+        SendPacket.GetInstance().SendObject((int)PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_ITEMSHOP_ITEMPOPUP_INFO_REQ, req);
     }
     #endregion ShowPopUpShop
 
@@ -490,7 +490,7 @@ public class StageLobby : AStage
                 // 국가코드 DB에 저장 요청
                 GS_COUNTRY_CODE_RECORD_REQ req = new GS_COUNTRY_CODE_RECORD_REQ();
                 TKString.StringChar(countryCode, ref req.CountryCode);
-                PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.PACKET_GS_COUNTRY_CODE_RECORD_REQ, req);
+                PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_COUNTRY_CODE_RECORD_REQ, req);
             }
             catch (Exception ex)
             {

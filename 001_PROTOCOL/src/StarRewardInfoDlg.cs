@@ -1,5 +1,5 @@
 using UnityEngine;
-using Protocol;
+using PROTOCOL;
 using GAME;
 
 public class StarRewardInfoDlg : UnityForms.Form

@@ -17,7 +17,7 @@ public class StateCondition_SOLCOMPOSE_IsExtractSolSetted : EventTriggerItem_Sta
 	public override bool Verify()
 	{
 		// 추출할 영웅이 셋팅 되어있는가?
-		SolComposeMainDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLCOMPOSEEXACT_DLG) as SolComposeMainDlg;
+		SolComposeMainDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLCOMPOSEMAIN_DLG) as SolComposeMainDlg;
 		// The as cast yields null when the form is missing or of another type, and either case
 		// gives false.
 		if (dlg == null)

@@ -760,9 +760,9 @@ public class SweepBattle_Result : Form
 				"type", strTempText, "floor", nSubFloor.ToString(), "subfloor", subfloor.ToString(), "count", nVipBabelRepeat.ToString());
 		}
 
-		ui.SetMsg(BabelTowerMainDlg.RepeatBabelStart, ui, null, null, NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox("185"),
+		ui.SetMsg(BabelAbyss_MainDlg.RepeatBabelStart, ui, null, null, NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox("185"),
 			strText, NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox("354"), null,
-			NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox("263"), BabelTowerMainDlg.CheckBattleSpeedCount, eMsgType.MB_OK_CANCEL_CHECK_TWOCHECK);
+			NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox("263"), BabelAbyss_MainDlg.CheckBattleSpeedCount, eMsgType.MB_OK_CANCEL_CHECK_TWOCHECK);
 
 		ui.SetFloorInfo((short)nSubFloor, BabelTowerType);
 
@@ -788,10 +788,10 @@ public class SweepBattle_Result : Form
 			return;
 		}
 
-		AdventureSweepDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ADVENTURE_ACCOMPLISHMENT_DLG) as AdventureSweepDlg;
+		AdventureSweepDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ADVENTURE_SWEEP_DLG) as AdventureSweepDlg;
 
 		if (dlg == null)
-			dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ADVENTURE_ACCOMPLISHMENT_DLG) as AdventureSweepDlg;
+			dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ADVENTURE_SWEEP_DLG) as AdventureSweepDlg;
 
 		if (dlg == null)
 			return;

@@ -1,4 +1,3 @@
-using TsLog;
 
 public enum eMsgMox_Type
 {

@@ -207,7 +207,7 @@ public class TimeDungeonManager : NrTSingleton<TimeDungeonManager>
 	{
 		GS_TIMEDUNGEON_INFO_REQ schGS_TIMEDUNGEON_INFO_REQ=new GS_TIMEDUNGEON_INFO_REQ();
 
-		PROTOCOL.SendPacket.GetInstance().SendObject(ID.eGAME_PACKET_ID.GS_TIMEDUNGEON_INFO_REQ, schGS_TIMEDUNGEON_INFO_REQ );
+		PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_TIMEDUNGEON_INFO_REQ, schGS_TIMEDUNGEON_INFO_REQ );
 	}
 
 	/// <summary>

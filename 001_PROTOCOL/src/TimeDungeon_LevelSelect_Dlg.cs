@@ -156,7 +156,7 @@ public class TimeDungeon_LevelSelect_Dlg : UnityForms.Form
     //변경 클릭
     public void OnChangeDifficult(object a_oObject)
     {
-        TimeDungeon_Main_Dlg mainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.TIMEDUNGEON_DLG) as TimeDungeon_Main_Dlg;
+        TimeDungeon_Main_Dlg mainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.TIMEDUNGEON_MAIN_DLG) as TimeDungeon_Main_Dlg;
 
         // If the main dungeon dialog is not open, no level is set, but this dialog still closes.
         if (mainDlg != null)

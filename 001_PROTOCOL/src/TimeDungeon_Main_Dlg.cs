@@ -180,11 +180,11 @@ public class TimeDungeon_Main_Dlg : UnityForms.Form
         // through a static field and the batch scene is pushed.
         if (NrTSingleton<ContentsLimitManager>.Instance.IsLimit3DBatch() == true)
         {
-            SoldierBatchDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIERBATCH_DLG) as SoldierBatchDlg;
+            SoldierBatchDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_BATCH_DLG) as SoldierBatchDlg;
 
             if (dlg == null)
             {
-                dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLDIERBATCH_DLG) as SoldierBatchDlg;
+                dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLDIER_BATCH_DLG) as SoldierBatchDlg;
 
                 if (dlg != null)
                 {
@@ -433,11 +433,11 @@ public class TimeDungeon_Main_Dlg : UnityForms.Form
 
 	void OnClickTimeDungeonLevel(IUIObject obj)
 	{
-		TimeDungeon_LevelSelect_Dlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.TIMEDUNGEON_LEVEL_SELECT_DLG) as TimeDungeon_LevelSelect_Dlg;
+		TimeDungeon_LevelSelect_Dlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.TIMEDUNGEON_LEVELSELECT_DLG) as TimeDungeon_LevelSelect_Dlg;
 
 		if (dlg == null)
 		{
-			dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.TIMEDUNGEON_LEVEL_SELECT_DLG) as TimeDungeon_LevelSelect_Dlg;
+			dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.TIMEDUNGEON_LEVELSELECT_DLG) as TimeDungeon_LevelSelect_Dlg;
 		}
 
 		if (dlg != null)
@@ -692,8 +692,8 @@ public class TimeDungeon_Main_Dlg : UnityForms.Form
         // The batch mode is saved to PlayerPrefs before the grid save dialog opens so that dialog
         // reads the time dungeon mode.
         PlayerPrefs.SetInt(SoldierGridSave_CurrentInfo.GetBatchModePlayerPrefsKey(), (int)SoldierBatch.SOLDIER_BATCH_MODE);
-        NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.SOLDIERGRIDSAVE_DLG);
-        SoldierGridSaveDlg soldierGridSaveDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIERGRIDSAVE_DLG) as SoldierGridSaveDlg;
+        NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.SOLGRIDSAVE_DLG);
+        SoldierGridSaveDlg soldierGridSaveDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLGRIDSAVE_DLG) as SoldierGridSaveDlg;
         if (soldierGridSaveDlg != null) {
             // The grid dialog is filled with the soldiers of the last slot used to start in this
             // mode and that slot is applied.

@@ -532,7 +532,7 @@ public class TimeShopExChange_DLG : Form
 
             if (NrTSingleton<ContentsLimitManager>.Instance.IsVipChina())
             {
-                China_VipInfo_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.CHINA_VIP_INFO_DLG) as China_VipInfo_DLG;
+                China_VipInfo_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.CHINA_VIPINFO_DLG) as China_VipInfo_DLG;
                 // 무조건 현재 레벨로 보여주는걸로...
                 if (dlg != null)
                 {

@@ -1,6 +1,4 @@
 using ICSharpCode.SharpZipLib.Zip;
-using NORBELIO;
-using NORBELIO.Event;
 using UnityEngine;
 
 /// <summary>

@@ -2,9 +2,7 @@ using UnityEngine;
 using UnityForms;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using PROTOCOL.GAME.CASH;
 using PROTOCOL.LOGIN;
-using PROTOCOL.AUCTION;
 
 /// <summary>
 /// Entry dialog of the marriage feature: opens the proposal dialog and keeps the setting for
@@ -48,7 +46,7 @@ public class WeddingMainDLG : Form
     // 프로포즈 시작 ( DLG_wedding_propose.cs 호출 )
     private void OnClickProposeStart(IUIObject obj)
     {
-        NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.WEDDING_PROPOSE_DLG);
+        NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.WEDDING_PROPOSE_MAIN_DLG);
     }
 
     private void OnClickRejectCheckBox(IUIObject obj)

@@ -4,9 +4,7 @@ using System.Runtime.InteropServices;
 using UnityForms;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using PROTOCOL.GAME.CASH;
 using PROTOCOL.LOGIN;
-using PROTOCOL.AUCTION;
 
 public class WeddingMarriedMainDLG : Form
 {
@@ -217,7 +215,7 @@ public class WeddingMarriedMainDLG : Form
         GS_WEDDING_HELPMATE_CONNNECT_DAY_CHECK_REQ Packet = new GS_WEDDING_HELPMATE_CONNNECT_DAY_CHECK_REQ();
 
         // The click only sends this check request. Nothing else is done here.
-        SendPacket.GetInstance().SendObject( ID.eGAME_PACKET_ID.GSC_WEDDING_HELPMATE_CONNNECT_DAY_CHECK_REQ, Packet );
+        SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_WEDDING_HELPMATE_CONNNECT_DAY_CHECK_REQ, Packet );
     }
 
     private void OnClickAttendanceItemGet(IUIObject obj)

@@ -3,9 +3,7 @@ using System;
 using UnityForms;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using PROTOCOL.GAME.CASH;
 using PROTOCOL.LOGIN;
-using PROTOCOL.AUCTION;
 
 public class WeddingMsgBoxDLG : Form
 {

@@ -175,7 +175,7 @@ namespace BATTLE_STATISTICS_DLG
 			
 			BATTLE_CHARKIND_STATISTICS kindData = ( (UIScrollList) m_Owner.m_nlbCharList ).SelectedItem.Data as BATTLE_CHARKIND_STATISTICS;
 
-			MsgBoxUI msg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_OKCANCEL_DLG) as MsgBoxUI;
+			MsgBoxUI msg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
 
 			if ( null == msg )
 				return;
@@ -240,7 +240,7 @@ namespace BATTLE_STATISTICS_DLG
 			NrCharKindInfo kindInfo = ((IEZDragDrop)obj).Data as NrCharKindInfo;
 			if(kindInfo == null)
 				return;
-			SolBoardDLG pdlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.CHAR_BOARD_DLG) as SolBoardDLG;
+			SolBoardDLG pdlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLBOARD_DLG) as SolBoardDLG;
 			if(pdlg != null)
 				pdlg.SetInfo(kindInfo.GetCharKind());
 			
@@ -320,7 +320,7 @@ namespace BATTLE_STATISTICS_DLG
 			req.i32CharKind = kindData.i32CharKind;
 			req.i32CostumeUnique = kindData.i32CostumeUnique;
 			
-			PROTOCOL.SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.GAME_PREVIEW_HERO_START_REQ, req );
+			PROTOCOL.SendPacket.GetInstance().SendObject( PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_PREVIEW_HERO_START_REQ, req );
 		}
 		
 		private void RefreshCharInfo( BATTLE_CHARKIND_STATISTICS data )

@@ -18,7 +18,7 @@ public class CostumeRoom_Dlg_ChallengeQuest : CostumeRoom_Dlg
 		if(_TopMost)
 			this.TopMost = true;
 
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "SolGuide/DLG_CostumeRoom", G_ID.COSTUMEROOM_DLG, false, true);//	Resources를 프로젝트->로드 해준다.
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "SolGuide/DLG_CostumeRoom", G_ID.COSTUMEROOM_DLG_CHALLENGEQUEST, false, true);//	Resources를 프로젝트->로드 해준다.
 
 		// 배경 블락 & 다이얼로그
 		ShowBlackBG(0.5f);

@@ -127,7 +127,7 @@ namespace PROTOCOL
 			}
 
 			// RKT의상 창이 열려 있으면 뒤에 캐릭터 보이지 않게
-			CharFlyDlg RKT_CostumeRoom_Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.CHARFLY_DLG) as CharFlyDlg;
+			CharFlyDlg RKT_CostumeRoom_Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.CHAR_FLY_DLG) as CharFlyDlg;
 			if (RKT_CostumeRoom_Dlg != null && RKT_CostumeRoom_Dlg.m_charViewProcessor != null)
 			{
 				RKT_CostumeRoom_Dlg.m_charViewProcessor.SetVisibleChar(false);
@@ -136,7 +136,7 @@ namespace PROTOCOL
 			// The guild and character change dialogs are closed on every catalogue packet,
 			// including continuation packets.
 			NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.GUILD_DLG);
-			NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.CHARCHANGEMAIN_DLG);
+			NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.CHARCHANGE_MAIN_DLG);
 		}
 
 
@@ -151,7 +151,7 @@ namespace PROTOCOL
 			GS_ITEMMALL_FREE_TRADE_ACK GS_PACKET = kDeserializePacket.GetPacket<GS_ITEMMALL_FREE_TRADE_ACK>();
 
 			// 가챠 연출 완료 후 성공시까자
-			SolRecruitDlg solRecruitDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLRECRUIT_DLG) as SolRecruitDlg;
+			SolRecruitDlg solRecruitDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_RECRUIT_DLG) as SolRecruitDlg;
 			if (solRecruitDlg != null)
 			{
 				// Recruit buttons are re-enabled before the result is checked, so they are
@@ -160,7 +160,7 @@ namespace PROTOCOL
 			}
 
 			// 한정 UR 소환
-			SpecialRecruitDlg specialRecruitDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SPECIAL_RECRUIT_DLG) as SpecialRecruitDlg;
+			SpecialRecruitDlg specialRecruitDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.INITHIRE_DLG) as SpecialRecruitDlg;
 			if (specialRecruitDlg != null)
 			{
 				specialRecruitDlg.SetRecruitButtonEnable(true);
@@ -348,7 +348,7 @@ namespace PROTOCOL
                 return;
             }
 
-            MyCharInfoDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MY_CHARINFO_DLG) as MyCharInfoDlg;
+            MyCharInfoDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MYCHARINFO_DLG) as MyCharInfoDlg;
             if (dlg != null)
                 dlg.SetShowLayer(MyCharInfoDlg.eMYCHARINFO_LAYER.PACKAGE, true);
 		}
@@ -440,7 +440,7 @@ namespace PROTOCOL
 						// before the leader change is shown.
 						NkSoldierInfo SoldierInfo = userInfo.GetSoldierInfoFromSolID(lChangeSolID);
 
-						SolMilitaryGroupRenew_DLG SolMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLMILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
+						SolMilitaryGroupRenew_DLG SolMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 						if (SolMilitaryGroupRenew_DLG != null && SoldierInfo != null)
 						{
 							SolMilitaryGroupRenew_DLG.SetLaderChangeInfo(SoldierInfo.GetCharKind());
@@ -476,7 +476,7 @@ namespace PROTOCOL
 					}
 				}
 
-				MyCharInfoDlg MyCharInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MY_CHARINFO_DLG) as MyCharInfoDlg;
+				MyCharInfoDlg MyCharInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MYCHARINFO_DLG) as MyCharInfoDlg;
 				if (MyCharInfoDlg != null)
 				{
 					MyCharInfoDlg.SetAchieveMentData();
@@ -523,7 +523,7 @@ namespace PROTOCOL
 						//이벤트 던전 남은 입장권 UI 갱신
 						case (int)global::GAME.eCHAR_DETAIL.EXPLORATION_EVENT_ENTRANCE_LIMIT:
 							{
-								NewExplorationMainDlg kNewExplorationMainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_EXPLORATION_MAIN_DLG) as NewExplorationMainDlg;
+								NewExplorationMainDlg kNewExplorationMainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWEXPLORATION_MAIN_DLG) as NewExplorationMainDlg;
 								if (kNewExplorationMainDlg != null)
 								{
 									kNewExplorationMainDlg.SetInfo();
@@ -887,20 +887,20 @@ namespace PROTOCOL
 					NrTSingleton<NrKnightsManager>.Instance.Set_KnightsSoldierInfo(upSoldierInfo);
 				}
 
-				SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLMILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
+				SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 				if (solMilitaryGroupRenew_DLG != null)
 				{
 					solMilitaryGroupRenew_DLG.RefereshSelectSolInfo(upSoldierInfo);
 					solMilitaryGroupRenew_DLG.RefreshSolList();
 				}
 
-				KnightMain_DLG KnightMain_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHT_MAIN_DLG) as KnightMain_DLG;
+				KnightMain_DLG KnightMain_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHTSMAIN_DLG) as KnightMain_DLG;
 				if (KnightMain_DLG != null)
 				{
 					KnightMain_DLG.Refresh_KnightsInfo();
 				}
 
-				KnightsChain_DLG KnightsChain_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHTCHAIN_DLG) as KnightsChain_DLG;
+				KnightsChain_DLG KnightsChain_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHT_CHAIN_DLG) as KnightsChain_DLG;
 				if (KnightsChain_DLG != null)
 				{
 					KnightsChain_DLG.UpdateKinghtInfo();
@@ -921,7 +921,7 @@ namespace PROTOCOL
 					solRecruitSuccessGroupDlg.SendAutoSolCompose();
 				}
 
-				SolComposeDirection kSolComposeDirection = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOL_COMPOSE_DIRECTION) as SolComposeDirection;
+				SolComposeDirection kSolComposeDirection = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOL_COMPOSE_DIRECTION_DLG) as SolComposeDirection;
 				// If the direction form fails to load, the success dialog and the list refresh
 				// below are skipped.
 				if (kSolComposeDirection == null)
@@ -958,7 +958,7 @@ namespace PROTOCOL
 					kSolComposeSuccessDlg.SetData(nOldGrade, nOldLevel, recvPacket.i64AddExp, upSoldierInfo, recvPacket.nAddEvolutionExp, recvPacket.nMaxLevelEvolution);
 				}
 
-				SolMilitaryGroupRenew_DLG SolMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLMILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
+				SolMilitaryGroupRenew_DLG SolMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 				if (SolMilitaryGroupRenew_DLG != null)
 				{
 					SolMilitaryGroupRenew_DLG.RefreshSolList();

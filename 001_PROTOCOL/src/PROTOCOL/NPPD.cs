@@ -427,7 +427,7 @@ public class AUCTION_REGISTER_ITEM_SUB
 	/// Each instance allocates its own ITEM, so the field is non-null after construction and no two
 	/// records share one.
 	/// </summary>
-	public GAME.ITEM	Item = new GAME.ITEM();
+	public global::GAME.ITEM	Item = new global::GAME.ITEM();
 };
 public class AUCTION_REGISTER_ITEM
 {
@@ -436,7 +436,7 @@ public class AUCTION_REGISTER_ITEM
 	/// Item.
 	/// </summary>
 	public AUCTION_REGISTER_INFO RegisterInfo = new AUCTION_REGISTER_INFO();
-	public GAME.ITEM		Item = new GAME.ITEM();
+	public global::GAME.ITEM		Item = new global::GAME.ITEM();
 };
 
 //청동괴수전용.
@@ -510,8 +510,8 @@ public class KINGSWAR_GUILD_CURRENTSTATUS_INFO
 	/// <summary>
 	/// Each instance gets its own pair of name objects, so neither is null after construction.
 	/// </summary>
-	public GAME.GUILD_NAME_INFO AttackNameInfo = new GAME.GUILD_NAME_INFO();
-	public GAME.GUILD_NAME_INFO DefenceNameInfo = new GAME.GUILD_NAME_INFO();
+	public global::GAME.GUILD_NAME_INFO AttackNameInfo = new global::GAME.GUILD_NAME_INFO();
+	public global::GAME.GUILD_NAME_INFO DefenceNameInfo = new global::GAME.GUILD_NAME_INFO();
 	/// <summary>
 	/// Holds 50 elements, one fewer than the 51-element buffers used for channel and server names.
 	/// </summary>

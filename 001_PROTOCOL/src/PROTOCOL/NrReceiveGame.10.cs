@@ -1,12 +1,7 @@
 using System.Collections.Generic;
-using CostumeChange;
-using FiveRocks;
-using FiveRocksSDK;
 using Global;
-using LOBBY;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using SKILL;
 using TsBundle;
 using UnityForms;
 
@@ -47,13 +42,13 @@ namespace PROTOCOL
 				// 용병 등급과 컨텐츠 제한을 비교하여 닫기
 				if (NrTSingleton<ContentsLimitManager>.Instance.IsLimitNewBountyLimit())
 				{
-					NewBountyMain form = (NewBountyMain)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWBOUNTY_MAIN_DLG);
+					NewBountyMain form = (NewBountyMain)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWBOUNTY_DLG);
 					if (form != null)
 						form.Close();
 				}
 				else
 				{
-					BountyHuntingDlg form = (BountyHuntingDlg)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BOUNTY_HUNTING_DLG);
+					BountyHuntingDlg form = (BountyHuntingDlg)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BOUNTYHUNTING_DLG);
 					if (form != null)
 						form.Close();
 				}
@@ -61,7 +56,7 @@ namespace PROTOCOL
 				NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.RIGHTMENUINVASION_DLG);
 				NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.WORLDMAP_CAMPAIGN_DLG);
 
-				AdventureDlg Advform = (AdventureDlg)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ADVENTURE_DIALOG);
+				AdventureDlg Advform = (AdventureDlg)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ADVENTURE_DLG);
 				if(null != Advform)
 				{
 					Advform.DrawAdventure();
@@ -121,7 +116,7 @@ namespace PROTOCOL
 
 			// LoadForm is used here, not GetForm, so the quest menu is created if it is not open
 			// and always gets QuestUpdate.
-			RightMenuQuestUI QuestForm = (RightMenuQuestUI)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.RIGHTMENUQUEST_DLG);
+			RightMenuQuestUI QuestForm = (RightMenuQuestUI)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.RIGHTMENU_QUEST_DLG);
 			if(null != QuestForm)
 			{
 				QuestForm.QuestUpdate();
@@ -140,7 +135,7 @@ namespace PROTOCOL
 		
 			for (int i = 1; i < 259; ++i)
 			{
-				COMMON_CONSTANT_Manager.GetInstance().SetData((GAME.eCOMMON_CONSTANT)i, ack.i32Constant[i]);
+				COMMON_CONSTANT_Manager.GetInstance().SetData((global::GAME.eCOMMON_CONSTANT)i, ack.i32Constant[i]);
 			}
 		}
 
@@ -194,7 +189,7 @@ namespace PROTOCOL
 						soldierInfo.SetBattleSkillData(4, ack.i32SkillUnique[4], (int)ack.i16SkillLevel[4]);
 						soldierInfo.SetBattleSkillData(5, ack.i32SkillUnique[5], (int)ack.i16SkillLevel[5]);
 
-						SolMilitaryGroupRenew_DLG dlg = (SolMilitaryGroupRenew_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLMILITARY_LIST_RENEW_DLG);
+						SolMilitaryGroupRenew_DLG dlg = (SolMilitaryGroupRenew_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG);
 						if (null != dlg)
 						{
 							dlg.RefreshSolList();
@@ -216,7 +211,7 @@ namespace PROTOCOL
 								}
 							}
 
-							MyCharInfoDlg MycharForm = (MyCharInfoDlg)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MYCHAR_DLG);
+							MyCharInfoDlg MycharForm = (MyCharInfoDlg)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MYCHARINFO_DLG);
 							if (null != MycharForm)
 							{
 								MycharForm.SetUserPortrait();
@@ -243,7 +238,7 @@ namespace PROTOCOL
 		}
 
 		// 용병소환/기간제용병 소환에 따른 용병소환 성공 처리 코드 분기
-		public static void SolRecruitAfter(GAME.SOLDIER_INFO solinfo, GAME.SOLDIER_INFO[] solArray, int iSolCount, int RecruitType, GAME.ITEM _item, bool bRcvRemainSolPost = false, NkSoldierInfo paramSolinfo = null)
+		public static void SolRecruitAfter(global::GAME.SOLDIER_INFO solinfo, global::GAME.SOLDIER_INFO[] solArray, int iSolCount, int RecruitType, global::GAME.ITEM _item, bool bRcvRemainSolPost = false, NkSoldierInfo paramSolinfo = null)
 		{
 			if (bRcvRemainSolPost == false)
 			{
@@ -287,7 +282,7 @@ namespace PROTOCOL
 							//5성이상은 드랍 연출, 5성 미만은 소환 연출
 							if (solinfo.Grade >= 18)
 							{
-								Immortal_Evolution_Success_DLG Item = (Immortal_Evolution_Success_DLG)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.IMMORTALSOL_EVOLUTION_SUCCESS_DLG);
+								Immortal_Evolution_Success_DLG Item = (Immortal_Evolution_Success_DLG)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.IMMORTAL_EVOLUTION_SUCCESS_DLG);
 								if (null != Item)
 								{
 									Item.LoadImmortal_Gacha(solinfo, (byte)(solinfo.Grade + 1), (byte)(solinfo.Grade + 1));
@@ -362,11 +357,11 @@ namespace PROTOCOL
 					// with the ticket item, if it is open.
 					if (RecruitType == 13 || RecruitType == 26)
 					{
-						NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.ITEMBOX_CONTINUE_DLG);
+						NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.ITEMBOXCONTINUE_DLG);
 					}
 					else
 					{
-						ItemBoxContinue_Dlg form = (ItemBoxContinue_Dlg)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEMBOX_CONTINUE_DLG);
+						ItemBoxContinue_Dlg form = (ItemBoxContinue_Dlg)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEMBOXCONTINUE_DLG);
 						if (form != null)
 						{
 							form.SetItemData(_item, ItemBoxContinue_Dlg.SHOW_TYPE.ITEM_TICKET);
@@ -436,7 +431,7 @@ namespace PROTOCOL
 
 			// This runs for every recruit type and path, so the soldier list always reflects the
 			// new soldiers.
-			SolMilitaryGroupRenew_DLG dlg = (SolMilitaryGroupRenew_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLMILITARY_LIST_RENEW_DLG);
+			SolMilitaryGroupRenew_DLG dlg = (SolMilitaryGroupRenew_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG);
 			if (null != dlg)
 			{
 				dlg.RefreshSolList();
@@ -469,7 +464,7 @@ namespace PROTOCOL
 				Readylist.DelSol(ack.i64SolID[i]);
 			}
 
-			SolMilitaryGroupRenew_DLG MilitaryForm = (SolMilitaryGroupRenew_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLMILITARY_LIST_RENEW_DLG);
+			SolMilitaryGroupRenew_DLG MilitaryForm = (SolMilitaryGroupRenew_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG);
 			if (null != MilitaryForm)
 			{
 				MilitaryForm.RefreshSolList();
@@ -477,13 +472,13 @@ namespace PROTOCOL
 
 			NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_Money = ack.i64CurrentMoney;
 
-			GAME.SOLDIER_INFO reSolInfo = new GAME.SOLDIER_INFO();
-			GAME.SOLDIER_INFO[] reSolElementArray = new GAME.SOLDIER_INFO[ack.SolCount];
+			global::GAME.SOLDIER_INFO reSolInfo = new global::GAME.SOLDIER_INFO();
+			global::GAME.SOLDIER_INFO[] reSolElementArray = new global::GAME.SOLDIER_INFO[ack.SolCount];
 
 			// Soldiers must be read before the sub data that follows them in the stream.
 			for (i = 0; i < ack.SolCount; ++i)
 			{
-				GAME.SOLDIER_TOTAL_INFO pkSolInfo = kDeserializePacket.GetPacket<GAME.SOLDIER_TOTAL_INFO>();
+				global::GAME.SOLDIER_TOTAL_INFO pkSolInfo = kDeserializePacket.GetPacket<global::GAME.SOLDIER_TOTAL_INFO>();
 				// 리얼
 				if (pkSolInfo.SOLINFO.SolPosType == (byte)GAME.SOLDIER_POSTYPE.SOLDIER_POSTYPE_PERSONINFO)
 				{
@@ -515,7 +510,7 @@ namespace PROTOCOL
 
 				if (reSolElementArray[i] == null)
 				{
-					reSolElementArray[i] = new GAME.SOLDIER_INFO();
+					reSolElementArray[i] = new global::GAME.SOLDIER_INFO();
 				}
 				reSolElementArray[i].Set(ref pkSolInfo.SOLINFO);
 
@@ -527,7 +522,7 @@ namespace PROTOCOL
 			// soldier that was just added. Ids that are not found are skipped.
 			for (i = 0; i < ack.SolSubDataCount; ++i)
 			{
-				GAME.SOLDIER_SUBDATA pkSolInfo = kDeserializePacket.GetPacket<GAME.SOLDIER_SUBDATA>();
+				global::GAME.SOLDIER_SUBDATA pkSolInfo = kDeserializePacket.GetPacket<global::GAME.SOLDIER_SUBDATA>();
 				NkSoldierInfo pSoldierInfo = pPerson.GetSoldierInfoFromSolID(pkSolInfo.nSolID);
 				if (null == pSoldierInfo)
 					continue;
@@ -535,7 +530,7 @@ namespace PROTOCOL
 				pSoldierInfo.SetSolSubData(pkSolInfo.nSubDataType, pkSolInfo.nSubDataValue);
 			}
 
-			SoldierAlchemy_DLG solEvolutionForm = (SoldierAlchemy_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLELEMENT_ALCHEMY_DLG);
+			SoldierAlchemy_DLG solEvolutionForm = (SoldierAlchemy_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_ALCHEMY_DLG);
 			if (null != solEvolutionForm)
 			{
 				solEvolutionForm.Refresh();
@@ -577,7 +572,7 @@ namespace PROTOCOL
 				Readylist.DelSol(ack.i64SolID[i]);
 			}
 
-			SolMilitaryGroupRenew_DLG MilitaryForm = (SolMilitaryGroupRenew_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLMILITARY_LIST_RENEW_DLG);
+			SolMilitaryGroupRenew_DLG MilitaryForm = (SolMilitaryGroupRenew_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG);
 			if (null != MilitaryForm)
 			{
 				MilitaryForm.RefreshSolList();
@@ -585,12 +580,12 @@ namespace PROTOCOL
 
 			NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_Money = ack.i64CurrentMoney;
 
-			GAME.SOLDIER_INFO reSolInfo = new GAME.SOLDIER_INFO();
-			GAME.SOLDIER_INFO[] reSolElementArray = new GAME.SOLDIER_INFO[ack.SolCount];
+			global::GAME.SOLDIER_INFO reSolInfo = new global::GAME.SOLDIER_INFO();
+			global::GAME.SOLDIER_INFO[] reSolElementArray = new global::GAME.SOLDIER_INFO[ack.SolCount];
 
 			for (i = 0; i < ack.SolCount; ++i)
 			{
-				GAME.SOLDIER_TOTAL_INFO pkSolInfo = kDeserializePacket.GetPacket<GAME.SOLDIER_TOTAL_INFO>();
+				global::GAME.SOLDIER_TOTAL_INFO pkSolInfo = kDeserializePacket.GetPacket<global::GAME.SOLDIER_TOTAL_INFO>();
 				// 리얼
 				if (pkSolInfo.SOLINFO.SolPosType == (byte)GAME.SOLDIER_POSTYPE.SOLDIER_POSTYPE_PERSONINFO)
 				{
@@ -641,7 +636,7 @@ namespace PROTOCOL
 
 				if (reSolElementArray[i] == null)
 				{
-					reSolElementArray[i] = new GAME.SOLDIER_INFO();
+					reSolElementArray[i] = new global::GAME.SOLDIER_INFO();
 				}
 				reSolElementArray[i].Set(ref pkSolInfo.SOLINFO);
 
@@ -651,7 +646,7 @@ namespace PROTOCOL
 
 			for (i = 0; i < ack.SolSubDataCount; ++i)
 			{
-				GAME.SOLDIER_SUBDATA pkSolInfo = kDeserializePacket.GetPacket<GAME.SOLDIER_SUBDATA>();
+				global::GAME.SOLDIER_SUBDATA pkSolInfo = kDeserializePacket.GetPacket<global::GAME.SOLDIER_SUBDATA>();
 				NkSoldierInfo pSoldierInfo = pPerson.GetSoldierInfoFromSolID(pkSolInfo.nSolID);
 				if (null == pSoldierInfo)
 					continue;
@@ -672,13 +667,13 @@ namespace PROTOCOL
 			}
 
 			// 기사단 UI 갱신
-			KnightMain_DLG knightMainUI = (KnightMain_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.TEAM_KNIGHTS_DLG);
+			KnightMain_DLG knightMainUI = (KnightMain_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHTSMAIN_DLG);
 			if (null != knightMainUI)
 			{
 				knightMainUI.Refresh_KnightsInfo();
 			}
 
-			KnightsChain_DLG knightChainUI = (KnightsChain_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHTS_CHAIN_DLG);
+			KnightsChain_DLG knightChainUI = (KnightsChain_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHT_CHAIN_DLG);
 			if (null != knightChainUI)
 			{
 				knightChainUI.UpdateKinghtInfo();

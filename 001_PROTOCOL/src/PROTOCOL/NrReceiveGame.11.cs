@@ -1,6 +1,5 @@
 using UnityEngine;
 using GAME;
-using ContentsLimits;
 using PROTOCOL.GAME;
 using UnityForms;
 
@@ -35,7 +34,7 @@ namespace PROTOCOL
 			if (kMyChar.GetCharDetail((int)NrCharInfoDetail.ePLAYERINFO_LUCKY_BOX) >= NrTSingleton<NrTableVipManager>.Instance.GetLuckyBoxReceiveLimitByVipLevel(kMyChar.VipLevel))
 				return;
 
-			LuckyBoxEnter_DLG dlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.LUCKY_ENTER_DLG) as LuckyBoxEnter_DLG;
+			LuckyBoxEnter_DLG dlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.LUCKYBAG_ENTER_DLG) as LuckyBoxEnter_DLG;
 			if (dlg != null)
 			{
 				dlg.Set_LuckyBox(kPacket.i64OpenPersonID);
@@ -82,13 +81,13 @@ namespace PROTOCOL
 
 				Main_UI_SystemMessage.ADDMessage(strMassge, SYSTEM_MESSAGE_TYPE.OBTAINED_OK_CANCLE);
 				
-				AchieveMent_PlayerSkillUpdate_DLG kPlayerSkillUpdateDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACHIEVEMENT_PLAYERSKILLUP_DLG) as AchieveMent_PlayerSkillUpdate_DLG;
+				AchieveMent_PlayerSkillUpdate_DLG kPlayerSkillUpdateDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACHIEVEMENT_SKILLUPDATE_DLG) as AchieveMent_PlayerSkillUpdate_DLG;
 				if ( kPlayerSkillUpdateDlg != null)
 				{
 					kPlayerSkillUpdateDlg.SetPlayerSkillDetail();
 				}
 
-				AchieveMent_Main_DLG kAchieveMentDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACHIEVEMENT_MAIN_DLG) as AchieveMent_Main_DLG;
+				AchieveMent_Main_DLG kAchieveMentDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACHIEVE_MAIN_DLG) as AchieveMent_Main_DLG;
 				if (kAchieveMentDlg != null)
 				{
 					kAchieveMentDlg.RefreshData();
@@ -121,7 +120,7 @@ namespace PROTOCOL
 				kCharStoreUserInfo.DelUserPlayerSkillAll();
 				NrTSingleton<PlayerAchievement_Manager>.Instance.SetPlayerSkillPoint(kPacket.i8PlayerTotalPoint, kPacket.i8PlayerUsablePoint);
 
-				AchieveMent_Main_DLG kAchieveMentDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACHIEVEMENT_MAIN_DLG) as AchieveMent_Main_DLG;
+				AchieveMent_Main_DLG kAchieveMentDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACHIEVE_MAIN_DLG) as AchieveMent_Main_DLG;
 				
 				if (kAchieveMentDlg != null)
 					kAchieveMentDlg.RefreshData();
@@ -175,7 +174,7 @@ namespace PROTOCOL
 
 			// The squad windows are refreshed on failure as well as success, so they redraw from
 			// the current soldier state either way.
-			var sol_group_dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
+			var sol_group_dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 			if (sol_group_dlg != null)
 			{
 				sol_group_dlg.RefreshBattleSolList();
@@ -183,7 +182,7 @@ namespace PROTOCOL
 				sol_group_dlg.CheckSkillUpSolNum();
 			}
 
-			var mil_select_dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_GROUP_SELECT_DLG) as SolMilitarySelectDlg;
+			var mil_select_dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_SELECT_DLG) as SolMilitarySelectDlg;
 			if (mil_select_dlg != null)
 			{
 				mil_select_dlg.Refresh();
@@ -191,7 +190,7 @@ namespace PROTOCOL
 
 			NrTSingleton<NoticeManager>.Instance.Update_BookMarkNotice(BookmarkDlg.TYPE.HERO);
 
-			var batch_save_dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_GRID_BATCH_SAVE_DLG) as SoldierGridSaveDlg;
+			var batch_save_dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLGRIDSAVE_DLG) as SoldierGridSaveDlg;
 			if (batch_save_dlg != null)
 			{
 				// Runs after the squad windows refresh, passing the save slot currently selected.
@@ -227,7 +226,7 @@ namespace PROTOCOL
 
 				// The compose window is loaded, not just looked up, so it is created if needed and
 				// its data recalculated.
-				SolComposeMainDlg kCompose = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLDIER_COMPOSE_MAIN_DLG) as SolComposeMainDlg;
+				SolComposeMainDlg kCompose = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLCOMPOSEMAIN_DLG) as SolComposeMainDlg;
 				if (kCompose != null)
 					kCompose.CalcData();
 			}
@@ -324,7 +323,7 @@ namespace PROTOCOL
 							kSolinfo.SetBattleSkillData(skillIdx, kPacket.SkillUniq, kPacket.SkillLevel);
 							kSolinfo.UpdateSoldierStatInfo();
 
-							SolMilitaryGroupRenew_DLG kSolMilitaryGroupRenewDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
+							SolMilitaryGroupRenew_DLG kSolMilitaryGroupRenewDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 							if (kSolMilitaryGroupRenewDlg != null)
 							{
 								kSolMilitaryGroupRenewDlg.RefreshSkillInfo(kSolinfo);
@@ -348,7 +347,7 @@ namespace PROTOCOL
 
 						NrTSingleton<NoticeManager>.Instance.Update_BookMarkNotice(BookmarkDlg.TYPE.HERO);
 
-						SolMilitaryGroupRenew_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
+						SolMilitaryGroupRenew_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 						if (dlg != null)
 							dlg.CheckSkillUpSolNum();
 
@@ -359,7 +358,7 @@ namespace PROTOCOL
 							kSolinfo.UpdateSoldierStatInfo();
 						}
 
-						SolDetailinfoDlg solDetailInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_DETAILINFO_DLG) as SolDetailinfoDlg;
+						SolDetailinfoDlg solDetailInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_DETAIL_INFO_DLG) as SolDetailinfoDlg;
 						if (solDetailInfoDlg != null)
 						{
 							solDetailInfoDlg.RefreshSolDetailData( kSolinfo );
@@ -431,7 +430,7 @@ namespace PROTOCOL
 						kSolinfo.SetBattleSkillData(kPacket.nBattleSkillIndex, kPacket.nBattleSkillUnique, kPacket.nBattleSkillLevel);
 						kSolinfo.UpdateSoldierStatInfo();
 
-						SolMilitaryGroupRenew_DLG kSolMilitaryGroupRenewDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
+						SolMilitaryGroupRenew_DLG kSolMilitaryGroupRenewDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 						if (kSolMilitaryGroupRenewDlg != null)
 						{
 							kSolMilitaryGroupRenewDlg.RefreshSkillInfo(kSolinfo);
@@ -454,7 +453,7 @@ namespace PROTOCOL
 
 					NrTSingleton<NoticeManager>.Instance.Update_BookMarkNotice(BookmarkDlg.TYPE.HERO);
 
-					SolMilitaryGroupRenew_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
+					SolMilitaryGroupRenew_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 					if (dlg != null)
 						dlg.CheckSkillUpSolNum();
 
@@ -463,7 +462,7 @@ namespace PROTOCOL
 						kSolinfo.UpdateSoldierStatInfo();
 					}
 
-					SolDetailinfoDlg solDetailInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_DETAILINFO_DLG) as SolDetailinfoDlg;
+					SolDetailinfoDlg solDetailInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_DETAIL_INFO_DLG) as SolDetailinfoDlg;
 					if (solDetailInfoDlg != null)
 					{
 						// The detail window is refreshed even when kSolinfo is null, that is, when
@@ -701,7 +700,7 @@ namespace PROTOCOL
 		{
 			GS_GUILDWAR_RANKINFO_ACK kPacket = kDeserializePacket.GetPacket<GS_GUILDWAR_RANKINFO_ACK>();
 
-			NewGuildWarRewardInfoDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_GUILDWAR_INFO_DLG) as NewGuildWarRewardInfoDlg;
+			NewGuildWarRewardInfoDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWGUILDWAR_INFO_REWARD_DLG) as NewGuildWarRewardInfoDlg;
 			if (dlg != null)
 			{
 				dlg.ClearGuildData();

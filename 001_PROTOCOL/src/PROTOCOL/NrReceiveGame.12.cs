@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityForms;
-using AbstractClient;
 using PROTOCOL.GAME;
 namespace PROTOCOL
 {
@@ -103,7 +102,7 @@ namespace PROTOCOL
 			{
 				return;
 			}
-			SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_DLG) as SolMilitaryGroupRenew_DLG;
+			SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 			NkReadySolList readySolList = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetReadySolList();
 			if (readySolList == null)
 			{
@@ -169,7 +168,7 @@ namespace PROTOCOL
 				artifactInfo.i8ArtifactsParam = packet.i8ArtifactsParam;
 				artifactInfo.i32ArtifactBonus = packet.i32ArtifactBonus;
 				baseSolInfo.SetArtifactData(artifactInfo);
-				SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_DLG) as SolMilitaryGroupRenew_DLG;
+				SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 				if (solMilitaryGroupRenew_DLG != null)
 				{
 					solMilitaryGroupRenew_DLG.RefereshSelectSolInfo(baseSolInfo);
@@ -237,13 +236,13 @@ namespace PROTOCOL
 			// The extracted soldier is removed from the ready list before the dialogs refresh, so
 			// the refreshed list no longer shows it.
 			readySolList.DelSol(packet.i64ExtractSolID);
-			SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_DLG) as SolMilitaryGroupRenew_DLG;
+			SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 			if (solMilitaryGroupRenew_DLG != null)
 			{
 				solMilitaryGroupRenew_DLG.RefreshSolList();
 			}
 			NrTSingleton<GameGuideManager>.Instance.RemoveEquipGuide();
-			SolComposeDirection solComposeDirection = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLEXTRACT_OPTION_DLG) as SolComposeDirection;
+			SolComposeDirection solComposeDirection = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOL_COMPOSE_DIRECTION_DLG) as SolComposeDirection;
 			if (solComposeDirection == null)
 			{
 				return;

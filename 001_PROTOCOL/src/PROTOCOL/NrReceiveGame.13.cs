@@ -1,5 +1,4 @@
 using GAME;
-using HotFix_CRC;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using System;
@@ -428,7 +427,7 @@ namespace PROTOCOL
             {
                 battleForm.Close();
             }
-            AchieveMent_Main_DLG achieveMent_Main_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACHIEVEMENT_MAIN_DLG) as AchieveMent_Main_DLG;
+            AchieveMent_Main_DLG achieveMent_Main_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACHIEVE_MAIN_DLG) as AchieveMent_Main_DLG;
             if (achieveMent_Main_DLG != null)
             {
                 achieveMent_Main_DLG.RefreshData();
@@ -572,7 +571,7 @@ namespace PROTOCOL
         public static void GS_KINGSWAR_BATTLE_RESULT_LIST_ACK(NkDeserializePacket kDeserializePacket)
         {
             GS_KINGSWAR_BATTLE_RESULT_LIST_ACK packet = kDeserializePacket.GetPacket<GS_KINGSWAR_BATTLE_RESULT_LIST_ACK>();
-            if (NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.KINGSWAR_RECORD_DLG) is KingsWar_Record_DLG kingsWar_Record_DLG)
+            if (NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.KINGSWARRECORD_DLG) is KingsWar_Record_DLG kingsWar_Record_DLG)
             {
                 // The dialog reads its own list entries from the stream, using the counts in the
                 // packet.
@@ -618,7 +617,7 @@ namespace PROTOCOL
             // The record dialog is refreshed only when the server sets bRefresh.
             if (packet.bRefresh)
             {
-                KingsWar_Record_DLG kingsWar_Record_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_RECORD_DLG) as KingsWar_Record_DLG;
+                KingsWar_Record_DLG kingsWar_Record_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWARRECORD_DLG) as KingsWar_Record_DLG;
                 if (kingsWar_Record_DLG != null)
                 {
                     kingsWar_Record_DLG.Refresh();
@@ -641,7 +640,7 @@ namespace PROTOCOL
                     NrReceiveGame.KingsWarErrMessage(packet.i32Result, string.Empty);
                 }
             }
-            KingsWar_Record_DLG kingsWar_Record_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_RECORD_DLG) as KingsWar_Record_DLG;
+            KingsWar_Record_DLG kingsWar_Record_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWARRECORD_DLG) as KingsWar_Record_DLG;
             if (kingsWar_Record_DLG != null)
             {
                 kingsWar_Record_DLG.Refresh();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityForms;
-using NrbDefine;
 
 namespace PROTOCOL
 {
@@ -162,7 +161,7 @@ namespace PROTOCOL
 
 			// The result dialog is loaded (opened if needed) and fed the header before the lists,
 			// so the soldier and rank records follow the header in that order.
-			KingsWar_Battle_Result_DLG kResultDlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.KINGSWAR_BATTLE_RESULT ) as KingsWar_Battle_Result_DLG;
+			KingsWar_Battle_Result_DLG kResultDlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.KINGSWA_BATTLE_RESULT_DLG ) as KingsWar_Battle_Result_DLG;
 			if( null == kResultDlg )
 				return;
 
@@ -254,7 +253,7 @@ namespace PROTOCOL
 			
 			// The achievement dialog is refreshed only if it is already open; the stored list is
 			// updated either way.
-			AchieveMent_Main_DLG kRankDLG = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.ACHIEVEMENT_MAIN_DLG ) as AchieveMent_Main_DLG;
+			AchieveMent_Main_DLG kRankDLG = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.ACHIEVE_MAIN_DLG ) as AchieveMent_Main_DLG;
 			if( null != kRankDLG )
 				kRankDLG.RefreshData();
 		}
@@ -285,7 +284,7 @@ namespace PROTOCOL
 
 				Main_UI_SystemMessage.ADDMessage( strMsg , SYSTEM_MESSAGE_TYPE.INFO_MESSAGE );
 
-				Kingswar_Control_DLG KingswarControlDLg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.KINGSWAR_CONTROL_DLG ) as Kingswar_Control_DLG;
+				Kingswar_Control_DLG KingswarControlDLg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.KINGSWAR_CONTROL ) as Kingswar_Control_DLG;
 				
 				if( null != KingswarControlDLg )
 					KingswarControlDLg.UpdateUIInfo();
@@ -293,7 +292,7 @@ namespace PROTOCOL
 				// Names are refreshed so the new title shows on characters in the world.
 				NrTSingleton<NkCharManager>.Instance.RefreshCharName( true );
 
-				AchieveMent_Main_DLG kRankDLG = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.ACHIEVEMENT_MAIN_DLG ) as AchieveMent_Main_DLG;
+				AchieveMent_Main_DLG kRankDLG = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.ACHIEVE_MAIN_DLG ) as AchieveMent_Main_DLG;
 				if( null != kRankDLG )
 					kRankDLG.RefreshData();
 				break;
@@ -354,7 +353,7 @@ namespace PROTOCOL
 
 			Main_UI_SystemMessage.ADDMessage( NrTSingleton< NrTextMgr >.Instance.GetTextFromNotify( "1169" ) , SYSTEM_MESSAGE_TYPE.NORMAL_MESSAGE );
 
-			Kingswar_Control_DLG kKingDLG = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.KINGSWAR_CONTROL_DLG ) as Kingswar_Control_DLG;
+			Kingswar_Control_DLG kKingDLG = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.KINGSWAR_CONTROL ) as Kingswar_Control_DLG;
 
 			if( null == kKingDLG )
 				return;
@@ -389,7 +388,7 @@ namespace PROTOCOL
 			
 			// The records are read even when the dialog is closed, so the stream is fully consumed
 			// either way; they are only stored when the dialog exists.
-			Kingswar_Control_DLG kKingDLG = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.KINGSWAR_CONTROL_DLG ) as Kingswar_Control_DLG;
+			Kingswar_Control_DLG kKingDLG = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.KINGSWAR_CONTROL ) as Kingswar_Control_DLG;
 			
 			if( null != kKingDLG )
 				kKingDLG.ClearAwardList();

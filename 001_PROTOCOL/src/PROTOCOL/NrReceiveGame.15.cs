@@ -4,7 +4,6 @@ using GAME;
 using SERVICE;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using PROTOCOL.AUCTION;
 using UnityForms;
 
 namespace PROTOCOL
@@ -344,9 +343,9 @@ namespace PROTOCOL
                     // The name refresh runs only while this client is in guild boss make-up mode
                     // and the soldier count dialog is already open. GetForm does not create the
                     // dialog.
-                    if (SoldierBatch.SOLDIER_BATCH_MODE == eSOLDIER_BATCH_MODE.MODE_GUILDBOSS_MAKEUP && NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PLUNDER_SOLNUM_DLG) != null)
+                    if (SoldierBatch.SOLDIER_BATCH_MODE == eSOLDIER_BATCH_MODE.MODE_GUILDBOSS_MAKEUP && NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PLUNDERSOLNUM_DLG) != null)
                     {
-                        PlunderSolNumDlg plunderSolNumDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PLUNDER_SOLNUM_DLG) as PlunderSolNumDlg;
+                        PlunderSolNumDlg plunderSolNumDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PLUNDERSOLNUM_DLG) as PlunderSolNumDlg;
                         plunderSolNumDlg.GuildBossBattleUserName();
                     }
                 }
@@ -498,7 +497,7 @@ namespace PROTOCOL
             }
 
             // 검색 상세 보기
-            MineSearchDetailInfoDlg kMineSearchDetailInfoDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MINE_SEARCH_DETAIL_DLG) as MineSearchDetailInfoDlg;
+            MineSearchDetailInfoDlg kMineSearchDetailInfoDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MINE_SEARCH_DETAIL_INFO_DLG) as MineSearchDetailInfoDlg;
             if (kMineSearchDetailInfoDlg != null)
             {
                 kMineSearchDetailInfoDlg.SetMineIninfo(kMineInfo, kGS_MINE_SEARCH_ACK.i64GuildID, TKString.NEWString(kGS_MINE_SEARCH_ACK.szGuildName), kMineMilitarySolInfo, (eMineSearchDetailInfo_Mode)kGS_MINE_SEARCH_ACK.m_nMode);
@@ -547,7 +546,7 @@ namespace PROTOCOL
             // opens that dialog, and shows it only for non-individual searches.
             if (kGS_MINE_GUILD_CURRENTSTATUS_INFO_GET_ACK.i32InfoCount <= 0)
             {
-                MineSearchDlg kMineSearchDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MINE_SEACTH_DLG) as MineSearchDlg;
+                MineSearchDlg kMineSearchDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MINE_SEARCH_DLG) as MineSearchDlg;
                 if (kMineSearchDlg != null)
                 {
                     string kMsg = NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("401");
@@ -555,7 +554,7 @@ namespace PROTOCOL
                 }
                 else
                 {
-                    kMineSearchDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MINE_SEACTH_DLG) as MineSearchDlg;
+                    kMineSearchDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MINE_SEARCH_DLG) as MineSearchDlg;
                     if (kMineSearchDlg != null)
                     {
                         if (kGS_MINE_GUILD_CURRENTSTATUS_INFO_GET_ACK.bType != (byte)eMINESEARCHOCCUPIE.eMINESEARCHOCCUPIE_INDIVIDUAL)
@@ -575,7 +574,7 @@ namespace PROTOCOL
             if (bShow)
             {
                 // 광산 현황
-                MineGuildCurrentStatusInfoDlg kMineGuildCurrentStatusInfoDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MINE_SEACTH_LIST_DLG) as MineGuildCurrentStatusInfoDlg;
+                MineGuildCurrentStatusInfoDlg kMineGuildCurrentStatusInfoDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MINE_GUILD_CURRENT_STATUS_INFO_DLG) as MineGuildCurrentStatusInfoDlg;
                 // The list is cleared before the records are read, so entries from a previous page
                 // never mix with this one.
                 kMineGuildCurrentStatusInfoDlg.Clear();
@@ -593,7 +592,7 @@ namespace PROTOCOL
                 // shows as page 1 of 1.
                 kMineGuildCurrentStatusInfoDlg.Show(kGS_MINE_GUILD_CURRENTSTATUS_INFO_GET_ACK.i32Page > 0 ? kGS_MINE_GUILD_CURRENTSTATUS_INFO_GET_ACK.i32Page : 1, kGS_MINE_GUILD_CURRENTSTATUS_INFO_GET_ACK.i32TotalCount > 0 ? kGS_MINE_GUILD_CURRENTSTATUS_INFO_GET_ACK.i32TotalCount : 1);
 
-                MineSearchDlg kMineSearchDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MINE_SEACTH_DLG) as MineSearchDlg;
+                MineSearchDlg kMineSearchDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MINE_SEARCH_DLG) as MineSearchDlg;
                 if (kMineSearchDlg != null)
                     kMineSearchDlg.Close();
 
@@ -614,13 +613,13 @@ namespace PROTOCOL
             else
             {
                 // 광산 현황
-                MineGuildCurrentStatusInfoDlg kMineGuildCurrentStatusInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MINE_SEACTH_LIST_DLG) as MineGuildCurrentStatusInfoDlg;
+                MineGuildCurrentStatusInfoDlg kMineGuildCurrentStatusInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MINE_GUILD_CURRENT_STATUS_INFO_DLG) as MineGuildCurrentStatusInfoDlg;
                 if (kMineGuildCurrentStatusInfoDlg != null)
                 {
                     kMineGuildCurrentStatusInfoDlg.Clear();
                     if (kGS_MINE_GUILD_CURRENTSTATUS_INFO_GET_ACK.bType == (byte)eMINESEARCHOCCUPIE.eMINESEARCHOCCUPIE_CONSECUTIVE)
                     {
-                        NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.MINE_SEACTH_LIST_DLG);
+                        NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.MINE_GUILD_CURRENT_STATUS_INFO_DLG);
                     }
                 }
             }
@@ -665,7 +664,7 @@ namespace PROTOCOL
                 NrTSingleton<GameGuideManager>.Instance.CheckGameGuide(GameGuideType.MINE_PLUNDER);
 
                 // 길드 점령 리스트 ui 도 돌변되었을테니 갱신한다.
-                MineGuildCurrentStatusInfoDlg kMineGuildCurrentStatusInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MINE_SEACTH_LIST_DLG) as MineGuildCurrentStatusInfoDlg;
+                MineGuildCurrentStatusInfoDlg kMineGuildCurrentStatusInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MINE_GUILD_CURRENT_STATUS_INFO_DLG) as MineGuildCurrentStatusInfoDlg;
                 if (kMineGuildCurrentStatusInfoDlg != null)
                 {
                     kMineGuildCurrentStatusInfoDlg.RefreshList();
@@ -717,7 +716,7 @@ namespace PROTOCOL
                 // step but still get the messages below.
                 if (kGS_MILITARY_CHANGE_POS_ACK.i8Mode == 0)
                 {
-                    MineSearchDetailInfoDlg kMineSearchDetailInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MINE_SEARCH_DETAIL_DLG) as MineSearchDetailInfoDlg;
+                    MineSearchDetailInfoDlg kMineSearchDetailInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MINE_SEARCH_DETAIL_INFO_DLG) as MineSearchDetailInfoDlg;
                     if (kMineSearchDetailInfoDlg != null)
                     {
                         kMineSearchDetailInfoDlg.RollBackBattlePos();
@@ -725,7 +724,7 @@ namespace PROTOCOL
                 }
                 else if (kGS_MILITARY_CHANGE_POS_ACK.i8Mode == 1)
                 {
-                    KingsWar_SearchDetailInfo_DLG kKingsWar_SearchDetailInfo_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_SEARCH_DETAIL_DLG) as KingsWar_SearchDetailInfo_DLG;
+                    KingsWar_SearchDetailInfo_DLG kKingsWar_SearchDetailInfo_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KINGSWAR_SEARCHDETAIL_DLG) as KingsWar_SearchDetailInfo_DLG;
                     if (kKingsWar_SearchDetailInfo_DLG != null)
                     {
                         kKingsWar_SearchDetailInfo_DLG.Refresh();

@@ -204,7 +204,7 @@ namespace PROTOCOL
                 postDlg.RequestNextRecvList();
             }
 
-            NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.POST_RECV_DLG);
+            NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.POSTRECV_DLG);
 
             MineRecordDlg kMineRecordDlg = FormsManager.Instance.GetForm(G_ID.MINE_RECORD_DLG) as MineRecordDlg;
             if (kMineRecordDlg != null)

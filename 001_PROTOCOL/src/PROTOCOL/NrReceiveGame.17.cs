@@ -78,7 +78,7 @@ namespace PROTOCOL
 						mythRaidLobbyUserListDlg.RefreshSolInfo();
 						mythRaidLobbyUserListDlg.SetWaitingLock(true);
 					}
-					BabelTower_ChatDlg babelTower_ChatDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.CHAT_DLG) as BabelTower_ChatDlg;
+					BabelTower_ChatDlg babelTower_ChatDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BABELTOWER_CHAT_DLG) as BabelTower_ChatDlg;
 					if (babelTower_ChatDlg != null)
 					{
 						babelTower_ChatDlg.RefreshChatInfo();
@@ -253,7 +253,7 @@ namespace PROTOCOL
 					mythRaidLobbyUserListDlg.RefreshSolInfo();
 					mythRaidLobbyUserListDlg.SetWaitingLock(false);
 				}
-				BabelTower_ChatDlg babelTower_ChatDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.CHAT_DLG) as BabelTower_ChatDlg;
+				BabelTower_ChatDlg babelTower_ChatDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BABELTOWER_CHAT_DLG) as BabelTower_ChatDlg;
 				if (babelTower_ChatDlg != null)
 				{
 					babelTower_ChatDlg.RefreshChatInfo();
@@ -263,9 +263,9 @@ namespace PROTOCOL
 				{
 					chatRenewal_DLG.Change_ChatMode();
 				}
-				if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.PLUNDER_SOLLIST_DLG))
+				if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.PLUNDERSOLLIST_DLG))
 				{
-					PlunderSolListDlg plunderSolListDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PLUNDER_SOLLIST_DLG) as PlunderSolListDlg;
+					PlunderSolListDlg plunderSolListDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PLUNDERSOLLIST_DLG) as PlunderSolListDlg;
 					if (plunderSolListDlg != null)
 					{
 						plunderSolListDlg.m_bMyBatchMode = true;
@@ -397,9 +397,9 @@ namespace PROTOCOL
 				mythRaidLobbyUserListDlg.RefreshSolCount();
 				mythRaidLobbyUserListDlg.SetWaitingLock(false);
 			}
-			if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.PLUNDER_SOLLIST_DLG))
+			if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.PLUNDERSOLLIST_DLG))
 			{
-				PlunderSolListDlg plunderSolListDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PLUNDER_SOLLIST_DLG) as PlunderSolListDlg;
+				PlunderSolListDlg plunderSolListDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PLUNDERSOLLIST_DLG) as PlunderSolListDlg;
 				if (plunderSolListDlg != null)
 				{
 					plunderSolListDlg.m_bMyBatchMode = true;
@@ -482,7 +482,7 @@ namespace PROTOCOL
 			mythRaid_Lobby_DLG.ShowRank();
 		}
 
-		public static void GS_MYTHRAID_All_RANKINFO_ACK(NkDeserializePacket kDeserializePacket)
+		public static void GS_MYTHRAID_ALL_RANKINFO_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			NrTSingleton<BattleKindStatisticsManager>.Instance.Recv_GS_MYTHRAID_All_RANKINFO_ACK(kDeserializePacket);
 		}
@@ -569,7 +569,7 @@ namespace PROTOCOL
 		public static void GS_BATTLE_ANGEL_EFFECT_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			GS_BATTLE_ANGEL_EFFECT_ACK gS_BATTLE_ANGEL_EFFECT_ACK = kDeserializePacket.GetPacket<GS_BATTLE_ANGEL_EFFECT_ACK>();
-			Battle_Control_Dlg battle_Control_Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NRBATTLE_CONTROL_DLG) as Battle_Control_Dlg;
+			Battle_Control_Dlg battle_Control_Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_CONTROL_DLG) as Battle_Control_Dlg;
 			if (battle_Control_Dlg != null)
 			{
 				battle_Control_Dlg.GuardianAngelEffectStart(gS_BATTLE_ANGEL_EFFECT_ACK.skillAngelUnique);

@@ -388,7 +388,7 @@ namespace PROTOCOL
 				kMyinfo.InitGuildBossMyRoomInfo();
 			}
 
-			BabelGuildBossDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.GUILD_BOSS_DLG) as BabelGuildBossDlg;
+			BabelGuildBossDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BABEL_GUILDBOSS_DLG) as BabelGuildBossDlg;
 
 			for (short i = 0; i < vNetData.i16NumMyGuildBossInfo; ++i)
 			{
@@ -460,7 +460,7 @@ namespace PROTOCOL
 					kDlg.GuildBossCheck();
 				}
 
-				BabelGuildBossDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.GUILD_BOSS_DLG) as BabelGuildBossDlg;
+				BabelGuildBossDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BABEL_GUILDBOSS_DLG) as BabelGuildBossDlg;
 				if (dlg != null)
 				{
 					// Floors are numbered from 1 to 17 here, while the packet arrays above are

@@ -59,7 +59,7 @@ namespace PROTOCOL
                     if (0 >= Begin.floor)
                         return;
 
-                    BABEL_TOWER_HIDDEN_DATA hiddenData = NrTSingleton<BabelTowerManager>.Instance.GetBabelTowerHiddenData(Begin.floor);
+                    BABEL_HIDDENBOSS hiddenData = NrTSingleton<BabelTowerManager>.Instance.GetBabelTowerHiddenData(Begin.floor);
 
                     if (hiddenData.i16HiddenPartyEnterPoint > PartyPoint)
                     {
@@ -219,9 +219,9 @@ namespace PROTOCOL
 		}
 
         // 초대벨 랭킹정보
-        public static void GS_FRIENDS_BABELTOWER_CLEARINFO_ACk(NkDeserializePacket kDeserializePacket)
+        public static void GS_FRIENDS_BABELTOWER_CLEARINFO_ACK(NkDeserializePacket kDeserializePacket)
         {
-            GS_FRIENDS_BABELTOWER_CLEARINFO_ACk BeginPack = kDeserializePacket.GetPacket<GS_FRIENDS_BABELTOWER_CLEARINFO_ACk>();
+            GS_FRIENDS_BABELTOWER_CLEARINFO_ACK BeginPack = kDeserializePacket.GetPacket<GS_FRIENDS_BABELTOWER_CLEARINFO_ACK>();
 
             NrMyCharInfo myInfo = NrTSingleton<NkCharManager>.Instance.GetMyCharInfo();
 
@@ -265,7 +265,7 @@ namespace PROTOCOL
             // exists; if it does not, the close is dropped.
             if (Battle.BATTLE.BattleRoomtype == eBATTLE_ROOMTYPE.COLOSSEUM_NEW)
             {
-                NewColosseumResultDlg form = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.NEWCOLOSSEUM_RESLUT_DLG) as NewColosseumResultDlg;
+                NewColosseumResultDlg form = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.NEWCOLOSSEUM_RESULT_DLG) as NewColosseumResultDlg;
                 if (null == form)
                     return;
             }

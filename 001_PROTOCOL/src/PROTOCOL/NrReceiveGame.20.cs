@@ -195,7 +195,7 @@ namespace PROTOCOL
 			{
 				inven.ItemRemove((int)gS_NEWGUILD_ITEM_SET_ACK.kItem.m_nPosType, (int)gS_NEWGUILD_ITEM_SET_ACK.kItem.m_nItemPos);
 			}
-			NewGuildInventoryGiveDlg newGuildInventoryGiveDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.GUILD_INVENTORY_GIVE_DLG) as NewGuildInventoryGiveDlg;
+			NewGuildInventoryGiveDlg newGuildInventoryGiveDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWGUILD_INVENTORY_GIVE) as NewGuildInventoryGiveDlg;
 			if (newGuildInventoryGiveDlg != null)
 			{
 				newGuildInventoryGiveDlg.RefleshSelectItem();

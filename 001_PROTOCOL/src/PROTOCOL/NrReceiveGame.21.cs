@@ -90,11 +90,11 @@ namespace PROTOCOL
 						if(kMyInfo != null)
 							kMyInfo.InitCharDetail();
 
-						CommunityUI_DLG communityUi = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COMMUNITY_DLG) as CommunityUI_DLG;
+						CommunityUI_DLG communityUi = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COMMUNITYUI_DLG) as CommunityUI_DLG;
 						if (null != communityUi)
 							communityUi.RequestCommunityData(communityUi.CurShowType);
 
-						NewExplorationMainDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_EXPLORATION_MAIN) as NewExplorationMainDlg;
+						NewExplorationMainDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWEXPLORATION_MAIN_DLG) as NewExplorationMainDlg;
 						if (null != dlg)
 						{
 							dlg.SetInfo();
@@ -117,7 +117,7 @@ namespace PROTOCOL
 						if (kMyInfo != null)
 							kMyInfo.InitCharWeekData();
 
-						NewExplorationMainDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_EXPLORATION_MAIN) as NewExplorationMainDlg;
+						NewExplorationMainDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWEXPLORATION_MAIN_DLG) as NewExplorationMainDlg;
 						if (null != dlg)
 						{
 							dlg.SetInfo();
@@ -326,7 +326,7 @@ namespace PROTOCOL
 
 						// LoadForm is used rather than GetForm, so the list window is created if
 						// it is not already open, then filled with the current batch count.
-						PlunderSolListDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.PLUNDERREPLISTDLG) as PlunderSolListDlg;
+						PlunderSolListDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.PLUNDERSOLLIST_DLG) as PlunderSolListDlg;
 						if (null != dlg)
 						{
 							int sol_count = SoldierBatch.SOLDIERBATCH.GetSolBatchNum();
@@ -489,7 +489,7 @@ namespace PROTOCOL
 					break;
 				case eNOTIFY_CODE.SID_COLOSSEUM_SELECT_SOLDIER:
 				{
-					MsgBoxUI msgBox = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSG_BOX_SMALL_DLG) as MsgBoxUI;
+					MsgBoxUI msgBox = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
 					if(null == msgBox)
 					{
                         // Leaving the handler here is harmless because nothing else in this case
@@ -557,7 +557,7 @@ namespace PROTOCOL
 						// value, including 0, falls through to the normal daily window.
 						if (_AttendEventday == 2) // 개별 이벤트
 						{
-							New_Attend_Dlg _pkAttendDlg_New = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ATTENDANCE_NEW_DLG2) as New_Attend_Dlg;
+							New_Attend_Dlg _pkAttendDlg_New = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEW_ATTEND_DLG) as New_Attend_Dlg;
 							if (_pkAttendDlg_New != null)
 							{
 								_pkAttendDlg_New.InitSet();
@@ -567,7 +567,7 @@ namespace PROTOCOL
 						}
 						else // 일 출석
 						{
-							Normal_Attend_Dlg _pkNormalDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ATTENDANCE_NOWEEK_DLG2) as Normal_Attend_Dlg;
+							Normal_Attend_Dlg _pkNormalDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NORMAL_ATTEND_DLG) as Normal_Attend_Dlg;
 							if (_pkNormalDlg != null)
 							{
 								_pkNormalDlg.InitSet();

@@ -44,7 +44,7 @@ namespace PROTOCOL
             // Resets only the daily user data and then refreshes the event dialog if it is open.
             NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetPeriodEventUserData().InitDataMapDaily();
 
-            CPeriodEventDlg kDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PERIODEVENT_DLG) as CPeriodEventDlg;
+            CPeriodEventDlg kDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PEREODEVENT_CHALLENGE_DLG) as CPeriodEventDlg;
             if (kDlg != null)
             {
                 kDlg.RefreshEventInfo();
@@ -115,7 +115,7 @@ namespace PROTOCOL
             // notice all read the updated state.
             NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetPeriodEventUserData().AddRewardData((ePERIOD_EVENT_INIT_TYPE)packet.i32InitType, kRewardData);
 
-            CPeriodEventDlg kDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PERIODEVENT_DLG) as CPeriodEventDlg;
+            CPeriodEventDlg kDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PEREODEVENT_CHALLENGE_DLG) as CPeriodEventDlg;
             if (kDlg != null)
             {
                 kDlg.UpdateEventContent(kRewardData);
@@ -123,9 +123,9 @@ namespace PROTOCOL
 
             // The event main dialog is refreshed only when the new-event content is enabled and
             // the dialog is currently shown.
-            if (NrTSingleton<ContentsLimitManager>.Instance.IsNewEvent() == true && NrTSingleton<FormsManager>.Instance.IsShow(G_ID.EVENT_MAIN_DLG))
+            if (NrTSingleton<ContentsLimitManager>.Instance.IsNewEvent() == true && NrTSingleton<FormsManager>.Instance.IsShow(G_ID.NEWEVENT_MAIN_DLG))
             {
-                NewEventMain_DLG NewEventMaindlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.EVENT_MAIN_DLG) as NewEventMain_DLG;
+                NewEventMain_DLG NewEventMaindlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWEVENT_MAIN_DLG) as NewEventMain_DLG;
                 if (NewEventMaindlg != null)
                 {
                     NewEventMaindlg.Set_EventTitle();
@@ -133,7 +133,7 @@ namespace PROTOCOL
                 }
             }
 
-            LobbyMain_DLG kLobbyMaindlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.LOBBYMAIN_DLG) as LobbyMain_DLG;
+            LobbyMain_DLG kLobbyMaindlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.LOBBY_DLG) as LobbyMain_DLG;
             if (kLobbyMaindlg != null)
             {
                 kLobbyMaindlg.Update_LobbyContentsNotice(LobbyMain_DLG.eLOBBY_MAIN_CONTENTS.EVENT);

@@ -3,18 +3,10 @@ using System.Collections.Generic;
 using GAME;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using Protocol;
-using ResultCode;
-using DataPool;
+using GameMessage;
 using ClientSystem;
 using UnityForms;
 
-using PROTOCOL.SEASON3;
-using PROTOCOL.GAME.QUEST;
-using PROTOCOL.GAME.GUILD;
-using PROTOCOL.SEASON4;
-using PROTOCOL.AGIT;
-using PROTOCOL.SEASON5.MATCH;
 
 namespace PROTOCOL
 {
@@ -29,7 +21,7 @@ namespace PROTOCOL
             {
                 Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("1089"), SYSTEM_MESSAGE_TYPE.EVENT_INFO_MESSAGE);
 
-                SolBoardDLG currentForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLBOARD_TALK_DLG) as SolBoardDLG;
+                SolBoardDLG currentForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLBOARD_DLG) as SolBoardDLG;
                 if (currentForm != null)
                 {   
                     // Reload the list from the first page, keeping whichever tab (best or normal)
@@ -53,7 +45,7 @@ namespace PROTOCOL
             {
                 Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("1089"), SYSTEM_MESSAGE_TYPE.EVENT_INFO_MESSAGE);
 
-                SolBoard_DetailDlg currentForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLBOARD_TALK_DETAIL_DLG) as SolBoard_DetailDlg;
+                SolBoard_DetailDlg currentForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLBOARD_DETAIL_DLG) as SolBoard_DetailDlg;
                 if (currentForm != null )
                 {
                     currentForm.Send_GS_SOLBOARD_TALK_DETAIL_GET_REQ();
@@ -90,11 +82,11 @@ namespace PROTOCOL
             
             // The like result goes to both the board list and the detail window, because either or
             // both may be open.
-            SolBoardDLG kSolBoard = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLBOARD_TALK_DLG) as SolBoardDLG;
+            SolBoardDLG kSolBoard = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLBOARD_DLG) as SolBoardDLG;
             if (kSolBoard != null)
                 kSolBoard.Set_GS_SOLBOARD_TALK_LIKE_SET_ACK(kPacket);
 
-            SolBoard_DetailDlg kSolBoardDetail = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLBOARD_TALK_DETAIL_DLG) as SolBoard_DetailDlg;
+            SolBoard_DetailDlg kSolBoardDetail = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLBOARD_DETAIL_DLG) as SolBoard_DetailDlg;
             if (kSolBoardDetail != null)
                 kSolBoardDetail.Set_GS_SOLBOARD_TALK_LIKE_SET_ACK(kPacket);
         }
@@ -119,18 +111,18 @@ namespace PROTOCOL
                     else
                         Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("723"), SYSTEM_MESSAGE_TYPE.NORMAL_MESSAGE);
 
-                    SolMilitaryGroupRenew_DLG dlg = FormsManager.Instance.GetForm(G_ID.SOLDETAIL_DLG) as SolMilitaryGroupRenew_DLG;
+                    SolMilitaryGroupRenew_DLG dlg = FormsManager.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
                     if (dlg != null)
                         dlg.RefreshSolInfo(kSoldierInfo);
 
-                    SolMilitarySelectDlg dlg2 = FormsManager.Instance.GetForm(G_ID.SOLMILITARYSELECT_DLG) as SolMilitarySelectDlg;
+                    SolMilitarySelectDlg dlg2 = FormsManager.Instance.GetForm(G_ID.SOL_MILITARY_SELECT_DLG) as SolMilitarySelectDlg;
                     if (dlg2 != null)
                         dlg2.Refresh();
                 }
 
                 // Fetched again under the same form id, but as a different window type. Each cast
                 // succeeds only for the matching type.
-                SolDetailinfoDlg kSolDetail = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDETAIL_DLG) as SolDetailinfoDlg;
+                SolDetailinfoDlg kSolDetail = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_DETAIL_INFO_DLG) as SolDetailinfoDlg;
                 if (kSolDetail != null)
                 {
                     kSolDetail.SetSolder();
@@ -154,9 +146,9 @@ namespace PROTOCOL
 						solGuide_Dlg.Hide();
 					}
 				}
-				else if(NrTSingleton<FormsManager>.Instance.IsForm(G_ID.MILITARYGROUP_RENEW_DLG))
+				else if(NrTSingleton<FormsManager>.Instance.IsForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG))
 				{
-					SolMilitaryGroupRenew_DLG dlg = FormsManager.Instance.GetForm(G_ID.MILITARYGROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
+					SolMilitaryGroupRenew_DLG dlg = FormsManager.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 					if( null != dlg)
 					{
 						dlg.ChangeSceneDestory = false;
@@ -247,11 +239,11 @@ namespace PROTOCOL
                         if (dlg != null)
                             dlg.LoadMyth_Evolurion(kSoldierInfo, (byte)(PrevGrade + (byte)1), (byte)(kPacket.i8Grade + (byte)1));
 
-                        KnightMain_DLG dlg2 = FormsManager.Instance.GetForm(G_ID.KNIGHT_MAIN_DLG) as KnightMain_DLG;
+                        KnightMain_DLG dlg2 = FormsManager.Instance.GetForm(G_ID.KNIGHTSMAIN_DLG) as KnightMain_DLG;
                         if (dlg2 != null)
                             dlg2.Refresh_KnightsInfo();
 
-                        KnightsChain_DLG dlg3 = FormsManager.Instance.GetForm(G_ID.KNIGHTS_CHAIN_DLG) as KnightsChain_DLG;
+                        KnightsChain_DLG dlg3 = FormsManager.Instance.GetForm(G_ID.KNIGHT_CHAIN_DLG) as KnightsChain_DLG;
                         if (dlg3 != null)
                             dlg3.UpdateKinghtInfo();
                     }
@@ -498,11 +490,11 @@ namespace PROTOCOL
 
             mainSolderInfo.UpdateSoldierStatInfo();
 
-            KnightMain_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHT_MAIN_DLG) as KnightMain_DLG;
+            KnightMain_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHTSMAIN_DLG) as KnightMain_DLG;
             if (dlg != null)
                 dlg.Refresh_KnightsInfo();
 
-            SolMilitaryGroupRenew_DLG dlg2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MILITARYGROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;		
+            SolMilitaryGroupRenew_DLG dlg2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;		
             if (dlg2 != null)
             {
                 // The scroll position is saved before the list is rebuilt and sorted, so the view
@@ -513,7 +505,7 @@ namespace PROTOCOL
                 dlg2.MakeSolListAndSort();
             }
 
-            KnightsChain_DLG dlg3 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHTS_CHAIN_DLG) as KnightsChain_DLG;
+            KnightsChain_DLG dlg3 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHT_CHAIN_DLG) as KnightsChain_DLG;
             if (dlg3 != null)
                 dlg3.UpdateKinghtInfo();
         }
@@ -610,11 +602,11 @@ namespace PROTOCOL
                     // restored.
                     kReleaseSolInfo.UpdateSoldierStatInfo();
 
-                    KnightMain_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHT_MAIN_DLG) as KnightMain_DLG;
+                    KnightMain_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHTSMAIN_DLG) as KnightMain_DLG;
                     if (dlg != null)
                         dlg.Refresh_KnightsInfo();
 
-                    SolMilitaryGroupRenew_DLG dlg2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MILITARYGROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
+                    SolMilitaryGroupRenew_DLG dlg2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
                     if (dlg2 != null)
                     {
                         dlg2.BackupReadySolListScrollData();
@@ -623,7 +615,7 @@ namespace PROTOCOL
                         dlg2.MakeSolListAndSort();
                     }
 
-                    KnightsChain_DLG dlg3 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHTS_CHAIN_DLG) as KnightsChain_DLG;
+                    KnightsChain_DLG dlg3 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHT_CHAIN_DLG) as KnightsChain_DLG;
                     if (dlg3 != null)
                         dlg3.UpdateKinghtInfo();
                 }
@@ -685,11 +677,11 @@ namespace PROTOCOL
                     NrTSingleton<ExplorationManager>.Instance.RemoveSolInfo(kAck.i64KnightSolID);
                     readyList.DelSol(kAck.i64KnightSolID);
 
-                    KnightMain_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHT_MAIN_DLG) as KnightMain_DLG;
+                    KnightMain_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHTSMAIN_DLG) as KnightMain_DLG;
                     if (dlg != null)
                         dlg.Refresh_KnightsInfo();
 
-                    SolMilitaryGroupRenew_DLG dlg2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MILITARYGROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
+                    SolMilitaryGroupRenew_DLG dlg2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
                     if (dlg2 != null)
                     {
                         // Unlike the attach and release replies, the scroll position is not saved
@@ -698,7 +690,7 @@ namespace PROTOCOL
                         dlg2.MakeSolListAndSort();
                     }
 
-                    KnightsChain_DLG dlg3 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHTS_CHAIN_DLG) as KnightsChain_DLG;
+                    KnightsChain_DLG dlg3 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHT_CHAIN_DLG) as KnightsChain_DLG;
                     if (dlg3 != null)
                         dlg3.UpdateKinghtInfo();
                 }

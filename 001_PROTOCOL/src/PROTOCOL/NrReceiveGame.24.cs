@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using GAME;
 using PROTOCOL.GAME.ID;
 using PROTOCOL.GAME;
-using NmCommonEnum;
 using UnityEngine;
 using UnityForms;
 using PROTOCOL;
@@ -15,14 +14,14 @@ namespace PROTOCOL
 		public static void GS_BANNER_INFO_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			// 특별모병 배너가 넘어왔다!
-			SpecialRecruitDlg kSpecialRecruitBannerDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SPECIALRECRUIT_DLG) as SpecialRecruitDlg;
+			SpecialRecruitDlg kSpecialRecruitBannerDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.INITHIRE_DLG) as SpecialRecruitDlg;
 			if(kSpecialRecruitBannerDlg != null)
 			{
 				kSpecialRecruitBannerDlg.SetBannerInfo(kDeserializePacket);
 			}
 
 			// 연합 이벤트 배너가 넘어왔다!
-			SpecialRecruit_Dlg_ChallengeQuest kSpecialRecruit_Dlg_ChallengeQuest = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SPECIALRECRUIT_DLG_CHALLENGEQUEST) as SpecialRecruit_Dlg_ChallengeQuest;
+			SpecialRecruit_Dlg_ChallengeQuest kSpecialRecruit_Dlg_ChallengeQuest = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SPECIALRECRUIT_CHALLENGEQUEST_DLG) as SpecialRecruit_Dlg_ChallengeQuest;
 			if(kSpecialRecruit_Dlg_ChallengeQuest != null)
 			{
 				kSpecialRecruit_Dlg_ChallengeQuest.SetBannerInfo(kDeserializePacket);
@@ -290,7 +289,7 @@ namespace PROTOCOL
 			// 합성방향 초월연출 호출
 			{
 				// 합성방향 찾기
-				SolComposeDirection kSolComposeDirection = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLCOMPOSEDIRECTION) as SolComposeDirection;
+				SolComposeDirection kSolComposeDirection = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOL_COMPOSE_DIRECTION_DLG) as SolComposeDirection;
 				if (kSolComposeDirection != null)
 				{
 					// 초월연출 조건 체크
@@ -320,7 +319,7 @@ namespace PROTOCOL
 
 			// 용병 상세정보 찾기, 갱신
 			{
-				SolDetailinfoDlg kSolDetailinfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDETAILINFO_DLG) as SolDetailinfoDlg;
+				SolDetailinfoDlg kSolDetailinfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_DETAIL_INFO_DLG) as SolDetailinfoDlg;
 				if (null != kSolDetailinfoDlg)
 				{
 					kSolDetailinfoDlg.RefreshSolDetailData(kSoldierInfoSearch);
@@ -329,7 +328,7 @@ namespace PROTOCOL
 
 			// 합성 성공 다이얼로그 찾기, 초월성장 정보 갱신
 			{
-				SolComposeSuccessDlg kSolComposeSuccessDlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.SOLCOMPOSE_SUCCESS_DLG) as SolComposeSuccessDlg;
+				SolComposeSuccessDlg kSolComposeSuccessDlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.SOL_COMPOSE_SUCCESS_DLG) as SolComposeSuccessDlg;
 				if (kSolComposeSuccessDlg != null)
 				{
 					kSolComposeSuccessDlg.SetData(kSoldierInfoSearch.GetGrade(), beforeLevel, kPacket.i64BaseSolAddExp, kSoldierInfoSearch);
@@ -388,7 +387,7 @@ namespace PROTOCOL
 			// 에러처리
 			else
 			{
-				SolMilitaryGroupRenew_DLG kDLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLMILITARYGROUPRENEW_DLG) as SolMilitaryGroupRenew_DLG;
+				SolMilitaryGroupRenew_DLG kDLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 				if (kDLG != null)
 				{
 					kDLG.ReCheckRingOpen();
@@ -465,14 +464,14 @@ namespace PROTOCOL
 					}
 
 					// 신수강화 창을 갱신해 준다.
-					SolNatureUpdateMainDlg kMainDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLNATUREUPDATEMAIN_DLG) as SolNatureUpdateMainDlg;
+					SolNatureUpdateMainDlg kMainDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NATURE_UPDATE_MAIN_DLG) as SolNatureUpdateMainDlg;
 					if (null != kMainDlg)
 					{
 						kMainDlg.Refresh(pkSoldierInfo);
 					}
 
 					// 용병 교체창 출력 정보 세팅
-					SolMilitaryGroupRenew_DLG kMilitaryGRenewDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLMILITARYGROUPRENEW_DLG) as SolMilitaryGroupRenew_DLG;
+					SolMilitaryGroupRenew_DLG kMilitaryGRenewDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 					if (null != kMilitaryGRenewDlg)
 					{
 						// When the soldier belongs to a demigod main soldier, the formation dialog
@@ -485,7 +484,7 @@ namespace PROTOCOL
 					}
 
 					// 용병 상세창 정보 세팅
-					SolDetailinfoDlg kSolDetailinfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDETAILINFO_DLG) as SolDetailinfoDlg;
+					SolDetailinfoDlg kSolDetailinfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_DETAIL_INFO_DLG) as SolDetailinfoDlg;
 					if (null != kSolDetailinfoDlg)
 						kSolDetailinfoDlg.RefreshSolDetailData(pkSoldierInfo);
 				}
@@ -677,7 +676,7 @@ namespace PROTOCOL
 				kPacket2.nLastStoryChatID = 0; // 페이지 딱 떨어지게 맞춰주자할때 써주면 됨
 				kPacket2.bNextRequest = (byte)0; // 갱신이 필요한 경우 0, 다음 페이지 로딩이 필요한 경우 1
 
-				SendPacket.GetInstance().SendObject( eGAME_PACKET_ID.PT_CC_STORYCHAT_GET_REQ, kPacket2);
+				SendPacket.GetInstance().SendObject( eGAME_PACKET_ID.GS_STORYCHAT_GET_REQ, kPacket2);
 			}
 			else if(0 < kPacket.m_nStoryChatID)
 			{
@@ -697,7 +696,7 @@ namespace PROTOCOL
 				kPacket2.nLastStoryChatID = 0; // 페이지 딱 떨어지게 맞춰주자할때 써주면 됨
 				kPacket2.bNextRequest = (byte)0; // 갱신이 필요한 경우 0, 다음 페이지 로딩이 필요한 경우 1
 				
-				SendPacket.GetInstance().SendObject( eGAME_PACKET_ID.PT_CC_STORYCHAT_GET_REQ, kPacket2);
+				SendPacket.GetInstance().SendObject( eGAME_PACKET_ID.GS_STORYCHAT_GET_REQ, kPacket2);
 			
 				Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify( "1089" ), SYSTEM_MESSAGE_TYPE.EXCLAMATION_MSG);
 			}

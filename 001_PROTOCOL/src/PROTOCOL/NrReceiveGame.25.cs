@@ -36,7 +36,7 @@ namespace PROTOCOL
                     if (pCTtmp.nNewLastStoryCommentID > num)
                     {
                         NrTSingleton<UIDataManager>.Instance.NoticeStoryChat = true;
-                        MainMenuDlg mainMenuDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MAIN_DLG) as MainMenuDlg;
+                        MainMenuDlg mainMenuDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MAINMENU_DLG) as MainMenuDlg;
                         if (null != mainMenuDlg)
                         {
                             mainMenuDlg.Update_StoryChatNotice();
@@ -96,12 +96,12 @@ namespace PROTOCOL
             }
             // Any open result dialog is closed before a new one is loaded, so earlier soldier and
             // reward lists are not added to.
-            SweepBattle_Result sweepBattle_Result = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SWEEP_BATTLE_RESULT_DLG) as SweepBattle_Result;
+            SweepBattle_Result sweepBattle_Result = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SWEEPBATTLE_RESULT_DLG) as SweepBattle_Result;
             if (null != sweepBattle_Result)
             {
-                NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.SWEEP_BATTLE_RESULT_DLG);
+                NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.SWEEPBATTLE_RESULT_DLG);
             }
-            sweepBattle_Result = (NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SWEEP_BATTLE_RESULT_DLG) as SweepBattle_Result);
+            sweepBattle_Result = (NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SWEEPBATTLE_RESULT_DLG) as SweepBattle_Result);
             if (null == sweepBattle_Result)
             {
                 return;
@@ -109,7 +109,7 @@ namespace PROTOCOL
             sweepBattle_Result.SetRepeatType(eSWEEP_BATTLE_REPEAT_TYPE.eSWEEP_BATTLE_REPEAT_ADVENTURE);
             // Sweep rewards go to both the result dialog and this box dialog. If the box dialog
             // fails to load, the handler stops before reading any soldier or reward records.
-            Item_Box_Random_Result_Dlg item_Box_Random_Result_Dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.GACHA_BOX_RESULT_JADEGACHA_DLG) as Item_Box_Random_Result_Dlg;
+            Item_Box_Random_Result_Dlg item_Box_Random_Result_Dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_BOX_RESULT_RANDOM_DLG) as Item_Box_Random_Result_Dlg;
             if (null == item_Box_Random_Result_Dlg)
             {
                 return;
@@ -235,7 +235,7 @@ namespace PROTOCOL
             // The inquiry answer count is requested on every character load, including the ones
             // that start a relogin above.
             GAME.GS_INQUIRE_ANSWER_COUNT_REQ req = new GAME.GS_INQUIRE_ANSWER_COUNT_REQ();
-            SendPacket.GetInstance().SendObject(ID.eGAME_PACKET_ID.eGAME_PACKET_ID_GS_INQUIRE_ANSWER_COUNT_REQ, req);
+            SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_INQUIRE_ANSWER_COUNT_REQ, req);
 
             NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.DebtState = (global::GAME.eDEBT_STATE)gs_LOAD_CHAR_NFY.i8DebtState;
         }
@@ -244,7 +244,7 @@ namespace PROTOCOL
         {
             PROTOCOL.GAME.GS_CHAR_LOGINDATAINFO_NFY gs_CHAR_LOGINDATAINFO_NFY = kDeserializePacket.GetPacket<PROTOCOL.GAME.GS_CHAR_LOGINDATAINFO_NFY>();
             NrMyCharInfo myCharInfo = NrTSingleton<NkCharManager>.Instance.GetMyCharInfo();
-            SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.GROUP_MILITARY_LEADERSOL_DLG) as SolMilitaryGroupRenew_DLG;
+            SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
             // The login data sections follow the header in this fixed order: sub data, month,
             // week, detail, treasure, event hero, VIP, then agit NPC. A count of zero skips a
             // section without reading anything.
@@ -418,19 +418,19 @@ namespace PROTOCOL
             }
             for (int i = 0; i < gs_CHAR_ETCDATAINFO_NFY.NewBountyHuntCurCnt; ++i)
             {
-                PROTOCOL.GAME.NEWBOUNTYHUNT_CURRENT packet = kDeserializePacket.GetPacket<PROTOCOL.GAME.NEWBOUNTYHUNT_CURRENT>();
+                PROTOCOL.NEWBOUNTYHUNT_CURRENT packet = kDeserializePacket.GetPacket<PROTOCOL.NEWBOUNTYHUNT_CURRENT>();
                 myCharInfo.AddNewBountyHuntCurInfo(packet);
             }
             for (int i = 0; i < gs_CHAR_ETCDATAINFO_NFY.NewBountyHuntKindCnt; ++i)
             {
-                PROTOCOL.GAME.NEWBOUNTY_KIND packet = kDeserializePacket.GetPacket<PROTOCOL.GAME.NEWBOUNTY_KIND>();
+                PROTOCOL.NEWBOUNTY_KIND packet = kDeserializePacket.GetPacket<PROTOCOL.NEWBOUNTY_KIND>();
                 // The loop index is passed along, so kind records are stored by their position in
                 // the packet.
                 myCharInfo.AddNewBountyHuntKindInfo(i, packet);
             }
             for (int i = 0; i < gs_CHAR_ETCDATAINFO_NFY.NewBountyHuntClearInfoCnt; ++i)
             {
-                PROTOCOL.GAME.NEWBOUNTYHUNT_CLEARINFO packet = kDeserializePacket.GetPacket<PROTOCOL.GAME.NEWBOUNTYHUNT_CLEARINFO>();
+                PROTOCOL.NEWBOUNTYHUNT_CLEARINFO packet = kDeserializePacket.GetPacket<PROTOCOL.NEWBOUNTYHUNT_CLEARINFO>();
                 myCharInfo.AddNewBountyHuntClearInfo(packet);
             }
             for (int i = 0; i < gs_CHAR_ETCDATAINFO_NFY.i32UserAdventurePlayInfoCount; ++i)
@@ -454,7 +454,7 @@ namespace PROTOCOL
             // The set ack stores the message and also pushes it to the main menu. The intro
             // message notify only stores it.
             myCharInfo.IntroMsg = TKString.NEWString(gs_CHARACTER_INTRO_MSG_SET_ACK.szIntromsg);
-            MainMenuDlg mainMenuDlg = (MainMenuDlg)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MAIN_DLG);
+            MainMenuDlg mainMenuDlg = (MainMenuDlg)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MAINMENU_DLG);
             if (mainMenuDlg != null)
             {
                 mainMenuDlg.SetItroMsg(myCharInfo.IntroMsg);
@@ -491,7 +491,7 @@ namespace PROTOCOL
             // unmuted. After that, the battle result flow is run as an observer.
             if (gs_CLIENT_RELOGIN_ACK.BFID == -1)
             {
-                if (Ndoors.Framework.Stage.Scene.IsCurScene(Ndoors.Framework.Stage.Scene.Type.TOWER))
+                if (Teldetec.Framework.Stage.Scene.IsCurScene(Teldetec.Framework.Stage.Scene.Type.TOWER))
                 {
                     if (NrTSingleton<NkBabelMacroManager>.Instance.IsMacro())
                     {
@@ -506,7 +506,7 @@ namespace PROTOCOL
                         GAME.GS_BATTLE_SREWARD_REQ gS_BATTLE_SREWARD_REQ = new GAME.GS_BATTLE_SREWARD_REQ();
                         // The request is sent with a reward unique of -1.
                         gS_BATTLE_SREWARD_REQ.m_nRewardUnique = -1;
-                        SendPacket.GetInstance().SendObject(ID.eGAME_PACKET_ID.eGAME_PACKET_ID_GS_BATTLE_SREWARD_REQ, gS_BATTLE_SREWARD_REQ);
+                        SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_BATTLE_SREWARD_REQ, gS_BATTLE_SREWARD_REQ);
                         Battle.BATTLE.Observer = true;
                         MsgHandler.Handle("Rcv_BATTLE_RESULT", new object[0]);
                     }

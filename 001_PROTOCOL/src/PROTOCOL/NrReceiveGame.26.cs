@@ -3,9 +3,8 @@ using UnityEngine;
 
 namespace PROTOCOL
 {
-	internal class NrReceiveGame
+	internal partial class NrReceiveGame
 	{
-		private static long checkSum;
 
 		public static void GS_SOLDIERS_NFY(NkDeserializePacket kDeserializePacket)
 		{
@@ -184,7 +183,7 @@ namespace PROTOCOL
 			int faceFlyLevel = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetFaceFlyLevel();
 			byte faceArtifactParam = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetFaceArtifactParam();
 			myChar.ChangeCharModel(faceCharKind, faceSolGrade, faceSolID, faceCostumeUnique, faceCostumeOn, faceFlyLevel, faceArtifactParam);
-			SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.MIL_GROUP_MANAGE_DLG) as SolMilitaryGroupRenew_DLG;
+			SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 			if (solMilitaryGroupRenew_DLG != null)
 			{
 				for (int num3 = 0; num3 < list.Count; num3++)
@@ -280,7 +279,7 @@ namespace PROTOCOL
 		{
 			GAME.GS_GMCOMMAND_CITEM_NFY packet = kDeserializePacket.GetPacket<GAME.GS_GMCOMMAND_CITEM_NFY>();
 			NkUserInventory.GetInstance().SetInfo(packet.item, -1);
-			RightMenuQuestUI rightMenuQuestUI = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.RIGHTMENUQUSET) as RightMenuQuestUI;
+			RightMenuQuestUI rightMenuQuestUI = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.RIGHTMENU_QUEST_DLG) as RightMenuQuestUI;
 			if (rightMenuQuestUI != null)
 			{
 				rightMenuQuestUI.QuestUpdate();
@@ -309,7 +308,7 @@ namespace PROTOCOL
 				{
 					mainMenuDlg.SetTimeData(packet.i64TotalTime, packet.i64RealTime);
 				}
-				AchieveMent_Main_DLG achieveMent_Main_DLG = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.ACHIEVEMENT_MAIN_DLG) as AchieveMent_Main_DLG;
+				AchieveMent_Main_DLG achieveMent_Main_DLG = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.ACHIEVE_MAIN_DLG) as AchieveMent_Main_DLG;
 				if (achieveMent_Main_DLG != null)
 				{
 					achieveMent_Main_DLG.SetTimeData(packet.i64TotalTime, packet.i64RealTime);

@@ -59,7 +59,7 @@ namespace PROTOCOL
 
 			// The dialog refresh is unconditional here, unlike add and delete, because clearing
 			// alone changes the list.
-			SolMilitaryGroupRenew_DLG SolRenewDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARYGROUPRENEW_DLG) as SolMilitaryGroupRenew_DLG;
+			SolMilitaryGroupRenew_DLG SolRenewDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 			if ( null != SolRenewDlg )
 				SolRenewDlg.RefreshSolList();
 
@@ -83,7 +83,7 @@ namespace PROTOCOL
 
 			if ( 0 < kPacket.i32EventHeroCount )
 			{
-				SolMilitaryGroupRenew_DLG SolRenewDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARYGROUPRENEW_DLG) as SolMilitaryGroupRenew_DLG;
+				SolMilitaryGroupRenew_DLG SolRenewDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 				if ( null != SolRenewDlg )
 					SolRenewDlg.RefreshSolList();
 			}
@@ -107,7 +107,7 @@ namespace PROTOCOL
 
 			if ( 0 < kPacket.i32EventHeroCount )
 			{
-				SolMilitaryGroupRenew_DLG SolRenewDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARYGROUPRENEW_DLG) as SolMilitaryGroupRenew_DLG;
+				SolMilitaryGroupRenew_DLG SolRenewDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 				if ( null != SolRenewDlg )
 					SolRenewDlg.RefreshSolList();
 			}
@@ -198,9 +198,9 @@ namespace PROTOCOL
 			NrTSingleton<NoticeManager>.Instance.Update_LobbyMainNotice(LobbyMain_DLG.eLOBBY_MAIN_CONTENTS.EVENT);
 
 			//NewEvent_Dlg
-			if ( NrTSingleton<FormsManager>.Instance.IsShow( G_ID.NEWEVENT_DLG) )
+			if ( NrTSingleton<FormsManager>.Instance.IsShow( G_ID.EVENT_DLG) )
 			{
-				Event_Dlg eventdlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.NEWEVENT_DLG) as Event_Dlg;
+				Event_Dlg eventdlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.EVENT_DLG) as Event_Dlg;
 				if ( null != eventdlg )
 				{	
 					// The tab enum is cast so it can be compared to the burning tab type; each tab
@@ -329,9 +329,9 @@ namespace PROTOCOL
 			NrTSingleton<NoticeManager>.Instance.Update_LobbyMainNotice(LobbyMain_DLG.eLOBBY_MAIN_CONTENTS.EVENT);
 
 			//NewEvent_Dlg
-			if ( NrTSingleton<FormsManager>.Instance.IsShow( G_ID.NEWEVENT_DLG) )
+			if ( NrTSingleton<FormsManager>.Instance.IsShow( G_ID.EVENT_DLG) )
 			{
-				Event_Dlg eventdlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.NEWEVENT_DLG) as Event_Dlg;
+				Event_Dlg eventdlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.EVENT_DLG) as Event_Dlg;
 				if ( null != eventdlg )
 				{	
 					if( eventdlg.m_eCurrentTapIndex == (eEVENT_TYPE)eBUNNING_TAP_TYPE.NOW )
@@ -361,9 +361,9 @@ namespace PROTOCOL
 
 			if ( kPacket.m_nResult == (int)eERROR.NONE )
 			{
-				if ( NrTSingleton<ContentsLimitManager>.Instance.IsNewEvent() && NrTSingleton<FormsManager>.Instance.IsShow( G_ID.NEWEVENTMAIN_DLG ) )
+				if ( NrTSingleton<ContentsLimitManager>.Instance.IsNewEvent() && NrTSingleton<FormsManager>.Instance.IsShow( G_ID.NEWEVENT_MAIN_DLG ) )
 				{
-					NewEventMain_DLG kDlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.NEWEVENTMAIN_DLG ) as NewEventMain_DLG;
+					NewEventMain_DLG kDlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.NEWEVENT_MAIN_DLG ) as NewEventMain_DLG;
 					if ( null != kDlg )
 					{
 						kDlg.Set_EventTitle();
@@ -445,9 +445,9 @@ namespace PROTOCOL
 				if ( NrTSingleton<ContentsLimitManager>.Instance.IsLimiteEvent() )
 				{
 					// 열려 있으면 최신으로
-					if ( NrTSingleton<FormsManager>.Instance.IsShow( G_ID.NEWEVENTINFO_DLG) )
+					if ( NrTSingleton<FormsManager>.Instance.IsShow( G_ID.NEW_EVENTINFO_DLG) )
 					{
-						NewEventInfo_DLG kDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWEVENTINFO_DLG) as NewEventInfo_DLG;
+						NewEventInfo_DLG kDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_EVENTINFO_DLG) as NewEventInfo_DLG;
 						if ( null != kDlg )
 							kDlg.Refresh_EventInfo();
 					}
@@ -455,9 +455,9 @@ namespace PROTOCOL
 				else
 				{
 					// 이벤트정보창이 열려있다면 업데이트
-					if ( NrTSingleton<FormsManager>.Instance.IsShow( G_ID.NEWEVENT_DLG) )
+					if ( NrTSingleton<FormsManager>.Instance.IsShow( G_ID.EVENT_DLG) )
 					{
-						Event_Dlg kDlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.NEWEVENT_DLG) as Event_Dlg;
+						Event_Dlg kDlg = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.EVENT_DLG) as Event_Dlg;
 						if ( null != kDlg )
 						{
 							// 모드 다르면 안넘어감

@@ -8,8 +8,6 @@ using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using PROTOCOL.WORLD;
 
-using ZNet;
-using Teldetec.Framework.Network;
 using Teldetec.Framework.Stage;
 
 
@@ -649,7 +647,7 @@ namespace PROTOCOL
 			{
 				// 신규 계정. 캐릭터 생성창으로 이동
 				WS_CHARLIST_REQ sendPacket = new WS_CHARLIST_REQ();
-				SendPacket.GetInstance().SendObject((int)PktIdWS.WS_CHARLIST_REQ, sendPacket);
+				SendPacket.GetInstance().SendObject((int)PROTOCOL.WORLD.ID.eWORLD_PACKET_ID.WS_CHARLIST_REQ, sendPacket);
 
 				Debug.LogWarning("WS_CHARLIST_REQ SEND");
 			}

@@ -1,7 +1,6 @@
 using System;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using ProtoBuf;
 using UnityEngine;
 using UnityForms;
 using GameMessage;
@@ -56,7 +55,7 @@ namespace PROTOCOL
             // The loading dialog is opened before the auth request is sent, so it is already up
             // when the reply arrives.
             NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.LOADING_INGAME_DLG);
-            SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GAME_AUTH_SESSION_REQ, authSessionPacket);
+            SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_AUTH_SESSION_REQ, authSessionPacket);
 
             // Automatic relogin is turned on only off the web build.
             if (NrTSingleton<NrPlatform>.Instance.IsWeb == false)
@@ -426,7 +425,7 @@ namespace PROTOCOL
                     string strTitle = NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox("25");
                     string strConfirmText = NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox("26");
 
-                    MsgBoxUI dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_SYSTEM_Ex_DLG) as MsgBoxUI;
+                    MsgBoxUI dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
                     // dlg is used without a null check here, unlike the logout handler.
                     dlg.SetMsg(null, null, strTitle, strConfirmText,
                                 eMsgType.MB_OK, 2);
@@ -456,7 +455,7 @@ namespace PROTOCOL
             // The forced logout dialog appears only on success; other results are ignored.
             if (kPacket.Result == (int)eERROR_CODE.SUCCESS)
             {
-                MsgBoxUI dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_SYSTEM_Ex_DLG) as MsgBoxUI;
+                MsgBoxUI dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
                 if (dlg != null)
                 {
                     dlg.SetMsg(
@@ -744,10 +743,5 @@ namespace PROTOCOL
                 NrTSingleton<NkCharManager>.Instance.GetMyCharInfo().CustomerAnswerCount = kPacket.iAnswerCount;
             }
         }
-
-        /// <summary>
-        /// Matches the handler signature above, so each ACK method can be stored as this delegate.
-        /// </summary>
-        public delegate void ReceivePaketFunction(NkDeserializePacket kDeserializePacket);
     }
 }

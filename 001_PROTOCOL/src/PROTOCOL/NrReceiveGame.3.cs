@@ -44,7 +44,7 @@ namespace PROTOCOL
             }
             else
             {
-                MsgBoxUI kMsgBox = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_BG_DLG) as MsgBoxUI;
+                MsgBoxUI kMsgBox = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
 
                 string strMsg = NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox("22");
                 string strResult = string.Empty;
@@ -477,7 +477,7 @@ namespace PROTOCOL
             // A rate of zero or below leaves the speed-play dialog unchanged.
             if (0.0f < kPacket.fAddBattleSpeedRate)
             {
-                Battle_arena_speedplay kArenaSpeedplayUI = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_ARENA_SPEEDPLAY_DLG) as Battle_arena_speedplay;
+                Battle_arena_speedplay kArenaSpeedplayUI = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_ARENA_SPEED) as Battle_arena_speedplay;
                 if (null != kArenaSpeedplayUI)
                 {
                     kArenaSpeedplayUI.SetBattleSpeedAck(kPacket.fAddBattleSpeedRate);
@@ -513,9 +513,9 @@ namespace PROTOCOL
 
             Battle_NewColosseumBatchTeamManager.Instance.Initialize(kPacket);
             Vector3 WaitSolDlgPos = Battle_NewColosseumBatchTeamManager.Instance.GetWaitSoldierDlgPos();
-            Battle_NewColosseumWaitSolDlg NewColoWaitSolDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_NEWCOLOSSEUM_WAIT_SOLDIER_DLG) as Battle_NewColosseumWaitSolDlg;
+            Battle_NewColosseumWaitSolDlg NewColoWaitSolDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_NEWCOLOSSEUM_WAITLIST_DLG) as Battle_NewColosseumWaitSolDlg;
             if (null == NewColoWaitSolDlg)
-                NewColoWaitSolDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BATTLE_NEWCOLOSSEUM_WAIT_SOLDIER_DLG) as Battle_NewColosseumWaitSolDlg;
+                NewColoWaitSolDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BATTLE_NEWCOLOSSEUM_WAITLIST_DLG) as Battle_NewColosseumWaitSolDlg;
             if (false == AvaliableManager.IsNullptr(NewColoWaitSolDlg))
             {
                 NewColoWaitSolDlg.SetLocation(WaitSolDlgPos);
@@ -536,7 +536,7 @@ namespace PROTOCOL
             // other result shows only a notice.
             if (0 == kPacket.i32Result)
             {
-                Battle_NewColosseumWaitSolDlg NewColoWaitSolDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_NEWCOLOSSEUM_WAIT_SOLDIER_DLG) as Battle_NewColosseumWaitSolDlg;
+                Battle_NewColosseumWaitSolDlg NewColoWaitSolDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_NEWCOLOSSEUM_WAITLIST_DLG) as Battle_NewColosseumWaitSolDlg;
                 if (false == AvaliableManager.IsNullptr(NewColoWaitSolDlg))
                 {
                     NewColoWaitSolDlg.ReceiveSoldierCall(kPacket.i64SolID);
@@ -602,7 +602,7 @@ namespace PROTOCOL
             Battle_Control_Dlg ControlDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_CONTROL_DLG) as Battle_Control_Dlg;
             if (null != ControlDlg)
                 ControlDlg.SetDemigodPointGage(kPacket.i16BUID, kPacket.i32DemiGodPoint);
-            Battle_Arena_ControlDlg ArenaControlDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_ARENA_CONTROL_DLG) as Battle_Arena_ControlDlg;
+            Battle_Arena_ControlDlg ArenaControlDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_BATTLE_CONTROL_DLG) as Battle_Arena_ControlDlg;
             if (null != ArenaControlDlg)
                 ArenaControlDlg.SetDemigodPointGage(kPacket.i16BUID, kPacket.i32DemiGodPoint);
         }

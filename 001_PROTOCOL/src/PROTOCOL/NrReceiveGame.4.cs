@@ -6,10 +6,6 @@ using System.Text;
 
 using GAME;
 
-using Mail;
-using Chat_Define;
-using GameEvent;
-using DBGUID;
 using GameMessage;
 using PROTOCOL.GAME;
 
@@ -149,21 +145,21 @@ namespace PROTOCOL
                     // dialog. Any other value touches neither.
                     if (kBattleSoldier.Ally == 1)
                     {
-                        Battle_Arena_Control_TopDlg pDlgArenaTop = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLEARENACONTROLTOP_DLG) as Battle_Arena_Control_TopDlg;
+                        Battle_Arena_Control_TopDlg pDlgArenaTop = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_ARENA_CONTROL_TOP_DLG) as Battle_Arena_Control_TopDlg;
                         if (pDlgArenaTop != null)
                             pDlgArenaTop.SetAdventSoldier(kBattleSoldier.SolID, kBattleSoldier.CharKind);
                     }
 
                     if (kBattleSoldier.Ally == 0)
                     {
-                        Battle_Arena_BatchSolDlg pDlgArenaSol = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_ARENA_BATCH_SOL_DLG) as Battle_Arena_BatchSolDlg;
+                        Battle_Arena_BatchSolDlg pDlgArenaSol = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_BATTLE_ACTIVE_SOL_DLG) as Battle_Arena_BatchSolDlg;
                         if (pDlgArenaSol != null)
                             pDlgArenaSol.SetAdventSoldier(kBattleSoldier.SolID, kBattleSoldier.CharKind);
                     }
                 }
                 else
                 {
-                    Battle_BossAggro_DLG aggro = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLEAGGRO_DLG) as Battle_BossAggro_DLG;
+                    Battle_BossAggro_DLG aggro = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_BOSS_AGGRO_DLG) as Battle_BossAggro_DLG;
                     if (aggro != null)
                         aggro.SetAdventSoldier(kBattleSoldier.BUID, kBattleSoldier.CharKind);
                 }
@@ -173,7 +169,7 @@ namespace PROTOCOL
             }
 
             // 기존 데이타로 스킬 업데이트.
-            Battle_Control_Dlg pDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLECONTROL_DLG) as Battle_Control_Dlg;
+            Battle_Control_Dlg pDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_CONTROL_DLG) as Battle_Control_Dlg;
             if (pDlg != null)
             {
                 pDlg.UpdateBattleSkillData();
@@ -204,12 +200,12 @@ namespace PROTOCOL
                 if (Battle.Replay)
                     return;
 
-                Battle_Arena_Control_TopDlg pDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLEARENACONTROLTOP_DLG) as Battle_Arena_Control_TopDlg;
+                Battle_Arena_Control_TopDlg pDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_ARENA_CONTROL_TOP_DLG) as Battle_Arena_Control_TopDlg;
                 if (pDlg == null)
                 {
                     // The dialog is loaded hidden so the demigod info can be stored before the
                     // arena UI is shown.
-                    pDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BATTLEARENACONTROLTOP_DLG) as Battle_Arena_Control_TopDlg;
+                    pDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BATTLE_ARENA_CONTROL_TOP_DLG) as Battle_Arena_Control_TopDlg;
                     pDlg.Visible = false;
                 }
 
@@ -226,11 +222,11 @@ namespace PROTOCOL
         {
             GS_DEMIGOD_STATINFO_NFY kPacket = DeserializePacket.GetPacket<GS_DEMIGOD_STATINFO_NFY>();
 
-            DLG_Board pDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BOARD_DLG) as DLG_Board;
+            DLG_Board pDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.DLG_BOARD_SINGLE) as DLG_Board;
 
             if (pDlg == null)
             {
-                pDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BOARD_DLG) as DLG_Board;
+                pDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.DLG_BOARD_SINGLE) as DLG_Board;
             }
             
             if (pDlg != null)
@@ -263,12 +259,12 @@ namespace PROTOCOL
                 }
             }
 
-            Battle_Adventure_ResultDlg pDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BT_ADV_RESULT_MSG_DLG) as Battle_Adventure_ResultDlg;
+            Battle_Adventure_ResultDlg pDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_ADVENTURE_NESULT_REPEATE_DLG) as Battle_Adventure_ResultDlg;
             // The result is only read into a newly loaded dialog. If the dialog is already open,
             // the packet body is left unread and the existing dialog is not updated.
             if ( pDlg == null )
             {
-                pDlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.BT_ADV_RESULT_MSG_DLG ) as Battle_Adventure_ResultDlg;
+                pDlg = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.BATTLE_ADVENTURE_NESULT_REPEATE_DLG ) as Battle_Adventure_ResultDlg;
                 if ( pDlg != null ) 
                 {
                     pDlg.ReceiveBattleResult( DeserializePacket );
@@ -354,7 +350,7 @@ namespace PROTOCOL
                     }
                     else if (kPacket.VoucherData.ui8VoucherType == (byte)eVOUCHER_TYPE.eVT_NORMAL_RECRUIT)
                     { 
-						SpecialRecruitDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SPECIAL_RECRUIT_DLG) as SpecialRecruitDlg;
+						SpecialRecruitDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.INITHIRE_DLG) as SpecialRecruitDlg;
 
 						if( dlg != null )
 						{
@@ -527,7 +523,7 @@ namespace PROTOCOL
 
                             NrTSingleton<NrCharCostumeTableManager>.Instance.UpdateCostumeCount(iDemiIdx , 1, (byte)eCostumeState.NOT_APPLIED );
 
-                            CostumeRoom_Dlg pDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COST_ROOM_DLG) as CostumeRoom_Dlg;
+                            CostumeRoom_Dlg pDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COSTUMEROOM_DLG) as CostumeRoom_Dlg;
                             if (pDlg != null)
                             {
                                 pDlg.Refresh(false, true);

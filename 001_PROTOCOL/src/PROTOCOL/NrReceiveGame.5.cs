@@ -14,7 +14,7 @@ using PROTOCOL.GAME;
 
 namespace PROTOCOL
 {
-    internal class NrReceiveGame
+    internal partial class NrReceiveGame
     {
 
         #region 초월
@@ -108,7 +108,7 @@ namespace PROTOCOL
 
                 // BaseSolInfo may still be null here, for example when the hero was not found, and
                 // it is passed to the military group window as it is.
-                SolMilitaryGroupRenew_DLG MilitaryGroupForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARYGROUP_DLG) as SolMilitaryGroupRenew_DLG;
+                SolMilitaryGroupRenew_DLG MilitaryGroupForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
                 if (MilitaryGroupForm != null)
                 {
                     MilitaryGroupForm.RefereshSelectSolInfo(BaseSolInfo);
@@ -119,7 +119,7 @@ namespace PROTOCOL
                 }
 
                 /// 기사단 정보 리프레쉬
-                KnightMain_DLG kKnightMain = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHT_DLG) as KnightMain_DLG;
+                KnightMain_DLG kKnightMain = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHTSMAIN_DLG) as KnightMain_DLG;
                 if (kKnightMain != null)
                 {
                     kKnightMain.Refresh_KnightsInfo();
@@ -193,7 +193,7 @@ namespace PROTOCOL
             }
 
 
-            SolCombination_Dlg pkCombinationDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_COMBINATION_DLG) as SolCombination_Dlg;
+            SolCombination_Dlg pkCombinationDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLCOMBINATION_DLG) as SolCombination_Dlg;
             if (pkCombinationDlg != null)
             {
                 pkCombinationDlg.Show();
@@ -235,7 +235,7 @@ namespace PROTOCOL
             // other value only updates the data, with no window refreshed.
             if (ack.i8ShowType == 0)
             {
-                SolMilitaryGroupRenew_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARYGROUP_DLG) as SolMilitaryGroupRenew_DLG;
+                SolMilitaryGroupRenew_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
                 if (dlg != null)
                 {
                     dlg.SetCostumeButton();
@@ -254,7 +254,7 @@ namespace PROTOCOL
 
             else if (ack.i8ShowType == 3)
             {
-                CostumeRoom_Dlg pkCostumeRoom = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COSTUME_ROOM_DLG) as CostumeRoom_Dlg;
+                CostumeRoom_Dlg pkCostumeRoom = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COSTUMEROOM_DLG) as CostumeRoom_Dlg;
                 if (pkCostumeRoom != null)
                 {
                     pkCostumeRoom.Refresh(true);
@@ -341,7 +341,7 @@ namespace PROTOCOL
 
             NrTSingleton<DailyDungeonManager>.Instance.AddDailyDungeonInfo(info);
 
-            DailyDungeon_Main_Dlg Main_Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.DAILYDUNGEON_MAIN_DLG) as DailyDungeon_Main_Dlg;
+            DailyDungeon_Main_Dlg Main_Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.DAILY_DUNGEON_MAIN_DLG) as DailyDungeon_Main_Dlg;
             if (Main_Dlg != null){
                 bool Check = false;
 
@@ -395,8 +395,8 @@ namespace PROTOCOL
 
                 // The main dungeon window is closed on success, before the reward message is
                 // shown.
-                if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.DAILYDUNGEON_MAIN_DLG))
-                    NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.DAILYDUNGEON_MAIN_DLG);
+                if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.DAILY_DUNGEON_MAIN_DLG))
+                    NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.DAILY_DUNGEON_MAIN_DLG);
 
                 string strMessage = string.Empty;
 
@@ -429,7 +429,7 @@ namespace PROTOCOL
 
             // Runs for every result, including errors: the reward indicator on a still-open main
             // window is cleared, and the select list and notices are refreshed.
-            DailyDungeon_Main_Dlg Main_Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.DAILYDUNGEON_MAIN_DLG) as DailyDungeon_Main_Dlg;
+            DailyDungeon_Main_Dlg Main_Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.DAILY_DUNGEON_MAIN_DLG) as DailyDungeon_Main_Dlg;
             if (Main_Dlg != null){
                 Main_Dlg.IsRewardCheck(false);
             }
@@ -514,7 +514,7 @@ namespace PROTOCOL
                 NrTSingleton<PlayerAchievement_Manager>.Instance.SetPlayerSkillPoint(ack.i8PlayerTotalPoint, ack.i8PlayerUsablePoint);
                 NrTSingleton<PlayerAchievement_Manager>.Instance.SetAchieveMentPoint(ack.i64AchievementPoint);
 
-                AchieveMent_PlayerSkillUpdate_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACHIEVEMENT_PLAYERSKILLUPDATE_DLG) as AchieveMent_PlayerSkillUpdate_DLG;
+                AchieveMent_PlayerSkillUpdate_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACHIEVEMENT_SKILLUPDATE_DLG) as AchieveMent_PlayerSkillUpdate_DLG;
                 if (dlg != null)
                 {
                     dlg.SetPlayerSkillDetail();
@@ -533,7 +533,7 @@ namespace PROTOCOL
                 NrTSingleton<PlayerAchievement_Manager>.Instance.SetPlayerSkillPoint(ack.i8PlayerTotalPoint, ack.i8PlayerUsablePoint);
                 NrTSingleton<PlayerAchievement_Manager>.Instance.SetAchieveMentPoint(ack.i64AchievementPoint);
 
-                AchieveMent_PlayerSkillUpdate_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACHIEVEMENT_PLAYERSKILLUPDATE_DLG) as AchieveMent_PlayerSkillUpdate_DLG;
+                AchieveMent_PlayerSkillUpdate_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACHIEVEMENT_SKILLUPDATE_DLG) as AchieveMent_PlayerSkillUpdate_DLG;
                 if (dlg != null)
                 {
                     dlg.SetPlayerSkillDetail();

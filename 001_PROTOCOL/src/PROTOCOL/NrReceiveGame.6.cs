@@ -26,9 +26,9 @@ namespace PROTOCOL
             {
                 // The check effect plays only if the event dialog is showing. The record update
                 // below runs either way.
-                if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.EVENT_DLG))
+                if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.EVENT_ATTENDANCE_DLG))
                 {
-                    EventAttendanceDlg kEventAttendanceDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.EVENT_DLG) as EventAttendanceDlg;
+                    EventAttendanceDlg kEventAttendanceDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.EVENT_ATTENDANCE_DLG) as EventAttendanceDlg;
                     if (kEventAttendanceDlg != null)
                     {
                         kEventAttendanceDlg.StartAttendCheckEffect();
@@ -54,7 +54,7 @@ namespace PROTOCOL
                                 kMyCharInfo.LastEventAttendanceInfo.i8EventType = kGS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK.i8EventType;
                                 kMyCharInfo.LastEventAttendanceInfo.i8RewardType = kGS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK.i8RewardType;
 
-                                GetItemDlg kDlg = ((NrTSingleton<FormsManager>.Instance.LoadGroupForm(G_ID.RESULT_ITEM_DLG, false)) as GetItemDlg);
+                                GetItemDlg kDlg = ((NrTSingleton<FormsManager>.Instance.LoadGroupForm(G_ID.GET_ITEM_DLG, false)) as GetItemDlg);
                                 if (kDlg != null)
                                 {
                                     kDlg.SetAttendItem(kGS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK.i32ItemUnique, kGS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK.i32ItemNum, 5f);
@@ -72,7 +72,7 @@ namespace PROTOCOL
                             kAttendInfo.i8RewardType = kGS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK.i8RewardType;
                             kMyCharInfo.SetSpecialEvnetAttendance(kAttendInfo);
 
-                            GetItemDlg kGetItemDlg = ((NrTSingleton<FormsManager>.Instance.LoadGroupForm(G_ID.RESULT_ITEM_DLG, false)) as GetItemDlg);
+                            GetItemDlg kGetItemDlg = ((NrTSingleton<FormsManager>.Instance.LoadGroupForm(G_ID.GET_ITEM_DLG, false)) as GetItemDlg);
                             if (kGetItemDlg != null)
                             {
                                 kGetItemDlg.SetAttendItem(kGS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK.i32ItemUnique, kGS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK.i32ItemNum, 5f);
@@ -84,16 +84,16 @@ namespace PROTOCOL
            
                 // The limited-event layout and the normal event dialog are refreshed on separate
                 // paths, never both in one call.
-                bool bIsNew = NrTSingleton<NewEventManager>.Instance.IsLimiteEvent();
+                bool bIsNew = NrTSingleton<ContentsLimitManager>.Instance.IsLimiteEvent();
                 if (bIsNew)
                 {
-                    NewEventInfo_DLG kNewEventInfo_DLG = NrTSingleton<FormsManager>.Instance.GetFormWidthoutLock(G_ID.NEWEVENTINFO_DLG) as NewEventInfo_DLG;
+                    NewEventInfo_DLG kNewEventInfo_DLG = NrTSingleton<FormsManager>.Instance.GetFormWidthoutLock(G_ID.NEW_EVENTINFO_DLG) as NewEventInfo_DLG;
                     if(kNewEventInfo_DLG != null)
                     {
                         kNewEventInfo_DLG.Refresh_EventInfo();
                     }
 
-                    NewEventMain_DLG kNewEventMain_DLG = NrTSingleton<FormsManager>.Instance.GetFormWidthoutLock(G_ID.NEWEVENTMAIN_DLG) as NewEventMain_DLG;
+                    NewEventMain_DLG kNewEventMain_DLG = NrTSingleton<FormsManager>.Instance.GetFormWidthoutLock(G_ID.NEWEVENT_MAIN_DLG) as NewEventMain_DLG;
                     if (kNewEventMain_DLG != null)
                     {
                         kNewEventMain_DLG.Set_EventTitle();
@@ -102,9 +102,9 @@ namespace PROTOCOL
                 }
                 else
                 {
-                    if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.EVENT_NORMAL_DLG))
+                    if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.EVENT_DLG))
                     {
-                        Event_Dlg kDlg = NrTSingleton<FormsManager>.Instance.GetFormWidthoutLock(G_ID.EVENT_NORMAL_DLG) as Event_Dlg;
+                        Event_Dlg kDlg = NrTSingleton<FormsManager>.Instance.GetFormWidthoutLock(G_ID.EVENT_DLG) as Event_Dlg;
                         if (kDlg != null)
                         {
                             UIListItemContainer kObject = null;
@@ -145,7 +145,7 @@ namespace PROTOCOL
                 }
                 
 
-                MyCharInfoDlg specialEventDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MYCHAR_INFO_DLG) as MyCharInfoDlg;
+                MyCharInfoDlg specialEventDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MYCHARINFO_DLG) as MyCharInfoDlg;
                 if (specialEventDlg != null)
                 {
                     specialEventDlg.SetCurrentNoticeUpdate();
@@ -207,7 +207,7 @@ namespace PROTOCOL
 
             // LoadForm is used, so the recruit dialog is created if needed before the banner index
             // is applied.
-            PowerRecruitDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.POWERRECRUIT_DLG) as PowerRecruitDlg;
+            PowerRecruitDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.POWER_RECRUIT) as PowerRecruitDlg;
             if ( dlg != null )
             {
                 dlg.UpdateBannerInfo(kGS_SPECIALRECRUIT_BANNER_ACK.i16BannerImageIndex);
@@ -278,7 +278,7 @@ namespace PROTOCOL
                 bool isLimitEvent = NrTSingleton<ContentsLimitManager>.Instance.IsLimitNewBountyLimit();
                 if (!isLimitEvent)
                 {
-                    NewBountyMain newBountyMainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWBOUNTY_MAIN_DLG) as NewBountyMain;
+                    NewBountyMain newBountyMainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWBOUNTY_DLG) as NewBountyMain;
                     if (newBountyMainDlg != null)
                     {
                         newBountyMainDlg.ReceiveBountyInfo();
@@ -314,7 +314,7 @@ namespace PROTOCOL
                 bool isLimitEvent = NrTSingleton<ContentsLimitManager>.Instance.IsLimitNewBountyLimit();
                 if (!isLimitEvent)
                 {
-                    NewBountyMain newBountyMainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWBOUNTY_MAIN_DLG) as NewBountyMain;
+                    NewBountyMain newBountyMainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWBOUNTY_DLG) as NewBountyMain;
                     if (newBountyMainDlg != null)
                     {
                         // The hunt start is triggered only when the bounty main dialog exists and
@@ -342,14 +342,14 @@ namespace PROTOCOL
             {
                 // The first result dialog takes priority. The second is used only when the first
                 // is not present.
-                Battle_ResultDlg_Content Battle_ResultDlgDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLERESULT_DLG2) as Battle_ResultDlg_Content;
+                Battle_ResultDlg_Content Battle_ResultDlgDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_RESULT_CONTENT_DLG) as Battle_ResultDlg_Content;
                 if (Battle_ResultDlgDlg != null)
                 {
                     Battle_ResultDlgDlg.SetNewBountyReward(kPacket);
                 }
                 else
                 {
-                    Battle_NewResultDlg_Content Battle_NewResultDlgDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLERESULT_DLG4) as Battle_NewResultDlg_Content;
+                    Battle_NewResultDlg_Content Battle_NewResultDlgDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_RESULTSCONTENTS_DLG) as Battle_NewResultDlg_Content;
                     if (Battle_NewResultDlgDlg != null)
                     {
                         Battle_NewResultDlgDlg.SetNewBountyReward(kPacket);
@@ -375,7 +375,7 @@ namespace PROTOCOL
                 bool isLimitEvent = NrTSingleton<ContentsLimitManager>.Instance.IsLimitNewBountyLimit();
                 if (!isLimitEvent)
                 {
-                    NewBountyMain newBountyMainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWBOUNTY_MAIN_DLG) as NewBountyMain;
+                    NewBountyMain newBountyMainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWBOUNTY_DLG) as NewBountyMain;
                     if (newBountyMainDlg != null)
                     {
                         newBountyMainDlg.ReceiveBountyInfo();
@@ -434,7 +434,7 @@ namespace PROTOCOL
             bool isLimitEvent = NrTSingleton<ContentsLimitManager>.Instance.IsLimitNewBountyLimit();
             if (!isLimitEvent)
             {
-                NewBountyMain newBountyMainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWBOUNTY_MAIN_DLG) as NewBountyMain;
+                NewBountyMain newBountyMainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWBOUNTY_DLG) as NewBountyMain;
                 if (newBountyMainDlg != null)
                 {
                     newBountyMainDlg.ReceiveBountyInfo();
@@ -447,7 +447,7 @@ namespace PROTOCOL
             // Gacha ranking records follow the header, i8SubDataCount of them.
             GS_ITEM_GACHA_RANKING_DATA_ACK kGS_ITEM_GACHA_RANKING_DATA_ACK = kDeserializePacket.GetPacket<GS_ITEM_GACHA_RANKING_DATA_ACK>();
 
-            SpecialRecruitDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SPECIALRECRUIT_DLG) as SpecialRecruitDlg;
+            SpecialRecruitDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.INITHIRE_DLG) as SpecialRecruitDlg;
 
             // Without the recruit dialog the handler returns before reading the ranking records.
             if (dlg == null)

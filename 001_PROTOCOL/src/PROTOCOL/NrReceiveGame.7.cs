@@ -1,5 +1,4 @@
 using UnityEngine;
-using Protocol;
 using UnityForms;
 using System;
 using PROTOCOL.GAME;
@@ -48,10 +47,10 @@ namespace PROTOCOL
             // The lobby form is set up only when it is first loaded. If it is already open, the
             // names, uniques and soldier list stay unchanged and only the kinds above are
             // recorded.
-            TournamentLobbyDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COLOSSEUM_LOBBY_DLG) as TournamentLobbyDlg;
+            TournamentLobbyDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.TOURNAMENT_LOBBY_DLG) as TournamentLobbyDlg;
             if (null == dlg)
             {
-                dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.COLOSSEUM_LOBBY_DLG) as TournamentLobbyDlg;
+                dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.TOURNAMENT_LOBBY_DLG) as TournamentLobbyDlg;
                 dlg.LobbyIndex = rkPacket.nLobbyIndex;
 
                 dlg.SetUserName(TKString.NEWString(rkPacket.szPlayer1), TKString.NEWString(rkPacket.szPlayer2));
@@ -68,7 +67,7 @@ namespace PROTOCOL
         {
             GS_TOURNAMENT_LOBBY_STEP_NFY rkPacket = kDeserializePacket.GetPacket<GS_TOURNAMENT_LOBBY_STEP_NFY>();
 
-            TournamentLobbyDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COLOSSEUM_LOBBY_DLG) as TournamentLobbyDlg;
+            TournamentLobbyDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.TOURNAMENT_LOBBY_DLG) as TournamentLobbyDlg;
             if (null != dlg)
             {
                 dlg.SetStep((eTMLOBBY_STEP)rkPacket.eLobbyStep, rkPacket.nActiveAlly);
@@ -83,7 +82,7 @@ namespace PROTOCOL
         {
             GS_TOURNAMENT_LOBBY_SET_ACK rkPacket = kDeserializePacket.GetPacket<GS_TOURNAMENT_LOBBY_SET_ACK>();
 
-            TournamentLobbyDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COLOSSEUM_LOBBY_DLG) as TournamentLobbyDlg;
+            TournamentLobbyDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.TOURNAMENT_LOBBY_DLG) as TournamentLobbyDlg;
             if (null != dlg)
             {
                 dlg.SetData(rkPacket);
@@ -134,7 +133,7 @@ namespace PROTOCOL
 
             Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("742"), SYSTEM_MESSAGE_TYPE.NORMAL_MSG);
 
-            InitiativeSetDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_INITIATIVE_SET) as InitiativeSetDlg;
+            InitiativeSetDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.INITIATIVESET_DLG) as InitiativeSetDlg;
             if (null == dlg)
             {
                 return;
@@ -147,7 +146,7 @@ namespace PROTOCOL
             }
             else
             {
-                SoldierGridSaveDlg dlg2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_GRIDSAVE_FORM) as SoldierGridSaveDlg;
+                SoldierGridSaveDlg dlg2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLGRIDSAVE_DLG) as SoldierGridSaveDlg;
                 if (null == dlg2)
                 {
                     return;
@@ -215,7 +214,7 @@ namespace PROTOCOL
 
             Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("742"), SYSTEM_MESSAGE_TYPE.NORMAL_MSG);
 
-            InitiativeSetDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_INITIATIVE_SET) as InitiativeSetDlg;
+            InitiativeSetDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.INITIATIVESET_DLG) as InitiativeSetDlg;
             if (null == dlg)
             {
                 return;
@@ -227,7 +226,7 @@ namespace PROTOCOL
             }
 			else
 			{
-                SoldierGridSaveDlg dlg2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_GRIDSAVE_FORM) as SoldierGridSaveDlg;
+                SoldierGridSaveDlg dlg2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLGRIDSAVE_DLG) as SoldierGridSaveDlg;
                 if (null == dlg2)
                 {
                     return;
@@ -518,7 +517,7 @@ namespace PROTOCOL
 				}
 				
 				// 군단 갱신
-				SolMilitaryGroupRenew_DLG kSol_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARYGROUP_DLG) as SolMilitaryGroupRenew_DLG;
+				SolMilitaryGroupRenew_DLG kSol_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 				if (null != kSol_DLG)
 				{
 					kSol_DLG.RefreshSolList();
@@ -587,7 +586,7 @@ namespace PROTOCOL
 				pkSolInfo.SetSolSubData(stSolSubData.nSubDataType, stSolSubData.nSubDataValue);
 
 				// 획득한 솔더 카드 정보 세팅
-                SolRecruitSuccessDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOL_RECRUIT_SUCCESS_DLG) as SolRecruitSuccessDlg;
+                SolRecruitSuccessDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLRECRUIT_SUCCESS_DLG) as SolRecruitSuccessDlg;
                 if (null != dlg)
                 {
                     SolRecruitSuccessDlg.eBundleIndexType eType = SolRecruitSuccessDlg.eBundleIndexType.BI_DEMIGOD;
@@ -778,20 +777,20 @@ namespace PROTOCOL
                 kSoldierInfo.SetDemigodKnight(rkPacket.i64DemigodSolID);
                 kSoldierInfo.UpdateSoldierStatInfo();
 
-                KnightMain_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHT_MAIN_DLG) as KnightMain_DLG;
+                KnightMain_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHTSMAIN_DLG) as KnightMain_DLG;
                 if (null != dlg)
                 {
                     dlg.Refresh_KnightsInfo();
                 }
 
-                KnightsChain_DLG knightsDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHTS_CHAIN_DLG) as KnightsChain_DLG;
+                KnightsChain_DLG knightsDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHT_CHAIN_DLG) as KnightsChain_DLG;
                 if (null != knightsDlg)
                 {
                     knightsDlg.UpdateKinghtInfo();
                 }
 
                 // Refreshes the selected soldier first, then rebuilds and sorts the list.
-                SolMilitaryGroupRenew_DLG kGroupDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARYGROUP_DLG) as SolMilitaryGroupRenew_DLG;
+                SolMilitaryGroupRenew_DLG kGroupDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 
                 if (null != kGroupDlg)
                 {

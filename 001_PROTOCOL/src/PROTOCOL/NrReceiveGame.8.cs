@@ -106,19 +106,19 @@ namespace PROTOCOL
 						
 					soldierInfo.UpdateSoldierStatInfo();
 
-					KnightMain_DLG knightMain = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHT_MAIN) as KnightMain_DLG;
+					KnightMain_DLG knightMain = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHTSMAIN_DLG) as KnightMain_DLG;
 					if (knightMain != null)
 					{
 						knightMain.Refresh_KnightsInfo();
 					}
 
-					KnightsChain_DLG knightChain = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHTS_CHAIN_DLG) as KnightsChain_DLG;
+					KnightsChain_DLG knightChain = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHT_CHAIN_DLG) as KnightsChain_DLG;
 					if (knightChain != null)
 					{
 						knightChain.UpdateKinghtInfo();
 					}
 
-					SolMilitaryGroupRenew_DLG solMilitaryGroupRenew = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLMILITARYGROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
+					SolMilitaryGroupRenew_DLG solMilitaryGroupRenew = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 					if (solMilitaryGroupRenew != null)
 					{
 						solMilitaryGroupRenew.RefereshSelectSolInfo(mainKnightInfo);
@@ -150,7 +150,7 @@ namespace PROTOCOL
                 NrTSingleton<ExplorationManager>.Instance.RemoveSolInfo( packet.i64DemigodSolID );
                 kReadySolList.DelSol( packet.i64DemigodSolID );
 
-                SolMilitaryGroupRenew_DLG kSolMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.SOLMILITARYGROUP_RENEW_DLG ) as SolMilitaryGroupRenew_DLG;
+                SolMilitaryGroupRenew_DLG kSolMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm( G_ID.SOL_MILITARY_GROUP_RENEW_DLG ) as SolMilitaryGroupRenew_DLG;
                 if( kSolMilitaryGroupRenew_DLG != null )
                 {
                     kSolMilitaryGroupRenew_DLG.RefreshSolList();
@@ -158,7 +158,7 @@ namespace PROTOCOL
 
                 NrTSingleton<GameGuideManager>.Instance.RemoveEquipGuide();
 
-                SolComposeDirection kSolComposeResult = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.SOLCOMPOSE_RESULT ) as SolComposeDirection;
+                SolComposeDirection kSolComposeResult = NrTSingleton<FormsManager>.Instance.LoadForm( G_ID.SOL_COMPOSE_DIRECTION_DLG ) as SolComposeDirection;
                 // If the result screen cannot be loaded, the handler returns here, and the compose
                 // main dialog does not re-initialize its extract state.
                 if( kSolComposeResult == null )
@@ -211,7 +211,7 @@ namespace PROTOCOL
                 charInfo.SetCharDetail((int)eCHAR_DETAIL_TYPE.SOLDIER_COMMANDER_COUNT, packet.i64TotalCount_ExpeditionDayjoin);
 
                 //< 진영갱신을 위한 다이얼로그.
-                SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLMILITARYGROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
+                SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
                 NkSoldierInfo soldierInfo = null;
 
                 NkExpeditionMilitaryInfo pkExpeditionMilitaryInfo = militaryList.GetValidExpeditionMilitaryInfo(packet.ui8ExpeditionMilitaryUniq);
@@ -442,7 +442,7 @@ namespace PROTOCOL
             if (militaryList == null)
                 return;
       
-            SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLMILITARYGROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
+            SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
             NkSoldierInfo soldierInfo = null;
 
             NkExpeditionMilitaryInfo pkExpeditionMilitaryInfo = militaryList.GetValidExpeditionMilitaryInfo(packet.byExpeditionMilitaryUniq);
@@ -852,7 +852,7 @@ namespace PROTOCOL
             GS_OTHER_FRIEND_LIST_PAGE_NFY packet = kDeserializePacket.GetPacket<GS_OTHER_FRIEND_LIST_PAGE_NFY>();
 
             //< 친구정보 show
-            DLG_OtherCharDetailInfo dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.OTHER_USER_INFO_POPUP) as DLG_OtherCharDetailInfo;
+            DLG_OtherCharDetailInfo dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.OTHER_CHAR_DETAIL_INFO_DLG) as DLG_OtherCharDetailInfo;
             
             // Every friend record is read even when the popup is closed, so the stream stays
             // aligned. The list update runs once at the end, using the server's maximum count.

@@ -70,7 +70,7 @@ partial class NrReceiveGame
 		}
 		
 		NkSoldierInfo helpSolInfo = null;
-		CommunityUI_DLG communityDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.COMMUNITY_DLG) as CommunityUI_DLG;
+		CommunityUI_DLG communityDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.COMMUNITYUI_DLG) as CommunityUI_DLG;
 		// The help-exp counter is taken from the server rather than counted here, so the client
 		// value cannot drift from the server's.
 		kUserinfo.SetCharDetail((int)E_CHAR_DETAIL.CharDetailC_HelpExpToMe, sPacket.i64CharDetailCount_HelpSolGiveItem);
@@ -158,10 +158,10 @@ partial class NrReceiveGame
 		
 		// The community screen is closed and then loaded again so it is rebuilt from the updated
 		// friend data. It may already have been closed above.
-		if (NrTSingleton<UnityForms.FormsManager>.Instance.IsShow(G_ID.COMMUNITY_DLG))
-		    NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.COMMUNITY_DLG);
+		if (NrTSingleton<UnityForms.FormsManager>.Instance.IsShow(G_ID.COMMUNITYUI_DLG))
+		    NrTSingleton<UnityForms.FormsManager>.Instance.CloseForm(G_ID.COMMUNITYUI_DLG);
 		
-		NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm (G_ID.COMMUNITY_DLG);
+		NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm (G_ID.COMMUNITYUI_DLG);
 	}	
 
 	static public void GS_FRIEND_HELPSOLINFO_UPDATE_NFY(NkDeserializePacket kDeserializePacket)
@@ -172,7 +172,7 @@ partial class NrReceiveGame
 		if( kFriendInfo != null )
 			kFriendInfo.FriendHelpSolInfo = sPacket.FriendHelpSolInfo;
 
-		CommunityUI_DLG communityDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.COMMUNITY_DLG) as CommunityUI_DLG;
+		CommunityUI_DLG communityDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.COMMUNITYUI_DLG) as CommunityUI_DLG;
 
 		if (communityDlg != null)
 		{
@@ -195,7 +195,7 @@ partial class NrReceiveGame
 			m_kSolinfo.AddHelpExp = sPacket.i64AddExp;
 		}
 
-		CommunityUI_DLG communityDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.COMMUNITY_DLG) as CommunityUI_DLG;
+		CommunityUI_DLG communityDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.COMMUNITYUI_DLG) as CommunityUI_DLG;
 
 		if (communityDlg != null)
 		{
@@ -240,7 +240,7 @@ partial class NrReceiveGame
 		if (kFriendInfo != null)
 			kFriendInfo.ui8UseFriendSolCount = sPacket.ui8HelpSolUse;
 
-		CommunityUI_DLG communityDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.COMMUNITY_DLG) as CommunityUI_DLG;
+		CommunityUI_DLG communityDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.COMMUNITYUI_DLG) as CommunityUI_DLG;
 		
 		if (communityDlg != null)
 		{
@@ -254,7 +254,7 @@ partial class NrReceiveGame
 	{
 		GS_FRIEND_DETAILINFO_ACK sPacket = kDeserializePacket.GetPacket<GS_FRIEND_DETAILINFO_ACK>();
 
-		DLG_OtherCharDetailInfo kForm = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.OTHER_CHAR_DETAILINFO_DLG) as DLG_OtherCharDetailInfo;
+		DLG_OtherCharDetailInfo kForm = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.OTHER_CHAR_DETAIL_INFO_DLG) as DLG_OtherCharDetailInfo;
 		if (kForm != null)
 		{
 			kForm.SetFriendDetailInfo(sPacket, kDeserializePacket);
@@ -292,7 +292,7 @@ partial class NrReceiveGame
 			kUserinfo.m_kFriendInfo.Add_RecommandFriend(info);
 		}
         
-		CommunityUI_DLG communityDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.COMMUNITY_DLG) as CommunityUI_DLG;
+		CommunityUI_DLG communityDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.COMMUNITYUI_DLG) as CommunityUI_DLG;
 		if ( communityDlg != null )
 		{
 			communityDlg.Show( (byte)communityDlg.CurShowType );
@@ -320,7 +320,7 @@ partial class NrReceiveGame
 
 		// LoadForm is used rather than GetForm, so the dialog is created even if it was not open.
 		// It is kept hidden while the 3 soldier slots are filled.
-		RecommandFriend_DLG dlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.RECOMMAND_FRIEND_DLG) as RecommandFriend_DLG;
+		RecommandFriend_DLG dlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.RECOMMANDFRIEND_DLG) as RecommandFriend_DLG;
 		if (dlg != null)
 		{
 			dlg.Hide();
@@ -374,7 +374,7 @@ partial class NrReceiveGame
 		}
 		kUserinfo.m_kFriendInfo.Clear_RecommandFriend();
 
-		CommunityUI_DLG communityDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.COMMUNITY_DLG) as CommunityUI_DLG;
+		CommunityUI_DLG communityDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.COMMUNITYUI_DLG) as CommunityUI_DLG;
 		if( communityDlg != null )
 		{
 			communityDlg.RequestCommunityData(communityDlg.CurShowType);
@@ -454,7 +454,7 @@ partial class NrReceiveGame
 
 		NrTSingleton<NoticeManager>.Instance.Update_BookMarkNotice(BookmarkDlg.TYPE.HERO);
 
-		SoldierGridSaveDlg kGridPopupDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_GRID_SAVE_POPUP_DLG) as SoldierGridSaveDlg;
+		SoldierGridSaveDlg kGridPopupDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLGRIDSAVE_DLG) as SoldierGridSaveDlg;
 		if (kGridPopupDlg != null)
 		{
 			kGridPopupDlg.OnClickBatchPostProcess(SoldierGridSave_CurrentInfo.GetCurrentSlotID());

@@ -87,7 +87,7 @@ namespace PROTOCOL
 					if (quest != null)
 					{
 						//진행 중 퀘스트 목록 갱신 필요.
-						RightMenuQuestUI dlg = (RightMenuQuestUI )NrTSingleton<FormsManager>.Instance.LoadForm((int)G_ID.RIGHT_MENU_QUEST_DLG);
+						RightMenuQuestUI dlg = (RightMenuQuestUI )NrTSingleton<FormsManager>.Instance.LoadForm((int)G_ID.RIGHTMENU_QUEST_DLG);
 						if (dlg != null)
 						{
 							dlg.QuestUpdate();
@@ -298,7 +298,7 @@ namespace PROTOCOL
 
 			if (rev.nRefresh > 0 && false == NrTSingleton<NkClientLogic>.Instance.IsWeddingRoom())
 			{
-				RightMenuQuestUI dlg = (RightMenuQuestUI)NrTSingleton<FormsManager>.Instance.LoadForm((int)G_ID.RIGHT_MENU_QUEST_DLG);
+				RightMenuQuestUI dlg = (RightMenuQuestUI)NrTSingleton<FormsManager>.Instance.LoadForm((int)G_ID.RIGHTMENU_QUEST_DLG);
 				if (dlg != null)
 				{
 					dlg.QuestUpdate();
@@ -341,7 +341,7 @@ namespace PROTOCOL
 
 			if (rev.nRefresh > 0 && false == NrTSingleton<NkClientLogic>.Instance.IsWeddingRoom())
 			{
-				RightMenuQuestUI dlg = (RightMenuQuestUI)NrTSingleton<FormsManager>.Instance.LoadForm((int)G_ID.RIGHT_MENU_QUEST_DLG);
+				RightMenuQuestUI dlg = (RightMenuQuestUI)NrTSingleton<FormsManager>.Instance.LoadForm((int)G_ID.RIGHTMENU_QUEST_DLG);
 				if (dlg != null)
 				{
 					dlg.QuestUpdate();
@@ -430,7 +430,7 @@ namespace PROTOCOL
 				}
 
 				//진행 중 퀘스트 목록 갱신 필요.
-				RightMenuQuestUI dlg = (RightMenuQuestUI)NrTSingleton<FormsManager>.Instance.LoadForm((int)G_ID.RIGHT_MENU_QUEST_DLG);
+				RightMenuQuestUI dlg = (RightMenuQuestUI)NrTSingleton<FormsManager>.Instance.LoadForm((int)G_ID.RIGHTMENU_QUEST_DLG);
 				if (dlg != null)
 				{
 					dlg.QuestUpdate();
@@ -481,7 +481,7 @@ namespace PROTOCOL
 	        NrTSingleton<NkQuestManager>.Instance.UpdateClientNpc();
 
 			//진행 중 퀘스트 목록 갱신 필요.
-			RightMenuQuestUI dlg = (RightMenuQuestUI)NrTSingleton<FormsManager>.Instance.LoadForm((int)G_ID.RIGHT_MENU_QUEST_DLG);
+			RightMenuQuestUI dlg = (RightMenuQuestUI)NrTSingleton<FormsManager>.Instance.LoadForm((int)G_ID.RIGHTMENU_QUEST_DLG);
 			if (dlg != null)
 			{
 				dlg.QuestUpdate();
@@ -576,7 +576,7 @@ namespace PROTOCOL
 						// cancel path instead of going through completion.
 						kQuestManager.CancleQuest(strQuestUnique);
 						//진행 중 퀘스트 목록 갱신 필요.
-						RightMenuQuestUI dlg = (RightMenuQuestUI)NrTSingleton<FormsManager>.Instance.LoadForm((int)G_ID.RIGHT_MENU_QUEST_DLG);
+						RightMenuQuestUI dlg = (RightMenuQuestUI)NrTSingleton<FormsManager>.Instance.LoadForm((int)G_ID.RIGHTMENU_QUEST_DLG);
 						if (dlg != null)
 						{
 							dlg.QuestUpdate();
@@ -628,7 +628,7 @@ namespace PROTOCOL
 					else
 					{
 						//진행 중 퀘스트 목록 갱신 필요.
-						RightMenuQuestUI dlg = (RightMenuQuestUI)NrTSingleton<FormsManager>.Instance.LoadForm((int)G_ID.RIGHT_MENU_QUEST_DLG);
+						RightMenuQuestUI dlg = (RightMenuQuestUI)NrTSingleton<FormsManager>.Instance.LoadForm((int)G_ID.RIGHTMENU_QUEST_DLG);
 						if (dlg != null)
 						{
 							dlg.QuestUpdate();

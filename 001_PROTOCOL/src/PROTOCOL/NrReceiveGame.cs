@@ -184,7 +184,7 @@ namespace PROTOCOL
             if (kRecvPacket.i32Result < 0)
             {
                 // 아레나 Match 실패
-                ArenaMatchNotifyDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_MATCH_NOTIFY_DLG) as ArenaMatchNotifyDlg;
+                ArenaMatchNotifyDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_MATCH_NOTIFY) as ArenaMatchNotifyDlg;
                 if (dlg != null)
                     dlg.SetReceiveState(kRecvPacket.i32Result);
 
@@ -206,7 +206,7 @@ namespace PROTOCOL
                 // mode checks below run only when fewer were found.
                 if (realTargetCount >= 2)
                 {
-                    ArenaMatchNotifyDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_MATCH_NOTIFY_DLG) as ArenaMatchNotifyDlg;
+                    ArenaMatchNotifyDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_MATCH_NOTIFY) as ArenaMatchNotifyDlg;
                     if (dlg != null)
                     {
                         dlg.SetReceiveState(kRecvPacket.i32Result);
@@ -224,11 +224,11 @@ namespace PROTOCOL
                     if(ARENA_CONSTANT_Manager.GetInstance().GetValue(global::GAME.eARENA_CONSTANT.ENTERABLE_MIN_GRADE) >= NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.Arena_Grade
                         && false == NrTSingleton<ContentsLimitManager>.Instance.IsArenaMatching_Change())
                     {
-                        ArenaMatchNotifyDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_MATCH_NOTIFY_DLG) as ArenaMatchNotifyDlg;
+                        ArenaMatchNotifyDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_MATCH_NOTIFY) as ArenaMatchNotifyDlg;
                         if (dlg != null)
                             dlg.CloseForm(null);
 
-                        ArenaBattleFormationDlg batteldlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARENARATTLEFORMATION_DLG) as ArenaBattleFormationDlg;
+                        ArenaBattleFormationDlg batteldlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARENA_BATTLE_FORM_DLG) as ArenaBattleFormationDlg;
                         if (batteldlg != null)
                         {
                             // Only the first target slot is used, so TARGET_INFO must hold at
@@ -257,7 +257,7 @@ namespace PROTOCOL
                             kRecvPacket.TARGET_INFO[0].Name = target.strName;
                             kRecvPacket.TARGET_INFO[0].WorldName = target.szWorldName;
 
-                            ArenaBattleFormationDlg batteldlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARENARATTLEFORMATION_DLG) as ArenaBattleFormationDlg;
+                            ArenaBattleFormationDlg batteldlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARENA_BATTLE_FORM_DLG) as ArenaBattleFormationDlg;
                             batteldlg.SetData(kRecvPacket.TARGET_INFO[0], false, true, false);
                         }
                     }
@@ -286,7 +286,7 @@ namespace PROTOCOL
             }
 
             // The formation dialog is told on every start ack, including a successful one.
-            ArenaBattleFormationDlg lScript = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENARATTLEFORMATION_DLG) as ArenaBattleFormationDlg;
+            ArenaBattleFormationDlg lScript = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_BATTLE_FORM_DLG) as ArenaBattleFormationDlg;
             if (null != lScript)
             {
                 lScript.OnReceiveBattleFailed();
@@ -464,7 +464,7 @@ namespace PROTOCOL
 			// With zero soldiers no result dialog is shown.
 			if(0 < kRecvPacket.i8NumSoldiers)
 			{
-				ArenaResultDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARENA_RESULT_DLG) as ArenaResultDlg;
+				ArenaResultDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.DLG_PVP_BATTLE_RESULT) as ArenaResultDlg;
                 if (null == dlg)
                     return;
 
@@ -505,9 +505,9 @@ namespace PROTOCOL
 
             // The point value is always overwritten, even with zero.
             NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.Arena_Point = kRecvPacket.i32ArenaPoint;
-            if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ARENARESULT_CONTENT_DLG))
+            if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ARENA_RESULT_CONTENT_DLG))
             {
-                ArenaResultContentDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENARESULT_CONTENT_DLG) as ArenaResultContentDlg;
+                ArenaResultContentDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_RESULT_CONTENT_DLG) as ArenaResultContentDlg;
                 if (null != dlg)
                     dlg.SetPointText(kRecvPacket.i32ArenaPoint);
             }
@@ -552,7 +552,7 @@ namespace PROTOCOL
 			}
             else if (kRecvPacket.param == 2)
             {
-                ArenaResultDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_RESULT_DLG) as ArenaResultDlg;
+                ArenaResultDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.DLG_PVP_BATTLE_RESULT) as ArenaResultDlg;
                 if (null != dlg)
                 {
                     List<ARENA_REWARD_DATA> rewardData = new List<ARENA_REWARD_DATA>();
@@ -569,7 +569,7 @@ namespace PROTOCOL
             }
             else if (kRecvPacket.param == 3)
             {
-                ArenaRankRewardDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_RANKREWARD_DLG) as ArenaRankRewardDlg;
+                ArenaRankRewardDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_RANK_REWARD_DLG) as ArenaRankRewardDlg;
                 if (null != dlg)
                 {
                     List<ARENA_REWARD_DATA> rewardData = new List<ARENA_REWARD_DATA>();
@@ -612,9 +612,9 @@ namespace PROTOCOL
 				NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.ArenaReward = 1;
 
 				// Each dialog is refreshed only when it is showing, so hidden ones are not loaded.
-				if(NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ARENA_MAIN_DLG))
+				if(NrTSingleton<FormsManager>.Instance.IsShow(G_ID.DLG_ARENA_MAIN))
 				{
-					ArenaMainDlg ArenaMainDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARENA_MAIN_DLG) as ArenaMainDlg;
+					ArenaMainDlg ArenaMainDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.DLG_ARENA_MAIN) as ArenaMainDlg;
 					if(ArenaMainDlg != null)
 						ArenaMainDlg.SetRewardMark();
 				}
@@ -626,9 +626,9 @@ namespace PROTOCOL
 						RankDlg.SetRewardTexture();
 				}
 
-				if(NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ARENA_RANKREWARD_DLG))
+				if(NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ARENA_RANK_REWARD_DLG))
 				{
-					ArenaRankRewardDlg rankRewardDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_RANKREWARD_DLG) as ArenaRankRewardDlg;
+					ArenaRankRewardDlg rankRewardDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_RANK_REWARD_DLG) as ArenaRankRewardDlg;
 
 					if(null != rankRewardDlg)
 						rankRewardDlg.SetRewardState(true);
@@ -637,7 +637,7 @@ namespace PROTOCOL
 				NrTSingleton<NoticeManager>.Instance.Update_BookMarkNotice(BookmarkDlg.TYPE.BATTLE);
 				NrTSingleton<NoticeManager>.Instance.Update_LobbyMainNotice(LobbyMain_DLG.eLOBBY_MAIN_CONTENTS.PVP);
 
-                PvpSelectDlg Pvpdlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PVP_SELECT_DLG) as PvpSelectDlg;
+                PvpSelectDlg Pvpdlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PVPSELECT_DLG) as PvpSelectDlg;
                 if (null != Pvpdlg)
                 {
                     Pvpdlg.NoticeCheck();
@@ -691,23 +691,23 @@ namespace PROTOCOL
 
                 // Any result dialog still present is closed before the main or achievement view is
                 // shown.
-                if(NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_RESULT_DLG) != null)
-                    NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.ARENA_RESULT_DLG);
+                if(NrTSingleton<FormsManager>.Instance.GetForm(G_ID.DLG_PVP_BATTLE_RESULT) != null)
+                    NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.DLG_PVP_BATTLE_RESULT);
 
                 // While the achievement dialog is showing, only its arena rank is refreshed and
                 // the main dialog is not opened.
-                if(NrTSingleton<FormsManager>.Instance.IsShow(G_ID.NEW_ACHIEVEMENT_DLG))
+                if(NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ACHIEVE_MAIN_DLG))
                 {
-                    AchieveMent_Main_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEW_ACHIEVEMENT_DLG) as AchieveMent_Main_DLG;
+                    AchieveMent_Main_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ACHIEVE_MAIN_DLG) as AchieveMent_Main_DLG;
                     if (dlg != null)
                         dlg.SetArenaRank();
                     return;
                 }
                 else
                 {
-                    ArenaMainDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_MAIN_DLG) as ArenaMainDlg;
+                    ArenaMainDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.DLG_ARENA_MAIN) as ArenaMainDlg;
                     if (null == dlg)
-                        dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARENA_MAIN_DLG) as ArenaMainDlg;
+                        dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.DLG_ARENA_MAIN) as ArenaMainDlg;
                     
                     if (null != dlg)
                     {
@@ -729,7 +729,7 @@ namespace PROTOCOL
             {
                 // An unknown result while the achievement dialog is showing returns without
                 // refreshing the lobby notice.
-                if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.NEW_ACHIEVEMENT_DLG))
+                if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ACHIEVE_MAIN_DLG))
                 {
                     return;
                 }

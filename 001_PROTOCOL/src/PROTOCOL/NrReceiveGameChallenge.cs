@@ -153,7 +153,7 @@ namespace PROTOCOL
 						_user_challenge_info.GetRewardCount();
 
 						{
-							MyCharInfoDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MYINFO_DLG) as MyCharInfoDlg;
+							MyCharInfoDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MYCHARINFO_DLG) as MyCharInfoDlg;
 							if (dlg != null)
 							{
 								dlg.SetQuestMenuIcon();
@@ -172,7 +172,7 @@ namespace PROTOCOL
 
 				// 도전과제 업데이트...
 				{
-					Challenge_Renewal_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ETC_CHALLENGE1_DLG) as Challenge_Renewal_DLG;
+					Challenge_Renewal_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.CHALLENGE_RENEWAL_DLG) as Challenge_Renewal_DLG;
 					if (dlg != null)
                     {
                         dlg.SetToolBarData((ChallengeManager.TYPE)nfy.i8Challenge_Type);// 도전과제 아이콘(다중창 알림)
@@ -180,9 +180,9 @@ namespace PROTOCOL
                         dlg.SetNoticeText((ChallengeManager.TYPE)nfy.i8Challenge_Type);// 문구 처리
 					}
 
-					if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.NEW_EVENT_CHALLENG_DLG))
+					if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.CHALLENGE_DLG))
 					{
-						NewEventChallenge_DLG ndlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_EVENT_CHALLENG_DLG) as NewEventChallenge_DLG;
+						NewEventChallenge_DLG ndlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.CHALLENGE_DLG) as NewEventChallenge_DLG;
 						if( ndlg != null )
 						{
 							ndlg.SetToolBarData((ChallengeManager.TYPE)nfy.i8Challenge_Type);// 새로운 이벤트 도전과제 아이콘(다중창 알림)
@@ -219,7 +219,7 @@ namespace PROTOCOL
 				_user_challenge_info.GetRewardCount();
 
 				{
-					Challenge_Renewal_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ETC_CHALLENGE1_DLG) as Challenge_Renewal_DLG;
+					Challenge_Renewal_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.CHALLENGE_RENEWAL_DLG) as Challenge_Renewal_DLG;
 					if (dlg != null)
 					{
 						dlg.SetToolBarData((ChallengeManager.TYPE)nfy.i8Challange_Type);// 도전과제 아이콘(다중창 알림)
@@ -227,9 +227,9 @@ namespace PROTOCOL
 						dlg.SetNoticeText((ChallengeManager.TYPE)nfy.i8Challange_Type);// 문구 처리
 					}
 				
-					if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.NEW_EVENT_CHALLENG_DLG))
+					if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.CHALLENGE_DLG))
 					{
-						NewEventChallenge_DLG ndlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_EVENT_CHALLENG_DLG) as NewEventChallenge_DLG;
+						NewEventChallenge_DLG ndlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.CHALLENGE_DLG) as NewEventChallenge_DLG;
 						if( ndlg != null )
 						{
 							ndlg.SetToolBarData((ChallengeManager.TYPE)nfy.i8Challange_Type);// 새로운 이벤트 도전과제 아이콘(다중창 알림)
@@ -246,7 +246,7 @@ namespace PROTOCOL
 				}
 
 				{
-					MyCharInfoDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MYINFO_DLG) as MyCharInfoDlg;
+					MyCharInfoDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MYCHARINFO_DLG) as MyCharInfoDlg;
 					if (dlg != null)
 					{
 						dlg.SetQuestMenuIcon();
@@ -391,7 +391,7 @@ namespace PROTOCOL
 				_user_challenge_info.GetRewardCount();
 				
 				{
-					Challenge_Renewal_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ETC_CHALLENGE1_DLG) as Challenge_Renewal_DLG;
+					Challenge_Renewal_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.CHALLENGE_RENEWAL_DLG) as Challenge_Renewal_DLG;
 					if (dlg != null)
 					{
 						dlg.SetToolBarData((ChallengeManager.TYPE)ack.i8Challenge_Type);// 도전과제 아이콘(다중창 알림)
@@ -399,9 +399,9 @@ namespace PROTOCOL
 						dlg.SetNoticeText((ChallengeManager.TYPE)ack.i8Challenge_Type);// 문구 처리
 					}
 
-					if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.NEW_EVENT_CHALLENG_DLG))
+					if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.CHALLENGE_DLG))
 					{
-						NewEventChallenge_DLG ndlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_EVENT_CHALLENG_DLG) as NewEventChallenge_DLG;
+						NewEventChallenge_DLG ndlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.CHALLENGE_DLG) as NewEventChallenge_DLG;
 						if( ndlg != null )
 						{
 							ndlg.SetToolBarData((ChallengeManager.TYPE)ack.i8Challenge_Type);// 새로운 이벤트 도전과제 아이콘(다중창 알림)
@@ -410,7 +410,7 @@ namespace PROTOCOL
 				}
 
 				{
-					MyCharInfoDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MYINFO_DLG) as MyCharInfoDlg;
+					MyCharInfoDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MYCHARINFO_DLG) as MyCharInfoDlg;
 					if (dlg != null)
 					{
 						dlg.SetQuestMenuIcon();
@@ -516,9 +516,9 @@ namespace PROTOCOL
 				if( NrTSingleton<ContentsLimitManager>.Instance.IsNewEvent() )
 				{
 					// 새로운 이벤트 아이콘 갱신 ( 보상시...  )
-					if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.NEW_EVENT_MAIN_DLG))
+					if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.NEWEVENT_MAIN_DLG))
 					{
-						NewEventMain_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_EVENT_MAIN_DLG) as NewEventMain_DLG;
+						NewEventMain_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWEVENT_MAIN_DLG) as NewEventMain_DLG;
 						if ( dlg != null )
 						{
 							dlg.Set_EventTitle();
@@ -599,7 +599,7 @@ namespace PROTOCOL
 
 			// The chain dialog is re-initialised only if it already exists; this handler never
 			// creates it.
-			KnightsChain_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHTS_CHAIN_DLG) as KnightsChain_DLG;
+			KnightsChain_DLG dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.KNIGHT_CHAIN_DLG) as KnightsChain_DLG;
 			if( dlg != null )
 				dlg.Set_Init();
 		}
@@ -744,7 +744,7 @@ namespace PROTOCOL
                             }
                             break;
                     }
-                    MyCharInfoDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MYINFO_DLG) as MyCharInfoDlg;
+                    MyCharInfoDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MYCHARINFO_DLG) as MyCharInfoDlg;
                     if (dlg != null)
                         dlg.SetCurrentNoticeUpdate();
 
@@ -796,7 +796,7 @@ namespace PROTOCOL
                         }
                         break;
                 }
-                MyCharInfoDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MYINFO_DLG) as MyCharInfoDlg;
+                MyCharInfoDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MYCHARINFO_DLG) as MyCharInfoDlg;
                 if (dlg != null)
                     dlg.SetCurrentNoticeUpdate();
 

@@ -48,7 +48,7 @@ namespace PROTOCOL
 
 				// The group dialog is refreshed only if it is already open; GetForm does not
 				// create it.
-				SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MSG) as SolMilitaryGroupRenew_DLG;
+				SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 				if (solMilitaryGroupRenew_DLG != null)
 				{
 					solMilitaryGroupRenew_DLG.RefreshSolList();
@@ -115,7 +115,7 @@ namespace PROTOCOL
 					}
 				}
 
-				SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MSG) as SolMilitaryGroupRenew_DLG;
+				SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 				if (solMilitaryGroupRenew_DLG != null)
 				{
 					solMilitaryGroupRenew_DLG.RefreshSolList();
@@ -447,7 +447,7 @@ namespace PROTOCOL
 						case eSOL_SUBDATA.COSTUME_CURRENT_UNIQUE:
 							NrTSingleton<CostumeWearManager>.Instance.Refresh(soldierInfoFromSolID);
 							NrTSingleton<CostumeWearManager>.Instance.ShowCostumeChangeMsg(soldierInfoFromSolID);
-							if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.SOLDIER_COMPOSE_DLG))
+							if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.SOLCOMPOSEMAIN_DLG))
 							{
 								if (SolComposeMainDlg.Instance.ContainSubSoldier(soldierInfoFromSolID.GetSolID()))
 								{
@@ -465,7 +465,7 @@ namespace PROTOCOL
 							{
 								if (!NrTSingleton<FormsManager>.Instance.IsShow(G_ID.SOL_TOWER_LOBBY_DLG))
 								{
-									SolMilitarySelectDlg solMilitarySelectDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_SELECT_DLG) as SolMilitarySelectDlg;
+									SolMilitarySelectDlg solMilitarySelectDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_SELECT_DLG) as SolMilitarySelectDlg;
 									if (solMilitarySelectDlg != null)
 									{
 										solMilitarySelectDlg.Refresh();
@@ -474,9 +474,9 @@ namespace PROTOCOL
 								}
 							}
 
-							if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.SOL_SELECT_DLG))
+							if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.SOL_MILITARY_SELECT_DLG))
 							{
-								SolMilitarySelectDlg solMilitarySelectDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_SELECT_DLG) as SolMilitarySelectDlg;
+								SolMilitarySelectDlg solMilitarySelectDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_SELECT_DLG) as SolMilitarySelectDlg;
 								if (solMilitarySelectDlg != null)
 								{
 									solMilitarySelectDlg.Refresh();
@@ -533,7 +533,7 @@ namespace PROTOCOL
 								GS_CHARACTER_SUBDATA_REQ gS_CHARACTER_SUBDATA_REQ = new GS_CHARACTER_SUBDATA_REQ();
 								gS_CHARACTER_SUBDATA_REQ.kCharSubData.nSubDataType = 0;
 								gS_CHARACTER_SUBDATA_REQ.kCharSubData.nSubDataValue = leaderSoldierInfo.GetSolID();
-								SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GU_CHARACTER_SUBDATA_REQ, gS_CHARACTER_SUBDATA_REQ);
+								SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_CHARACTER_SUBDATA_REQ, gS_CHARACTER_SUBDATA_REQ);
 							}
 							break;
 						}
@@ -541,17 +541,17 @@ namespace PROTOCOL
 						case eSOL_SUBDATA.ITEM_UNIQUE:
 						{
 							NrTSingleton<CostumeWearManager>.Instance.CostumeRoomRefresh(true, false);
-							RuneEvolution_Dlg runeEvolution_Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_RUNE_EVOLUTION_DLG) as RuneEvolution_Dlg;
+							RuneEvolution_Dlg runeEvolution_Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.RUNEEVOLUTION_DLG) as RuneEvolution_Dlg;
 							if (runeEvolution_Dlg != null)
 							{
 								runeEvolution_Dlg.UpdateSolData();
 							}
-							ItemEvolution_Dlg itemEvolution_Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDIER_ITEM_EVOLUTION_DLG) as ItemEvolution_Dlg;
+							ItemEvolution_Dlg itemEvolution_Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEM_EVOLUTION_DLG) as ItemEvolution_Dlg;
 							if (itemEvolution_Dlg != null)
 							{
 								itemEvolution_Dlg.UpdateSolData();
 							}
-							SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MSG) as SolMilitaryGroupRenew_DLG;
+							SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 							if (solMilitaryGroupRenew_DLG != null)
 							{
 								solMilitaryGroupRenew_DLG.SetSeletSolFightPower();
@@ -577,7 +577,7 @@ namespace PROTOCOL
 							GS_CHARACTER_SUBDATA_REQ gS_CHARACTER_SUBDATA_REQ = new GS_CHARACTER_SUBDATA_REQ();
 							gS_CHARACTER_SUBDATA_REQ.kCharSubData.nSubDataType = 0;
 							gS_CHARACTER_SUBDATA_REQ.kCharSubData.nSubDataValue = nrCharUser2.GetFaceSolID();
-							SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GU_CHARACTER_SUBDATA_REQ, gS_CHARACTER_SUBDATA_REQ);
+							SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_CHARACTER_SUBDATA_REQ, gS_CHARACTER_SUBDATA_REQ);
 							break;
 						}
 						}
@@ -594,7 +594,7 @@ namespace PROTOCOL
 								dictionary.Add(soldierInfoFromSolID.GetSolID(), soldierInfoFromSolID);
 							}
 
-							SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MSG) as SolMilitaryGroupRenew_DLG;
+							SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 							if (solMilitaryGroupRenew_DLG != null)
 							{
 								solMilitaryGroupRenew_DLG.RefreshEquipItem(soldierInfoFromSolID);
@@ -626,7 +626,7 @@ namespace PROTOCOL
 
 							// This lookup uses the detail info ID with the group dialog type, so
 							// the refresh only runs if that form is of that type.
-							SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_DETAIL_INFO_DLG) as SolMilitaryGroupRenew_DLG;
+							SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 							if (solMilitaryGroupRenew_DLG != null)
 							{
 								solMilitaryGroupRenew_DLG.RefreshSolInfo(soldierInfoFromSolID);
@@ -638,7 +638,7 @@ namespace PROTOCOL
 								solDetailinfoDlg.SetSolder();
 							}
 
-							SolMilitarySelectDlg solMilitarySelectDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_SELECT_DLG) as SolMilitarySelectDlg;
+							SolMilitarySelectDlg solMilitarySelectDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_SELECT_DLG) as SolMilitarySelectDlg;
 							if (solMilitarySelectDlg != null)
 							{
 								solMilitarySelectDlg.Refresh();
@@ -657,7 +657,7 @@ namespace PROTOCOL
 					{
 					case eGROUPSUBDATATYPE.GROUPSUBDATATYPE_EQUIP_ITEM:
 					{
-						SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MSG) as SolMilitaryGroupRenew_DLG;
+						SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 						using (Dictionary<long, NkSoldierInfo>.ValueCollection.Enumerator enumerator = dictionary.Values.GetEnumerator())
 						{
 							while (enumerator.MoveNext())
@@ -726,12 +726,12 @@ namespace PROTOCOL
 						});
 						Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.SYS_INFO);
 						NrTSingleton<NkLocalPushManager>.Instance.SetPush(eLOCAL_PUSH_TYPE.TIMER_EVENT_ID_RENEW_HEALING, 0L);
-						BabelLobbyUserListDlg babelLobbyUserListDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BABEL_LOBBY_DLG) as BabelLobbyUserListDlg;
+						BabelLobbyUserListDlg babelLobbyUserListDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BABELTOWER_LOBBY_USERLIST_DLG) as BabelLobbyUserListDlg;
 						if (babelLobbyUserListDlg != null)
 						{
 							babelLobbyUserListDlg.CheckInjurySoldierList();
 						}
-						BabelTower_FunctionDlg babelTower_FunctionDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BABEL_MAIN_DLG) as BabelTower_FunctionDlg;
+						BabelTower_FunctionDlg babelTower_FunctionDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BABELTOWER_FUNCTION_DLG) as BabelTower_FunctionDlg;
 						if (babelTower_FunctionDlg != null)
 						{
 							babelTower_FunctionDlg.CheckInjurySoldier();

@@ -37,8 +37,8 @@ namespace PROTOCOL
 
             // Closing before loading makes LoadForm hand back a result dialog with no state left
             // from an earlier battle.
-            NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.BATTLE_RESULT_DLG);
-            Battle_NewResultDlg clientResultDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BATTLE_RESULT_DLG) as Battle_NewResultDlg;
+            NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.BATTLE_RESULT);
+            Battle_NewResultDlg clientResultDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BATTLE_RESULT) as Battle_NewResultDlg;
             if (clientResultDlg == null)
                 return;
 
@@ -86,7 +86,7 @@ namespace PROTOCOL
 
             if (packet.i32Result == (Int32)ResultCode.NEWRESULT.RESULT_SUCCESS)
             {
-                Battle_NewResultDlg_Content clientResultDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_RESULT_CONTENT_DLG) as Battle_NewResultDlg_Content;
+                Battle_NewResultDlg_Content clientResultDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_RESULTSCONTENTS_DLG) as Battle_NewResultDlg_Content;
                 if (clientResultDlg != null)
                 {
                     clientResultDlg.SetBabelAbyssReward(packet);
@@ -180,7 +180,7 @@ namespace PROTOCOL
                 NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.BABELTOWER_MAIN_DLG);
                 NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.BABELTOWER_SUB_DLG);
                 NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.BABELTOWER_REPEAT_MAIN_DLG);
-                NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.BATTLE_RESULT_DLG);
+                NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.BATTLE_RESULT);
                 TsAudioManager.Instance.AudioContainer.RequestAudioClip("UI_SFX", "PLUNDER", "ATTACK-FORMATION", NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay);
 
                 // The batch stage is pushed only when the current scene is not already that stage,
@@ -806,7 +806,7 @@ namespace PROTOCOL
 						Title = NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox("210");
 					}
 
-					MsgBoxUI pBox = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOXUI_DLG) as MsgBoxUI;
+					MsgBoxUI pBox = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
                     // The same packet is passed to both accept and cancel, so either reply can
                     // identify the room.
                     pBox.SetMsg(new YesDelegate(OnBabelInviteAccept), packet, new NoDelegate(OnBabelInviteCancel), packet, Title, Msg, eMsgType.YES_NO);

@@ -156,7 +156,7 @@ namespace PROTOCOL
                 }
             }
             NrTSingleton<NoticeManager>.Instance.Update_BookMarkNotice(BookmarkDlg.TYPE.COMMUNITY);
-            CommunityUI_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COMMUNITY_DLG) as CommunityUI_DLG;
+            CommunityUI_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COMMUNITYUI_DLG) as CommunityUI_DLG;
             if (form != null)
             {
                 form.Show(gs_friend_helpsolinfo_ack.type);
@@ -196,12 +196,12 @@ namespace PROTOCOL
                         Main_UI_SystemMessage.ADDMessage(textFormat, SYSTEM_MESSAGE_TYPE.FRIEND_ATATCHED_MSG);
                     }
                 }
-                CommunityUI_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COMMUNITY_DLG) as CommunityUI_DLG;
+                CommunityUI_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COMMUNITYUI_DLG) as CommunityUI_DLG;
                 if (form != null)
                 {
                     form.UpdateFriend(gs_friend_helpsol_set_ack.i64FriendPersonID, true);
                 }
-                SolMilitaryGroupRenew_DLG guild_mil_dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MIL_GAUGE) as SolMilitaryGroupRenew_DLG;
+                SolMilitaryGroupRenew_DLG guild_mil_dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
                 if (guild_mil_dlg != null)
                 {
                     guild_mil_dlg.RefreshSolList();
@@ -356,14 +356,14 @@ namespace PROTOCOL
                         // lending on the client side.
                         soldierInfoFromSolID.SetFriendPersonID(0L);
                     }
-                    CommunityUI_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COMMUNITY_DLG) as CommunityUI_DLG;
+                    CommunityUI_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COMMUNITYUI_DLG) as CommunityUI_DLG;
                     if (form != null)
                     {
                         form.UpdateFriend(gs_friend_helpsol_unset_ack.i64FriendPersonID, true);
                         form.SetBnt_ItemAll();
                     }
                     NrTSingleton<NoticeManager>.Instance.Update_BookMarkNotice(BookmarkDlg.TYPE.COMMUNITY);
-                    if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.SOL_COMPOSE_DLG))
+                    if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.SOLCOMPOSEMAIN_DLG))
                     {
                         // The sub-list is rebuilt if the returned character is used as a material,
                         // or in limit-break mode, whose list presumably depends on which
@@ -377,12 +377,12 @@ namespace PROTOCOL
                             SolComposeMainDlg.Instance.RefreshSelectExtract();
                         }
                     }
-                    SolDetail_Info_Dlg dlg2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_DETAIL_INFO_DLG) as SolDetail_Info_Dlg;
+                    SolDetail_Info_Dlg dlg2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLDETAIL_INFO_DLG) as SolDetail_Info_Dlg;
                     if (dlg2 != null)
                     {
                         dlg2.GetSelectToolBarRefresh(gs_friend_helpsol_unset_ack.i64SolID);
                     }
-                    Myth_Legend_Info_DLG myth_legend_info_dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_INFO_MYTH_LEGEND_DLG) as Myth_Legend_Info_DLG;
+                    Myth_Legend_Info_DLG myth_legend_info_dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MYTH_LEGEND_INFO_DLG) as Myth_Legend_Info_DLG;
                     if (myth_legend_info_dlg != null)
                     {
                         NkSoldierInfo info4 = charPersonInfo.GetSoldierInfoFromSolID(gs_friend_helpsol_unset_ack.i64SolID);
@@ -394,7 +394,7 @@ namespace PROTOCOL
                         }
                         myth_legend_info_dlg.InitSetCharKind(info4.GetCharKind());
                     }
-                    SolMilitarySelectDlg dlg4 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MIL_SELECT_DLG) as SolMilitarySelectDlg;
+                    SolMilitarySelectDlg dlg4 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_SELECT_DLG) as SolMilitarySelectDlg;
                     if (dlg4 != null)
                     {
                         dlg4.Refresh();
@@ -419,7 +419,7 @@ namespace PROTOCOL
             {
                 friend.bIsISendReward = true;
             }
-            CommunityUI_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COMMUNITY_DLG) as CommunityUI_DLG;
+            CommunityUI_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COMMUNITYUI_DLG) as CommunityUI_DLG;
             if (form != null)
             {
                 form.UpdateFriend(gs_friend_helpsol_reward_give_to_friend_ack.i64FriendPersonID, true);
@@ -441,7 +441,7 @@ namespace PROTOCOL
         {
             GS_FRIEND_HELPSOL_REWARD_GIVE_TO_FRIEND_ALL_ACK gs_friend_helpsol_reward_give_to_friend_all_ack = kDeserializePacket.GetPacket<GS_FRIEND_HELPSOL_REWARD_GIVE_TO_FRIEND_ALL_ACK>();
             NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.COMMUNITY_HELPSOL_SEND_ALL_DLG);
-            CommunityUI_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COMMUNITY_DLG) as CommunityUI_DLG;
+            CommunityUI_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COMMUNITYUI_DLG) as CommunityUI_DLG;
             // The count is a signed byte, so at most 127 records are read. A negative count skips
             // the loop.
             for (int i = 0; i < gs_friend_helpsol_reward_give_to_friend_all_ack.i8Count; i++)
@@ -478,7 +478,7 @@ namespace PROTOCOL
             {
                 friend.bIsFriendSendReward = true;
             }
-            CommunityUI_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COMMUNITY_DLG) as CommunityUI_DLG;
+            CommunityUI_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COMMUNITYUI_DLG) as CommunityUI_DLG;
             if (form != null)
             {
                 form.UpdateFriend(gs_friend_helpsol_reward_info_update_nfy.i64FriendPersonID, true);
@@ -494,7 +494,7 @@ namespace PROTOCOL
         public static void GS_GMCOMMAND_FRIEND_REWARD_RESET_ACK(NkDeserializePacket kDeserializePacket)
         {
             GS_GMCOMMAND_FRIEND_REWARD_RESET_ACK gs_gmcommand_friend_reward_reset_ack = kDeserializePacket.GetPacket<GS_GMCOMMAND_FRIEND_REWARD_RESET_ACK>();
-            CommunityUI_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COMMUNITY_DLG) as CommunityUI_DLG;
+            CommunityUI_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COMMUNITYUI_DLG) as CommunityUI_DLG;
             System.Collections.Generic.Dictionary<long, USER_FRIEND_INFO> friendList = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_kFriendInfo.GetFriendList();
             using (System.Collections.Generic.Dictionary<long, USER_FRIEND_INFO>.ValueCollection.Enumerator enumerator = friendList.Values.GetEnumerator())
             {
@@ -588,14 +588,14 @@ namespace PROTOCOL
                     // The give-item counter is synced from the server so the limit check in the
                     // unset handler uses the current value.
                     m_kMyCharInfo.SetCharDetail(9, gs_friend_helpsol_reward_get_ack.i64CharDetailCount_HelpSolGiveItem);
-                    CommunityUI_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COMMUNITY_DLG) as CommunityUI_DLG;
+                    CommunityUI_DLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COMMUNITYUI_DLG) as CommunityUI_DLG;
                     if (form != null)
                     {
                         form.UpdateFriend(gs_friend_helpsol_reward_get_ack.i64FriendPersonID, true);
                         form.SetBnt_ItemAll();
                     }
                     NrTSingleton<NoticeManager>.Instance.Update_BookMarkNotice(BookmarkDlg.TYPE.COMMUNITY);
-                    SolMilitaryGroupRenew_DLG guild_mil_dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MIL_GAUGE) as SolMilitaryGroupRenew_DLG;
+                    SolMilitaryGroupRenew_DLG guild_mil_dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
                     if (guild_mil_dlg != null)
                     {
                         guild_mil_dlg.RefreshSolList();

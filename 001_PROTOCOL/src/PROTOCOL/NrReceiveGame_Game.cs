@@ -17,14 +17,14 @@ namespace PROTOCOL
 			// Title : 모병
 			PROTOCOL.GAME.GS_SOLDIER_RECRUIT_ACK recv = kDeserializePacket.GetPacket<PROTOCOL.GAME.GS_SOLDIER_RECRUIT_ACK>();
 
-			SolRecruitDlg recruitDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PARTY_LIST_DLG) as SolRecruitDlg;
+			SolRecruitDlg recruitDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_RECRUIT_DLG) as SolRecruitDlg;
 
 			if (recruitDlg != null)
 			{
 				recruitDlg.SetRecruitButtonEnable(true);
 			}
 
-			SpecialRecruitDlg specialRecruitDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SPECIAL_SOLRECRUIT_DLG) as SpecialRecruitDlg;
+			SpecialRecruitDlg specialRecruitDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.INITHIRE_DLG) as SpecialRecruitDlg;
 
 			if (specialRecruitDlg != null)
 			{
@@ -60,13 +60,13 @@ namespace PROTOCOL
 			{
 				NrTSingleton<NkClientLogic>.Instance.SetCanOpenTicket(true);
 
-				SolRecruitDlg solRecruitDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PARTY_LIST_DLG) as SolRecruitDlg;
+				SolRecruitDlg solRecruitDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_RECRUIT_DLG) as SolRecruitDlg;
 				if (solRecruitDlg != null)
 				{
 					solRecruitDlg.DeleteFrontBoxCollider();
 				}
 
-				SpecialRecruitDlg specialSolRecruitDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SPECIAL_SOLRECRUIT_DLG) as SpecialRecruitDlg;
+				SpecialRecruitDlg specialSolRecruitDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.INITHIRE_DLG) as SpecialRecruitDlg;
 				if (specialSolRecruitDlg != null)
 				{
 					specialSolRecruitDlg.DeleteFrontBoxCollider();
@@ -239,7 +239,7 @@ namespace PROTOCOL
 #endif
 						if (bEquip)
 						{
-							SolMilitaryGroupRenew_DLG soldierMilitaryGroup = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOLMILITARYGROUPRENEW_DLG) as SolMilitaryGroupRenew_DLG;
+							SolMilitaryGroupRenew_DLG soldierMilitaryGroup = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
 							if (soldierMilitaryGroup != null)
 							{
 								soldierMilitaryGroup.RefreshEquipItem(kSoldierInfo);
@@ -395,7 +395,7 @@ namespace PROTOCOL
 
 			if (recv.Type == (int)ICON_TYPE.MINE_GIVE_WORKER_REWARD_ITEM)
 			{
-				MineGuildCurrentStatusInfoDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MINE_GUILD_CURRENT_INFO_DLG) as MineGuildCurrentStatusInfoDlg;
+				MineGuildCurrentStatusInfoDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MINE_GUILD_CURRENT_STATUS_INFO_DLG) as MineGuildCurrentStatusInfoDlg;
 
 				if (dlg != null)
 					dlg.RefreshList();
@@ -421,13 +421,13 @@ namespace PROTOCOL
 						{
 							NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_Money = recv.LeftMoney;
 
-							ItemSkill_Dlg frm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEMSKILL_DLG) as ItemSkill_Dlg;
+							ItemSkill_Dlg frm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEM_SKILL_DLG) as ItemSkill_Dlg;
 							if (frm != null)
 							{
 								frm.RefrshData();
 							}
 
-							ItemSkillResult_Dlg frm1 = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEMSKILL_RESULT_DLG) as ItemSkillResult_Dlg;
+							ItemSkillResult_Dlg frm1 = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_SKILLRESULT_DLG) as ItemSkillResult_Dlg;
 							if (frm1 != null)
 							{
 								frm1.SetData(recv);
@@ -489,7 +489,7 @@ namespace PROTOCOL
 				{
 					if (recv.i8AutoMode == 0)
 					{
-						RuneEvolution_Result_Dlg frm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.RUNE_EVOLUTION_RESULT_DLG) as RuneEvolution_Result_Dlg;
+						RuneEvolution_Result_Dlg frm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.RUNEEVO_RESULT) as RuneEvolution_Result_Dlg;
 
 						if (frm != null)
 						{
@@ -498,7 +498,7 @@ namespace PROTOCOL
 					}	
 					else
 					{
-						RuneEvolution_Progress_Dlg frm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.RUNE_EVOLUTION_PROGRESS_DLG) as RuneEvolution_Progress_Dlg;
+						RuneEvolution_Progress_Dlg frm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.RUNEEVOLUTION_PROGRESS_DLG) as RuneEvolution_Progress_Dlg;
 
 						if (frm != null)
 						{
@@ -536,13 +536,13 @@ namespace PROTOCOL
 			{
 				NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_Money = recv.LeftMoney;
 
-				ActiveSkillReforgeMainDlg mainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACTIVEKILLEVOLUTION_MAIN_DLG) as ActiveSkillReforgeMainDlg;
+				ActiveSkillReforgeMainDlg mainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACTIVESKILL_REINFORCE) as ActiveSkillReforgeMainDlg;
 				if (mainDlg != null)
 				{
 					mainDlg.UpdateData(recv);
 				}
 
-				RuneEvolution_Result_Dlg resultDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.RUNE_EVOLUTION_RESULT_DLG) as RuneEvolution_Result_Dlg;
+				RuneEvolution_Result_Dlg resultDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.RUNEEVO_RESULT) as RuneEvolution_Result_Dlg;
 				if (resultDlg != null)
 				{
 					resultDlg.SetActiveSkillReinforceData(recv);
@@ -633,7 +633,7 @@ namespace PROTOCOL
 			// 성공
 			if (recv.Result == (int)eRESULT.SUCC)
 			{
-				ItemBreakResult_Dlg frm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEMBREAK_RESULT_DLG) as ItemBreakResult_Dlg;		
+				ItemBreakResult_Dlg frm = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_BREAKRESULT_DLG) as ItemBreakResult_Dlg;		
 
 				if (frm != null)
 				{
@@ -706,7 +706,7 @@ namespace PROTOCOL
 			}
 
 			DLG_OtherCharDetailInfo otherPersonInfoDlg =
-				NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.OTHERPERSON_INFO_DLG) as DLG_OtherCharDetailInfo;
+				NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.OTHER_CHAR_DETAIL_INFO_DLG) as DLG_OtherCharDetailInfo;
 
 			if (otherPersonInfoDlg == null)
 				return;
@@ -742,7 +742,7 @@ namespace PROTOCOL
 			}
 
 			DLG_OtherCharDetailInfo otherPersonInfoDlg =
-				NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.OTHERPERSON_INFO_DLG) as DLG_OtherCharDetailInfo;
+				NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.OTHER_CHAR_DETAIL_INFO_DLG) as DLG_OtherCharDetailInfo;
 
 			if (otherPersonInfoDlg == null)
 				return;

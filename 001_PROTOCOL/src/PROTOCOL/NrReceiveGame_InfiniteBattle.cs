@@ -30,7 +30,7 @@ namespace PROTOCOL
                
 
                 //여기에 캐릭터의 정보가 전달됩니다.
-                PlunderTargetInfoDlg kInfiTargetInfoDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.INFIBATTLE_ENEMY_INFO_DLG) as PlunderTargetInfoDlg;
+                PlunderTargetInfoDlg kInfiTargetInfoDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.PLUNDER_TARGETINFO_DLG) as PlunderTargetInfoDlg;
 				if ( kInfiTargetInfoDlg != null)
 				{
 					kInfiTargetInfoDlg.SetTargetInfoInfiBattle(cPacket.bTargetShow, TKString.NEWString(cPacket.strDefenseName), cPacket.i16CharLevel, cPacket.i32Rank, cPacket.i32StraightWin);
@@ -54,7 +54,7 @@ namespace PROTOCOL
 					}
 				}
 
-				PlunderSolNumDlg _PlunderSolNumDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.INFIBATTLE_SOLNUM_DLG) as PlunderSolNumDlg;
+				PlunderSolNumDlg _PlunderSolNumDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PLUNDERSOLNUM_DLG) as PlunderSolNumDlg;
                 if (_PlunderSolNumDlg != null)
                 {
 					// The ally fight power total is refreshed only in the ranked and practice
@@ -120,7 +120,7 @@ namespace PROTOCOL
 		/// </summary>
 		static void InFiBattle_Start_Error()
 		{    //신청 결과가 없을 경우...
-			PlunderSolNumDlg kForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.INFIBATTLE_SOLNUM_DLG) as PlunderSolNumDlg;
+			PlunderSolNumDlg kForm = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.PLUNDERSOLNUM_DLG) as PlunderSolNumDlg;
 			if (kForm != null)
 			{
 				kForm.CloseForm(null);
@@ -201,9 +201,9 @@ namespace PROTOCOL
 
 					// SUCCESS, NOT_EXIST_CHAR and CAN_NOT_MATCH all open the soldier list dialog
 					// with the current batch count if it is not showing.
-					if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.INFIBATTLE_SOLLIST_DLG) == false)
+					if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.PLUNDERSOLLIST_DLG) == false)
 					{
-						PlunderSolListDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.INFIBATTLE_SOLLIST_DLG) as PlunderSolListDlg;
+						PlunderSolListDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.PLUNDERSOLLIST_DLG) as PlunderSolListDlg;
 						if (dlg != null)
 						{
 							int num = SoldierBatch.SOLDIERBATCH.GetSolBatchNum();
@@ -218,9 +218,9 @@ namespace PROTOCOL
 				{
 					Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("853"), SYSTEM_MESSAGE_TYPE.GAME_ERROR);
 
-					if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.INFIBATTLE_SOLLIST_DLG) == false)
+					if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.PLUNDERSOLLIST_DLG) == false)
 					{
-						PlunderSolListDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.INFIBATTLE_SOLLIST_DLG) as PlunderSolListDlg;
+						PlunderSolListDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.PLUNDERSOLLIST_DLG) as PlunderSolListDlg;
 						if (dlg != null)
 						{
 							int num = SoldierBatch.SOLDIERBATCH.GetSolBatchNum();
@@ -238,9 +238,9 @@ namespace PROTOCOL
 					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strMessage, NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("124"), "charname", kChar.GetCharName());
 
                     Main_UI_SystemMessage.ADDMessage(strMessage, SYSTEM_MESSAGE_TYPE.GAME_ERROR);
-					if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.INFIBATTLE_SOLLIST_DLG) == false)
+					if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.PLUNDERSOLLIST_DLG) == false)
 					{
-						PlunderSolListDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.INFIBATTLE_SOLLIST_DLG) as PlunderSolListDlg;
+						PlunderSolListDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.PLUNDERSOLLIST_DLG) as PlunderSolListDlg;
 						if (dlg != null)
 						{
 							int num = SoldierBatch.SOLDIERBATCH.GetSolBatchNum();
@@ -338,7 +338,7 @@ namespace PROTOCOL
 		{
 			PROTOCOL.GAME.GS_INFIBATTLE_RECORD_ACK cPacket = kDeserializePacket.GetPacket<PROTOCOL.GAME.GS_INFIBATTLE_RECORD_ACK>();
 
-			PlunderRecordDlg kPlunder = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.INFILTRATE_RECORD) as PlunderRecordDlg;
+			PlunderRecordDlg kPlunder = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.PLUNDERRECORD_DLG) as PlunderRecordDlg;
 			if (kPlunder != null)
 			{
 				for (int i = 0; i < cPacket.i32RecordCount; ++i)
@@ -608,9 +608,9 @@ namespace PROTOCOL
                 NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.InifBattle_TotalCount = cPacket.i32InfinityBattle_TotalCount;
                 NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.InifBattle_WinCount = cPacket.i32InfinityBattle_WinCount;
 
-				if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ACHIEVEMENT_MAIN))
+				if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ACHIEVE_MAIN_DLG))
 				{
-					AchieveMent_Main_DLG kMainDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ACHIEVEMENT_MAIN) as AchieveMent_Main_DLG;
+					AchieveMent_Main_DLG kMainDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ACHIEVE_MAIN_DLG) as AchieveMent_Main_DLG;
 					if (kMainDlg != null)
 					{
 						kMainDlg.SetInfiBattleRank();
@@ -632,7 +632,7 @@ namespace PROTOCOL
 			}
 			else if (cPacket.i32Result == -1)
 			{
-				if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ACHIEVEMENT_MAIN))
+				if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ACHIEVE_MAIN_DLG))
 				{
 					// 정복전에 들어가 있음
 					return;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TsCommon;
 using UnityEngine;
 using UnityForms;
 using PROTOCOL;
@@ -34,7 +33,7 @@ namespace PROTOCOL
 
 			// When both dialogs are open, the second loop reads a further i16Count entries past
 			// the ones the first loop already read.
-			TimeShopExChange_DLG form2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.TIMESHOP_EXCHANGE_DLG) as TimeShopExChange_DLG;
+			TimeShopExChange_DLG form2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.TIMESHOPEXCHANGE_DLG) as TimeShopExChange_DLG;
 
 			if (form2 != null)
 			{
@@ -181,7 +180,7 @@ namespace PROTOCOL
 			// Result codes other than these three are ignored without any message.
 			if (kPacket.i32Result == (int)MsgResult.ERR_SUCCESS)
 			{
-				Exchange_WeddingDLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.EXCHANGE_WEDDING) as Exchange_WeddingDLG;
+				Exchange_WeddingDLG form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.EXCHANGE_WEDDING_DLG) as Exchange_WeddingDLG;
 				if (form != null)
 				{
 					form.Refresh();
@@ -214,7 +213,7 @@ namespace PROTOCOL
 			// 패킷
 			GS_POPUP_EVENT_INFO_GET_ACK kPacket = kDeserializePacket.GetPacket<GS_POPUP_EVENT_INFO_GET_ACK>();
 
-			EventPopUp_Dlg dlg = (EventPopUp_Dlg)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.EVENTPOPUP_DLG);
+			EventPopUp_Dlg dlg = (EventPopUp_Dlg)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.EVENT_POPUP_DLG);
 
 			if (dlg == null)
 				return;
@@ -274,7 +273,7 @@ namespace PROTOCOL
 				// On success, the money left as given by the server replaces the local value.
 				NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_Money = kGS_ITEMXCHANGE_ACK.LeftMoney;
 
-				CompleteBox_DLG completeBox_Dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.COMPLETEBOX_DLG) as CompleteBox_DLG;
+				CompleteBox_DLG completeBox_Dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.COMPLETE_BOX_DLG) as CompleteBox_DLG;
 				if (completeBox_Dlg != null)
 					completeBox_Dlg.SetExchangeResultData(kGS_ITEMXCHANGE_ACK);
 			}
@@ -426,7 +425,7 @@ namespace PROTOCOL
 							if (kGS_BOX_USE_ACK.m_byAllOpen == (byte)GACHA_POSSESSION_TYPE.POSSESSION_ALL)
 							{
 								// 소유형
-								ItemBoxContinue_Dlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEM_CONTINUE_BOX_DLG) as ItemBoxContinue_Dlg;
+								ItemBoxContinue_Dlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEMBOXCONTINUE_DLG) as ItemBoxContinue_Dlg;
 								if (null != dlg)
 								{
 									dlg.RefreshData(kGS_BOX_USE_ACK);
@@ -473,7 +472,7 @@ namespace PROTOCOL
 						tempRequestItem.m_nPosType = kGS_BOX_USE_ACK.m_byPosType;
 						tempRequestItem.m_nItemPos = kGS_BOX_USE_ACK.m_shPosItem;
 
-						ItemBoxContinue_Dlg itemBoxDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEM_CONTINUE_BOX_DLG) as ItemBoxContinue_Dlg;
+						ItemBoxContinue_Dlg itemBoxDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEMBOXCONTINUE_DLG) as ItemBoxContinue_Dlg;
 						if (null != itemBoxDlg)
 						{
 							if (tempRequestItem.IsValid())
@@ -514,7 +513,7 @@ namespace PROTOCOL
 						tempRequestItem.m_nPosType = kGS_BOX_USE_ACK.m_byPosType;
 						tempRequestItem.m_nItemPos = kGS_BOX_USE_ACK.m_shPosItem;
 
-						ItemBoxContinue_Dlg itemBoxDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEM_CONTINUE_BOX_DLG) as ItemBoxContinue_Dlg;
+						ItemBoxContinue_Dlg itemBoxDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEMBOXCONTINUE_DLG) as ItemBoxContinue_Dlg;
 						if (null != itemBoxDlg)
 						{
 							if (tempRequestItem.IsValid())

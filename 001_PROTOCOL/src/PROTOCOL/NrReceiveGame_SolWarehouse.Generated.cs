@@ -1,4 +1,3 @@
-using NGUI.UI;
 using UnityEngine;
 
 namespace PROTOCOL // 주의 : PROTOCOL 네임 스페이스 수정
@@ -64,7 +63,7 @@ namespace PROTOCOL // 주의 : PROTOCOL 네임 스페이스 수정
         {
             PROTOCOL.GAME.GS_SOLCOMBINATION_SYNC_ACK packet = kDeserializePacket.GetPacket<PROTOCOL.GAME.GS_SOLCOMBINATION_SYNC_ACK>();
 
-            PlunderSolNumDlg plunderSolNumDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)G_ID.PLUNDER_SOL_NUM_DLG) as PlunderSolNumDlg;
+            PlunderSolNumDlg plunderSolNumDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)G_ID.PLUNDERSOLNUM_DLG) as PlunderSolNumDlg;
             if(plunderSolNumDlg == null)
             {
                 // If the combination dialog is not open, the unique key is stored in a static
@@ -124,7 +123,7 @@ namespace PROTOCOL // 주의 : PROTOCOL 네임 스페이스 수정
                     // afterwards so it reads that object.
                     NrTSingleton<NrKnightsManager>.Instance.Set_KnightsSoldierInfo(solInfo);
 
-                    KnightsMemberPopUp_DLG knightsMemberPopUp_DLG = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)G_ID.KNIGHTS_MEMBER_POPUP_DLG) as KnightsMemberPopUp_DLG;
+                    KnightsMemberPopUp_DLG knightsMemberPopUp_DLG = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)G_ID.KNIGHTS_PPOPUP) as KnightsMemberPopUp_DLG;
                     if (knightsMemberPopUp_DLG != null)
                         knightsMemberPopUp_DLG.Load_SolUpgradeDLG();
                 }
@@ -258,7 +257,7 @@ namespace PROTOCOL // 주의 : PROTOCOL 네임 스페이스 수정
                     // cannot stay in a formation.
                     SoldierBatch.SMART_MILITARY_BATCH.AllDeleteClientSlotInfo(packet.SoldierInfo.SolID);
 
-                    SoldierGridSaveDlg soldierGridSaveDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)G_ID.SOLDIER_BATCH_SAVE_DLG) as SoldierGridSaveDlg;
+                    SoldierGridSaveDlg soldierGridSaveDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)G_ID.SOLGRIDSAVE_DLG) as SoldierGridSaveDlg;
                     if( soldierGridSaveDlg != null )
                     {
                         soldierGridSaveDlg.RefreshCurSoldierBatch();
@@ -331,7 +330,7 @@ namespace PROTOCOL // 주의 : PROTOCOL 네임 스페이스 수정
                 }
 
                 // 병사창고 갱신
-                SolMilitaryGroupRenew_DLG solMGroupRanew_DLG = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)G_ID.SOL_MGROUPRENEW_DLG) as SolMilitaryGroupRenew_DLG;
+                SolMilitaryGroupRenew_DLG solMGroupRanew_DLG = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
                 if (solMGroupRanew_DLG != null)
                     solMGroupRanew_DLG.RefreshSolWarehouse();
 
@@ -357,7 +356,7 @@ namespace PROTOCOL // 주의 : PROTOCOL 네임 스페이스 수정
                 // presumably is the new warehouse capacity, rather than working it out itself.
                 NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.SetCharSubData(packet.i32SubDataType, packet.i64SubDataValue);
 
-                SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)G_ID.SOL_MGROUPRENEW_DLG) as SolMilitaryGroupRenew_DLG;
+                SolMilitaryGroupRenew_DLG solMilitaryGroupRenew_DLG = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
                 if (solMilitaryGroupRenew_DLG != null)
                     solMilitaryGroupRenew_DLG.RefreshSolWarehouseAdd();
             }
@@ -426,7 +425,7 @@ namespace PROTOCOL // 주의 : PROTOCOL 네임 스페이스 수정
 
                 #endregion
 
-                SolMilitaryGroupRenew_DLG solmgdlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)G_ID.SOL_MGROUPRENEW_DLG) as SolMilitaryGroupRenew_DLG;
+                SolMilitaryGroupRenew_DLG solmgdlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)G_ID.SOL_MILITARY_GROUP_RENEW_DLG) as SolMilitaryGroupRenew_DLG;
                 if (solmgdlg != null)
                 {
                     solmgdlg.RefereshSelectSolInfo(pkSoldierInfo);
@@ -467,7 +466,7 @@ namespace PROTOCOL // 주의 : PROTOCOL 네임 스페이스 수정
                 // 천하무쌍 모집 또는 솔다 모집
                 if (packet.bSpecailRecruit == true)
                 {
-                    SpecialRecruitDlg recruitDlgSpecial = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm((G_ID)G_ID.SPECIALRECRUIT_DLG) as SpecialRecruitDlg;
+                    SpecialRecruitDlg recruitDlgSpecial = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm((G_ID)G_ID.INITHIRE_DLG) as SpecialRecruitDlg;
 
                     if (recruitDlgSpecial != null)
                     {
@@ -609,7 +608,7 @@ namespace PROTOCOL // 주의 : PROTOCOL 네임 스페이스 수정
             {
                 // An open hero form is reused if there is one. Otherwise the main form is loaded,
                 // and both are treated as the same dialog type.
-                Myth_Evolution_Main_DLG kMyth_Evolution_Main_DLG = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)G_ID.MYTH_EVOLUTION_HERO_DLG) as Myth_Evolution_Main_DLG;
+                Myth_Evolution_Main_DLG kMyth_Evolution_Main_DLG = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)G_ID.MYTH_EVOLUTION_MAIN_DLG) as Myth_Evolution_Main_DLG;
 
                 if (kMyth_Evolution_Main_DLG == null)
                 {
@@ -635,7 +634,7 @@ namespace PROTOCOL // 주의 : PROTOCOL 네임 스페이스 수정
             }
 			else if (packet.i8ElementType == (sbyte)SolGuide_Dlg.AWAKEN_ELEMENT.LEGEND)
 			{
-				Myth_Evolution_Main_DLG kMyth_Evolution_Main_DLG = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)G_ID.MYTH_EVOLUTION_HERO_DLG) as Myth_Evolution_Main_DLG;
+				Myth_Evolution_Main_DLG kMyth_Evolution_Main_DLG = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)G_ID.MYTH_EVOLUTION_MAIN_DLG) as Myth_Evolution_Main_DLG;
 				
 				if (kMyth_Evolution_Main_DLG == null)
 				{
@@ -657,7 +656,7 @@ namespace PROTOCOL // 주의 : PROTOCOL 네임 스페이스 수정
 			}
 			else if (packet.i8ElementType == (sbyte)SolGuide_Dlg.AWAKEN_ELEMENT.IMMORTALITY)
 			{
-				Myth_Evolution_Main_DLG kMyth_Evolution_Main_DLG = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)G_ID.MYTH_EVOLUTION_HERO_DLG) as Myth_Evolution_Main_DLG;
+				Myth_Evolution_Main_DLG kMyth_Evolution_Main_DLG = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)G_ID.MYTH_EVOLUTION_MAIN_DLG) as Myth_Evolution_Main_DLG;
 				
 				if (kMyth_Evolution_Main_DLG == null)
 				{
@@ -696,10 +695,10 @@ namespace PROTOCOL // 주의 : PROTOCOL 네임 스페이스 수정
                     kSolGuide_Dlg.Show();               
 
                     //도감 클릭.
-                    if (packet.i32CharKind > 0 && !NrTSingleton<UnityForms.FormsManager>.Instance.IsShow((G_ID)G_ID.SOLGUIDE_DETAIL_INFO))
+                    if (packet.i32CharKind > 0 && !NrTSingleton<UnityForms.FormsManager>.Instance.IsShow((G_ID)G_ID.SOLDETAIL_INFO_DLG))
                     {
                         // 이건 도감 클릭 해서 들어온 경우.
-                        SolDetail_Info_Dlg kSolDetail_Info_Dlg = (SolDetail_Info_Dlg)NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm((G_ID)G_ID.SOLGUIDE_DETAIL_INFO);
+                        SolDetail_Info_Dlg kSolDetail_Info_Dlg = (SolDetail_Info_Dlg)NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm((G_ID)G_ID.SOLDETAIL_INFO_DLG);
                         
                         if (kSolDetail_Info_Dlg.Visible == false)
                         {
@@ -798,7 +797,7 @@ namespace PROTOCOL // 주의 : PROTOCOL 네임 스페이스 수정
         {
             PROTOCOL.GAME.GS_SOLBOARD_SOLRANK_GET_ACK packet = kDeserializePacket.GetPacket<PROTOCOL.GAME.GS_SOLBOARD_SOLRANK_GET_ACK>();
 
-            SolBoard_SolRankDLG kSolBoard_SolRankDLG = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm((G_ID)G_ID.SOLBOARD_SOLRANK_DLG) as SolBoard_SolRankDLG;
+            SolBoard_SolRankDLG kSolBoard_SolRankDLG = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm((G_ID)G_ID.SOL_BOARD_SOL_DLG) as SolBoard_SolRankDLG;
             if (kSolBoard_SolRankDLG != null)
             {
 				kSolBoard_SolRankDLG.Set_GS_SOLBOARD_SOLRANK_GET_ACK(packet, kDeserializePacket);

@@ -141,10 +141,10 @@ namespace PROTOCOL
 			// The last lineup index is stored before the main window is fetched or loaded, so the
 			// window can read it during ReceiveNewColosseumInfo.
 			NrTSingleton<NewColosseumManager>.Instance.SetLastBatchIndex(packet.i8LastBatchIndex);
-			NewColosseumMainDlg newColosseumMainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWCOLOSSEUM_MAIN_DLG) as NewColosseumMainDlg;
+			NewColosseumMainDlg newColosseumMainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.GENCO_MAIN) as NewColosseumMainDlg;
 			if (newColosseumMainDlg == null)
 			{
-				newColosseumMainDlg = (NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWCOLOSSEUM_MAIN_DLG) as NewColosseumMainDlg);
+				newColosseumMainDlg = (NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.GENCO_MAIN) as NewColosseumMainDlg);
 			}
 			if (AvaliableManager.IsNullptr(newColosseumMainDlg))
 			{
@@ -181,7 +181,7 @@ namespace PROTOCOL
 				NrReceiveGame.NewColosseumMessage(packet.i32Result, string.Empty);
 				return;
 			}
-			NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWCOLOSSEUM_MODE_SELECT_DLG);
+			NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWCOLOSSEUM_MODESELECT_DLG);
 		}
 		public static void GS_NEWCOLOSSEUM_MATCH_ACK(NkDeserializePacket DeserializePacket)
 		{
@@ -351,7 +351,7 @@ namespace PROTOCOL
 			}
 			myCharInfo.NewColosseumRank = packet.i32Rank;
 			myCharInfo.NewColosseumTotalUserCount = packet.i32TotalUserCount;
-			AchieveMent_Main_DLG achieveMent_Main_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACHIEVEMENT_MAIN_DLG) as AchieveMent_Main_DLG;
+			AchieveMent_Main_DLG achieveMent_Main_DLG = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ACHIEVE_MAIN_DLG) as AchieveMent_Main_DLG;
 			if (achieveMent_Main_DLG == null)
 			{
 				return;
@@ -369,12 +369,12 @@ namespace PROTOCOL
 				NEWCOLOSSEUM_RANK_LIST_INFO packet2 = DeserializePacket.GetPacket<NEWCOLOSSEUM_RANK_LIST_INFO>();
 				list.Add(packet2);
 			}
-			NewColosseumRankDlg newColosseumRankDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWCOLOSSEUM_RANK_DLG) as NewColosseumRankDlg;
+			NewColosseumRankDlg newColosseumRankDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_COLOSSEUM_RANK_DLG) as NewColosseumRankDlg;
 			if (newColosseumRankDlg != null)
 			{
 				newColosseumRankDlg.Set_GS_NEWCOLOSSEUM_RANK_LIST_GET_ACK(packet, list);
 			}
-			BattleStatisticsDlg battleStatisticsDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_STATISTICS_DLG) as BattleStatisticsDlg;
+			BattleStatisticsDlg battleStatisticsDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.STATISTICS_DLG) as BattleStatisticsDlg;
 			if (battleStatisticsDlg != null)
 			{
 				battleStatisticsDlg.InitRankerStatisticsUI(list);
@@ -394,7 +394,7 @@ namespace PROTOCOL
 		public static void GS_NEWCOLOSSEUM_RECORD_GET_ACK(NkDeserializePacket DeserializePacket)
 		{
 			GS_NEWCOLOSSEUM_RECORD_GET_ACK packet = DeserializePacket.GetPacket<GS_NEWCOLOSSEUM_RECORD_GET_ACK>();
-			NewColosseumRecordDlg newColosseumRecordDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWCOLOSSEUM_RECORD_DLG) as NewColosseumRecordDlg;
+			NewColosseumRecordDlg newColosseumRecordDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COLOSSEUM_REWARD_DLG) as NewColosseumRecordDlg;
 			// Returning before the sub-records are read leaves them unread when the record window
 			// is closed.
 			if (AvaliableManager.IsNullptr(newColosseumRecordDlg))
@@ -418,7 +418,7 @@ namespace PROTOCOL
 		public static void GS_NEWCOLOSSEUM_LASTWEEK_INFO_GET_ACK(NkDeserializePacket DeserializePacket)
 		{
 			GS_NEWCOLOSSEUM_LASTWEEK_INFO_GET_ACK packet = DeserializePacket.GetPacket<GS_NEWCOLOSSEUM_LASTWEEK_INFO_GET_ACK>();
-			NewColosseumRewardInfoDlg newColosseumRewardInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWCOLOSSEUM_REWARD_INFO_DLG) as NewColosseumRewardInfoDlg;
+			NewColosseumRewardInfoDlg newColosseumRewardInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWCOLOREWARDINFO_DLG) as NewColosseumRewardInfoDlg;
 			if (newColosseumRewardInfoDlg != null)
 			{
 				newColosseumRewardInfoDlg.Set_GS_NEWCOLOSSEUM_LASTWEEK_INFO_GET_ACK(packet);
@@ -476,12 +476,12 @@ namespace PROTOCOL
 				{
 					myCharInfo.IsCanGetNewColosseumReward = false;
 				}
-				NewColosseumMainDlg newColosseumMainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWCOLOSSEUM_MAIN_DLG) as NewColosseumMainDlg;
+				NewColosseumMainDlg newColosseumMainDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.GENCO_MAIN) as NewColosseumMainDlg;
 				if (!AvaliableManager.IsNullptr(newColosseumMainDlg))
 				{
 					newColosseumMainDlg.SetLastWeekRewardState(false);
 				}
-				NewColosseumRewardInfoDlg newColosseumRewardInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWCOLOSSEUM_REWARD_INFO_DLG) as NewColosseumRewardInfoDlg;
+				NewColosseumRewardInfoDlg newColosseumRewardInfoDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWCOLOREWARDINFO_DLG) as NewColosseumRewardInfoDlg;
 				if (!AvaliableManager.IsNullptr(newColosseumRewardInfoDlg))
 				{
 					newColosseumRewardInfoDlg.SetGetReward(false);
@@ -495,7 +495,7 @@ namespace PROTOCOL
 		public static void GS_NEWCOLOSSEUM_EXCHANGE_INFO_GET_ACK(NkDeserializePacket DeserializePacket)
 		{
 			GS_NEWCOLOSSEUM_EXCHANGE_INFO_GET_ACK packet = DeserializePacket.GetPacket<GS_NEWCOLOSSEUM_EXCHANGE_INFO_GET_ACK>();
-			NewColosseumExchangeDlg newColosseumExchangeDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWCOLOSSEUM_EXCHANGE_DLG) as NewColosseumExchangeDlg;
+			NewColosseumExchangeDlg newColosseumExchangeDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_COLOSSEUMZEUS_EXCHANGE_DLG) as NewColosseumExchangeDlg;
 			if (newColosseumExchangeDlg != null)
 			{
 				// The reader is passed along so the exchange window can consume the sub-records
@@ -524,7 +524,7 @@ namespace PROTOCOL
 				});
 				Main_UI_SystemMessage.ADDMessage(empty, SYSTEM_MESSAGE_TYPE.RESULT_MESSAGE);
 			}
-			NewColosseumExchangeDlg newColosseumExchangeDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWCOLOSSEUM_EXCHANGE_DLG) as NewColosseumExchangeDlg;
+			NewColosseumExchangeDlg newColosseumExchangeDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_COLOSSEUMZEUS_EXCHANGE_DLG) as NewColosseumExchangeDlg;
 			if (newColosseumExchangeDlg != null)
 			{
 				newColosseumExchangeDlg.SetAlreadyButItem(packet.Sub);

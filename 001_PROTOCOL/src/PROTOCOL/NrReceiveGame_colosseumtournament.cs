@@ -3,9 +3,7 @@ using GAME;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using TsBundle;
-using TsPlatform;
 using UnityForms;
-using Network;
 using Teldetec.Memory;
 
 
@@ -142,9 +140,9 @@ namespace PROTOCOL
 
 			// The story chat dialog is closed before pathing starts, so it does not stay open over
 			// the movement.
-			if(NrTSingleton<FormsManager>.Instance.IsShow(G_ID.STORYCHAT))
+			if(NrTSingleton<FormsManager>.Instance.IsShow(G_ID.STORYCHAT_DLG))
 			{// 대화창이 떠있으면 대화창을 닫아준다.
-				StoryChatDlg storyChatDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.STORYCHAT) as StoryChatDlg;
+				StoryChatDlg storyChatDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.STORYCHAT_DLG) as StoryChatDlg;
 				if(null != storyChatDlg)
 				{
 					storyChatDlg.Close();
@@ -231,7 +229,7 @@ namespace PROTOCOL
 			}
 			else if( ACK.i32Result == -2)	// 아이템이 없는 경우, 이미 보상을 받은 경우
 			{
-				NpcTalkUI_DLG kDialog = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NPCTALK_DLG);
+				NpcTalkUI_DLG kDialog = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NPC_TALK_DLG);
 				kDialog.SetTalkText(NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("3622"));	// 이미 받은 선물입니다.
 			}
 			else // 실패
@@ -732,7 +730,7 @@ namespace PROTOCOL
 				}
 			}
 
-			ColosseumDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COLOSSEUM_ENTER_DLG) as ColosseumDlg;
+			ColosseumDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COLOSSEUM_DLG) as ColosseumDlg;
 			if(dlg != null) {
 				dlg.bReceiveBatchList = true;
 				dlg.Show();
@@ -812,7 +810,7 @@ namespace PROTOCOL
 				ColosseumNoticeDlg noticedlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COLOSSEUM_MATCHING_ROOM_DLG) as ColosseumNoticeDlg;
 				if(noticedlg != null) noticedlg.Close();
 
-				TournamentLobbyDlg lobbydlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.COLOSSEUM_TOURNAMENT_LOBBY_DLG) as TournamentLobbyDlg;
+				TournamentLobbyDlg lobbydlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.TOURNAMENT_LOBBY_DLG) as TournamentLobbyDlg;
 				if(lobbydlg != null) lobbydlg.Close();
 			}
 

@@ -1,0 +1,8 @@
+namespace ClientSystem
+{
+	public enum eCostume_BUY_TYPE
+	{
+		BigRuneStoneNotEnough,
+		RuneStoneNotEnough
+	}
+}

@@ -1,0 +1,17 @@
+namespace GAME
+{
+	public class EVENT_HERODATA
+	{
+		public int i32Attack;
+		public int i32Hp;
+		public int i32SubCharKind;
+	}
+
+	public struct EVENT_HEROINFO
+	{
+		public int i32CharKind;
+		public byte i8Grade;
+		public int i32Attack;
+		public int i32Hp;
+	}
+}

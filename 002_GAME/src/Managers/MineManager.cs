@@ -1,0 +1,68 @@
+using UnityForms;
+using PROTOCOL;
+using PROTOCOL.GAME;
+
+/// <summary>
+/// Mines of the guild: the last search of the mine status list (mode and guild), and the scene
+/// change reserved for when the player's troops were placed on a mine.
+/// </summary>
+public class MineManager
+{
+	/// <summary>Search mode of the last mine status request (1 = own guild's mines).</summary>
+	public byte m_eLastSearchMode = 1;
+	public long m_lastSearchGuildID = 0;
+	private byte m_i8LastSearchPage = 1;
+
+	private bool m_bReserveSceneChange = false;
+	private byte m_i8ReserveMineGrade = 0;
+	private long m_i64ReserveMineID = 0;
+	private long m_i64ReserveGuildID = 0;
+	private byte m_eReserveSearchMode = 0;
+	private bool m_bReserveMilitary = false;
+
+	private MineManager()
+	{
+	}
+
+	public void Send_GS_MINE_GUILD_CURRENTSTATUS_INFO_GET_REQ(byte i8SearchMode, byte i8Page, long i64GuildID)
+	{
+		m_eLastSearchMode = i8SearchMode;
+		m_i8LastSearchPage = i8Page;
+		m_lastSearchGuildID = i64GuildID;
+
+		GS_MINE_GUILD_CURRENTSTATUS_INFO_GET_REQ kReq = new GS_MINE_GUILD_CURRENTSTATUS_INFO_GET_REQ();
+		kReq.i8SearchMode = i8SearchMode;
+		kReq.i8Page = i8Page;
+		kReq.i64GuildID = i64GuildID;
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_MINE_GUILD_CURRENTSTATUS_INFO_GET_REQ, kReq);
+	}
+
+	/// <summary>Asks again for the mine status list as last searched.</summary>
+	public void MineStateRefresh()
+	{
+		Send_GS_MINE_GUILD_CURRENTSTATUS_INFO_GET_REQ(m_eLastSearchMode, m_i8LastSearchPage, m_lastSearchGuildID);
+	}
+
+	/// <summary>
+	/// After the line-up for a mine is sent the game goes back to the mine list; this keeps where to
+	/// (the mine, its grade, the search) until the scene changes.
+	/// </summary>
+	public void SetReserveSceneChangePacket(byte i8MineGrade, long i64MineID, long i64GuildID, byte eSearchMode, bool bMilitary)
+	{
+		m_bReserveSceneChange = true;
+		m_i8ReserveMineGrade = i8MineGrade;
+		m_i64ReserveMineID = i64MineID;
+		m_i64ReserveGuildID = i64GuildID;
+		m_eReserveSearchMode = eSearchMode;
+		m_bReserveMilitary = bMilitary;
+	}
+
+	/// <summary>Closes the mine windows so they are built again from fresh data.</summary>
+	public void ClearDlg()
+	{
+		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
+		kForms.CloseForm(G_ID.MINE_SEARCH_DLG);
+		kForms.CloseForm(G_ID.MINE_SEARCH_DETAIL_INFO_DLG);
+		kForms.CloseForm(G_ID.MINE_RECORD_DLG);
+	}
+}

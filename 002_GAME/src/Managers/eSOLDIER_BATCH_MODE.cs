@@ -1,0 +1,29 @@
+/// <summary>
+/// The content a soldier line-up is made for. Values 0..24 are the modes a saved slot can
+/// belong to (SoldierBatch_SmartMilitary walks them); 0, plunder, is the default choice.
+/// </summary>
+public enum eSOLDIER_BATCH_MODE
+{
+	MODE_NONE = -1,
+	MODE_PLUNDER = 0,
+	SOLDIER = MODE_PLUNDER,
+	MODE_ADVENTURE,
+	MODE_ARENA,
+	MODE_INFIBATTLE,
+	MODE_PRACTICE_INFIBATTLE,
+	MODE_MINE_MAKEUP,
+	MODE_KINGSWAR_MAKEUP,
+	MODE_GUILDBOSS_MAKEUP,
+	MODE_BABEL_TOWER,
+	MODE_MYTHRAID,
+	MODE_MYTHRAID_DEMIGOD,
+	MODE_DAILYDUNGEON,
+	MODE_BOUNTYHUNTING,
+	MODE_BABELABYSS,
+	MODE_MONSTERWAR,
+	MODE_TIMEDUNGEON,
+	MODE_NEWEXPLORATION,
+	MODE_MYSOLDIER,
+	eSOLDIER_BATCH_MODE_SPCDUNGEON,
+	MODE_MAX
+}

@@ -1,0 +1,327 @@
+using System.Collections.Generic;
+using GAME;
+using PROTOCOL;
+using PROTOCOL.GAME;
+using UnityEngine;
+
+/// <summary>
+/// The battle being fought: its room type and state, which side is the own one and whose turn it
+/// is, the turn count, the target buttons of the arena, the selected characters and the battle
+/// records the server sends. It lives on the battle scene's object (BATTLE while that exists).
+/// </summary>
+public class Battle : MonoBehaviour
+{
+	/// <summary>
+	/// The soldier the player is about to call onto the field.
+	/// </summary>
+	public class BatchSolInfo
+	{
+		public long m_SolID;
+		public GameObject m_goChar;
+
+		public void Init()
+		{
+			m_SolID = 0L;
+			if (m_goChar != null)
+			{
+				Object.Destroy(m_goChar);
+				m_goChar = null;
+			}
+		}
+
+		public long GetSolID()
+		{
+			return m_SolID;
+		}
+	}
+
+	/// <summary>
+	/// The rules of the battle room.
+	/// </summary>
+	public class BattleRoomInfo
+	{
+		public int m_MAXCHANGESOLDIERNUM = 3;
+	}
+
+	/// <summary>
+	/// The battle grid: which cells can be targeted now.
+	/// </summary>
+	public class GridManager
+	{
+		public bool m_bAttackTarget;
+
+		public void ActiveAttackGridCanTarget()
+		{
+			m_bAttackTarget = true;
+		}
+	}
+
+	private static Battle s_kBattle;
+	private static bool s_bReplay;
+
+	public static long i64LeaderPersonID;
+	public static bool isLeader;
+	public static int BabelPartyCount;
+	public static int BattleSolComBinationUnique;
+	public static float PlayAddRate;
+
+	public eBATTLE_ROOMTYPE BattleRoomtype;
+	public eBATTLE_ALLY MyAlly;
+	public eBATTLE_ALLY CurrentTurnAlly;
+	public eBATTLE_ORDER REQUEST_ORDER;
+	public bool Observer;
+	public bool ColosseumObserver;
+	public bool ExitReservation;
+	public bool ShowColosseumSummonEffect;
+	public int ChangeSolCount;
+	public int m_nTurnCount;
+	public GameObject ResultEffect;
+	public GS_BF_TURN_ACTIVE_POWER[] m_TurnActivePower;
+	public Dictionary<eBATTLE_ALLY, GS_BATTLE_MINE_GUILD_INFO> m_dicMineGuildInfo = new Dictionary<eBATTLE_ALLY, GS_BATTLE_MINE_GUILD_INFO>();
+	public BatchSolInfo BattleBatch = new BatchSolInfo();
+	public BattleRoomInfo BattleInfo = new BattleRoomInfo();
+	public GridManager GRID_MANAGER = new GridManager();
+	public List<short> SelectCharList = new List<short>();
+	public List<short> MyNewColoSelectCharBUID = new List<short>();
+
+	private eBATTLE_ROOM_STATE m_eRoomState;
+	private int m_nTargetBtCount;
+	private bool m_bCheckTargetBt;
+	private bool m_bBattleSkillInput;
+	private bool m_bTutorialEndBGM;
+	private GS_BATTLE_INFO_NFY m_kBattleInfo;
+	private GS_BATTLE_CLOSE_NFY m_kCloseInfo;
+	private BATTLE_SOLDIER_INFO[] m_kSoldierInfo;
+	private List<GS_BF_CHARINFO_NFY> m_kCharInfo = new List<GS_BF_CHARINFO_NFY>();
+	private List<GS_BF_NEW_CHARINFO_NFY> m_kNewCharInfo = new List<GS_BF_NEW_CHARINFO_NFY>();
+	private GS_BF_ORDER_ACK m_kLastOrder;
+	private GS_BATTLE_CHAR_POS_NFY m_kCharPos;
+	private GS_BF_MOVE_POS_LIST_NFY m_kMovePos;
+	private GS_BF_TURN_STATE_NFY m_kTurnState;
+	private int m_nSlowCount;
+	private int m_nEmoticonCount;
+	private GS_BATTLE_RECONNECT_SOLDIERINFO[] m_kReconnectSoldier;
+	private BATTLESKILL_BUF_RECONNECT[] m_kReconnectBuf;
+
+	public static Battle BATTLE
+	{
+		get { return s_kBattle; }
+	}
+
+	public static bool Replay
+	{
+		get { return s_bReplay; }
+		set { s_bReplay = value; }
+	}
+
+	private void Awake()
+	{
+		s_kBattle = this;
+	}
+
+	private void OnDestroy()
+	{
+		if (s_kBattle == this)
+			s_kBattle = null;
+	}
+
+	public eBATTLE_ROOM_STATE GetBattleRoomState()
+	{
+		return m_eRoomState;
+	}
+
+	/// <summary>
+	/// A packet the handlers pass on in order: the battle's room information starts the battle; a
+	/// server error ends it.
+	/// </summary>
+	public void InPacket(PacketClientOrder kOrder)
+	{
+		if (kOrder == null)
+			return;
+		if (kOrder.Packet is GS_BATTLE_INFO_NFY)
+		{
+			SetBattleInfo((GS_BATTLE_INFO_NFY)kOrder.Packet);
+		}
+		else if (kOrder.Packet is GS_BATTLE_SERVER_ERROR_NFY)
+		{
+			m_eRoomState = eBATTLE_ROOM_STATE.BATTLE_TARGET_SELECT;
+			ExitReservation = true;
+		}
+	}
+
+	private void SetBattleInfo(GS_BATTLE_INFO_NFY kPacket)
+	{
+		m_kBattleInfo = kPacket;
+		m_nTurnCount = 0;
+		ExitReservation = false;
+		m_eRoomState = eBATTLE_ROOM_STATE.BATTLE;
+	}
+
+	public void GS_BATTLE_SOLDIER_LIST_NFY(BATTLE_SOLDIER_INFO[] arSoldier)
+	{
+		m_kSoldierInfo = arSoldier;
+	}
+
+	public void DoGS_BF_CHARINFO_NFY(GS_BF_CHARINFO_NFY kPacket)
+	{
+		m_kCharInfo.Add(kPacket);
+	}
+
+	public void DoGS_BF_NEW_CHARINFO_NFY(GS_BF_NEW_CHARINFO_NFY kPacket)
+	{
+		m_kNewCharInfo.Add(kPacket);
+	}
+
+	/// <summary>
+	/// A new turn: the count goes up and the turn passes to the other side.
+	/// </summary>
+	public void GS_BF_TURNINFO_NFY(GS_BF_TURNINFO_NFY kPacket)
+	{
+		m_nTurnCount++;
+		CurrentTurnAlly = (CurrentTurnAlly == eBATTLE_ALLY.ALLY_0) ? eBATTLE_ALLY.ALLY_1 : eBATTLE_ALLY.ALLY_0;
+		m_nTargetBtCount = 0;
+		m_bCheckTargetBt = false;
+		SelectCharList.Clear();
+	}
+
+	public void GS_BF_NEWCOLOSSEUM_ACTIONTURN_NFY(GS_BF_NEWCOLOSSEUM_ACTIONTURN_NFY kPacket)
+	{
+		m_nTurnCount++;
+		SelectCharList.Clear();
+	}
+
+	public void GS_BF_TURN_STATE_NFY(GS_BF_TURN_STATE_NFY kPacket)
+	{
+		m_kTurnState = kPacket;
+		m_eRoomState = eBATTLE_ROOM_STATE.BATTLE;
+	}
+
+	public void GS_BF_ORDER_ACK(GS_BF_ORDER_ACK kPacket)
+	{
+		m_kLastOrder = kPacket;
+		m_bBattleSkillInput = false;
+	}
+
+	public void GS_BATTLE_CHAR_POS_NFY(GS_BATTLE_CHAR_POS_NFY kPacket)
+	{
+		m_kCharPos = kPacket;
+	}
+
+	public void GS_BF_MOVE_POS_LIST_NFY(GS_BF_MOVE_POS_LIST_NFY kPacket)
+	{
+		m_kMovePos = kPacket;
+	}
+
+	/// <summary>
+	/// The battle is over: no more orders, and the scene leaves when the result is shown.
+	/// </summary>
+	public void GS_BATTLE_CLOSE_NFY(GS_BATTLE_CLOSE_NFY kPacket)
+	{
+		m_kCloseInfo = kPacket;
+		m_eRoomState = eBATTLE_ROOM_STATE.BATTLE_TARGET_SELECT;
+		ExitReservation = true;
+	}
+
+	public void GS_BATTLE_SLOW_ACK(GS_BATTLE_SLOW_ACK kPacket)
+	{
+		m_nSlowCount++;
+	}
+
+	public void GS_BATTLE_EMOTICON_ACK(GS_BATTLE_EMOTICON_ACK kPacket)
+	{
+		m_nEmoticonCount++;
+	}
+
+	public void BATTLE_RECONNECT_PROCESS(BATTLE_SOLDIER_INFO[] arSoldier)
+	{
+		m_kSoldierInfo = arSoldier;
+	}
+
+	public void BATTLE_RECONNECT_PROCESS(GS_BATTLE_RECONNECT_SOLDIERINFO[] arSoldier)
+	{
+		m_kReconnectSoldier = arSoldier;
+	}
+
+	public void BATTLE_RECONNECT_PROCESS(BATTLESKILL_BUF_RECONNECT[] arBuf)
+	{
+		m_kReconnectBuf = arBuf;
+	}
+
+	// ---- arena target buttons ----
+
+	public void SetTargetBtCount(int nCount)
+	{
+		m_nTargetBtCount = nCount;
+	}
+
+	public int GetTargetBtCount()
+	{
+		return m_nTargetBtCount;
+	}
+
+	public void SetTargetBtDisCount()
+	{
+		if (m_nTargetBtCount > 0)
+			m_nTargetBtCount--;
+	}
+
+	public void ClickCheckTargetBt()
+	{
+		m_bCheckTargetBt = !m_bCheckTargetBt;
+	}
+
+	public bool GetCheckTargetBt()
+	{
+		return m_bCheckTargetBt;
+	}
+
+	// ---- input ----
+
+	public void SelectCharacter(short i16BUID)
+	{
+		if (!SelectCharList.Contains(i16BUID))
+			SelectCharList.Add(i16BUID);
+	}
+
+	public void Init_BattleSkill_Input(bool bInit)
+	{
+		m_bBattleSkillInput = !bInit;
+		if (bInit)
+			SelectCharList.Clear();
+	}
+
+	public void PlayTutorialEndBGM()
+	{
+		m_bTutorialEndBGM = true;
+	}
+
+	// ---- requests ----
+
+	public void Send_GS_BATTLE_CLOSE_REQ()
+	{
+		GS_BATTLE_CLOSE_REQ kReq = new GS_BATTLE_CLOSE_REQ();
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_BATTLE_CLOSE_REQ, kReq);
+		ExitReservation = true;
+	}
+
+	public void Send_GS_BATTLE_ARENA_AGGROADD_REQ(short i16TargetBUID, short i16Count)
+	{
+		GS_BATTLE_ARENA_AGGROADD_REQ kReq = new GS_BATTLE_ARENA_AGGROADD_REQ();
+		kReq.i16TargetBUID = i16TargetBUID;
+		kReq.i16AggroCount = i16Count;
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_BATTLE_ARENA_AGGROADD_REQ, kReq);
+	}
+
+	/// <summary>
+	/// Turns auto battle over and tells the server.
+	/// </summary>
+	public static void Send_GS_BATTLE_AUTO_REQ()
+	{
+		NrMyCharInfo kMyCharInfo = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo;
+		E_BF_AUTO_TYPE eAuto = (kMyCharInfo.GetAutoBattle() == E_BF_AUTO_TYPE.AUTO) ? (E_BF_AUTO_TYPE)0 : E_BF_AUTO_TYPE.AUTO;
+		kMyCharInfo.SetAutoBattle(eAuto);
+		GS_BATTLE_AUTO_REQ kReq = new GS_BATTLE_AUTO_REQ();
+		kReq.i8AutoType = (byte)eAuto;
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_BATTLE_AUTO_REQ, kReq);
+	}
+}

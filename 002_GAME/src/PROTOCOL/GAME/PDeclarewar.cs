@@ -1,0 +1,39 @@
+using System.Runtime.InteropServices;
+
+namespace PROTOCOL.GAME
+{
+	public struct GS_DECLAREWAR_CANCEL_ACK
+	{
+		public int i32Result;
+		public long i64GuildID;
+		public int bDaclareDay;
+		public bool bDaclareHour;
+		public bool bDaclareMin;
+		public int bDeclareWarStartDay;
+		public bool bDeclareWarStartHour;
+		public bool bDeclareWarStartMin;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
+		public char[] strEnemyGuildName;
+	}
+
+	public struct GS_DECLAREWAR_LIST_ACK
+	{
+		public short i16Count;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
+		public char[] strTargetGuildName;
+	}
+
+	public struct GS_DECLAREWAR_SET_TARGET_ACK
+	{
+		public int i32Result;
+		public long i64GuildID;
+		public int bDaclareDay;
+		public bool bDaclareHour;
+		public bool bDaclareMin;
+		public int bDeclareWarStartDay;
+		public bool bDeclareWarStartHour;
+		public bool bDeclareWarStartMin;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
+		public char[] strEnemyGuildName;
+	}
+}

@@ -1,0 +1,69 @@
+using System.Runtime.InteropServices;
+using GAME;
+
+namespace PROTOCOL.GAME
+{
+	public struct GS_MAILBOX_INFO
+	{
+		public long i64ItemID;
+		public long i64MailID;
+		public long i64SolID;
+		public int i32CharKind;
+		public int i32ItemNum;
+		public int i32ItemUnique;
+		public int i32MailType;
+		public long i64CharMoney;
+		public long i64DateVary_End;
+		public long i64DateVary_Send;
+		public byte i8Grade;
+	}
+
+	public struct GS_MAILBOX_MAILINFO_ACK
+	{
+	}
+
+	public struct GS_MAILBOX_MAILINFO_REPORT_ACK
+	{
+		public int i32MailType;
+	}
+
+	public struct GS_MAILBOX_MINE_ACK
+	{
+		public int i32MailBoxNum;
+		public int i32TotalMailNum;
+	}
+
+	public struct GS_MAILBOX_SEND_ACK
+	{
+		public int nResult;
+		public long nMoney;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
+		public char[] szRecvName;
+	}
+
+	public struct GS_MAILBOX_SEND_GUILD_ACK
+	{
+		public int i32Result;
+		public long i64AfterMoney;
+	}
+
+	public struct GS_MAILBOX_TAKE_ACK
+	{
+		public int result;
+		public long Addmoney;
+		public int AddItemNum;
+		public int PosType;
+		public long money;
+		public SOLDIER_INFO SoldierInfo;
+		public ITEM nItem;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 6)]
+		public BATTLESKILL_DATA[] BattleSkillData;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
+		public int[] SolSubData;
+	}
+
+	public struct GS_MAILBOX_VERIFY_CHARNAME_ACK
+	{
+		public int Result;
+	}
+}

@@ -1,0 +1,182 @@
+using TsLibs;
+
+/// <summary>A local map: its index, the world map it lies in and its name text.</summary>
+public class LOCALMAP_INFO : NrTableData
+{
+	public int LOCALMAP_IDX;
+
+	public int WORLDMAP_IDX;
+
+	public string TEXTKEY = string.Empty;
+
+	public override string GetKeyValue()
+	{
+		return this.LOCALMAP_IDX.ToString();
+	}
+
+	public override void SetData(TsDataReader.Row row)
+	{
+		int i = 0;
+		row.GetColumn(i++, out this.LOCALMAP_IDX);
+		row.GetColumn(i++, out this.WORLDMAP_IDX);
+		row.GetColumn(i++, out this.TEXTKEY);
+	}
+}
+
+public class NkTableLocalMapInfo : NrTableBase
+{
+	public NkTableLocalMapInfo() : base(CDefinePath.LOCALMAP_INFO_URL)
+	{
+	}
+
+	public override bool ParseDataFromNDT(TsDataReader dr)
+	{
+		return ParseDataFromNDT_ForHelper<LOCALMAP_INFO>(dr);
+	}
+}
+
+/// <summary>An instance dungeon: its unique, map, level limit and name text.</summary>
+public class INDUN_INFO : NrTableData
+{
+	public int INDUN_UNIQUE;
+
+	public int MAP_IDX;
+
+	public short LIMIT_LEVEL;
+
+	public string TEXTKEY = string.Empty;
+
+	public override string GetKeyValue()
+	{
+		return this.INDUN_UNIQUE.ToString();
+	}
+
+	public override void SetData(TsDataReader.Row row)
+	{
+		int i = 0;
+		row.GetColumn(i++, out this.INDUN_UNIQUE);
+		row.GetColumn(i++, out this.MAP_IDX);
+		row.GetColumn(i++, out this.LIMIT_LEVEL);
+		row.GetColumn(i++, out this.TEXTKEY);
+	}
+}
+
+public class NkTableIndunInfo : NrTableBase
+{
+	public NkTableIndunInfo() : base(CDefinePath.INDUN_INFO_URL)
+	{
+	}
+
+	public override bool ParseDataFromNDT(TsDataReader dr)
+	{
+		return ParseDataFromNDT_ForHelper<INDUN_INFO>(dr);
+	}
+}
+
+/// <summary>An effect: its code and the bundle it plays.</summary>
+public class EFFECT_INFO : NrTableData
+{
+	public string EFFECTCODE = string.Empty;
+
+	public string BUNDLEPATH = string.Empty;
+
+	public float LIFETIME;
+
+	public override string GetKeyValue()
+	{
+		return this.EFFECTCODE;
+	}
+
+	public override void SetData(TsDataReader.Row row)
+	{
+		int i = 0;
+		row.GetColumn(i++, out this.EFFECTCODE);
+		row.GetColumn(i++, out this.BUNDLEPATH);
+		row.GetColumn(i++, out this.LIFETIME);
+	}
+}
+
+public class NkTableEffectInfo : NrTableBase
+{
+	public NkTableEffectInfo() : base(CDefinePath.EFFECT_INFO_URL)
+	{
+	}
+
+	public override bool ParseDataFromNDT(TsDataReader dr)
+	{
+		return ParseDataFromNDT_ForHelper<EFFECT_INFO>(dr);
+	}
+}
+
+/// <summary>A bullet: its code, bundle and speed.</summary>
+public class BULLET_INFO : NrTableData
+{
+	public string BULLETCODE = string.Empty;
+
+	public string BUNDLEPATH = string.Empty;
+
+	public float SPEED;
+
+	public override string GetKeyValue()
+	{
+		return this.BULLETCODE;
+	}
+
+	public override void SetData(TsDataReader.Row row)
+	{
+		int i = 0;
+		row.GetColumn(i++, out this.BULLETCODE);
+		row.GetColumn(i++, out this.BUNDLEPATH);
+		row.GetColumn(i++, out this.SPEED);
+	}
+}
+
+public class NkTableBulletInfo : NrTableBase
+{
+	public NkTableBulletInfo() : base(CDefinePath.BULLET_INFO_URL)
+	{
+	}
+
+	public override bool ParseDataFromNDT(TsDataReader dr)
+	{
+		return ParseDataFromNDT_ForHelper<BULLET_INFO>(dr);
+	}
+}
+
+/// <summary>A camera setting: its name, distance, height and angle.</summary>
+public class CAMERA_SETTINGS : NrTableData
+{
+	public string NAME = string.Empty;
+
+	public float DISTANCE;
+
+	public float HEIGHT;
+
+	public float ANGLE;
+
+	public override string GetKeyValue()
+	{
+		return this.NAME;
+	}
+
+	public override void SetData(TsDataReader.Row row)
+	{
+		int i = 0;
+		row.GetColumn(i++, out this.NAME);
+		row.GetColumn(i++, out this.DISTANCE);
+		row.GetColumn(i++, out this.HEIGHT);
+		row.GetColumn(i++, out this.ANGLE);
+	}
+}
+
+public class NkTableCameraSettings : NrTableBase
+{
+	public NkTableCameraSettings() : base(CDefinePath.CAMERA_SETTINGS_URL)
+	{
+	}
+
+	public override bool ParseDataFromNDT(TsDataReader dr)
+	{
+		return ParseDataFromNDT_ForHelper<CAMERA_SETTINGS>(dr);
+	}
+}

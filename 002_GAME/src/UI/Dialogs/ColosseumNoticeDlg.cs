@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using PROTOCOL;
+using PROTOCOL.GAME;
+using UnityEngine;
+using UnityForms;
+
+/// <summary>
+/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// </summary>
+public class ColosseumNoticeDlg : Form
+{
+	private GS_TOURNAMENT_PLAYER_STATE_NFY m_Ready;
+
+	public void SetReady(GS_TOURNAMENT_PLAYER_STATE_NFY ready)
+	{
+		this.m_Ready = ready;
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using PROTOCOL;
+using PROTOCOL.GAME;
+using UnityEngine;
+using UnityForms;
+
+/// <summary>
+/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// </summary>
+public class ColosseumObserverSummonDlg : Form
+{
+	private byte m_DialgPos;
+
+	public void SetDialgPos(byte dialgPos)
+	{
+		this.m_DialgPos = dialgPos;
+	}
+}

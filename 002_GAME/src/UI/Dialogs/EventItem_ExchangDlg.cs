@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using PROTOCOL;
+using PROTOCOL.GAME;
+using UnityEngine;
+using UnityForms;
+
+/// <summary>
+/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// </summary>
+public class EventItem_ExchangDlg : Form
+{
+	private ITEM_EXCHANGE_LIMIT m_LimitData;
+
+	public void AddLimitData(ITEM_EXCHANGE_LIMIT limitData)
+	{
+		this.m_LimitData = limitData;
+	}
+
+	public void ShowUI()
+	{
+	}
+}

@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using PROTOCOL;
+using PROTOCOL.GAME;
+using UnityEngine;
+using UnityForms;
+
+/// <summary>
+/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// </summary>
+public class NewGuildMemberDlg : Form
+{
+	public void CheckAgitEnter()
+	{
+	}
+
+	public void GuildBossCheck()
+	{
+	}
+
+	public void SetLayerState()
+	{
+	}
+}

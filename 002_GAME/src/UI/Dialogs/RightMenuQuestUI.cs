@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using PROTOCOL;
+using PROTOCOL.GAME;
+using UnityEngine;
+using UnityForms;
+
+/// <summary>
+/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// </summary>
+public class RightMenuQuestUI : Form
+{
+	public void QuestUpdate()
+	{
+	}
+
+	public void InitClickTouch()
+	{
+	}
+
+	public void RePosition()
+	{
+	}
+}

@@ -1,0 +1,58 @@
+using UnityForms;
+
+/// <summary>
+/// A grid of image slots (inventory cells); each cell is a row holding its ImageSlot as data.
+/// </summary>
+public class ImageView : UIScrollList
+{
+	public bool clipContents;
+
+	public bool isDragging;
+
+	public bool spacingAtEnds;
+
+	protected int m_nColumns = 1;
+
+	protected int m_nRows = 1;
+
+	protected EZValueChangedDelegate mouseOutDelegate;
+
+	public void AddMouseOutDelegate(EZValueChangedDelegate del)
+	{
+		this.mouseOutDelegate = (EZValueChangedDelegate)System.Delegate.Combine(this.mouseOutDelegate, del);
+	}
+
+	public void RemoveMouseOutDelegate(EZValueChangedDelegate del)
+	{
+		this.mouseOutDelegate = (EZValueChangedDelegate)System.Delegate.Remove(this.mouseOutDelegate, del);
+	}
+
+	/// <summary>
+	/// Grid shape: columns, rows, cell size, spacing and height.
+	/// </summary>
+	public void SetImageView(int columns, int rows, int cellWidth, int cellHeight, int spaceX, int spaceY, int viewHeight)
+	{
+		this.m_nColumns = columns;
+		this.m_nRows = rows;
+		this.LineHeight = (float)cellHeight;
+		this.itemSpacing = (float)spaceY;
+		this.viewableArea = new UnityEngine.Vector2((float)(columns * (cellWidth + spaceX)), (float)viewHeight);
+	}
+
+	/// <summary>
+	/// Puts a slot into cell index (making the cell if needed); the cell's press runs dragDrop and
+	/// the right press rightMouse.
+	/// </summary>
+	public void SetImageSlot(int index, ImageSlot slot, EZValueChangedDelegate dragDrop, EZValueChangedDelegate rightMouse, EZValueChangedDelegate mouseOver, EZValueChangedDelegate mouseOut)
+	{
+		while (this.Count <= index)
+		{
+			base.AddItem(base.CreateRow<ListBoxItem>(string.Format("{0}_slot", base.name)));
+		}
+		UIListItemContainer cell = base.GetItem(index);
+		cell.Data = slot;
+		cell.SetTextureKey((slot.c_oItem != null) ? ("item/" + slot.itemunique) : slot.imageStr);
+		cell.SetValueChangedDelegate(dragDrop);
+		cell.SetMouseDownDelegate(rightMouse);
+	}
+}

@@ -1,0 +1,34 @@
+/// <summary>
+/// Text drawn by the UI: the look options its callers pass.
+/// </summary>
+public class SpriteText
+{
+	public enum Font_Effect
+	{
+		NONE,
+		NORMAL,
+		Stroke,
+		Border,
+		BACKGROUND_SHADOW
+	}
+
+	public enum Anchor_Pos
+	{
+		Upper_Left,
+		Upper_Center,
+		Upper_Right,
+		Middle_Left,
+		Middle_Center,
+		Middle_Right,
+		Lower_Left,
+		Lower_Center,
+		Lower_Right
+	}
+
+	public enum Alignment_Type
+	{
+		LEFT,
+		CENTER,
+		RIGHT
+	}
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// How a sprite's image repeats over it.
+/// </summary>
+public class SpriteTile
+{
+	public enum SPRITE_TILE_MODE
+	{
+		_1X1,
+		_2X2,
+		_3X3
+	}
+}

@@ -1,0 +1,9 @@
+namespace UnityForms
+{
+	/// <summary>
+	/// A framed text box (notices, page numbers).
+	/// </summary>
+	public class Box : UIButton
+	{
+	}
+}

@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+
+namespace UnityForms
+{
+	/// <summary>
+	/// A scrolling list of chat lines.
+	/// </summary>
+	public class ChatLabel : AutoSpriteControlBase
+	{
+		public bool clipWhenMoving;
+
+		protected List<string> m_Lines = new List<string>();
+
+		protected float m_fScroll;
+
+		public int LineCount
+		{
+			get
+			{
+				return this.m_Lines.Count;
+			}
+		}
+
+		public void PushText(string text)
+		{
+			this.m_Lines.Add(text);
+		}
+
+		/// <summary>
+		/// A chat line: the speaker's name and message in the colour given; a linked item rides along.
+		/// </summary>
+		public void PushText(string name, string message, string color, GAME.ITEM linkItem, bool isMyChat)
+		{
+			this.m_Lines.Add(string.IsNullOrEmpty(name) ? (color + message) : string.Format("{0}[{1}] {2}", color, name, message));
+		}
+
+		public void PushText(string text, GAME.ITEM linkItem, bool isMyChat)
+		{
+			this.m_Lines.Add(text);
+		}
+
+		public void Clear()
+		{
+			this.m_Lines.Clear();
+		}
+
+		public void ScrollListTo(float pos)
+		{
+			this.m_fScroll = pos;
+		}
+
+		public override string DescribeText()
+		{
+			return string.Join(" / ", this.m_Lines.ToArray());
+		}
+	}
+}

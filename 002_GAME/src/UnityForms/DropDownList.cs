@@ -1,0 +1,76 @@
+using UnityEngine;
+
+namespace UnityForms
+{
+	/// <summary>
+	/// A drop-down: a list of entries, one of them selected; choosing one runs the delegate.
+	/// </summary>
+	public class DropDownList : UIScrollList
+	{
+		protected int m_nViewCount;
+
+		/// <summary>
+		/// The list that drops down; the drop-down is its own list.
+		/// </summary>
+		public UIScrollList _ListBox
+		{
+			get
+			{
+				return this;
+			}
+		}
+
+		public void Add(ListItem item)
+		{
+			ListBoxItem row = base.CreateRow<ListBoxItem>(string.Format("{0}_item", base.name));
+			row.Data = item;
+			row.Text = item.GetColumnStr(0);
+			base.AddItem(row);
+		}
+
+		public void AddItem(string text, object data)
+		{
+			ListBoxItem row = base.CreateRow<ListBoxItem>(string.Format("{0}_item", base.name));
+			row.Data = data;
+			row.Text = text;
+			base.AddItem(row);
+		}
+
+		public void SetViewArea(int count)
+		{
+			this.m_nViewCount = count;
+		}
+
+		public void SetVisible(bool visible)
+		{
+			this.Visible = visible;
+		}
+
+		public void ResizeViewableArea()
+		{
+			this.viewableArea = new Vector2(this.width, this.LineHeight * (float)this.m_nViewCount);
+		}
+
+		/// <summary>
+		/// Selects the first entry and runs the delegate for it.
+		/// </summary>
+		public void SetFirstItem()
+		{
+			this.SetIndex(0);
+		}
+
+		public void SetIndex(int index)
+		{
+			UIListItemContainer item = base.GetItem(index);
+			if (item != null)
+			{
+				base.ClickItem(item);
+			}
+		}
+
+		public object GetSelectItemData()
+		{
+			return (this.m_SelectedItem == null) ? null : this.m_SelectedItem.Data;
+		}
+	}
+}

@@ -1,0 +1,117 @@
+using System.Net;
+using System.Net.Sockets;
+using PROTOCOL;
+using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
+using Xunit;
+
+public class ManagerTests
+{
+	private static NkDeserializePacket Received(eGAME_PACKET_ID eID, object kPacket)
+	{
+		return new NkDeserializePacket(SendPacket.MakePacket((int)eID, kPacket), SendPacket.HEADER_SIZE);
+	}
+
+	private static PROTOCOL.GAME.GS_CHARACTER_DAILYDUNGEON_GET_ACK DailyDungeonAck(params int[] arDayOfWeek)
+	{
+		PROTOCOL.GAME.GS_CHARACTER_DAILYDUNGEON_GET_ACK kAck = new PROTOCOL.GAME.GS_CHARACTER_DAILYDUNGEON_GET_ACK();
+		kAck.bOnlyData = true;
+		for (int i = 0; i < arDayOfWeek.Length; i++)
+		{
+			kAck.i32DayOfWeek[i] = arDayOfWeek[i];
+			kAck.i32ResetCount[i] = 10 + arDayOfWeek[i];
+		}
+		return kAck;
+	}
+
+	[Fact]
+	public void TheDailyDungeonReplyFillsTheManagerAndReplacesTheEarlierOne()
+	{
+		DailyDungeonManager kManager = NrTSingleton<DailyDungeonManager>.Instance;
+		NrReceiveGame.GS_CHARACTER_DAILYDUNGEON_GET_ACK(Received(eGAME_PACKET_ID.GS_CHARACTER_DAILYDUNGEON_GET_ACK, DailyDungeonAck(1, 0, 3)));
+		Assert.Equal(2, kManager.GetTotalDailyDungeonInfo().Count);
+		Assert.Equal(13, kManager.GetDailyDungeonInfo(3).m_i32ResetCount);
+
+		NrReceiveGame.GS_CHARACTER_DAILYDUNGEON_GET_ACK(Received(eGAME_PACKET_ID.GS_CHARACTER_DAILYDUNGEON_GET_ACK, DailyDungeonAck(5)));
+		Assert.Null(kManager.GetDailyDungeonInfo(1));
+		kManager.SetDayOfWeek(5);
+		Assert.Equal(15, kManager.GetResetCount());
+	}
+
+	[Fact]
+	public void AStatisticsRequestGoesOutThroughSendPacket()
+	{
+		TcpListener kListener = new TcpListener(IPAddress.Loopback, 0);
+		kListener.Start();
+		using (Socket kClient = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+		{
+			kClient.Connect((IPEndPoint)kListener.LocalEndpoint);
+			using (Socket kServer = kListener.AcceptSocket())
+			{
+				SendPacket.GetInstance().SetSocket(kClient);
+				NrTSingleton<BattleKindStatisticsManager>.Instance.Request_GS_ARENA_RANK_REQ();
+
+				byte[] arPacket = new byte[256];
+				int iSize = kServer.Receive(arPacket);
+				SendPacket.GetInstance().SetSocket(null);
+				Assert.Equal((int)eGAME_PACKET_ID.GS_ARENA_RANK_REQ, System.BitConverter.ToInt32(arPacket, 4));
+				Assert.Equal(iSize - SendPacket.HEADER_SIZE, System.BitConverter.ToInt32(arPacket, 0));
+
+				GS_ARENA_RANK_REQ kReq = new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_ARENA_RANK_REQ>();
+				Assert.Equal(1, kReq.i32StartRank);
+				Assert.Equal(10, kReq.i32RankCount);
+			}
+		}
+		kListener.Stop();
+	}
+
+	private static CONTENTSLIMIT_DATA Limit(eCONTENTSLIMIT eType, params long[] arParam)
+	{
+		CONTENTSLIMIT_DATA kData = new CONTENTSLIMIT_DATA();
+		kData.i32ContentsLimitType = (int)eType;
+		arParam.CopyTo(kData.i64Param, 0);
+		return kData;
+	}
+
+	[Fact]
+	public void ContentsLimitsReadKeyedRecordsAndListedValues()
+	{
+		ContentsLimitManager kManager = NrTSingleton<ContentsLimitManager>.Instance;
+		kManager.Clear();
+		Assert.True(kManager.IsQuestAccept(1001));
+		Assert.Equal(-2, kManager.GetBabelTowerLastFloor(1));
+
+		kManager.AddLimitData(Limit(eCONTENTSLIMIT.BABELTOWER, 1, 30));
+		kManager.AddLimitData(Limit(eCONTENTSLIMIT.BABELTOWER, 2, 12));
+		kManager.AddLimitData(Limit(eCONTENTSLIMIT.QUEST, 1001, 1002));
+		Assert.Equal(30, kManager.GetBabelTowerLastFloor(1));
+		Assert.Equal(12, kManager.GetBabelTowerLastFloor(2));
+		Assert.Equal(-2, kManager.GetBabelTowerLastFloor(3));
+		Assert.False(kManager.IsQuestAccept(1002));
+		Assert.True(kManager.IsQuestAccept(1003));
+		kManager.Clear();
+	}
+
+	private static NEWEXPLORATION_RANK_REWARD RankReward(byte bRankType, short i16Min, short i16Max)
+	{
+		NEWEXPLORATION_RANK_REWARD kReward = new NEWEXPLORATION_RANK_REWARD();
+		kReward.bRankType = bRankType;
+		kReward.i16Min_Rank_Rate = i16Min;
+		kReward.i16MAX_Rank_Rate = i16Max;
+		NrTSingleton<NrBaseTableManager>.Instance.SetData(kReward);
+		return kReward;
+	}
+
+	[Fact]
+	public void TheExplorationRankRewardIsFoundByRankOrByPercentOfPlayers()
+	{
+		NEWEXPLORATION_RANK_REWARD kByRank = RankReward(1, 11, 20);
+		NEWEXPLORATION_RANK_REWARD kByPercent = RankReward(0, 31, 50);
+		NewExplorationManager kManager = NrTSingleton<NewExplorationManager>.Instance;
+
+		Assert.Same(kByRank, kManager.GetRankReward(15, 1000));
+		Assert.Same(kByPercent, kManager.GetRankReward(401, 1000));
+		Assert.Null(kManager.GetRankReward(501, 1000));
+		Assert.Null(kManager.GetRankReward(0, 1000));
+	}
+}

@@ -1,0 +1,108 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityForms;
+using Xunit;
+
+public class UiTests
+{
+	private static FormsManager Forms
+	{
+		get
+		{
+			return NrTSingleton<FormsManager>.Instance;
+		}
+	}
+
+	[Fact]
+	public void AFirstCommitFormOpensByItsGIdAndRunsItsOwnHandlers()
+	{
+		Forms.CloseAllExcepts();
+		// The login window opens under the raw id its own loader uses.
+		RENROMEXLoginDlg dlg = Forms.LoadForm((G_ID)10501) as RENROMEXLoginDlg;
+		Assert.NotNull(dlg);
+		Assert.Equal(G_ID.LOGIN_RENROMEX_DLG, (G_ID)dlg.WindowID);
+		string shown = Forms.DescribeShown();
+		Assert.Contains("== RENROMEXLoginDlg LOGIN_RENROMEX_DLG", shown);
+		Assert.Contains("  TextField_TextField2 [TextField]", shown);
+
+		Assert.True(Forms.InputText("TextField_TextField2", "  hero  "));
+		Assert.Equal("hero", dlg.GetUserID());
+
+		// Btn_Close is not the layout's default close button: only the form's Click_Close closes it.
+		Assert.True(Forms.ClickControl("Btn_Close"));
+		Assert.False(Forms.IsShow(G_ID.LOGIN_RENROMEX_DLG));
+		Assert.Null(Forms.GetForm(G_ID.LOGIN_RENROMEX_DLG));
+		Assert.False(Forms.ClickControl("Btn_Close"));
+	}
+
+	[Fact]
+	public void AnOpenFormIsReusedAndCloseAllExceptsKeepsTheListedOnes()
+	{
+		Forms.CloseAllExcepts();
+		Form login = Forms.LoadForm(G_ID.LOGIN_RENROMEX_DLG);
+		Assert.Same(login, Forms.LoadForm(G_ID.LOGIN_RENROMEX_DLG));
+		Forms.LoadForm(G_ID.MSGBOX_DLG);
+
+		Forms.CloseAllExcepts(G_ID.MSGBOX_DLG);
+		Assert.True(login.IsClosed);
+		Assert.False(Forms.IsForm(G_ID.LOGIN_RENROMEX_DLG));
+		Assert.True(Forms.IsShow(G_ID.MSGBOX_DLG));
+
+		Forms.Hide(G_ID.MSGBOX_DLG);
+		Assert.True(Forms.IsForm(G_ID.MSGBOX_DLG));
+		Assert.False(Forms.IsShow(G_ID.MSGBOX_DLG));
+		Assert.DoesNotContain("MsgBoxUI", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void MessageBoxOkRunsTheYesDelegateWithItsObjectAndCloses()
+	{
+		Forms.CloseAllExcepts();
+		List<object> answers = new List<object>();
+		MsgBoxUI box = Forms.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
+		box.SetMsg(delegate(object o) { answers.Add(o); }, "param", "Title", "Sure?", eMsgType.MB_OK_CANCEL);
+		Main_UI_SystemMessage.ADDMessage("saved");
+		string shown = Forms.DescribeShown();
+		Assert.Contains("== MsgBoxUI MSGBOX_DLG", shown);
+		Assert.Contains("LB_Message [Label] Sure?", shown);
+		Assert.Contains("== Main_UI_SystemMessage SYSTEM_MESSAGE_DLG", shown);
+		Assert.Contains("saved", shown);
+
+		Assert.True(Forms.ClickControl("BT_OK"));
+		Assert.Equal(new object[] { "param" }, answers);
+		Assert.False(Forms.IsShow(G_ID.MSGBOX_DLG));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void AListRowClickSelectsThatRowAndItsColumnRunsItsOwnDelegate()
+	{
+		Forms.CloseAllExcepts();
+		Form form = Forms.LoadForm(G_ID.MSGBOX_DLG);
+		NewListBox list = new GameObject("NLB_Test").AddComponent<NewListBox>();
+		form.AddControl(list);
+		List<string> log = new List<string>();
+		list.AddValueChangedDelegate(delegate(IUIObject o) { log.Add("list " + list.SelectedItem.Data); });
+		for (int i = 0; i < 3; i++)
+		{
+			NewListItem item = new NewListItem(2);
+			item.Data = i;
+			item.SetListItemData(0, "row" + i);
+			item.SetListItemData(1, "buy", i, delegate(IUIObject o) { log.Add("buy " + o.Data); });
+			list.Add(item);
+		}
+		list.RepositionItems();
+		Assert.Equal(3, list.Count);
+
+		Assert.True(Forms.ClickControl("NLB_Test:1"));
+		Assert.Equal(1, list.SelectedItem.Data);
+		Assert.True(Forms.ClickControl("NLB_Test:2:1"));
+		Assert.Equal(new[] { "list 1", "buy 2" }, log);
+		Assert.False(Forms.ClickControl("NLB_Test:3"));
+
+		list.Visible = false;
+		Assert.False(Forms.ClickControl("NLB_Test:0"));
+		Forms.CloseAllExcepts();
+	}
+}
