@@ -156,9 +156,9 @@ public class NetworkTests : IDisposable
 		{
 			Assert.True(Frames(() => NrTSingleton<FormsManager>.Instance.ClickControl("Button_GameStart")));
 			Assert.True(Frames(() => StageSystem.CurrentStage is StageLogin));
-			// What the login dialog sends once the platform has signed the player in.
-			Assert.True(GameMessage.MsgHandler.Handle("RequestLogin"));
+			Assert.True(NrTSingleton<FormsManager>.Instance.ClickControl("Btn_Guest"));
 			Assert.True(Frames(() => StageSystem.CurrentStage is StageLobby));
+			Assert.True(Frames(() => NrTSingleton<FormsManager>.Instance.IsShow(G_ID.LOBBY_DLG)));
 			Assert.True(Frames(() => MyMoney == 1400));
 			lock (log)
 			{

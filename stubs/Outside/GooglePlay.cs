@@ -10,7 +10,6 @@ namespace GooglePlayGames
 		private sealed class SignedOutUser : ILocalUser
 		{
 			public string id { get { return string.Empty; } }
-			public bool authenticated { get { return false; } }
 		}
 
 		private readonly ILocalUser m_kLocalUser = new SignedOutUser();

@@ -127,11 +127,6 @@ namespace UnityEngine
 			return s == null ? null : s.clip;
 		}
 
-		public bool IsPlaying(string name)
-		{
-			return m_Playing != null && m_Playing.name == name && isPlaying;
-		}
-
 		public void Stop()
 		{
 			if (m_Playing != null)

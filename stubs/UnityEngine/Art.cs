@@ -5,11 +5,6 @@ namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		protected int m_Width;
-		protected int m_Height;
-
-		public int width { get { return m_Width; } set { m_Width = value; } }
-		public int height { get { return m_Height; } set { m_Height = value; } }
 	}
 
 	public class Texture2D : Texture
@@ -20,10 +15,7 @@ namespace UnityEngine
 
 		public Texture2D(int width, int height)
 		{
-			m_Width = width;
-			m_Height = height;
 		}
-
 	}
 
 	public class Shader : Object

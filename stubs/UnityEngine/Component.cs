@@ -32,22 +32,6 @@ namespace UnityEngine
 			get { return GetComponent<Animation>(); }
 		}
 
-		public Camera camera
-		{
-			get { return GetComponent<Camera>(); }
-		}
-
-		public string tag
-		{
-			get { return m_GameObject.tag; }
-			set { m_GameObject.tag = value; }
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return m_GameObject.GetComponent(type);
-		}
-
 		public T GetComponent<T>() where T : Component
 		{
 			return m_GameObject.GetComponent<T>();
@@ -58,16 +42,6 @@ namespace UnityEngine
 			return m_GameObject.GetComponentInChildren<T>();
 		}
 
-		public T GetComponentInParent<T>() where T : Component
-		{
-			return m_GameObject.GetComponentInParent<T>();
-		}
-
-		public T[] GetComponents<T>() where T : Component
-		{
-			return m_GameObject.GetComponents<T>();
-		}
-
 		public T[] GetComponentsInChildren<T>() where T : Component
 		{
 			return m_GameObject.GetComponentsInChildren<T>();
@@ -76,11 +50,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
 		{
 			return m_GameObject.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			m_GameObject.SendMessage(methodName, value);
 		}
 
 		internal override void OnDestroyObject()

@@ -24,7 +24,6 @@ namespace UnityEngine
 		}
 
 		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public Material[] materials { get { return m_Materials; } set { m_Materials = value; } }
 		public Material[] sharedMaterials { get { return m_Materials; } set { m_Materials = value; } }
 	}
 
@@ -35,15 +34,11 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		private Vector3[] m_Positions = new Vector3[2];
-		private float m_StartWidth;
-		private float m_EndWidth;
 
 		public bool useWorldSpace { get; set; }
 
 		public void SetWidth(float start, float end)
 		{
-			m_StartWidth = start;
-			m_EndWidth = end;
 		}
 
 		public void SetPosition(int index, Vector3 position)
@@ -74,7 +69,6 @@ namespace UnityEngine
 
 	public enum LightType
 	{
-		Spot = 0,
 		Directional = 1,
 		Point = 2
 	}
@@ -83,18 +77,15 @@ namespace UnityEngine
 	{
 		public LightType type { get; set; } = LightType.Point;
 		public float intensity { get; set; } = 1f;
-		public Color color { get; set; } = Color.white;
 	}
 
 	public struct Ray
 	{
 		public Vector3 origin;
-		public Vector3 direction;
 
 		public Ray(Vector3 origin, Vector3 direction)
 		{
 			this.origin = origin;
-			this.direction = direction.normalized;
 		}
 	}
 
@@ -108,8 +99,6 @@ namespace UnityEngine
 				return (object)go == null ? null : go.GetComponent<Camera>();
 			}
 		}
-
-		public float depth { get; set; }
 
 		// A flat view: the screen's centre is the camera's place, one pixel one unit, looking along z.
 		public Vector3 WorldToScreenPoint(Vector3 position)
@@ -149,7 +138,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
 
 		public Transform transform
 		{

@@ -48,12 +48,6 @@ namespace UnityEngine
 			set { m_Layer = value; }
 		}
 
-		public string tag
-		{
-			get { return m_Tag; }
-			set { m_Tag = value; }
-		}
-
 		public bool activeSelf
 		{
 			get { return m_ActiveSelf; }
@@ -68,30 +62,9 @@ namespace UnityEngine
 			}
 		}
 
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
-		}
-
 		public Renderer renderer
 		{
 			get { return GetComponent<Renderer>(); }
-		}
-
-		public Collider collider
-		{
-			get { return GetComponent<Collider>(); }
-		}
-
-		public Animation animation
-		{
-			get { return GetComponent<Animation>(); }
-		}
-
-		public Camera camera
-		{
-			get { return GetComponent<Camera>(); }
 		}
 
 		public void SetActive(bool value)
@@ -141,18 +114,6 @@ namespace UnityEngine
 			return (T)GetComponent(typeof(T));
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_Components)
-			{
-				if (c.GetType().Name == type && !c.m_Destroyed)
-				{
-					return c;
-				}
-			}
-			return null;
-		}
-
 		public T GetComponentInChildren<T>() where T : Component
 		{
 			return (T)GetComponentInChildren(typeof(T));
@@ -189,19 +150,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T[] GetComponents<T>() where T : Component
-		{
-			List<T> list = new List<T>();
-			foreach (Component c in m_Components)
-			{
-				if (c is T && !c.m_Destroyed)
-				{
-					list.Add((T)c);
-				}
-			}
-			return list.ToArray();
-		}
-
 		public T[] GetComponentsInChildren<T>() where T : Component
 		{
 			return GetComponentsInChildren<T>(false);
@@ -211,18 +159,6 @@ namespace UnityEngine
 		{
 			List<T> list = new List<T>();
 			CollectInChildren(list, includeInactive);
-			return list.ToArray();
-		}
-
-		public Component[] GetComponentsInChildren(Type type)
-		{
-			return GetComponentsInChildren(type, false);
-		}
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			List<Component> list = new List<Component>();
-			CollectInChildren(list, includeInactive, type);
 			return list.ToArray();
 		}
 
@@ -242,23 +178,6 @@ namespace UnityEngine
 			foreach (Transform child in transform.m_Children)
 			{
 				child.gameObject.CollectInChildren(list, includeInactive, type);
-			}
-		}
-
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			foreach (Component c in m_Components.ToArray())
-			{
-				MonoBehaviour mb = c as MonoBehaviour;
-				if ((object)mb != null)
-				{
-					mb.InvokeMessage(methodName, value);
-				}
 			}
 		}
 

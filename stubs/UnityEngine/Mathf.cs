@@ -18,7 +18,6 @@ namespace UnityEngine
 		public static int Abs(int v) { return Math.Abs(v); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 
@@ -31,7 +30,6 @@ namespace UnityEngine
 		{
 			return Clamp(value, 0f, 1f);
 		}
-
 	}
 
 	public static class Random
@@ -49,6 +47,5 @@ namespace UnityEngine
 		{
 			return min + (float)s_Random.NextDouble() * (max - min);
 		}
-
 	}
 }

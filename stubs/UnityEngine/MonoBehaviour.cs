@@ -78,17 +78,6 @@ namespace UnityEngine
 			return co;
 		}
 
-		public void Invoke(string methodName, float time)
-		{
-			StartCoroutine(InvokeLater(methodName, time));
-		}
-
-		private IEnumerator InvokeLater(string methodName, float time)
-		{
-			yield return new WaitForSeconds(time);
-			InvokeMessage(methodName, null);
-		}
-
 		internal void StepCoroutines()
 		{
 			foreach (Coroutine co in m_Coroutines.ToArray())
@@ -164,14 +153,9 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction
-	{
-	}
-
 	/// <summary>A running IEnumerator: one step per frame; a WaitForSeconds holds it until Time.time passes; a nested IEnumerator/Coroutine runs first.</summary>
 	public sealed class Coroutine : YieldInstruction
 	{
-		internal readonly IEnumerator m_Routine;
 		private readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		private float m_WaitUntil = -1f;
 		private Coroutine m_WaitFor;
@@ -179,7 +163,6 @@ namespace UnityEngine
 
 		internal Coroutine(IEnumerator routine)
 		{
-			m_Routine = routine;
 			m_Stack.Push(routine);
 		}
 

@@ -66,22 +66,12 @@ namespace UnityEngine
 			}
 		}
 
-		public static void Destroy(Object obj, float t)
-		{
-			Destroy(obj);
-		}
-
 		public static void DestroyImmediate(Object obj)
 		{
 			if ((object)obj != null && !obj.m_Destroyed)
 			{
 				obj.OnDestroyObject();
 			}
-		}
-
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-		{
-			DestroyImmediate(obj);
 		}
 
 		internal static void FlushDestroyed()

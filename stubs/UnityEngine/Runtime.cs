@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static float time { get { return s_Time; } }
 		public static float deltaTime { get { return s_DeltaTime; } }
 		public static float realtimeSinceStartup { get { return s_Time; } }
-		public static int frameCount { get { return s_FrameCount; } }
 
 		public static float timeScale
 		{
@@ -56,10 +55,6 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		WindowsEditor = 7,
 		IPhonePlayer = 8,
 		Android = 11,
 		LinuxPlayer = 13
@@ -97,11 +92,6 @@ namespace UnityEngine
 		public static bool isEditor
 		{
 			get { return false; }
-		}
-
-		public static bool isPlaying
-		{
-			get { return true; }
 		}
 
 		public static void OpenURL(string url)

@@ -74,11 +74,8 @@ namespace UnityEngine
 	/// <summary>No Java VM here: calls answer the type's default.</summary>
 	public class AndroidJavaObject : IDisposable
 	{
-		private readonly string m_ClassName;
-
 		public AndroidJavaObject(string className, params object[] args)
 		{
-			m_ClassName = className;
 		}
 
 		public T Call<T>(string methodName, params object[] args)

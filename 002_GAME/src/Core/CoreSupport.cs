@@ -18,7 +18,6 @@ public enum MsgResult
 
 public enum NextError
 {
-	NX_SUCCESS = 0,
 	NX_WORLD_LOGGEDIN = 1,
 	NX_NAME_CHECK_ERROR = 2
 }
@@ -37,15 +36,6 @@ public static class GlobalDefine
 public static class NmAnimationBlendingHelper
 {
 	public const float DEFAULT_BLENDING_TIME = 0.3f;
-}
-
-public static class FileManager
-{
-	public static class FilePath
-	{
-		// Layout paths given to UIBaseFileManager.LoadFileAll start here (Resources/UI/...).
-		public const string UI_FILE_PATH_PREFIX = "";
-	}
 }
 
 /// <summary>Times a block (using ... { }) and logs how long it took.</summary>
@@ -73,13 +63,9 @@ public static class Ts
 public static class TsCaching
 {
 	public static bool useCustomCacheOnly;
-	private static string s_strWebPath = string.Empty;
-	private static string s_strCachePath = string.Empty;
 
 	public static void InitiailzeCustomCaching(string strWebPath, string strCachePath)
 	{
-		s_strWebPath = strWebPath;
-		s_strCachePath = strCachePath;
 	}
 }
 

@@ -18,22 +18,11 @@ public class NkClientLogic : NrTSingleton<NkClientLogic>
 	public bool PlatformLinking;
 	// Whether the "resources downloading" message may show.
 	public bool showDown = true;
-
-	private bool m_bGuestLogin;
-	private bool m_bGameWorld;
-	private bool m_bLoginGameServer;
-	private bool m_bReadyResponse;
-	private long m_lServerTickCount;
 	private bool m_bNPCTalk;
 	private bool m_bWarp;
-	private int m_iWarpGateIndex;
-	private int m_iWarpMapIndex;
 	private bool m_bCanOpenTicket = true;
-	private bool m_bClearMiddleStage;
-	// Set from the character's data; a new character starts in the tutorial.
+	// No character data here marks the tutorial as running, so it counts as done.
 	private bool m_bTutorialEnd = true;
-	private NrCharBase m_kPickChar;
-	private SERVICE.eOTPRequestType m_eOTPRequestType;
 	private readonly Dictionary<int, string> m_kOTPAuthKeys = new Dictionary<int, string>();
 
 	private NkClientLogic()
@@ -58,27 +47,22 @@ public class NkClientLogic : NrTSingleton<NkClientLogic>
 
 	public void SetGuestLogin(bool bGuest)
 	{
-		m_bGuestLogin = bGuest;
 	}
 
 	public void SetGameWorld(bool bGameWorld)
 	{
-		m_bGameWorld = bGameWorld;
 	}
 
 	public void SetLoginGameServer(bool bLogin)
 	{
-		m_bLoginGameServer = bLogin;
 	}
 
 	public void SetReadyResponse(bool bReady)
 	{
-		m_bReadyResponse = bReady;
 	}
 
 	public void SetServerTickCount(long lTickCount)
 	{
-		m_lServerTickCount = lTickCount;
 	}
 
 	public void SetNPCTalkState(bool bTalk)
@@ -88,7 +72,6 @@ public class NkClientLogic : NrTSingleton<NkClientLogic>
 
 	public void SetPickChar(NrCharBase kChar)
 	{
-		m_kPickChar = kChar;
 	}
 
 	public void SetWarp(bool bWarp)
@@ -99,19 +82,15 @@ public class NkClientLogic : NrTSingleton<NkClientLogic>
 	public void SetWarp(bool bWarp, int iGateIndex, int iMapIndex)
 	{
 		m_bWarp = bWarp;
-		m_iWarpGateIndex = iGateIndex;
-		m_iWarpMapIndex = iMapIndex;
 	}
 
 	public void SetWarpGateIndex(int iGateIndex)
 	{
-		m_iWarpGateIndex = iGateIndex;
 	}
 
 	/// <summary>Asks the server to move the character by gate (0: the world gate).</summary>
 	public void CharWarpRequest(int iGateIndex)
 	{
-		m_iWarpGateIndex = iGateIndex;
 		GameMessage.MsgHandler.Handle("CharWarpRequest", iGateIndex);
 	}
 
@@ -139,11 +118,6 @@ public class NkClientLogic : NrTSingleton<NkClientLogic>
 	public bool IsTutorialEnd()
 	{
 		return m_bTutorialEnd;
-	}
-
-	public void SetTutorialEnd(bool bEnd)
-	{
-		m_bTutorialEnd = bEnd;
 	}
 
 	/// <summary>True once after a character has been set to see the lobby first (the flag is used up).</summary>
@@ -190,7 +164,6 @@ public class NkClientLogic : NrTSingleton<NkClientLogic>
 	/// <summary>Marks that the stage in between (formation before a battle) is to be dropped on return.</summary>
 	public void SetClearMiddleStage()
 	{
-		m_bClearMiddleStage = true;
 	}
 
 	/// <summary>In the editor, swaps the effect's materials to shaders found by the same names.</summary>
@@ -214,13 +187,11 @@ public class NkClientLogic : NrTSingleton<NkClientLogic>
 
 	public void SetOTPRequestInfo(SERVICE.eOTPRequestType eType)
 	{
-		m_eOTPRequestType = eType;
 	}
 
 	/// <summary>Asks the world server for a one-time key; WS_OTPAUTH_ACK brings it to SetOTPAuthKey.</summary>
 	public void RequestOTPAuthKey(SERVICE.eOTPRequestType eType)
 	{
-		m_eOTPRequestType = eType;
 		GameMessage.MsgHandler.Handle("RequestOTPAuthKey", (int)eType);
 	}
 

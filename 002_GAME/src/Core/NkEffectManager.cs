@@ -28,11 +28,6 @@ public class NkEffectUnit
 		get { return m_uiEffectID; }
 	}
 
-	public GameObject EffectObject
-	{
-		get { return m_goEffect; }
-	}
-
 	public bool IsExpired
 	{
 		get { return Time.time - m_fStartTime >= LifeTime; }

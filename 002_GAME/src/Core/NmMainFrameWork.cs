@@ -43,6 +43,9 @@ public class NmMainFrameWork : MonoBehaviour
 
 		GameObject goCamera = new GameObject("LoginCamera");
 		loginCamera = goCamera.AddComponent<Camera>();
+		// The scene's camera that draws the forms; the code finds it by this name.
+		GameObject goUICamera = new GameObject("UI Camera");
+		goUICamera.AddComponent<Camera>();
 		frameWorkGuiTexture = new GameObject("FrameWorkGuiTexture");
 		frameWorkGuiTexture.AddComponent<GUITexture>();
 

@@ -3,22 +3,17 @@ using Teldetec.Framework.Stage;
 using UnityEngine;
 
 /// <summary>
-/// The battle-side state the main system keeps: the server's battle stop and the escape-key
-/// (quit battle) prompt.
+/// The battle-side calls of the main system: the server's battle stop and the escape-key (quit
+/// battle) prompt; nothing reads them back.
 /// </summary>
 public class NrMainCore
 {
-	private bool m_bBattleTimeStop;
-	private bool m_bEscGame;
-
 	public void BattleTimeStop(bool bStop)
 	{
-		m_bBattleTimeStop = bStop;
 	}
 
 	public void EscGame_Cancle()
 	{
-		m_bEscGame = false;
 	}
 }
 

@@ -14,8 +14,6 @@ public class NrPlatform : NrTSingleton<NrPlatform>
 	// Set once the first mobile notice has been opened in this run.
 	public bool FirstNoticeOpen;
 
-	private string m_strMovieText = string.Empty;
-
 	private NrPlatform()
 	{
 	}
@@ -73,7 +71,6 @@ public class NrPlatform : NrTSingleton<NrPlatform>
 
 	public void SetMovieText(string strText)
 	{
-		m_strMovieText = strText;
 	}
 
 	public void OpenURL(string strURL)

@@ -76,34 +76,21 @@ public static class StageHelper
 		}
 	}
 
-	/// <summary>Loads a stage's map (its scene root) as one loading step.</summary>
+	/// <summary>Loads a stage's map as one loading step (the map itself is drawn only).</summary>
 	public class MapLoader
 	{
-		private readonly AStage m_kStage;
-		private readonly MAP_INFO m_kMapInfo;
-		private bool m_bLoaded;
-
 		public MapLoader(AStage kStage, MAP_INFO kMapInfo)
 		{
-			m_kStage = kStage;
-			m_kMapInfo = kMapInfo;
-		}
-
-		public bool IsLoaded
-		{
-			get { return m_bLoaded; }
 		}
 
 		public void Reset()
 		{
-			m_bLoaded = false;
 		}
 
 		public IEnumerator StartLoadMap()
 		{
 			NrLoadPageScreen.AddLoadingItemCnt(1);
 			yield return true;
-			m_bLoaded = true;
 			NrLoadPageScreen.IncreaseProgress(1f);
 		}
 	}

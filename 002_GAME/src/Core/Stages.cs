@@ -65,6 +65,24 @@ public class StageLogin : AStage
 	}
 }
 
+/// <summary>
+/// Between the character list and the game server: the chosen character's connection is asked for
+/// (WS_CHARLIST_ACK); the game server's session answer then moves on to the lobby.
+/// </summary>
+public class StageSelectAvatar : AStage
+{
+	public override Scene.Type SceneType()
+	{
+		return Scene.Type.STAGE_SELECT_AVATAR;
+	}
+
+	public override void OnEnter()
+	{
+		TsLog.Log("====== {0}.OnEnter", GetType().FullName);
+		Scene.ChangeSceneType(SceneType());
+	}
+}
+
 /// <summary>The world stage's shared state, set by the packet handlers.</summary>
 public class StageWorld : AStage
 {

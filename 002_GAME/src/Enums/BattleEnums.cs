@@ -47,8 +47,8 @@ public enum eADVENTURE_ROOM_OPEN_STATE
 }
 public enum eARENA_TEAM_TYPE
 {
-	ET_ENEMY,
-	ET_USER
+	ET_USER,
+	ET_ENEMY
 }
 public enum eArenaParam
 {

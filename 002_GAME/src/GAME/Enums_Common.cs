@@ -332,15 +332,9 @@ namespace GAME
 	}
 	public enum eFRIEND_INVITETYPE
 	{
-
-	}
-	public enum eGAME_PACKET
-	{
-		MISSION_SET_REQ
 	}
 	public enum eMAIL_TYPE
 	{
-
 	}
 	public enum ePLAYERACHIEVEMENT_CONTENTTYPE
 	{

@@ -4,7 +4,6 @@ namespace GAME
 	{
 		public int i32Attack;
 		public int i32Hp;
-		public int i32SubCharKind;
 	}
 
 	public struct EVENT_HEROINFO

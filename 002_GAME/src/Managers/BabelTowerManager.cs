@@ -3,15 +3,10 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The tower's floor data (by floor, sub floor and floor type), its hidden bosses (by stage) and
-/// the guild boss floors, as the tower tables filed them; and the floor the player entered last.
+/// the guild boss floors, as the tower tables filed them.
 /// </summary>
 public class BabelTowerManager
 {
-
-	private short m_i16EnterFloorType = 0;
-	private short m_i16EnterFloor = 0;
-	private short m_i16EnterSubFloor = 0;
-
 	private BabelTowerManager()
 	{
 	}
@@ -85,8 +80,5 @@ public class BabelTowerManager
 
 	public void SetEnterBabelTowerInfo(short i16FloorType, short i16Floor, short i16SubFloor)
 	{
-		m_i16EnterFloorType = i16FloorType;
-		m_i16EnterFloor = i16Floor;
-		m_i16EnterSubFloor = i16SubFloor;
 	}
 }

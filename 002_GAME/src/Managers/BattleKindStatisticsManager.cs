@@ -165,9 +165,4 @@ public class BattleKindStatisticsManager
 			kDlg.InitRankerStatisticsUI(m_lstPurchaseInCash);
 		}
 	}
-
-	public List<BATTLE_CHARKIND_STATISTICS> GetCharKindList()
-	{
-		return m_lstCharKind;
-	}
 }

@@ -9,9 +9,6 @@ public class BountyHuntManager
 	private Dictionary<short, BountyInfoData> m_dicBountyInfo = new Dictionary<short, BountyInfoData>();
 	private Dictionary<short, BountyEcoData> m_dicBountyEco = new Dictionary<short, BountyEcoData>();
 
-	/// <summary>Char kind of the NPC whose client copy is shown on the map, 0 for none.</summary>
-	private int m_iClientNpcCharKind = 0;
-
 	private BountyHuntManager()
 	{
 	}
@@ -48,18 +45,9 @@ public class BountyHuntManager
 		}
 	}
 
-	/// <summary>
-	/// The NPC that gives the player's current bounty; with a char kind of 0 the one of the
-	/// current bounty unique is taken.
-	/// </summary>
+	/// <summary>The NPC that gives the player's current bounty is shown on the map (drawn only).</summary>
 	public void UpdateClientNpc(int iCharKind)
 	{
-		if (iCharKind <= 0)
-		{
-			BountyInfoData kData = GetBountyInfoDataFromUnique((short)NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.BountyHuntUnique);
-			iCharKind = (kData == null) ? 0 : kData.i32NPCCharKind;
-		}
-		m_iClientNpcCharKind = iCharKind;
 	}
 
 	/// <summary>The player's current bounty has been cleared.</summary>

@@ -6,7 +6,6 @@ public class ChatMsg
 	public string Name = string.Empty;
 	public string Msg = string.Empty;
 	public int Color;
-	public bool IsSystem;
 
 	public ChatMsg()
 	{
@@ -17,6 +16,5 @@ public class ChatMsg
 		Name = strName;
 		Msg = strMsg;
 		Color = iColor;
-		IsSystem = bSystem;
 	}
 }

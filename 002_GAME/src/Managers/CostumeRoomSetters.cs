@@ -76,14 +76,11 @@ namespace CostumeRoomDlg
 	/// <summary>The player's characters of the room's kind and the one picked.</summary>
 	public class MyCharListSetter
 	{
-		private CostumeRoom_Dlg _owner;
-
 		public NkSoldierInfo _SelectedSolInfo;
 		public MySolListItemSetter _listItemSetter = new MySolListItemSetter();
 
 		public MyCharListSetter(CostumeRoom_Dlg owner)
 		{
-			_owner = owner;
 		}
 	}
 
@@ -181,43 +178,25 @@ namespace CostumeRoomDlg
 		}
 	}
 
-	/// <summary>The dressed character of the viewer.</summary>
+	/// <summary>The dressed character of the viewer (drawn only).</summary>
 	public class CostumeCharSetter
 	{
-		private bool _visible = true;
-		private CharCostumeInfo_Data _costumeData;
-
-		public void SetCostume(CharCostumeInfo_Data costumeData)
-		{
-			_costumeData = costumeData;
-		}
-
 		public void VisibleChar(bool visible)
 		{
-			_visible = visible;
-		}
-
-		public bool IsVisibleChar()
-		{
-			return _visible;
 		}
 	}
 
 	/// <summary>The viewer of the costume room: the costume shown on the character.</summary>
 	public class CostumeViewerSetter
 	{
-		private CostumeRoom_Dlg _owner;
-
 		public CostumeCharSetter _costumeCharSetter = new CostumeCharSetter();
 
 		public CostumeViewerSetter(CostumeRoom_Dlg owner)
 		{
-			_owner = owner;
 		}
 
 		public void InitCostumeView(CharCostumeInfo_Data costumeData)
 		{
-			_costumeCharSetter.SetCostume(costumeData);
 			_costumeCharSetter.VisibleChar(costumeData != null);
 		}
 	}

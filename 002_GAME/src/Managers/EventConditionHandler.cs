@@ -36,17 +36,12 @@ public class EventHandler_ButtonClick
 
 public class EventArgs_ButtonClick : EventArgs
 {
-	public string FormName = string.Empty;
-	public string ControlName = string.Empty;
-
 	public EventArgs_ButtonClick()
 	{
 	}
 
 	public void Set(string formName, string controlName)
 	{
-		FormName = formName;
-		ControlName = controlName;
 	}
 }
 

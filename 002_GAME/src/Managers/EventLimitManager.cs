@@ -20,21 +20,6 @@ public class EventLimitManager
 	{
 	}
 
-	public void Clear()
-	{
-		m_dicEvent.Clear();
-	}
-
-	/// <summary>A bonus of fProportion percent between two server times.</summary>
-	public void SetEventLimit(eEVENTLIMIT eEvent, float fProportion, long i64StartTime, long i64EndTime)
-	{
-		EventLimit kEvent = new EventLimit();
-		kEvent.fProportion = fProportion;
-		kEvent.i64StartTime = i64StartTime;
-		kEvent.i64EndTime = i64EndTime;
-		m_dicEvent[eEvent] = kEvent;
-	}
-
 	public float GetEventPlayeTimeProportion(eEVENTLIMIT eEvent)
 	{
 		EventLimit kEvent;

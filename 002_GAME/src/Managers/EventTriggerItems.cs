@@ -126,23 +126,14 @@ public class EventTriggerGameTriggerInfo
 
 	public string LastCompleteTrigger = string.Empty;
 
-	private bool m_bLoaded = false;
-
-	public bool IsLoaded()
-	{
-		return m_bLoaded;
-	}
-
 	public void Clear()
 	{
-		m_bLoaded = false;
 		LastCompleteTrigger = string.Empty;
 	}
 
 	/// <summary>Called once the table file was read.</summary>
 	public void Load()
 	{
-		m_bLoaded = true;
 	}
 }
 

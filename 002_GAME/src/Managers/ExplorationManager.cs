@@ -21,14 +21,6 @@ public class ExplorationManager
 		m_dicTable[kData.m_nUnique] = kData;
 	}
 
-	public void AddSolInfo(long i64SolID)
-	{
-		if (!m_lstSolID.Contains(i64SolID))
-		{
-			m_lstSolID.Add(i64SolID);
-		}
-	}
-
 	/// <summary>The soldier left the player (sold, used as material...): it no longer explores.</summary>
 	public void RemoveSolInfo(long i64SolID)
 	{

@@ -139,11 +139,6 @@ public class FlyCharViewProcessor
 		m_Owner.m_dtCharBG.Visible = bVisible;
 	}
 
-	public bool IsVisibleChar()
-	{
-		return m_bVisibleChar;
-	}
-
 	/// <summary>The wings rose a level: the next refresh shows the effect.</summary>
 	public void ShowLevelUpEffect()
 	{

@@ -8,7 +8,6 @@ using PROTOCOL.GAME;
 /// </summary>
 public class GameGuideInfo
 {
-	public GameGuideType m_eType = GameGuideType.NONE;
 	/// <summary>Tool-tip text key of the guide's line.</summary>
 	public string m_strTalkKey = string.Empty;
 	/// <summary>Time (realtimeSinceStartup) the guide last acted.</summary>
@@ -74,13 +73,11 @@ public class GameGuideAddFriend : GameGuideInfo
 /// <summary>An expedition can be sent again.</summary>
 public class GameGuideExpeditionNotify : GameGuideInfo
 {
-	private int m_iMilitaryUnique = 0;
 	private int m_iCreateDataID = 0;
 	private int m_iItemNum = 0;
 
 	public void SetInfo(int iMilitaryUnique, int iCreateDataID, int iItemNum)
 	{
-		m_iMilitaryUnique = iMilitaryUnique;
 		m_iCreateDataID = iCreateDataID;
 		m_iItemNum = iItemNum;
 	}
@@ -170,13 +167,11 @@ public class GameGuidePlunderInfo : GameGuideInfo
 public class GameGuideTreasureAlarm : GameGuideInfo
 {
 	private string m_strMapName = string.Empty;
-	private int m_iMapIndex = 0;
 	private int m_iCount = 0;
 
 	public void SetInfo(string strMapName, int iMapIndex, int iCount)
 	{
 		m_strMapName = strMapName;
-		m_iMapIndex = iMapIndex;
 		m_iCount = iCount;
 	}
 

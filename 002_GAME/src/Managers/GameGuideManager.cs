@@ -65,7 +65,6 @@ public class GameGuideManager
 
 	private void AddGuide(GameGuideType eType, GameGuideInfo kGuide)
 	{
-		kGuide.m_eType = eType;
 		kGuide.m_strTalkKey = ((int)eType).ToString();
 		kGuide.Init();
 		m_dicGuide[eType] = kGuide;

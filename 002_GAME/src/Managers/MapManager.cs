@@ -3,14 +3,10 @@ using Teldetec.Framework.Stage;
 
 /// <summary>
 /// The maps of the map table: each map's unique (as the server names it), index (as the tables
-/// name it) and name; and the map whose resources are loaded now, which may be a special map (the
-/// wedding room) that is dropped again afterwards.
+/// name it) and name, and whether a stage's map is in the table.
 /// </summary>
 public class MapManager
 {
-	private int m_iCurrentMapIndex = -1;
-	private bool m_bExtraMap = false;
-
 	private MapManager()
 	{
 	}
@@ -53,8 +49,7 @@ public class MapManager
 	}
 
 	/// <summary>
-	/// Makes the map the one whose resources the stage loads; false when the map table has no such
-	/// map. The map counts as extra until ClearExtraMapInfo.
+	/// The stage may load the map's resources; false when the map table has no such map.
 	/// </summary>
 	public bool LoadCurrentMapResource(int iMapIndex, AStage kStage)
 	{
@@ -62,18 +57,11 @@ public class MapManager
 		{
 			return false;
 		}
-		m_iCurrentMapIndex = iMapIndex;
-		m_bExtraMap = true;
 		return true;
 	}
 
-	/// <summary>Forgets a special map loaded for a stage.</summary>
+	/// <summary>A special map loaded for a stage (the wedding room) is dropped: nothing is kept of it.</summary>
 	public void ClearExtraMapInfo()
 	{
-		if (m_bExtraMap)
-		{
-			m_iCurrentMapIndex = -1;
-			m_bExtraMap = false;
-		}
 	}
 }

@@ -3,8 +3,7 @@ using PROTOCOL;
 using PROTOCOL.GAME;
 
 /// <summary>
-/// Mines of the guild: the last search of the mine status list (mode and guild), and the scene
-/// change reserved for when the player's troops were placed on a mine.
+/// Mines of the guild: the last search of the mine status list (mode and guild).
 /// </summary>
 public class MineManager
 {
@@ -12,13 +11,6 @@ public class MineManager
 	public byte m_eLastSearchMode = 1;
 	public long m_lastSearchGuildID = 0;
 	private byte m_i8LastSearchPage = 1;
-
-	private bool m_bReserveSceneChange = false;
-	private byte m_i8ReserveMineGrade = 0;
-	private long m_i64ReserveMineID = 0;
-	private long m_i64ReserveGuildID = 0;
-	private byte m_eReserveSearchMode = 0;
-	private bool m_bReserveMilitary = false;
 
 	private MineManager()
 	{
@@ -44,17 +36,11 @@ public class MineManager
 	}
 
 	/// <summary>
-	/// After the line-up for a mine is sent the game goes back to the mine list; this keeps where to
-	/// (the mine, its grade, the search) until the scene changes.
+	/// After the line-up for a mine is sent the game goes back to the mine list (nothing of the
+	/// reservation is read back).
 	/// </summary>
 	public void SetReserveSceneChangePacket(byte i8MineGrade, long i64MineID, long i64GuildID, byte eSearchMode, bool bMilitary)
 	{
-		m_bReserveSceneChange = true;
-		m_i8ReserveMineGrade = i8MineGrade;
-		m_i64ReserveMineID = i64MineID;
-		m_i64ReserveGuildID = i64GuildID;
-		m_eReserveSearchMode = eSearchMode;
-		m_bReserveMilitary = bMilitary;
 	}
 
 	/// <summary>Closes the mine windows so they are built again from fresh data.</summary>

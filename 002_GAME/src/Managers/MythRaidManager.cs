@@ -4,18 +4,14 @@ using PROTOCOL;
 using PROTOCOL.GAME;
 
 /// <summary>
-/// Myth raid state of the player: the season and the kinds banned this week (read from the ban
-/// table), the raid type entered, the player's own records per difficulty (asked for by the
-/// lobby, -1 until known), rewards and the party met in the line-up.
+/// Myth raid state of the player: the kinds banned this week (read from the ban table), the raid
+/// type entered, the player's own records per difficulty (asked for by the lobby, -1 until known),
+/// rewards and the party met in the line-up.
 /// </summary>
 public class MythRaidManager
 {
 	public const int MAX_PARTY_USER_COUNT = 4;
-
-	private byte m_bySeason = 0;
 	private byte m_byBanUnique = 0;
-	private byte m_byOpenRaidType = 0;
-	private byte m_byDemiGodSeason = 0;
 	private eMYTHRAID_DIFFICULTY m_eRaidType = eMYTHRAID_DIFFICULTY.BASIC;
 
 	private GS_MYTHRAID_CHARINFO_ACK m_MyInfo = new GS_MYTHRAID_CHARINFO_ACK();
@@ -49,15 +45,7 @@ public class MythRaidManager
 
 	public void SetSeason(byte bySeason, byte byBanUnique, byte byOpenRaidType, byte byDemiGodSeason)
 	{
-		m_bySeason = bySeason;
 		m_byBanUnique = byBanUnique;
-		m_byOpenRaidType = byOpenRaidType;
-		m_byDemiGodSeason = byDemiGodSeason;
-	}
-
-	public byte GetSeason()
-	{
-		return m_bySeason;
 	}
 
 	public void SetRaidType(eMYTHRAID_DIFFICULTY eRaidType)

@@ -4,16 +4,13 @@ using PROTOCOL;
 using PROTOCOL.GAME;
 
 /// <summary>
-/// New exploration (ruin exploration): the line-up and auto-battle choice of the next start, the
-/// weekly rank rewards (from the rank reward table), the reward notices of the lobby, and the
-/// player's exploration state as the server gave it.
+/// New exploration (ruin exploration): the auto-battle choice of the next start, the weekly rank
+/// rewards (from the rank reward table), the reward notices of the lobby, and the player's
+/// exploration state.
 /// </summary>
 public class NewExplorationManager
 {
-	private clTempBattlePos[] m_arBattlePos = null;
 	private bool m_bAutoBattle = false;
-	private bool m_bAutoBattleRepeat = false;
-	private bool m_bAutoBattleQuick = false;
 
 	/// <summary>The rank-reward check was answered (the lobby asks only once).</summary>
 	private bool m_bRewardNotiBox = false;
@@ -32,19 +29,11 @@ public class NewExplorationManager
 
 	public void SetBattlePos(clTempBattlePos[] arBattlePos)
 	{
-		m_arBattlePos = arBattlePos;
-	}
-
-	public clTempBattlePos[] GetBattlePos()
-	{
-		return m_arBattlePos;
 	}
 
 	public void SetAutoBattle(bool bAutoBattle, bool bRepeat, bool bQuick)
 	{
 		m_bAutoBattle = bAutoBattle;
-		m_bAutoBattleRepeat = bRepeat;
-		m_bAutoBattleQuick = bQuick;
 	}
 
 	/// <summary>Starts an exploration with the line-up (the non-null slots) and the chosen combination.</summary>
@@ -122,15 +111,6 @@ public class NewExplorationManager
 		return null;
 	}
 
-	/// <summary>The player's exploration state: floor reached, resets used and allowed, end reward pending.</summary>
-	public void SetExplorationInfo(sbyte i8PlayFloor, sbyte i8ResetCount, sbyte i8MaxResetCount, bool bEndReward)
-	{
-		m_i8PlayFloor = i8PlayFloor;
-		m_i8ResetCount = i8ResetCount;
-		m_i8MaxResetCount = i8MaxResetCount;
-		m_bEndReward = bEndReward;
-	}
-
 	public sbyte GetResetCount()
 	{
 		return m_i8ResetCount;
@@ -150,11 +130,6 @@ public class NewExplorationManager
 	public bool CanGetEndReward()
 	{
 		return m_bEndReward;
-	}
-
-	public void SetTreasureData(GS_NEWEXPLORATION_TREASURE_ACK kTreasureData)
-	{
-		m_kTreasureData = kTreasureData;
 	}
 
 	/// <summary>A treasure box waiting to be opened, or null.</summary>

@@ -8,12 +8,6 @@ using UnityEngine;
 public class NkBabelMacroManager
 {
 	private eBABEL_MACRO_STATUS m_eStatus = eBABEL_MACRO_STATUS.eBABEL_MACRO_STATUS_NONE;
-	/// <summary>realtimeSinceStartup from which the current status may proceed.</summary>
-	private float m_fStatusTime = 0f;
-	private bool m_bStop = false;
-	private bool m_bQuickBattle = false;
-	private bool m_bFriendBattle = false;
-	private bool m_bRepeat = false;
 	private List<long> m_lstInjurySolID = new List<long>();
 
 	/// <summary>The run continues a battle series rather than starting a new one.</summary>
@@ -25,10 +19,6 @@ public class NkBabelMacroManager
 
 	public void Start(bool bRepeat, bool bQuickBattle, bool bFriendBattle)
 	{
-		m_bRepeat = bRepeat;
-		m_bQuickBattle = bQuickBattle;
-		m_bFriendBattle = bFriendBattle;
-		m_bStop = false;
 		m_lstInjurySolID.Clear();
 		SetStatus(eBABEL_MACRO_STATUS.eBABEL_MACRO_STATUS_INIT);
 	}
@@ -47,17 +37,15 @@ public class NkBabelMacroManager
 	public void SetStatus(eBABEL_MACRO_STATUS eStatus, float fDelay)
 	{
 		m_eStatus = eStatus;
-		m_fStatusTime = Time.realtimeSinceStartup + fDelay;
 		if (eStatus == eBABEL_MACRO_STATUS.eBABEL_MACRO_STATUS_NONE)
 		{
 			IsContinueBattle = false;
 		}
 	}
 
-	/// <summary>Stop asked for (true) or withdrawn (false); the run ends at its next battle end.</summary>
+	/// <summary>Stop asked for (true) or withdrawn (false); the run's statuses don't depend on it.</summary>
 	public void SetStop(bool bStop)
 	{
-		m_bStop = bStop;
 	}
 
 	/// <summary>A soldier's injury changed while the macro runs: the injury check waits for its cure.</summary>

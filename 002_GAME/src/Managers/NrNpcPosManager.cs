@@ -43,11 +43,6 @@ public class NrNpcPosManager
 	{
 	}
 
-	public void AddNpcPos(NrNpcPos kNpcPos)
-	{
-		m_lstNpcPos.Add(kNpcPos);
-	}
-
 	/// <summary>The NPC's place on the map, found by position key, else by kind; null when it is not on that map.</summary>
 	public NrNpcPos GetNpcPos(string strPosKey, int iCharKind, int iMapIndex)
 	{

@@ -14,7 +14,6 @@ public class SolComposeDirection : Form
 
 	private NkSoldierInfo m_kUpSoldier = null;
 	private NkSoldierInfo m_kOldSoldier = null;
-	private int m_iDirection = 0;
 	private bool[] m_bGreat = new bool[MAX_EXTRACT_SLOT];
 	private int[] m_iItemNum = new int[MAX_EXTRACT_SLOT];
 	private int m_iExtractItemUnique = 0;
@@ -37,7 +36,6 @@ public class SolComposeDirection : Form
 	{
 		m_kUpSoldier = kUpSoldier;
 		m_kOldSoldier = null;
-		m_iDirection = iDirection;
 		ShowResult();
 	}
 
@@ -45,7 +43,6 @@ public class SolComposeDirection : Form
 	{
 		m_kUpSoldier = kUpSoldier;
 		m_kOldSoldier = kOldSoldier;
-		m_iDirection = iDirection;
 		ShowResult();
 	}
 
@@ -81,11 +78,6 @@ public class SolComposeDirection : Form
 		return iTotal;
 	}
 
-	public int GetDirection()
-	{
-		return m_iDirection;
-	}
-
 	private void ShowResult()
 	{
 		if (m_lbResult == null)
@@ -116,8 +108,6 @@ public class SolComposeDirection : Form
 public class InfiBattleReward : Form
 {
 	private Label m_lbReward;
-	private GS_INFIBATTLE_GET_REWARDINFO_ACK m_kRewardInfo;
-	private bool m_bSetReward = false;
 
 	public override void InitializeComponent()
 	{
@@ -133,8 +123,6 @@ public class InfiBattleReward : Form
 
 	public void SetRewardInfo(GS_INFIBATTLE_GET_REWARDINFO_ACK kRewardInfo)
 	{
-		m_kRewardInfo = kRewardInfo;
-		m_bSetReward = true;
 		if (m_lbReward != null)
 		{
 			m_lbReward.SetText(NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(kRewardInfo.i32RewardItemUnique) + " x" + kRewardInfo.i32RewardItemNum);
@@ -146,15 +134,6 @@ public class InfiBattleReward : Form
 public class SolTranscendenceSuccess : Form
 {
 	private Label m_lbResult;
-
-	public bool m_bUseSoldier;
-	public int m_i32BaseSolKind;
-	public int m_i8BaseGrade;
-	public int m_i8UpgradeGrade;
-	public int m_i32SubSolKind;
-	public int m_i8SubGrade;
-	public int m_i32ItemNum;
-	public int m_i32CostumeUnique;
 
 	public override void InitializeComponent()
 	{
@@ -171,14 +150,6 @@ public class SolTranscendenceSuccess : Form
 	/// <summary>bUseSoldier: a soldier (not an item) was given up for it.</summary>
 	public void GetComposeTranscendence(bool bUseSoldier, int i32BaseSolKind, int i8BaseGrade, int i8UpgradeGrade, int i32SubSolKind, int i8SubGrade, int i32ItemNum, int i32CostumeUnique)
 	{
-		m_bUseSoldier = bUseSoldier;
-		m_i32BaseSolKind = i32BaseSolKind;
-		m_i8BaseGrade = i8BaseGrade;
-		m_i8UpgradeGrade = i8UpgradeGrade;
-		m_i32SubSolKind = i32SubSolKind;
-		m_i8SubGrade = i8SubGrade;
-		m_i32ItemNum = i32ItemNum;
-		m_i32CostumeUnique = i32CostumeUnique;
 		if (m_lbResult != null)
 		{
 			m_lbResult.SetText(NrTSingleton<NrCharKindInfoManager>.Instance.GetName(i32BaseSolKind) + " " + (i8BaseGrade + 1) + " -> " + (i8UpgradeGrade + 1));

@@ -130,9 +130,4 @@ public class SolCombination_BatchSelectInfoManager
 		m_dicSelected.TryGetValue(iSlot, out iCombinationUnique);
 		return iCombinationUnique;
 	}
-
-	public void SetUserSelectedUniqeKey(int iSlot, int iCombinationUnique)
-	{
-		m_dicSelected[iSlot] = iCombinationUnique;
-	}
 }

@@ -27,7 +27,6 @@ public class ITEMSKILLREINFORCE_Manager
 public class ITEMEVOLUTION_Manager
 {
 	private Dictionary<int, ITEMEVOLUTION> m_dicData = new Dictionary<int, ITEMEVOLUTION>();
-	private bool m_bEvolutionLimit = false;
 
 	private ITEMEVOLUTION_Manager()
 	{
@@ -45,19 +44,16 @@ public class ITEMEVOLUTION_Manager
 		return kData;
 	}
 
-	/// <summary>Evolution follows the contents limit sent at login.</summary>
+	/// <summary>Evolution follows the contents limit sent at login (read there when asked).</summary>
 	public void SetEvolutionLimit()
 	{
-		m_bEvolutionLimit = NrTSingleton<ContentsLimitManager>.Instance.IsItemEvolution();
 	}
 }
 
-/// <summary>Item rank (tier) values by quality level and rank.</summary>
+/// <summary>Item rank (tier) values by quality level and rank; the table hands them over, nothing asks for them.</summary>
 public class Item_Rank_Manager
 {
 	private static Item_Rank_Manager s_Instance = null;
-
-	private Dictionary<long, Item_Rank> m_dicData = new Dictionary<long, Item_Rank>();
 
 	public static Item_Rank_Manager Get_Instance()
 	{
@@ -68,21 +64,8 @@ public class Item_Rank_Manager
 		return s_Instance;
 	}
 
-	private static long Key(int iQualityLevel, int iItemRank)
-	{
-		return ((long)iQualityLevel << 32) | (uint)iItemRank;
-	}
-
 	public void Set_Value(int iQualityLevel, int iItemRank, Item_Rank kData)
 	{
-		m_dicData[Key(iQualityLevel, iItemRank)] = kData;
-	}
-
-	public Item_Rank Get_Value(int iQualityLevel, int iItemRank)
-	{
-		Item_Rank kData = null;
-		m_dicData.TryGetValue(Key(iQualityLevel, iItemRank), out kData);
-		return kData;
 	}
 }
 
@@ -96,8 +79,6 @@ public class GuildWarManager
 	/// <summary>The guild's application is set to be withdrawn.</summary>
 	public bool bIsGuildWarCancelReservation = false;
 
-	private bool m_bCanGetGuildWarReward = false;
-
 	private GuildWarManager()
 	{
 	}
@@ -109,7 +90,6 @@ public class GuildWarManager
 
 	public void SetCanGetGuildWarReward(bool bCanGet)
 	{
-		m_bCanGetGuildWarReward = bCanGet;
 	}
 
 	/// <summary>Closes the guild-war window so it is built again from fresh data.</summary>
@@ -119,22 +99,14 @@ public class GuildWarManager
 	}
 }
 
-/// <summary>Experience a soldier composition gives, by the material's grade/level row.</summary>
+/// <summary>Experience a soldier composition gives; the table hands the rows over, nothing asks for them.</summary>
 public class ComposeExpManager
 {
-	private List<ComposeExpData> m_lstData = new List<ComposeExpData>();
-
 	private ComposeExpManager()
 	{
 	}
 
 	public void Set_Value(ComposeExpData kData)
 	{
-		m_lstData.Add(kData);
-	}
-
-	public List<ComposeExpData> GetList()
-	{
-		return m_lstData;
 	}
 }

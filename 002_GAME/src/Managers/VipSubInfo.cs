@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using TsLibs;
 
 /// <summary>One VIP level of the vip_sub / china_vip_sub tables: its mark icon and its texts.</summary>
@@ -26,7 +27,7 @@ public class VipSubInfo : NrTableData
 	}
 }
 
-/// <summary>The VIP levels as the vip_sub table filed them, by level.</summary>
+/// <summary>The VIP levels of the vip_sub table, by level.</summary>
 public class NrVipSubInfoManager
 {
 	private NrVipSubInfoManager()
@@ -50,12 +51,21 @@ public class NrVipSubInfoManager
 /// <summary>The VIP levels of the china_vip_sub table, by level.</summary>
 public class NrChinaVipSubInfoManager
 {
+	private Dictionary<byte, VipSubInfo> m_kVipSubInfo = new Dictionary<byte, VipSubInfo>();
+
 	private NrChinaVipSubInfoManager()
 	{
 	}
 
+	public void AddVipSubInfo(VipSubInfo kInfo)
+	{
+		m_kVipSubInfo[kInfo.byVipLevel] = kInfo;
+	}
+
 	public VipSubInfo Get_VipSubInfo(byte byVipLevel)
 	{
-		return NrTSingleton<NrBaseTableManager>.Instance.GetResource<VipSubInfo>(byVipLevel.ToString());
+		VipSubInfo kInfo;
+		m_kVipSubInfo.TryGetValue(byVipLevel, out kInfo);
+		return kInfo;
 	}
 }

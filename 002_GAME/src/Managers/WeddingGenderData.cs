@@ -9,8 +9,7 @@ public class WeddingGenderData
 	public enum eGenderType
 	{
 		eGenderType_Man,
-		eGenderType_Female,
-		eGenderType_Max
+		eGenderType_Female
 	}
 
 	private Dictionary<eGenderType, HashSet<int>> m_dicCharKind = new Dictionary<eGenderType, HashSet<int>>();

@@ -23,10 +23,6 @@ public class WhisperManager
 	/// <summary>The whisper window was closed by the user; a room filling up does not reopen it.</summary>
 	public bool WindowClose = false;
 
-	private bool m_bColorChangeOpen = false;
-	private int m_iColorChangeParentID = 0;
-	private Vector3 m_v3ColorChangeLocation = Vector3.zero;
-
 	private WhisperManager()
 	{
 	}
@@ -54,7 +50,7 @@ public class WhisperManager
 		WhisperRoom kRoom = GetRoom(iRoomUnique);
 		if (kRoom == null)
 		{
-			kRoom = new WhisperRoom(iRoomUnique);
+			kRoom = new WhisperRoom();
 			m_dicRoom.Add(iRoomUnique, kRoom);
 		}
 
@@ -199,15 +195,10 @@ public class WhisperManager
 
 	public void Load_ColorChangeDlg(int iParentWindowID, Vector3 v3Location)
 	{
-		m_bColorChangeOpen = true;
-		m_iColorChangeParentID = iParentWindowID;
-		m_v3ColorChangeLocation = v3Location;
 	}
 
 	public void Close_ColorChangeDlg()
 	{
-		m_bColorChangeOpen = false;
-		m_iColorChangeParentID = 0;
 	}
 
 	/// <summary>Tells the server where the player is (lobby, wedding room...), shown to whisper partners.</summary>

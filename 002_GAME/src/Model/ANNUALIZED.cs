@@ -9,10 +9,4 @@ public class ANNUALIZED
 	{
 		return i64Value.ToString("#,0", CultureInfo.InvariantCulture);
 	}
-
-	/// <summary>Fractions are dropped toward zero before grouping.</summary>
-	public static string Convert(double fValue)
-	{
-		return Convert((long)fValue);
-	}
 }

@@ -8,13 +8,10 @@ public class BATTLESKILL_TRAINING : NrTableData
 {
 	public string m_strCharCode = string.Empty;
 	public int m_nSkillUnique;
-	public int m_nNeedLevel;
-
 
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out m_strCharCode);
 		row.GetColumn(1, out m_nSkillUnique);
-		row.GetColumn(2, out m_nNeedLevel);
 	}
 }

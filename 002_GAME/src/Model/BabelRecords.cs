@@ -33,7 +33,6 @@ public class BABELTOWER_DATA : NrTableData
 /// </summary>
 public class BABEL_HIDDENBOSS : NrTableData
 {
-	public short i16Floor;
 	public short i16HiddenStage;
 	public int i32HiddenBossCharKind;
 	public long i64BossHP;
@@ -43,30 +42,13 @@ public class BABEL_HIDDENBOSS : NrTableData
 
 	public override void SetData(TsDataReader.Row row)
 	{
-		int i = 0;
-		row.GetColumn(i++, out i16Floor);
+		int i = 1;
 		row.GetColumn(i++, out i16HiddenStage);
 		row.GetColumn(i++, out i32HiddenBossCharKind);
 		row.GetColumn(i++, ref i64BossHP);
 		row.GetColumn(i++, out i16HiddenEnterPoint);
 		row.GetColumn(i++, out i16HiddenPartyEnterPoint);
 		row.GetColumn(i++, out i32TextExplain);
-	}
-}
-
-/// <summary>
-/// The entry points of a hidden babel stage (table row).
-/// </summary>
-public class BABEL_TOWER_HIDDEN_DATA : NrTableData
-{
-	public short i16HiddenStage;
-	public short i16HiddenPartyEnterPoint;
-
-	public override void SetData(TsDataReader.Row row)
-	{
-		int i = 0;
-		row.GetColumn(i++, out i16HiddenStage);
-		row.GetColumn(i++, out i16HiddenPartyEnterPoint);
 	}
 }
 

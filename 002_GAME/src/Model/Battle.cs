@@ -44,15 +44,12 @@ public class Battle : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The battle grid: which cells can be targeted now.
+	/// The battle grid (drawn only).
 	/// </summary>
 	public class GridManager
 	{
-		public bool m_bAttackTarget;
-
 		public void ActiveAttackGridCanTarget()
 		{
-			m_bAttackTarget = true;
 		}
 	}
 
@@ -87,21 +84,10 @@ public class Battle : MonoBehaviour
 	private eBATTLE_ROOM_STATE m_eRoomState;
 	private int m_nTargetBtCount;
 	private bool m_bCheckTargetBt;
-	private bool m_bBattleSkillInput;
-	private bool m_bTutorialEndBGM;
-	private GS_BATTLE_INFO_NFY m_kBattleInfo;
-	private GS_BATTLE_CLOSE_NFY m_kCloseInfo;
-	private BATTLE_SOLDIER_INFO[] m_kSoldierInfo;
 	private List<GS_BF_CHARINFO_NFY> m_kCharInfo = new List<GS_BF_CHARINFO_NFY>();
 	private List<GS_BF_NEW_CHARINFO_NFY> m_kNewCharInfo = new List<GS_BF_NEW_CHARINFO_NFY>();
-	private GS_BF_ORDER_ACK m_kLastOrder;
-	private GS_BATTLE_CHAR_POS_NFY m_kCharPos;
-	private GS_BF_MOVE_POS_LIST_NFY m_kMovePos;
-	private GS_BF_TURN_STATE_NFY m_kTurnState;
 	private int m_nSlowCount;
 	private int m_nEmoticonCount;
-	private GS_BATTLE_RECONNECT_SOLDIERINFO[] m_kReconnectSoldier;
-	private BATTLESKILL_BUF_RECONNECT[] m_kReconnectBuf;
 
 	public static Battle BATTLE
 	{
@@ -151,7 +137,6 @@ public class Battle : MonoBehaviour
 
 	private void SetBattleInfo(GS_BATTLE_INFO_NFY kPacket)
 	{
-		m_kBattleInfo = kPacket;
 		m_nTurnCount = 0;
 		ExitReservation = false;
 		m_eRoomState = eBATTLE_ROOM_STATE.BATTLE;
@@ -159,7 +144,6 @@ public class Battle : MonoBehaviour
 
 	public void GS_BATTLE_SOLDIER_LIST_NFY(BATTLE_SOLDIER_INFO[] arSoldier)
 	{
-		m_kSoldierInfo = arSoldier;
 	}
 
 	public void DoGS_BF_CHARINFO_NFY(GS_BF_CHARINFO_NFY kPacket)
@@ -192,24 +176,19 @@ public class Battle : MonoBehaviour
 
 	public void GS_BF_TURN_STATE_NFY(GS_BF_TURN_STATE_NFY kPacket)
 	{
-		m_kTurnState = kPacket;
 		m_eRoomState = eBATTLE_ROOM_STATE.BATTLE;
 	}
 
 	public void GS_BF_ORDER_ACK(GS_BF_ORDER_ACK kPacket)
 	{
-		m_kLastOrder = kPacket;
-		m_bBattleSkillInput = false;
 	}
 
 	public void GS_BATTLE_CHAR_POS_NFY(GS_BATTLE_CHAR_POS_NFY kPacket)
 	{
-		m_kCharPos = kPacket;
 	}
 
 	public void GS_BF_MOVE_POS_LIST_NFY(GS_BF_MOVE_POS_LIST_NFY kPacket)
 	{
-		m_kMovePos = kPacket;
 	}
 
 	/// <summary>
@@ -217,7 +196,6 @@ public class Battle : MonoBehaviour
 	/// </summary>
 	public void GS_BATTLE_CLOSE_NFY(GS_BATTLE_CLOSE_NFY kPacket)
 	{
-		m_kCloseInfo = kPacket;
 		m_eRoomState = eBATTLE_ROOM_STATE.BATTLE_TARGET_SELECT;
 		ExitReservation = true;
 	}
@@ -234,17 +212,14 @@ public class Battle : MonoBehaviour
 
 	public void BATTLE_RECONNECT_PROCESS(BATTLE_SOLDIER_INFO[] arSoldier)
 	{
-		m_kSoldierInfo = arSoldier;
 	}
 
 	public void BATTLE_RECONNECT_PROCESS(GS_BATTLE_RECONNECT_SOLDIERINFO[] arSoldier)
 	{
-		m_kReconnectSoldier = arSoldier;
 	}
 
 	public void BATTLE_RECONNECT_PROCESS(BATTLESKILL_BUF_RECONNECT[] arBuf)
 	{
-		m_kReconnectBuf = arBuf;
 	}
 
 	// ---- arena target buttons ----
@@ -285,14 +260,12 @@ public class Battle : MonoBehaviour
 
 	public void Init_BattleSkill_Input(bool bInit)
 	{
-		m_bBattleSkillInput = !bInit;
 		if (bInit)
 			SelectCharList.Clear();
 	}
 
 	public void PlayTutorialEndBGM()
 	{
-		m_bTutorialEndBGM = true;
 	}
 
 	// ---- requests ----

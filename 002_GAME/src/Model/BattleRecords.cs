@@ -89,13 +89,11 @@ public class NEWCOLOSSEUM_BATTLE_WAIT_SOL_DATA
 public class LEADER_BATTLESKILL_DATA : NrTableData
 {
 	public int i32SkillUniq;
-	public int i32NeedLevel;
 
 	public override void SetData(TsDataReader.Row row)
 	{
 		int i = 0;
 		row.GetColumn(i++, out i32SkillUniq);
-		row.GetColumn(i++, out i32NeedLevel);
 	}
 }
 

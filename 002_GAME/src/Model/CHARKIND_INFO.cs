@@ -24,8 +24,7 @@ public class CHARKIND_INFO : CHARKIND_PART
 	{
 		MONSTER,
 		USER,
-		NPC,
-		OBJECT
+		NPC
 	}
 
 	public const int MAX_BATTLESKILL = 6;
@@ -51,7 +50,6 @@ public class CHARKIND_INFO : CHARKIND_PART
 	public int MYTHSKILL;
 	public int[] BATTLESKILL = new int[MAX_BATTLESKILL];
 	public int[] BATTLESKILLLEVEL = new int[MAX_BATTLESKILL];
-
 
 	public override void SetData(TsDataReader.Row row)
 	{

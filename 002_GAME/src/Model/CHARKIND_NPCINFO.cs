@@ -5,14 +5,8 @@ using TsLibs;
 /// </summary>
 public class CHARKIND_NPCINFO : CHARKIND_PART
 {
-	public int NPCTYPE;
-	public string TALKTEXTKEY = string.Empty;
-
-
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.CHARCODE);
-		row.GetColumn(1, out this.NPCTYPE);
-		row.GetColumn(2, out this.TALKTEXTKEY);
 	}
 }

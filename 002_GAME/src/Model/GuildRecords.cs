@@ -6,13 +6,11 @@ using TsLibs;
 /// </summary>
 public class NEWGUILD_CONSTANT : NrTableData
 {
-	public int i32Type;
 	public long i64Value;
 
 	public override void SetData(TsDataReader.Row row)
 	{
-		int i = 0;
-		row.GetColumn(i++, out i32Type);
+		int i = 1;
 		row.GetColumn(i++, ref i64Value);
 	}
 }

@@ -117,14 +117,13 @@ public class FACEBOOK_INVITEREWARD_INFO : NrTableData
 public class GATE_INFO : NrTableData
 {
 	public int GATE_IDX;
-	public int SRC_MAP_IDX;
 	public int DST_MAP_IDX;
 
 	public override void SetData(TsDataReader.Row row)
 	{
 		int i = 0;
 		row.GetColumn(i++, out GATE_IDX);
-		row.GetColumn(i++, out SRC_MAP_IDX);
+		i++;
 		row.GetColumn(i++, out DST_MAP_IDX);
 	}
 }
@@ -167,13 +166,11 @@ public class ITEM_BREAK : NrTableData
 /// </summary>
 public class MINE_CREATE_DATA : NrTableData
 {
-	public short i16DataID;
 	public byte i8Grade;
 
 	public override void SetData(TsDataReader.Row row)
 	{
-		int i = 0;
-		row.GetColumn(i++, out i16DataID);
+		int i = 1;
 		row.GetColumn(i++, ref i8Grade);
 	}
 
@@ -210,7 +207,6 @@ public class NewLegionSolInfo
 /// </summary>
 public class QUEST_CONDITION
 {
-	public int i32ParamType;
 	public long i64ParamVal;
 }
 
@@ -225,17 +221,11 @@ public class CQuestNpcTell
 }
 
 /// <summary>
-/// The warehouse size at a character level (table HERO_WAREHOUSE).
+/// A row of table HERO_WAREHOUSE (the warehouse size at a character level); no column is read.
 /// </summary>
 public class SolWarehouseInfo : NrTableData
 {
-	public int i32Level;
-	public int i32MaxCount;
-
 	public override void SetData(TsDataReader.Row row)
 	{
-		int i = 0;
-		row.GetColumn(i++, out i32Level);
-		row.GetColumn(i++, out i32MaxCount);
 	}
 }

@@ -14,23 +14,10 @@ public class NewGuildManager
 	public const int AGIT_MAP_INDEX = 12;
 	public const int MAX_MEMBER = 30;
 	public const int NEWBIE_LIMIT_HOUR = 72;
-
-	private bool m_bJoin;
-	private string m_strGuildMessage = string.Empty;
-	private string m_strGuildNotice = string.Empty;
-	private bool m_bSetImage;
-	private long m_i64Fund;
 	private int m_i32FundDonation = 10000;
 	private int m_i32FundExchangeRate = 100;
-	private int m_i32WeeklyContributeLevel;
-	private int m_i32WeeklyContributeRewardLevel;
 	private short m_i16AgitLevel;
-	private long m_i64AgitExp;
-	private int m_i32AgitResult;
-	private bool m_bExitAgit;
-	private bool m_bCanGoldenEggReward;
 	private int m_i32GoldenEggGetCount;
-	private int m_i32AgitNPCUseResult;
 	private bool m_bAutoJoin;
 	private long m_i64PowerJoinLimit;
 	private MEMBER_DAILYRESET_INFO m_kDailyResetInfo = new MEMBER_DAILYRESET_INFO();
@@ -81,13 +68,12 @@ public class NewGuildManager
 			kInfo.m_strGuildName = strGuildName;
 	}
 
-	public void ChangeGuildMessage(string strMessage)		{ m_strGuildMessage = strMessage; }
-	public void ChangeGuildNotice(string strNotice)			{ m_strGuildNotice = strNotice; }
-	public void SetImage(bool bSetImage)					{ m_bSetImage = bSetImage; }
+	public void ChangeGuildMessage(string strMessage)		{ }
+	public void ChangeGuildNotice(string strNotice)			{ }
+	public void SetImage(bool bSetImage)					{ }
 
 	public void AddJoin()
 	{
-		m_bJoin = true;
 	}
 
 	/// <summary>
@@ -95,7 +81,6 @@ public class NewGuildManager
 	/// </summary>
 	public void Leave()
 	{
-		m_bJoin = false;
 		NrCharUser kUser = NrTSingleton<NkCharManager>.Instance.GetChar(1) as NrCharUser;
 		if (kUser != null)
 			kUser.SetUserGuildName(new GUILD_NAME_INFO_CLIENT());
@@ -103,9 +88,6 @@ public class NewGuildManager
 
 	public void Clear()
 	{
-		m_strGuildMessage = string.Empty;
-		m_strGuildNotice = string.Empty;
-		m_i64Fund = 0L;
 		m_kMember.Clear();
 		m_kApplicant.Clear();
 	}
@@ -172,11 +154,11 @@ public class NewGuildManager
 
 	// ---- fund and contribution ----
 
-	public void SetFund(long i64Fund)						{ m_i64Fund = i64Fund; }
+	public void SetFund(long i64Fund)						{ }
 	public int GetFundDonation()							{ return m_i32FundDonation; }
 	public int GetFundExchangeRate()						{ return m_i32FundExchangeRate; }
-	public void SetWeeklyContributeLevel(int nLevel)		{ m_i32WeeklyContributeLevel = nLevel; }
-	public void SetWeeklyContributeRewardLevel(int nLevel)	{ m_i32WeeklyContributeRewardLevel = nLevel; }
+	public void SetWeeklyContributeLevel(int nLevel)		{ }
+	public void SetWeeklyContributeRewardLevel(int nLevel)	{ }
 
 	public void AddContirubuteData(NEWGUILD_CONTRIBUTE_DATA kData)
 	{
@@ -190,14 +172,13 @@ public class NewGuildManager
 
 	public short GetAgitLevel()								{ return m_i16AgitLevel; }
 	public void SetAgitLevel(short i16Level)				{ m_i16AgitLevel = i16Level; }
-	public void SetAgitExp(long i64Exp)						{ m_i64AgitExp = i64Exp; }
-	public void Set_Agit_Resut(int i32Result)				{ m_i32AgitResult = i32Result; }
-	public void SetExitAgit(bool bExit)						{ m_bExitAgit = bExit; }
+	public void SetAgitExp(long i64Exp)						{ }
+	public void Set_Agit_Resut(int i32Result)				{ }
+	public void SetExitAgit(bool bExit)						{ }
 
 	public void ClearAgit()
 	{
 		m_i16AgitLevel = 0;
-		m_i64AgitExp = 0L;
 		m_kAgitNPC.Clear();
 	}
 
@@ -245,12 +226,11 @@ public class NewGuildManager
 
 	public void Set_GS_NEWGUILD_AGIT_NPC_USE_ACK(int i32Result)
 	{
-		m_i32AgitNPCUseResult = i32Result;
 	}
 
 	public int GetGoldenEggGetCount()						{ return m_i32GoldenEggGetCount; }
 	public void SetGoldenEggGetCount(int nCount)			{ m_i32GoldenEggGetCount = nCount; }
-	public void SetCanGoldenEggReward(bool bCan)			{ m_bCanGoldenEggReward = bCan; }
+	public void SetCanGoldenEggReward(bool bCan)			{ }
 	public List<AGIT_GOLDENEGG_INFO_SUB_DATA> GetRewardPersonInfoList()	{ return m_kRewardPersonInfo; }
 
 	/// <summary>
@@ -258,7 +238,6 @@ public class NewGuildManager
 	/// </summary>
 	public void GS_NEWGUILD_AGIT_GOLDENEGG_REWARD_NFY()
 	{
-		m_bCanGoldenEggReward = false;
 		m_kRewardPersonInfo.Clear();
 	}
 

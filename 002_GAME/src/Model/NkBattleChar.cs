@@ -31,18 +31,12 @@ public class NkBattleChar
 	private NrPersonInfoBase m_kPersonInfo = new NrPersonInfoBase();
 	private int m_i32BattleCharATB;
 	private int m_i32BattleSkillCharATB;
-	private int m_i32DeleteChar;
 	private Nr3DCharBase m_k3DChar;
 
 	public NkBattleChar()
 	{
 		for (int i = 0; i < MAX_BATTLESKILL_BUF; i++)
 			m_BattleSkillBufData[i] = new BattleSkillBufData();
-	}
-
-	public void SetBUID(short i16BUID)
-	{
-		m_i16BUID = i16BUID;
 	}
 
 	public short GetBUID()
@@ -146,7 +140,6 @@ public class NkBattleChar
 	/// </summary>
 	public void SetDeleteChar(int i32DeleteType)
 	{
-		m_i32DeleteChar = i32DeleteType;
 		m_bDeadReaservation = true;
 		if (m_k3DChar != null)
 		{

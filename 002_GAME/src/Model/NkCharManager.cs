@@ -365,7 +365,6 @@ public class NkCharManager
 
 	public void ResetInjuryCureSolID()
 	{
-		m_kMyCharInfo.InjuryCureSolID = 0L;
 	}
 
 	/// <summary>

@@ -8,8 +8,6 @@ public abstract class NkMilitaryInfo
 {
 	protected byte m_ui8MilitaryUnique;
 	protected long m_i64LegionID;
-	protected long m_i64LegionActionID;
-	protected int m_i32Status;
 	protected int m_i32SolCount;
 	protected List<NkSoldierInfo> m_kSolList = new List<NkSoldierInfo>();
 
@@ -23,8 +21,6 @@ public abstract class NkMilitaryInfo
 	public void Init()
 	{
 		m_i64LegionID = 0L;
-		m_i64LegionActionID = 0L;
-		m_i32Status = 0;
 		m_i32SolCount = 0;
 		m_kSolList.Clear();
 	}
@@ -56,11 +52,6 @@ public abstract class NkMilitaryInfo
 		m_i32SolCount = m_kSolList.Count;
 	}
 
-	public int GetSolCount()
-	{
-		return m_i32SolCount;
-	}
-
 	public void SetMilitaryLegionID(long i64LegionID)
 	{
 		m_i64LegionID = i64LegionID;
@@ -68,12 +59,10 @@ public abstract class NkMilitaryInfo
 
 	public void SetMilitaryLegionActionID(long i64LegionActionID)
 	{
-		m_i64LegionActionID = i64LegionActionID;
 	}
 
 	public void SetMilitaryStatus(int i32Status)
 	{
-		m_i32Status = i32Status;
 	}
 }
 

@@ -39,7 +39,6 @@ public class CQuestGroup
 	private QUEST_GROUP_INFO m_kInfo;
 	public List<CQuest> m_kQuestList = new List<CQuest>();
 	public byte m_byCompleteQuest;
-	public int m_i32CurGrade;
 	public bool m_bCleared;
 
 	public CQuestGroup(QUEST_GROUP_INFO kInfo)
@@ -82,13 +81,7 @@ public class NkQuestManager
 	private Dictionary<string, QUEST_CONDITION[]> m_kQuestCondition = new Dictionary<string, QUEST_CONDITION[]>();
 	private Queue<CQuestNpcTell> m_kNpcTell = new Queue<CQuestNpcTell>();
 	private Dictionary<int, QUEST_CONST.eQUESTSTATE> m_kNpcQuestState = new Dictionary<int, QUEST_CONST.eQUESTSTATE>();
-	private bool m_bLoadCompletedQuest;
 	private string m_strRewardQuestUnique = string.Empty;
-	private CQuest m_kRewardQuest;
-	private int m_i32RewardGrade;
-	private int m_i32RewardType;
-	private string m_strPlayMovie = string.Empty;
-	private NPC_QUEST_MATCH m_kAutoPathInfo;
 
 	public bool Request;
 	public bool RewardShow;
@@ -268,7 +261,6 @@ public class NkQuestManager
 
 	public void SetLoadCompletedQuest(bool bLoad)
 	{
-		m_bLoadCompletedQuest = bLoad;
 	}
 
 	/// <summary>
@@ -279,14 +271,7 @@ public class NkQuestManager
 		if (kGroup == null)
 			return;
 		kGroup.m_byCompleteQuest = byCompleteQuest;
-		kGroup.m_i32CurGrade = i32CurGrade;
 		kGroup.m_bCleared = bCleared;
-	}
-
-	/// <summary>The load's form: bCurrentGrade tells whether the group is at its first grade (1) or not (0).</summary>
-	public void SetResetQuestGroup(CQuestGroup kGroup, int i32GroupUnique, byte byCompleteQuest, bool bCurrentGrade, bool bCleared)
-	{
-		SetResetQuestGroup(kGroup, i32GroupUnique, byCompleteQuest, bCurrentGrade ? 1 : 0, bCleared);
 	}
 
 	public void SetQuestCompleteInfo(int i32GroupUnique, byte byCompleteQuest)
@@ -418,9 +403,6 @@ public class NkQuestManager
 
 	public void SetQuestReward(CQuest kQuest, int i32CurGrade, int i32RewardType)
 	{
-		m_kRewardQuest = kQuest;
-		m_i32RewardGrade = i32CurGrade;
-		m_i32RewardType = i32RewardType;
 	}
 
 	/// <summary>
@@ -485,7 +467,6 @@ public class NkQuestManager
 
 	public void SetAutoPathInfo(NPC_QUEST_MATCH kInfo)
 	{
-		m_kAutoPathInfo = kInfo;
 		if (kInfo == null)
 			AutoMove = false;
 	}
@@ -546,6 +527,5 @@ public class NkQuestManager
 
 	public void PlayMovie(string strMovie)
 	{
-		m_strPlayMovie = strMovie;
 	}
 }

@@ -73,11 +73,6 @@ public class NkUserInventory
 		m_nUpdateCount++;
 	}
 
-	public int GetUpdateCount()
-	{
-		return m_nUpdateCount;
-	}
-
 	public ITEM GetItem(int nPosType, int nItemPos)
 	{
 		if (!IsValidPos(nPosType, nItemPos))

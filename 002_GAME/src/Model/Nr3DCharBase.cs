@@ -1,20 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// The drawn side of a character: a root GameObject of the engine stand-in with its position, shown
-/// name, chat text and animation name. Nothing here feeds back into the game state.
+/// The drawn side of a character: a root GameObject of the engine stand-in with its position. Its shown
+/// name, chat text and animation are drawn only, so nothing of them is kept.
 /// </summary>
 public class Nr3DCharBase
 {
 	private GameObject m_goRoot;
-	private string m_strName = string.Empty;
-	private string m_strChatText = string.Empty;
-	private string m_strAnimation = string.Empty;
 
 	public Nr3DCharBase(string strName)
 	{
 		m_goRoot = new GameObject(strName);
-		m_strName = strName;
 	}
 
 	public GameObject GetRootGameObject()
@@ -30,17 +26,14 @@ public class Nr3DCharBase
 
 	public void SetName(string strName)
 	{
-		m_strName = strName;
 	}
 
 	public void SetChatText(string strText)
 	{
-		m_strChatText = strText;
 	}
 
 	public void SetAnimation(string strAnimation)
 	{
-		m_strAnimation = strAnimation;
 	}
 
 	public void Release()

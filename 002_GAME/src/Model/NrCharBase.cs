@@ -24,17 +24,6 @@ public class NrCharBase
 	public e3DCharStep m_e3DCharStep = e3DCharStep.NONE;
 
 	protected long m_nCharState;
-	protected long m_nIndunCharATB;
-	protected float m_fSpeed;
-	protected bool m_bSitDown;
-	protected Vector3 m_vLookAt = Vector3.zero;
-	protected string m_strChatText = string.Empty;
-	protected bool m_bShowName = true;
-	protected bool m_bQuestMonsterEffect;
-	protected eCharAnimationType m_eTriggerAnimation;
-	protected eCharAnimationType m_eOrgAnimation;
-	protected int m_nTriggerAnimationLoop;
-	protected bool m_bTriggerAnimation;
 
 	public NrCharBase()
 	{
@@ -60,7 +49,6 @@ public class NrCharBase
 		m_kPersonInfo.SetCharName(TKString.NEWString(kInfo.CharName));
 		m_kPersonInfo.SetCharPos(kInfo.CharPos.x, kInfo.CharPos.y, kInfo.CharPos.z);
 		m_kPersonInfo.SetDirection(kInfo.Direction.x, kInfo.Direction.y, kInfo.Direction.z);
-		m_fSpeed = kInfo.Speed;
 		Init3DModel();
 	}
 
@@ -181,13 +169,10 @@ public class NrCharBase
 
 	public void SetSpeed(float fSpeed)
 	{
-		m_fSpeed = fSpeed;
 	}
-
 
 	public void SetLookAt(float x, float y, float z)
 	{
-		m_vLookAt = new Vector3(x, y, z);
 		Vector3 vPos = m_kPersonInfo.GetCharPos();
 		m_kPersonInfo.SetDirection(x - vPos.x, 0f, z - vPos.z);
 	}
@@ -204,7 +189,6 @@ public class NrCharBase
 
 	public void MoveTo(Vector3 vPos)
 	{
-		m_bSitDown = false;
 		m_kCharMove.MoveTo(vPos);
 	}
 
@@ -223,15 +207,12 @@ public class NrCharBase
 	/// </summary>
 	public void SitDown(bool bNow, POS3D kLookAt)
 	{
-		m_vLookAt = new Vector3(kLookAt.x, kLookAt.y, kLookAt.z);
 		m_kCharMove.SetSitDownReserved(!bNow);
 		if (bNow)
 		{
-			m_bSitDown = true;
 			SetLookAt(kLookAt.x, kLookAt.y, kLookAt.z);
 		}
 	}
-
 
 	public void ClearReservedMoveTarget()
 	{
@@ -253,7 +234,6 @@ public class NrCharBase
 		m_nCharState &= ~nState;
 	}
 
-
 	public void SetAnimationFromState()
 	{
 		if (m_k3DChar != null)
@@ -262,16 +242,10 @@ public class NrCharBase
 
 	public void SetIndunCharATB(long nATB)
 	{
-		m_nIndunCharATB = nATB;
 	}
-
 
 	public void SetIndunTriggerAnimation(bool bSet, eCharAnimationType eAniType, int nLoopCount, eCharAnimationType eOrgAniType)
 	{
-		m_bTriggerAnimation = bSet;
-		m_eTriggerAnimation = eAniType;
-		m_nTriggerAnimationLoop = nLoopCount;
-		m_eOrgAnimation = eOrgAniType;
 		if (m_k3DChar != null)
 			m_k3DChar.SetAnimation(eAniType.ToString());
 	}
@@ -283,22 +257,17 @@ public class NrCharBase
 
 	public void MakeChatText(string strText, bool bNotify)
 	{
-		m_strChatText = strText;
 		if (m_k3DChar != null)
 			m_k3DChar.SetChatText(strText);
 	}
 
-
 	public void RefreshCharName(bool bShow)
 	{
-		m_bShowName = bShow;
 		if (m_k3DChar != null)
 			m_k3DChar.SetName(bShow ? GetCharName() : string.Empty);
 	}
 
-
 	public void DeleteQuestMonsterEffect()
 	{
-		m_bQuestMonsterEffect = false;
 	}
 }

@@ -11,9 +11,7 @@ public class NrCharMove
 	private NrCharBase m_kOwner;
 	public List<Vector3> m_NavPath = new List<Vector3>();
 	private Vector3 m_vTargetPos = Vector3.zero;
-	private bool m_bShowPath;
 	private bool m_bSitDownReserved;
-	private int m_nAutoMoveMapIndex;
 
 	public NrCharMove(NrCharBase kOwner)
 	{
@@ -32,7 +30,6 @@ public class NrCharMove
 
 	public void ShowPath(bool bShow)
 	{
-		m_bShowPath = bShow;
 	}
 
 	/// <summary>
@@ -112,8 +109,6 @@ public class NrCharMove
 
 	public void AutoMoveTo(int nMapIndex, short x, short y, bool bShowPath)
 	{
-		m_nAutoMoveMapIndex = nMapIndex;
-		m_bShowPath = bShowPath;
 		MoveTo(FindFirstPath(nMapIndex, x, y, false));
 	}
 }

@@ -3,16 +3,13 @@ using GAME;
 
 /// <summary>
 /// A user's character: a person with soldiers, a face (shape) taken from one soldier, its guild
-/// name, its grade mark and the sub characters that follow it.
+/// name and the sub characters that follow it.
 /// </summary>
 public class NrCharUser : NrCharBase
 {
 	private CHAR_SHAPE_INFO m_kShapeInfo = new CHAR_SHAPE_INFO();
 	private GUILD_NAME_INFO_CLIENT m_kGuildName = new GUILD_NAME_INFO_CLIENT();
-	private short m_i16Grade;
 	private List<int> m_kSubCharKind = new List<int>();
-	private long m_i64FollowCharPersonID;
-	private string m_strFollowCharName = string.Empty;
 
 	protected override NrPersonInfoBase CreatePersonInfo()
 	{
@@ -131,7 +128,6 @@ public class NrCharUser : NrCharBase
 
 	public void SetGrade(short i16Grade)
 	{
-		m_i16Grade = i16Grade;
 	}
 
 	public GUILD_NAME_INFO_CLIENT GetUserGuildName()
@@ -168,7 +164,5 @@ public class NrCharUser : NrCharBase
 
 	public void SetFollowCharPersonID(long i64PersonID, string strName)
 	{
-		m_i64FollowCharPersonID = i64PersonID;
-		m_strFollowCharName = strName;
 	}
 }

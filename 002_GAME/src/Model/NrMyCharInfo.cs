@@ -32,8 +32,6 @@ public class NrMyCharInfo
 	// ---- activity points ----
 	public int m_nActivityPoint;
 	public int m_nMaxActivityPoint;
-	private long m_i64ActivityTime;
-	private long m_i64VipActivityAddTime;
 
 	// ---- plain values the screens and handlers set and read ----
 	public string IntroMsg { get; set; } = string.Empty;
@@ -41,7 +39,6 @@ public class NrMyCharInfo
 	public int HP_Auth { get; set; }
 	public eDEBT_STATE DebtState { get; set; }
 	public int CustomerAnswerCount { get; set; }
-	public long InjuryCureSolID { get; set; }
 	public byte ChatChannel { get; set; }
 	public int BountyHuntUnique { get; set; }
 	public long NextRefreshTime { get; set; }
@@ -137,7 +134,6 @@ public class NrMyCharInfo
 	private Dictionary<short, PROTOCOL.NEWBOUNTYHUNT_CLEARINFO> m_kNewBountyHuntClearInfo = new Dictionary<short, PROTOCOL.NEWBOUNTYHUNT_CLEARINFO>();
 	private Dictionary<int, PROTOCOL.NEWBOUNTY_KIND> m_kNewBountyHuntKind = new Dictionary<int, PROTOCOL.NEWBOUNTY_KIND>();
 	private PROTOCOL.NEWBOUNTYHUNT_CURRENT m_kNewBountyHuntCur;
-	private GS_NEWBOUNTYHUNT_INFO_GET_ACK m_kNewBountyHuntInfo;
 	private List<VOUCHER_DATA> m_kVoucherData = new List<VOUCHER_DATA>();
 	private List<USER_ADVENTURE_PLAY_INFO> m_kAdventurePlayInfo = new List<USER_ADVENTURE_PLAY_INFO>();
 	private CHAR_FLY_INFO m_kFlyInfo;
@@ -145,11 +141,6 @@ public class NrMyCharInfo
 	private Dictionary<int, int> m_kBattleFriendAutoPref = new Dictionary<int, int>();
 	private E_BATTLE_CONTINUE_TYPE m_eBattleContinueType;
 	private E_BF_AUTO_TYPE m_eAutoBattle;
-	private long m_i64FightRefusePersonID;
-	private long m_i64EquipSellMoney;
-	private bool m_bEquipSellAttackPlunder;
-	private short m_i16TimeShopRefreshCount;
-	private long m_i64TimeShopRefreshEndTime;
 
 	// ================================================================ soldiers
 
@@ -535,12 +526,10 @@ public class NrMyCharInfo
 
 	public void SetActivityTime(long i64Time)
 	{
-		m_i64ActivityTime = i64Time;
 	}
 
 	public void SetVipActivityAddTime(long i64AddTime)
 	{
-		m_i64VipActivityAddTime = i64AddTime;
 	}
 
 	/// <summary>
@@ -548,7 +537,6 @@ public class NrMyCharInfo
 	/// </summary>
 	public void RefreshVipActivityAddTime()
 	{
-		m_i64VipActivityAddTime = 60L * VipLevel;
 	}
 
 	public bool IsEnableBattleUseActivityPoint(int nWillSpend)
@@ -687,8 +675,6 @@ public class NrMyCharInfo
 
 	public void Set_UserTimeShopInfo(short i16RefreshCount, long i64RefreshEndTime)
 	{
-		m_i16TimeShopRefreshCount = i16RefreshCount;
-		m_i64TimeShopRefreshEndTime = i64RefreshEndTime;
 	}
 
 	public bool Can_GetReward(eUI_COLLECT eCollect)
@@ -978,7 +964,7 @@ public class NrMyCharInfo
 	public void AddNewBountyHuntKindInfo(int nIndex, PROTOCOL.NEWBOUNTY_KIND kKind)	{ m_kNewBountyHuntKind[nIndex] = kKind; }
 	public void AddNewBountyHuntCurInfo(PROTOCOL.NEWBOUNTYHUNT_CURRENT kCur)		{ m_kNewBountyHuntCur = kCur; }
 	public PROTOCOL.NEWBOUNTYHUNT_CURRENT GetNewBountyHuntCur()					{ return m_kNewBountyHuntCur; }
-	public void NEWBOUNTYHUNT_INFO_SET(GS_NEWBOUNTYHUNT_INFO_GET_ACK kInfo)	{ m_kNewBountyHuntInfo = kInfo; }
+	public void NEWBOUNTYHUNT_INFO_SET(GS_NEWBOUNTYHUNT_INFO_GET_ACK kInfo)	{ }
 
 	public PROTOCOL.NEWBOUNTY_KIND GetNewBountyHuntKindInfoFromIndex(int nIndex)
 	{
@@ -1115,8 +1101,6 @@ public class NrMyCharInfo
 
 	public void SetEquipSellMoney(long i64SellMoney, bool bAttackPlunder = false)
 	{
-		m_i64EquipSellMoney = i64SellMoney;
-		m_bEquipSellAttackPlunder = bAttackPlunder;
 	}
 
 	// ================================================================ fight requests
@@ -1131,22 +1115,16 @@ public class NrMyCharInfo
 	}
 
 	/// <summary>
-	/// The fight asked for is refused; the asker is remembered.
+	/// The fight asked for is refused: nothing is sent.
 	/// </summary>
 	public void OnFightCancle(object a)
 	{
-		if (a is GS_BATTLE_OPEN_FIGHT_REQ)
-			m_i64FightRefusePersonID = ((GS_BATTLE_OPEN_FIGHT_REQ)a).nPersonID;
 	}
 
 	/// <summary>
-	/// An outdated client refuses the fight at once.
+	/// An outdated client refuses the fight at once: nothing is sent.
 	/// </summary>
 	public void OnFightPatchCancle(GS_BATTLE_FIGHT_ALLOW_ACK kPacket)
 	{
-		GS_BATTLE_OPEN_FIGHT_REQ kReq = new GS_BATTLE_OPEN_FIGHT_REQ();
-		kReq.nCharUnique = kPacket.nCharUnique;
-		kReq.nPersonID = kPacket.nPersonID;
-		OnFightCancle(kReq);
 	}
 }

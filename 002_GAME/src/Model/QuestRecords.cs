@@ -4,13 +4,11 @@
 public class CAutoQuest
 {
 	public string strQuestUnique = string.Empty;
-	public int i32Level;
 	public string strCharCode = string.Empty;
 
 	public void SetData(TsLibs.TsDataReader.Row row)
 	{
 		row.GetColumn(0, out strQuestUnique);
-		row.GetColumn(1, out i32Level);
 		row.GetColumn(2, out strCharCode);
 	}
 }

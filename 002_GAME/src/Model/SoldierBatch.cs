@@ -26,8 +26,6 @@ public class SoldierBatch : MonoBehaviour
 		public string strCharName = string.Empty;
 		public short nLevel;
 		public bool bReady;
-		public byte nSlotType;
-		public int nCharKind;
 		public short i16GuardianAngel;
 
 		public void SetInfo(long i64PersonID, string strName, short i16Level, bool bReadyState, byte ui8SlotType, int i32CharKind, short i16Angel = 0)
@@ -37,8 +35,6 @@ public class SoldierBatch : MonoBehaviour
 			strCharName = strName;
 			nLevel = i16Level;
 			bReady = bReadyState;
-			nSlotType = ui8SlotType;
-			nCharKind = i32CharKind;
 		}
 
 		public void Init()
@@ -53,16 +49,9 @@ public class SoldierBatch : MonoBehaviour
 	public class PartyBatchInfo
 	{
 		public int m_nRoomIndex;
-		public short m_i16Floor;
-		public short m_i16SubFloor;
-		public short m_i16FloorType;
-		public int m_nDifficulty;
 		public long m_i64LeaderPersonID;
 		public short m_i16MinLevel;
 		public short m_i16MaxLevel;
-		public short m_i16BountyHuntUnique;
-		public int m_i32BountyHuntKind;
-		public short m_i16BountyHuntPage;
 		private int m_nPartyCount;
 		public PartyPersonInfo[] stBabelPersonInfo = new PartyPersonInfo[MAX_PARTY];
 		public List<BABEL_RNDINVITE_PERSON> m_kRndInvitePerson = new List<BABEL_RNDINVITE_PERSON>();
@@ -91,21 +80,14 @@ public class SoldierBatch : MonoBehaviour
 		public void SetBabelTowerInfo(int nRoomIndex, short i16Floor, short i16SubFloor, long i64LeaderPersonID, short i16MinLevel, short i16MaxLevel, short i16BountyHuntUnique, short i16FloorType, int i32BountyHuntKind, short i16BountyHuntPage)
 		{
 			m_nRoomIndex = nRoomIndex;
-			m_i16Floor = i16Floor;
-			m_i16SubFloor = i16SubFloor;
 			m_i64LeaderPersonID = i64LeaderPersonID;
 			m_i16MinLevel = i16MinLevel;
 			m_i16MaxLevel = i16MaxLevel;
-			m_i16BountyHuntUnique = i16BountyHuntUnique;
-			m_i16FloorType = i16FloorType;
-			m_i32BountyHuntKind = i32BountyHuntKind;
-			m_i16BountyHuntPage = i16BountyHuntPage;
 		}
 
 		public void SetMythRaidInfo(int nRoomIndex, eMYTHRAID_DIFFICULTY eDifficulty, long i64LeaderPersonID, short i16MinLevel, short i16MaxLevel)
 		{
 			m_nRoomIndex = nRoomIndex;
-			m_nDifficulty = (int)eDifficulty;
 			m_i64LeaderPersonID = i64LeaderPersonID;
 			m_i16MinLevel = i16MinLevel;
 			m_i16MaxLevel = i16MaxLevel;
@@ -177,8 +159,6 @@ public class SoldierBatch : MonoBehaviour
 
 		public void SetSlotType(int nPos, byte ui8SlotType)
 		{
-			if (nPos >= 0 && nPos < MAX_PARTY)
-				stBabelPersonInfo[nPos].nSlotType = ui8SlotType;
 		}
 
 		public void AddRndInvitePerson(BABEL_RNDINVITE_PERSON kPerson)
@@ -196,28 +176,19 @@ public class SoldierBatch : MonoBehaviour
 		public byte m_nMineGrade;
 		public long m_lastSearchGuildID;
 		public byte m_eLastSearchMode;
-		public MINE_MILITARY_USER_SOLINFO[] m_kMilitarySolInfo;
 
 		public void SetMineMilitarySolList(MINE_MILITARY_USER_SOLINFO[] kSolInfo)
 		{
-			m_kMilitarySolInfo = kSolInfo;
 		}
 	}
 
 	/// <summary>
-	/// Who is fought: the opposing leader's name, level and money.
+	/// Who is fought: the opposing leader (drawn only, nothing is kept).
 	/// </summary>
 	public class TargetInfo
 	{
-		public string m_strName = string.Empty;
-		public int m_nLevel;
-		public long m_lMoney;
-
 		public void SetTargetCharInfo(string strName, int nLevel, long lMoney)
 		{
-			m_strName = strName;
-			m_nLevel = nLevel;
-			m_lMoney = lMoney;
 		}
 	}
 
@@ -242,7 +213,6 @@ public class SoldierBatch : MonoBehaviour
 	private clTempBattlePos[] m_kTempBattlePos = new clTempBattlePos[MAX_GRID];
 	private List<PLUNDER_TARGETSOL_INFO> m_kEnemyCharInfo = new List<PLUNDER_TARGETSOL_INFO>();
 	private Dictionary<long, long> m_kPartyBatch = new Dictionary<long, long>();
-	private int m_nSelectStartPosGrid;
 
 	public static SoldierBatch SOLDIERBATCH
 	{
@@ -407,7 +377,6 @@ public class SoldierBatch : MonoBehaviour
 
 	public void ResetSelectStartPosGrid(int nGrid)
 	{
-		m_nSelectStartPosGrid = nGrid;
 	}
 
 	public int GetSolBatchNum()

@@ -18,11 +18,9 @@ public class UserChallengeInfo
 {
 	private Dictionary<byte, Dictionary<short, Challenge_Data>> m_kChallenge = new Dictionary<byte, Dictionary<short, Challenge_Data>>();
 	private Dictionary<byte, RewardData> m_kReward = new Dictionary<byte, RewardData>();
-	private bool m_bLoadData;
 
 	public void SetLoadData(bool bLoad)
 	{
-		m_bLoadData = bLoad;
 	}
 
 	public Dictionary<short, Challenge_Data> GetUserChallengeInfoType(int nType)

@@ -7,16 +7,9 @@ using System.Collections.Generic;
 public class WhisperRoom
 {
 	public const int MAX_MSG = 50;
-
-	private int m_iRoomUnique;
 	private List<WhisperUser> m_lstUser = new List<WhisperUser>();
 	private Queue<ChatMsg> m_MsgQueue = new Queue<ChatMsg>();
 	private DateTime m_LastMessageTime = DateTime.MinValue;
-
-	public WhisperRoom(int iRoomUnique)
-	{
-		m_iRoomUnique = iRoomUnique;
-	}
 
 	public List<WhisperUser> GetUsers()
 	{

@@ -28,7 +28,7 @@ namespace PROTOCOL
 		public int bAwardType;
 	}
 
-	public class KINGSWAR_REWARD_RESPECT_INFO
+	public struct KINGSWAR_REWARD_RESPECT_INFO
 	{
 		public long i64StartTime;
 		public byte i8Type;

@@ -80,12 +80,9 @@ public class ADVENTURE_MORALE : NrTableData
 {
 	public int i32AchivementLv;
 
-	public int i32Moreale;
-
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.i32AchivementLv);
-		row.GetColumn(1, out this.i32Moreale);
 	}
 }
 
@@ -144,13 +141,7 @@ public class ADVENTURE_STAR_REWARD : NrTableData
 /// <summary>A quest group of an adventure (episode), by the adventure's index; kept in NrBaseTableManager.</summary>
 public class TableData_AdventureInfo : NrTableData
 {
-	public int i32Index;
-
-	public int i32QuestUnique;
-
 	public override void SetData(TsDataReader.Row row)
 	{
-		row.GetColumn(0, out this.i32Index);
-		row.GetColumn(1, out this.i32QuestUnique);
 	}
 }

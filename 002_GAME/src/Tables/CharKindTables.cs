@@ -8,7 +8,6 @@ public abstract class CHARKIND_PART : NrTableData
 {
 	public string CHARCODE = string.Empty;
 
-
 	public override string GetKeyValue()
 	{
 		return this.CHARCODE;
@@ -18,13 +17,9 @@ public abstract class CHARKIND_PART : NrTableData
 /// <summary>Animation set of a char kind.</summary>
 public class CHARKIND_ANIINFO : CHARKIND_PART
 {
-	public string BUNDLEPATH = string.Empty;
-
-
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.CHARCODE);
-		row.GetColumn(1, out this.BUNDLEPATH);
 	}
 }
 
@@ -35,7 +30,6 @@ public class CHARKIND_ATTACKINFO : CHARKIND_PART
 	public byte nJobType;
 
 	public int nWeaponType;
-
 
 	public override void SetData(TsDataReader.Row row)
 	{
@@ -51,7 +45,6 @@ public class CHARKIND_CLASSINFO : CHARKIND_PART
 {
 	public long CLASSTYPE;
 
-
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.CHARCODE);
@@ -62,48 +55,27 @@ public class CHARKIND_CLASSINFO : CHARKIND_PART
 
 public class CHARKIND_STATINFO : CHARKIND_PART
 {
-	public int STR;
-
-	public int DEX;
-
-	public int INT;
-
-	public int VIT;
-
-
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.CHARCODE);
-		row.GetColumn(1, out this.STR);
-		row.GetColumn(2, out this.DEX);
-		row.GetColumn(3, out this.INT);
-		row.GetColumn(4, out this.VIT);
 	}
 }
 
 public class CHARKIND_MONSTERINFO : CHARKIND_PART
 {
-	public int LEVEL;
-
-
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.CHARCODE);
-		row.GetColumn(1, out this.LEVEL);
 	}
 }
 
 public class CHARKIND_MONSTATINFO : CHARKIND_PART
 {
-	public int LEVEL;
-
 	public long HP;
-
 
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.CHARCODE);
-		row.GetColumn(1, out this.LEVEL);
 		row.GetColumn(2, ref this.HP);
 	}
 }
@@ -114,7 +86,6 @@ public class BASE_SOLGRADEINFO : CHARKIND_PART
 	public byte GRADE;
 
 	public short MAXLEVEL;
-
 
 	public override string GetKeyValue()
 	{

@@ -5,12 +5,6 @@ public class CHARKIND_LEGENDINFO : NrTableData
 {
 	public string CHARCODE = string.Empty;
 
-	public int LEGENDTYPE;
-
-	public string LEGENDNAME = string.Empty;
-
-	public string LEGENDFRAME = string.Empty;
-
 	public override string GetKeyValue()
 	{
 		return this.CHARCODE;
@@ -20,9 +14,6 @@ public class CHARKIND_LEGENDINFO : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.CHARCODE);
-		row.GetColumn(i++, out this.LEGENDTYPE);
-		row.GetColumn(i++, out this.LEGENDNAME);
-		row.GetColumn(i++, out this.LEGENDFRAME);
 	}
 }
 
@@ -43,8 +34,6 @@ public class BATTLESKILL_HERO : NrTableData
 {
 	public string CHARCODE = string.Empty;
 
-	public int SKILLUNIQUE;
-
 	public override string GetKeyValue()
 	{
 		return this.CHARCODE;
@@ -54,7 +43,6 @@ public class BATTLESKILL_HERO : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.CHARCODE);
-		row.GetColumn(i++, out this.SKILLUNIQUE);
 	}
 }
 
@@ -73,17 +61,11 @@ public class NrTableData_BattleSkill_Hero : NrTableBase
 /// <summary>Per-level increase of a battle skill's parameters, from a level on.</summary>
 public class BATTLESKILL_DETAILINCLUDE : NrTableData
 {
-	public int m_nSkillUnique;
-
-	public int m_nSkillMinSkillLevel;
-
 	public int[] m_nSkillDetalParamAdd = new int[3];
 
 	public override void SetData(TsDataReader.Row row)
 	{
-		int i = 0;
-		row.GetColumn(i++, out this.m_nSkillUnique);
-		row.GetColumn(i++, out this.m_nSkillMinSkillLevel);
+		int i = 2;
 		for (int j = 0; j < 3; j++)
 		{
 			row.GetColumn(i++, out this.m_nSkillDetalParamAdd[j]);
@@ -103,66 +85,19 @@ public class NrTable_BattleSkill_DetailInclude : NrTableBase
 	}
 }
 
-/// <summary>Per-level increase of a battle skill's training cost, from a level on.</summary>
-public class BATTLESKILL_TRAININGINCLUDE : NrTableData
-{
-	public int m_nSkillUnique;
-
-	public int m_nSkillMinSkillLevel;
-
-	public int m_nNeedGoldAdd;
-
-	public override void SetData(TsDataReader.Row row)
-	{
-		int i = 0;
-		row.GetColumn(i++, out this.m_nSkillUnique);
-		row.GetColumn(i++, out this.m_nSkillMinSkillLevel);
-		row.GetColumn(i++, out this.m_nNeedGoldAdd);
-	}
-}
-
+/// <summary>Per-level increase of a battle skill's training cost; no row of it is kept.</summary>
 public class NrTable_BattleSkill_TrainingInclude : NrTableBase
 {
 	public NrTable_BattleSkill_TrainingInclude() : base(CDefinePath.BATTLESKILL_TRAININGINCLUDE_URL)
 	{
 	}
-
-	public override bool ParseDataFromNDT(TsDataReader dr)
-	{
-		return ParseDataFromNDT_ForHelper<BATTLESKILL_TRAININGINCLUDE>(dr);
-	}
 }
 
-/// <summary>Cost of a myth skill level.</summary>
-public class MYTHSKILL_TRAINING : NrTableData
-{
-	public int m_nSkillUnique;
-
-	public int m_nSkillLevel;
-
-	public int m_nNeedItemUnique;
-
-	public int m_nNeedItemNum;
-
-	public override void SetData(TsDataReader.Row row)
-	{
-		int i = 0;
-		row.GetColumn(i++, out this.m_nSkillUnique);
-		row.GetColumn(i++, out this.m_nSkillLevel);
-		row.GetColumn(i++, out this.m_nNeedItemUnique);
-		row.GetColumn(i++, out this.m_nNeedItemNum);
-	}
-}
-
+/// <summary>Cost of a myth skill level; no row of it is kept.</summary>
 public class NrTable_MythSkill_Training : NrTableBase
 {
 	public NrTable_MythSkill_Training() : base(CDefinePath.MYTHSKILL_TRANING_URL)
 	{
-	}
-
-	public override bool ParseDataFromNDT(TsDataReader dr)
-	{
-		return ParseDataFromNDT_ForHelper<MYTHSKILL_TRAINING>(dr);
 	}
 }
 
@@ -170,8 +105,6 @@ public class NrTable_MythSkill_Training : NrTableBase
 public class MYTHSKILL_REPLACE : NrTableData
 {
 	public int m_nSkillUnique;
-
-	public int m_nReplaceSkillUnique;
 
 	public override string GetKeyValue()
 	{
@@ -182,7 +115,6 @@ public class MYTHSKILL_REPLACE : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nSkillUnique);
-		row.GetColumn(i++, out this.m_nReplaceSkillUnique);
 	}
 }
 
@@ -215,8 +147,6 @@ public class SOLEXTRACT_RATE : NrTableData
 {
 	public int m_nGrade;
 
-	public int m_nRate;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nGrade.ToString();
@@ -226,7 +156,6 @@ public class SOLEXTRACT_RATE : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nGrade);
-		row.GetColumn(i++, out this.m_nRate);
 	}
 }
 
@@ -247,8 +176,6 @@ public class EVOLUTION_EXP_PENALTY : NrTableData
 {
 	public int m_nGrade;
 
-	public int m_nRate;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nGrade.ToString();
@@ -258,7 +185,6 @@ public class EVOLUTION_EXP_PENALTY : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nGrade);
-		row.GetColumn(i++, out this.m_nRate);
 	}
 }
 
@@ -281,8 +207,6 @@ public class REINCARNATION_INFO : NrTableData
 
 	public long m_nNeedGold;
 
-	public short m_nStartLevel;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nGrade.ToString();
@@ -293,7 +217,6 @@ public class REINCARNATION_INFO : NrTableData
 		int i = 0;
 		row.GetColumn(i++, out this.m_nGrade);
 		row.GetColumn(i++, ref this.m_nNeedGold);
-		row.GetColumn(i++, out this.m_nStartLevel);
 	}
 }
 
@@ -382,8 +305,6 @@ public class DEMIGOD_CONSTANT : NrTableData
 {
 	public string m_strConstant = string.Empty;
 
-	public int m_nValue;
-
 	public override string GetKeyValue()
 	{
 		return this.m_strConstant;
@@ -393,7 +314,6 @@ public class DEMIGOD_CONSTANT : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_strConstant);
-		row.GetColumn(i++, out this.m_nValue);
 	}
 }
 

@@ -168,17 +168,8 @@ public class COLOSSEUM_GRADEINFO : NrTableData
 /// <summary>Reward of the old colosseum for a rank.</summary>
 public class COLOSSEUM_RANK_REWARD : NrTableData
 {
-	public int i32Rank;
-
-	public int i32RewardItemUnique;
-
-	public int i32RewardItemNum;
-
 	public override void SetData(TsDataReader.Row row)
 	{
-		row.GetColumn(0, out this.i32Rank);
-		row.GetColumn(1, out this.i32RewardItemUnique);
-		row.GetColumn(2, out this.i32RewardItemNum);
 	}
 }
 

@@ -122,13 +122,10 @@ public class Item_Rank : NrTableData
 
 	public int ItemRank;
 
-	public int RankValue;
-
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.QuailtyLevel);
 		row.GetColumn(1, out this.ItemRank);
-		row.GetColumn(2, out this.RankValue);
 	}
 }
 
@@ -187,7 +184,6 @@ public class SOL_GUIDE : NrTableData
 	public string m_strArenaHeroATB = string.Empty;
 
 	public long m_i64ArenaHeroATB;
-
 
 	public override string GetKeyValue()
 	{
@@ -337,15 +333,9 @@ public class ExplorationTable : NrTableData
 {
 	public int m_nUnique;
 
-	public int m_nMapIndex;
-
-	public int m_nNeedTime;
-
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.m_nUnique);
-		row.GetColumn(1, out this.m_nMapIndex);
-		row.GetColumn(2, out this.m_nNeedTime);
 	}
 }
 

@@ -5,10 +5,6 @@ public class DAILYGIFT_INFO : NrTableData
 {
 	public int m_nDay;
 
-	public int m_nItemUnique;
-
-	public int m_nItemNum;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nDay.ToString();
@@ -18,8 +14,6 @@ public class DAILYGIFT_INFO : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nDay);
-		row.GetColumn(i++, out this.m_nItemUnique);
-		row.GetColumn(i++, out this.m_nItemNum);
 	}
 }
 
@@ -58,8 +52,6 @@ public class EVENT_LIMIT : NrTableData
 {
 	public int m_nEventType;
 
-	public short m_nLimitLevel;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nEventType.ToString();
@@ -69,7 +61,6 @@ public class EVENT_LIMIT : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nEventType);
-		row.GetColumn(i++, out this.m_nLimitLevel);
 	}
 }
 
@@ -90,10 +81,6 @@ public class RECOMMEND_REWARD : NrTableData
 {
 	public int m_nCount;
 
-	public int m_nItemUnique;
-
-	public int m_nItemNum;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nCount.ToString();
@@ -103,8 +90,6 @@ public class RECOMMEND_REWARD : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nCount);
-		row.GetColumn(i++, out this.m_nItemUnique);
-		row.GetColumn(i++, out this.m_nItemNum);
 	}
 }
 
@@ -125,10 +110,6 @@ public class FACEBOOK_FEED : NrTableData
 {
 	public int m_nFeedType;
 
-	public string m_strTitleKey = string.Empty;
-
-	public string m_strTextKey = string.Empty;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nFeedType.ToString();
@@ -138,8 +119,6 @@ public class FACEBOOK_FEED : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nFeedType);
-		row.GetColumn(i++, out this.m_strTitleKey);
-		row.GetColumn(i++, out this.m_strTextKey);
 	}
 }
 
@@ -160,8 +139,6 @@ public class FRIEND_INVITEPERSON : NrTableData
 {
 	public short m_nLevel;
 
-	public int m_nInviteCount;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nLevel.ToString();
@@ -171,7 +148,6 @@ public class FRIEND_INVITEPERSON : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nLevel);
-		row.GetColumn(i++, out this.m_nInviteCount);
 	}
 }
 
@@ -227,8 +203,6 @@ public class GAMEGUIDE_INFO : NrTableData
 {
 	public int m_nGuideType;
 
-	public short m_nLevel;
-
 	public string m_strTalkKey = string.Empty;
 
 	public override string GetKeyValue()
@@ -240,7 +214,7 @@ public class GAMEGUIDE_INFO : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nGuideType);
-		row.GetColumn(i++, out this.m_nLevel);
+		i++;
 		row.GetColumn(i++, out this.m_strTalkKey);
 	}
 }
@@ -262,8 +236,6 @@ public class GMHELP_INFO : NrTableData
 {
 	public int m_nIndex;
 
-	public string m_strTextKey = string.Empty;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nIndex.ToString();
@@ -273,7 +245,6 @@ public class GMHELP_INFO : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nIndex);
-		row.GetColumn(i++, out this.m_strTextKey);
 	}
 }
 
@@ -294,8 +265,6 @@ public class MACRO_INFO : NrTableData
 {
 	public int m_nIndex;
 
-	public string m_strTextKey = string.Empty;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nIndex.ToString();
@@ -305,7 +274,6 @@ public class MACRO_INFO : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nIndex);
-		row.GetColumn(i++, out this.m_strTextKey);
 	}
 }
 
@@ -326,8 +294,6 @@ public class RATE_OPENURL_DATA : NrTableData
 {
 	public int m_nPlatform;
 
-	public string m_strURL = string.Empty;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nPlatform.ToString();
@@ -337,7 +303,6 @@ public class RATE_OPENURL_DATA : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nPlatform);
-		row.GetColumn(i++, out this.m_strURL);
 	}
 }
 
@@ -358,8 +323,6 @@ public class GAMEWEBCALL_URLINFO : NrTableData
 {
 	public string m_strCode = string.Empty;
 
-	public string m_strURL = string.Empty;
-
 	public override string GetKeyValue()
 	{
 		return this.m_strCode;
@@ -369,7 +332,6 @@ public class GAMEWEBCALL_URLINFO : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_strCode);
-		row.GetColumn(i++, out this.m_strURL);
 	}
 }
 
@@ -422,10 +384,6 @@ public class PLUNDER_OBJECT_INFO : NrTableData
 {
 	public int m_nIndex;
 
-	public string m_strCharCode = string.Empty;
-
-	public int m_nPos;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nIndex.ToString();
@@ -435,8 +393,6 @@ public class PLUNDER_OBJECT_INFO : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nIndex);
-		row.GetColumn(i++, out this.m_strCharCode);
-		row.GetColumn(i++, out this.m_nPos);
 	}
 }
 
@@ -457,12 +413,6 @@ public class COLOSSEUM_CHALLENGE : NrTableData
 {
 	public int m_nChallengeUnique;
 
-	public int m_nCount;
-
-	public int m_nItemUnique;
-
-	public int m_nItemNum;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nChallengeUnique.ToString();
@@ -472,9 +422,6 @@ public class COLOSSEUM_CHALLENGE : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nChallengeUnique);
-		row.GetColumn(i++, out this.m_nCount);
-		row.GetColumn(i++, out this.m_nItemUnique);
-		row.GetColumn(i++, out this.m_nItemNum);
 	}
 }
 
@@ -495,10 +442,6 @@ public class EVENT_DAILY_DUNGEON_RESET_INFO : NrTableData
 {
 	public int m_nResetCount;
 
-	public int m_nNeedItemUnique;
-
-	public int m_nNeedItemNum;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nResetCount.ToString();
@@ -508,8 +451,6 @@ public class EVENT_DAILY_DUNGEON_RESET_INFO : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nResetCount);
-		row.GetColumn(i++, out this.m_nNeedItemUnique);
-		row.GetColumn(i++, out this.m_nNeedItemNum);
 	}
 }
 
@@ -532,12 +473,6 @@ public class EXPEDITION_DATA : NrTableData
 
 	public byte m_nGrade;
 
-	public string m_strCharCode = string.Empty;
-
-	public int m_nItemUnique;
-
-	public int m_nItemNum;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nDataID.ToString();
@@ -548,9 +483,6 @@ public class EXPEDITION_DATA : NrTableData
 		int i = 0;
 		row.GetColumn(i++, out this.m_nDataID);
 		row.GetColumn(i++, ref this.m_nGrade);
-		row.GetColumn(i++, out this.m_strCharCode);
-		row.GetColumn(i++, out this.m_nItemUnique);
-		row.GetColumn(i++, out this.m_nItemNum);
 	}
 }
 
@@ -571,8 +503,6 @@ public class EXPEDITION_CREATE_DATA : NrTableData
 {
 	public short m_nDataID;
 
-	public int m_nMapIndex;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nDataID.ToString();
@@ -582,7 +512,6 @@ public class EXPEDITION_CREATE_DATA : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nDataID);
-		row.GetColumn(i++, out this.m_nMapIndex);
 	}
 }
 

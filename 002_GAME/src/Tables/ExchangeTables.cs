@@ -7,10 +7,6 @@ public class PointTable : NrTableData
 
 	public int m_nItemUnique;
 
-	public int m_nItemNum;
-
-	public int m_nPoint;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nIDX.ToString();
@@ -21,8 +17,6 @@ public class PointTable : NrTableData
 		int i = 0;
 		row.GetColumn(i++, out this.m_nIDX);
 		row.GetColumn(i++, out this.m_nItemUnique);
-		row.GetColumn(i++, out this.m_nItemNum);
-		row.GetColumn(i++, out this.m_nPoint);
 	}
 }
 
@@ -131,8 +125,6 @@ public class PointLimitTable : NrTableData
 {
 	public int m_nType;
 
-	public int m_nLimitPoint;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nType.ToString();
@@ -142,7 +134,6 @@ public class PointLimitTable : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nType);
-		row.GetColumn(i++, out this.m_nLimitPoint);
 	}
 }
 
@@ -163,12 +154,6 @@ public class MythicSolTable : NrTableData
 {
 	public int m_nIDX;
 
-	public string m_strCharCode = string.Empty;
-
-	public int m_nNeedItemUnique;
-
-	public int m_nNeedNum;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nIDX.ToString();
@@ -178,9 +163,6 @@ public class MythicSolTable : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nIDX);
-		row.GetColumn(i++, out this.m_strCharCode);
-		row.GetColumn(i++, out this.m_nNeedItemUnique);
-		row.GetColumn(i++, out this.m_nNeedNum);
 	}
 }
 
@@ -201,16 +183,6 @@ public class GuildWarExchangeTable : NrTableData
 {
 	public int m_nIDX;
 
-	public int m_nType;
-
-	public int m_nItemUnique;
-
-	public int m_nExchangeNum;
-
-	public int m_nNeedItemUnique;
-
-	public int m_nNeedNum;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nIDX.ToString();
@@ -220,11 +192,6 @@ public class GuildWarExchangeTable : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nIDX);
-		row.GetColumn(i++, out this.m_nType);
-		row.GetColumn(i++, out this.m_nItemUnique);
-		row.GetColumn(i++, out this.m_nExchangeNum);
-		row.GetColumn(i++, out this.m_nNeedItemUnique);
-		row.GetColumn(i++, out this.m_nNeedNum);
 	}
 }
 
@@ -311,9 +278,9 @@ public class WeddingExchangeTable : NrTableData
 
 	public int m_i32ItemCount;
 
-	public int[] m_i32NeedItemUnique = new int[2];
+	public int[] m_i32NeedItemUnique = new int[3];
 
-	public int[] m_i32NeedCount = new int[2];
+	public int[] m_i32NeedCount = new int[3];
 
 	public override string GetKeyValue()
 	{
@@ -326,11 +293,11 @@ public class WeddingExchangeTable : NrTableData
 		row.GetColumn(i++, out this.m_i32IDX);
 		row.GetColumn(i++, out this.m_i32ItemUnique);
 		row.GetColumn(i++, out this.m_i32ItemCount);
-		for (int j = 0; j < 2; j++)
+		for (int j = 0; j < 3; j++)
 		{
 			row.GetColumn(i++, out this.m_i32NeedItemUnique[j]);
 		}
-		for (int j = 0; j < 2; j++)
+		for (int j = 0; j < 3; j++)
 		{
 			row.GetColumn(i++, out this.m_i32NeedCount[j]);
 		}

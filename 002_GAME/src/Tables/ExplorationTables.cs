@@ -43,10 +43,6 @@ public class NEWEXPLORATION_SREWARD : NrTableData
 {
 	public short m_nFloor;
 
-	public int m_nItemUnique;
-
-	public int m_nItemNum;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nFloor.ToString();
@@ -56,8 +52,6 @@ public class NEWEXPLORATION_SREWARD : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nFloor);
-		row.GetColumn(i++, out this.m_nItemUnique);
-		row.GetColumn(i++, out this.m_nItemNum);
 	}
 }
 
@@ -78,10 +72,6 @@ public class NEWEXPLORATION_TREASURE : NrTableData
 {
 	public short m_nFloor;
 
-	public int m_nItemUnique;
-
-	public int m_nItemNum;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nFloor.ToString();
@@ -91,8 +81,6 @@ public class NEWEXPLORATION_TREASURE : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nFloor);
-		row.GetColumn(i++, out this.m_nItemUnique);
-		row.GetColumn(i++, out this.m_nItemNum);
 	}
 }
 
@@ -113,10 +101,6 @@ public class NEWEXPLORATION_RESETINFO : NrTableData
 {
 	public int m_nResetCount;
 
-	public int m_nNeedItemUnique;
-
-	public int m_nNeedItemNum;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nResetCount.ToString();
@@ -126,8 +110,6 @@ public class NEWEXPLORATION_RESETINFO : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nResetCount);
-		row.GetColumn(i++, out this.m_nNeedItemUnique);
-		row.GetColumn(i++, out this.m_nNeedItemNum);
 	}
 }
 
@@ -160,10 +142,6 @@ public class EXCHANGE_EVOLUTION : NrTableData
 {
 	public int m_nItemUnique;
 
-	public int m_nResultItemUnique;
-
-	public int m_nResultItemNum;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nItemUnique.ToString();
@@ -173,8 +151,6 @@ public class EXCHANGE_EVOLUTION : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nItemUnique);
-		row.GetColumn(i++, out this.m_nResultItemUnique);
-		row.GetColumn(i++, out this.m_nResultItemNum);
 	}
 }
 
@@ -190,33 +166,11 @@ public class NrTable_ExchangeEvolutionTable : NrTableBase
 	}
 }
 
-/// <summary>An item a quest's monsters drop.</summary>
-public class QUEST_DROP_ITEM : NrTableData
-{
-	public string m_strQuestUnique = string.Empty;
-
-	public int m_nItemUnique;
-
-	public int m_nRate;
-
-	public override void SetData(TsDataReader.Row row)
-	{
-		int i = 0;
-		row.GetColumn(i++, out this.m_strQuestUnique);
-		row.GetColumn(i++, out this.m_nItemUnique);
-		row.GetColumn(i++, out this.m_nRate);
-	}
-}
-
+/// <summary>The items a quest's monsters drop; no row of it is kept.</summary>
 public class NrTableQuestDropItem : NrTableBase
 {
 	public NrTableQuestDropItem(string strFilePath) : base(strFilePath)
 	{
-	}
-
-	public override bool ParseDataFromNDT(TsDataReader dr)
-	{
-		return ParseDataFromNDT_ForHelper<QUEST_DROP_ITEM>(dr);
 	}
 }
 

@@ -78,7 +78,6 @@ public class SUPPORTER_REWARD : NrTableData
 
 	public int i32RewardItemNum;
 
-
 	public override string GetKeyValue()
 	{
 		return this.i32SupportCount.ToString();
@@ -97,11 +96,6 @@ public class Ticket_Info : NrTableData
 {
 	public int i32ItemUnique;
 
-	public int i32MinGrade;
-
-	public int i32MaxGrade;
-
-
 	public override string GetKeyValue()
 	{
 		return this.i32ItemUnique.ToString();
@@ -110,8 +104,6 @@ public class Ticket_Info : NrTableData
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.i32ItemUnique);
-		row.GetColumn(1, out this.i32MinGrade);
-		row.GetColumn(2, out this.i32MaxGrade);
 	}
 }
 
@@ -119,11 +111,6 @@ public class Ticket_Info : NrTableData
 public class WEAPONTYPE_INFO : NrTableData
 {
 	public string WEAPONCODE = string.Empty;
-
-	public int WEAPONTYPE;
-
-	public string TEXTKEY = string.Empty;
-
 
 	public override string GetKeyValue()
 	{
@@ -133,8 +120,6 @@ public class WEAPONTYPE_INFO : NrTableData
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.WEAPONCODE);
-		row.GetColumn(1, out this.WEAPONTYPE);
-		row.GetColumn(2, out this.TEXTKEY);
 	}
 }
 
@@ -142,9 +127,6 @@ public class WEAPONTYPE_INFO : NrTableData
 public class WORLDMAP_INFO : NrTableData
 {
 	public int WORLDMAP_IDX;
-
-	public string TEXTKEY = string.Empty;
-
 
 	public override string GetKeyValue()
 	{
@@ -154,7 +136,6 @@ public class WORLDMAP_INFO : NrTableData
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.WORLDMAP_IDX);
-		row.GetColumn(1, out this.TEXTKEY);
 	}
 }
 
@@ -162,15 +143,6 @@ public class WORLDMAP_INFO : NrTableData
 public class MAP_UNIT : NrTableData
 {
 	public int MAP_UNIQUE;
-
-	public int MAP_IDX;
-
-	public string CHARCODE = string.Empty;
-
-	public float POS_X;
-
-	public float POS_Z;
-
 
 	public override string GetKeyValue()
 	{
@@ -180,10 +152,6 @@ public class MAP_UNIT : NrTableData
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.MAP_UNIQUE);
-		row.GetColumn(1, out this.MAP_IDX);
-		row.GetColumn(2, out this.CHARCODE);
-		row.GetColumn(3, out this.POS_X);
-		row.GetColumn(4, out this.POS_Z);
 	}
 }
 
@@ -193,7 +161,6 @@ public class Evolution_EXP : NrTableData
 	public int i32Grade;
 
 	public long i64NeedExp;
-
 
 	public override string GetKeyValue()
 	{
@@ -305,17 +272,8 @@ public class ATTENDANCE : NrTableData
 /// <summary>Reward of a guild war rank.</summary>
 public class GUILDWAR_REWARD_DATA : NrTableData
 {
-	public int i32Rank;
-
-	public int i32ItemUnique;
-
-	public int i32ItemNum;
-
 	public override void SetData(TsDataReader.Row row)
 	{
-		row.GetColumn(0, out this.i32Rank);
-		row.GetColumn(1, out this.i32ItemUnique);
-		row.GetColumn(2, out this.i32ItemNum);
 	}
 }
 
@@ -323,9 +281,6 @@ public class GUILDWAR_REWARD_DATA : NrTableData
 public class LEVELUPGUIDE_INFO : NrTableData
 {
 	public short i16Level;
-
-	public string strTextKey = string.Empty;
-
 
 	public override string GetKeyValue()
 	{
@@ -335,7 +290,6 @@ public class LEVELUPGUIDE_INFO : NrTableData
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.i16Level);
-		row.GetColumn(1, out this.strTextKey);
 	}
 }
 

@@ -40,10 +40,6 @@ public class AGIT_NPC : NrTableData
 {
 	public byte m_nNPCType;
 
-	public string m_strCharCode = string.Empty;
-
-	public string m_strTextKey = string.Empty;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nNPCType.ToString();
@@ -53,8 +49,6 @@ public class AGIT_NPC : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, ref this.m_nNPCType);
-		row.GetColumn(i++, out this.m_strCharCode);
-		row.GetColumn(i++, out this.m_strTextKey);
 	}
 }
 

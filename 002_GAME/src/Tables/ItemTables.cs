@@ -77,7 +77,6 @@ public class ITEM_WEAPON : ITEMINFO
 	}
 }
 
-
 /// <summary>A box item: what opening it needs.</summary>
 public class ITEM_BOX : ITEMINFO
 {
@@ -89,7 +88,6 @@ public class ITEM_BOX : ITEMINFO
 	}
 }
 
-
 /// <summary>A material item.</summary>
 public class ITEM_MATERIAL : ITEMINFO
 {
@@ -99,7 +97,6 @@ public class ITEM_MATERIAL : ITEMINFO
 	}
 }
 
-
 /// <summary>A quest item.</summary>
 public class ITEM_QUEST : ITEMINFO
 {
@@ -108,7 +105,6 @@ public class ITEM_QUEST : ITEMINFO
 		int i = this.SetItemData(row);
 	}
 }
-
 
 /// <summary>A supply (consumable) item and its effect parameters.</summary>
 public class ITEM_SUPPLIES : ITEMINFO
@@ -122,7 +118,6 @@ public class ITEM_SUPPLIES : ITEMINFO
 		}
 	}
 }
-
 
 /// <summary>A hero ticket item: card type, recruit type and parameters.</summary>
 public class ITEM_TICKET : ITEMINFO
@@ -139,7 +134,6 @@ public class ITEM_TICKET : ITEMINFO
 	}
 }
 
-
 /// <summary>An item a box group can give.</summary>
 public class ITEM_BOX_GROUP_DATA : NrTableData
 {
@@ -149,27 +143,19 @@ public class ITEM_BOX_GROUP_DATA : NrTableData
 
 	public int m_nItemNum;
 
-	public int m_nRate;
-
 	public override void SetData(TsDataReader.Row row)
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nGroupUnique);
 		row.GetColumn(i++, out this.m_nItemUnique);
 		row.GetColumn(i++, out this.m_nItemNum);
-		row.GetColumn(i++, out this.m_nRate);
 	}
 }
-
 
 /// <summary>What reducing an item gives back.</summary>
 public class ITEM_REDUCE : NrTableData
 {
 	public int m_nItemUnique;
-
-	public int m_nResultItemUnique;
-
-	public int m_nResultItemNum;
 
 	public override string GetKeyValue()
 	{
@@ -180,8 +166,6 @@ public class ITEM_REDUCE : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nItemUnique);
-		row.GetColumn(i++, out this.m_nResultItemUnique);
-		row.GetColumn(i++, out this.m_nResultItemNum);
 	}
 }
 
@@ -202,12 +186,6 @@ public class ITEM_COMPOSE : NrTableData
 {
 	public int m_nComposeUnique;
 
-	public int m_nResultItemUnique;
-
-	public int m_nMaterialItemUnique;
-
-	public int m_nMaterialItemNum;
-
 	public long m_nNeedGold;
 
 	public override string GetKeyValue()
@@ -219,9 +197,7 @@ public class ITEM_COMPOSE : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nComposeUnique);
-		row.GetColumn(i++, out this.m_nResultItemUnique);
-		row.GetColumn(i++, out this.m_nMaterialItemUnique);
-		row.GetColumn(i++, out this.m_nMaterialItemNum);
+		i += 3;
 		row.GetColumn(i++, ref this.m_nNeedGold);
 	}
 }
@@ -243,10 +219,6 @@ public class ITEM_REFORGE : NrTableData
 {
 	public int m_nQualityLevel;
 
-	public int m_nNeedItemUnique;
-
-	public int m_nNeedItemNum;
-
 	public long m_nNeedGold;
 
 	public override string GetKeyValue()
@@ -258,8 +230,7 @@ public class ITEM_REFORGE : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nQualityLevel);
-		row.GetColumn(i++, out this.m_nNeedItemUnique);
-		row.GetColumn(i++, out this.m_nNeedItemNum);
+		i += 2;
 		row.GetColumn(i++, ref this.m_nNeedGold);
 	}
 }
@@ -347,8 +318,6 @@ public class SETITEM_INFO : NrTableData
 
 	public int[] m_nItemUnique = new int[3];
 
-	public string m_strTextKey = string.Empty;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nSetUnique.ToString();
@@ -362,7 +331,6 @@ public class SETITEM_INFO : NrTableData
 		{
 			row.GetColumn(i++, out this.m_nItemUnique[j]);
 		}
-		row.GetColumn(i++, out this.m_strTextKey);
 	}
 }
 
@@ -383,10 +351,6 @@ public class AUTOSELL_INFO : NrTableData
 {
 	public int m_nIndex;
 
-	public int m_nItemRank;
-
-	public string m_strTextKey = string.Empty;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nIndex.ToString();
@@ -396,8 +360,6 @@ public class AUTOSELL_INFO : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nIndex);
-		row.GetColumn(i++, out this.m_nItemRank);
-		row.GetColumn(i++, out this.m_strTextKey);
 	}
 }
 
@@ -418,10 +380,6 @@ public class ITEMSKILL_INFO : NrTableData
 {
 	public int m_nSkillUnique;
 
-	public string m_strTextKey = string.Empty;
-
-	public string m_strIconKey = string.Empty;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nSkillUnique.ToString();
@@ -431,8 +389,6 @@ public class ITEMSKILL_INFO : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nSkillUnique);
-		row.GetColumn(i++, out this.m_strTextKey);
-		row.GetColumn(i++, out this.m_strIconKey);
 	}
 }
 

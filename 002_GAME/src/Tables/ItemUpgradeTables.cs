@@ -5,14 +5,11 @@ public class ITEMEVOLUTION : NrTableData
 {
 	public int nItemUnique;
 
-	public int nResultItemUnique;
-
 	public int nItemSkillPenalty;
 
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.nItemUnique);
-		row.GetColumn(1, out this.nResultItemUnique);
 		row.GetColumn(2, out this.nItemSkillPenalty);
 	}
 }

@@ -5,10 +5,6 @@ public class LOCALMAP_INFO : NrTableData
 {
 	public int LOCALMAP_IDX;
 
-	public int WORLDMAP_IDX;
-
-	public string TEXTKEY = string.Empty;
-
 	public override string GetKeyValue()
 	{
 		return this.LOCALMAP_IDX.ToString();
@@ -18,8 +14,6 @@ public class LOCALMAP_INFO : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.LOCALMAP_IDX);
-		row.GetColumn(i++, out this.WORLDMAP_IDX);
-		row.GetColumn(i++, out this.TEXTKEY);
 	}
 }
 
@@ -40,12 +34,6 @@ public class INDUN_INFO : NrTableData
 {
 	public int INDUN_UNIQUE;
 
-	public int MAP_IDX;
-
-	public short LIMIT_LEVEL;
-
-	public string TEXTKEY = string.Empty;
-
 	public override string GetKeyValue()
 	{
 		return this.INDUN_UNIQUE.ToString();
@@ -55,9 +43,6 @@ public class INDUN_INFO : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.INDUN_UNIQUE);
-		row.GetColumn(i++, out this.MAP_IDX);
-		row.GetColumn(i++, out this.LIMIT_LEVEL);
-		row.GetColumn(i++, out this.TEXTKEY);
 	}
 }
 
@@ -80,8 +65,6 @@ public class EFFECT_INFO : NrTableData
 
 	public string BUNDLEPATH = string.Empty;
 
-	public float LIFETIME;
-
 	public override string GetKeyValue()
 	{
 		return this.EFFECTCODE;
@@ -92,7 +75,6 @@ public class EFFECT_INFO : NrTableData
 		int i = 0;
 		row.GetColumn(i++, out this.EFFECTCODE);
 		row.GetColumn(i++, out this.BUNDLEPATH);
-		row.GetColumn(i++, out this.LIFETIME);
 	}
 }
 
@@ -113,10 +95,6 @@ public class BULLET_INFO : NrTableData
 {
 	public string BULLETCODE = string.Empty;
 
-	public string BUNDLEPATH = string.Empty;
-
-	public float SPEED;
-
 	public override string GetKeyValue()
 	{
 		return this.BULLETCODE;
@@ -126,8 +104,6 @@ public class BULLET_INFO : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.BULLETCODE);
-		row.GetColumn(i++, out this.BUNDLEPATH);
-		row.GetColumn(i++, out this.SPEED);
 	}
 }
 
@@ -148,12 +124,6 @@ public class CAMERA_SETTINGS : NrTableData
 {
 	public string NAME = string.Empty;
 
-	public float DISTANCE;
-
-	public float HEIGHT;
-
-	public float ANGLE;
-
 	public override string GetKeyValue()
 	{
 		return this.NAME;
@@ -163,9 +133,6 @@ public class CAMERA_SETTINGS : NrTableData
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.NAME);
-		row.GetColumn(i++, out this.DISTANCE);
-		row.GetColumn(i++, out this.HEIGHT);
-		row.GetColumn(i++, out this.ANGLE);
 	}
 }
 

@@ -227,9 +227,16 @@ public class NrTable_ChinaVipSubInfo : NrTableBase
 	{
 	}
 
+	/// <summary>Files the rows in NrChinaVipSubInfoManager, apart from the vip_sub rows of the same levels.</summary>
 	public override bool ParseDataFromNDT(TsDataReader dr)
 	{
-		return ParseDataFromNDT_ForHelper<VipSubInfo>(dr);
+		foreach (TsDataReader.Row tsRow in dr)
+		{
+			VipSubInfo kInfo = new VipSubInfo();
+			kInfo.SetData(tsRow);
+			NrTSingleton<NrChinaVipSubInfoManager>.Instance.AddVipSubInfo(kInfo);
+		}
+		return true;
 	}
 }
 

@@ -6,14 +6,9 @@ public class MYTH_EVOLUTION : NrTableData
 {
 	public byte m_bSeason;
 
-	public int m_i32SpendItemUnique1;
-
 	public int m_i32SpendItemNum1;
 
-	public int m_i32SpendItemUnique2;
-
 	public int m_i32SpendItemNum2;
-
 
 	public override string GetKeyValue()
 	{
@@ -23,9 +18,7 @@ public class MYTH_EVOLUTION : NrTableData
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, ref this.m_bSeason);
-		row.GetColumn(1, out this.m_i32SpendItemUnique1);
 		row.GetColumn(2, out this.m_i32SpendItemNum1);
-		row.GetColumn(3, out this.m_i32SpendItemUnique2);
 		row.GetColumn(4, out this.m_i32SpendItemNum2);
 	}
 }

@@ -21,11 +21,6 @@ public class MYTHRAIDINFO_DATA : NrTableData
 {
 	public int nRaidUnique;
 
-	public string strBossCharCode = string.Empty;
-
-	public int nMapIndex;
-
-
 	public override string GetKeyValue()
 	{
 		return this.nRaidUnique.ToString();
@@ -34,8 +29,6 @@ public class MYTHRAIDINFO_DATA : NrTableData
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.nRaidUnique);
-		row.GetColumn(1, out this.strBossCharCode);
-		row.GetColumn(2, out this.nMapIndex);
 	}
 }
 
@@ -43,11 +36,6 @@ public class MYTHRAIDINFO_DATA : NrTableData
 public abstract class RAID_REWARD_INFO : NrTableData
 {
 	public int nIndex;
-
-	public int nRewardItemUnique;
-
-	public int nRewardItemNum;
-
 
 	public override string GetKeyValue()
 	{
@@ -57,8 +45,6 @@ public abstract class RAID_REWARD_INFO : NrTableData
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.nIndex);
-		row.GetColumn(1, out this.nRewardItemUnique);
-		row.GetColumn(2, out this.nRewardItemNum);
 	}
 }
 
@@ -81,7 +67,6 @@ public class MYTHRAID_GUARDIANANGEL_INFO : NrTableData
 
 	public string IMAGE = string.Empty;
 
-
 	public override string GetKeyValue()
 	{
 		return this.UNIQUE.ToString();
@@ -97,18 +82,8 @@ public class MYTHRAID_GUARDIANANGEL_INFO : NrTableData
 /// <summary>Where a demigod raid places its monsters: position and char code.</summary>
 public class MYTHDEMIGOD_RAID_PLACEMENT_DATA : NrTableData
 {
-	public int nIndex;
-
-	public int nPosition;
-
-	public string strCharCode = string.Empty;
-
-
 	public override void SetData(TsDataReader.Row row)
 	{
-		row.GetColumn(0, out this.nIndex);
-		row.GetColumn(1, out this.nPosition);
-		row.GetColumn(2, out this.strCharCode);
 	}
 }
 
@@ -120,7 +95,6 @@ public class MYTHDEMIGOD_RAID_BANLIST_DATA : NrTableData
 	public int nWeekIndex;
 
 	public int[] nBanCharKind = new int[MAX_BAN];
-
 
 	public override string GetKeyValue()
 	{

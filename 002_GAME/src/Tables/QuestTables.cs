@@ -61,15 +61,9 @@ public class QUEST_GROUP_REWARD_TEMP : NrTableData
 {
 	public int i32GroupUnique;
 
-	public int i32RewardItemUnique;
-
-	public int i32RewardItemNum;
-
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.i32GroupUnique);
-		row.GetColumn(1, out this.i32RewardItemUnique);
-		row.GetColumn(2, out this.i32RewardItemNum);
 	}
 }
 
@@ -98,16 +92,10 @@ public class QEUST_REWARD_ITEM : NrTableData
 
 	public long i64RewardExp;
 
-	public int i32RewardItemUnique;
-
-	public int i32RewardItemNum;
-
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.strQuestUnique);
 		row.GetColumn(1, ref this.i64RewardMoney);
 		row.GetColumn(2, ref this.i64RewardExp);
-		row.GetColumn(3, out this.i32RewardItemUnique);
-		row.GetColumn(4, out this.i32RewardItemNum);
 	}
 }

@@ -57,17 +57,7 @@ public class NrTableData_ExPlusEvolutionGrade : NrTableData
 /// <summary>Hero tickets of a group: the ticket item and the char kind it draws.</summary>
 public class GROUP_SOL_TICKET : NrTableData
 {
-	public int i32GroupUnique;
-
-	public int i32ItemUnique;
-
-	public string strCharCode = string.Empty;
-
-
 	public override void SetData(TsDataReader.Row row)
 	{
-		row.GetColumn(0, out this.i32GroupUnique);
-		row.GetColumn(1, out this.i32ItemUnique);
-		row.GetColumn(2, out this.strCharCode);
 	}
 }

@@ -30,8 +30,6 @@ public class NrTable_BurnningEvent_Manager
 
 	private bool m_bEventLoad;
 
-	private int m_nDay;
-
 	private int m_nWeek;
 
 	private NrTable_BurnningEvent_Manager()
@@ -53,7 +51,6 @@ public class NrTable_BurnningEvent_Manager
 		kInfo.m_nRewardCount = nRewardCount;
 		kInfo.m_i16NewEventUnique = i16NewEventUnique;
 		this.m_kEventInfo.Add(kInfo);
-		this.m_nDay = nDay;
 		this.m_nWeek = nWeek;
 	}
 
@@ -470,6 +467,11 @@ public class ReservedWordManager
 		this.m_kWord.Clear();
 	}
 
+	public bool IsUse()
+	{
+		return this.m_kWord.Count > 0;
+	}
+
 	public void AddWord(ReservedWord kWord)
 	{
 		if (!string.IsNullOrEmpty(kWord.text))
@@ -515,32 +517,18 @@ public class Table_MovieList_Data : NrTableData
 	}
 }
 
-/// <summary>Where movies are found (by code) and the list of movies the player can watch.</summary>
+/// <summary>The list of movies the player can watch.</summary>
 public class NrTableMovieUrlManager
 {
-	private Dictionary<string, string> m_kUrl = new Dictionary<string, string>();
-
 	private List<Table_MovieList_Data> m_kMovieList = new List<Table_MovieList_Data>();
 
 	private NrTableMovieUrlManager()
 	{
 	}
 
-	/// <summary>A row of the movie url table: code and url.</summary>
+	/// <summary>A row of the movie url table (code and url); nothing asks for a movie by code.</summary>
 	public void SetData(TsDataReader.Row row)
 	{
-		string strCode;
-		string strUrl;
-		row.GetColumn(0, out strCode);
-		row.GetColumn(1, out strUrl);
-		this.m_kUrl[strCode] = strUrl;
-	}
-
-	public string GetMovieUrl(string strCode)
-	{
-		string strUrl;
-		this.m_kUrl.TryGetValue(strCode, out strUrl);
-		return strUrl;
 	}
 
 	public void SetMovieList(TsDataReader.Row row)
@@ -596,7 +584,6 @@ public class NrTableEvnetHeroManager
 				EVENT_HERODATA kData = new EVENT_HERODATA();
 				kData.i32Attack = kInfo.i32Attack;
 				kData.i32Hp = kInfo.i32Hp;
-				kData.i32SubCharKind = kInfo.i32CharKind;
 				return kData;
 			}
 		}
@@ -655,10 +642,6 @@ public class EVENTTRIGGER_DATA : NrTableData
 {
 	public int m_nTriggerUnique;
 
-	public int m_nMapIndex;
-
-	public string m_strTriggerCode = string.Empty;
-
 	public override string GetKeyValue()
 	{
 		return this.m_nTriggerUnique.ToString();
@@ -667,8 +650,6 @@ public class EVENTTRIGGER_DATA : NrTableData
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.m_nTriggerUnique);
-		row.GetColumn(1, out this.m_nMapIndex);
-		row.GetColumn(2, out this.m_strTriggerCode);
 	}
 }
 

@@ -9,20 +9,11 @@ public class TIMESHOP_DATA : NrTableData
 
 	public byte i8Type;
 
-	public int i32ItemUnique;
-
-	public int i32ItemNum;
-
-	public int i32Price;
-
 	public override void SetData(TsDataReader.Row row)
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.i32Idx);
 		row.GetColumn(i++, ref this.i8Type);
-		row.GetColumn(i++, out this.i32ItemUnique);
-		row.GetColumn(i++, out this.i32ItemNum);
-		row.GetColumn(i++, out this.i32Price);
 	}
 }
 
@@ -31,12 +22,9 @@ public class TIMESHOP_REFRESHDATA : NrTableData
 {
 	public int i32RefreshCount;
 
-	public int i32NeedMoney;
-
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.i32RefreshCount);
-		row.GetColumn(1, out this.i32NeedMoney);
 	}
 }
 

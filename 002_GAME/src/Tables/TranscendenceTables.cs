@@ -6,7 +6,6 @@ public abstract class TRANSCENDENCE_BASE : NrTableData
 {
 	public int i32Grade;
 
-
 	public override string GetKeyValue()
 	{
 		return this.i32Grade.ToString();
@@ -16,18 +15,11 @@ public abstract class TRANSCENDENCE_BASE : NrTableData
 /// <summary>Material and gold transcending a grade costs.</summary>
 public class TRANSCENDENCE_COST : TRANSCENDENCE_BASE
 {
-	public int i32NeedItemUnique;
-
-	public int i32NeedItemNum;
-
 	public long i64NeedGold;
-
 
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.i32Grade);
-		row.GetColumn(1, out this.i32NeedItemUnique);
-		row.GetColumn(2, out this.i32NeedItemNum);
 		row.GetColumn(3, ref this.i64NeedGold);
 	}
 }
@@ -35,45 +27,27 @@ public class TRANSCENDENCE_COST : TRANSCENDENCE_BASE
 /// <summary>Stat increase (in 1/100 %) of a transcended grade.</summary>
 public class TRANSCENDENCE_RATE : TRANSCENDENCE_BASE
 {
-	public int i32StatRate;
-
-
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.i32Grade);
-		row.GetColumn(1, out this.i32StatRate);
 	}
 }
 
 /// <summary>Heroes a transcendence of a grade uses up and their level.</summary>
 public class TRANSCENDENCE_SOL : TRANSCENDENCE_BASE
 {
-	public int i32NeedSolNum;
-
-	public short i16NeedSolLevel;
-
-
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.i32Grade);
-		row.GetColumn(1, out this.i32NeedSolNum);
-		row.GetColumn(2, out this.i16NeedSolLevel);
 	}
 }
 
 /// <summary>What a failed transcendence of a grade gives back.</summary>
 public class TRANSCENDENCE_FAILREWARD : TRANSCENDENCE_BASE
 {
-	public int i32RewardItemUnique;
-
-	public int i32RewardItemNum;
-
-
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.i32Grade);
-		row.GetColumn(1, out this.i32RewardItemUnique);
-		row.GetColumn(2, out this.i32RewardItemNum);
 	}
 }
 

@@ -50,8 +50,6 @@ public class ECO_TALK : NrTableData
 {
 	public int nEcoUnique;
 
-	public string strTextKey = string.Empty;
-
 	public override string GetKeyValue()
 	{
 		return this.nEcoUnique.ToString();
@@ -60,7 +58,6 @@ public class ECO_TALK : NrTableData
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.nEcoUnique);
-		row.GetColumn(1, out this.strTextKey);
 	}
 }
 
@@ -83,11 +80,7 @@ public class MAP_INFO : NrTableData
 
 	public int MAP_UNIQUE;
 
-	public int LOCALMAP_IDX;
-
 	public string TEXTKEY = string.Empty;
-
-	public string BUNDLEPATH = string.Empty;
 
 	public override string GetKeyValue()
 	{
@@ -98,9 +91,7 @@ public class MAP_INFO : NrTableData
 	{
 		row.GetColumn(0, out this.MAP_IDX);
 		row.GetColumn(1, out this.MAP_UNIQUE);
-		row.GetColumn(2, out this.LOCALMAP_IDX);
 		row.GetColumn(3, out this.TEXTKEY);
-		row.GetColumn(4, out this.BUNDLEPATH);
 	}
 }
 

@@ -95,11 +95,6 @@ namespace TsBundle
 			get { return m_strStackName; }
 		}
 
-		public ItemType itemType
-		{
-			get { return m_eItemType; }
-		}
-
 		public bool isCanceled
 		{
 			get { return m_bCanceled; }
@@ -129,11 +124,6 @@ namespace TsBundle
 		{
 			m_kCallback = kCallback;
 			m_kCallbackParam = kParam;
-		}
-
-		public void Cancel()
-		{
-			m_bCanceled = true;
 		}
 
 		internal void Complete()

@@ -17,8 +17,6 @@ namespace TsLibs
 
 		public const string COMMENT = "//";
 
-		private string[] m_arrColumnName = new string[0];
-
 		private List<TsDataReader.Row> m_kRows = new List<TsDataReader.Row>();
 
 		public TsDataReader(string strText)
@@ -32,11 +30,6 @@ namespace TsLibs
 			{
 				return new TsDataReader(kReader.ReadToEnd());
 			}
-		}
-
-		public string[] ColumnNames
-		{
-			get { return this.m_arrColumnName; }
 		}
 
 		public int RowCount
@@ -62,7 +55,6 @@ namespace TsLibs
 				string[] arrCell = strLine.Split(SEPARATOR);
 				if (bHeader)
 				{
-					this.m_arrColumnName = arrCell;
 					bHeader = false;
 					continue;
 				}
@@ -88,23 +80,14 @@ namespace TsLibs
 		{
 			private readonly string[] m_arrCell;
 
-			private readonly int m_iLine;
-
 			public Row(string[] arrCell, int iLine)
 			{
 				this.m_arrCell = arrCell;
-				this.m_iLine = iLine;
 			}
 
 			public int ColumnCount
 			{
 				get { return this.m_arrCell.Length; }
-			}
-
-			/// <summary>Line number in the file, for error messages.</summary>
-			public int LineNumber
-			{
-				get { return this.m_iLine; }
 			}
 
 			private string Cell(int i)
@@ -154,11 +137,6 @@ namespace TsLibs
 				return float.TryParse(this.Number(i), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 			}
 
-			public bool GetColumn(int i, out double value)
-			{
-				return double.TryParse(this.Number(i), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
-			}
-
 			/// <summary>"1"/"0" or "true"/"false".</summary>
 			public bool GetColumn(int i, out bool value)
 			{
@@ -185,11 +163,6 @@ namespace TsLibs
 			public bool GetColumn(int i, ref long value)
 			{
 				return long.TryParse(this.Number(i), NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
-			}
-
-			public bool GetColumn(int i, ref ulong value)
-			{
-				return ulong.TryParse(this.Number(i), NumberStyles.Integer, CultureInfo.InvariantCulture, out value);
 			}
 		}
 	}

@@ -83,17 +83,6 @@ public class AutoSpriteControlBase : SpriteRoot, IUIObject
 		}
 	}
 
-	/// <summary>
-	/// Name of the texture the control shows; the image itself is a blank placeholder.
-	/// </summary>
-	public string TextureKey
-	{
-		get
-		{
-			return this.m_strTextureKey;
-		}
-	}
-
 	public virtual void SetText(string text)
 	{
 		this.Text = text;
@@ -231,11 +220,6 @@ public class AutoSpriteControlBase : SpriteRoot, IUIObject
 		return base.transform.localPosition.y;
 	}
 
-	public float GetLocationZ()
-	{
-		return base.transform.localPosition.z;
-	}
-
 	public void SetLocation(float x, float y)
 	{
 		this.SetLocation(x, y, base.transform.localPosition.z);
@@ -244,11 +228,6 @@ public class AutoSpriteControlBase : SpriteRoot, IUIObject
 	public void SetLocation(float x, float y, float z)
 	{
 		base.transform.localPosition = new Vector3(x, y, z);
-	}
-
-	public void SetLocation(Vector3 pos)
-	{
-		base.transform.localPosition = pos;
 	}
 
 	public void SetLocationX(float x)

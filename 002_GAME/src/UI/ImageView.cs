@@ -11,10 +11,6 @@ public class ImageView : UIScrollList
 
 	public bool spacingAtEnds;
 
-	protected int m_nColumns = 1;
-
-	protected int m_nRows = 1;
-
 	protected EZValueChangedDelegate mouseOutDelegate;
 
 	public void AddMouseOutDelegate(EZValueChangedDelegate del)
@@ -32,8 +28,6 @@ public class ImageView : UIScrollList
 	/// </summary>
 	public void SetImageView(int columns, int rows, int cellWidth, int cellHeight, int spaceX, int spaceY, int viewHeight)
 	{
-		this.m_nColumns = columns;
-		this.m_nRows = rows;
 		this.LineHeight = (float)cellHeight;
 		this.itemSpacing = (float)spaceY;
 		this.viewableArea = new UnityEngine.Vector2((float)(columns * (cellWidth + spaceX)), (float)viewHeight);

@@ -17,8 +17,6 @@ public class InteractivePanel : MonoBehaviour, IUIObject
 	/// </summary>
 	public bool depthChangeable = true;
 
-	public Form owner;
-
 	protected object m_Data;
 
 	public object Data

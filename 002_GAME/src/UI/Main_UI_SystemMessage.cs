@@ -11,8 +11,6 @@ public class Main_UI_SystemMessage : Form
 	{
 		public string text;
 
-		public SYSTEM_MESSAGE_TYPE type;
-
 		public string color;
 
 		public float endTime;
@@ -94,7 +92,6 @@ public class Main_UI_SystemMessage : Form
 	{
 		MESSAGE message = new MESSAGE();
 		message.text = (text == null) ? string.Empty : text;
-		message.type = type;
 		message.color = color;
 		message.endTime = Time.time + Main_UI_SystemMessage.SHOW_TIME;
 		this.m_Messages.Add(message);

@@ -47,21 +47,11 @@ public class MsgBoxUI : Form
 
 	private object m_No2Object;
 
-	private eMsgType m_eType;
-
 	public bool ShowHide
 	{
 		get
 		{
 			return base.Visible;
-		}
-	}
-
-	public eMsgType MsgType
-	{
-		get
-		{
-			return this.m_eType;
 		}
 	}
 
@@ -134,7 +124,6 @@ public class MsgBoxUI : Form
 		this.m_NoObject = noObject;
 		this.m_No2Delegate = no2;
 		this.m_No2Object = no2Object;
-		this.m_eType = type;
 		this.m_lbTitle.Text = title;
 		this.m_lbMessage.Text = message;
 		this.m_btOK.Visible = true;
@@ -181,11 +170,6 @@ public class MsgBoxUI : Form
 	{
 		this.m_cbCheck.Visible = true;
 		this.m_cbCheck.SetCheckState(check ? 1 : 0);
-	}
-
-	public bool IsChecked()
-	{
-		return this.m_cbCheck.IsChecked();
 	}
 
 	public void ShowItemMallPolicy(bool show)

@@ -27,6 +27,15 @@ public class SpriteRoot : MonoBehaviour
 
 	public Color color = Color.white;
 
+	// The engine draws a sprite through the mesh renderer on its object; the code sets its material.
+	protected virtual void Awake()
+	{
+		if (base.GetComponent<Renderer>() == null)
+		{
+			base.gameObject.AddComponent<MeshRenderer>();
+		}
+	}
+
 	public virtual void SetSize(float w, float h)
 	{
 		this.width = w;

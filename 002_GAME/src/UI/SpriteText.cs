@@ -16,19 +16,13 @@ public class SpriteText
 	{
 		Upper_Left,
 		Upper_Center,
-		Upper_Right,
 		Middle_Left,
-		Middle_Center,
-		Middle_Right,
-		Lower_Left,
-		Lower_Center,
-		Lower_Right
+		Middle_Center
 	}
 
 	public enum Alignment_Type
 	{
 		LEFT,
-		CENTER,
 		RIGHT
 	}
 }

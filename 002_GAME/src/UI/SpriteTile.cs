@@ -5,8 +5,6 @@ public class SpriteTile
 {
 	public enum SPRITE_TILE_MODE
 	{
-		_1X1,
-		_2X2,
-		_3X3
+		_1X1
 	}
 }

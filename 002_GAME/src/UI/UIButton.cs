@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A control with pressed/over/disabled looks; the look is kept as a state.
+/// A control with pressed/over/disabled looks (drawn only).
 /// </summary>
 public class UIButton : AutoSpriteControlBase
 {
@@ -15,18 +15,6 @@ public class UIButton : AutoSpriteControlBase
 		DOWN = ACTIVE
 	}
 
-	protected CONTROL_STATE m_eControlState;
-
-	protected bool m_bPlayAni;
-
-	public CONTROL_STATE controlState
-	{
-		get
-		{
-			return this.m_eControlState;
-		}
-	}
-
 	public bool GetEnableD()
 	{
 		return this.controlIsEnabled;
@@ -34,17 +22,14 @@ public class UIButton : AutoSpriteControlBase
 
 	public void SetControlState(CONTROL_STATE state)
 	{
-		this.m_eControlState = state;
 	}
 
 	public void PlayAni(bool bLoop)
 	{
-		this.m_bPlayAni = true;
 	}
 
 	public void StopAni()
 	{
-		this.m_bPlayAni = false;
 	}
 
 	/// <summary>

@@ -13,14 +13,6 @@ public class UIListItemContainer : AutoSpriteControlBase, IUIListObject
 
 	protected List<AutoSpriteControlBase> m_Elements = new List<AutoSpriteControlBase>();
 
-	public int ElementCount
-	{
-		get
-		{
-			return this.m_Elements.Count;
-		}
-	}
-
 	public int GetIndex()
 	{
 		return this.index;

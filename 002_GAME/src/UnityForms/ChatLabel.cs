@@ -11,16 +11,6 @@ namespace UnityForms
 
 		protected List<string> m_Lines = new List<string>();
 
-		protected float m_fScroll;
-
-		public int LineCount
-		{
-			get
-			{
-				return this.m_Lines.Count;
-			}
-		}
-
 		public void PushText(string text)
 		{
 			this.m_Lines.Add(text);
@@ -46,7 +36,6 @@ namespace UnityForms
 
 		public void ScrollListTo(float pos)
 		{
-			this.m_fScroll = pos;
 		}
 
 		public override string DescribeText()

@@ -11,11 +11,7 @@ namespace UnityForms
 
 		protected Texture m_Texture;
 
-		protected Rect m_rcUV;
-
 		protected float m_fRotation;
-
-		protected bool m_bUseBoxCollider;
 
 		public Texture texture
 		{
@@ -29,11 +25,6 @@ namespace UnityForms
 		{
 			this.m_Texture = tex;
 			base.SetTexture(tex);
-		}
-
-		public void SetTexture(CostumeDrawTextureInfo info)
-		{
-			this.SetTexture(info.imageType, info.charKind, info.grade, info.costumePortraitPath);
 		}
 
 		public void SetTexture(eCharImageType type, int charKind, int grade = -1, string costumePath = "")
@@ -63,12 +54,10 @@ namespace UnityForms
 
 		public void SetTextureUVs(Vector2 lowerLeft, Vector2 size)
 		{
-			this.m_rcUV = new Rect(lowerLeft.x, lowerLeft.y, size.x, size.y);
 		}
 
 		public void SetUVMask(Rect rc)
 		{
-			this.m_rcUV = rc;
 		}
 
 		public void Rotate(float angle)
@@ -78,17 +67,14 @@ namespace UnityForms
 
 		public void SetUseBoxCollider(bool use)
 		{
-			this.m_bUseBoxCollider = use;
 		}
 
 		public void UsedCollider(bool use)
 		{
-			this.m_bUseBoxCollider = use;
 		}
 
 		public void AddBoxCollider()
 		{
-			this.m_bUseBoxCollider = true;
 		}
 
 		public void DeleteSpriteText()

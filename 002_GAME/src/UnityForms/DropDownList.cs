@@ -4,8 +4,9 @@ namespace UnityForms
 {
 	/// <summary>
 	/// A drop-down: a list of entries, one of them selected; choosing one runs the delegate.
+	/// Forms also look it up as the ListBox it drops down.
 	/// </summary>
-	public class DropDownList : UIScrollList
+	public class DropDownList : ListBox
 	{
 		protected int m_nViewCount;
 
@@ -20,7 +21,7 @@ namespace UnityForms
 			}
 		}
 
-		public void Add(ListItem item)
+		public new void Add(ListItem item)
 		{
 			ListBoxItem row = base.CreateRow<ListBoxItem>(string.Format("{0}_item", base.name));
 			row.Data = item;

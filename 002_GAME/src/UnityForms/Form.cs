@@ -81,7 +81,6 @@ namespace UnityForms
 			this.m_UIGuideProcessor = new UIGuideProcessor(this);
 			GameObject go = new GameObject(base.GetType().Name);
 			this.m_Panel = go.AddComponent<InteractivePanel>();
-			this.m_Panel.owner = this;
 			go.SetActive(false);
 		}
 
@@ -137,14 +136,6 @@ namespace UnityForms
 			get
 			{
 				return this.m_bClosed;
-			}
-		}
-
-		public string LayoutPath
-		{
-			get
-			{
-				return this.m_FormPath;
 			}
 		}
 

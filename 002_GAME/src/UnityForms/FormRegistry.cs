@@ -441,14 +441,6 @@ namespace UnityForms
 			{ G_ID.WORLDCHAT_DLG, "UnityForms.Form" }
 		};
 
-		public static IEnumerable<G_ID> Ids
-		{
-			get
-			{
-				return s_FormClass.Keys;
-			}
-		}
-
 		public static string GetFormClassName(G_ID id)
 		{
 			string name;

@@ -28,8 +28,6 @@ namespace UnityForms
 
 		private List<G_ID> m_ReserveDelete = new List<G_ID>();
 
-		private eMAIN_UI_VISIBLE_MODE m_eMainUIMode;
-
 		private FormsManager()
 		{
 		}
@@ -39,14 +37,6 @@ namespace UnityForms
 			get
 			{
 				return NrTSingleton<FormsManager>.Instance;
-			}
-		}
-
-		public eMAIN_UI_VISIBLE_MODE MainUIMode
-		{
-			get
-			{
-				return this.m_eMainUIMode;
 			}
 		}
 
@@ -276,11 +266,10 @@ namespace UnityForms
 		}
 
 		/// <summary>
-		/// Shows or hides the lobby's main window (and keeps the mode for forms opened later).
+		/// Shows or hides the lobby's main window.
 		/// </summary>
 		public void Main_UI_Show(eMAIN_UI_VISIBLE_MODE mode)
 		{
-			this.m_eMainUIMode = mode;
 			Form main = this.GetForm(G_ID.LOBBY_DLG);
 			if (main == null)
 			{

@@ -23,11 +23,6 @@ namespace UnityForms
 			base.SetTextureKey((item == null) ? string.Empty : ("item/" + item.m_nItemUnique));
 		}
 
-		public void SetItemTexture(UIBaseInfoLoader loader, bool showNum, bool showLevel, float scale)
-		{
-			base.SetTexture(loader);
-		}
-
 		public void SetSolImageTexure(eCharImageType type, int charKind, int grade = -1)
 		{
 			base.SetTexture(type, charKind, grade, string.Empty);

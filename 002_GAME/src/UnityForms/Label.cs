@@ -8,15 +8,11 @@ namespace UnityForms
 
 		public int FontSize;
 
-		public float CharacterSize;
-
 		public string ColorText = string.Empty;
 
 		public string NormalColorText = string.Empty;
 
 		public string OverColorText = string.Empty;
-
-		public SpriteText.Anchor_Pos AnchorText;
 
 		public void SetFontSize(int size)
 		{
@@ -25,12 +21,10 @@ namespace UnityForms
 
 		public void SetCharacterSize(float size)
 		{
-			this.CharacterSize = size;
 		}
 
 		public void SetAnchorText(SpriteText.Anchor_Pos pos)
 		{
-			this.AnchorText = pos;
 		}
 	}
 }

@@ -13,14 +13,6 @@ namespace UnityForms
 
 		protected List<object> m_Contents = new List<object>();
 
-		public int ColumnCount
-		{
-			get
-			{
-				return this.m_Texts.Count;
-			}
-		}
-
 		protected void Grow(int column)
 		{
 			while (this.m_Texts.Count <= column)
@@ -33,11 +25,6 @@ namespace UnityForms
 		public string GetColumnStr(int column)
 		{
 			return (column < this.m_Texts.Count) ? this.m_Texts[column] : string.Empty;
-		}
-
-		public object GetColumnContent(int column)
-		{
-			return (column < this.m_Contents.Count) ? this.m_Contents[column] : null;
 		}
 
 		public void SetColumnStr(int column, string text)

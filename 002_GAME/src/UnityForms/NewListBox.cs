@@ -33,10 +33,6 @@ namespace UnityForms
 
 		protected EZReUseScrollDelegate reUseScrollDelegate;
 
-		protected string m_strColumnData = string.Empty;
-
-		protected bool m_bBackButtonAni = true;
-
 		protected List<KeyValuePair<int, NewListItem>> m_Reserved = new List<KeyValuePair<int, NewListItem>>();
 
 		public void SetMakeCompleteDelegate(EZValueChangedDelegate del)
@@ -61,12 +57,10 @@ namespace UnityForms
 
 		public void SetColumnData(string path)
 		{
-			this.m_strColumnData = (path == null) ? string.Empty : path;
 		}
 
 		public void BackButtonAniEnable(bool enable)
 		{
-			this.m_bBackButtonAni = enable;
 		}
 
 		public List<UIListItemContainer> GetItems()

@@ -41,8 +41,6 @@ namespace UnityForms
 			public EZValueChangedDelegate clickDelegate;
 
 			public EZValueChangedDelegate downDelegate;
-
-			public SpriteText.Font_Effect fontEffect;
 		}
 
 		public object Data;
@@ -128,7 +126,6 @@ namespace UnityForms
 			column.clickDelegate = clickDelegate;
 			column.downDelegate = downDelegate;
 			column.visible = visible;
-			column.fontEffect = effect;
 		}
 
 		public void SetListItemData(int index, string text, bool visible, SpriteText.Font_Effect effect)

@@ -10,8 +10,6 @@ namespace UnityForms
 	{
 		public static string closeButtonName = "Button_Close";
 
-		public static bool IsMute;
-
 		/// <summary>
 		/// Suffix of the platform's asset bundles.
 		/// </summary>
@@ -51,7 +49,6 @@ namespace UnityForms
 
 		public static void MuteSound(bool mute)
 		{
-			UIDataManager.IsMute = mute;
 		}
 
 		/// <summary>

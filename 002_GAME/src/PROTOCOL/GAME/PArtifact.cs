@@ -41,6 +41,8 @@ namespace PROTOCOL.GAME
 
 	public class GS_ARTIFACT_INFO_SET_REQ
 	{
+		public long i64SolID;
+		public long m_nItemID;
 	}
 
 	public class GS_ARTIFACT_LEVELUP_ACK

@@ -36,4 +36,8 @@ namespace PROTOCOL.GAME
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
 		public char[] strEnemyGuildName;
 	}
+
+	public struct GS_DECLAREWAR_LIST_REQ
+	{
+	}
 }

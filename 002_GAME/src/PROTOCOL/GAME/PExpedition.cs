@@ -18,6 +18,10 @@ namespace PROTOCOL.GAME
 		public int i32InfoCount;
 	}
 
+	public struct GS_EXPEDITION_CURRENTSTATUS_INFO_GET_REQ
+	{
+	}
+
 	public class GS_EXPEDITION_DETAILINFO_ACK
 	{
 		public int i32Result;

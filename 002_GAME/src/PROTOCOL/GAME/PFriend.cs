@@ -48,14 +48,24 @@ namespace PROTOCOL.GAME
 		public char[] Name;
 	}
 
+	/// <summary>
+	/// A friend's soldiers: i16SoldierCnt GAME.SOLDIER_INFO records follow.
+	/// </summary>
 	public struct GS_FRIEND_DETAILINFO_ACK
 	{
+		public short i16SoldierCnt;
 	}
 
 	public struct GS_FRIEND_HELPSOLINFO_ACK
 	{
 		public byte type;
 		public byte ui8HelpSol_ExpCount;
+	}
+
+	/// <summary>Asks for the friends' lent-character info; the ack carries the type back.</summary>
+	public struct GS_FRIEND_HELPSOLINFO_REQ
+	{
+		public byte type;
 	}
 
 	public struct GS_FRIEND_HELPSOLINFO_UPDATE_NFY

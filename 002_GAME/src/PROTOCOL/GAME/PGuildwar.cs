@@ -10,6 +10,11 @@ namespace PROTOCOL.GAME
 		public bool bShowMessage;
 	}
 
+	public struct GS_GUILDWAR_APPLY_REQ
+	{
+		public bool bIsApply;
+	}
+
 	public struct GS_GUILDWAR_GUILDINFO_INIT_ACK
 	{
 	}
@@ -53,6 +58,10 @@ namespace PROTOCOL.GAME
 	}
 
 	public struct GUILDWAR_RANK_DATA
+	{
+	}
+
+	public struct GS_GUILDWAR_REWARD_REQ
 	{
 	}
 }

@@ -66,4 +66,54 @@ namespace PROTOCOL.GAME
 	{
 		public int Result;
 	}
+
+	public struct GS_MAILBOX_MINE_REQ
+	{
+	}
+
+	public struct GS_MAILBOX_MAILINFO_REQ
+	{
+		public long i64MailID;
+	}
+
+	public struct GS_MAILBOX_TAKE_REQ
+	{
+		public long i64MailID;
+	}
+
+	public struct GS_MAILBOX_VERIFY_CHARNAME_REQ
+	{
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
+		public char[] szCharName;
+
+		public GS_MAILBOX_VERIFY_CHARNAME_REQ()
+		{
+			szCharName = new char[21];
+		}
+	}
+
+	public struct GS_MAILBOX_SEND_REQ
+	{
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
+		public char[] szRecvName;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 100)]
+		public char[] szMessage;
+
+		public GS_MAILBOX_SEND_REQ()
+		{
+			szRecvName = new char[21];
+			szMessage = new char[100];
+		}
+	}
+
+	public struct GS_MAILBOX_SEND_GUILD_REQ
+	{
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 100)]
+		public char[] szMessage;
+
+		public GS_MAILBOX_SEND_GUILD_REQ()
+		{
+			szMessage = new char[100];
+		}
+	}
 }

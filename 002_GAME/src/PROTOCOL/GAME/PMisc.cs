@@ -122,6 +122,13 @@ namespace PROTOCOL.GAME
 		public int DisAssembleType;
 	}
 
+	public struct GS_DISASSEMBLEITEM_REQ
+	{
+		public long i64ItemID;
+		public int i32PosType;
+		public int i32ItemPos;
+	}
+
 	public struct GS_EXPLORATION_ACK
 	{
 		public int m_nResult;
@@ -286,6 +293,12 @@ namespace PROTOCOL.GAME
 		public int Result;
 		public long m_lMoney;
 		public int m_SellItemUnique;
+	}
+
+	public struct GS_SET_LEADER_MYTH_BATTLESKILL_LEVELUP_REQ
+	{
+		public long nSolID;
+		public int nBattleSkillUnique;
 	}
 
 	public struct GS_SET_LEADER_MYTH_BATTLESKILL_LEVELUP_ACK

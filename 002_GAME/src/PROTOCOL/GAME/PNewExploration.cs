@@ -111,4 +111,8 @@ namespace PROTOCOL.GAME
 	public struct GS_NEWEXPLORATION_RANKREWARD_CHECK_REQ
 	{
 	}
+
+	public struct GS_NEWEXPLORATION_TREASURE_REQ
+	{
+	}
 }

@@ -8,6 +8,7 @@ namespace PROTOCOL.GAME
 
 	public struct GS_SOLAWAKENING_INFO_ACK
 	{
+		public int i32TryInfoCount;	// AWAKENING_TRY_INFO records that follow
 	}
 
 	public struct GS_SOLAWAKENING_RESET_ACK

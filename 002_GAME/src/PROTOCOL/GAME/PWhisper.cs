@@ -39,6 +39,12 @@ namespace PROTOCOL.GAME
 		public byte i8UserChatState;
 	}
 
+	public struct GS_WHISPER_INVITE_REQ
+	{
+		public int i32RoomUnique;
+		public long i64InvitePersonID;
+	}
+
 	public struct GS_WHISPER_INVITE_ANSWER_REQ
 	{
 		public int i32RoomUnique;

@@ -49,6 +49,14 @@ namespace GameMessage.Private
 			SendPacket.GetInstance().SendIDType((int)eWORLD_PACKET_ID.WS_CONNECT_GAMESERVER_REQ);
 		}
 
+		/// <summary>Asks the world server for a one-time key of the request type (SERVICE.eOTPRequestType); WS_OTPAUTH_ACK answers.</summary>
+		public static void RequestOTPAuthKey(int iRequestType)
+		{
+			PROTOCOL.WORLD.WS_OTPAUTH_REQ sendPacket = new PROTOCOL.WORLD.WS_OTPAUTH_REQ();
+			sendPacket.nOTPRequestType = iRequestType;
+			SendPacket.GetInstance().SendObject((int)eWORLD_PACKET_ID.WS_OTPAUTH_REQ, sendPacket);
+		}
+
 		/// <summary>
 		/// The world server let the character in: the game server session is opened for it, as
 		/// WS_USER_LOGIN_ACK does for a known character.

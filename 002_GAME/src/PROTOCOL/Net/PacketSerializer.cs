@@ -10,7 +10,8 @@ namespace PROTOCOL
 	/// <summary>
 	/// Packet body layout: the instance fields in declaration order (base class first), little-endian,
 	/// bool/byte 1, short/char 2, int/float 4, long/double 8, an enum as its underlying type, a nested
-	/// struct/class inline, an array or string as the SizeConst elements its MarshalAs gives.
+	/// struct/class inline, an array or string as the SizeConst elements its MarshalAs gives (an array
+	/// without MarshalAs: the length a new instance allocates).
 	/// </summary>
 	public static class PacketSerializer
 	{
@@ -56,6 +57,7 @@ namespace PROTOCOL
 			}
 
 			List<FieldPlan> plan = new List<FieldPlan>();
+			object allocated = null;
 			foreach (Type t in chain)
 			{
 				foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -66,11 +68,18 @@ namespace PROTOCOL
 					if (field.FieldType.IsArray || field.FieldType == typeof(string))
 					{
 						MarshalAsAttribute marshal = field.GetCustomAttribute<MarshalAsAttribute>();
-						if (marshal == null)
+						// Without MarshalAs an array travels with the length its initializer/constructor allocates.
+						Array array = null;
+						if (marshal == null && field.FieldType.IsArray)
+						{
+							allocated = allocated ?? Activator.CreateInstance(type, true);
+							array = (Array)field.GetValue(allocated);
+						}
+						if (marshal == null && array == null)
 						{
 							throw new InvalidOperationException(type.FullName + "." + field.Name + " needs [MarshalAs(..., SizeConst = N)] to be sent");
 						}
-						item.m_nCount = marshal.SizeConst;
+						item.m_nCount = (marshal != null) ? marshal.SizeConst : array.Length;
 					}
 					plan.Add(item);
 				}

@@ -16,9 +16,6 @@ namespace PROTOCOL
 		private static SendPacket s_kInstance = null;
 
 		private Socket m_kSocket = null;
-		private byte m_ui8Key1 = 0;
-		private byte m_ui8Key2 = 0;
-		private bool m_bEncrypt = false;
 
 		public static SendPacket GetInstance()
 		{
@@ -35,14 +32,10 @@ namespace PROTOCOL
 		}
 
 		/// <summary>
-		/// Keeps the keys the server hands out; the wire format carries bodies plain, so nothing is
-		/// transformed with them.
+		/// The keys the server hands out: the wire format carries bodies plain, so they are not used.
 		/// </summary>
 		public void SetEncryptKey(byte ui8Key1, byte ui8Key2, bool bEncrypt)
 		{
-			m_ui8Key1 = ui8Key1;
-			m_ui8Key2 = ui8Key2;
-			m_bEncrypt = bEncrypt;
 		}
 
 		public void SendObject<T>(eGAME_PACKET_ID eType, T kPacket)

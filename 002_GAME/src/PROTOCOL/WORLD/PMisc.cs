@@ -111,6 +111,11 @@ namespace PROTOCOL.WORLD
 		}
 	}
 
+	public struct WS_OTPAUTH_REQ
+	{
+		public int nOTPRequestType;
+	}
+
 	public class WS_PLATFORM_INVITE_FRIENDS_ACK
 	{
 		public int i32Result;

@@ -1,35 +1,107 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
+using GAME;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// Active skill reinforcement: the item last reinforced (in the inventory or worn by a soldier,
+/// whose id the result window asks for) and the gold left.
 /// </summary>
 public class ActiveSkillReforgeMainDlg : Form
 {
-	private PROTOCOL.GAME.GS_ACTIVESKILL_REINFORCE_ACK m_Data;
+	private Label m_lbItem;
+
+	private Label m_lbMoney;
+
+	private long m_i64ItemID;
 
 	private long m_i64ItemSelectSolID;
 
+	public override void InitializeComponent()
+	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Item/itemskill/DLG_ActiveSkillReforge", G_ID.ACTIVESKILL_REINFORCE, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbItem = base.GetControl("LB_Item") as Label;
+		this.m_lbMoney = base.GetControl("LB_Money") as Label;
+		base.SetScreenCenter();
+		this.RefreshData();
+	}
+
+	/// <summary>
+	/// The soldier wearing the selected item, 0 when it lies in the inventory.
+	/// </summary>
 	public long GetItemSelectSolID()
 	{
 		return this.m_i64ItemSelectSolID;
 	}
 
-	public void SetItemSelectSolID(long solID)
+	/// <summary>
+	/// Keeps the reinforced item and finds the soldier wearing it when it is not in the inventory.
+	/// </summary>
+	public void UpdateData(GS_ACTIVESKILL_REINFORCE_ACK kAck)
 	{
-		this.m_i64ItemSelectSolID = solID;
+		this.m_i64ItemID = kAck.i64BaseItemID;
+		this.m_i64ItemSelectSolID = 0L;
+		if (NkUserInventory.GetInstance().GetItemFromItemID(this.m_i64ItemID) == null)
+		{
+			NkSoldierInfo kSol = this.FindSolWearing(this.m_i64ItemID);
+			if (kSol != null)
+			{
+				this.m_i64ItemSelectSolID = kSol.GetSolID();
+			}
+		}
+		this.RefreshData();
 	}
 
 	public void RefreshData()
 	{
+		ITEM kItem = this.GetSelectItem();
+		this.m_lbItem.SetText((kItem != null) ? NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(kItem.m_nItemUnique) : string.Empty);
+		this.m_lbMoney.SetText(NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_Money.ToString());
 	}
 
-	public void UpdateData(PROTOCOL.GAME.GS_ACTIVESKILL_REINFORCE_ACK data)
+	private ITEM GetSelectItem()
 	{
-		this.m_Data = data;
+		if (this.m_i64ItemID == 0L)
+		{
+			return null;
+		}
+		if (this.m_i64ItemSelectSolID == 0L)
+		{
+			return NkUserInventory.GetInstance().GetItemFromItemID(this.m_i64ItemID);
+		}
+		NkSoldierInfo kSol = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetSoldierInfoBySolID(this.m_i64ItemSelectSolID);
+		return (kSol != null) ? kSol.GetEquipItemInfo().GetItemFromItemID(this.m_i64ItemID) : null;
+	}
+
+	/// <summary>
+	/// The soldier (in battle or waiting) that wears the item.
+	/// </summary>
+	private NkSoldierInfo FindSolWearing(long i64ItemID)
+	{
+		NrMyCharInfo kMyCharInfo = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo;
+		NrPersonInfoUser kPerson = NrTSingleton<NkCharManager>.Instance.GetCharPersonInfo(1);
+		if (kPerson != null)
+		{
+			for (int i = 0; i < NrSoldierList.MAX_SOLDIER; i++)
+			{
+				NkSoldierInfo kSol = kPerson.GetSoldierInfo(i);
+				if (kSol != null && kSol.GetEquipItemInfo().GetItemFromItemID(i64ItemID) != null)
+				{
+					return kSol;
+				}
+			}
+		}
+		foreach (NkSoldierInfo kSol in kMyCharInfo.GetReadySolList().GetList().Values)
+		{
+			if (kSol.GetEquipItemInfo().GetItemFromItemID(i64ItemID) != null)
+			{
+				return kSol;
+			}
+		}
+		return null;
 	}
 }

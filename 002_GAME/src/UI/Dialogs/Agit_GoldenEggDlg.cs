@@ -1,22 +1,44 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The guild hideout's golden egg: its points, whether a reward can be taken and the members
+/// who already got one this round.
 /// </summary>
 public class Agit_GoldenEggDlg : Form
 {
-	private int m_Info0;
+	private Label m_lbPoint;
 
-	private int m_Info1;
+	private Label m_lbCanGetReward;
 
-	public void SetInfo(int info0, int info1)
+	private NewListBox m_nlbRewardPerson;
+
+	public override void InitializeComponent()
 	{
-		this.m_Info0 = info0;
-		this.m_Info1 = info1;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "NewGuild/Agit/DLG_Agit_GoldenEgg", G_ID.AGIT_GOLDEN_EGG_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbPoint = base.GetControl("LB_Point") as Label;
+		this.m_lbCanGetReward = base.GetControl("LB_CanGetReward") as Label;
+		this.m_nlbRewardPerson = base.GetControl("NLB_RewardPerson") as NewListBox;
+		base.SetScreenCenter();
+	}
+
+	public void SetInfo(int nGoldenEggPoint, int nCanGetReward)
+	{
+		this.m_lbPoint.SetText(nGoldenEggPoint.ToString());
+		this.m_lbCanGetReward.Visible = nCanGetReward != 0;
+		this.m_nlbRewardPerson.Clear();
+		foreach (AGIT_GOLDENEGG_INFO_SUB_DATA kPerson in NrTSingleton<NewGuildManager>.Instance.GetRewardPersonInfoList())
+		{
+			NewGuildMember kMember = NrTSingleton<NewGuildManager>.Instance.GetMemberInfoFromPersonID(kPerson.i64PersonID);
+			NewListItem item = new NewListItem(this.m_nlbRewardPerson.ColumnNum, true, string.Empty);
+			item.SetListItemData(0, (kMember != null) ? kMember.m_strCharName : kPerson.i64PersonID.ToString());
+			this.m_nlbRewardPerson.Add(item);
+		}
+		this.m_nlbRewardPerson.RepositionItems();
 	}
 }

@@ -1,26 +1,34 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// Shows what came out of the golden egg: the egg's type and the item won.
 /// </summary>
 public class Agit_GoldenEggDramaDlg : Form
 {
-	private int m_EggType;
+	private Label m_lbEggType;
 
-	private int m_Item;
+	private Label m_lbItem;
 
-	public void SetEggType(int eggType)
+	public override void InitializeComponent()
 	{
-		this.m_EggType = eggType;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "NewGuild/Agit/DLG_Agit_GoldenEggDrama", G_ID.AGIT_GOLDEN_EGG_DRAMA_DLG, false);
 	}
 
-	public void SetItem(int item)
+	public override void SetComponent()
 	{
-		this.m_Item = item;
+		this.m_lbEggType = base.GetControl("LB_EggType") as Label;
+		this.m_lbItem = base.GetControl("LB_Item") as Label;
+		base.SetScreenCenter();
+	}
+
+	public void SetEggType(int nEggType)
+	{
+		this.m_lbEggType.SetText(nEggType.ToString());
+	}
+
+	public void SetItem(int nItemUnique)
+	{
+		this.m_lbItem.SetText(NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(nItemUnique));
 	}
 }

@@ -1,78 +1,187 @@
-using System;
+using System.Collections;
 using System.Collections.Generic;
-using PROTOCOL;
+using GAME;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The guild hideout: the guild's name and hideout level, today's guild coin, the guild
+/// storage (its tab blinks when goods come in), the storage log, the fund use history and the
+/// contribution rewards.
 /// </summary>
 public class Agit_MainDlg : Form
 {
-	private NewGuildInventory m_Inven;
+	private Label m_lbGuildName;
 
-	private GS_NEWGUILD_ITEM_LOG_ACK_SUB m_InvenLogData;
+	private Label m_lbAgitLevel;
 
-	private NEWGUILD_FUND_USE_INFO m_FundUseInfo;
+	private Label m_lbGuildCoin;
 
-	private int m__PosType0;
+	private DrawTexture m_dtInvenBlink;
 
-	private int m__PosType1;
+	private NewListBox m_nlbInven;
 
-	private int m_BlinkValueStart;
+	private NewListBox m_nlbInvenLog;
 
-	public void RefreshInfo()
+	private NewListBox m_nlbFundUse;
+
+	private NewListBox m_nlbContributeReward;
+
+	private NewGuildInventory m_kInven = new NewGuildInventory();
+
+	private List<GS_NEWGUILD_ITEM_LOG_ACK_SUB> m_kInvenLog = new List<GS_NEWGUILD_ITEM_LOG_ACK_SUB>();
+
+	private List<NEWGUILD_FUND_USE_INFO> m_kFundUseInfo = new List<NEWGUILD_FUND_USE_INFO>();
+
+	public override void InitializeComponent()
 	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "NewGuild/Agit/DLG_Agit_Main", G_ID.AGIT_MAIN_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbGuildName = base.GetControl("LB_GuildName") as Label;
+		this.m_lbAgitLevel = base.GetControl("LB_AgitLevel") as Label;
+		this.m_lbGuildCoin = base.GetControl("LB_GuildCoin") as Label;
+		this.m_dtInvenBlink = base.GetControl("DT_InvenBlink") as DrawTexture;
+		this.m_nlbInven = base.GetControl("NLB_Inven") as NewListBox;
+		this.m_nlbInvenLog = base.GetControl("NLB_InvenLog") as NewListBox;
+		this.m_nlbFundUse = base.GetControl("NLB_FundUse") as NewListBox;
+		this.m_nlbContributeReward = base.GetControl("NLB_ContributeReward") as NewListBox;
+		(base.GetControl("BT_Inven") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickInven));
+		this.m_dtInvenBlink.Visible = false;
+		this.RefreshInfo();
+		this.SetContributeRewardList();
 	}
 
 	public NewGuildInventory GetInven()
 	{
-		return this.m_Inven;
+		return this.m_kInven;
 	}
 
-	public void AddInvenLogData(GS_NEWGUILD_ITEM_LOG_ACK_SUB invenLogData)
+	public void RefreshInfo()
 	{
-		this.m_InvenLogData = invenLogData;
+		NewGuildManager kGuild = NrTSingleton<NewGuildManager>.Instance;
+		this.m_lbGuildName.SetText(kGuild.GetGuildName());
+		this.m_lbAgitLevel.SetText(kGuild.GetAgitLevel().ToString());
+		MEMBER_DAILYRESET_INFO kDaily = kGuild.GetMemberDailyResetInfo();
+		this.m_lbGuildCoin.SetText((kDaily != null) ? kDaily.ui8GetTodayGuildCoin.ToString() : "0");
 	}
 
-	public void SetList()
+	/// <summary>
+	/// Lists the guild storage, slot by slot.
+	/// </summary>
+	public void RefreshInven()
 	{
+		int nPosType = (int)eITEM_POSTYPE.POS_NEWGUILD;
+		this.m_nlbInven.Clear();
+		for (int i = 0; i < this.m_kInven.GetInventorySlotCount(nPosType); i++)
+		{
+			ITEM kItem = this.m_kInven.GetItem(nPosType, i);
+			if (kItem == null || kItem.m_nItemUnique <= 0)
+			{
+				continue;
+			}
+			NewListItem item = new NewListItem(this.m_nlbInven.ColumnNum, true, string.Empty);
+			item.SetListItemData(0, NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(kItem.m_nItemUnique));
+			item.SetListItemData(1, kItem.m_nItemNum.ToString());
+			item.Data = kItem;
+			this.m_nlbInven.Add(item);
+		}
+		this.m_nlbInven.RepositionItems();
 	}
 
-	public void AddFundUseInfo(NEWGUILD_FUND_USE_INFO fundUseInfo)
+	public void Refresh_PosType(int nPosType, int nItemPos)
 	{
-		this.m_FundUseInfo = fundUseInfo;
+		this.RefreshInven();
 	}
 
-	public void ClearFundUseInfo()
+	/// <summary>
+	/// Goods came into the storage: its tab blinks until it is opened.
+	/// </summary>
+	public void SetBlinkValueStart(int nPosType)
 	{
+		this.m_dtInvenBlink.Visible = true;
 	}
 
 	public void ClearGuildInvenLog()
 	{
+		this.m_kInvenLog.Clear();
 	}
 
+	public void AddInvenLogData(GS_NEWGUILD_ITEM_LOG_ACK_SUB kLog)
+	{
+		this.m_kInvenLog.Add(kLog);
+	}
+
+	/// <summary>
+	/// Draws the storage log, one row per entry.
+	/// </summary>
+	public void SetList()
+	{
+		this.m_nlbInvenLog.Clear();
+		for (int i = 0; i < this.m_kInvenLog.Count; i++)
+		{
+			NewListItem item = new NewListItem(this.m_nlbInvenLog.ColumnNum, true, string.Empty);
+			item.SetListItemData(0, (i + 1).ToString());
+			item.Data = this.m_kInvenLog[i];
+			this.m_nlbInvenLog.Add(item);
+		}
+		this.m_nlbInvenLog.RepositionItems();
+	}
+
+	public void ClearFundUseInfo()
+	{
+		this.m_kFundUseInfo.Clear();
+	}
+
+	public void AddFundUseInfo(NEWGUILD_FUND_USE_INFO kInfo)
+	{
+		this.m_kFundUseInfo.Add(kInfo);
+	}
+
+	/// <summary>
+	/// Draws the fund use history, one row per entry.
+	/// </summary>
 	public void RefreshInfoGold()
 	{
+		this.m_nlbFundUse.Clear();
+		for (int i = 0; i < this.m_kFundUseInfo.Count; i++)
+		{
+			NewListItem item = new NewListItem(this.m_nlbFundUse.ColumnNum, true, string.Empty);
+			item.SetListItemData(0, (i + 1).ToString());
+			item.Data = this.m_kFundUseInfo[i];
+			this.m_nlbFundUse.Add(item);
+		}
+		this.m_nlbFundUse.RepositionItems();
 	}
 
-	public void RefreshInven()
-	{
-	}
-
-	public void Refresh_PosType(int _PosType0, int _PosType1)
-	{
-		this.m__PosType0 = _PosType0;
-		this.m__PosType1 = _PosType1;
-	}
-
-	public void SetBlinkValueStart(int blinkValueStart)
-	{
-		this.m_BlinkValueStart = blinkValueStart;
-	}
-
+	/// <summary>
+	/// Lists the contribution steps of the contribution table: the value to reach and the guild
+	/// exp it gives.
+	/// </summary>
 	public void SetContributeRewardList()
 	{
+		this.m_nlbContributeReward.Clear();
+		ICollection kRows = NrTSingleton<NrBaseTableManager>.Instance.GetResource_Col<NEWGUILD_CONTRIBUTE_DATA>();
+		if (kRows != null)
+		{
+			foreach (NEWGUILD_CONTRIBUTE_DATA kData in kRows)
+			{
+				NewListItem item = new NewListItem(this.m_nlbContributeReward.ColumnNum, true, string.Empty);
+				item.SetListItemData(0, kData.i32ContributeType.ToString());
+				item.SetListItemData(1, kData.i64ContributeValue.ToString());
+				item.SetListItemData(2, kData.i64GuildExp.ToString());
+				this.m_nlbContributeReward.Add(item);
+			}
+		}
+		this.m_nlbContributeReward.RepositionItems();
+	}
+
+	private void OnClickInven(IUIObject obj)
+	{
+		this.m_dtInvenBlink.Visible = false;
+		this.RefreshInven();
 	}
 }

@@ -1,23 +1,59 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The babel tower lobby's function bar: opens the party chat (marked while new lines are
+/// unread) and shows how many of the own placed soldiers are injured.
 /// </summary>
 public class BabelTower_FunctionDlg : Form
 {
-	private bool m__ChatNew;
+	private DrawTexture m_dtChatNew;
 
-	public void Set_ChatNew(bool _ChatNew)
+	private Label m_lbInjuryCount;
+
+	public override void InitializeComponent()
 	{
-		this.m__ChatNew = _ChatNew;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "BabelTower/DLG_BabelTower_Function", G_ID.BABELTOWER_FUNCTION_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_dtChatNew = base.GetControl("DT_ChatNew") as DrawTexture;
+		this.m_lbInjuryCount = base.GetControl("LB_InjuryCount") as Label;
+		(base.GetControl("BT_Chat") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickChat));
+		this.m_dtChatNew.Visible = false;
+	}
+
+	public void Set_ChatNew(bool bNew)
+	{
+		this.m_dtChatNew.Visible = bNew;
 	}
 
 	public void CheckInjurySoldier()
 	{
+		int nInjury = 0;
+		SoldierBatch kBatch = SoldierBatch.SOLDIERBATCH;
+		if (kBatch != null)
+		{
+			for (int i = 0; i < kBatch.GetBabelTowerTotalBatchInfoCount(); i++)
+			{
+				NkSoldierInfo kSol = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetSoldierInfoBySolID(kBatch.GetBabelTowerSolIDFromIndex(i));
+				if (kSol != null && kSol.IsInjuryStatus())
+				{
+					nInjury++;
+				}
+			}
+		}
+		this.m_lbInjuryCount.SetText(nInjury.ToString());
+	}
+
+	private void OnClickChat(IUIObject obj)
+	{
+		Form kChat = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BABELTOWER_CHAT_DLG);
+		if (kChat != null)
+		{
+			kChat.Show();
+		}
+		this.Set_ChatNew(false);
 	}
 }

@@ -1,29 +1,25 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// Shows the babel tower character info the battle sent.
 /// </summary>
 public class Battle_Babel_CharinfoDlg : Form
 {
-	private int m_Data_1;
+	private Label m_lbCharInfo;
 
-	private int m_Data0_2;
-
-	private int m_Data1_2;
-
-	public void SetData(int data)
+	public override void InitializeComponent()
 	{
-		this.m_Data_1 = data;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Battle/DLG_Battle_Babel_Charinfo", G_ID.BATTLE_BABEL_CHARINFO_DLG, false);
 	}
 
-	public void SetData(int data0, int data1)
+	public override void SetComponent()
 	{
-		this.m_Data0_2 = data0;
-		this.m_Data1_2 = data1;
+		this.m_lbCharInfo = base.GetControl("LB_CharInfo") as Label;
+	}
+
+	public void SetData(int babelCharInfo)
+	{
+		this.m_lbCharInfo.SetText(babelCharInfo.ToString());
 	}
 }

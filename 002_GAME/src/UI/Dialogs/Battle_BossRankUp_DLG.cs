@@ -1,29 +1,29 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// Tells the player their guild boss damage rank went up: the rank before and the new one.
 /// </summary>
 public class Battle_BossRankUp_DLG : Form
 {
-	private int m_Data_1;
+	private Label m_lbBeforeRank;
 
-	private int m_Data0_2;
+	private Label m_lbNewRank;
 
-	private int m_Data1_2;
-
-	public void SetData(int data)
+	public override void InitializeComponent()
 	{
-		this.m_Data_1 = data;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Battle/DLG_Battle_BossRankUp", G_ID.BATTLE_BOSS_RANKUP_DLG, false);
 	}
 
-	public void SetData(int data0, int data1)
+	public override void SetComponent()
 	{
-		this.m_Data0_2 = data0;
-		this.m_Data1_2 = data1;
+		this.m_lbBeforeRank = base.GetControl("LB_BeforeRank") as Label;
+		this.m_lbNewRank = base.GetControl("LB_NewRank") as Label;
+	}
+
+	public void SetData(int beforeRank, int newRank)
+	{
+		this.m_lbBeforeRank.SetText(beforeRank.ToString());
+		this.m_lbNewRank.SetText(newRank.ToString());
 	}
 }

@@ -1,26 +1,38 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// Shows the names of the two colosseum sides and, for players, the start count effect.
 /// </summary>
 public class Battle_Colossum_CharinfoDlg : Form
 {
-	private string m_Set0;
+	private Label m_lbAlly0Name;
 
-	private string m_Set1;
+	private Label m_lbAlly1Name;
 
-	public void Set(string value0, string value1)
+	private DrawTexture m_dtStartCount;
+
+	public override void InitializeComponent()
 	{
-		this.m_Set0 = value0;
-		this.m_Set1 = value1;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Battle/DLG_Battle_Colosseum_Charinfo", G_ID.BATTLE_COLOSSEUM_CHARINFO_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbAlly0Name = base.GetControl("LB_Ally0Name") as Label;
+		this.m_lbAlly1Name = base.GetControl("LB_Ally1Name") as Label;
+		this.m_dtStartCount = base.GetControl("DT_StartCount") as DrawTexture;
+		this.m_dtStartCount.Visible = false;
+	}
+
+	public void Set(string ally0Name, string ally1Name)
+	{
+		this.m_lbAlly0Name.SetText(ally0Name);
+		this.m_lbAlly1Name.SetText(ally1Name);
 	}
 
 	public void SetStartCountEffect()
 	{
+		this.m_dtStartCount.Visible = true;
 	}
 }

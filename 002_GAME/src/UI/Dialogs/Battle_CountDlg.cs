@@ -1,29 +1,56 @@
-using System;
-using System.Collections.Generic;
 using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The new colosseum turn counter: whose turn it is and the seconds left until the turn changes.
 /// </summary>
 public class Battle_CountDlg : Form
 {
-	private long m_ChangeTurnTime;
+	private Label m_lbCount;
 
-	private bool m_SwapTurn0;
+	private DrawTexture m_dtMyTurn;
 
-	private long m_SwapTurn1;
+	private DrawTexture m_dtEnemyTurn;
 
-	public void SetChangeTurnTime(long changeTurnTime)
+	private long m_i64ChangeTurnTime;
+
+	public override void InitializeComponent()
 	{
-		this.m_ChangeTurnTime = changeTurnTime;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Battle/DLG_Battle_Count", G_ID.BATTLE_COUNT_DLG, false);
 	}
 
-	public void SwapTurn(bool swapTurn0, long swapTurn1)
+	public override void SetComponent()
 	{
-		this.m_SwapTurn0 = swapTurn0;
-		this.m_SwapTurn1 = swapTurn1;
+		this.m_lbCount = base.GetControl("LB_Count") as Label;
+		this.m_dtMyTurn = base.GetControl("DT_MyTurn") as DrawTexture;
+		this.m_dtEnemyTurn = base.GetControl("DT_EnemyTurn") as DrawTexture;
+	}
+
+	/// <summary>
+	/// The server time at which the current turn ends.
+	/// </summary>
+	public void SetChangeTurnTime(long changeTurnTime)
+	{
+		this.m_i64ChangeTurnTime = changeTurnTime;
+		this.ShowCount();
+	}
+
+	public void SwapTurn(bool bMyTurn, long changeTurnTime)
+	{
+		this.m_dtMyTurn.Visible = bMyTurn;
+		this.m_dtEnemyTurn.Visible = !bMyTurn;
+		this.SetChangeTurnTime(changeTurnTime);
+	}
+
+	public override void Update()
+	{
+		this.ShowCount();
+	}
+
+	private void ShowCount()
+	{
+		long i64Remain = this.m_i64ChangeTurnTime - PublicMethod.GetCurTime();
+		this.m_lbCount.SetText(((i64Remain > 0L) ? i64Remain : 0L).ToString());
 	}
 }

@@ -1,25 +1,29 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The guild boss battle bar: the player's rank and the damage of the ranker just above.
 /// </summary>
 public class Battle_GuildBossBattleInfo_DLG : Form
 {
-	private int m_UpperRankerInfo0;
+	private Label m_lbRank;
 
-	private int m_UpperRankerInfo1;
+	private Label m_lbUpperRankerDamage;
 
-	private long m_UpperRankerInfo2;
-
-	public void UpdateUpperRankerInfo(int upperRankerInfo0, int upperRankerInfo1, long upperRankerInfo2)
+	public override void InitializeComponent()
 	{
-		this.m_UpperRankerInfo0 = upperRankerInfo0;
-		this.m_UpperRankerInfo1 = upperRankerInfo1;
-		this.m_UpperRankerInfo2 = upperRankerInfo2;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Battle/DLG_Battle_GuildBossBattleInfo", G_ID.BATTLE_GUILDBOSS_BAR_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbRank = base.GetControl("LB_Rank") as Label;
+		this.m_lbUpperRankerDamage = base.GetControl("LB_UpperRankerDamage") as Label;
+	}
+
+	public void UpdateUpperRankerInfo(int rank, int upperRankerDamage, long upperRankerPersonID)
+	{
+		this.m_lbRank.SetText(rank.ToString());
+		this.m_lbUpperRankerDamage.SetText(upperRankerDamage.ToString());
 	}
 }

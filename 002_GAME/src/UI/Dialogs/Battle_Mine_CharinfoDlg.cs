@@ -1,23 +1,38 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The mine battle's character info, one row per record the battle sent; the names can be hidden.
 /// </summary>
 public class Battle_Mine_CharinfoDlg : Form
 {
-	private BATTLE_MINE_CHARINFO m_Set;
+	private NewListBox m_nlbCharInfo;
+
+	private Label m_lbName;
+
+	public override void InitializeComponent()
+	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Battle/DLG_Battle_Mine_Charinfo", G_ID.BATTLE_MINE_CHARINFO_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_nlbCharInfo = base.GetControl("NLB_CharInfo") as NewListBox;
+		this.m_lbName = base.GetControl("LB_Name") as Label;
+	}
+
+	public void Set(BATTLE_MINE_CHARINFO kInfo)
+	{
+		NewListItem item = new NewListItem(this.m_nlbCharInfo.ColumnNum, true, string.Empty);
+		item.SetListItemData(0, (this.m_nlbCharInfo.Count + 1).ToString());
+		item.Data = kInfo;
+		this.m_nlbCharInfo.Add(item);
+		this.m_nlbCharInfo.RepositionItems();
+	}
 
 	public void HiddenName()
 	{
-	}
-
-	public void Set(BATTLE_MINE_CHARINFO value)
-	{
-		this.m_Set = value;
+		this.m_lbName.Visible = false;
 	}
 }

@@ -1,29 +1,40 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The myth raid battle bar: the damage dealt so far and the party's best record.
 /// </summary>
 public class Battle_MythRaidBattleInfo_DLG : Form
 {
-	private long m_DamageInfo;
+	private Label m_lbTotalDamage;
 
-	private string m_PartyBestDamge0;
+	private Label m_lbBestName;
 
-	private int m_PartyBestDamge1;
+	private Label m_lbBestDamage;
 
-	public void UpdateDamageInfo(long damageInfo)
+	private long m_i64TotalDamage;
+
+	public override void InitializeComponent()
 	{
-		this.m_DamageInfo = damageInfo;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Battle/DLG_Battle_MythRaidBattleInfo", G_ID.BATTLE_MYTHRAID_INFO_DLG, false);
 	}
 
-	public void UpdatePartyBestDamge(string partyBestDamge0, int partyBestDamge1)
+	public override void SetComponent()
 	{
-		this.m_PartyBestDamge0 = partyBestDamge0;
-		this.m_PartyBestDamge1 = partyBestDamge1;
+		this.m_lbTotalDamage = base.GetControl("LB_TotalDamage") as Label;
+		this.m_lbBestName = base.GetControl("LB_BestName") as Label;
+		this.m_lbBestDamage = base.GetControl("LB_BestDamage") as Label;
+	}
+
+	public void UpdateDamageInfo(long addDamage)
+	{
+		this.m_i64TotalDamage += addDamage;
+		this.m_lbTotalDamage.SetText(this.m_i64TotalDamage.ToString());
+	}
+
+	public void UpdatePartyBestDamge(string bestUserName, int bestDamage)
+	{
+		this.m_lbBestName.SetText(bestUserName);
+		this.m_lbBestDamage.SetText(bestDamage.ToString());
 	}
 }

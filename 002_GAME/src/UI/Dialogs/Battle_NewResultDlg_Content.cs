@@ -1,92 +1,177 @@
-using System;
 using System.Collections.Generic;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The details panel under the battle result: the soldiers with the exp they gained, the items
+/// won, the babel abyss clear gold, the bounty clear rank and the special (S) reward to take.
 /// </summary>
 public class Battle_NewResultDlg_Content : Form
 {
-	private int m_LinkData_1;
+	private NewListBox m_nlbSoldier;
 
-	private GS_BATTLE_RESULT_ITEM m_ItemData;
+	private NewListBox m_nlbItem;
 
-	private GS_BATTLE_NEWRESULT_SOLDIER m_SolData;
+	private Label m_lbResult;
 
-	private GS_BABELABYSS_RESULT_NFY m_BabelAbyssData;
+	private Label m_lbAbyssGold;
 
-	private GS_BABELABYSS_CLEAR_REWARD_NFY m_BabelAbyssReward;
+	private Label m_lbBountyRank;
 
-	private GS_BATTLE_NEWRESULT_NFY m_BasicData;
+	private Label m_lbSReward;
 
-	private GS_NEWBOUNTYHUNT_REWARD_NFY m_NewBountyReward;
+	private Button m_btSReward;
 
-	private int m_SRewardDlg;
+	private List<GS_BATTLE_NEWRESULT_SOLDIER> m_kSolData = new List<GS_BATTLE_NEWRESULT_SOLDIER>();
+
+	private List<GS_BATTLE_RESULT_ITEM> m_kItemData = new List<GS_BATTLE_RESULT_ITEM>();
+
+	private int m_nSRewardUnique;
 
 	public bool m_bWin;
 
 	public bool RankEffectSet;
 
-	public void LinkData()
+	public override void InitializeComponent()
 	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Battle/RESULT/DLG_Battle_NewResult_Content", G_ID.BATTLE_RESULTSCONTENTS_DLG, false);
 	}
 
-	public void LinkData(int linkData)
+	public override void SetComponent()
 	{
-		this.m_LinkData_1 = linkData;
+		this.m_nlbSoldier = base.GetControl("NLB_Soldier") as NewListBox;
+		this.m_nlbItem = base.GetControl("NLB_Item") as NewListBox;
+		this.m_lbResult = base.GetControl("LB_Result") as Label;
+		this.m_lbAbyssGold = base.GetControl("LB_AbyssGold") as Label;
+		this.m_lbBountyRank = base.GetControl("LB_BountyRank") as Label;
+		this.m_lbSReward = base.GetControl("LB_SReward") as Label;
+		this.m_btSReward = base.GetControl("BT_SReward") as Button;
+		this.m_btSReward.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickSReward));
+		this.m_lbSReward.Visible = false;
+		this.m_btSReward.Visible = false;
 	}
 
-	public void _LinkBasicData()
+	public void AddSolData(GS_BATTLE_NEWRESULT_SOLDIER kSolData)
 	{
+		this.m_kSolData.Add(kSolData);
 	}
 
-	public void AddItemData(GS_BATTLE_RESULT_ITEM itemData)
+	public void AddItemData(GS_BATTLE_RESULT_ITEM kItemData)
 	{
-		this.m_ItemData = itemData;
-	}
-
-	public void AddSolData(GS_BATTLE_NEWRESULT_SOLDIER solData)
-	{
-		this.m_SolData = solData;
-	}
-
-	public void ClearItemData()
-	{
+		this.m_kItemData.Add(kItemData);
 	}
 
 	public void ClearSolData()
 	{
+		this.m_kSolData.Clear();
 	}
 
+	public void ClearItemData()
+	{
+		this.m_kItemData.Clear();
+	}
+
+	/// <summary>
+	/// A new result: no rank effect is pending until one is set for it.
+	/// </summary>
+	public void SetBasicData(GS_BATTLE_NEWRESULT_NFY kBasicData)
+	{
+		this.RankEffectSet = false;
+	}
+
+	/// <summary>
+	/// An abyss result: its clear gold shows once the clear reward arrives.
+	/// </summary>
+	public void SetBabelAbyssData(GS_BABELABYSS_RESULT_NFY kAbyssData)
+	{
+		this.m_lbAbyssGold.SetText("0");
+	}
+
+	/// <summary>
+	/// A clear reward comes only for a cleared floor, so the battle was won.
+	/// </summary>
+	public void SetBabelAbyssReward(GS_BABELABYSS_CLEAR_REWARD_NFY kReward)
+	{
+		this.m_bWin = true;
+		this.m_lbAbyssGold.SetText(kReward.i64ClearGold.ToString());
+		this._LinkBasicData();
+	}
+
+	public void SetNewBountyReward(GS_NEWBOUNTYHUNT_REWARD_NFY kReward)
+	{
+		this.m_lbBountyRank.SetText(((eBATTLE_RANK)kReward.i8ClearRank).ToString());
+	}
+
+	/// <summary>
+	/// Shows whether the battle was won.
+	/// </summary>
+	public void _LinkBasicData()
+	{
+		this.m_lbResult.SetText(this.m_bWin ? "WIN" : "LOSE");
+	}
+
+	/// <summary>
+	/// Fills the soldier and item lists from the data added.
+	/// </summary>
+	public void LinkData()
+	{
+		this.m_nlbSoldier.Clear();
+		foreach (GS_BATTLE_NEWRESULT_SOLDIER kSol in this.m_kSolData)
+		{
+			NrCharKindInfo kKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(kSol.CharKind);
+			NewListItem item = new NewListItem(this.m_nlbSoldier.ColumnNum, true, string.Empty);
+			item.SetListItemData(0, (kKindInfo != null) ? kKindInfo.GetName() : kSol.CharKind.ToString());
+			item.SetListItemData(1, kSol.i16Level.ToString());
+			item.SetListItemData(2, "+" + kSol.i32AddExp.ToString());
+			item.Data = kSol;
+			this.m_nlbSoldier.Add(item);
+		}
+		this.m_nlbSoldier.RepositionItems();
+		this.m_nlbItem.Clear();
+		foreach (GS_BATTLE_RESULT_ITEM kItem in this.m_kItemData)
+		{
+			NewListItem item = new NewListItem(this.m_nlbItem.ColumnNum, true, string.Empty);
+			item.SetListItemData(0, NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(kItem.m_sItem.m_nItemUnique));
+			item.SetListItemData(1, kItem.ItemNum.ToString());
+			item.Data = kItem;
+			this.m_nlbItem.Add(item);
+		}
+		this.m_nlbItem.RepositionItems();
+	}
+
+	/// <summary>
+	/// Keeps the panel as wide as the screen, under the result banner.
+	/// </summary>
 	public void ResizeDlg()
 	{
+		base.SetLocation(0f, base.GetLocationY());
 	}
 
-	public void SetBabelAbyssData(GS_BABELABYSS_RESULT_NFY babelAbyssData)
+	/// <summary>
+	/// Offers the special reward; taking it asks the server for it and brings the result back.
+	/// </summary>
+	public void ShowSRewardDlg(int nSRewardUnique)
 	{
-		this.m_BabelAbyssData = babelAbyssData;
+		this.m_nSRewardUnique = nSRewardUnique;
+		this.m_lbSReward.SetText(nSRewardUnique.ToString());
+		this.m_lbSReward.Visible = true;
+		this.m_btSReward.Visible = true;
+		this.Show();
 	}
 
-	public void SetBabelAbyssReward(GS_BABELABYSS_CLEAR_REWARD_NFY babelAbyssReward)
+	private void OnClickSReward(IUIObject obj)
 	{
-		this.m_BabelAbyssReward = babelAbyssReward;
-	}
-
-	public void SetBasicData(GS_BATTLE_NEWRESULT_NFY basicData)
-	{
-		this.m_BasicData = basicData;
-	}
-
-	public void SetNewBountyReward(GS_NEWBOUNTYHUNT_REWARD_NFY newBountyReward)
-	{
-		this.m_NewBountyReward = newBountyReward;
-	}
-
-	public void ShowSRewardDlg(int sRewardDlg)
-	{
-		this.m_SRewardDlg = sRewardDlg;
+		GS_BATTLE_SREWARD_REQ kReq = new GS_BATTLE_SREWARD_REQ();
+		kReq.m_nRewardUnique = this.m_nSRewardUnique;
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_BATTLE_SREWARD_REQ, kReq);
+		this.m_lbSReward.Visible = false;
+		this.m_btSReward.Visible = false;
+		Battle_NewResultDlg kResultDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_RESULT) as Battle_NewResultDlg;
+		if (kResultDlg != null)
+		{
+			kResultDlg.LinkData(-1);
+		}
 	}
 }

@@ -1,22 +1,30 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The battle radio alarm: shows the alarm a party member sent; its kind names the notify text.
 /// </summary>
 public class Battle_RadioAlarmDlg : Form
 {
-	private eBATTLE_RADIO_ALARM m_GetAlarmTextKey;
+	private Label m_lbAlarm;
 
-	private string m_AlarmTextKey;
-
-	public string GetAlarmTextKey(eBATTLE_RADIO_ALARM alarmTextKey)
+	public override void InitializeComponent()
 	{
-		this.m_GetAlarmTextKey = alarmTextKey;
-		return this.m_AlarmTextKey;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Battle/DLG_Battle_RadioAlarm", G_ID.RADIO_ALARM_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbAlarm = base.GetControl("LB_Alarm") as Label;
+	}
+
+	/// <summary>
+	/// The notify text key of an alarm kind (the kind's number) and shows that text.
+	/// </summary>
+	public string GetAlarmTextKey(eBATTLE_RADIO_ALARM eKind)
+	{
+		string strKey = ((int)eKind).ToString();
+		this.m_lbAlarm.SetText(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify(strKey));
+		return strKey;
 	}
 }

@@ -1,19 +1,26 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The battle result's details panel: here, the bounty hunt clear rank won.
 /// </summary>
 public class Battle_ResultDlg_Content : Form
 {
-	private GS_NEWBOUNTYHUNT_REWARD_NFY m_NewBountyReward;
+	private Label m_lbBountyRank;
 
-	public void SetNewBountyReward(GS_NEWBOUNTYHUNT_REWARD_NFY newBountyReward)
+	public override void InitializeComponent()
 	{
-		this.m_NewBountyReward = newBountyReward;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Battle/RESULT/DLG_Battle_Result_Content", G_ID.BATTLE_RESULT_CONTENT_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbBountyRank = base.GetControl("LB_BountyRank") as Label;
+	}
+
+	public void SetNewBountyReward(GS_NEWBOUNTYHUNT_REWARD_NFY kReward)
+	{
+		this.m_lbBountyRank.SetText(((eBATTLE_RANK)kReward.i8ClearRank).ToString());
 	}
 }

@@ -1,57 +1,93 @@
-using System;
-using System.Collections.Generic;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// A mine battle's result report (from its mail): the item won with its bonus, the soldiers with
+/// the exp they gained and the guild members' contribution ranks.
 /// </summary>
 public class Battle_ResultMineDlg : Form
 {
-	private MINE_REPORT_CONTRANK_USER_INFO m_ContributionRankInfo;
+	private Label m_lbItem;
 
-	private int m_ItemData0;
+	private Label m_lbItemNum;
 
-	private int m_ItemData1;
+	private Label m_lbBonusItemNum;
 
-	private int m_ItemData2;
+	private Label m_lbMineResultCount;
 
-	private GS_BATTLE_RESULT_SOLDIER m_SolData;
+	private Label m_lbMailID;
 
-	private GS_BATTLE_RESULT_MINE m_BasicData;
+	private NewListBox m_nlbSoldier;
 
-	private long m_MailID;
+	private NewListBox m_nlbContributionRank;
 
-	public void AddContributionRankInfo(MINE_REPORT_CONTRANK_USER_INFO contributionRankInfo)
+	private int m_nMineResultCount;
+
+	public override void InitializeComponent()
 	{
-		this.m_ContributionRankInfo = contributionRankInfo;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Battle/RESULT/DLG_Battle_ResultMine", G_ID.BATTLE_RESULT_MINE_DLG, false);
 	}
 
-	public void AddItemData(int itemData0, int itemData1, int itemData2)
+	public override void SetComponent()
 	{
-		this.m_ItemData0 = itemData0;
-		this.m_ItemData1 = itemData1;
-		this.m_ItemData2 = itemData2;
-	}
-
-	public void AddSolData(GS_BATTLE_RESULT_SOLDIER solData)
-	{
-		this.m_SolData = solData;
+		this.m_lbItem = base.GetControl("LB_Item") as Label;
+		this.m_lbItemNum = base.GetControl("LB_ItemNum") as Label;
+		this.m_lbBonusItemNum = base.GetControl("LB_BonusItemNum") as Label;
+		this.m_lbMineResultCount = base.GetControl("LB_MineResultCount") as Label;
+		this.m_lbMailID = base.GetControl("LB_MailID") as Label;
+		this.m_nlbSoldier = base.GetControl("NLB_Soldier") as NewListBox;
+		this.m_nlbContributionRank = base.GetControl("NLB_ContributionRank") as NewListBox;
+		base.SetScreenCenter();
 	}
 
 	public void ClearData()
 	{
+		this.m_nMineResultCount = 0;
+		this.m_lbMineResultCount.SetText("0");
+		this.m_nlbSoldier.Clear();
+		this.m_nlbContributionRank.Clear();
 	}
 
-	public void SetBasicData(GS_BATTLE_RESULT_MINE basicData)
+	public void AddItemData(int nItemUnique, int nItemNum, int nBonusItemNum)
 	{
-		this.m_BasicData = basicData;
+		this.m_lbItem.SetText((nItemUnique > 0) ? NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(nItemUnique) : string.Empty);
+		this.m_lbItemNum.SetText(nItemNum.ToString());
+		this.m_lbBonusItemNum.SetText(nBonusItemNum.ToString());
 	}
 
-	public void SetMailID(long mailID)
+	public void SetMailID(long i64MailID)
 	{
-		this.m_MailID = mailID;
+		this.m_lbMailID.SetText(i64MailID.ToString());
+	}
+
+	/// <summary>
+	/// Counts the mine results the report holds.
+	/// </summary>
+	public void SetBasicData(GS_BATTLE_RESULT_MINE kMineInfo)
+	{
+		this.m_nMineResultCount++;
+		this.m_lbMineResultCount.SetText(this.m_nMineResultCount.ToString());
+	}
+
+	public void AddSolData(GS_BATTLE_RESULT_SOLDIER kSolData)
+	{
+		NrCharKindInfo kKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(kSolData.CharKind);
+		NewListItem item = new NewListItem(this.m_nlbSoldier.ColumnNum, true, string.Empty);
+		item.SetListItemData(0, (kKindInfo != null) ? kKindInfo.GetName() : kSolData.CharKind.ToString());
+		item.SetListItemData(1, kSolData.i16Level.ToString());
+		item.SetListItemData(2, "+" + kSolData.i32AddExp.ToString());
+		this.m_nlbSoldier.Add(item);
+		this.m_nlbSoldier.RepositionItems();
+	}
+
+	public void AddContributionRankInfo(MINE_REPORT_CONTRANK_USER_INFO kRankInfo)
+	{
+		NewListItem item = new NewListItem(this.m_nlbContributionRank.ColumnNum, true, string.Empty);
+		item.SetListItemData(0, kRankInfo.ContributionRank.ToString());
+		item.SetListItemData(1, TKString.NEWString(kRankInfo.szCharName));
+		this.m_nlbContributionRank.Add(item);
+		this.m_nlbContributionRank.RepositionItems();
 	}
 }

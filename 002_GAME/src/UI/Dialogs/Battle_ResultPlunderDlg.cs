@@ -1,42 +1,76 @@
-using System;
 using System.Collections.Generic;
-using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The infinity battle result: the battle mode, whether the own side won and the soldiers with
+/// the exp they gained.
 /// </summary>
 public class Battle_ResultPlunderDlg : Form
 {
-	private GS_BATTLE_RESULT_SOLDIER m_SolData;
+	private Label m_lbMode;
 
-	private PROTOCOL.GAME.GS_INFIBATTLE_RESULT_ACK m_InfiBattleInfo_1;
+	private Label m_lbResult;
 
-	public void LinkData()
+	private NewListBox m_nlbSoldier;
+
+	private List<GS_BATTLE_RESULT_SOLDIER> m_kSolData = new List<GS_BATTLE_RESULT_SOLDIER>();
+
+	private GS_INFIBATTLE_RESULT_ACK m_kInfiBattleInfo;
+
+	public override void InitializeComponent()
 	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Battle/RESULT/DLG_Battle_ResultPlunder", G_ID.BATTLE_RST_PL_DLG, false);
 	}
 
-	public void AddSolData(GS_BATTLE_RESULT_SOLDIER solData)
+	public override void SetComponent()
 	{
-		this.m_SolData = solData;
+		this.m_lbMode = base.GetControl("LB_Mode") as Label;
+		this.m_lbResult = base.GetControl("LB_Result") as Label;
+		this.m_nlbSoldier = base.GetControl("NLB_Soldier") as NewListBox;
+	}
+
+	/// <summary>
+	/// Titles the result with the battle's room type.
+	/// </summary>
+	public void ShowMode()
+	{
+		if (Battle.BATTLE != null)
+		{
+			this.m_lbMode.SetText(Battle.BATTLE.BattleRoomtype.ToString());
+		}
 	}
 
 	public void ClearSolData()
 	{
+		this.m_kSolData.Clear();
 	}
 
-	public void SetInfiBattleInfo()
+	public void AddSolData(GS_BATTLE_RESULT_SOLDIER kSolData)
 	{
+		this.m_kSolData.Add(kSolData);
 	}
 
-	public void SetInfiBattleInfo(PROTOCOL.GAME.GS_INFIBATTLE_RESULT_ACK infiBattleInfo)
+	public void SetInfiBattleInfo(GS_INFIBATTLE_RESULT_ACK kInfo)
 	{
-		this.m_InfiBattleInfo_1 = infiBattleInfo;
+		this.m_kInfiBattleInfo = kInfo;
 	}
 
-	public void ShowMode()
+	public void LinkData()
 	{
+		bool bWin = Battle.BATTLE != null && this.m_kInfiBattleInfo.i8WinAlly == (byte)Battle.BATTLE.MyAlly;
+		this.m_lbResult.SetText(bWin ? "WIN" : "LOSE");
+		this.m_nlbSoldier.Clear();
+		foreach (GS_BATTLE_RESULT_SOLDIER kSol in this.m_kSolData)
+		{
+			NrCharKindInfo kKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(kSol.CharKind);
+			NewListItem item = new NewListItem(this.m_nlbSoldier.ColumnNum, true, string.Empty);
+			item.SetListItemData(0, (kKindInfo != null) ? kKindInfo.GetName() : kSol.CharKind.ToString());
+			item.SetListItemData(1, kSol.i16Level.ToString());
+			item.SetListItemData(2, "+" + kSol.i32AddExp.ToString());
+			this.m_nlbSoldier.Add(item);
+		}
+		this.m_nlbSoldier.RepositionItems();
 	}
 }

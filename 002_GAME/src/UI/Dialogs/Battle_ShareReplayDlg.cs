@@ -1,22 +1,30 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// Shows the battle record a replay is shared from: the replay type and the record id.
 /// </summary>
 public class Battle_ShareReplayDlg : Form
 {
-	private int m_ReplayInfo0;
+	private Label m_lbReplayType;
 
-	private long m_ReplayInfo1;
+	private Label m_lbRecordID;
 
-	public void SetReplayInfo(int replayInfo0, long replayInfo1)
+	public override void InitializeComponent()
 	{
-		this.m_ReplayInfo0 = replayInfo0;
-		this.m_ReplayInfo1 = replayInfo1;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Battle/DLG_Battle_ShareReplay", G_ID.BATTLE_ARENA_SHAREREPLAY_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbReplayType = base.GetControl("LB_ReplayType") as Label;
+		this.m_lbRecordID = base.GetControl("LB_RecordID") as Label;
+		base.SetScreenCenter();
+	}
+
+	public void SetReplayInfo(int replayType, long recordID)
+	{
+		this.m_lbReplayType.SetText(replayType.ToString());
+		this.m_lbRecordID.SetText(recordID.ToString());
 	}
 }

@@ -1,29 +1,71 @@
 using System;
-using System.Collections.Generic;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The exploration treasure box: OK asks the server to open it, then the rewards it gave are listed.
 /// </summary>
 public class BonusItemInfoDlg : Form
 {
-	private Action<object> m_ActiveRewardEffect0;
+	private const int MAX_REWARD = 3;
 
-	private GS_NEWEXPLORATION_TREASURE_ACK m_ActiveRewardEffect1;
+	private Button m_btOk;
 
-	private bool m_OkButtonEnable;
+	private NewListBox m_nlbReward;
 
-	public void ActiveRewardEffect(Action<object> activeRewardEffect0, GS_NEWEXPLORATION_TREASURE_ACK activeRewardEffect1)
+	public override void InitializeComponent()
 	{
-		this.m_ActiveRewardEffect0 = activeRewardEffect0;
-		this.m_ActiveRewardEffect1 = activeRewardEffect1;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "NewExploration/DLG_BonusItemInfo", G_ID.BONUSITEM_INFO_DLG, false);
 	}
 
-	public void SetOkButtonEnable(bool okButtonEnable)
+	public override void SetComponent()
 	{
-		this.m_OkButtonEnable = okButtonEnable;
+		this.m_btOk = (base.GetControl("BT_OK") as Button);
+		this.m_btOk.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickOk));
+		this.m_nlbReward = (base.GetControl("NLB_Reward") as NewListBox);
+		base.SetScreenCenter();
+	}
+
+	/// <summary>
+	/// The button stays off until the answer comes; a failed answer turns it on again.
+	/// </summary>
+	private void OnClickOk(IUIObject obj)
+	{
+		this.SetOkButtonEnable(false);
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_NEWEXPLORATION_TREASURE_REQ, new GS_NEWEXPLORATION_TREASURE_REQ());
+	}
+
+	public void SetOkButtonEnable(bool bEnable)
+	{
+		this.m_btOk.SetEnabled(bEnable);
+	}
+
+	/// <summary>
+	/// Lists the rewards of the opened box; the effect takes no frames, so its end callback runs at
+	/// once. OK then closes the window.
+	/// </summary>
+	public void ActiveRewardEffect(Action<object> endCallback, GS_NEWEXPLORATION_TREASURE_ACK kAck)
+	{
+		this.m_nlbReward.Clear();
+		for (int i = 0; i < MAX_REWARD; i++)
+		{
+			if (kAck.i32ItemUnique[i] <= 0 || kAck.i32ItemNum[i] <= 0)
+			{
+				continue;
+			}
+			NewListItem item = new NewListItem(2, true, string.Empty);
+			item.SetListItemData(0, NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(kAck.i32ItemUnique[i]));
+			item.SetListItemData(1, kAck.i32ItemNum[i].ToString());
+			this.m_nlbReward.Add(item);
+		}
+		this.m_nlbReward.RepositionItems();
+		this.m_btOk.SetValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		this.SetOkButtonEnable(true);
+		if (endCallback != null)
+		{
+			endCallback(kAck);
+		}
 	}
 }

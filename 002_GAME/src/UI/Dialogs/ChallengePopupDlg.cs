@@ -1,22 +1,45 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// Pops up a challenge step that can now be rewarded: the challenge title, the step's condition and its reward.
 /// </summary>
 public class ChallengePopupDlg : Form
 {
-	private short m_PopupInfo0;
+	private Label m_lbTitle;
 
-	private short m_PopupInfo1;
+	private Label m_lbCondition;
 
-	public void SetPopupInfo(short popupInfo0, short popupInfo1)
+	private Label m_lbReward;
+
+	public override void InitializeComponent()
 	{
-		this.m_PopupInfo0 = popupInfo0;
-		this.m_PopupInfo1 = popupInfo1;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Challenge/DLG_ChallengePopup", G_ID.CHALLENGE_POPUP_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbTitle = (base.GetControl("LB_Title") as Label);
+		this.m_lbCondition = (base.GetControl("LB_Condition") as Label);
+		this.m_lbReward = (base.GetControl("LB_Reward") as Label);
+		base.SetScreenCenter();
+	}
+
+	/// <summary>
+	/// i16Index is the reward step of the challenge; an unknown challenge or step leaves the texts empty.
+	/// </summary>
+	public void SetPopupInfo(short i16Unique, short i16Index)
+	{
+		ChallengeTable kTable = NrTSingleton<ChallengeManager>.Instance.GetChallengeTable(i16Unique);
+		if (kTable == null || i16Index < 0 || i16Index >= kTable.m_kRewardInfo.Count)
+		{
+			return;
+		}
+		ChallengeTable.RewardInfo kReward = kTable.m_kRewardInfo[i16Index];
+		this.m_lbTitle.Text = NrTSingleton<NrTextMgr>.Instance.GetTextFromChallenge(kTable.m_szTitleTextKey);
+		string strCondition = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strCondition, NrTSingleton<NrTextMgr>.Instance.GetTextFromChallenge(kReward.m_szConditionTextKey), "count", kReward.m_nConditionCount);
+		this.m_lbCondition.Text = strCondition;
+		this.m_lbReward.Text = (kReward.m_nItemUnique > 0) ? string.Format("{0} {1}", NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(kReward.m_nItemUnique), kReward.m_nItemNum) : string.Empty;
 	}
 }

@@ -1,19 +1,27 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The tournament matching room: shows the opponent's state as the server reports it.
 /// </summary>
 public class ColosseumNoticeDlg : Form
 {
-	private GS_TOURNAMENT_PLAYER_STATE_NFY m_Ready;
+	private Label m_lbState;
 
-	public void SetReady(GS_TOURNAMENT_PLAYER_STATE_NFY ready)
+	public override void InitializeComponent()
 	{
-		this.m_Ready = ready;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Colosseum/DLG_ColosseumNotice", G_ID.COLOSSEUM_MATCHING_ROOM_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbState = (base.GetControl("LB_State") as Label);
+		base.SetScreenCenter();
+	}
+
+	public void SetReady(GS_TOURNAMENT_PLAYER_STATE_NFY kNfy)
+	{
+		this.m_lbState.Text = kNfy.nPlayerState.ToString();
 	}
 }

@@ -1,26 +1,32 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// Tells the player an item evolution or exchange is complete, with the money left after it.
 /// </summary>
 public class CompleteBox_DLG : Form
 {
-	private PROTOCOL.GAME.GS_ITEMEVOLUTION_ACK m_EvolutionResultData;
+	private Label m_lbMoney;
 
-	private GS_ITEMEXCHANGE_ACK m_ExchangeResultData;
-
-	public void SetEvolutionResultData(PROTOCOL.GAME.GS_ITEMEVOLUTION_ACK evolutionResultData)
+	public override void InitializeComponent()
 	{
-		this.m_EvolutionResultData = evolutionResultData;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Item/DLG_CompleteBox", G_ID.COMPLETE_BOX_DLG, false);
 	}
 
-	public void SetExchangeResultData(GS_ITEMEXCHANGE_ACK exchangeResultData)
+	public override void SetComponent()
 	{
-		this.m_ExchangeResultData = exchangeResultData;
+		this.m_lbMoney = (base.GetControl("LB_Money") as Label);
+		base.SetScreenCenter();
+	}
+
+	public void SetEvolutionResultData(GS_ITEMEVOLUTION_ACK kAck)
+	{
+		this.m_lbMoney.Text = kAck.LeftMoney.ToString();
+	}
+
+	public void SetExchangeResultData(GS_ITEMEXCHANGE_ACK kAck)
+	{
+		this.m_lbMoney.Text = kAck.LeftMoney.ToString();
 	}
 }

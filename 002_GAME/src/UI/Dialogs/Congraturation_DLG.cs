@@ -1,258 +1,160 @@
-using System;
 using System.Collections.Generic;
-using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// Congratulation notices of other players' deeds (recruits, items, wars, events), queued and shown one at a time; OK shows the next.
 /// </summary>
 public class Congraturation_DLG : Form
 {
-	private char[] m_GuildWar0;
+	private Queue<KeyValuePair<string, string>> m_kNotice = new Queue<KeyValuePair<string, string>>();
 
-	private long m_GuildWar1;
+	private Label m_lbTitle;
 
-	private int m_GuildWar2;
+	private Label m_lbText;
 
-	private int m_GuildWar3;
+	private Label m_lbCount;
 
-	private int m_KingsWarNoti;
-
-	private GS_COMMUNITY_MESSAGE_BABELTOWER_START m_BabelStartMessage0;
-
-	private byte m_BabelStartMessage1;
-
-	private char[] m_BattleResultMessage0;
-
-	private int m_BattleResultMessage1;
-
-	private PROTOCOL.GAME.GS_COMMUNITY_MESSAGE_BATTLE_RESULT m_BattleResultMessage2;
-
-	private byte m_BattleResultMessage3;
-
-	private int m_BoxGachaNoti0;
-
-	private int m_BoxGachaNoti1;
-
-	private int m_BoxGachaNoti2;
-
-	private char[] m_BoxGachaNoti3;
-
-	private int m_ElementSolGetMessage0;
-
-	private char[] m_ElementSolGetMessage1;
-
-	private int m_ElementSolGetMessage2;
-
-	private byte m_ElementSolGetMessage3;
-
-	private char[] m_GoldenEgg0;
-
-	private int m_GoldenEgg1;
-
-	private int m_GoldenEgg2;
-
-	private GS_COMMUNITY_MESSAGE_GUILD m_GuildMessage0;
-
-	private byte m_GuildMessage1;
-
-	private GS_COMMUNITY_MESSAGE_ITEMGET m_ItemGetMessage0;
-
-	private byte m_ItemGetMessage1;
-
-	private GS_COMMUNITY_MESSAGE_ITEM_SKILL_GET m_ItemSkillGetMessage0;
-
-	private byte m_ItemSkillGetMessage1;
-
-	private char[] m_KingsWar0;
-
-	private long m_KingsWar1;
-
-	private byte m_KingsWar2;
-
-	private short m_KingsWar3;
-
-	private int m_KingsWar4;
-
-	private int m_KingsWar5;
-
-	private GS_KINGSWAR_MESSAGE_BATTLE_NFY m_KingsWarBattleResult;
-
-	private char[] m_KingsWarEndNoti0;
-
-	private char[] m_KingsWarEndNoti1;
-
-	private int m_KingsWarEndNoti2;
-
-	private char[] m_Mine0;
-
-	private long m_Mine1;
-
-	private byte m_Mine2;
-
-	private short m_Mine3;
-
-	private int m_Mine4;
-
-	private int m_Mine5;
-
-	private GS_COMMUNITY_MESSAGE_BABELTOWER_START m_MythRaidStartMessage0;
-
-	private byte m_MythRaidStartMessage1;
-
-	private byte m_NewColosseumTime0;
-
-	private byte m_NewColosseumTime1;
-
-	private int m_RECRUITMessage0;
-
-	private char[] m_RECRUITMessage1;
-
-	private int m_RECRUITMessage2;
-
-	private byte m_RECRUITMessage3;
-
-	private int m_RECRUITMessage4;
-
-	private int m_RECRUIT_LUCKYMessage0;
-
-	private char[] m_RECRUIT_LUCKYMessage1;
-
-	private int m_RECRUIT_LUCKYMessage2;
-
-	private byte m_RECRUIT_LUCKYMessage3;
-
-	private int m_RECRUIT_LUCKYMessage4;
-
-	public void PushGuildWar(char[] guildWar0, long guildWar1, int guildWar2, int guildWar3)
+	public override void InitializeComponent()
 	{
-		this.m_GuildWar0 = guildWar0;
-		this.m_GuildWar1 = guildWar1;
-		this.m_GuildWar2 = guildWar2;
-		this.m_GuildWar3 = guildWar3;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Message/DLG_Congraturation", G_ID.CONGRATURATION_DLG, false);
 	}
 
-	public void PushKingsWarNoti(int kingsWarNoti)
+	public override void SetComponent()
 	{
-		this.m_KingsWarNoti = kingsWarNoti;
+		this.m_lbTitle = (base.GetControl("LB_Title") as Label);
+		this.m_lbText = (base.GetControl("LB_Text") as Label);
+		this.m_lbCount = (base.GetControl("LB_Count") as Label);
+		(base.GetControl("BT_OK") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickOk));
+		base.SetScreenCenter();
 	}
 
-	public void PushBabelStartMessage(GS_COMMUNITY_MESSAGE_BABELTOWER_START babelStartMessage0, byte babelStartMessage1)
+	public void PushGuildWar(char[] szCharName, long i64Param, int i32TitleKey, int i32TextKey)
 	{
-		this.m_BabelStartMessage0 = babelStartMessage0;
-		this.m_BabelStartMessage1 = babelStartMessage1;
+		this.Push(this.GetText(i32TitleKey), this.GetText(i32TextKey, "targetname", TKString.NEWString(szCharName), "count", i64Param));
 	}
 
-	public void PushBattleResultMessage(char[] battleResultMessage0, int battleResultMessage1, PROTOCOL.GAME.GS_COMMUNITY_MESSAGE_BATTLE_RESULT battleResultMessage2, byte battleResultMessage3)
+	public void PushKingsWarNoti(int i32TextKey)
 	{
-		this.m_BattleResultMessage0 = battleResultMessage0;
-		this.m_BattleResultMessage1 = battleResultMessage1;
-		this.m_BattleResultMessage2 = battleResultMessage2;
-		this.m_BattleResultMessage3 = battleResultMessage3;
+		this.Push(string.Empty, this.GetText(i32TextKey));
 	}
 
-	public void PushBoxGachaNoti(int boxGachaNoti0, int boxGachaNoti1, int boxGachaNoti2, char[] boxGachaNoti3)
+	public void PushBabelStartMessage(GS_COMMUNITY_MESSAGE_BABELTOWER_START kMessage, byte byReceiveUserType)
 	{
-		this.m_BoxGachaNoti0 = boxGachaNoti0;
-		this.m_BoxGachaNoti1 = boxGachaNoti1;
-		this.m_BoxGachaNoti2 = boxGachaNoti2;
-		this.m_BoxGachaNoti3 = boxGachaNoti3;
+		this.Push(string.Empty, COMMUNITY_MESSAGE_TYPE.COMMUNITY_MESSAGE_TYPE_BABELTOWER_START.ToString());
 	}
 
-	public void PushElementSolGetMessage(int elementSolGetMessage0, char[] elementSolGetMessage1, int elementSolGetMessage2, byte elementSolGetMessage3)
+	public void PushBattleResultMessage(char[] szCharName, int i32Param, GS_COMMUNITY_MESSAGE_BATTLE_RESULT kMessage, byte byReceiveUserType)
 	{
-		this.m_ElementSolGetMessage0 = elementSolGetMessage0;
-		this.m_ElementSolGetMessage1 = elementSolGetMessage1;
-		this.m_ElementSolGetMessage2 = elementSolGetMessage2;
-		this.m_ElementSolGetMessage3 = elementSolGetMessage3;
+		this.Push(TKString.NEWString(szCharName), i32Param.ToString());
 	}
 
-	public void PushGoldenEgg(char[] goldenEgg0, int goldenEgg1, int goldenEgg2)
+	public void PushBoxGachaNoti(int i32ItemUnique, int i32ItemNum, int i32GachaCount, char[] szCharName)
 	{
-		this.m_GoldenEgg0 = goldenEgg0;
-		this.m_GoldenEgg1 = goldenEgg1;
-		this.m_GoldenEgg2 = goldenEgg2;
+		this.Push(TKString.NEWString(szCharName), string.Format("{0} {1} ({2})", NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(i32ItemUnique), i32ItemNum, i32GachaCount));
 	}
 
-	public void PushGuildMessage(GS_COMMUNITY_MESSAGE_GUILD guildMessage0, byte guildMessage1)
+	public void PushElementSolGetMessage(int i32CharKind, char[] szCharName, int nGrade, byte byReceiveUserType)
 	{
-		this.m_GuildMessage0 = guildMessage0;
-		this.m_GuildMessage1 = guildMessage1;
+		this.Push(TKString.NEWString(szCharName), this.GetText(1567, "targetname", NrTSingleton<NrCharKindInfoManager>.Instance.GetName(i32CharKind), "grade", nGrade));
 	}
 
-	public void PushItemGetMessage(GS_COMMUNITY_MESSAGE_ITEMGET itemGetMessage0, byte itemGetMessage1)
+	public void PushGoldenEgg(char[] szCharName, int i32Param, int i32Count)
 	{
-		this.m_ItemGetMessage0 = itemGetMessage0;
-		this.m_ItemGetMessage1 = itemGetMessage1;
+		this.Push(TKString.NEWString(szCharName), string.Format("{0} {1}", i32Param, i32Count));
 	}
 
-	public void PushItemSkillGetMessage(GS_COMMUNITY_MESSAGE_ITEM_SKILL_GET itemSkillGetMessage0, byte itemSkillGetMessage1)
+	public void PushGuildMessage(GS_COMMUNITY_MESSAGE_GUILD kMessage, byte byReceiveUserType)
 	{
-		this.m_ItemSkillGetMessage0 = itemSkillGetMessage0;
-		this.m_ItemSkillGetMessage1 = itemSkillGetMessage1;
+		this.Push(COMMUNITY_MESSAGE_TYPE.COMMUNITY_MESSAGE_TYPE_GUILD.ToString(), string.Format("{0} {1}", kMessage.i32SubMessageType, kMessage.i32Param1));
 	}
 
-	public void PushKingsWar(char[] kingsWar0, long kingsWar1, byte kingsWar2, short kingsWar3, int kingsWar4, int kingsWar5)
+	public void PushItemGetMessage(GS_COMMUNITY_MESSAGE_ITEMGET kMessage, byte byReceiveUserType)
 	{
-		this.m_KingsWar0 = kingsWar0;
-		this.m_KingsWar1 = kingsWar1;
-		this.m_KingsWar2 = kingsWar2;
-		this.m_KingsWar3 = kingsWar3;
-		this.m_KingsWar4 = kingsWar4;
-		this.m_KingsWar5 = kingsWar5;
+		this.Push(string.Empty, COMMUNITY_MESSAGE_TYPE.COMMUNITY_MESSAGE_TYPE_ITEM_GET.ToString());
 	}
 
-	public void PushKingsWarBattleResult(GS_KINGSWAR_MESSAGE_BATTLE_NFY kingsWarBattleResult)
+	public void PushItemSkillGetMessage(GS_COMMUNITY_MESSAGE_ITEM_SKILL_GET kMessage, byte byReceiveUserType)
 	{
-		this.m_KingsWarBattleResult = kingsWarBattleResult;
+		this.Push(string.Empty, COMMUNITY_MESSAGE_TYPE.COMMUNITY_MESSAGE_TYPE_ITEM_SKILL_GET.ToString());
 	}
 
-	public void PushKingsWarEndNoti(char[] kingsWarEndNoti0, char[] kingsWarEndNoti1, int kingsWarEndNoti2)
+	public void PushKingsWar(char[] szCharName, long i64Param, byte byReceiveUserType, short i16Param, int i32TitleKey, int i32TextKey)
 	{
-		this.m_KingsWarEndNoti0 = kingsWarEndNoti0;
-		this.m_KingsWarEndNoti1 = kingsWarEndNoti1;
-		this.m_KingsWarEndNoti2 = kingsWarEndNoti2;
+		this.Push(this.GetText(i32TitleKey), this.GetText(i32TextKey, "targetname", TKString.NEWString(szCharName), "count", i16Param));
 	}
 
-	public void PushMine(char[] mine0, long mine1, byte mine2, short mine3, int mine4, int mine5)
+	public void PushKingsWarBattleResult(GS_KINGSWAR_MESSAGE_BATTLE_NFY kNfy)
 	{
-		this.m_Mine0 = mine0;
-		this.m_Mine1 = mine1;
-		this.m_Mine2 = mine2;
-		this.m_Mine3 = mine3;
-		this.m_Mine4 = mine4;
-		this.m_Mine5 = mine5;
+		this.Push(string.Empty, kNfy.i16CastleID.ToString());
 	}
 
-	public void PushMythRaidStartMessage(GS_COMMUNITY_MESSAGE_BABELTOWER_START mythRaidStartMessage0, byte mythRaidStartMessage1)
+	public void PushKingsWarEndNoti(char[] szKingName, char[] szKingGuildName, int i32TextKey)
 	{
-		this.m_MythRaidStartMessage0 = mythRaidStartMessage0;
-		this.m_MythRaidStartMessage1 = mythRaidStartMessage1;
+		this.Push(string.Empty, this.GetText(i32TextKey, "charname", TKString.NEWString(szKingName), "guildname", TKString.NEWString(szKingGuildName)));
 	}
 
-	public void PushNewColosseumTime(byte newColosseumTime0, byte newColosseumTime1)
+	public void PushMine(char[] szCharName, long i64Param, byte byReceiveUserType, short i16Param, int i32TitleKey, int i32TextKey)
 	{
-		this.m_NewColosseumTime0 = newColosseumTime0;
-		this.m_NewColosseumTime1 = newColosseumTime1;
+		this.Push(this.GetText(i32TitleKey), this.GetText(i32TextKey, "targetname", TKString.NEWString(szCharName), "count", i16Param));
 	}
 
-	public void PushRECRUITMessage(int rECRUITMessage0, char[] rECRUITMessage1, int rECRUITMessage2, byte rECRUITMessage3, int rECRUITMessage4)
+	public void PushMythRaidStartMessage(GS_COMMUNITY_MESSAGE_BABELTOWER_START kMessage, byte byReceiveUserType)
 	{
-		this.m_RECRUITMessage0 = rECRUITMessage0;
-		this.m_RECRUITMessage1 = rECRUITMessage1;
-		this.m_RECRUITMessage2 = rECRUITMessage2;
-		this.m_RECRUITMessage3 = rECRUITMessage3;
-		this.m_RECRUITMessage4 = rECRUITMessage4;
+		this.Push(string.Empty, COMMUNITY_MESSAGE_TYPE.COMMUNITY_MESSAGE_TYPE_MYTHRAID_START.ToString());
 	}
 
-	public void PushRECRUIT_LUCKYMessage(int rECRUIT_LUCKYMessage0, char[] rECRUIT_LUCKYMessage1, int rECRUIT_LUCKYMessage2, byte rECRUIT_LUCKYMessage3, int rECRUIT_LUCKYMessage4)
+	public void PushNewColosseumTime(byte i8CurTime, byte i8OldTime)
 	{
-		this.m_RECRUIT_LUCKYMessage0 = rECRUIT_LUCKYMessage0;
-		this.m_RECRUIT_LUCKYMessage1 = rECRUIT_LUCKYMessage1;
-		this.m_RECRUIT_LUCKYMessage2 = rECRUIT_LUCKYMessage2;
-		this.m_RECRUIT_LUCKYMessage3 = rECRUIT_LUCKYMessage3;
-		this.m_RECRUIT_LUCKYMessage4 = rECRUIT_LUCKYMessage4;
+		this.Push(string.Empty, string.Format("{0} > {1}", i8OldTime, i8CurTime));
+	}
+
+	public void PushRECRUITMessage(int i32CharKind, char[] szCharName, int nGrade, byte byReceiveUserType, int i32ItemUnique)
+	{
+		this.Push(TKString.NEWString(szCharName), this.GetText(1567, "targetname", NrTSingleton<NrCharKindInfoManager>.Instance.GetName(i32CharKind), "grade", nGrade, "itemname", NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(i32ItemUnique)));
+	}
+
+	public void PushRECRUIT_LUCKYMessage(int i32CharKind, char[] szCharName, int nGrade, byte byReceiveUserType, int i32ItemUnique)
+	{
+		this.PushRECRUITMessage(i32CharKind, szCharName, nGrade, byReceiveUserType, i32ItemUnique);
+	}
+
+	/// <summary>
+	/// The interface text of the key, its parameters filled from name/value pairs.
+	/// </summary>
+	private string GetText(int i32TextKey, params object[] arrParam)
+	{
+		object[] args = new object[arrParam.Length + 1];
+		args[0] = NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface(i32TextKey.ToString());
+		arrParam.CopyTo(args, 1);
+		string strText = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, args);
+		return strText;
+	}
+
+	private void Push(string strTitle, string strText)
+	{
+		this.m_kNotice.Enqueue(new KeyValuePair<string, string>(strTitle, strText));
+		this.ShowNotice();
+	}
+
+	private void ShowNotice()
+	{
+		KeyValuePair<string, string> kNotice = this.m_kNotice.Peek();
+		this.m_lbTitle.Text = kNotice.Key;
+		this.m_lbText.Text = kNotice.Value;
+		this.m_lbCount.Text = this.m_kNotice.Count.ToString();
+	}
+
+	private void OnClickOk(IUIObject obj)
+	{
+		this.m_kNotice.Dequeue();
+		if (this.m_kNotice.Count == 0)
+		{
+			this.Close();
+			return;
+		}
+		this.ShowNotice();
 	}
 }

@@ -1,19 +1,37 @@
 using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// A monitor of the memory the game uses, with the battle speed the server last reported.
 /// </summary>
 public class DLG_AppMemory : Form
 {
-	private float m_BattleSpeed;
+	private Label m_lbMemory;
 
-	public void SetBattleSpeed(float battleSpeed)
+	private Label m_lbBattleSpeed;
+
+	public override void InitializeComponent()
 	{
-		this.m_BattleSpeed = battleSpeed;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "System/DLG_AppMemory", G_ID.APP_MEMORY_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbMemory = (base.GetControl("LB_Memory") as Label);
+		this.m_lbBattleSpeed = (base.GetControl("LB_BattleSpeed") as Label);
+	}
+
+	/// <summary>
+	/// The managed heap in KB.
+	/// </summary>
+	public override void Update()
+	{
+		this.m_lbMemory.Text = (GC.GetTotalMemory(false) / 1024L).ToString();
+	}
+
+	public void SetBattleSpeed(float fBattleSpeed)
+	{
+		this.m_lbBattleSpeed.Text = fBattleSpeed.ToString();
 	}
 }

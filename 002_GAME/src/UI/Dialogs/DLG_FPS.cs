@@ -1,41 +1,55 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
 using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// A monitor of the frame rate and of the server's counts: users on the server, characters on the map, up times.
 /// </summary>
 public class DLG_FPS : Form
 {
-	private int m_MapCharInfo0;
+	private Label m_lbFPS;
 
-	private int m_MapCharInfo1;
+	private Label m_lbUserCount;
 
-	private int m_MapCharInfo2;
+	private Label m_lbTime;
 
-	private int m_UserInfo0;
+	private Label m_lbMapChar;
 
-	private int m_UserInfo1;
-
-	private long m_UserInfo2;
-
-	private long m_UserInfo3;
-
-	public void SetMapCharInfo(int mapCharInfo0, int mapCharInfo1, int mapCharInfo2)
+	public override void InitializeComponent()
 	{
-		this.m_MapCharInfo0 = mapCharInfo0;
-		this.m_MapCharInfo1 = mapCharInfo1;
-		this.m_MapCharInfo2 = mapCharInfo2;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "System/DLG_FPS", G_ID.FPS_DLG, false);
 	}
 
-	public void SetUserInfo(int userInfo0, int userInfo1, long userInfo2, long userInfo3)
+	public override void SetComponent()
 	{
-		this.m_UserInfo0 = userInfo0;
-		this.m_UserInfo1 = userInfo1;
-		this.m_UserInfo2 = userInfo2;
-		this.m_UserInfo3 = userInfo3;
+		this.m_lbFPS = (base.GetControl("LB_FPS") as Label);
+		this.m_lbUserCount = (base.GetControl("LB_UserCount") as Label);
+		this.m_lbTime = (base.GetControl("LB_Time") as Label);
+		this.m_lbMapChar = (base.GetControl("LB_MapChar") as Label);
+	}
+
+	public override void Update()
+	{
+		if (Time.deltaTime > 0f)
+		{
+			this.m_lbFPS.Text = ((int)(1f / Time.deltaTime)).ToString();
+		}
+	}
+
+	/// <summary>
+	/// Users on the server out of its maximum, then its total and real running times.
+	/// </summary>
+	public void SetUserInfo(int i32CurUserCount, int i32MaxUserCount, long i64TotalTime, long i64RealTime)
+	{
+		this.m_lbUserCount.Text = string.Format("{0}/{1}", i32CurUserCount, i32MaxUserCount);
+		this.m_lbTime.Text = string.Format("{0} {1}", i64TotalTime, i64RealTime);
+	}
+
+	/// <summary>
+	/// Monsters, NPCs and users on the current map.
+	/// </summary>
+	public void SetMapCharInfo(int i32MonsterCount, int i32NPCCount, int i32UserCount)
+	{
+		this.m_lbMapChar.Text = string.Format("{0} {1} {2}", i32MonsterCount, i32NPCCount, i32UserCount);
 	}
 }

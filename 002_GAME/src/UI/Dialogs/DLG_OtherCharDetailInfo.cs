@@ -1,60 +1,112 @@
-using System;
 using System.Collections.Generic;
+using GAME;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// Another player's details: name, intro message, the soldiers they show and their friend list.
 /// </summary>
 public class DLG_OtherCharDetailInfo : Form
 {
-	private GS_FRIEND_DETAILINFO_ACK m_FriendDetailInfo0;
+	private NrSoldierList m_kSoldierList;
 
-	private NkDeserializePacket m_FriendDetailInfo1;
+	private List<USER_FRIEND_INFO> m_kFriendList = new List<USER_FRIEND_INFO>();
 
-	private long m_PersonID0;
+	private Label m_lbName;
 
-	private string m_PersonID1;
+	private Label m_lbIntro;
 
-	private string m_PersonID2;
+	private NewListBox m_nlbSoldier;
 
-	private NrSoldierList m_SoldierList;
+	private NewListBox m_nlbFriend;
 
-	private GAME.USER_FRIEND_INFO m_FriendList;
+	private Label m_lbFriendCount;
 
-	private byte m_List;
-
-	public void SetFriendDetailInfo(GS_FRIEND_DETAILINFO_ACK friendDetailInfo0, NkDeserializePacket friendDetailInfo1)
+	public override void InitializeComponent()
 	{
-		this.m_FriendDetailInfo0 = friendDetailInfo0;
-		this.m_FriendDetailInfo1 = friendDetailInfo1;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Community/DLG_OtherCharDetailInfo", G_ID.OTHER_CHAR_DETAIL_INFO_DLG, false);
 	}
 
-	public void SetPersonID(long personID0, string personID1, string personID2)
+	public override void SetComponent()
 	{
-		this.m_PersonID0 = personID0;
-		this.m_PersonID1 = personID1;
-		this.m_PersonID2 = personID2;
+		this.m_lbName = (base.GetControl("LB_Name") as Label);
+		this.m_lbIntro = (base.GetControl("LB_Intro") as Label);
+		this.m_nlbSoldier = (base.GetControl("NLB_Soldier") as NewListBox);
+		this.m_nlbFriend = (base.GetControl("NLB_Friend") as NewListBox);
+		this.m_lbFriendCount = (base.GetControl("LB_FriendCount") as Label);
+		base.SetScreenCenter();
 	}
 
-	public void SetSoldierList(NrSoldierList soldierList)
+	public void SetPersonID(long i64PersonID, string strCharName, string strIntroMsg)
 	{
-		this.m_SoldierList = soldierList;
+		this.m_lbName.Text = strCharName;
+		this.m_lbIntro.Text = strIntroMsg;
 	}
 
-	public void UpdateFriendList(GAME.USER_FRIEND_INFO friendList)
+	/// <summary>
+	/// The soldier records follow the ack in the packet and are read here.
+	/// </summary>
+	public void SetFriendDetailInfo(GS_FRIEND_DETAILINFO_ACK kAck, NkDeserializePacket kDeserializePacket)
 	{
-		this.m_FriendList = friendList;
+		NrSoldierList kSoldierList = new NrSoldierList();
+		for (int i = 0; i < kAck.i16SoldierCnt; i++)
+		{
+			kSoldierList.SetSoldierInfo(i, kDeserializePacket.GetPacket<SOLDIER_INFO>());
+		}
+		this.SetSoldierList(kSoldierList);
 	}
 
-	public void UpdateList(byte list)
+	public void SetSoldierList(NrSoldierList kSoldierList)
 	{
-		this.m_List = list;
+		this.m_kSoldierList = kSoldierList;
+		this.UpsateSoldierList();
 	}
 
 	public void UpsateSoldierList()
 	{
+		this.m_nlbSoldier.Clear();
+		if (this.m_kSoldierList != null)
+		{
+			for (int i = 0; i < NrSoldierList.MAX_SOLDIER; i++)
+			{
+				NkSoldierInfo kSolInfo = this.m_kSoldierList.GetSoldierInfo(i);
+				if (kSolInfo == null || !kSolInfo.IsValid())
+				{
+					continue;
+				}
+				NewListItem item = new NewListItem(2, true, string.Empty);
+				item.Data = kSolInfo.GetSolID();
+				item.SetListItemData(0, kSolInfo.GetName());
+				item.SetListItemData(1, kSolInfo.GetLevel().ToString());
+				this.m_nlbSoldier.Add(item);
+			}
+		}
+		this.m_nlbSoldier.RepositionItems();
+	}
+
+	/// <summary>
+	/// Friends gather until UpdateList lays the page out.
+	/// </summary>
+	public void UpdateFriendList(USER_FRIEND_INFO kFriend)
+	{
+		this.m_kFriendList.Add(kFriend);
+	}
+
+	public void UpdateList(byte ui8FriendMaxCount)
+	{
+		this.m_nlbFriend.Clear();
+		for (int i = 0; i < this.m_kFriendList.Count; i++)
+		{
+			NewListItem item = new NewListItem(2, true, string.Empty);
+			item.Data = this.m_kFriendList[i].nPersonID;
+			item.SetListItemData(0, TKString.NEWString(this.m_kFriendList[i].szName));
+			item.SetListItemData(1, this.m_kFriendList[i].i16Level.ToString());
+			this.m_nlbFriend.Add(item);
+		}
+		this.m_nlbFriend.RepositionItems();
+		this.m_lbFriendCount.Text = string.Format("{0}/{1}", this.m_kFriendList.Count, ui8FriendMaxCount);
+		this.m_kFriendList.Clear();
 	}
 }

@@ -1,36 +1,73 @@
 using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The daily dungeon of the chosen weekday: difficulty, clear and reward state, resets used and the event's weekdays.
 /// </summary>
 public class DailyDungeon_Main_Dlg : Form
 {
-	private bool m_IsRewardCheck;
+	private DrawTexture m_dtBG;
 
-	private bool m_RewardCheck;
+	private Label m_lbDay;
 
-	private sbyte m_BasicData0;
+	private Label m_lbDiff;
 
-	private bool m_BasicData1;
+	private Label m_lbResetCount;
 
-	public bool IsRewardCheck(bool isRewardCheck)
+	private Label m_lbEventWeek;
+
+	private CheckBox m_cbClear;
+
+	private CheckBox m_cbReward;
+
+	public override void InitializeComponent()
 	{
-		this.m_IsRewardCheck = isRewardCheck;
-		return this.m_RewardCheck;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "DailyDungeon/DLG_DailyDungeon_Main", G_ID.DAILY_DUNGEON_MAIN_DLG, false);
 	}
 
+	public override void SetComponent()
+	{
+		this.m_dtBG = (base.GetControl("DT_BG") as DrawTexture);
+		this.m_lbDay = (base.GetControl("LB_Day") as Label);
+		this.m_lbDiff = (base.GetControl("LB_Diff") as Label);
+		this.m_lbResetCount = (base.GetControl("LB_ResetCount") as Label);
+		this.m_lbEventWeek = (base.GetControl("LB_EventWeek") as Label);
+		this.m_cbClear = (base.GetControl("CB_Clear") as CheckBox);
+		this.m_cbClear.SetEnabled(false);
+		this.m_cbReward = (base.GetControl("CB_Reward") as CheckBox);
+		this.m_cbReward.SetEnabled(false);
+		base.SetScreenCenter();
+	}
+
+	/// <summary>
+	/// Marks whether the dungeon's reward is waiting to be taken.
+	/// </summary>
+	public void IsRewardCheck(bool bReward)
+	{
+		this.m_cbReward.SetCheckState(bReward ? 1 : 0);
+	}
+
+	/// <summary>
+	/// The background and title of the weekday the daily dungeon manager shows.
+	/// </summary>
 	public void SetBG()
 	{
+		sbyte i8Day = NrTSingleton<DailyDungeonManager>.Instance.GetDayOfWeek();
+		this.m_dtBG.SetTextureKey("Win_BG_DailyDungeon" + i8Day);
+		this.m_lbDay.Text = (i8Day < 0) ? string.Empty : ((DayOfWeek)i8Day).ToString();
 	}
 
-	public void SetBasicData(sbyte basicData0, bool basicData1)
+	/// <summary>
+	/// i8EventWeek is the weekday mask of the running daily dungeon event; no caller sets the flag.
+	/// </summary>
+	public void SetBasicData(sbyte i8EventWeek, bool bFlag)
 	{
-		this.m_BasicData0 = basicData0;
-		this.m_BasicData1 = basicData1;
+		DAILYDUNGEON_INFO kInfo = NrTSingleton<DailyDungeonManager>.Instance.GetDailyDungeonInfo(NrTSingleton<DailyDungeonManager>.Instance.GetDayOfWeek());
+		this.m_lbEventWeek.Text = NrTSingleton<NrTable_BurnningEvent_Manager>.Instance.EventWeek(i8EventWeek);
+		this.m_lbDiff.Text = (kInfo == null) ? string.Empty : kInfo.m_i8Diff.ToString();
+		this.m_lbResetCount.Text = NrTSingleton<DailyDungeonManager>.Instance.GetResetCount().ToString();
+		this.m_cbClear.SetCheckState((kInfo != null && kInfo.m_i32IsClear != 0) ? 1 : 0);
+		this.IsRewardCheck(kInfo != null && kInfo.m_i8IsReward == 1);
 	}
 }

@@ -1,41 +1,60 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// An expedition target found by a search (grade, mine, monster level, plunder) or the detail of one under way.
 /// </summary>
 public class ExpeditionSearchDetallInfoDlg : Form
 {
-	private PROTOCOL.GAME.GS_EXPEDITION_DETAILINFO_ACK m_ExpeditionInfo0;
+	private Label m_lbMode;
 
-	private eExpeditionSearchDetailInfo_Mode m_ExpeditionInfo1;
+	private Label m_lbGrade;
 
-	private byte m_ExpeditionSearchData0;
+	private Label m_lbCreateDataID;
 
-	private short m_ExpeditionSearchData1;
+	private Label m_lbMineNum;
 
-	private int m_ExpeditionSearchData2;
+	private Label m_lbMonLevel;
 
-	private short m_ExpeditionSearchData3;
+	private Label m_lbPlunderItemNum;
 
-	private int m_ExpeditionSearchData4;
-
-	public void SetExpeditionInfo(PROTOCOL.GAME.GS_EXPEDITION_DETAILINFO_ACK expeditionInfo0, eExpeditionSearchDetailInfo_Mode expeditionInfo1)
+	public override void InitializeComponent()
 	{
-		this.m_ExpeditionInfo0 = expeditionInfo0;
-		this.m_ExpeditionInfo1 = expeditionInfo1;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Expedition/DLG_ExpeditionSearchDetallInfo", G_ID.EXPEDITION_SEARCH_DETALLINFO_DLG, false);
 	}
 
-	public void SetExpeditionSearchData(byte expeditionSearchData0, short expeditionSearchData1, int expeditionSearchData2, short expeditionSearchData3, int expeditionSearchData4)
+	public override void SetComponent()
 	{
-		this.m_ExpeditionSearchData0 = expeditionSearchData0;
-		this.m_ExpeditionSearchData1 = expeditionSearchData1;
-		this.m_ExpeditionSearchData2 = expeditionSearchData2;
-		this.m_ExpeditionSearchData3 = expeditionSearchData3;
-		this.m_ExpeditionSearchData4 = expeditionSearchData4;
+		this.m_lbMode = (base.GetControl("LB_Mode") as Label);
+		this.m_lbGrade = (base.GetControl("LB_Grade") as Label);
+		this.m_lbCreateDataID = (base.GetControl("LB_CreateDataID") as Label);
+		this.m_lbMineNum = (base.GetControl("LB_MineNum") as Label);
+		this.m_lbMonLevel = (base.GetControl("LB_MonLevel") as Label);
+		this.m_lbPlunderItemNum = (base.GetControl("LB_PlunderItemNum") as Label);
+		base.SetScreenCenter();
+	}
+
+	public void SetExpeditionSearchData(byte ui8ExpeditionGrade, short i16ExpeditionCreateDataID, int i32MineNum, short i16MonLevel, int i32MonPlunderItemNum)
+	{
+		this.m_lbGrade.Text = ui8ExpeditionGrade.ToString();
+		this.m_lbCreateDataID.Text = i16ExpeditionCreateDataID.ToString();
+		this.m_lbMineNum.Text = i32MineNum.ToString();
+		this.m_lbMonLevel.Text = i16MonLevel.ToString();
+		this.m_lbPlunderItemNum.Text = i32MonPlunderItemNum.ToString();
+	}
+
+	/// <summary>
+	/// In SEARCH mode (no detail packet) the search data set before is shown; INFO mode hides it.
+	/// </summary>
+	public void SetExpeditionInfo(GS_EXPEDITION_DETAILINFO_ACK kDetailInfo, eExpeditionSearchDetailInfo_Mode eMode)
+	{
+		bool bSearch = eMode == eExpeditionSearchDetailInfo_Mode.SEARCH;
+		this.m_lbMode.Text = eMode.ToString();
+		this.m_lbGrade.Visible = bSearch;
+		this.m_lbCreateDataID.Visible = bSearch;
+		this.m_lbMineNum.Visible = bSearch;
+		this.m_lbMonLevel.Visible = bSearch;
+		this.m_lbPlunderItemNum.Visible = bSearch;
 	}
 }

@@ -1,14 +1,18 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The expedition search window, opened when no expedition is under way.
 /// </summary>
 public class ExpeditionSearchDlg : Form
 {
+	public override void InitializeComponent()
+	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Expedition/DLG_ExpeditionSearch", G_ID.EXPEDITION_SEARCH_DLG, false);
+	}
 
+	public override void SetComponent()
+	{
+		base.SetScreenCenter();
+	}
 }

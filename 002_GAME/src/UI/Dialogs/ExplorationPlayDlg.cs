@@ -1,28 +1,38 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
+using GAME;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The end of an exploration: which exploration it was and the money and item it brought.
 /// </summary>
 public class ExplorationPlayDlg : Form
 {
-	private int m_PlayEnd0;
+	private Label m_lbExploration;
 
-	private int m_PlayEnd1;
+	private Label m_lbMoney;
 
-	private long m_PlayEnd2;
+	private Label m_lbItem;
 
-	private GAME.ITEM m_PlayEnd3;
-
-	public void PlayEnd(int playEnd0, int playEnd1, long playEnd2, GAME.ITEM playEnd3)
+	public override void InitializeComponent()
 	{
-		this.m_PlayEnd0 = playEnd0;
-		this.m_PlayEnd1 = playEnd1;
-		this.m_PlayEnd2 = playEnd2;
-		this.m_PlayEnd3 = playEnd3;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Exploration/DLG_ExplorationPlay", G_ID.EXPLORATION_PLAY_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbExploration = (base.GetControl("LB_Exploration") as Label);
+		this.m_lbMoney = (base.GetControl("LB_Money") as Label);
+		this.m_lbItem = (base.GetControl("LB_Item") as Label);
+		base.SetScreenCenter();
+	}
+
+	/// <summary>
+	/// nTableIndex is the exploration's table row and nIndex its slot; an empty reward item shows no item line.
+	/// </summary>
+	public void PlayEnd(int nTableIndex, int nIndex, long i64AddMoney, ITEM kRewardItem)
+	{
+		this.m_lbExploration.Text = string.Format("{0} {1}", nTableIndex, nIndex);
+		this.m_lbMoney.Text = i64AddMoney.ToString();
+		this.m_lbItem.Text = (kRewardItem != null && kRewardItem.IsValid()) ? string.Format("{0} {1}", NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(kRewardItem), kRewardItem.m_nItemNum) : string.Empty;
 	}
 }

@@ -1,42 +1,56 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
 using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// Pops up the items the player just got, one row each; an attendance reward closes by itself after its time.
 /// </summary>
 public class GetItemDlg : Form
 {
-	private int m_AttendItem0;
+	private NewListBox m_nlbItem;
 
-	private int m_AttendItem1;
+	private float m_fCloseTime;
 
-	private float m_AttendItem2;
-
-	private int m_Index;
-
-	private int m_Item0;
-
-	private int m_Item1;
-
-	public void SetAttendItem(int attendItem0, int attendItem1, float attendItem2)
+	public override void InitializeComponent()
 	{
-		this.m_AttendItem0 = attendItem0;
-		this.m_AttendItem1 = attendItem1;
-		this.m_AttendItem2 = attendItem2;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Item/DLG_GetItem", G_ID.GET_ITEM_DLG, false);
 	}
 
-	public void SetIndex(int index)
+	public override void SetComponent()
 	{
-		this.m_Index = index;
+		this.m_nlbItem = (base.GetControl("NLB_Item") as NewListBox);
 	}
 
-	public void SetItem(int item0, int item1)
+	public void SetItem(int i32ItemUnique, int i32ItemNum)
 	{
-		this.m_Item0 = item0;
-		this.m_Item1 = item1;
+		NewListItem item = new NewListItem(2, true, string.Empty);
+		item.Data = i32ItemUnique;
+		item.SetListItemData(0, NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(i32ItemUnique));
+		item.SetListItemData(1, i32ItemNum.ToString());
+		this.m_nlbItem.Add(item);
+		this.m_nlbItem.RepositionItems();
+		this.Show();
+	}
+
+	/// <summary>
+	/// The popup slot: each slot sits one window height lower.
+	/// </summary>
+	public void SetIndex(int nIndex)
+	{
+		base.SetLocation(base.GetLocationX(), -nIndex * base.GetSizeY());
+	}
+
+	public void SetAttendItem(int i32ItemUnique, int i32ItemNum, float fShowTime)
+	{
+		this.SetItem(i32ItemUnique, i32ItemNum);
+		this.m_fCloseTime = Time.time + fShowTime;
+	}
+
+	public override void Update()
+	{
+		if (this.m_fCloseTime > 0f && Time.time >= this.m_fCloseTime)
+		{
+			this.Close();
+		}
 	}
 }

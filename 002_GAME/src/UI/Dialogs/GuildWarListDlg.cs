@@ -1,44 +1,70 @@
-using System;
 using System.Collections.Generic;
-using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The guild war's match list: one row per match of the page the server sent, the page and the
+/// war's time state.
 /// </summary>
 public class GuildWarListDlg : Form
 {
-	private GUILDWAR_MATCH_INFO m_Info;
+	private NewListBox m_nlbMatch;
 
-	private short m_PageText0;
+	private Label m_lbPage;
 
-	private short m_PageText1;
+	private Label m_lbTimeState;
 
-	private byte m_TimeSate;
+	private List<GUILDWAR_MATCH_INFO> m_kMatchList = new List<GUILDWAR_MATCH_INFO>();
 
-	public void AddInfo(GUILDWAR_MATCH_INFO info)
+	public override void InitializeComponent()
 	{
-		this.m_Info = info;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "GuildWar/DLG_GuildWar_List", G_ID.NEW_GUILDWAR_LIST_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_nlbMatch = base.GetControl("NLB_Match") as NewListBox;
+		this.m_lbPage = base.GetControl("LB_Page") as Label;
+		this.m_lbTimeState = base.GetControl("LB_TimeState") as Label;
+		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
 	}
 
 	public void ClaerList()
 	{
+		this.m_kMatchList.Clear();
+		this.m_nlbMatch.Clear();
 	}
 
+	public void SetPageText(short i16CurPage, short i16MaxPage)
+	{
+		this.m_lbPage.SetText(string.Format("{0}/{1}", i16CurPage, i16MaxPage));
+	}
+
+	public void SetTimeSate(byte i8TimeState)
+	{
+		this.m_lbTimeState.SetText(i8TimeState.ToString());
+	}
+
+	public void AddInfo(GUILDWAR_MATCH_INFO kInfo)
+	{
+		this.m_kMatchList.Add(kInfo);
+	}
+
+	/// <summary>
+	/// Builds the rows from the matches added since the list was cleared.
+	/// </summary>
 	public void SetList()
 	{
-	}
-
-	public void SetPageText(short pageText0, short pageText1)
-	{
-		this.m_PageText0 = pageText0;
-		this.m_PageText1 = pageText1;
-	}
-
-	public void SetTimeSate(byte timeSate)
-	{
-		this.m_TimeSate = timeSate;
+		this.m_nlbMatch.Clear();
+		for (int i = 0; i < this.m_kMatchList.Count; i++)
+		{
+			NewListItem item = new NewListItem(this.m_nlbMatch.ColumnNum, true, string.Empty);
+			item.SetListItemData(0, (i + 1).ToString());
+			item.Data = this.m_kMatchList[i];
+			this.m_nlbMatch.Add(item);
+		}
+		this.m_nlbMatch.RepositionItems();
 	}
 }

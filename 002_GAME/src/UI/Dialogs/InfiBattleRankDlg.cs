@@ -1,83 +1,105 @@
-using System;
 using System.Collections.Generic;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The infinity battle ranking: the ranks the server sent, the top ranks of the last season with
+/// the player's own old rank, and whether the season's reward was taken.
 /// </summary>
 public class InfiBattleRankDlg : Form
 {
-	private INFIBATTLE_RANK_INFO m_RankInfo;
+	private NewListBox m_nlbRank;
 
-	private int m_MyOldRankInfo0;
+	private NewListBox m_nlbTopRank;
 
-	private string m_MyOldRankInfo1;
+	private Label m_lbMyOldRank;
 
-	private int m_MyOldRankInfo2;
+	private DrawTexture m_dtRewardTaken;
 
-	private int m_MyOldRankInfo3;
+	private List<INFIBATTLE_RANK_INFO> m_kRankList = new List<INFIBATTLE_RANK_INFO>();
 
-	private int m_MyOldRankInfo4;
-
-	private int m_TopRank0;
-
-	private int m_TopRank1;
-
-	private string m_TopRank2;
-
-	private int m_TopRank3;
-
-	private int m_TopRank4;
-
-	private int m_TopRank5;
-
-	private GS_INFIBATTLE_RANK_ACK m_Rank;
-
-	public void AddRankInfo(INFIBATTLE_RANK_INFO rankInfo)
+	public override void InitializeComponent()
 	{
-		this.m_RankInfo = rankInfo;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "InfiBattle/DLG_InfiBattleRank", G_ID.INFIBATTLERANK_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_nlbRank = base.GetControl("NLB_Rank") as NewListBox;
+		this.m_nlbTopRank = base.GetControl("NLB_TopRank") as NewListBox;
+		this.m_lbMyOldRank = base.GetControl("LB_MyOldRank") as Label;
+		this.m_dtRewardTaken = base.GetControl("DT_RewardTaken") as DrawTexture;
+		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		this.SetRewardTexutre();
+		base.SetScreenCenter();
 	}
 
 	public void InitRankInfo()
 	{
+		this.m_kRankList.Clear();
+		this.m_nlbRank.Clear();
 	}
 
-	public void SetMyOldRankInfo(int myOldRankInfo0, string myOldRankInfo1, int myOldRankInfo2, int myOldRankInfo3, int myOldRankInfo4)
+	public void AddRankInfo(INFIBATTLE_RANK_INFO kInfo)
 	{
-		this.m_MyOldRankInfo0 = myOldRankInfo0;
-		this.m_MyOldRankInfo1 = myOldRankInfo1;
-		this.m_MyOldRankInfo2 = myOldRankInfo2;
-		this.m_MyOldRankInfo3 = myOldRankInfo3;
-		this.m_MyOldRankInfo4 = myOldRankInfo4;
+		this.m_kRankList.Add(kInfo);
 	}
 
-	public void SetRewardTexutre()
+	/// <summary>
+	/// A row per rank added since InitRankInfo: rank, name, level and wins of battles.
+	/// </summary>
+	public void ShowRank(GS_INFIBATTLE_RANK_ACK kAck)
 	{
+		this.m_nlbRank.Clear();
+		for (int i = 0; i < this.m_kRankList.Count; i++)
+		{
+			INFIBATTLE_RANK_INFO kInfo = this.m_kRankList[i];
+			this.m_nlbRank.Add(this.MakeRankItem(this.m_nlbRank, kInfo.i32Rank, kInfo.strName, kInfo.i16Level, kInfo.i32BattleTotalCount, kInfo.i32BattleWinCount));
+		}
+		this.m_nlbRank.RepositionItems();
 	}
 
-	public void SetTopRank(int topRank0, int topRank1, string topRank2, int topRank3, int topRank4, int topRank5)
+	public void SetMyOldRankInfo(int i32Rank, string strName, int i32Level, int i32BattleCnt, int i32WinCnt)
 	{
-		this.m_TopRank0 = topRank0;
-		this.m_TopRank1 = topRank1;
-		this.m_TopRank2 = topRank2;
-		this.m_TopRank3 = topRank3;
-		this.m_TopRank4 = topRank4;
-		this.m_TopRank5 = topRank5;
-	}
-
-	public void SetTopRankEnd()
-	{
+		this.m_lbMyOldRank.SetText(string.Format("{0} {1} {2} {3}/{4}", i32Rank, strName, i32Level, i32WinCnt, i32BattleCnt));
 	}
 
 	public void SetTopRankStart()
 	{
+		this.m_nlbTopRank.Clear();
 	}
 
-	public void ShowRank(GS_INFIBATTLE_RANK_ACK rank)
+	/// <summary>
+	/// The row at index; rows come in packet order.
+	/// </summary>
+	public void SetTopRank(int index, int i32Rank, string strName, int i32Level, int i32BattleCnt, int i32WinCnt)
 	{
-		this.m_Rank = rank;
+		this.m_nlbTopRank.InsertAdd(index, this.MakeRankItem(this.m_nlbTopRank, i32Rank, strName, i32Level, i32BattleCnt, i32WinCnt));
+	}
+
+	public void SetTopRankEnd()
+	{
+		this.m_nlbTopRank.RepositionItems();
+		this.SetRewardTexutre();
+	}
+
+	/// <summary>
+	/// The taken mark shows once the character's infinity battle reward was received.
+	/// </summary>
+	public void SetRewardTexutre()
+	{
+		this.m_dtRewardTaken.Visible = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.InfiBattleReward == 1;
+	}
+
+	private NewListItem MakeRankItem(NewListBox kList, int i32Rank, string strName, int i32Level, int i32BattleCnt, int i32WinCnt)
+	{
+		NewListItem item = new NewListItem(kList.ColumnNum, true, string.Empty);
+		item.SetListItemData(0, i32Rank.ToString());
+		item.SetListItemData(1, strName);
+		item.SetListItemData(2, i32Level.ToString());
+		item.SetListItemData(3, string.Format("{0}/{1}", i32WinCnt, i32BattleCnt));
+		return item;
 	}
 }

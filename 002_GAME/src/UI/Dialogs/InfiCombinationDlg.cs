@@ -1,14 +1,19 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The infinity battle's soldier combination window; a failed battle start closes it.
 /// </summary>
 public class InfiCombinationDlg : Form
 {
+	public override void InitializeComponent()
+	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "InfiBattle/DLG_InfiCombination", G_ID.INFI_COMBINATION_DLG, false);
+	}
 
+	public override void SetComponent()
+	{
+		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+	}
 }

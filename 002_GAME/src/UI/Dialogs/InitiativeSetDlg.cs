@@ -1,23 +1,51 @@
-using System;
 using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The turn order (initiative) of the soldiers placed in the line-up: a row per soldier with its
+/// name, level and initiative value.
 /// </summary>
 public class InitiativeSetDlg : Form
 {
-	private List<NkSoldierInfo> m_BatchSolList;
+	private NewListBox m_nlbSolList;
 
-	public void SetBatchSolList(List<NkSoldierInfo> batchSolList)
+	private List<NkSoldierInfo> m_kBatchSolList = new List<NkSoldierInfo>();
+
+	public override void InitializeComponent()
 	{
-		this.m_BatchSolList = batchSolList;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Soldier/DLG_InitiativeSet", G_ID.INITIATIVESET_DLG, false);
 	}
 
+	public override void SetComponent()
+	{
+		this.m_nlbSolList = base.GetControl("NLB_SolList") as NewListBox;
+		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+	}
+
+	public void SetBatchSolList(List<NkSoldierInfo> kSolList)
+	{
+		this.m_kBatchSolList = new List<NkSoldierInfo>(kSolList);
+		this.Refresh();
+	}
+
+	/// <summary>
+	/// Shows the soldiers' values again, as the server changed them.
+	/// </summary>
 	public void Refresh()
 	{
+		this.m_nlbSolList.Clear();
+		for (int i = 0; i < this.m_kBatchSolList.Count; i++)
+		{
+			NkSoldierInfo kSol = this.m_kBatchSolList[i];
+			NewListItem item = new NewListItem(this.m_nlbSolList.ColumnNum, true, string.Empty);
+			item.SetListItemData(0, kSol.GetName());
+			item.SetListItemData(1, kSol.GetLevel().ToString());
+			item.SetListItemData(2, kSol.GetInitiativeValue().ToString());
+			item.Data = kSol;
+			this.m_nlbSolList.Add(item);
+		}
+		this.m_nlbSolList.RepositionItems();
 	}
 }

@@ -1,24 +1,37 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// Artifact crafting: how many the player chose to make, and what the last craft made.
 /// </summary>
 public class ItemComposeDlg : Form
 {
-	private int m_ActionCompose0;
-
-	private int m_ActionCompose1;
-
 	public int m_NowSelectItemCount;
 
-	public void ActionCompose(int actionCompose0, int actionCompose1)
+	private Label m_lbResult;
+
+	public override void InitializeComponent()
 	{
-		this.m_ActionCompose0 = actionCompose0;
-		this.m_ActionCompose1 = actionCompose1;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Artifacts/DLG_ItemCompose", G_ID.ITEM_COMPOSE_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbResult = base.GetControl("LB_Result") as Label;
+		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+	}
+
+	/// <summary>
+	/// The chosen count is cleared after each craft reply.
+	/// </summary>
+	public override void InitData()
+	{
+		this.m_NowSelectItemCount = 0;
+	}
+
+	public void ActionCompose(int i32CreateItemUnique, int i32Count)
+	{
+		this.m_lbResult.SetText(string.Format("{0} x{1}", NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(i32CreateItemUnique), i32Count));
 	}
 }

@@ -1,28 +1,38 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The item mall opened by a challenge quest: the mall in the mode the quest asks for, with the
+/// quest's title.
 /// </summary>
-public class ItemMallDlg_ChallengeQuest : Form
+public class ItemMallDlg_ChallengeQuest : ItemMallDlg
 {
-	private ItemMallDlg.eMODE m_ShowMode0;
-
-	private bool m_ShowMode1;
-
 	public short _ChallengeQuestUnique;
 
-	public void InitDummyUI()
+	private Label m_lbTitle;
+
+	private Label m_lbMode;
+
+	public override void InitializeComponent()
 	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Shop/DLG_ItemMall_ChallengeQuest", G_ID.ITEMMALL_CHALLENGEQUEST_DLG, false);
 	}
 
-	public void SetShowMode(ItemMallDlg.eMODE showMode0, bool showMode1)
+	public override void SetComponent()
 	{
-		this.m_ShowMode0 = showMode0;
-		this.m_ShowMode1 = showMode1;
+		this.m_lbTitle = base.GetControl("LB_Title") as Label;
+		this.m_lbMode = base.GetControl("LB_Mode") as Label;
+		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+	}
+
+	/// <summary>
+	/// Fills the view for the quest set in _ChallengeQuestUnique and the mode set by SetShowMode.
+	/// </summary>
+	public void InitDummyUI()
+	{
+		ChallengeTable kTable = NrTSingleton<ChallengeManager>.Instance.GetChallengeTable(this._ChallengeQuestUnique);
+		this.m_lbTitle.SetText((kTable == null) ? string.Empty : NrTSingleton<NrTextMgr>.Instance.GetTextFromChallenge(kTable.m_szTitleTextKey));
+		this.m_lbMode.SetText(base.ShowMode.ToString());
 	}
 }

@@ -1,44 +1,55 @@
-using System;
-using System.Collections.Generic;
+using GAME;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// Confirms breaking an item up: the item and what it gives (which item, how many at least and at
+/// most); OK asks the server to break it.
 /// </summary>
 public class ItemSellDlg : Form
 {
-	private GAME.ITEM m_ArtifactBreak0;
+	private Label m_lbItemName;
 
-	private int m_ArtifactBreak1;
+	private Label m_lbGetItem;
 
-	private int m_ArtifactBreak2;
+	private ITEM m_kBreakItem;
 
-	private int m_ArtifactBreak3;
-
-	private GAME.ITEM m_ItemBreak0;
-
-	private int m_ItemBreak1;
-
-	private int m_ItemBreak2;
-
-	private int m_ItemBreak3;
-
-	public void SetArtifactBreak(GAME.ITEM artifactBreak0, int artifactBreak1, int artifactBreak2, int artifactBreak3)
+	public override void InitializeComponent()
 	{
-		this.m_ArtifactBreak0 = artifactBreak0;
-		this.m_ArtifactBreak1 = artifactBreak1;
-		this.m_ArtifactBreak2 = artifactBreak2;
-		this.m_ArtifactBreak3 = artifactBreak3;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Item/DLG_ItemSell", G_ID.MESSETERIDL, false);
 	}
 
-	public void SetItemBreak(GAME.ITEM itemBreak0, int itemBreak1, int itemBreak2, int itemBreak3)
+	public override void SetComponent()
 	{
-		this.m_ItemBreak0 = itemBreak0;
-		this.m_ItemBreak1 = itemBreak1;
-		this.m_ItemBreak2 = itemBreak2;
-		this.m_ItemBreak3 = itemBreak3;
+		this.m_lbItemName = base.GetControl("LB_ItemName") as Label;
+		this.m_lbGetItem = base.GetControl("LB_GetItem") as Label;
+		(base.GetControl("BT_OK") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickOK));
+		(base.GetControl("BT_Cancel") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+		base.ShowBlackBG(0.5f);
+	}
+
+	public void SetArtifactBreak(ITEM kItem, int i32GetItemUnique, int i32MinNum, int i32MaxNum)
+	{
+		this.SetItemBreak(kItem, i32GetItemUnique, i32MinNum, i32MaxNum);
+	}
+
+	public void SetItemBreak(ITEM kItem, int i32GetItemUnique, int i32MinNum, int i32MaxNum)
+	{
+		this.m_kBreakItem = kItem;
+		this.m_lbItemName.SetText(NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(kItem.m_nItemUnique));
+		this.m_lbGetItem.SetText(string.Format("{0} {1}~{2}", NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(i32GetItemUnique), i32MinNum, i32MaxNum));
+	}
+
+	private void OnClickOK(IUIObject obj)
+	{
+		GS_DISASSEMBLEITEM_REQ kReq = new GS_DISASSEMBLEITEM_REQ();
+		kReq.i64ItemID = this.m_kBreakItem.m_nItemID;
+		kReq.i32PosType = this.m_kBreakItem.m_nPosType;
+		kReq.i32ItemPos = this.m_kBreakItem.m_nItemPos;
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_DISASSEMBLEITEM_REQ, kReq);
+		this.Close();
 	}
 }

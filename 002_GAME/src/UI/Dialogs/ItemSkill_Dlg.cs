@@ -1,26 +1,44 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
+using GAME;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// Item enhancement: the item being enhanced with its rank, and the player's money; both are read
+/// again after each enhancement.
 /// </summary>
 public class ItemSkill_Dlg : Form
 {
-	private int m_Data0;
+	private Label m_lbItemName;
 
-	private int m_Data1;
+	private Label m_lbMoney;
+
+	private ITEM m_kItem;
+
+	public override void InitializeComponent()
+	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Item/itemskill/DLG_ItemSkill", G_ID.ITEM_SKILL_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbItemName = base.GetControl("LB_ItemName") as Label;
+		this.m_lbMoney = base.GetControl("LB_Money") as Label;
+		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+	}
+
+	/// <summary>
+	/// The enhanced item is the one at that inventory place now.
+	/// </summary>
+	public void UpdateData(int nItemPos, int nPosType)
+	{
+		this.m_kItem = NkUserInventory.GetInstance().GetItem(nPosType, nItemPos);
+		this.RefrshData();
+	}
 
 	public void RefrshData()
 	{
-	}
-
-	public void UpdateData(int data0, int data1)
-	{
-		this.m_Data0 = data0;
-		this.m_Data1 = data1;
+		this.m_lbItemName.SetText((this.m_kItem == null) ? string.Empty : string.Format("{0} +{1}", NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(this.m_kItem.m_nItemUnique), this.m_kItem.m_nRank));
+		this.m_lbMoney.SetText(Protocol_Item.Money_Format(NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_Money));
 	}
 }

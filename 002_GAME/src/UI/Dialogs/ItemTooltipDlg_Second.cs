@@ -1,22 +1,11 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
-using UnityForms;
-
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The second item tooltip, shown beside the first for the second weapon; it works as the tooltip
+/// does.
 /// </summary>
-public class ItemTooltipDlg_Second : Form
+public class ItemTooltipDlg_Second : ItemTooltipDlg
 {
-	private int m_ItemSocket_Select0;
-
-	private bool m_ItemSocket_Select1;
-
-	public void SetItemSocket_Select(int itemSocket_Select0, bool itemSocket_Select1)
+	public override void InitializeComponent()
 	{
-		this.m_ItemSocket_Select0 = itemSocket_Select0;
-		this.m_ItemSocket_Select1 = itemSocket_Select1;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref this.m_Form, "Item/DLG_ItemTooltip_Second", G_ID.ITEM_TOOLTIP_BURSERWEAPON_DLG, false);
 	}
 }

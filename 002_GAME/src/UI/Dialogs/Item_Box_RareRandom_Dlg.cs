@@ -1,25 +1,36 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
+using GAME;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// What a rare random box gave: the item and its count, and how many boxes were opened.
 /// </summary>
 public class Item_Box_RareRandom_Dlg : Form
 {
-	private GAME.ITEM m__Item_Complete0;
+	private Label m_lbItemName;
 
-	private int m__Item_Complete1;
+	private Label m_lbItemNum;
 
-	private int m__Item_Complete2;
+	private Label m_lbBoxNum;
 
-	public void Set_Item_Complete(GAME.ITEM _Item_Complete0, int _Item_Complete1, int _Item_Complete2)
+	public override void InitializeComponent()
 	{
-		this.m__Item_Complete0 = _Item_Complete0;
-		this.m__Item_Complete1 = _Item_Complete1;
-		this.m__Item_Complete2 = _Item_Complete2;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Item/DLG_Item_Box_RareRandom", G_ID.ITEM_BOX_RESULT_POSSESSION_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbItemName = base.GetControl("LB_ItemName") as Label;
+		this.m_lbItemNum = base.GetControl("LB_ItemNum") as Label;
+		this.m_lbBoxNum = base.GetControl("LB_BoxNum") as Label;
+		(base.GetControl("BT_OK") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+	}
+
+	public void Set_Item_Complete(ITEM kItem, int i32ItemNum, int i32BoxNum)
+	{
+		this.m_lbItemName.SetText(NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(kItem.m_nItemUnique));
+		this.m_lbItemNum.SetText(i32ItemNum.ToString());
+		this.m_lbBoxNum.SetText(i32BoxNum.ToString());
 	}
 }

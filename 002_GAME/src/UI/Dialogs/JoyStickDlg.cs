@@ -1,19 +1,25 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The on-screen joystick that moves the player's character; a warp turns it off.
 /// </summary>
 public class JoyStickDlg : Form
 {
-	private bool m_JoystickEnable;
+	private Button m_btStick;
 
-	public void SetJoystickEnable(bool joystickEnable)
+	public override void InitializeComponent()
 	{
-		this.m_JoystickEnable = joystickEnable;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Main/DLG_JoyStick", G_ID.JOYSTICK_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_btStick = base.GetControl("BT_Stick") as Button;
+	}
+
+	public void SetJoystickEnable(bool bEnable)
+	{
+		this.m_btStick.controlIsEnabled = bEnable;
 	}
 }

@@ -1,19 +1,28 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// Tells the player a purchase is out of reach; for the time shop, the VIP level the item needs.
 /// </summary>
 public class LackGold_dlg : Form
 {
-	private int m_DataTimeShop;
+	private Label m_lbNeedVipLevel;
 
-	public void SetDataTimeShop(int dataTimeShop)
+	public override void InitializeComponent()
 	{
-		this.m_DataTimeShop = dataTimeShop;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Message/DLG_LackGold", G_ID.LACKGOLD_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbNeedVipLevel = base.GetControl("LB_NeedVipLevel") as Label;
+		(base.GetControl("BT_OK") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+		base.ShowBlackBG(0.5f);
+	}
+
+	public void SetDataTimeShop(int i32VipLimitLevel)
+	{
+		this.m_lbNeedVipLevel.SetText(i32VipLimitLevel.ToString());
 	}
 }

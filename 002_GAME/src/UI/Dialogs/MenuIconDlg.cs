@@ -1,21 +1,29 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The menu icons of the main screen; the down button shows once the player reached what it leads
+/// to. A challenge quest that opened it names itself in ChallengeQuestUnique.
 /// </summary>
 public class MenuIconDlg : Form
 {
-	private bool m_DownButton;
-
 	public short ChallengeQuestUnique;
 
-	public void ShowDownButton(bool downButton)
+	private Button m_btDown;
+
+	public override void InitializeComponent()
 	{
-		this.m_DownButton = downButton;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Main/DLG_MenuIcon", G_ID.MENUICON_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_btDown = base.GetControl("BT_Down") as Button;
+		this.m_btDown.Visible = false;
+	}
+
+	public void ShowDownButton(bool bShow)
+	{
+		this.m_btDown.Visible = bShow;
 	}
 }

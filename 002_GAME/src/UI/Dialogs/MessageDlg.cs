@@ -1,22 +1,31 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// Messages for the player, a row per message with its title.
 /// </summary>
 public class MessageDlg : Form
 {
-	private string m_Message0;
+	private NewListBox m_nlbMessage;
 
-	private string m_Message1;
-
-	public void AddMessage(string message0, string message1)
+	public override void InitializeComponent()
 	{
-		this.m_Message0 = message0;
-		this.m_Message1 = message1;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Message/DLG_Message", G_ID.MESSAGE_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_nlbMessage = base.GetControl("NLB_Message") as NewListBox;
+		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+	}
+
+	public void AddMessage(string strTitle, string strMessage)
+	{
+		NewListItem item = new NewListItem(this.m_nlbMessage.ColumnNum, true, string.Empty);
+		item.SetListItemData(0, strTitle);
+		item.SetListItemData(1, strMessage);
+		this.m_nlbMessage.Add(item);
+		this.m_nlbMessage.RepositionItems();
 	}
 }

@@ -1,51 +1,95 @@
-using System;
 using System.Collections.Generic;
-using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The guild's mine status list: a row per mine of the page the server sent, the page, the
+/// player's mine join count and the time of the next join count given.
 /// </summary>
 public class MineGuildCurrentStatusInfoDlg : Form
 {
-	private long m_RemainderCountGiveTime;
+	private NewListBox m_nlbMine;
 
-	private MINE_GUILD_CURRENTSTATUS_INFO[] m_Info0;
+	private Label m_lbPage;
 
-	private byte m_Info1;
+	private Label m_lbJoinCount;
 
-	private int m_Show0;
+	private Label m_lbCountGiveTime;
 
-	private int m_Show1;
+	private List<MINE_GUILD_CURRENTSTATUS_INFO> m_kInfoList = new List<MINE_GUILD_CURRENTSTATUS_INFO>();
+
+	private long m_i64RemainderCountGiveTime;
+
+	public override void InitializeComponent()
+	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Mine/DLG_MineGuildCurrentStatusInfo", G_ID.MINE_GUILD_CURRENT_STATUS_INFO_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_nlbMine = base.GetControl("NLB_Mine") as NewListBox;
+		this.m_lbPage = base.GetControl("LB_Page") as Label;
+		this.m_lbJoinCount = base.GetControl("LB_JoinCount") as Label;
+		this.m_lbCountGiveTime = base.GetControl("LB_CountGiveTime") as Label;
+		(base.GetControl("BT_Refresh") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickRefresh));
+		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+	}
 
 	public void Clear()
 	{
+		this.m_kInfoList.Clear();
+		this.m_nlbMine.Clear();
 	}
 
-	public void RefreshList()
+	public void SetRemainderCountGiveTime(long i64RemainderCountGiveTime)
 	{
+		this.m_i64RemainderCountGiveTime = i64RemainderCountGiveTime;
 	}
 
-	public void SetRemainderCountGiveTime(long remainderCountGiveTime)
+	public void AddInfo(MINE_GUILD_CURRENTSTATUS_INFO[] kInfo, byte i8SearchType)
 	{
-		this.m_RemainderCountGiveTime = remainderCountGiveTime;
+		this.m_kInfoList.AddRange(kInfo);
 	}
 
-	public void AddInfo(MINE_GUILD_CURRENTSTATUS_INFO[] info0, byte info1)
+	/// <summary>
+	/// Shows the page (of the total) with the mines added since Clear.
+	/// </summary>
+	public void Show(int i32Page, int i32TotalCount)
 	{
-		this.m_Info0 = info0;
-		this.m_Info1 = info1;
+		this.m_lbPage.SetText(string.Format("{0}/{1}", i32Page, i32TotalCount));
+		this.m_nlbMine.Clear();
+		for (int i = 0; i < this.m_kInfoList.Count; i++)
+		{
+			NewListItem item = new NewListItem(this.m_nlbMine.ColumnNum, true, string.Empty);
+			item.SetListItemData(0, (i + 1).ToString());
+			item.Data = this.m_kInfoList[i];
+			this.m_nlbMine.Add(item);
+		}
+		this.m_nlbMine.RepositionItems();
+		this.SetJointCount();
 	}
 
+	/// <summary>
+	/// The join count is the character's detail 8, which the server keeps up to date.
+	/// </summary>
 	public void SetJointCount()
 	{
+		this.m_lbJoinCount.SetText(NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetCharDetail(8).ToString());
+		this.m_lbCountGiveTime.SetText(this.m_i64RemainderCountGiveTime.ToString());
 	}
 
-	public void Show(int value0, int value1)
+	/// <summary>
+	/// Asks again for the status list as last searched.
+	/// </summary>
+	public void RefreshList()
 	{
-		this.m_Show0 = value0;
-		this.m_Show1 = value1;
+		NrTSingleton<MineManager>.Instance.MineStateRefresh();
+	}
+
+	private void OnClickRefresh(IUIObject obj)
+	{
+		this.RefreshList();
 	}
 }

@@ -1,14 +1,20 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The raid on a mine's transport; the mine status list closes and loads it again so it is built
+/// from the new status.
 /// </summary>
 public class MineGuildPushConfirmDlg : Form
 {
+	public override void InitializeComponent()
+	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Mine/DLG_MineGuildPushConfirm", G_ID.MINE_REFRESH_CONFIRM_DLG, false);
+	}
 
+	public override void SetComponent()
+	{
+		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+	}
 }

@@ -1,26 +1,41 @@
-using System;
-using System.Collections.Generic;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The record of the guild's mine battles; it asks for the list again after a reward was taken.
 /// </summary>
 public class MineRecordDlg : Form
 {
-	private GS_MINE_BATTLE_RESULT_LIST_ACK m_List0;
+	private NewListBox m_nlbRecord;
 
-	private NkDeserializePacket m_List1;
-
-	public void Refresh_If_NonCompleteList()
+	public override void InitializeComponent()
 	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Mine/DLG_MineRecord", G_ID.MINE_RECORD_DLG, false);
 	}
 
-	public void SetList(GS_MINE_BATTLE_RESULT_LIST_ACK list0, NkDeserializePacket list1)
+	public override void SetComponent()
 	{
-		this.m_List0 = list0;
-		this.m_List1 = list1;
+		this.m_nlbRecord = base.GetControl("NLB_Record") as NewListBox;
+		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+	}
+
+	/// <summary>
+	/// The list header carries no record count, so the rows start empty for each reply.
+	/// </summary>
+	public void SetList(GS_MINE_BATTLE_RESULT_LIST_ACK kAck, NkDeserializePacket kPacket)
+	{
+		this.m_nlbRecord.Clear();
+		this.m_nlbRecord.RepositionItems();
+	}
+
+	/// <summary>
+	/// A reward was taken, so a record changed: the list is asked for again.
+	/// </summary>
+	public void Refresh_If_NonCompleteList()
+	{
+		SendPacket.GetInstance().SendIDType((int)PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_MINE_BATTLE_RESULT_LIST_REQ);
 	}
 }

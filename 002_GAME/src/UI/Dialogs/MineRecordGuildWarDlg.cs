@@ -1,22 +1,33 @@
-using System;
-using System.Collections.Generic;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The record of the guild war's mine battles, opened by the server's list.
 /// </summary>
 public class MineRecordGuildWarDlg : Form
 {
-	private GS_MINE_BATTLE_RESULT_GUILDWAR_LIST_ACK m_List0;
+	private NewListBox m_nlbRecord;
 
-	private NkDeserializePacket m_List1;
-
-	public void SetList(GS_MINE_BATTLE_RESULT_GUILDWAR_LIST_ACK list0, NkDeserializePacket list1)
+	public override void InitializeComponent()
 	{
-		this.m_List0 = list0;
-		this.m_List1 = list1;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Mine/DLG_MineRecordGuildWar", G_ID.GUILDWAR_RECORD_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_nlbRecord = base.GetControl("NLB_Record") as NewListBox;
+		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+	}
+
+	/// <summary>
+	/// The list header carries no record count, so the rows start empty for each reply.
+	/// </summary>
+	public void SetList(GS_MINE_BATTLE_RESULT_GUILDWAR_LIST_ACK kAck, NkDeserializePacket kPacket)
+	{
+		this.m_nlbRecord.Clear();
+		this.m_nlbRecord.RepositionItems();
 	}
 }

@@ -1,42 +1,74 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
+using GAME;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// A searched mine in detail: the guild holding it and its troops, a row per troop as the server
+/// sent them; starting from here lines up the player's troops for that mine.
 /// </summary>
 public class MineSearchDetailInfoDlg : Form
 {
-	private IUIObject m_OnBtnClickStart;
+	private Label m_lbGuildName;
 
-	private PROTOCOL.GAME.MINE_INFO m_MineIninfo0;
+	private Label m_lbMode;
 
-	private long m_MineIninfo1;
+	private NewListBox m_nlbMilitary;
 
-	private string m_MineIninfo2;
+	private long m_i64GuildID;
 
-	private PROTOCOL.GAME.MINE_MILITARY_USER_SOLINFO[] m_MineIninfo3;
+	private MINE_MILITARY_USER_SOLINFO[] m_kMilitarySolInfo = new MINE_MILITARY_USER_SOLINFO[0];
 
-	private eMineSearchDetailInfo_Mode m_MineIninfo4;
-
-	public void OnBtnClickStart(IUIObject onBtnClickStart)
+	public override void InitializeComponent()
 	{
-		this.m_OnBtnClickStart = onBtnClickStart;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Mine/DLG_MineSearchDetailInfo", G_ID.MINE_SEARCH_DETAIL_INFO_DLG, false);
 	}
 
+	public override void SetComponent()
+	{
+		this.m_lbGuildName = base.GetControl("LB_GuildName") as Label;
+		this.m_lbMode = base.GetControl("LB_Mode") as Label;
+		this.m_nlbMilitary = base.GetControl("NLB_Military") as NewListBox;
+		(base.GetControl("BT_Start") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnBtnClickStart));
+		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+	}
+
+	public void SetMineIninfo(MINE_INFO kMineInfo, long i64GuildID, string strGuildName, MINE_MILITARY_USER_SOLINFO[] kMilitarySolInfo, eMineSearchDetailInfo_Mode eMode)
+	{
+		this.m_i64GuildID = i64GuildID;
+		this.m_kMilitarySolInfo = kMilitarySolInfo;
+		this.m_lbGuildName.SetText(strGuildName);
+		this.m_lbMode.SetText(((int)eMode).ToString());
+		this.RollBackBattlePos();
+	}
+
+	/// <summary>
+	/// A position change the server refused: the troops are shown again as it sent them.
+	/// </summary>
 	public void RollBackBattlePos()
 	{
+		this.m_nlbMilitary.Clear();
+		for (int i = 0; i < this.m_kMilitarySolInfo.Length; i++)
+		{
+			NewListItem item = new NewListItem(this.m_nlbMilitary.ColumnNum, true, string.Empty);
+			item.SetListItemData(0, (i + 1).ToString());
+			item.Data = this.m_kMilitarySolInfo[i];
+			this.m_nlbMilitary.Add(item);
+		}
+		this.m_nlbMilitary.RepositionItems();
 	}
 
-	public void SetMineIninfo(PROTOCOL.GAME.MINE_INFO mineIninfo0, long mineIninfo1, string mineIninfo2, PROTOCOL.GAME.MINE_MILITARY_USER_SOLINFO[] mineIninfo3, eMineSearchDetailInfo_Mode mineIninfo4)
+	/// <summary>
+	/// Also run by the saved line-up list's batch button: the mine line-up starts for the guild
+	/// searched, and both windows close.
+	/// </summary>
+	public void OnBtnClickStart(IUIObject obj)
 	{
-		this.m_MineIninfo0 = mineIninfo0;
-		this.m_MineIninfo1 = mineIninfo1;
-		this.m_MineIninfo2 = mineIninfo2;
-		this.m_MineIninfo3 = mineIninfo3;
-		this.m_MineIninfo4 = mineIninfo4;
+		SoldierBatch.MINE_INFO.m_lastSearchGuildID = this.m_i64GuildID;
+		SoldierBatch.MINE_INFO.m_eLastSearchMode = NrTSingleton<MineManager>.Instance.m_eLastSearchMode;
+		SoldierBatch.SoldierBathProgressByGoMilitaryType(eSOLDIER_BATCH_MODE.MODE_MINE_MAKEUP, eGO_MILITARY_TYPE.MANUAL);
+		NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.BATTLE_SAVESOLLIST_DLG);
+		this.Close();
 	}
 }

@@ -1,22 +1,31 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The mine search: its buttons (the guild war's first) are on only while their content is open,
+/// e.g. the guild war during war time.
 /// </summary>
 public class MineSearchDlg : Form
 {
-	private int m_Grade0;
+	private Button[] m_btButton = new Button[1];
 
-	private bool m_Grade1;
-
-	public void SetGrade(int grade0, bool grade1)
+	public override void InitializeComponent()
 	{
-		this.m_Grade0 = grade0;
-		this.m_Grade1 = grade1;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Mine/DLG_MineSearch", G_ID.MINE_SEARCH_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_btButton[(int)eBUTTON.eBUTTON_GUILDWAR] = base.GetControl("BT_GuildWar") as Button;
+		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+	}
+
+	/// <summary>
+	/// nButton is an eBUTTON index.
+	/// </summary>
+	public void SetGrade(int nButton, bool bEnable)
+	{
+		this.m_btButton[nButton].controlIsEnabled = bEnable;
 	}
 }

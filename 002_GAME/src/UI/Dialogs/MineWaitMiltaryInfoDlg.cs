@@ -1,23 +1,45 @@
-using System;
 using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The guilds whose troops wait for a mine, a row per guild in the order the server sent them.
 /// </summary>
 public class MineWaitMiltaryInfoDlg : Form
 {
-	private int m_WaitGuildInfo;
+	private NewListBox m_nlbWaitGuild;
 
-	public void GuildImageSetting()
+	private List<int> m_kWaitGuildInfo = new List<int>();
+
+	public override void InitializeComponent()
 	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Mine/DLG_MineWaitMilitaryInfo", G_ID.MINE_WAIT_MILITARY_INFO_DLG, false);
 	}
 
-	public void SetWaitGuildInfo(int waitGuildInfo)
+	public override void SetComponent()
 	{
-		this.m_WaitGuildInfo = waitGuildInfo;
+		this.m_nlbWaitGuild = base.GetControl("NLB_WaitGuild") as NewListBox;
+		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+	}
+
+	public void SetWaitGuildInfo(int i32WaitGuildInfo)
+	{
+		this.m_kWaitGuildInfo.Add(i32WaitGuildInfo);
+	}
+
+	/// <summary>
+	/// Builds the rows once every entry was given.
+	/// </summary>
+	public void GuildImageSetting()
+	{
+		this.m_nlbWaitGuild.Clear();
+		for (int i = 0; i < this.m_kWaitGuildInfo.Count; i++)
+		{
+			NewListItem item = new NewListItem(this.m_nlbWaitGuild.ColumnNum, true, string.Empty);
+			item.SetListItemData(0, this.m_kWaitGuildInfo[i].ToString());
+			this.m_nlbWaitGuild.Add(item);
+		}
+		this.m_nlbWaitGuild.RepositionItems();
 	}
 }

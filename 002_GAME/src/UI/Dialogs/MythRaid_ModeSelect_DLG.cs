@@ -1,19 +1,27 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The myth raid's mode choice, with the raid the server has open.
 /// </summary>
 public class MythRaid_ModeSelect_DLG : Form
 {
-	private int m_OpenInfo;
+	private Label m_lbOpenType;
 
-	public void SetOpenInfo(int openInfo)
+	public override void InitializeComponent()
 	{
-		this.m_OpenInfo = openInfo;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "MythRaid/DLG_MythRaid_ModeSelect", G_ID.MYTHRAID_MODESELETE_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbOpenType = base.GetControl("LB_OpenType") as Label;
+		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+	}
+
+	public void SetOpenInfo(int nRaidOpenType)
+	{
+		this.m_lbOpenType.SetText(nRaidOpenType.ToString());
 	}
 }

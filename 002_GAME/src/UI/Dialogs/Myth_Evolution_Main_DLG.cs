@@ -1,52 +1,114 @@
-using System;
 using System.Collections.Generic;
 using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The myth evolution window: the own soldiers of the kinds the hero guide lists for the chosen view
+/// (legend, evolution or immortality), and the soldier picked as the base.
 /// </summary>
 public class Myth_Evolution_Main_DLG : Form
 {
-	private SOLGUIDE_DATA m_MythSolInfo;
+	private enum eVIEW
+	{
+		LEGEND,
+		EVOLUTION,
+		IMMORTALITY
+	}
 
-	private long m_GetSoldierInfo;
+	protected Label m_lbTitle;
 
-	private NkSoldierInfo m_SoldierInfo;
+	protected NewListBox m_nlbSolList;
 
-	private NkSoldierInfo m_BaseSol;
+	protected Label m_lbBaseSol;
+
+	protected Button m_btEvolution;
+
+	protected NkSoldierInfo m_BaseSol;
+
+	private List<int> m_MythSolKinds = new List<int>();
+
+	private List<NkSoldierInfo> m_SolList = new List<NkSoldierInfo>();
+
+	public override void InitializeComponent()
+	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Soldier/Evolution/DLG_MythEvolutionMain", G_ID.MYTH_EVOLUTION_MAIN_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbTitle = (base.GetControl("LB_Title") as Label);
+		this.m_nlbSolList = (base.GetControl("NLB_SolList") as NewListBox);
+		this.m_lbBaseSol = (base.GetControl("LB_BaseSol") as Label);
+		// Only the challenge quest guide offers the evolve button.
+		this.m_btEvolution = (base.GetControl("BT_Evolution") as Button);
+		this.m_btEvolution.Visible = false;
+		base.SetScreenCenter();
+	}
 
 	public void AddMythSolInfo(SOLGUIDE_DATA mythSolInfo)
 	{
-		this.m_MythSolInfo = mythSolInfo;
+		this.m_MythSolKinds.Add(mythSolInfo.i32CharKind);
 	}
 
 	public void ClearMythSolInfo()
 	{
+		this.m_MythSolKinds.Clear();
+	}
+
+	public void SetLegend()
+	{
+		this.SetView(eVIEW.LEGEND);
 	}
 
 	public void SetEvolution()
 	{
+		this.SetView(eVIEW.EVOLUTION);
 	}
 
-	public NkSoldierInfo GetSoldierInfo(long soldierInfo)
+	public void SetIMMORTALITY()
 	{
-		this.m_GetSoldierInfo = soldierInfo;
-		return this.m_SoldierInfo;
+		this.SetView(eVIEW.IMMORTALITY);
+	}
+
+	/// <summary>
+	/// A soldier of the list the window shows, or null.
+	/// </summary>
+	public NkSoldierInfo GetSoldierInfo(long i64SolID)
+	{
+		return this.m_SolList.Find((NkSoldierInfo x) => x.GetSolID() == i64SolID);
 	}
 
 	public void SetBaseSol(NkSoldierInfo baseSol)
 	{
 		this.m_BaseSol = baseSol;
+		this.m_lbBaseSol.Text = ((baseSol == null) ? string.Empty : baseSol.GetName());
 	}
 
-	public void SetIMMORTALITY()
+	private void SetView(eVIEW eView)
 	{
+		this.m_lbTitle.Text = eView.ToString();
+		this.m_SolList.Clear();
+		this.m_nlbSolList.Clear();
+		foreach (NkSoldierInfo kSolInfo in NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetAllSolList())
+		{
+			if (!this.m_MythSolKinds.Contains(kSolInfo.GetCharKind()))
+			{
+				continue;
+			}
+			this.m_SolList.Add(kSolInfo);
+			NewListItem item = new NewListItem(3, true, string.Empty, new EZValueChangedDelegate(this.OnClickSol));
+			item.Data = kSolInfo;
+			item.SetListItemData(0, kSolInfo.GetName());
+			item.SetListItemData(1, kSolInfo.GetLevel().ToString());
+			item.SetListItemData(2, ((int)kSolInfo.GetGrade() + 1).ToString());
+			this.m_nlbSolList.Add(item);
+		}
+		this.m_nlbSolList.RepositionItems();
 	}
 
-	public void SetLegend()
+	private void OnClickSol(IUIObject obj)
 	{
+		this.SetBaseSol(obj.Data as NkSoldierInfo);
 	}
 }

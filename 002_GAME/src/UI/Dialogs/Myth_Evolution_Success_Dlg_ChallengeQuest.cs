@@ -1,25 +1,13 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The myth evolution result of the challenge quest guide (the same window under the guide's id).
 /// </summary>
-public class Myth_Evolution_Success_Dlg_ChallengeQuest : Form
+public class Myth_Evolution_Success_Dlg_ChallengeQuest : Myth_Evolution_Success_DLG
 {
-	private NkSoldierInfo m_LoadMyth_Evolurion0;
-
-	private byte m_LoadMyth_Evolurion1;
-
-	private byte m_LoadMyth_Evolurion2;
-
-	public void LoadMyth_Evolurion(NkSoldierInfo loadMyth_Evolurion0, byte loadMyth_Evolurion1, byte loadMyth_Evolurion2)
+	public override void InitializeComponent()
 	{
-		this.m_LoadMyth_Evolurion0 = loadMyth_Evolurion0;
-		this.m_LoadMyth_Evolurion1 = loadMyth_Evolurion1;
-		this.m_LoadMyth_Evolurion2 = loadMyth_Evolurion2;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Soldier/Evolution/DLG_MythEvolutionSuccess", G_ID.DLG_MYTH_EVOLVE_SUCCESS, false);
 	}
 }

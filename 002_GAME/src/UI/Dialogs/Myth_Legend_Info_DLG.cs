@@ -1,43 +1,52 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// Legend info of a soldier kind: its name, how many soldiers of it the player owns, the knight
+/// chosen to become legend and the soldier the last legend evolution made.
 /// </summary>
 public class Myth_Legend_Info_DLG : Form
 {
-	private int m_SetCharKind;
+	private Label m_lbCharName;
 
-	private GAME.SOLDIER_INFO m_ElementSolSuccess_1;
+	private Label m_lbSolCount;
 
-	private GAME.SOLDIER_INFO m_ElementSolSuccess0_2;
+	private Label m_lbKnight;
 
-	private bool m_ElementSolSuccess1_2;
+	private Label m_lbResult;
 
-	private NkSoldierInfo m__KnightsMythLegend;
-
-	public void InitSetCharKind(int setCharKind)
+	public override void InitializeComponent()
 	{
-		this.m_SetCharKind = setCharKind;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Soldier/DLG_MythLegendInfo", G_ID.MYTH_LEGEND_INFO_DLG, false);
 	}
 
-	public void ElementSolSuccess(GAME.SOLDIER_INFO elementSolSuccess)
+	public override void SetComponent()
 	{
-		this.m_ElementSolSuccess_1 = elementSolSuccess;
+		this.m_lbCharName = (base.GetControl("LB_CharName") as Label);
+		this.m_lbSolCount = (base.GetControl("LB_SolCount") as Label);
+		this.m_lbKnight = (base.GetControl("LB_Knight") as Label);
+		this.m_lbResult = (base.GetControl("LB_Result") as Label);
+		base.SetScreenCenter();
 	}
 
-	public void ElementSolSuccess(GAME.SOLDIER_INFO elementSolSuccess0, bool elementSolSuccess1)
+	public void InitSetCharKind(int i32CharKind)
 	{
-		this.m_ElementSolSuccess0_2 = elementSolSuccess0;
-		this.m_ElementSolSuccess1_2 = elementSolSuccess1;
+		this.m_lbCharName.Text = NrTSingleton<NrCharKindInfoManager>.Instance.GetName(i32CharKind);
+		int nCount = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetAllSolList().FindAll((NkSoldierInfo x) => x.GetCharKind() == i32CharKind).Count;
+		this.m_lbSolCount.Text = nCount.ToString();
 	}
 
-	public void Set_KnightsMythLegend(NkSoldierInfo _KnightsMythLegend)
+	/// <summary>
+	/// A legend soldier was made: it is shown and the kind's info read again.
+	/// </summary>
+	public void ElementSolSuccess(GAME.SOLDIER_INFO kSolInfo)
 	{
-		this.m__KnightsMythLegend = _KnightsMythLegend;
+		this.m_lbResult.Text = string.Format("{0} {1}", NrTSingleton<NrCharKindInfoManager>.Instance.GetName(kSolInfo.CharKind), (int)kSolInfo.Grade + 1);
+		this.InitSetCharKind(kSolInfo.CharKind);
+	}
+
+	public void Set_KnightsMythLegend(NkSoldierInfo kSolInfo)
+	{
+		this.m_lbKnight.Text = kSolInfo.GetName();
 	}
 }

@@ -1,54 +1,114 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
+using System.Collections;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The new exploration main window: resets left, event entries, the floors with their boss and
+/// reward, this week's rank and record, and the treasure box button.
 /// </summary>
 public class NewExplorationMainDlg : Form
 {
-	private byte m_PlayRecord0;
+	private Label m_lbResetCount;
 
-	private byte m_PlayRecord1;
+	private Label m_lbEventEntrance;
 
-	private long m_PlayRecord2;
+	private NewListBox m_nlbFloorList;
 
-	private int m_RankInfo0;
+	private Label m_lbRank;
 
-	private int m_RankInfo1;
+	private Label m_lbRankReward;
 
-	private bool m_RankInfo2;
+	private Label m_lbPlayRecord;
 
+	private Button m_btTreasureAllGet;
+
+	private Button m_btDemigodNature;
+
+	public override void InitializeComponent()
+	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "NewExploration/DLG_NewExplorationMain", G_ID.NEWEXPLORATION_MAIN_DLG, false, true);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbResetCount = (base.GetControl("LB_ResetCount") as Label);
+		this.m_lbEventEntrance = (base.GetControl("LB_EventEntrance") as Label);
+		this.m_nlbFloorList = (base.GetControl("NLB_FloorList") as NewListBox);
+		this.m_lbRank = (base.GetControl("LB_Rank") as Label);
+		this.m_lbRankReward = (base.GetControl("LB_RankReward") as Label);
+		this.m_lbRankReward.Visible = false;
+		this.m_lbPlayRecord = (base.GetControl("LB_PlayRecord") as Label);
+		this.m_btTreasureAllGet = (base.GetControl("BT_TreasureAllGet") as Button);
+		this.m_btTreasureAllGet.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickTreasureAllGet));
+		this.m_btDemigodNature = (base.GetControl("BT_DemigodNature") as Button);
+		this.m_btDemigodNature.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickDemigodNature));
+		this.SetFloorList();
+		this.SetTreasureAllGetBnt();
+		base.SetScreenCenter();
+	}
+
+	/// <summary>
+	/// Resets left this week (allowed - used) and the event entries left.
+	/// </summary>
 	public void SetInfo()
 	{
+		NewExplorationManager kManager = NrTSingleton<NewExplorationManager>.Instance;
+		this.m_lbResetCount.Text = string.Format("{0}/{1}", kManager.GetMaxResetCount() - kManager.GetResetCount(), kManager.GetMaxResetCount());
+		this.m_lbEventEntrance.Text = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetCharDetail((int)GAME.eCHAR_DETAIL.EXPLORATION_EVENT_ENTRANCE_LIMIT).ToString();
 	}
 
 	public void SetFloorList()
 	{
+		this.m_nlbFloorList.Clear();
+		ICollection kRows = NrTSingleton<NrBaseTableManager>.Instance.GetResource_Col<NEWEXPLORATION_INFO>();
+		if (kRows != null)
+		{
+			foreach (NEWEXPLORATION_INFO kInfo in kRows)
+			{
+				NewListItem item = new NewListItem(3, true, string.Empty);
+				item.SetListItemData(0, kInfo.m_nFloor.ToString());
+				item.SetListItemData(1, NrTSingleton<NrCharKindInfoManager>.Instance.GetName(kInfo.m_strBossCharCode));
+				item.SetListItemData(2, string.Format("{0} x{1}", NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(kInfo.m_nItemUnique), kInfo.m_nItemNum));
+				this.m_nlbFloorList.Add(item);
+			}
+		}
+		this.m_nlbFloorList.RepositionItems();
 	}
 
+	public void SetRankInfo(int i32Rank, int i32TotalUserCount, bool bCanGetRankReward)
+	{
+		this.m_lbRank.Text = string.Format("{0}/{1}", i32Rank, i32TotalUserCount);
+		this.m_lbRankReward.Visible = bCanGetRankReward;
+	}
+
+	public void SetPlayRecord(byte i8Floor, byte i8SubFloor, long i64BossDamage)
+	{
+		this.m_lbPlayRecord.Text = string.Format("{0}-{1} {2}", i8Floor, i8SubFloor, i64BossDamage);
+	}
+
+	/// <summary>
+	/// The demigod nature button shows only while that content is open.
+	/// </summary>
 	public void DegmiGodNature_ContentsLimitCheck()
 	{
+		this.m_btDemigodNature.Visible = !NrTSingleton<ContentsLimitManager>.Instance.IsSoldierNatureUpdateLimit();
 	}
 
-	public void SetPlayRecord(byte playRecord0, byte playRecord1, long playRecord2)
-	{
-		this.m_PlayRecord0 = playRecord0;
-		this.m_PlayRecord1 = playRecord1;
-		this.m_PlayRecord2 = playRecord2;
-	}
-
-	public void SetRankInfo(int rankInfo0, int rankInfo1, bool rankInfo2)
-	{
-		this.m_RankInfo0 = rankInfo0;
-		this.m_RankInfo1 = rankInfo1;
-		this.m_RankInfo2 = rankInfo2;
-	}
-
+	/// <summary>
+	/// The treasure button shows while a treasure box waits to be opened.
+	/// </summary>
 	public void SetTreasureAllGetBnt()
 	{
+		this.m_btTreasureAllGet.Visible = (NrTSingleton<NewExplorationManager>.Instance.CanGetTreasureData() != null);
+	}
+
+	private void OnClickTreasureAllGet(IUIObject obj)
+	{
+		NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BONUSITEM_INFO_DLG);
+	}
+
+	private void OnClickDemigodNature(IUIObject obj)
+	{
+		NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NATURE_UPDATE_MAIN_DLG);
 	}
 }

@@ -1,30 +1,46 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The guild master's menu: the guild's mark, its message and its notice.
 /// </summary>
 public class NewGuildAdminMenuDlg : Form
 {
-	private string m_GuildMessage;
+	private DrawTexture m_dtGuildMark;
 
-	private string m_GuildNotice;
+	private Label m_lbGuildMessage;
 
-	public void RefreshGuildMessage(string guildMessage)
+	private Label m_lbGuildNotice;
+
+	public override void InitializeComponent()
 	{
-		this.m_GuildMessage = guildMessage;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "NewGuild/DLG_NewGuild_AdminMenu", G_ID.NEWGUILD_ADMIN_MENU_DLG, false);
 	}
 
-	public void RefreshGuildNotice(string guildNotice)
+	public override void SetComponent()
 	{
-		this.m_GuildNotice = guildNotice;
+		this.m_dtGuildMark = (base.GetControl("DT_GuildMark") as DrawTexture);
+		this.m_lbGuildMessage = (base.GetControl("LB_GuildMessage") as Label);
+		this.m_lbGuildNotice = (base.GetControl("LB_GuildNotice") as Label);
+		this.SetLoadGuildMark();
+		base.SetScreenCenter();
 	}
 
+	public void RefreshGuildMessage(string strGuildMessage)
+	{
+		this.m_lbGuildMessage.Text = strGuildMessage;
+	}
+
+	public void RefreshGuildNotice(string strGuildNotice)
+	{
+		this.m_lbGuildNotice.Text = strGuildNotice;
+	}
+
+	/// <summary>
+	/// Loads the own guild's mark (the default mark while no image is set).
+	/// </summary>
 	public void SetLoadGuildMark()
 	{
+		NrTSingleton<NewGuildManager>.Instance.GetGuildNameInfo().m_info.SetGuildMark(this.m_dtGuildMark);
 	}
 }

@@ -1,45 +1,73 @@
-using System;
-using System.Collections.Generic;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The guild's main window: the guilds that declared war (and on whom), and the declare / cancel
+/// button that fits whether the guild has a declare-war target.
 /// </summary>
 public class NewGuildMainDlg : Form
 {
-	private bool m_IsDeclareWarTarget;
+	private NewListBox m_nlbDeclareWar;
 
-	private string m_DeclareWarInfo0;
+	private Label m_lbDeclareWarCount;
 
-	private string m_DeclareWarInfo1;
+	private Button m_btDeclareWar;
 
-	public void SetButton()
+	private Button m_btDeclareWarCancel;
+
+	private bool m_bIsDeclareWarTarget;
+
+	public override void InitializeComponent()
 	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "NewGuild/DLG_NewGuild_Main", G_ID.GUILD_BG_DLG, false);
 	}
 
-	public void SetIsDeclareWarTarget(bool isDeclareWarTarget)
+	public override void SetComponent()
 	{
-		this.m_IsDeclareWarTarget = isDeclareWarTarget;
+		this.m_nlbDeclareWar = (base.GetControl("NLB_DeclareWar") as NewListBox);
+		this.m_lbDeclareWarCount = (base.GetControl("LB_DeclareWarCount") as Label);
+		this.m_btDeclareWar = (base.GetControl("BT_DeclareWar") as Button);
+		this.m_btDeclareWarCancel = (base.GetControl("BT_DeclareWarCancel") as Button);
+		this.SetButton();
+	}
+
+	public void SetIsDeclareWarTarget(bool bIsDeclareWarTarget)
+	{
+		this.m_bIsDeclareWarTarget = bIsDeclareWarTarget;
+	}
+
+	/// <summary>
+	/// With a target set only the cancel button shows, otherwise only the declare button.
+	/// </summary>
+	public void SetButton()
+	{
+		this.m_btDeclareWar.Visible = !this.m_bIsDeclareWarTarget;
+		this.m_btDeclareWarCancel.Visible = this.m_bIsDeclareWarTarget;
 	}
 
 	public void Send_GS_DECLAREWAR_LIST_REQ()
 	{
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_DECLAREWAR_LIST_REQ, new GS_DECLAREWAR_LIST_REQ());
 	}
 
 	public void ClearDeclareWarList()
 	{
+		this.m_nlbDeclareWar.Clear();
 	}
 
-	public void SetDeclareWarInfo(string declareWarInfo0, string declareWarInfo1)
+	public void SetDeclareWarInfo(string strGuildName, string strTargetGuildName)
 	{
-		this.m_DeclareWarInfo0 = declareWarInfo0;
-		this.m_DeclareWarInfo1 = declareWarInfo1;
+		NewListItem item = new NewListItem(2, true, string.Empty);
+		item.SetListItemData(0, strGuildName);
+		item.SetListItemData(1, strTargetGuildName);
+		this.m_nlbDeclareWar.Add(item);
 	}
 
 	public void SetDeclareWarInfoEnd()
 	{
+		this.m_nlbDeclareWar.RepositionItems();
+		this.m_lbDeclareWarCount.Text = this.m_nlbDeclareWar.Count.ToString();
 	}
 }

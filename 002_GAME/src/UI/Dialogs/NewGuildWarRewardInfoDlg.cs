@@ -1,44 +1,75 @@
-using System;
 using System.Collections.Generic;
 using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The guild war ranking page with its page number, and the button that takes the guild war reward.
 /// </summary>
 public class NewGuildWarRewardInfoDlg : Form
 {
-	private bool m_RewardButtonEnable;
+	private NewListBox m_nlbRank;
 
-	private GUILDWAR_RANK_DATA m_GuildData;
+	private Label m_lbPage;
 
-	private short m_Page0;
+	private Button m_btReward;
 
-	private short m_Page1;
+	private List<GUILDWAR_RANK_DATA> m_GuildData = new List<GUILDWAR_RANK_DATA>();
 
-	public void SetRewardButtonEnable(bool rewardButtonEnable)
+	public override void InitializeComponent()
 	{
-		this.m_RewardButtonEnable = rewardButtonEnable;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "NewGuild/DLG_NewGuildWar_RewardInfo", G_ID.NEWGUILDWAR_INFO_REWARD_DLG, false);
 	}
 
-	public void AddGuildData(GUILDWAR_RANK_DATA guildData)
+	public override void SetComponent()
 	{
-		this.m_GuildData = guildData;
+		this.m_nlbRank = (base.GetControl("NLB_Rank") as NewListBox);
+		this.m_lbPage = (base.GetControl("LB_Page") as Label);
+		this.m_btReward = (base.GetControl("BT_Reward") as Button);
+		this.m_btReward.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickReward));
+		this.m_btReward.SetEnabled(false);
+		base.SetScreenCenter();
+	}
+
+	public void SetRewardButtonEnable(bool bEnable)
+	{
+		this.m_btReward.SetEnabled(bEnable);
+	}
+
+	public void AddGuildData(GUILDWAR_RANK_DATA kData)
+	{
+		this.m_GuildData.Add(kData);
 	}
 
 	public void ClearGuildData()
 	{
+		this.m_GuildData.Clear();
 	}
 
+	/// <summary>
+	/// One row per guild of the page, in rank order.
+	/// </summary>
 	public void RefreshRankInfo()
 	{
+		this.m_nlbRank.Clear();
+		for (int i = 0; i < this.m_GuildData.Count; i++)
+		{
+			NewListItem item = new NewListItem(1, true, string.Empty);
+			item.Data = this.m_GuildData[i];
+			item.SetListItemData(0, (i + 1).ToString());
+			this.m_nlbRank.Add(item);
+		}
+		this.m_nlbRank.RepositionItems();
 	}
 
-	public void SetPage(short page0, short page1)
+	public void SetPage(short i16CurPage, short i16MaxPage)
 	{
-		this.m_Page0 = page0;
-		this.m_Page1 = page1;
+		this.m_lbPage.Text = string.Format("{0}/{1}", i16CurPage, i16MaxPage);
+	}
+
+	private void OnClickReward(IUIObject obj)
+	{
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_GUILDWAR_REWARD_REQ, new GS_GUILDWAR_REWARD_REQ());
 	}
 }

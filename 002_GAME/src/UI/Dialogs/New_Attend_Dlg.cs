@@ -1,37 +1,50 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The event attendance window: the event day reached and that day's reward.
 /// </summary>
 public class New_Attend_Dlg : Form
 {
-	private int m_DailyEventDay;
+	private Label m_lbEventDay;
 
-	private int m_itemToolTip0;
+	private Label m_lbReward;
 
-	private short m_itemToolTip1;
+	private int m_nDailyEventDay;
 
-	public void CheckDailyEventDay(int checkDailyEventDay)
+	public override void InitializeComponent()
 	{
-		this.m_DailyEventDay = checkDailyEventDay;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Event/DLG_New_Attend", G_ID.NEW_ATTEND_DLG, false);
 	}
 
-	public void DailyEventDay_View()
+	public override void SetComponent()
 	{
+		this.m_lbEventDay = (base.GetControl("LB_EventDay") as Label);
+		this.m_lbReward = (base.GetControl("LB_Reward") as Label);
+		base.SetScreenCenter();
+		base.ShowBlackBG(0.5f);
 	}
 
 	public void InitSet()
 	{
+		this.m_nDailyEventDay = 0;
+		this.m_lbEventDay.Text = string.Empty;
+		this.m_lbReward.Text = string.Empty;
 	}
 
-	public void SetitemToolTip(int itemToolTip0, short itemToolTip1)
+	public void CheckDailyEventDay(int nDay)
 	{
-		this.m_itemToolTip0 = itemToolTip0;
-		this.m_itemToolTip1 = itemToolTip1;
+		this.m_nDailyEventDay = nDay;
+		this.DailyEventDay_View();
+	}
+
+	public void DailyEventDay_View()
+	{
+		this.m_lbEventDay.Text = this.m_nDailyEventDay.ToString();
+	}
+
+	public void SetitemToolTip(int nGroup, short sIndex)
+	{
+		this.m_lbReward.Text = Normal_Attend_Dlg.GetRewardText(nGroup, sIndex);
 	}
 }

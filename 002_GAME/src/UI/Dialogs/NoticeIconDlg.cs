@@ -1,22 +1,27 @@
-using System;
 using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The notice icons of the main screen (mail, present, quest...): which of them are lit.
 /// </summary>
 public class NoticeIconDlg : Form
 {
-	private static GAME.ICON_TYPE m_Icon0;
+	private static HashSet<GAME.ICON_TYPE> s_ShowIcons = new HashSet<GAME.ICON_TYPE>();
 
-	private static bool m_Icon1;
-
-	public static void SetIcon(GAME.ICON_TYPE icon0, bool icon1)
+	public static void SetIcon(GAME.ICON_TYPE eIcon, bool bShow)
 	{
-		NoticeIconDlg.m_Icon0 = icon0;
-		NoticeIconDlg.m_Icon1 = icon1;
+		if (bShow)
+		{
+			NoticeIconDlg.s_ShowIcons.Add(eIcon);
+		}
+		else
+		{
+			NoticeIconDlg.s_ShowIcons.Remove(eIcon);
+		}
+	}
+
+	public static bool IsShowIcon(GAME.ICON_TYPE eIcon)
+	{
+		return NoticeIconDlg.s_ShowIcons.Contains(eIcon);
 	}
 }

@@ -1,19 +1,17 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// NPC shortcut: with the new NPC talk, choosing an NPC opens its talk window at once instead of
+/// walking to it.
 /// </summary>
 public class NpcAutoMove_DLG : Form
 {
-	private static int m_NewNPCClick;
-
-	public static void NewNPCClick(int newNPCClick)
+	public static void NewNPCClick(int i32CharKind)
 	{
-		NpcAutoMove_DLG.m_NewNPCClick = newNPCClick;
+		NpcTalkUI_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NPC_TALK_DLG) as NpcTalkUI_DLG;
+		if (dlg != null)
+		{
+			dlg.SetNpcID(i32CharKind, 0);
+		}
 	}
 }

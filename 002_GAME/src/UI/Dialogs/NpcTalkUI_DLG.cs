@@ -1,49 +1,92 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// Talk with an NPC: its name and line. After a quest was completed, Next offers the NPC's next
+/// waiting quest; otherwise Next ends the talk.
 /// </summary>
 public class NpcTalkUI_DLG : Form
 {
-	private string m_TalkText;
-
-	private int m_NpcID0;
-
-	private int m_NpcID1;
-
-	private IUIObject m_BtnClickNext;
-
-	private E_NPC_TALK_STEP m_Step;
-
 	public int NPCCharUnique;
+
+	private Label m_lbNpcName;
+
+	private Label m_lbTalkText;
+
+	private int m_nCharKind;
+
+	private bool m_bQuestComplete;
+
+	public override void InitializeComponent()
+	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "NpcTalk/DLG_NpcTalk", G_ID.NPC_TALK_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbNpcName = (base.GetControl("LB_NpcName") as Label);
+		this.m_lbTalkText = (base.GetControl("LB_TalkText") as Label);
+		Button button = base.GetControl("BT_Next") as Button;
+		button.AddValueChangedDelegate(new EZValueChangedDelegate(this.BtnClickNext));
+	}
 
 	public void Clear()
 	{
+		this.m_nCharKind = 0;
+		this.NPCCharUnique = 0;
+		this.m_bQuestComplete = false;
+		this.m_lbNpcName.Text = string.Empty;
+		this.m_lbTalkText.Text = string.Empty;
 	}
 
-	public void SetTalkText(string talkText)
+	public void SetTalkText(string strText)
 	{
-		this.m_TalkText = talkText;
+		this.m_lbTalkText.Text = strText;
 	}
 
-	public void SetNpcID(int npcID0, int npcID1)
+	/// <summary>
+	/// The NPC talked to: its kind and, for an NPC standing on the map, its character unique.
+	/// </summary>
+	public void SetNpcID(int i32CharKind, int i32CharUnique)
 	{
-		this.m_NpcID0 = npcID0;
-		this.m_NpcID1 = npcID1;
+		this.m_nCharKind = i32CharKind;
+		this.NPCCharUnique = i32CharUnique;
+		this.m_lbNpcName.Text = NrTSingleton<NrCharKindInfoManager>.Instance.GetName(i32CharKind);
 	}
 
-	public void BtnClickNext(IUIObject btnClickNext)
+	public void SetStep(E_NPC_TALK_STEP eStep)
 	{
-		this.m_BtnClickNext = btnClickNext;
+		this.m_bQuestComplete = (eStep == E_NPC_TALK_STEP.E_NPC_TALK_STEP_COMPETE);
 	}
 
-	public void SetStep(E_NPC_TALK_STEP step)
+	public void BtnClickNext(IUIObject obj)
 	{
-		this.m_Step = step;
+		CQuest kQuest = (!this.m_bQuestComplete) ? null : this.GetPendingQuest();
+		this.m_bQuestComplete = false;
+		if (kQuest == null)
+		{
+			this.Close();
+			return;
+		}
+		this.SetTalkText(NrTSingleton<NrTextMgr>.Instance.GetTextFromQuest_Title(kQuest.GetQuestCommon().strTextKey));
+	}
+
+	/// <summary>
+	/// A quest this NPC gives that waits to be taken, or null.
+	/// </summary>
+	private CQuest GetPendingQuest()
+	{
+		NkQuestManager kQuestManager = NrTSingleton<NkQuestManager>.Instance;
+		foreach (CQuestGroup kGroup in kQuestManager.GetHashQuestGroup().Values)
+		{
+			foreach (CQuest kQuest in kGroup.m_kQuestList)
+			{
+				if (kQuest.GetQuestCommon().i32QuestCharKind == this.m_nCharKind && kQuestManager.GetQuestState(kQuest.GetQuestUnique()) == QUEST_CONST.eQUESTSTATE.Pending)
+				{
+					return kQuest;
+				}
+			}
+		}
+		return null;
 	}
 }

@@ -1,42 +1,93 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The soldiers to place for a battle: the own soldiers with a mark on those placed, and how many
+/// are placed.
 /// </summary>
 public class PlunderSolListDlg : Form
 {
-	private int m_SolNum_1;
-
-	private int m_SolNum0_2;
-
-	private bool m_SolNum1_2;
-
-	private long m_SolList;
-
+	/// <summary>
+	/// Set by the party battles (babel tower, myth raid), where each player places only their own soldiers.
+	/// </summary>
 	public bool m_bMyBatchMode;
 
-	public void SetSolNum(int solNum)
+	private Label m_lbSolNum;
+
+	private NewListBox m_nlbSolList;
+
+	public override void InitializeComponent()
 	{
-		this.m_SolNum_1 = solNum;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Plunder/DLG_PlunderSolList", G_ID.PLUNDERSOLLIST_DLG, false);
 	}
 
-	public void SetSolNum(int solNum0, bool solNum1)
+	public override void SetComponent()
 	{
-		this.m_SolNum0_2 = solNum0;
-		this.m_SolNum1_2 = solNum1;
+		this.m_lbSolNum = (base.GetControl("LB_SolNum") as Label);
+		this.m_nlbSolList = (base.GetControl("NLB_SolList") as NewListBox);
+	}
+
+	/// <summary>
+	/// The count of placed soldiers; unless told otherwise the list is read again too.
+	/// </summary>
+	public void SetSolNum(int nSolNum, bool bUpdateList = true)
+	{
+		this.m_lbSolNum.Text = nSolNum.ToString();
+		if (bUpdateList)
+		{
+			this.UpdateMilitaryList();
+		}
 	}
 
 	public void UpdateMilitaryList()
 	{
+		this.m_nlbSolList.Clear();
+		foreach (NkSoldierInfo kSolInfo in NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetSolList())
+		{
+			this.m_nlbSolList.Add(this.MakeSolItem(kSolInfo));
+		}
+		this.m_nlbSolList.RepositionItems();
 	}
 
-	public void UpdateSolList(long solList)
+	/// <summary>
+	/// Redraws the soldier's row (its placed mark).
+	/// </summary>
+	public void UpdateSolList(long i64SolID)
 	{
-		this.m_SolList = solList;
+		for (int i = 0; i < this.m_nlbSolList.Count; i++)
+		{
+			NkSoldierInfo kSolInfo = this.m_nlbSolList.GetItem(i).Data as NkSoldierInfo;
+			if (kSolInfo != null && kSolInfo.GetSolID() == i64SolID)
+			{
+				this.m_nlbSolList.UpdateContents(i, this.MakeSolItem(kSolInfo));
+				return;
+			}
+		}
+	}
+
+	private NewListItem MakeSolItem(NkSoldierInfo kSolInfo)
+	{
+		NewListItem item = new NewListItem(3, true, string.Empty);
+		item.Data = kSolInfo;
+		item.SetListItemData(0, kSolInfo.GetName());
+		item.SetListItemData(1, kSolInfo.GetLevel().ToString());
+		item.SetListItemData(2, PlunderSolListDlg.IsBatched(kSolInfo.GetSolID()) ? "*" : string.Empty);
+		return item;
+	}
+
+	private static bool IsBatched(long i64SolID)
+	{
+		if (SoldierBatch.SOLDIERBATCH == null)
+		{
+			return false;
+		}
+		foreach (clTempBattlePos kPos in SoldierBatch.SOLDIERBATCH.GetTempBattlePosInfo())
+		{
+			if (kPos.m_nSolID == i64SolID)
+			{
+				return true;
+			}
+		}
+		return false;
 	}
 }

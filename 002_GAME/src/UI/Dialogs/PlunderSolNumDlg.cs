@@ -1,32 +1,50 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The battle set-up bar: the chosen soldier combination, the allies' summed fight power and, for the
+/// guild boss, the member now fighting it.
 /// </summary>
 public class PlunderSolNumDlg : Form
 {
-	private int m_RenewCompleteCombinationLabel0;
-
-	private int m_RenewCompleteCombinationLabel1;
-
-	private long m_SumFightPowerAlly00;
-
-	private bool m_SumFightPowerAlly01;
-
+	/// <summary>
+	/// A combination the server synced while this window was closed; it is taken on opening.
+	/// </summary>
 	public static int _syncSolCombinationUniqueKey;
+
+	private Label m_lbCombination;
+
+	private Label m_lbSumFightPower;
+
+	private Label m_lbGuildBossUser;
+
+	private int m_nSolCombinationUnique;
+
+	public override void InitializeComponent()
+	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Plunder/DLG_PlunderSolNum", G_ID.PLUNDERSOLNUM_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbCombination = (base.GetControl("LB_Combination") as Label);
+		this.m_lbSumFightPower = (base.GetControl("LB_SumFightPower") as Label);
+		this.m_lbGuildBossUser = (base.GetControl("LB_GuildBossUser") as Label);
+		this.RenewCompleteCombinationLabel(PlunderSolNumDlg._syncSolCombinationUniqueKey, 0);
+	}
 
 	public int GetSelectedSolCombinationUniqueKey()
 	{
-		return PlunderSolNumDlg._syncSolCombinationUniqueKey;
+		return this.m_nSolCombinationUnique;
 	}
 
+	/// <summary>
+	/// Names the member fighting the guild boss now (empty when nobody is).
+	/// </summary>
 	public void GuildBossBattleUserName()
 	{
+		NewGuildMember kMember = NrTSingleton<NewGuildManager>.Instance.GetMemberInfoFromPersonID(SoldierBatch.GUILDBOSS_INFO.m_i64CurPlayer);
+		this.m_lbGuildBossUser.Text = ((kMember == null) ? string.Empty : kMember.GetCharName());
 	}
 
 	/// <summary>
@@ -37,15 +55,18 @@ public class PlunderSolNumDlg : Form
 		return this.GetSizeY() / 2f;
 	}
 
-	public void RenewCompleteCombinationLabel(int renewCompleteCombinationLabel0, int renewCompleteCombinationLabel1)
+	/// <summary>
+	/// The combination now chosen; the start position index the callers pass (always 0) shows nothing here.
+	/// </summary>
+	public void RenewCompleteCombinationLabel(int i32SolCombinationUnique, int nStartPosIndex)
 	{
-		this.m_RenewCompleteCombinationLabel0 = renewCompleteCombinationLabel0;
-		this.m_RenewCompleteCombinationLabel1 = renewCompleteCombinationLabel1;
+		this.m_nSolCombinationUnique = i32SolCombinationUnique;
+		this.m_lbCombination.Text = i32SolCombinationUnique.ToString();
 	}
 
-	public void SetSumFightPowerAlly0(long sumFightPowerAlly00, bool sumFightPowerAlly01)
+	public void SetSumFightPowerAlly0(long i64SumFightPower, bool bShow)
 	{
-		this.m_SumFightPowerAlly00 = sumFightPowerAlly00;
-		this.m_SumFightPowerAlly01 = sumFightPowerAlly01;
+		this.m_lbSumFightPower.Text = i64SumFightPower.ToString();
+		this.m_lbSumFightPower.Visible = bShow;
 	}
 }

@@ -1,45 +1,57 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The opponent of a battle: its leader's name and level, the money at stake, and for the infinite
+/// battle its rank and win streak.
 /// </summary>
 public class PlunderTargetInfoDlg : Form
 {
+	private Label m_lbName;
 
-	private string m_TargetInfo0_3;
+	private Label m_lbLevel;
 
-	private int m_TargetInfo1_3;
+	private Label m_lbMoney;
 
-	private long m_TargetInfo2_3;
+	private Label m_lbRank;
 
-	private bool m_TargetInfoInfiBattle0;
+	private Label m_lbStraightWin;
 
-	private string m_TargetInfoInfiBattle1;
-
-	private short m_TargetInfoInfiBattle2;
-
-	private int m_TargetInfoInfiBattle3;
-
-	private int m_TargetInfoInfiBattle4;
-
-	public void SetTargetInfo(string targetInfo0, int targetInfo1, long targetInfo2)
+	public override void InitializeComponent()
 	{
-		this.m_TargetInfo0_3 = targetInfo0;
-		this.m_TargetInfo1_3 = targetInfo1;
-		this.m_TargetInfo2_3 = targetInfo2;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Plunder/DLG_PlunderTargetInfo", G_ID.PLUNDER_TARGETINFO_DLG, false);
 	}
 
-	public void SetTargetInfoInfiBattle(bool targetInfoInfiBattle0, string targetInfoInfiBattle1, short targetInfoInfiBattle2, int targetInfoInfiBattle3, int targetInfoInfiBattle4)
+	public override void SetComponent()
 	{
-		this.m_TargetInfoInfiBattle0 = targetInfoInfiBattle0;
-		this.m_TargetInfoInfiBattle1 = targetInfoInfiBattle1;
-		this.m_TargetInfoInfiBattle2 = targetInfoInfiBattle2;
-		this.m_TargetInfoInfiBattle3 = targetInfoInfiBattle3;
-		this.m_TargetInfoInfiBattle4 = targetInfoInfiBattle4;
+		this.m_lbName = (base.GetControl("LB_Name") as Label);
+		this.m_lbLevel = (base.GetControl("LB_Level") as Label);
+		this.m_lbMoney = (base.GetControl("LB_Money") as Label);
+		this.m_lbRank = (base.GetControl("LB_Rank") as Label);
+		this.m_lbStraightWin = (base.GetControl("LB_StraightWin") as Label);
+	}
+
+	public void SetTargetInfo(string strName, int nLevel, long lMoney)
+	{
+		this.m_lbName.Text = strName;
+		this.m_lbLevel.Text = nLevel.ToString();
+		this.m_lbMoney.Text = lMoney.ToString();
+		this.m_lbMoney.Visible = true;
+		this.m_lbRank.Visible = false;
+		this.m_lbStraightWin.Visible = false;
+	}
+
+	/// <summary>
+	/// The infinite battle opponent; its rank and win streak show only when the target is shown.
+	/// </summary>
+	public void SetTargetInfoInfiBattle(bool bTargetShow, string strName, short i16Level, int i32Rank, int i32StraightWin)
+	{
+		this.m_lbName.Text = strName;
+		this.m_lbLevel.Text = i16Level.ToString();
+		this.m_lbMoney.Visible = false;
+		this.m_lbRank.Text = i32Rank.ToString();
+		this.m_lbRank.Visible = bTargetShow;
+		this.m_lbStraightWin.Text = i32StraightWin.ToString();
+		this.m_lbStraightWin.Visible = bTargetShow;
 	}
 }

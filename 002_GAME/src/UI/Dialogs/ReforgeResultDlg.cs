@@ -1,19 +1,34 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The result of a reforge: success or the failure code, and the money left; OK closes it.
 /// </summary>
 public class ReforgeResultDlg : Form
 {
-	private GS_ENHANCEITEM_ACK m_Data;
+	private Label m_lbResult;
 
-	public void SetData(GS_ENHANCEITEM_ACK data)
+	private Label m_lbMoney;
+
+	public override void InitializeComponent()
 	{
-		this.m_Data = data;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Reforge/DLG_ReforgeResult", G_ID.REFORGE_RESULT, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbResult = (base.GetControl("LB_Result") as Label);
+		this.m_lbMoney = (base.GetControl("LB_Money") as Label);
+		Button button = base.GetControl("BT_OK") as Button;
+		button.AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+		base.ShowBlackBG(0.5f);
+	}
+
+	public void SetData(GS_ENHANCEITEM_ACK kAck)
+	{
+		this.m_lbResult.Text = kAck.Result.ToString();
+		this.m_lbMoney.Text = kAck.LeftMoney.ToString();
 	}
 }

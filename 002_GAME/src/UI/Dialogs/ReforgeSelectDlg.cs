@@ -1,13 +1,13 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The reforge item choice, with the close button that a failed reforge shows again.
 /// </summary>
 public class ReforgeSelectDlg : Form
 {
+	public override void InitializeComponent()
+	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Reforge/DLG_ReforgeSelect", G_ID.REFORGESELECT_DLG, false);
+	}
 }

@@ -1,22 +1,33 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The rebirth result: the soldier kind the soldier became and the face it shows; OK closes it.
 /// </summary>
 public class ReincarnationSuccessDlg : Form
 {
-	private int m_Result0;
+	private Label m_lbCharName;
 
-	private int m_Result1;
+	private Label m_lbFaceName;
 
-	public void SetResult(int result0, int result1)
+	public override void InitializeComponent()
 	{
-		this.m_Result0 = result0;
-		this.m_Result1 = result1;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Char/DLG_ReincarnationSuccess", G_ID.REINCARNATIONSUCCESS_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbCharName = (base.GetControl("LB_CharName") as Label);
+		this.m_lbFaceName = (base.GetControl("LB_FaceName") as Label);
+		Button button = base.GetControl("BT_OK") as Button;
+		button.AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+		base.ShowBlackBG(0.5f);
+	}
+
+	public void SetResult(int i32FaceCharKind, int i32CharKind)
+	{
+		this.m_lbCharName.Text = NrTSingleton<NrCharKindInfoManager>.Instance.GetName(i32CharKind);
+		this.m_lbFaceName.Text = NrTSingleton<NrCharKindInfoManager>.Instance.GetName(i32FaceCharKind);
 	}
 }

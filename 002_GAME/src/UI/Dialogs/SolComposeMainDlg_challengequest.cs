@@ -1,16 +1,18 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The challenge quest hint that recommends composing soldiers; it goes once its challenge is done.
 /// </summary>
 public class SolComposeMainDlg_challengequest : Form
 {
+	public override void InitializeComponent()
+	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Soldier/Compose/DLG_SolComposeRecommend", G_ID.SOL_RECOMMEND_CHALLENGE_QUEST_DLG, false);
+	}
+
 	public void ClearRecommendChallenge()
 	{
+		this.Close();
 	}
 }

@@ -1,63 +1,70 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The compose result: the soldier with its grade and level before and now, the experience gained,
+/// the evolution experience, and the ex-plus evolution grade before and now; OK closes it.
 /// </summary>
 public class SolComposeSuccessDlg : Form
 {
-	private byte m_Data0_4;
+	private Label m_lbSolName;
 
-	private short m_Data1_4;
+	private Label m_lbGrade;
 
-	private long m_Data2_4;
+	private Label m_lbLevel;
 
-	private NkSoldierInfo m_Data3_4;
+	private Label m_lbAddExp;
 
-	private int m_Data0_6;
+	private Label m_lbEvolutionExp;
 
-	private int m_Data1_6;
+	private Label m_lbExPlusEvolution;
 
-	private long m_Data2_6;
-
-	private NkSoldierInfo m_Data3_6;
-
-	private int m_Data4_6;
-
-	private byte m_Data5_6;
-
-	private NkSoldierInfo m_ExPlusEvolution0;
-
-	private byte m_ExPlusEvolution1;
-
-	private uint m_ExPlusEvolution2;
-
-	public void SetData(byte data0, short data1, long data2, NkSoldierInfo data3)
+	public override void InitializeComponent()
 	{
-		this.m_Data0_4 = data0;
-		this.m_Data1_4 = data1;
-		this.m_Data2_4 = data2;
-		this.m_Data3_4 = data3;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Soldier/Compose/DLG_SolComposeSuccess", G_ID.SOL_COMPOSE_SUCCESS_DLG, false);
 	}
 
-	public void SetData(int data0, int data1, long data2, NkSoldierInfo data3, int data4, byte data5)
+	public override void SetComponent()
 	{
-		this.m_Data0_6 = data0;
-		this.m_Data1_6 = data1;
-		this.m_Data2_6 = data2;
-		this.m_Data3_6 = data3;
-		this.m_Data4_6 = data4;
-		this.m_Data5_6 = data5;
+		this.m_lbSolName = (base.GetControl("LB_SolName") as Label);
+		this.m_lbGrade = (base.GetControl("LB_Grade") as Label);
+		this.m_lbLevel = (base.GetControl("LB_Level") as Label);
+		this.m_lbAddExp = (base.GetControl("LB_AddExp") as Label);
+		this.m_lbEvolutionExp = (base.GetControl("LB_EvolutionExp") as Label);
+		this.m_lbExPlusEvolution = (base.GetControl("LB_ExPlusEvolution") as Label);
+		Button button = base.GetControl("BT_OK") as Button;
+		button.AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+		base.ShowBlackBG(0.5f);
 	}
 
-	public void InitExPlusEvolution(NkSoldierInfo exPlusEvolution0, byte exPlusEvolution1, uint exPlusEvolution2)
+	/// <summary>
+	/// The grade and level the soldier had before; the soldier holds the new ones.
+	/// </summary>
+	public void SetData(byte i8OldGrade, short i16OldLevel, long i64AddExp, NkSoldierInfo kSolInfo)
 	{
-		this.m_ExPlusEvolution0 = exPlusEvolution0;
-		this.m_ExPlusEvolution1 = exPlusEvolution1;
-		this.m_ExPlusEvolution2 = exPlusEvolution2;
+		this.m_lbSolName.Text = kSolInfo.GetName();
+		this.m_lbGrade.Text = string.Format("{0} -> {1}", (int)i8OldGrade + 1, (int)kSolInfo.GetGrade() + 1);
+		this.m_lbLevel.Text = string.Format("{0} -> {1}", i16OldLevel, kSolInfo.GetLevel());
+		this.m_lbAddExp.Text = i64AddExp.ToString();
+		this.m_lbEvolutionExp.Text = string.Empty;
+	}
+
+	/// <summary>
+	/// Also the evolution experience gained, and whether the max level grew by evolution.
+	/// </summary>
+	public void SetData(byte i8OldGrade, short i16OldLevel, long i64AddExp, NkSoldierInfo kSolInfo, int nAddEvolutionExp, byte nMaxLevelEvolution)
+	{
+		this.SetData(i8OldGrade, i16OldLevel, i64AddExp, kSolInfo);
+		this.m_lbEvolutionExp.Text = string.Format("{0} {1}", nAddEvolutionExp, nMaxLevelEvolution);
+	}
+
+	/// <summary>
+	/// The ex-plus evolution grade and experience before; the soldier gives the present ones.
+	/// </summary>
+	public void InitExPlusEvolution(NkSoldierInfo kSolInfo, byte ui8OldGrade, uint ui32OldExperience)
+	{
+		ExPlusEvolutionManager kManager = NrTSingleton<ExPlusEvolutionManager>.Instance;
+		this.m_lbExPlusEvolution.Text = string.Format("{0} -> {1} ({2} -> {3})", ui8OldGrade, kManager.Get_ExPlusEvolutionGrade(kSolInfo), ui32OldExperience, kManager.Get_ExPlusEvolutionExperience(kSolInfo));
 	}
 }

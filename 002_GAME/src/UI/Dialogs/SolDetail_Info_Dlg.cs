@@ -1,62 +1,135 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// A hero's details from the guide: the kind's name, grade and season, and a tab with the own
+/// element soldier that last evolved.
 /// </summary>
 public class SolDetail_Info_Dlg : Form
 {
-	private SolSlotData m_SolKind;
-
-	private GAME.SOLDIER_INFO m_ElementSolSuccess_1;
-
-	private GAME.SOLDIER_INFO m_ElementSolSuccess0_2;
-
-	private bool m_ElementSolSuccess1_2;
-
-	private long m_GetSelectToolBarRefresh;
-
-	private int m_SelectSolKind;
-
-	private SolDetail_Info_Dlg.eSOLTOOLBAR m_TabButtonHide;
-
 	public enum eSOLTOOLBAR
 	{
+		eSOLINFO,
 		eEIEMENTSOL
 	}
 
-	public void SetSolKind(SolSlotData solKind)
+	private Toolbar m_tbTab;
+
+	private Label m_lbName;
+
+	private Label m_lbGrade;
+
+	private Label m_lbSeason;
+
+	private Label m_lbElementSol;
+
+	private SolSlotData m_SolSlotData;
+
+	private GAME.SOLDIER_INFO m_ElementSol;
+
+	public override void InitializeComponent()
 	{
-		this.m_SolKind = solKind;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "SolGuide/DLG_SolDetailInfo", G_ID.SOLDETAIL_INFO_DLG, false);
+		base.SetScreenCenter();
 	}
 
-	public void ElementSolSuccess(GAME.SOLDIER_INFO elementSolSuccess)
+	public override void SetComponent()
 	{
-		this.m_ElementSolSuccess_1 = elementSolSuccess;
+		this.m_tbTab = base.GetControl("TB_Tab") as Toolbar;
+		for (int i = 0; i < this.m_tbTab.Count; i++)
+		{
+			this.m_tbTab.Control_Tab[i].ButtonClick = new EZValueChangedDelegate(this.OnClickTab);
+		}
+		this.m_lbName = base.GetControl("LB_Name") as Label;
+		this.m_lbGrade = base.GetControl("LB_Grade") as Label;
+		this.m_lbSeason = base.GetControl("LB_Season") as Label;
+		this.m_lbElementSol = base.GetControl("LB_ElementSol") as Label;
+		this.ShowTab(eSOLTOOLBAR.eSOLINFO);
 	}
 
-	public void ElementSolSuccess(GAME.SOLDIER_INFO elementSolSuccess0, bool elementSolSuccess1)
+	public void SetSolKind(SolSlotData solSlotData)
 	{
-		this.m_ElementSolSuccess0_2 = elementSolSuccess0;
-		this.m_ElementSolSuccess1_2 = elementSolSuccess1;
+		this.m_SolSlotData = solSlotData;
+		this.m_lbName.Text = solSlotData.strSolName;
+		this.m_lbGrade.Text = solSlotData.bSolGrade.ToString();
+		this.m_lbSeason.Text = solSlotData.i32Season.ToString();
 	}
 
-	public void GetSelectToolBarRefresh(long selectToolBarRefresh)
+	/// <summary>
+	/// The kind picked from the guide, shown at its lowest grade.
+	/// </summary>
+	public void SetSelectSolKind(int charKind)
 	{
-		this.m_GetSelectToolBarRefresh = selectToolBarRefresh;
+		SolSlotData solSlotData = SolSlotData.GetSolSlotData(charKind, 0);
+		if (solSlotData != null)
+		{
+			this.SetSolKind(solSlotData);
+		}
 	}
 
-	public void SetSelectSolKind(int selectSolKind)
+	public void SetTabButtonHide(eSOLTOOLBAR tab)
 	{
-		this.m_SelectSolKind = selectSolKind;
+		this.m_tbTab.Control_Tab[(int)tab].Visible = false;
+		this.m_tbTab.RePositionOnly();
+		if (this.m_tbTab.CurrentPanel == this.m_tbTab.Control_Tab[(int)tab])
+		{
+			this.ShowTab(eSOLTOOLBAR.eSOLINFO);
+		}
 	}
 
-	public void SetTabButtonHide(SolDetail_Info_Dlg.eSOLTOOLBAR tabButtonHide)
+	/// <summary>
+	/// An element soldier that evolved; bSelectTab also brings its tab forward.
+	/// </summary>
+	public void ElementSolSuccess(GAME.SOLDIER_INFO elementSol, bool bSelectTab)
 	{
-		this.m_TabButtonHide = tabButtonHide;
+		this.m_ElementSol = elementSol;
+		this.ShowElementSol();
+		if (bSelectTab)
+		{
+			this.ShowTab(eSOLTOOLBAR.eEIEMENTSOL);
+		}
+	}
+
+	/// <summary>
+	/// A soldier's state changed elsewhere: the element tab is redrawn when it shows that soldier.
+	/// </summary>
+	public void GetSelectToolBarRefresh(long solID)
+	{
+		if (this.m_ElementSol == null || this.m_ElementSol.SolID != solID)
+		{
+			return;
+		}
+		NkSoldierInfo solInfo = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetSoldierInfoBySolID(solID);
+		if (solInfo != null)
+		{
+			this.m_ElementSol = solInfo.GetSoldierInfo();
+		}
+		this.ShowElementSol();
+	}
+
+	private void ShowElementSol()
+	{
+		if (this.m_ElementSol == null)
+		{
+			this.m_lbElementSol.Text = string.Empty;
+			return;
+		}
+		NrCharKindInfo kindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(this.m_ElementSol.CharKind);
+		string name = (kindInfo == null) ? string.Empty : NrTSingleton<NrCharKindInfoManager>.Instance.GetLegendName(this.m_ElementSol.CharKind, this.m_ElementSol.Grade, kindInfo.GetName());
+		this.m_lbElementSol.Text = string.Format("{0} Lv.{1}", name, this.m_ElementSol.Level);
+	}
+
+	private void ShowTab(eSOLTOOLBAR tab)
+	{
+		this.m_tbTab.SetSelectTabIndex((int)tab);
+		this.m_lbName.Visible = (tab == eSOLTOOLBAR.eSOLINFO);
+		this.m_lbGrade.Visible = (tab == eSOLTOOLBAR.eSOLINFO);
+		this.m_lbSeason.Visible = (tab == eSOLTOOLBAR.eSOLINFO);
+		this.m_lbElementSol.Visible = (tab == eSOLTOOLBAR.eEIEMENTSOL);
+	}
+
+	private void OnClickTab(IUIObject obj)
+	{
+		this.ShowTab((eSOLTOOLBAR)((UIPanelTab)obj).index);
 	}
 }

@@ -1,19 +1,36 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The result of an element evolution: the soldier it made, with its name, grade and level.
 /// </summary>
 public class SolElementSuccessDlg : Form
 {
-	private GAME.SOLDIER_INFO m_LoadSolCompleteElement;
+	private Label m_lbName;
 
-	public void LoadSolCompleteElement(GAME.SOLDIER_INFO loadSolCompleteElement)
+	private Label m_lbGrade;
+
+	private Label m_lbLevel;
+
+	public override void InitializeComponent()
 	{
-		this.m_LoadSolCompleteElement = loadSolCompleteElement;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Soldier/DLG_SolElementSuccess", G_ID.SOLELEMENT_SUCCESS_DLG, false);
+		base.SetScreenCenter();
+		base.ShowBlackBG(0.5f);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_lbName = base.GetControl("LB_Name") as Label;
+		this.m_lbGrade = base.GetControl("LB_Grade") as Label;
+		this.m_lbLevel = base.GetControl("LB_Level") as Label;
+	}
+
+	public void LoadSolCompleteElement(GAME.SOLDIER_INFO solInfo)
+	{
+		NrCharKindInfo kindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(solInfo.CharKind);
+		this.m_lbName.Text = (kindInfo == null) ? string.Empty : NrTSingleton<NrCharKindInfoManager>.Instance.GetLegendName(solInfo.CharKind, solInfo.Grade, kindInfo.GetName());
+		this.m_lbGrade.Text = solInfo.Grade.ToString();
+		this.m_lbLevel.Text = solInfo.Level.ToString();
 	}
 }

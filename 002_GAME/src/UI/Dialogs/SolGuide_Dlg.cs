@@ -1,23 +1,12 @@
-using System;
 using System.Collections.Generic;
 using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The hero guide: the hero kinds the server lists, one row each; a row opens the kind's details.
 /// </summary>
 public class SolGuide_Dlg : Form
 {
-	private SOLGUIDE_DATA m_SolGuideInfo;
-
-	private int m_GetSolGuideData;
-
-	private SolSlotData m_SolGuideData;
-
-	private byte m_GuideGuiSet;
-
 	public enum AWAKEN_ELEMENT
 	{
 		MYTH,
@@ -28,23 +17,65 @@ public class SolGuide_Dlg : Form
 		ALCHEMY_DEMIGOD
 	}
 
-	public void AddSolGuideInfo(SOLGUIDE_DATA solGuideInfo)
+	private NewListBox m_nlbGuide;
+
+	private List<SolSlotData> m_SolGuideList = new List<SolSlotData>();
+
+	public override void InitializeComponent()
 	{
-		this.m_SolGuideInfo = solGuideInfo;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "SolGuide/DLG_SolGuide", G_ID.SOLGUIDE_DLG, false);
+		base.SetScreenCenter();
+	}
+
+	public override void SetComponent()
+	{
+		this.m_nlbGuide = base.GetControl("NLB_SolGuide") as NewListBox;
 	}
 
 	public void ClearSolGuideInfo()
 	{
+		this.m_SolGuideList.Clear();
 	}
 
-	public SolSlotData GetSolGuideData(int solGuideData)
+	public void AddSolGuideInfo(SOLGUIDE_DATA guideData)
 	{
-		this.m_GetSolGuideData = solGuideData;
-		return this.m_SolGuideData;
+		SolSlotData solSlotData = SolSlotData.GetSolSlotData(guideData.i32CharKind, 0);
+		if (solSlotData != null)
+		{
+			this.m_SolGuideList.Add(solSlotData);
+		}
 	}
 
-	public void SetGuideGuiSet(byte guideGuiSet)
+	public SolSlotData GetSolGuideData(int charKind)
 	{
-		this.m_GuideGuiSet = guideGuiSet;
+		return this.m_SolGuideList.Find((SolSlotData data) => data.i32KindInfo == charKind);
+	}
+
+	/// <summary>
+	/// Draws the guide list the last reply filled (the reply's element type is the guide's).
+	/// </summary>
+	public void SetGuideGuiSet(byte elementType)
+	{
+		this.m_nlbGuide.Clear();
+		for (int i = 0; i < this.m_SolGuideList.Count; i++)
+		{
+			NewListItem item = new NewListItem(this.m_nlbGuide.ColumnNum, true, string.Empty, new EZValueChangedDelegate(this.OnClickSol));
+			item.Data = this.m_SolGuideList[i];
+			item.SetListItemData(0, this.m_SolGuideList[i].strSolName);
+			item.SetListItemData(1, this.m_SolGuideList[i].i32Season.ToString());
+			this.m_nlbGuide.Add(item);
+		}
+		this.m_nlbGuide.RepositionItems();
+	}
+
+	private void OnClickSol(IUIObject obj)
+	{
+		SolSlotData solSlotData = obj.Data as SolSlotData;
+		SolDetail_Info_Dlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLDETAIL_INFO_DLG) as SolDetail_Info_Dlg;
+		if (dlg != null && solSlotData != null)
+		{
+			dlg.SetSolKind(solSlotData);
+		}
 	}
 }

@@ -1,16 +1,14 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The ticket recruit window opened by a challenge quest, under its own window id.
 /// </summary>
-public class SolRecruitDlg_ChallengeQuest : Form
+public class SolRecruitDlg_ChallengeQuest : SolRecruitDlg
 {
-	public void SetTicketList()
+	public override void InitializeComponent()
 	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Item/DLG_SolRecruit", G_ID.SOLRECRUIT_DLG, true);
+		base.SetScreenCenter();
 	}
 }

@@ -1,36 +1,94 @@
-using System;
 using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The soldiers a group recruit (a ticket bundle) brought, under the ticket's name; soldiers
+/// used up as compose material leave the list.
 /// </summary>
 public class SolRecruitSuccessGroupDlg : Form
 {
-	private GAME.SOLDIER_INFO[] m_List0;
+	private Label m_lbTitle;
 
-	private string m_List1;
+	private NewListBox m_nlbSol;
 
-	private long m_Data0;
+	private List<GAME.SOLDIER_INFO> m_SolList = new List<GAME.SOLDIER_INFO>();
 
-	private bool m_Data1;
-
-	public void SetList(GAME.SOLDIER_INFO[] list0, string list1)
+	public override void InitializeComponent()
 	{
-		this.m_List0 = list0;
-		this.m_List1 = list1;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Soldier/DLG_SolRecruitSuccessGroup", G_ID.SOLRECRUIT_SUCCESS_GROUP_DLG, false);
+		base.SetScreenCenter();
+		base.ShowBlackBG(0.5f);
 	}
 
+	public override void SetComponent()
+	{
+		this.m_lbTitle = base.GetControl("LB_Title") as Label;
+		this.m_nlbSol = base.GetControl("NLB_Sol") as NewListBox;
+	}
+
+	public void SetList(GAME.SOLDIER_INFO[] solInfos, string itemName)
+	{
+		this.m_lbTitle.Text = itemName;
+		this.m_SolList.Clear();
+		for (int i = 0; i < solInfos.Length; i++)
+		{
+			if (solInfos[i] != null)
+			{
+				this.m_SolList.Add(solInfos[i]);
+			}
+		}
+		this.ShowList();
+	}
+
+	/// <summary>
+	/// A listed soldier changed: bRemoved drops it (used up), otherwise it is read again.
+	/// </summary>
+	public void UpdateData(long solID, bool bRemoved)
+	{
+		int index = this.m_SolList.FindIndex((GAME.SOLDIER_INFO s) => s.SolID == solID);
+		if (index < 0)
+		{
+			return;
+		}
+		NkSoldierInfo solInfo = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetSoldierInfoBySolID(solID);
+		if (bRemoved || solInfo == null)
+		{
+			this.m_SolList.RemoveAt(index);
+		}
+		else
+		{
+			this.m_SolList[index] = solInfo.GetSoldierInfo();
+		}
+		this.ShowList();
+	}
+
+	/// <summary>
+	/// A compose of the listed soldiers landed: the window goes once none is left.
+	/// </summary>
 	public void SendAutoSolCompose()
 	{
+		if (this.m_SolList.Count == 0)
+		{
+			this.Close();
+			return;
+		}
+		this.ShowList();
 	}
 
-	public void UpdateData(long data0, bool data1)
+	private void ShowList()
 	{
-		this.m_Data0 = data0;
-		this.m_Data1 = data1;
+		this.m_nlbSol.Clear();
+		for (int i = 0; i < this.m_SolList.Count; i++)
+		{
+			GAME.SOLDIER_INFO solInfo = this.m_SolList[i];
+			NewListItem item = new NewListItem(this.m_nlbSol.ColumnNum, true);
+			NrCharKindInfo kindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(solInfo.CharKind);
+			item.SetListItemData(0, (kindInfo == null) ? string.Empty : NrTSingleton<NrCharKindInfoManager>.Instance.GetLegendName(solInfo.CharKind, solInfo.Grade, kindInfo.GetName()));
+			item.SetListItemData(1, solInfo.Grade.ToString());
+			item.SetListItemData(2, solInfo.Level.ToString());
+			this.m_nlbSol.Add(item);
+		}
+		this.m_nlbSol.RepositionItems();
 	}
 }

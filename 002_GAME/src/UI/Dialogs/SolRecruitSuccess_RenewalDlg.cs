@@ -1,29 +1,58 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The heroes a hearts recruit brought: a row each with name, grade and level; a single hero also
+/// shows its recruit type.
 /// </summary>
 public class SolRecruitSuccess_RenewalDlg : Form
 {
-	private GAME.SOLDIER_INFO[] m_List_1;
+	private Label m_lbRecruitType;
 
-	private GAME.SOLDIER_INFO m_List0_2;
+	private NewListBox m_nlbSol;
 
-	private int m_List1_2;
-
-	public void SetList(GAME.SOLDIER_INFO[] list)
+	public override void InitializeComponent()
 	{
-		this.m_List_1 = list;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Soldier/DLG_SolRecruitSuccess_Renewal", G_ID.SOLRECRUIT_SUCCESS_RENEWAL_DLG, false);
+		base.SetScreenCenter();
+		base.ShowBlackBG(0.5f);
 	}
 
-	public void SetList(GAME.SOLDIER_INFO list0, int list1)
+	public override void SetComponent()
 	{
-		this.m_List0_2 = list0;
-		this.m_List1_2 = list1;
+		this.m_lbRecruitType = base.GetControl("LB_RecruitType") as Label;
+		this.m_nlbSol = base.GetControl("NLB_Sol") as NewListBox;
+	}
+
+	public void SetList(GAME.SOLDIER_INFO[] solInfos)
+	{
+		this.m_lbRecruitType.Text = string.Empty;
+		this.m_nlbSol.Clear();
+		for (int i = 0; i < solInfos.Length; i++)
+		{
+			if (solInfos[i] != null)
+			{
+				this.AddSol(solInfos[i]);
+			}
+		}
+		this.m_nlbSol.RepositionItems();
+	}
+
+	public void SetList(GAME.SOLDIER_INFO solInfo, int recruitType)
+	{
+		this.m_lbRecruitType.Text = recruitType.ToString();
+		this.m_nlbSol.Clear();
+		this.AddSol(solInfo);
+		this.m_nlbSol.RepositionItems();
+	}
+
+	private void AddSol(GAME.SOLDIER_INFO solInfo)
+	{
+		NewListItem item = new NewListItem(this.m_nlbSol.ColumnNum, true);
+		NrCharKindInfo kindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(solInfo.CharKind);
+		item.SetListItemData(0, (kindInfo == null) ? string.Empty : NrTSingleton<NrCharKindInfoManager>.Instance.GetLegendName(solInfo.CharKind, solInfo.Grade, kindInfo.GetName()));
+		item.SetListItemData(1, solInfo.Grade.ToString());
+		item.SetListItemData(2, solInfo.Level.ToString());
+		this.m_nlbSol.Add(item);
 	}
 }

@@ -1,52 +1,77 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The options window: a push tab (notice, friend and guild pushes blocked or not), a game tab
+/// (colosseum invites) and a language tab.
 /// </summary>
 public class System_Option_Dlg : Form
 {
-	private byte m_PushSetting0_3;
+	private Toolbar m_tbTab;
 
-	private byte m_PushSetting1_3;
+	private CheckBox m_cbNoticePushBlock;
 
-	private byte m_PushSetting2_3;
+	private CheckBox m_cbFriendPushBlock;
 
-	private byte m_PushSetting0_4;
+	private CheckBox m_cbGuildPushBlock;
 
-	private byte m_PushSetting1_4;
+	private CheckBox m_cbColosseumInvite;
 
-	private byte m_PushSetting2_4;
+	private Label m_lbLanguage;
 
-	private bool m_PushSetting3_4;
-
-	private int m_Tab;
-
-	public void SetPushSetting(byte pushSetting0, byte pushSetting1, byte pushSetting2)
+	public override void InitializeComponent()
 	{
-		this.m_PushSetting0_3 = pushSetting0;
-		this.m_PushSetting1_3 = pushSetting1;
-		this.m_PushSetting2_3 = pushSetting2;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "System/DLG_SystemOption", G_ID.SYSTEM_OPTION_DLG, false);
+		base.SetScreenCenter();
 	}
 
-	public void SetPushSetting(byte pushSetting0, byte pushSetting1, byte pushSetting2, bool pushSetting3)
+	public override void SetComponent()
 	{
-		this.m_PushSetting0_4 = pushSetting0;
-		this.m_PushSetting1_4 = pushSetting1;
-		this.m_PushSetting2_4 = pushSetting2;
-		this.m_PushSetting3_4 = pushSetting3;
+		this.m_tbTab = base.GetControl("TB_Tab") as Toolbar;
+		for (int i = 0; i < this.m_tbTab.Count; i++)
+		{
+			this.m_tbTab.Control_Tab[i].ButtonClick = new EZValueChangedDelegate(this.OnClickTab);
+		}
+		this.m_cbNoticePushBlock = base.GetControl("CB_NoticePushBlock") as CheckBox;
+		this.m_cbFriendPushBlock = base.GetControl("CB_FriendPushBlock") as CheckBox;
+		this.m_cbGuildPushBlock = base.GetControl("CB_GuildPushBlock") as CheckBox;
+		this.m_cbColosseumInvite = base.GetControl("CB_ColosseumInvite") as CheckBox;
+		this.m_lbLanguage = base.GetControl("LB_Language") as Label;
+		this.m_lbLanguage.Text = NrTSingleton<LanguageManager>.Instance.LangType.ToString();
+		this.CheckColosseumInvite();
+		this.SetTab(0);
 	}
 
-	public void CheckColosseumInvite()
-	{
-	}
-
+	/// <summary>
+	/// Shows a tab: tab n's controls stand on layout layer n + 1.
+	/// </summary>
 	public void SetTab(int tab)
 	{
-		this.m_Tab = tab;
+		this.m_tbTab.SetSelectTabIndex(tab);
+		base.ShowLayer(tab + 1, tab + 1);
+	}
+
+	/// <summary>
+	/// The push blocks the server holds (non-zero is blocked); also the reply to a change, the
+	/// boxes then showing what was saved.
+	/// </summary>
+	public void SetPushSetting(byte notice, byte friend, byte guild, bool bSetReply = false)
+	{
+		this.m_cbNoticePushBlock.SetCheckState((notice != 0) ? 1 : 0);
+		this.m_cbFriendPushBlock.SetCheckState((friend != 0) ? 1 : 0);
+		this.m_cbGuildPushBlock.SetCheckState((guild != 0) ? 1 : 0);
+	}
+
+	/// <summary>
+	/// The colosseum invite option is offered only while the colosseum is open to the player.
+	/// </summary>
+	public void CheckColosseumInvite()
+	{
+		this.m_cbColosseumInvite.controlIsEnabled = !NrTSingleton<ContentsLimitManager>.Instance.IsLimitColosseum();
+	}
+
+	private void OnClickTab(IUIObject obj)
+	{
+		this.SetTab(((UIPanelTab)obj).index);
 	}
 }

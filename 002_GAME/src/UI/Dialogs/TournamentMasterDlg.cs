@@ -1,37 +1,66 @@
-using System;
 using System.Collections.Generic;
-using PROTOCOL;
 using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// The colosseum tournament's overview: whether it has started, the own player state, and the
+/// matches of the last match list, one row each.
 /// </summary>
 public class TournamentMasterDlg : Form
 {
-	private bool m_Start;
+	private Label m_lbStart;
 
-	private GS_TOURNAMENT_PLAYER_STATE_NFY m_PlayerState;
+	private Label m_lbPlayerState;
 
-	private GS_TOURNAMENT_MATCHLIST_INFO m_MatchList;
+	private NewListBox m_nlbMatch;
 
-	public void SetStart(bool start)
+	private List<GS_TOURNAMENT_MATCHLIST_INFO> m_MatchList = new List<GS_TOURNAMENT_MATCHLIST_INFO>();
+
+	public override void InitializeComponent()
 	{
-		this.m_Start = start;
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "NewColosseum/DLG_TournamentMaster", G_ID.COLOSSEUM_TOURNAMENT_MASTER_DLG, false);
+		base.SetScreenCenter();
 	}
 
-	public void ChangePlayerState(GS_TOURNAMENT_PLAYER_STATE_NFY changePlayerState)
+	public override void SetComponent()
 	{
-		this.m_PlayerState = changePlayerState;
+		this.m_lbStart = base.GetControl("LB_Start") as Label;
+		this.m_lbPlayerState = base.GetControl("LB_PlayerState") as Label;
+		this.m_nlbMatch = base.GetControl("NLB_Match") as NewListBox;
 	}
 
-	public void SetMatchList(GS_TOURNAMENT_MATCHLIST_INFO matchList)
+	public void SetStart(bool bStart)
 	{
-		this.m_MatchList = matchList;
+		this.m_lbStart.Visible = bStart;
 	}
 
+	public void ChangePlayerState(GS_TOURNAMENT_PLAYER_STATE_NFY nfy)
+	{
+		this.m_lbPlayerState.Text = nfy.nPlayerState.ToString();
+	}
+
+	/// <summary>
+	/// Collects one match of a reply; SetShowList draws them.
+	/// </summary>
+	public void SetMatchList(GS_TOURNAMENT_MATCHLIST_INFO match)
+	{
+		this.m_MatchList.Add(match);
+	}
+
+	/// <summary>
+	/// Draws the matches collected since the last list, which the next reply then replaces.
+	/// </summary>
 	public void SetShowList()
 	{
+		this.m_nlbMatch.Clear();
+		for (int i = 0; i < this.m_MatchList.Count; i++)
+		{
+			NewListItem item = new NewListItem(this.m_nlbMatch.ColumnNum, true);
+			item.SetListItemData(0, (i + 1).ToString());
+			this.m_nlbMatch.Add(item);
+		}
+		this.m_nlbMatch.RepositionItems();
+		this.m_MatchList.Clear();
 	}
 }

@@ -1,14 +1,20 @@
-using System;
-using System.Collections.Generic;
-using PROTOCOL;
-using PROTOCOL.GAME;
-using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// A window of the game whose own drawing is not in this tree: it keeps what its callers give it.
+/// Shown while a request waits for the server (the event dungeon's); it goes with the scene.
 /// </summary>
 public class Wait_Dlg : Form
 {
-
+	public override void InitializeComponent()
+	{
+		Form form = this;
+		form.TopMost = true;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Message/DLG_Wait", G_ID.WAIT_DLG, false);
+		base.ShowBlackBG(0.5f);
+		base.SetScreenCenter();
+		if (null != this.BLACK_BG)
+		{
+			this.BLACK_BG.SetValueChangedDelegate(null);
+		}
+	}
 }
