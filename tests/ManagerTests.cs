@@ -1,15 +1,24 @@
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
+using TsLibs;
+using UnityEngine;
+using UnityForms;
 using Xunit;
 
 public class ManagerTests
 {
-	private static NkDeserializePacket Received(eGAME_PACKET_ID eID, object kPacket)
+	private static NkDeserializePacket Received(eGAME_PACKET_ID eID, object kPacket, params object[] arRecord)
 	{
-		return new NkDeserializePacket(SendPacket.MakePacket((int)eID, kPacket), SendPacket.HEADER_SIZE);
+		List<byte> kBytes = new List<byte>(SendPacket.MakePacket((int)eID, kPacket));
+		foreach (object kRecord in arRecord)
+		{
+			kBytes.AddRange(PacketSerializer.Serialize(kRecord));
+		}
+		return new NkDeserializePacket(kBytes.ToArray(), SendPacket.HEADER_SIZE);
 	}
 
 	private static PROTOCOL.GAME.GS_CHARACTER_DAILYDUNGEON_GET_ACK DailyDungeonAck(params int[] arDayOfWeek)
@@ -36,6 +45,74 @@ public class ManagerTests
 		Assert.Null(kManager.GetDailyDungeonInfo(1));
 		kManager.SetDayOfWeek(5);
 		Assert.Equal(15, kManager.GetResetCount());
+	}
+
+	[Fact]
+	public void TheDailyDungeonReplyRefreshesTheOpenLobbysNotice()
+	{
+		NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.LOBBY_DLG);
+		NrReceiveGame.GS_CHARACTER_DAILYDUNGEON_GET_ACK(Received(eGAME_PACKET_ID.GS_CHARACTER_DAILYDUNGEON_GET_ACK, DailyDungeonAck(2)));
+		Assert.NotNull(NrTSingleton<DailyDungeonManager>.Instance.GetDailyDungeonInfo(2));
+	}
+
+	private static BATTLE_SOLDIER_INFO Soldier(long i64SolID, short i16BUID, byte ui8Ally)
+	{
+		BATTLE_SOLDIER_INFO kInfo = new BATTLE_SOLDIER_INFO();
+		kInfo.SolID = i64SolID;
+		kInfo.BUID = i16BUID;
+		kInfo.Ally = ui8Ally;
+		return kInfo;
+	}
+
+	[Fact]
+	public void TheBattleSoldierListPutsEachSoldierUnderItsBattleUnique()
+	{
+		GameObject goBattle = new GameObject("Battle");
+		goBattle.AddComponent<Battle>();
+		try
+		{
+			GS_BATTLE_SOLDIER_LIST_NFY kList = new GS_BATTLE_SOLDIER_LIST_NFY();
+			kList.NumSoldiers = 2;
+			NrReceiveGame.GS_BATTLE_SOLDIER_LIST_NFY(Received(eGAME_PACKET_ID.GS_BATTLE_SOLDIER_LIST_NFY, kList, Soldier(501, 3, 0), Soldier(502, 7, 1)));
+			GS_BATTLE_BATTLECHAR_ATB_NFY kAtb = new GS_BATTLE_BATTLECHAR_ATB_NFY();
+			kAtb.i16BUID = 7;
+			kAtb.i32BATTLEATB = (int)BATTLEATB.ATB_FEAR;
+			NrReceiveGame.GS_BATTLE_BATTLECHAR_ATB_NFY(Received(eGAME_PACKET_ID.GS_BATTLE_BATTLECHAR_ATB_NFY, kAtb));
+
+			NkBattleChar kChar = NrTSingleton<NkBattleCharManager>.Instance.GetCharByBUID(7);
+			Assert.Equal(7, kChar.GetBUID());
+			Assert.Equal(502, kChar.GetSolID());
+			Assert.Equal(eBATTLE_ALLY.ALLY_1, kChar.Ally);
+			Assert.True(kChar.IsBattleCharATB(BATTLEATB.ATB_FEAR));
+			Assert.False(NrTSingleton<NkBattleCharManager>.Instance.GetCharByBUID(3).IsBattleCharATB(BATTLEATB.ATB_FEAR));
+		}
+		finally
+		{
+			UnityEngine.Object.DestroyImmediate(goBattle);
+		}
+	}
+
+	[Fact]
+	public void AnEventLimitRowGivesItsBonusOnlyBetweenItsTimes()
+	{
+		long i64ServerTime = PublicMethod.SERVERTIME;
+		float fClientTime = PublicMethod.CLIENTTIME;
+		new NrTableEventLimit().ParseDataFromNDT(new TsDataReader("m_nEventType\tm_nProportion\tm_i64StartTime\tm_i64EndTime\n0\t150\t1000\t2000\n"));
+		EventLimitManager kManager = NrTSingleton<EventLimitManager>.Instance;
+		try
+		{
+			PublicMethod.CLIENTTIME = UnityEngine.Time.realtimeSinceStartup;
+			PublicMethod.SERVERTIME = 1500;
+			Assert.Equal(150f, kManager.GetEventPlayeTimeProportion(GAME.eEVENTLIMIT.ARTIFACT_MOM_RATE_UP));
+			Assert.Equal(0f, kManager.GetEventPlayeTimeProportion(GAME.eEVENTLIMIT.ARTIFACT_MOM_RATE_UP_LUCK));
+			PublicMethod.SERVERTIME = 2500;
+			Assert.Equal(0f, kManager.GetEventPlayeTimeProportion(GAME.eEVENTLIMIT.ARTIFACT_MOM_RATE_UP));
+		}
+		finally
+		{
+			PublicMethod.SERVERTIME = i64ServerTime;
+			PublicMethod.CLIENTTIME = fClientTime;
+		}
 	}
 
 	[Fact]

@@ -20,6 +20,16 @@ public class EventLimitManager
 	{
 	}
 
+	/// <summary>A row of the event-limit table: fProportion percent between two server times.</summary>
+	public void SetEventLimit(eEVENTLIMIT eEvent, float fProportion, long i64StartTime, long i64EndTime)
+	{
+		EventLimit kEvent = new EventLimit();
+		kEvent.fProportion = fProportion;
+		kEvent.i64StartTime = i64StartTime;
+		kEvent.i64EndTime = i64EndTime;
+		m_dicEvent[eEvent] = kEvent;
+	}
+
 	public float GetEventPlayeTimeProportion(eEVENTLIMIT eEvent)
 	{
 		EventLimit kEvent;

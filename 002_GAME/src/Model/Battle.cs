@@ -142,8 +142,18 @@ public class Battle : MonoBehaviour
 		m_eRoomState = eBATTLE_ROOM_STATE.BATTLE;
 	}
 
+	/// <summary>The battle's soldiers are put on the field under their battle uniques (BUID).</summary>
 	public void GS_BATTLE_SOLDIER_LIST_NFY(BATTLE_SOLDIER_INFO[] arSoldier)
 	{
+		for (int i = 0; i < arSoldier.Length; i++)
+		{
+			NkBattleChar kChar = new NkBattleChar();
+			kChar.Ally = (eBATTLE_ALLY)arSoldier[i].Ally;
+			kChar.GetSoldierInfo().Set(arSoldier[i].SolID, arSoldier[i].CharKind, arSoldier[i].Level);
+			kChar.GetSoldierInfo().SetHP(arSoldier[i].HP, 0L);
+			kChar.SetKind(arSoldier[i].CharKind, false);
+			NrTSingleton<NkBattleCharManager>.Instance.SetChar((short)arSoldier[i].BUID, kChar);
+		}
 	}
 
 	public void DoGS_BF_CHARINFO_NFY(GS_BF_CHARINFO_NFY kPacket)
@@ -212,6 +222,7 @@ public class Battle : MonoBehaviour
 
 	public void BATTLE_RECONNECT_PROCESS(BATTLE_SOLDIER_INFO[] arSoldier)
 	{
+		GS_BATTLE_SOLDIER_LIST_NFY(arSoldier);
 	}
 
 	public void BATTLE_RECONNECT_PROCESS(GS_BATTLE_RECONNECT_SOLDIERINFO[] arSoldier)

@@ -39,6 +39,11 @@ public class NkBattleChar
 			m_BattleSkillBufData[i] = new BattleSkillBufData();
 	}
 
+	public void SetBUID(short i16BUID)
+	{
+		m_i16BUID = i16BUID;
+	}
+
 	public short GetBUID()
 	{
 		return m_i16BUID;

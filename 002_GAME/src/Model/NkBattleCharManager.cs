@@ -17,6 +17,15 @@ public class NkBattleCharManager
 	{
 	}
 
+	/// <summary>Puts a character on the field under its BUID (replacing the one there).</summary>
+	public void SetChar(short i16BUID, NkBattleChar kChar)
+	{
+		if (i16BUID < 0 || i16BUID >= MAX_BATTLE_CHAR)
+			return;
+		kChar.SetBUID(i16BUID);
+		m_arChar[i16BUID] = kChar;
+	}
+
 	public NkBattleChar GetCharByBUID(int i16BUID)
 	{
 		if (i16BUID < 0 || i16BUID >= MAX_BATTLE_CHAR)

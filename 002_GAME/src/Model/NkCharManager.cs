@@ -131,11 +131,12 @@ public class NkCharManager
 		return null;
 	}
 
+	/// <summary>A PersonID belongs to a user character only (callers cast the result to NrCharUser).</summary>
 	public NrCharBase GetCharByPersonID(long i64PersonID)
 	{
 		for (int i = 0; i < MAX_CHAR; i++)
 		{
-			if (m_arChar[i] != null && m_arChar[i].GetPersonID() == i64PersonID)
+			if (m_arChar[i] is NrCharUser && m_arChar[i].GetPersonID() == i64PersonID)
 				return m_arChar[i];
 		}
 		return null;

@@ -47,20 +47,21 @@ public class NrTableEventAttendance : NrTableBase
 	}
 }
 
-/// <summary>Level an event needs.</summary>
+/// <summary>A time-limited event bonus (eEVENTLIMIT): a percentage in force between two server times.</summary>
 public class EVENT_LIMIT : NrTableData
 {
 	public int m_nEventType;
-
-	public override string GetKeyValue()
-	{
-		return this.m_nEventType.ToString();
-	}
+	public int m_nProportion;
+	public long m_i64StartTime;
+	public long m_i64EndTime;
 
 	public override void SetData(TsDataReader.Row row)
 	{
 		int i = 0;
 		row.GetColumn(i++, out this.m_nEventType);
+		row.GetColumn(i++, out this.m_nProportion);
+		row.GetColumn(i++, ref this.m_i64StartTime);
+		row.GetColumn(i++, ref this.m_i64EndTime);
 	}
 }
 
@@ -72,7 +73,13 @@ public class NrTableEventLimit : NrTableBase
 
 	public override bool ParseDataFromNDT(TsDataReader dr)
 	{
-		return ParseDataFromNDT_ForHelper<EVENT_LIMIT>(dr);
+		foreach (TsDataReader.Row row in dr)
+		{
+			EVENT_LIMIT kData = new EVENT_LIMIT();
+			kData.SetData(row);
+			NrTSingleton<EventLimitManager>.Instance.SetEventLimit((GAME.eEVENTLIMIT)kData.m_nEventType, kData.m_nProportion, kData.m_i64StartTime, kData.m_i64EndTime);
+		}
+		return true;
 	}
 }
 

@@ -413,6 +413,7 @@ namespace UnityForms
 			{
 				form.InitializeComponent();
 				form.SetComponent();
+				form.InitData();
 			}
 			catch
 			{

@@ -30,7 +30,6 @@ public class SolAwakeningDlg : Form
 
 	protected List<AWAKENING_TRY_INFO> m_AwakeningTryList = new List<AWAKENING_TRY_INFO>();
 
-	protected GS_SOLAWAKENING_INFO_ACK m_kAwakeningInfo;
 
 	protected GS_SOLAWAKENING_STAT_ACK m_kLastStat;
 
@@ -68,7 +67,12 @@ public class SolAwakeningDlg : Form
 
 	public void SetAwakeningInfo(GS_SOLAWAKENING_INFO_ACK packet, NkDeserializePacket kDeserializePacket)
 	{
-		this.m_kAwakeningInfo = packet;
+		this.m_AwakeningTryList.Clear();
+		for (int i = 0; i < packet.i32TryInfoCount; i++)
+		{
+			this.m_AwakeningTryList.Add(kDeserializePacket.GetPacket<AWAKENING_TRY_INFO>());
+		}
+		this.UpdateSelelctSoldier();
 	}
 
 	public void SetAwakening()
