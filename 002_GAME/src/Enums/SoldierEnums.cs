@@ -2,21 +2,31 @@ public enum CHARACTER_STATE
 {
 	CHARACTER_STATE_COLLECTING
 }
+/// <summary>
+/// Character detail types (GetCharDetail), on GAME.eCHAR_DETAIL's scale.
+/// </summary>
 public enum CharDetailFlag
 {
-	CDF_TOTAL_PLAYTIME
+	CDF_TOTAL_PLAYTIME = 12
 }
 public enum eACTIVESKILL_REINFORCE_ERROR
 {
 	SUCCESS = 0
 }
+/// <summary>
+/// Character detail types (GetCharDetail), on GAME.eCHAR_DETAIL's scale. The bounty reset dialog the new
+/// bounty opens counts the same resets as detail 39.
+/// </summary>
 public enum eCHAR_DETAIL_COLUMN
 {
-	eCDC_NEWBOUNTYHUNT_REPEAT_COUNT
+	eCDC_NEWBOUNTYHUNT_REPEAT_COUNT = 39
 }
+/// <summary>
+/// Character detail types (GetCharDetail), on GAME.eCHAR_DETAIL's scale.
+/// </summary>
 public enum eCHAR_DETAIL_TYPE
 {
-	SOLDIER_COMMANDER_COUNT
+	SOLDIER_COMMANDER_COUNT = 11
 }
 public enum eCHAR_TYPE
 {
@@ -87,13 +97,11 @@ public enum eSOLDIER_POSITIONTYPE
 	SOLDIER_POS_DEFENSE = 12
 }
 /// <summary>
-/// Index of a soldier's sub-data (the SOL_SUB_MAX values the server sends per soldier); the names the
-/// callers use for one value share its index.
-/// Same indexes as GAME.eSOL_SUBDATA.
+/// Index of a soldier's sub-data, as GAME.eSOL_SUBDATA: the costume unique.
 /// </summary>
 public enum eSolSubData0
 {
-	SSDCUT_INVEN_COSTUME_UNIQUE = 6
+	SSDCUT_INVEN_COSTUME_UNIQUE = GAME.eSOL_SUBDATA.COSTUME_CURRENT_UNIQUE
 }
 public enum PERSON_TYPE
 {

@@ -1,41 +1,50 @@
 namespace GAME
 {
+	/// <summary>
+	/// Character detail types, on the scale of GetCharDetail/SetCharDetail: 9 is the count the friend help
+	/// packets carry as i64CharDetailCount_HelpSolGiveItem, 8 the mine join count.
+	/// </summary>
 	public enum E_CHAR_DETAIL
 	{
-		CharDetailC_HelpExpToMe,
-		CharDetailC_MineDayJoin
+		CharDetailC_HelpExpToMe = 9,
+		CharDetailC_MineDayJoin = 8
 	}
+	/// <summary>
+	/// Character detail types. The callers read 5 (daily quest group), 8, 9, 31 (free job change), 39, 45
+	/// (wedding attendance) and 47 as plain numbers, and the other detail enums hold 11..13, 30 and 39;
+	/// CHARACTER_BOXGACHA_PAY_CNT is the 47 the box gacha dialog shows.
+	/// </summary>
 	public enum eCHAR_DETAIL
 	{
 		AC_COLLECTION,
 		CHARACTER_ACTIVITY_UPDATE_TIME,
-		CHARACTER_BOXGACHA_PAY_CNT,
-		CHARACTER_SERVER_TIME,
+		CHARACTER_BOXGACHA_PAY_CNT = 47,
+		CHARACTER_SERVER_TIME = 2,
 		CHARACTER_VIP_LEVEL,
 		DAILY_ATTEND,
-		eDETAIL_NEWCOLOSSEUM,
+		eDETAIL_NEWCOLOSSEUM = 6,
 		EVENT_GACHA_FOREVER,
-		EXPLORATION_EVENT_ENTRANCE_LIMIT
+		EXPLORATION_EVENT_ENTRANCE_LIMIT = 10
 	}
 	/// <summary>
-	/// Character sub-data types (GS_CHAR_SUBDATA nSubDataType). The names the callers read the VIP exp by are one
-	/// type.
+	/// Character sub-data types (GS_CHAR_SUBDATA nSubDataType). The callers pass 0 (the face soldier), 8..10 (the
+	/// hero guide's unlock flag sets), 34 and 0x41 as plain numbers; the names the callers read the VIP exp by
+	/// are one type.
 	/// </summary>
 	public enum eCHAR_SUBDATA
 	{
-		VIP_EXP = 0,
+		VIP_EXP = 1,
 		ADVENTURE_ADWORD_POINT,
 		ADVENTURE_VIP,
 		ARENA,
 		ARENA_BATCHINDEX,
 		BABEL_BOSS_MAIN_POINT,
 		BABELTOWER_HIDDENSTATE_ID,
-		BATTLE_SPEED_COUNT,
+		BATTLE_SPEED_COUNT = 11,
 		CHAR_SUBDATA_MINE_FIRST,
 		CHARACTER_SUBDATA,
 		COL_SUB_CARDARENA_SELECT,
 		DAILY_ATTEND,
-		eCHARSUBDATA_LIMIT_SPAM_POST,
 		eCS_ADVENTURE_SWEEP_ITEM_COUNT,
 		EventAttendDay,
 		FLY_EQUIP,
@@ -54,7 +63,7 @@ namespace GAME
 		MINE_TUTORIAL,
 		MONTH_PARTY_POINT,
 		MORALE_USE_CNT,
-		NOW_KNIGHT_SOLID,
+		NOW_KNIGHT_SOLID = 35,
 		PLUNDER_BEGIN,
 		PROTBUILTIME,
 		RECRUITMILAGE,
@@ -62,11 +71,13 @@ namespace GAME
 		S_MAIN_SOLJER,
 		SPECIAL_ITEMGACHA_TIME,
 		USE_CHATCHANGE,
+		eCHARSUBDATA_LIMIT_SPAM_POST = 0x41,
 		eCS_VIP = VIP_EXP,
 		CDC_VIPSUBDATA_EXP = VIP_EXP,
+		eCHAR_SUBDATA_VIPEXP = VIP_EXP,
+		// The bounty, adventure-reset and time-shop screens read the VIP exp under these names too.
 		TAKE_BOUNTY_HUNT_INC = VIP_EXP,
 		CHAR_SUBDATA_ADVENTURE_RETRY_COUNT = VIP_EXP,
-		eCHAR_SUBDATA_VIPEXP = VIP_EXP,
 		BLADE_POINT = VIP_EXP
 	}
 	public enum eCHAR_WEEKDATA
@@ -163,30 +174,33 @@ namespace GAME
 		EQUIP_RANGE_HELPER
 	}
 	/// <summary>
-	/// Index of a soldier's sub-data (the SOL_SUB_MAX values the server sends per soldier); the names the
-	/// callers use for one value share its index.
+	/// Index of a soldier's sub-data (the SOL_SUB_MAX values the server sends per soldier). The callers pass 0
+	/// (injury), 6 (fight power), 9 (costume unique), 13 (common flags), 16 (fly evolution, level in the low
+	/// five digits), 17 (limit break) and 18 (ex plus) as plain numbers, and also 2 and 3 (eSOLDIER_SUBDATA's)
+	/// and 11, 14 and 19, which no name holds. The face costume is common flag 32, so its change comes as
+	/// the flags.
 	/// </summary>
 	public enum eSOL_SUBDATA
 	{
-		SOL_SUBDATA_COMMONFLAG,
-		EVOLUTION_EXP,
-		INJURY = 3,
-		LIMIT_BREAK,
-		EXPLUS,
-		COSTUME_CURRENT_UNIQUE,
-		FACE_COSTUME_ON,
-		COMBAT,
+		INJURY = 0,
 		COMBATRECORDS_PLUSCOUNT,
-		IB_MAXSTRAIGHTWIN,
+		IB_MAXSTRAIGHTWIN = 4,
 		ITEM_UNIQUE,
+		COMBAT,
 		RUNE_TIMESTAMP,
 		DONTIllIKETESTS_WEAPON,
+		COSTUME_CURRENT_UNIQUE,
+		SOL_SUBDATA_COMMONFLAG = 13,
+		EVOLUTION_EXP = 16,
+		LIMIT_BREAK,
+		EXPLUS,
 		COSTUME_UNIQUE = COSTUME_CURRENT_UNIQUE,
 		COSTUME = COSTUME_CURRENT_UNIQUE,
 		costume = COSTUME_CURRENT_UNIQUE,
 		eSS_COSTUME = COSTUME_CURRENT_UNIQUE,
 		COSTUME_S1 = COSTUME_CURRENT_UNIQUE,
-		SOL_COMBAT = COMBAT
+		SOL_COMBAT = COMBAT,
+		FACE_COSTUME_ON = SOL_SUBDATA_COMMONFLAG
 	}
 	/// <summary>
 	/// A serviceable soldier combination: complete, or complete and this week's bonus one.
@@ -257,24 +271,21 @@ namespace GAME
 		VIT
 	}
 	/// <summary>
-	/// Index of a soldier's sub-data (the SOL_SUB_MAX values the server sends per soldier); the names the
-	/// callers use for one value share its index.
-	/// Same indexes as eSOL_SUBDATA.
+	/// Index of a soldier's sub-data, as eSOL_SUBDATA. T_EVERLUTION is set beside the exp, like the 3 the exp
+	/// update sets.
 	/// </summary>
 	public enum eSOLDIER_SUBDATA
 	{
-		T_EVERLUTION = 1,
+		T_EVERLUTION = 3,
 		TRADE_COUNT = 2
 	}
 	/// <summary>
-	/// Index of a soldier's sub-data (the SOL_SUB_MAX values the server sends per soldier); the names the
-	/// callers use for one value share its index.
-	/// Same indexes as eSOL_SUBDATA.
+	/// Index of a soldier's sub-data, as eSOL_SUBDATA: the ex plus value and the fight power.
 	/// </summary>
 	public enum eSOLDIERSUBDATA
 	{
-		EXGRADE = 5,
-		FIGHTPOWERVALUE = 8
+		EXGRADE = eSOL_SUBDATA.EXPLUS,
+		FIGHTPOWERVALUE = eSOL_SUBDATA.COMBAT
 	}
 	/// <summary>
 	/// Soldier grades in rising order (NrKnightsManager compares them with <= and >=).

@@ -29,9 +29,12 @@ public static class MAGIC_NUM
 	public const int MAGIC_NUM_NEGATIVE_ONE = -1;
 }
 
+/// <summary>
+/// Character detail types (GetCharDetail), on GAME.eCHAR_DETAIL's scale.
+/// </summary>
 public static class DETAIL
 {
-	public const int CHAR_BABEL_MAXFLOOR_REWARD = 31;
+	public const int CHAR_BABEL_MAXFLOOR_REWARD = 13;
 }
 
 public enum NrCharInfoDetail

@@ -27,10 +27,14 @@ public class SoldierBatch : MonoBehaviour
 		public short nLevel;
 		public bool bReady;
 		public short i16GuardianAngel;
+		public byte ui8SlotType;
+		public int i32CharKind;
 
 		public void SetInfo(long i64PersonID, string strName, short i16Level, bool bReadyState, byte ui8SlotType, int i32CharKind, short i16Angel = 0)
 		{
 			i16GuardianAngel = i16Angel;
+			this.ui8SlotType = ui8SlotType;
+			this.i32CharKind = i32CharKind;
 			nPartyPersonID = i64PersonID;
 			strCharName = strName;
 			nLevel = i16Level;
@@ -52,6 +56,14 @@ public class SoldierBatch : MonoBehaviour
 		public long m_i64LeaderPersonID;
 		public short m_i16MinLevel;
 		public short m_i16MaxLevel;
+		// The room's content: the tower floor and bounty hunt, or the raid's difficulty.
+		public short m_i16Floor;
+		public short m_i16SubFloor;
+		public short m_i16FloorType;
+		public short m_i16BountyHuntUnique;
+		public int m_i32BountyHuntKind;
+		public short m_i16BountyHuntPage;
+		public int m_i32Difficulty;
 		private int m_nPartyCount;
 		public PartyPersonInfo[] stBabelPersonInfo = new PartyPersonInfo[MAX_PARTY];
 		public List<BABEL_RNDINVITE_PERSON> m_kRndInvitePerson = new List<BABEL_RNDINVITE_PERSON>();
@@ -83,10 +95,17 @@ public class SoldierBatch : MonoBehaviour
 			m_i64LeaderPersonID = i64LeaderPersonID;
 			m_i16MinLevel = i16MinLevel;
 			m_i16MaxLevel = i16MaxLevel;
+			m_i16Floor = i16Floor;
+			m_i16SubFloor = i16SubFloor;
+			m_i16FloorType = i16FloorType;
+			m_i16BountyHuntUnique = i16BountyHuntUnique;
+			m_i32BountyHuntKind = i32BountyHuntKind;
+			m_i16BountyHuntPage = i16BountyHuntPage;
 		}
 
 		public void SetMythRaidInfo(int nRoomIndex, eMYTHRAID_DIFFICULTY eDifficulty, long i64LeaderPersonID, short i16MinLevel, short i16MaxLevel)
 		{
+			m_i32Difficulty = (int)eDifficulty;
 			m_nRoomIndex = nRoomIndex;
 			m_i64LeaderPersonID = i64LeaderPersonID;
 			m_i16MinLevel = i16MinLevel;
