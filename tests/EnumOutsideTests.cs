@@ -17,21 +17,26 @@ public class EnumOutsideTests
 	[Fact]
 	public void TheServersConstantsReachEveryNameTheGameReads()
 	{
+		COMMON_CONSTANT_Manager kManager = COMMON_CONSTANT_Manager.GetInstance();
 		GS_COMMONCONSTANT_ACK kAck = new GS_COMMONCONSTANT_ACK();
+		GS_COMMONCONSTANT_ACK kBefore = new GS_COMMONCONSTANT_ACK();
 		kAck.i32Constant = new int[259];
+		kBefore.i32Constant = new int[259];
 		for (int i = 0; i < 259; i++)
 		{
 			kAck.i32Constant[i] = 1000 + i;
+			kBefore.i32Constant[i] = kManager.GetValue((GAME.eCOMMON_CONSTANT)i);
 		}
 		NrReceiveGame.GS_COMMONCONSTANT_ACK(Received(eGAME_PACKET_ID.GS_COMMONCONSTANT_ACK, kAck));
 
-		COMMON_CONSTANT_Manager kManager = COMMON_CONSTANT_Manager.GetInstance();
 		foreach (GAME.eCOMMON_CONSTANT eConst in Enum.GetValues(typeof(GAME.eCOMMON_CONSTANT)))
 		{
 			Assert.Equal(1000 + (int)eConst, kManager.GetValue(eConst));
 		}
 		// A name the dialogs read and the key the table fills are one slot.
 		Assert.Equal(kManager.GetValue(GAME.eCOMMON_CONSTANT.eCC_BABELTOWER_LV), kManager.GetValue(GAME.eCOMMON_CONSTANT.BABEL_ENTER_LEVEL));
+		// The other tests run in this process with the constants the game had.
+		NrReceiveGame.GS_COMMONCONSTANT_ACK(Received(eGAME_PACKET_ID.GS_COMMONCONSTANT_ACK, kBefore));
 	}
 
 	[Fact]

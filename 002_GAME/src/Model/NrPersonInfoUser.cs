@@ -78,8 +78,9 @@ public class NrPersonInfoUser : NrPersonInfoBase
 			}
 			SetCharKind(nSolPosIndex, kMoved.GetCharKind());
 		}
-		else
+		else if (bInSlot || (nSolPosType == NkSoldierInfo.SOLPOS_WAREHOUSE) != (kWarehouse.GetSolInfo(i64SolID) != null))
 		{
+			// A soldier that stays in its list keeps its entry, so callers may walk that list meanwhile.
 			if (bInSlot)
 			{
 				kMoved = new NkSoldierInfo();
