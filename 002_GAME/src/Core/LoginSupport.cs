@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>Login with the key saved on the device (mobile auth).</summary>
-public class NrMobileAuthSystem
+public class NrMobileAuthSystem : NrTSingleton<NrMobileAuthSystem>
 {
 	public class AuthInfo
 	{
@@ -17,24 +17,10 @@ public class NrMobileAuthSystem
 		}
 	}
 
-	private static NrMobileAuthSystem s_kInstance;
-
 	private readonly AuthInfo m_kAuth = new AuthInfo();
 
 	private NrMobileAuthSystem()
 	{
-	}
-
-	public static NrMobileAuthSystem Instance
-	{
-		get
-		{
-			if (s_kInstance == null)
-			{
-				s_kInstance = new NrMobileAuthSystem();
-			}
-			return s_kInstance;
-		}
 	}
 
 	public AuthInfo Auth
@@ -124,27 +110,14 @@ public class CMovingServer : NrTSingleton<CMovingServer>
 	}
 }
 
-/// <summary>The camera work of cut scenes; this host has no camera to move, so a cut scene only records its code.</summary>
-public class NkCutScene_Camera_Manager
+/// <summary>The camera work of cut scenes; this host has no camera to move.</summary>
+public class NkCutScene_Camera_Manager : NrTSingleton<NkCutScene_Camera_Manager>
 {
-	private static NkCutScene_Camera_Manager s_kInstance;
-
-	private string m_strCutSceneCode = string.Empty;
-
-	public static NkCutScene_Camera_Manager Instance
+	private NkCutScene_Camera_Manager()
 	{
-		get
-		{
-			if (s_kInstance == null)
-			{
-				s_kInstance = new NkCutScene_Camera_Manager();
-			}
-			return s_kInstance;
-		}
 	}
 
 	public void ReadCutScneData(string strCode, int iStep, GAME.eCharAnimationType eSoundActionType, int iParam1, int iParam2, bool bPlay)
 	{
-		m_strCutSceneCode = strCode;
 	}
 }

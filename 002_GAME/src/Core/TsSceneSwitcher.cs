@@ -5,7 +5,7 @@ using UnityEngine;
 /// The loaded scenes (world, battle, lobby...): each has a root object holding its map objects;
 /// one of them is switched on at a time.
 /// </summary>
-public class TsSceneSwitcher
+public class TsSceneSwitcher : NrTSingleton<TsSceneSwitcher>
 {
 	public enum ESceneType
 	{
@@ -16,21 +16,11 @@ public class TsSceneSwitcher
 		WeddingRoom
 	}
 
-	private static TsSceneSwitcher s_kInstance;
-
 	private readonly Dictionary<ESceneType, GameObject> m_kRoots = new Dictionary<ESceneType, GameObject>();
 	private ESceneType m_eCurrentSceneType = ESceneType.WorldScene;
 
-	public static TsSceneSwitcher Instance
+	private TsSceneSwitcher()
 	{
-		get
-		{
-			if (s_kInstance == null)
-			{
-				s_kInstance = new TsSceneSwitcher();
-			}
-			return s_kInstance;
-		}
 	}
 
 	public ESceneType CurrentSceneType

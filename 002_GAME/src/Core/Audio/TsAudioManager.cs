@@ -38,29 +38,15 @@ public class TsAudioContainer
 	}
 }
 
-public class TsAudioManager
+public class TsAudioManager : NrTSingleton<TsAudioManager>
 {
 	public const string MINI_SOUND = "MiniSound";
-
-	private static TsAudioManager s_kInstance;
 
 	private readonly TsAudioContainer m_kContainer = new TsAudioContainer();
 
 	private TsAudioManager()
 	{
 		m_kContainer.LoadXML();
-	}
-
-	public static TsAudioManager Instance
-	{
-		get
-		{
-			if (s_kInstance == null)
-			{
-				s_kInstance = new TsAudioManager();
-			}
-			return s_kInstance;
-		}
 	}
 
 	public static TsAudioContainer Container

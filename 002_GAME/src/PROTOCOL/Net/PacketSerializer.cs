@@ -143,16 +143,16 @@ namespace PROTOCOL
 
 		private static void Write(Type type, object value, byte[] buffer, ref int offset)
 		{
+			if (value == null)
+			{
+				// A missing record or array element is sent as zeros.
+				offset += GetSize(type);
+				return;
+			}
 			if (PrimitiveSize(type) > 0)
 			{
 				WritePrimitive(type, value, buffer, offset);
 				offset += PrimitiveSize(type);
-				return;
-			}
-			if (value == null)
-			{
-				// A missing nested record is sent as zeros.
-				offset += GetSize(type);
 				return;
 			}
 			foreach (FieldPlan field in GetPlan(type))
@@ -174,13 +174,7 @@ namespace PROTOCOL
 					Array array = (Array)fieldValue;
 					for (int i = 0; i < field.m_nCount; i++)
 					{
-						object element = (array != null && i < array.Length) ? array.GetValue(i) : null;
-						if (element == null && PrimitiveSize(elementType) > 0)
-						{
-							offset += PrimitiveSize(elementType);
-							continue;
-						}
-						Write(elementType, element, buffer, ref offset);
+						Write(elementType, (array != null && i < array.Length) ? array.GetValue(i) : null, buffer, ref offset);
 					}
 				}
 				else
