@@ -26,10 +26,11 @@ public class CWeddingSystem : MonoBehaviour
 		eWeddingAttendanceResult_AlreadyGet,					// 이미 오늘 받음 //
 	}
 
+	// GS_WEDDING_ATTENDANCE_REWARD_GET_ACK's result, on the scale of eWeddingAttendanceResult.
 	public enum eAttendanceRewardResult
 	{
-		eAttendanceRewardResult_Success,
-		eAttendanceRewardResult_AlreadyReceive,
+		eAttendanceRewardResult_Success = eWeddingAttendanceResult.eWeddingAttendanceResult_Success,
+		eAttendanceRewardResult_AlreadyReceive = eWeddingAttendanceResult.eWeddingAttendanceResult_AlreadyGet,
 	}
 
 	static GameObject		SYSTEM_ROOT;

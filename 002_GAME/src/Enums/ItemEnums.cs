@@ -52,13 +52,14 @@ public enum eITEM_UPGRADE_TYPE
 	ITEM_RELOAD,
 	ITEM_REPAIR
 }
+// Indexes into ITEM.m_nOption, as RuneEvolution_Result_Dlg, ArtifactsToolTip and Rune_Evoluation read them.
 public enum eITEMOPTION
 {
-	OPTION_SKILL_CP,
-	OPTION_SKILL_ID,
-	OPTION_SKILL_ID_2,
-	OPTION_SKILL_LEVEL,
-	OPTION_SKILL_LEVEL_2
+	OPTION_SKILL_CP = 1,
+	OPTION_SKILL_ID = 4,
+	OPTION_SKILL_LEVEL = 5,
+	OPTION_SKILL_ID_2 = 6,
+	OPTION_SKILL_LEVEL_2 = 9
 }
 public enum eITEMSOCKET_EQUIPTYPE
 {

@@ -134,10 +134,11 @@ namespace GAME
 		VOUCHER_CASH_ITEM,
 		VOUCHER_GOLD_ITEM
 	}
+	// The item's m_nMoneyType: 1 cash, 2 hearts, 3 gold (ItemMallItemManager.MONEY_*); the voucher follows them.
 	public enum eITEMMALL_MONEY_TYPE
 	{
-		CASH,
-		IMT_VOUCHER
+		CASH = 1,
+		IMT_VOUCHER = 4
 	}
 	public enum eITEMMALL_TYPE
 	{

@@ -21,9 +21,11 @@ namespace GAME
 		LIMIT_AMBUSH_CHAR_LV,
 		PARTY_RETURN_MOVE_TIME
 	}
+	// The attacking legion's state, on the scale of the legion military states: a won defence is the
+	// state KingsWar_Condition_DLG shows with the same text (5359).
 	public enum eKINGSWAR_LEGION_STATE
 	{
-		DEFENCE_WIN
+		DEFENCE_WIN = ENUM_CODE.ENUM_LLEGION_MILITARY_ENTERPRI_WAIT
 	}
 	public enum eKINGSWAR_POTION_TYPE
 	{

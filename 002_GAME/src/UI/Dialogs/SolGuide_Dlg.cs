@@ -7,14 +7,15 @@ using UnityForms;
 /// </summary>
 public class SolGuide_Dlg : Form
 {
+	// The GS_SOLGUIDE_INFO_REQ senders: legend 0, guide 1, soldier alchemy 2, myth 3, demigod 4, immortal 5.
 	public enum AWAKEN_ELEMENT
 	{
-		MYTH,
 		LEGEND,
-		IMMORTALITY,
 		SOLGUIDE,
 		ALCHEMY_SOLDIER,
-		ALCHEMY_DEMIGOD
+		MYTH,
+		ALCHEMY_DEMIGOD,
+		IMMORTALITY
 	}
 
 	private NewListBox m_nlbGuide;
