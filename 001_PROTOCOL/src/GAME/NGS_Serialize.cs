@@ -176,6 +176,7 @@ namespace GAME
 	
 	public class ARENA_SOLDATA
 	{
+		[System.NonSerialized]
 		public global::NkSoldierInfo kSolData;			// 등록 용병 지참 무기스킬까지 정보
 		public long			i64SolID;					// 용병 ID
 		public byte			ui8AttackOrder;				// 용병 선공 우선권

@@ -76,8 +76,11 @@ public static class StageHelper
 		}
 	}
 
-	/// <summary>Loads a stage's map as one loading step (the map itself is drawn only).</summary>
-	public class MapLoader
+	/// <summary>
+	/// Loads a stage's map as one loading step (the map itself is drawn only). A value type: a stage
+	/// resets its loader in OnPrepareSceneChange before OnEnter makes the new one.
+	/// </summary>
+	public struct MapLoader
 	{
 		public MapLoader(AStage kStage, MAP_INFO kMapInfo)
 		{

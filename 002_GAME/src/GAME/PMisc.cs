@@ -50,10 +50,6 @@ namespace GAME
 		public bool bIsGuildWar;
 		public bool bIsNewbieGuild;
 		public bool bIsSetImg;
-		public int GetUIGuildName;
-		public int IsMyGuild;
-		public int SetGuildMark;
-		public int GetGuildName;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
 		public char[] szGuildName;
 

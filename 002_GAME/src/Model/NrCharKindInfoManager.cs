@@ -130,10 +130,12 @@ public class NrCharKindInfoManager
 		return NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("1485") + strName;
 	}
 
+	/// <summary>The legend frame, or null for a soldier that is no legend at this grade (the caller keeps its frame).</summary>
 	public UIBaseInfoLoader GetLegendFrame(int nCharKind, int nGrade)
 	{
-		string strKey = (GetLegendType(nCharKind, nGrade) > 0) ? "Win_I_FrameLegend" : "Win_I_Frame" + (nGrade + 1);
-		return NrTSingleton<UIImageInfoManager>.Instance.FindUIImageDictionary(strKey);
+		if (GetLegendType(nCharKind, nGrade) <= 0)
+			return null;
+		return NrTSingleton<UIImageInfoManager>.Instance.FindUIImageDictionary("Win_I_FrameLegend");
 	}
 
 	public UIBaseInfoLoader GetLegendFrame(NkSoldierInfo kSolInfo)

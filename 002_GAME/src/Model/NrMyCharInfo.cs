@@ -54,7 +54,7 @@ public class NrMyCharInfo
 	public int Arena_Rank { get; set; }
 	public int Arena_TotalCount { get; set; }
 	public int Arena_WinCount { get; set; }
-	public int Arena_TicketNum { get; set; }
+	public int Arena_TicketNum { get; set; } = -1;	// negative until the arena data is loaded
 	public int Arena_LastWeek_Grade { get; set; }
 	public bool Arena_ExistTargets { get; set; }
 	public int ArenaReward { get; set; }

@@ -249,7 +249,7 @@ public class NrCharCostumeTableManager
 		return NrTSingleton<NrBaseTableManager>.Instance.GetResource<CharCostumeInfo_Data>(i32CostumeUnique.ToString());
 	}
 
-	/// <summary>The costumes of a hero kind in table order; empty when it has none.</summary>
+	/// <summary>The costumes of a hero kind in table order; null when it has none (callers test for null, then take [0]).</summary>
 	public List<CharCostumeInfo_Data> GetCostumeDataList(string strCharCode)
 	{
 		List<CharCostumeInfo_Data> kList = new List<CharCostumeInfo_Data>();
@@ -264,7 +264,7 @@ public class NrCharCostumeTableManager
 				}
 			}
 		}
-		return kList;
+		return (kList.Count > 0) ? kList : null;
 	}
 
 	/// <summary>The hero kinds that have costumes.</summary>

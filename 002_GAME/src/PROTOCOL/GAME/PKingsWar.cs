@@ -99,6 +99,12 @@ namespace PROTOCOL.GAME
 		public long[] i64LegionActionID;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
 		public byte[] ui8MilitaryUnique;
+
+		public GS_KINGSWAR_BATTLE_RESULT_TAKE_ALL_REQ()
+		{
+			i64LegionActionID = new long[10];
+			ui8MilitaryUnique = new byte[10];
+		}
 	}
 
 	public struct GS_KINGSWAR_BATTLE_RESULT_TAKE_REQ

@@ -11,7 +11,7 @@ namespace PROTOCOL
 	/// Packet body layout: the instance fields in declaration order (base class first), little-endian,
 	/// bool/byte 1, short/char 2, int/float 4, long/double 8, an enum as its underlying type, a nested
 	/// struct/class inline, an array or string as the SizeConst elements its MarshalAs gives (an array
-	/// without MarshalAs: the length a new instance allocates).
+	/// without MarshalAs: the length a new instance allocates). A [NonSerialized] field is not sent.
 	/// </summary>
 	public static class PacketSerializer
 	{
@@ -62,6 +62,10 @@ namespace PROTOCOL
 			{
 				foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
+					if (field.IsNotSerialized)
+					{
+						continue;	// a client-side field ([NonSerialized]) stays off the wire
+					}
 					FieldPlan item = new FieldPlan();
 					item.m_kField = field;
 					item.m_kType = field.FieldType;

@@ -268,7 +268,7 @@ public class SolMilitaryGroupRenew_DLG : Form
 	/// </summary>
 	public void SetCostumeButton()
 	{
-		this.m_btCostume.SetEnabled(this.m_SelectedSol != null && NrTSingleton<NrCharCostumeTableManager>.Instance.GetCostumeDataList(this.m_SelectedSol.GetCharCode()).Count > 0);
+		this.m_btCostume.SetEnabled(this.m_SelectedSol != null && NrTSingleton<NrCharCostumeTableManager>.Instance.GetCostumeDataList(this.m_SelectedSol.GetCharCode()) != null);
 	}
 
 	public void SetShowReincarnation(bool bShow)
