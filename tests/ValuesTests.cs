@@ -1,0 +1,146 @@
+using GAME;
+using PROTOCOL;
+using PROTOCOL.BASE;
+using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
+using Teldetec.Framework.Stage;
+using TsLibs;
+using UnityForms;
+using Xunit;
+
+/// <summary>Values the first-commit code fixes, checked by the branch they send its own code down.</summary>
+public class ValuesTests
+{
+	private static FormsManager Forms
+	{
+		get
+		{
+			return NrTSingleton<FormsManager>.Instance;
+		}
+	}
+
+	private static void Receive(eGAME_PACKET_ID eID, object kPacket, params object[] arRecord)
+	{
+		System.Collections.Generic.List<byte> kBytes = new System.Collections.Generic.List<byte>(SendPacket.MakePacket((int)eID, kPacket));
+		foreach (object kRecord in arRecord)
+		{
+			kBytes.AddRange(PacketSerializer.Serialize(kRecord));
+		}
+		PacketHeader header = new PacketHeader();
+		header.size = kBytes.Count - SendPacket.HEADER_SIZE;
+		header.type = (int)eID;
+		NrReceiveGame.RegisterReceivePacketFunction();
+		NrReceiveGame.Receive_GamePacket(kBytes.ToArray(), SendPacket.HEADER_SIZE, header);
+	}
+
+	[Fact]
+	public void AColosseumWaitingResultKeepsTheMatchWindowAndAFailureClosesIt()
+	{
+		Forms.CloseAllExcepts();
+		GS_NEWCOLOSSEUM_MATCH_ACK kAck = new GS_NEWCOLOSSEUM_MATCH_ACK();
+		kAck.i32Result = 25050;
+		Receive(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kAck);
+		Assert.True(Forms.IsShow(G_ID.NEWCOLOSSEUM_MATCH_NOTIFY_DLG));
+		kAck.i32Result = 25053;
+		Receive(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kAck);
+		Assert.True(Forms.IsShow(G_ID.NEWCOLOSSEUM_MATCH_NOTIFY_DLG));
+		kAck.i32Result = (int)eRESULT.R_FAIL_NEWCOLOSSEUM_MATCH_USER_CANCEL;
+		Receive(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kAck);
+		Assert.False(Forms.IsShow(G_ID.NEWCOLOSSEUM_MATCH_NOTIFY_DLG));
+	}
+
+	[Fact]
+	public void ColosseumConstantsReachTheNamesTheScreensReadAndGradesRunToEight()
+	{
+		NewColosseumManager kManager = NrTSingleton<NewColosseumManager>.Instance;
+		new NrTableNewColosseumConstant().ParseDataFromNDT(new TsDataReader("Constant\tValue\nMAX_PLAY_COUNT\t5\nBATCH_HELPSOL\t1\nWAIT_SOLNUM\t4\n"));
+		Assert.Equal(5, kManager.GetConstDataValue(eNEWCOLOSSEUM_CONSTANT.eNEWCOLOSSEUM_CONSTANT_DAILY_PLAY_COUNT));
+		Assert.Equal(1, kManager.GetConstDataValue(eNEWCOLOSSEUM_CONSTANT.eNEWCOLOSSEUM_CONSTANT_MAX_GM_BATCH_COUNT));
+		Assert.Equal(4, kManager.GetConstDataValue(eNEWCOLOSSEUM_CONSTANT.NCCON_BATCH_WAIT_SOLDIER_ADD_COUNT));
+		kManager.ClearToConstData();
+
+		NrMyCharInfo kMyInfo = NrTSingleton<NkCharManager>.Instance.GetMyCharInfo();
+		byte ui8Before = kMyInfo.NewColosseumGrade;
+		kMyInfo.NewColosseumGrade = 6;
+		Assert.Equal((eNEWCOLOSSEUM_GRADE)6, kManager.GetNewColosseumGrade());
+		Assert.Equal(eNEWCOLOSSEUM_GRADE.eNEWCOLOSSEUM_GRADE_BRONZE_4, kManager.GetLowGrade((eNEWCOLOSSEUM_GRADE)6, 5));
+		kMyInfo.NewColosseumGrade = ui8Before;
+	}
+
+	[Fact]
+	public void TheArenaRankingOpensOnTheCurrentWeek()
+	{
+		long i64ServerTime = PublicMethod.SERVERTIME;
+		PublicMethod.SERVERTIME = 1700000000;	// as after entering the game; a request waits a second after the last
+		Forms.CloseAllExcepts();
+		Form kForm = Forms.LoadForm(G_ID.ARENA_RANK_DLG);
+		Assert.True((kForm.GetControl("Toggle_CurrentRank") as Toggle).GetToggleState());
+		Assert.False((kForm.GetControl("Toggle_OldRank") as Toggle).GetToggleState());
+		Forms.CloseAllExcepts();
+		PublicMethod.SERVERTIME = i64ServerTime;
+	}
+
+	[Fact]
+	public void TheGuideReplyOpensTheWindowItsSenderAskedFor()
+	{
+		Forms.CloseAllExcepts();
+		GS_SOLGUIDE_INFO_ACK kAck = new GS_SOLGUIDE_INFO_ACK();
+		kAck.i8ElementType = 1;	// ChallengeManager's hero guide
+		Receive(eGAME_PACKET_ID.GS_SOLGUIDE_INFO_ACK, kAck);
+		Assert.True(Forms.IsShow(G_ID.SOLGUIDE_DLG));
+		Assert.False(Forms.IsShow(G_ID.MYTH_EVOLUTION_MAIN_DLG));
+		Forms.CloseAllExcepts();
+		kAck.i8ElementType = 3;	// MissionManager's myth evolution
+		Receive(eGAME_PACKET_ID.GS_SOLGUIDE_INFO_ACK, kAck);
+		Assert.True(Forms.IsShow(G_ID.MYTH_EVOLUTION_MAIN_DLG));
+		Assert.False(Forms.IsShow(G_ID.SOLGUIDE_DLG));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void AnElevenRecruitOpensItsCardsAsTheElevenDraw()
+	{
+		Forms.CloseAllExcepts();
+		SOLDIER_INFO[] arSol = { new SOLDIER_INFO(), new SOLDIER_INFO() };
+		NrReceiveGame.SolRecruitAfter(arSol[0], arSol, 2, 11, new ITEM());
+		CardOpendlg kDlg = Forms.GetForm(G_ID.CARDOPEN_DLG) as CardOpendlg;
+		Assert.NotNull(kDlg);
+		Assert.Equal(eSolRecruitType.SRT_ELEVEN, kDlg.eRecruitType);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void AnArenaLineupWithItsClientSideSoldierIsSentWithoutIt()
+	{
+		GS_ARENA_SOLDIER_BATCH_SET_REQ kReq = new GS_ARENA_SOLDIER_BATCH_SET_REQ();
+		kReq.BATCH_DATA.SOLDIER_DATA[0].kSolData = new NkSoldierInfo();
+		kReq.BATCH_DATA.SOLDIER_DATA[0].i64SolID = 77;
+		byte[] btPacket = SendPacket.MakePacket((int)eGAME_PACKET_ID.GS_ARENA_SOLDIER_BATCH_SET_REQ, kReq);
+		// Index, combination, then ten soldiers of id, order, skill and position.
+		Assert.Equal(SendPacket.HEADER_SIZE + 1 + 4 + 10 * 11, btPacket.Length);
+		Assert.Equal(77, System.BitConverter.ToInt64(btPacket, SendPacket.HEADER_SIZE + 5));
+	}
+
+	[Fact]
+	public void EnteringTheWeddingRoomFromTheLobbyChangesTheStage()
+	{
+		StageSystem.Clear();
+		NkCharManager kCharManager = NrTSingleton<NkCharManager>.Instance;
+		kCharManager.m_kMyCharInfo.m_PersonID = 1001;
+		NEW_MAKECHAR_INFO kMe = new NEW_MAKECHAR_INFO();
+		kMe.PersonID = 1001;
+		kMe.CharKind = 1;
+		kCharManager.SetChar(kMe, false, false);
+		GameMessage.Private.FacadeHandler.MoveStage(Scene.Type.LOBBY);
+		StageSystem.Update();
+		GS_WEDDING_ROOM_ENTER_ACK kAck = new GS_WEDDING_ROOM_ENTER_ACK();
+		kAck.i64RoomCreatePersonID = 1001;
+		kAck.i32RoomID = 7;
+		kAck.i32CreateCharCount = 1;
+		Receive(eGAME_PACKET_ID.GS_WEDDING_ROOM_ENTER_ACK, kAck, kMe);
+		StageSystem.Update();
+		Assert.IsType<StageWeddingRoom>(StageSystem.CurrentStage);
+		StageSystem.Clear();
+		Forms.CloseAllExcepts();
+	}
+}
