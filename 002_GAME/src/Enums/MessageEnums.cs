@@ -193,9 +193,10 @@ public enum eUI_COLLECT
 {
 	UI_COLLECT_GUILD
 }
+// A linked platform in IDLinkageDLG's sync data; 0 there is an empty entry.
 public enum eUSER_CHANGEID_TYPE
 {
-	EMAIL,
+	EMAIL = 1,
 	FACEBOOK,
 	GOOGLE
 }

@@ -26,9 +26,10 @@ namespace GAME
 		REINFORCE,
 		SOLDIER_ALCHEMY
 	}
+	// GS_LOAD_COMPLETED_REQ's Status: the stages' RequestUserStateIdle sends 2 (StageWeddingRoom).
 	public enum eMAP_USERSTATE
 	{
-		IDLE
+		IDLE = 2
 	}
 	/// <summary>
 	/// Ranking tabs. RankerStatisticsProcess keys its processors by the first names; each processor answers to
