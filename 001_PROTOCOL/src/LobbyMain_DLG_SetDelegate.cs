@@ -150,10 +150,10 @@ public partial class LobbyMain_DLG : Form
         // Three states: the full chat is swapped for the docked one, an existing docked chat is
         // shown, or a new docked chat is created in NORMAL mode. The chat badge is cleared in
         // every case.
-        if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.BABELTOWER_CHAT_DLG) == true)
+        if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.CHAT_MOBILE_DLG) == true)
         {
             NrTSingleton<FormsManager>.Instance.Show(G_ID.CHAT_RENEWAL_DLG);
-            NrTSingleton<FormsManager>.Instance.Hide(G_ID.BABELTOWER_CHAT_DLG);
+            NrTSingleton<FormsManager>.Instance.Hide(G_ID.CHAT_MOBILE_DLG);
         }
         else if (NrTSingleton<FormsManager>.Instance.IsForm(G_ID.CHAT_RENEWAL_DLG) == true)
         {

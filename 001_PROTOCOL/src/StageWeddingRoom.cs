@@ -114,7 +114,7 @@ public class StageWeddingRoom : Teldetec.Framework.Stage.AStage
 		// The friend window is left open; every other form closes before chat and minimap are
 		// shown.
 		NrTSingleton<UnityForms.FormsManager>.Instance.CloseAllExcepts(G_ID.FRIEND_WINDOW_DLG);
-		NrTSingleton<UnityForms.FormsManager>.Instance.ShowForm(G_ID.BABELTOWER_CHAT_DLG);
+		NrTSingleton<UnityForms.FormsManager>.Instance.ShowForm(G_ID.CHAT_MOBILE_DLG);
 		NrTSingleton<UnityForms.FormsManager>.Instance.ShowForm(G_ID.MINIMAP_DLG);
 		NrTSingleton<UnityForms.FormsManager>.Instance.ShowForm(G_ID.CHAT_RENEWAL_DLG);
 		yield return true;

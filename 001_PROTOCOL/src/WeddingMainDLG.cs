@@ -46,7 +46,7 @@ public class WeddingMainDLG : Form
     // 프로포즈 시작 ( DLG_wedding_propose.cs 호출 )
     private void OnClickProposeStart(IUIObject obj)
     {
-        NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.WEDDING_PROPOSE_MAIN_DLG);
+        NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.WEDDING_PROPOSEMSG_DLG);
     }
 
     private void OnClickRejectCheckBox(IUIObject obj)
