@@ -193,12 +193,20 @@ public class WhisperManager
 		m_MiniRooms.Remove(iExceptRoomUnique);
 	}
 
+	/// <summary>Opens the colour picker at the location, for the whisper window iParentWindowID.</summary>
 	public void Load_ColorChangeDlg(int iParentWindowID, Vector3 v3Location)
 	{
+		WhisperColorChangeDlg kDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.WHISPER_COLORCHANGE_DLG) as WhisperColorChangeDlg;
+		if (kDlg != null)
+		{
+			kDlg.ParentWindowID = iParentWindowID;
+			kDlg.SetLocation(v3Location);
+		}
 	}
 
 	public void Close_ColorChangeDlg()
 	{
+		NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.WHISPER_COLORCHANGE_DLG);
 	}
 
 	/// <summary>Tells the server where the player is (lobby, wedding room...), shown to whisper partners.</summary>

@@ -386,6 +386,7 @@ namespace UnityForms
 			{ G_ID.WEDROOM_MAIN_DLG, "WeddingRoomMainDLG" },
 			{ G_ID.WHISPERCHAT_WINDOW, "WhisperRenewal_DLG" },
 			{ G_ID.WHISPER_FRIENDS_LIST, "WhisperFriendsDlg" },
+			{ G_ID.WHISPER_COLORCHANGE_DLG, "WhisperColorChangeDlg" },
 			{ G_ID.WILLCHARGE_DLG, "WillChargeDlg" },
 			{ G_ID.AGIT_NEW_MERCHANT, "UnityForms.Form" },
 			{ G_ID.BABELTOWER_HERO_DLG, "UnityForms.Form" },
