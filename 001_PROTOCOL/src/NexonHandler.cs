@@ -37,6 +37,9 @@ public class NexonHandler : NexonAgentHandler
                 else
                     NrTSingleton<NkClientLogic>.Instance.SetGuestLogin(false);
 
+                // npSN is the account's serial number; the cash purchase checks it (m_SN).
+                NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_SN = packet.npSN;
+
                 // The same npSN text is stored as both the saved user ID and password.
                 PlayerPrefs.SetString(NrPrefsKey.USERID, packet.npSN.ToString());
                 PlayerPrefs.SetString(NrPrefsKey.USERPW, packet.npSN.ToString());

@@ -1,7 +1,7 @@
 // Stands in for the store billing SDKs and the game's managers around them (BillingManager and the
-// Google, TStore and NStore billing managers). There is no store: nothing is ever paid, so no paid
-// purchase waits to be consumed or restored. Only a test's own call, setting m_RecoveryItem, makes
-// a paid purchase wait.
+// Google, TStore and NStore billing managers). There is no store: every purchase (BuyProduct) is
+// answered unpaid, so no paid purchase waits to be consumed or restored. Only a test's own call,
+// setting m_RecoveryItem, makes a paid purchase wait.
 using UnityEngine;
 
 public class BillingManager : MonoBehaviour
@@ -29,6 +29,19 @@ public class BillingManager : MonoBehaviour
 		Object.DontDestroyOnLoad(kGo);
 		kGo.AddComponent<T>();
 		return kGo;
+	}
+
+	/// <summary>The store's answer to a purchase: the product id and whether it was paid.</summary>
+	public delegate void PurchaseResult(string strProductId, bool bPaid);
+
+	/// <summary>
+	/// Opens the store's payment for the product. No store takes payment here: the answer is
+	/// unpaid, and no purchase is left waiting.
+	/// </summary>
+	public void BuyProduct(string strProductId, PurchaseResult kResult)
+	{
+		Debug.Log("Billing : " + eBillingType + " purchase of " + strProductId + " : not paid");
+		kResult(strProductId, false);
 	}
 
 	/// <summary>Asks the store for paid purchases the game has not consumed yet.</summary>

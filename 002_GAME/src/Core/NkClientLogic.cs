@@ -34,15 +34,16 @@ public class NkClientLogic : NrTSingleton<NkClientLogic>
 		return (int)AuthPlatformType;
 	}
 
-	// The device platform as the engine names it; this build sells through no store (0).
+	// The device platform as the engine names it.
 	public int GetPlayerPlatformType()
 	{
 		return (int)Application.platform;
 	}
 
+	// The store this build sells through (the billing type).
 	public int GetStoreType()
 	{
-		return 0;
+		return (int)BillingManager.eBillingType;
 	}
 
 	public void SetGuestLogin(bool bGuest)

@@ -261,9 +261,8 @@ public class ItemMallItemManager
 	}
 
 	/// <summary>
-	/// The server allowed the purchase (GS_ITEMMALL_CHECK_CAN_TRADE_ACK): hearts and gold products
-	/// are bought from the server; a real-money product needs the store, which never takes payment
-	/// here, so that purchase ends unpaid.
+	/// The server allowed the purchase (GS_ITEMMALL_CHECK_CAN_TRADE_ACK): a real-money product is
+	/// paid in the store first; hearts and gold products are bought from the server at once.
 	/// </summary>
 	public void TradeItem()
 	{
@@ -277,14 +276,58 @@ public class ItemMallItemManager
 		}
 		if (kItem.m_nMoneyType == MONEY_CASH)
 		{
-			NrTSingleton<NrMainSystem>.Instance.m_bIsBilling = false;
-			Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("211"));
-			Trading = false;
+			BillingManager kStore = GetStore();
+			if (kStore == null)
+			{
+				OnStorePurchase(kItem, false);
+				return;
+			}
+			NrTSingleton<NrMainSystem>.Instance.m_bIsBilling = true;
+			kStore.BuyProduct(kItem.GetStoreItem(), delegate(string strProductId, bool bPaid)
+			{
+				OnStorePurchase(kItem, bPaid);
+			});
 			return;
 		}
+		SendTradeReq(kItem);
+	}
+
+	/// <summary>
+	/// The store's answer: a paid product is bought from the server (whose reply consumes the store
+	/// purchase); an unpaid one ends the purchase with the failure notice.
+	/// </summary>
+	private void OnStorePurchase(ITEM_MALL_ITEM kItem, bool bPaid)
+	{
+		if (bPaid)
+		{
+			SendTradeReq(kItem);
+			return;
+		}
+		NrTSingleton<NrMainSystem>.Instance.m_bIsBilling = false;
+		Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("211"));
+		Trading = false;
+	}
+
+	private void SendTradeReq(ITEM_MALL_ITEM kItem)
+	{
 		GS_ITEMMALL_TRADE_REQ kReq = new GS_ITEMMALL_TRADE_REQ();
 		kReq.MallIndex = kItem.m_Idx;
 		SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GS_ITEMMALL_TRADE_REQ, kReq);
+	}
+
+	/// <summary>The store of the build's billing type, as the trade reply consumes through it; none for iOS.</summary>
+	private static BillingManager GetStore()
+	{
+		switch (BillingManager.eBillingType)
+		{
+			case BillingManager.eBillingManager_Type.BillingManager_Google:
+				return BillingManager_Google.Instance.GetComponent<BillingManager_Google>();
+			case BillingManager.eBillingManager_Type.BillingManager_TStore:
+				return BillingManager_TStore.Instance.GetComponent<BillingManager_TStore>();
+			case BillingManager.eBillingManager_Type.BillingManager_NStore:
+				return BillingManager_NStore.Instance.GetComponent<BillingManager_NStore>();
+		}
+		return null;
 	}
 
 	/// <summary>The server refused the purchase: says why and ends it.</summary>
