@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using NLibCs.NexonAgent.PROTOCOL;
+using PROTOCOL;
+using PROTOCOL.BASE;
+using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
+using UnityForms;
+using Xunit;
+
+public class LobbyTests
+{
+	private static FormsManager Forms
+	{
+		get { return NrTSingleton<FormsManager>.Instance; }
+	}
+
+	/// <summary>Hands a packet (and its trailing records) to the game as the network does.</summary>
+	private static void Dispatch(eGAME_PACKET_ID eID, object kPacket, params object[] arRecord)
+	{
+		if (NrReceiveGame.m_kDicReceivePacketFunction == null)
+		{
+			NrReceiveGame.RegisterReceivePacketFunction();
+		}
+		List<byte> kBytes = new List<byte>(SendPacket.MakePacket((int)eID, kPacket));
+		foreach (object kRecord in arRecord)
+		{
+			kBytes.AddRange(PacketSerializer.Serialize(kRecord));
+		}
+		byte[] btBuffer = kBytes.ToArray();
+		BitConverter.GetBytes(btBuffer.Length - SendPacket.HEADER_SIZE).CopyTo(btBuffer, 0);
+		int nHeaderSize = 0;
+		PacketHeader header = (PacketHeader)ReceivePakcet.DeserializePacket(btBuffer, 0, ref nHeaderSize, typeof(PacketHeader));
+		Assert.Equal(header.size, NrReceiveGame.Receive_GamePacket(btBuffer, nHeaderSize, header));
+	}
+
+	[Fact]
+	public void TheLobbysChatButtonSwapsTheMainChatForTheDockedOne()
+	{
+		Forms.CloseAllExcepts();
+		Forms.LoadForm(G_ID.LOBBY_DLG);
+		Forms.ShowForm(G_ID.CHAT_MOBILE_DLG);
+
+		Assert.True(Forms.ClickControl("Btn_Chat"));
+		Assert.False(Forms.IsShow(G_ID.CHAT_MOBILE_DLG));
+		Assert.True(Forms.GetForm(G_ID.CHAT_RENEWAL_DLG) is ChatRenewal_DLG);
+		Assert.True(Forms.IsShow(G_ID.CHAT_RENEWAL_DLG));
+		Assert.False(Forms.IsForm(G_ID.BABELTOWER_CHAT_DLG));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheProposeButtonOpensTheWindowThatAsksForTheName()
+	{
+		Forms.CloseAllExcepts();
+		Forms.LoadForm(G_ID.WEDDING_MAIN_DLG);
+		Assert.True(Forms.ClickControl("BT_Propose"));
+		Assert.True(Forms.GetForm(G_ID.WEDDING_PROPOSEMSG_DLG) is WeddingProposeMsgDLG);
+		Assert.False(Forms.IsForm(G_ID.WEDDING_PROPOSE_MAIN_DLG));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheWhisperWindowCountsItsUsersAndItsColourPickSetsTheWhisperColour()
+	{
+		Forms.CloseAllExcepts();
+		WhisperManager kWhisper = NrTSingleton<WhisperManager>.Instance;
+		NrTSingleton<NrTextMgr>.Instance.AddText(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE, "4153", "{count1}/{count2}");
+		GS_CHAT_ADDUSER_NFY kNfy = new GS_CHAT_ADDUSER_NFY();
+		kNfy.RoomUnique = 71;
+		kNfy.Request = true;
+		kNfy.Type = (byte)CHAT_TYPE.NUM;
+		kNfy.UserCount = 2;
+		CHAT_USERINFO kHero = new CHAT_USERINFO();
+		kHero.PersonID = 1001;
+		CHAT_USERINFO kBob = new CHAT_USERINFO();
+		kBob.PersonID = 2002;
+		Dispatch(eGAME_PACKET_ID.GS_CHAT_ADDUSER_NFY, kNfy, kHero, kBob);
+		Assert.Contains("LB_WhisperNum [Label] 2/" + NrTDefine.MAX_WHISPER_USER_COUNT, Forms.DescribeShown());
+
+		Assert.True(Forms.ClickControl("Btn_ChangeColor"));
+		Assert.True(Forms.IsShow(G_ID.WHISPER_COLORCHANGE_DLG));
+		Assert.True(Forms.ClickControl("Btn_Color02"));
+		Assert.Equal("1303", kWhisper.ChatColor);
+		Assert.False(Forms.IsShow(G_ID.WHISPER_COLORCHANGE_DLG));
+		Assert.Contains("DT_ColorSample [DrawTexture] Win_I_ChatColor02", Forms.DescribeShown());
+
+		// Minimising the window closes an open picker.
+		Assert.True(Forms.ClickControl("Btn_ChangeColor"));
+		Assert.True(Forms.ClickControl("Btn_Minimum"));
+		Assert.False(Forms.IsForm(G_ID.WHISPER_COLORCHANGE_DLG));
+		kWhisper.ChatColor = "1107";
+		kWhisper.DelRoom(71);
+		Forms.CloseAllExcepts();
+	}
+
+	private static ITEM_MALL_ITEM Product(long i64Idx, int nMoneyType)
+	{
+		ITEM_MALL_ITEM kItem = new ITEM_MALL_ITEM();
+		kItem.m_Idx = i64Idx;
+		kItem.m_nMoneyType = nMoneyType;
+		kItem.m_strStoreItem = "product_" + i64Idx;
+		return kItem;
+	}
+
+	[Fact]
+	public void ACashPurchaseGoesToTheStoreWhichLeavesItUnpaid()
+	{
+		Forms.CloseAllExcepts();
+		ItemMallItemManager kMall = NrTSingleton<ItemMallItemManager>.Instance;
+		BillingManager_Google kStore = BillingManager_Google.Instance.GetComponent<BillingManager_Google>();
+		NrTSingleton<NrTextMgr>.Instance.AddText(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY, "211", "purchase failed");
+		Assert.Equal((int)BillingManager.eBillingType, NrTSingleton<NkClientLogic>.Instance.GetStoreType());
+
+		kMall.SetTradeItem(Product(9301, ItemMallItemManager.MONEY_CASH), ItemMallItemManager.eItemMall_SellType.ITEMMALL);
+		TextWriter kOut = Console.Out;
+		StringWriter kLog = new StringWriter();
+		Console.SetOut(kLog);
+		try
+		{
+			Dispatch(eGAME_PACKET_ID.GS_ITEMMALL_CHECK_CAN_TRADE_ACK, new GS_ITEMMALL_CHECK_CAN_TRADE_ACK());
+		}
+		finally
+		{
+			Console.SetOut(kOut);
+		}
+		Assert.Contains("purchase of product_9301 : not paid", kLog.ToString());
+		Assert.Null(kStore.m_RecoveryItem);
+		Assert.False(kMall.Trading);
+		Assert.False(NrTSingleton<NrMainSystem>.Instance.m_bIsBilling);
+		Assert.Contains("purchase failed", Forms.DescribeShown());
+
+		// A hearts product needs no store: it waits for the server's trade reply.
+		kMall.SetTradeItem(Product(9302, ItemMallItemManager.MONEY_HEARTS), ItemMallItemManager.eItemMall_SellType.ITEMMALL);
+		Dispatch(eGAME_PACKET_ID.GS_ITEMMALL_CHECK_CAN_TRADE_ACK, new GS_ITEMMALL_CHECK_CAN_TRADE_ACK());
+		Assert.True(kMall.Trading);
+		kMall.Trading = false;
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheSignInGivesTheAccountItsSerialNumber()
+	{
+		NrMyCharInfo kMyCharInfo = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo;
+		long i64Before = kMyCharInfo.m_SN;
+		CN_VERIFY_WELVIVIK_TOKEN_ACK kFailed = new CN_VERIFY_WELVIVIK_TOKEN_ACK();
+		kFailed.npSN = 88;
+		new NexonHandler().OnWELVIVIK_Verify_Token_REQ(kFailed);
+		Assert.Equal(i64Before, kMyCharInfo.m_SN);
+
+		CN_VERIFY_WELVIVIK_TOKEN_ACK kAck = new CN_VERIFY_WELVIVIK_TOKEN_ACK();
+		kAck.result = true;
+		kAck.npSN = 77;
+		new NexonHandler().OnWELVIVIK_Verify_Token_REQ(kAck);
+		Assert.Equal(77, kMyCharInfo.m_SN);
+		BaseNet_Game.GetInstance().Quit();
+		kMyCharInfo.m_SN = i64Before;
+		Forms.CloseAllExcepts();
+	}
+}
