@@ -70,8 +70,18 @@ public class NkClientLogic : NrTSingleton<NkClientLogic>
 		m_bNPCTalk = bTalk;
 	}
 
+	/// <summary>The character picked on the map: an NPC with a menu opens its talk window.</summary>
 	public void SetPickChar(NrCharBase kChar)
 	{
+		if (kChar == null || NrTSingleton<CNpcUIManager>.Instance.GetNpcUI(kChar.GetCharKind()) == null)
+		{
+			return;
+		}
+		NpcTalkUI_DLG kTalk = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.NPC_TALK_DLG) as NpcTalkUI_DLG;
+		if (kTalk != null)
+		{
+			kTalk.SetNpcID(kChar.GetCharKind(), kChar.GetCharUnique());
+		}
 	}
 
 	public void SetWarp(bool bWarp)

@@ -447,7 +447,8 @@ public class NkQuestManager
 	}
 
 	/// <summary>
-	/// Moves the own character to the NPC of the kind, on its map.
+	/// Moves the own character to the NPC of the kind, on its map. An NPC standing on the map is
+	/// walked up to and picked (its talk opens).
 	/// </summary>
 	public void NPCAutoMove(int i32CharKind)
 	{
@@ -458,7 +459,15 @@ public class NkQuestManager
 		int nMapIndex = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_kCharMapInfo.MapIndex;
 		NrNpcPos kPos = NrTSingleton<NrNpcPosManager>.Instance.GetNpcPos(kKind.GetPosKey(), i32CharKind, nMapIndex);
 		if (kPos == null)
+		{
+			NrCharBase kNpc = NrTSingleton<NkCharManager>.Instance.GetCharByCharKind(i32CharKind);
+			if (kNpc != null)
+			{
+				kMyChar.MoveTo(kNpc.GetPersonInfo().GetCharPos());
+				NrTSingleton<NkClientLogic>.Instance.SetPickChar(kNpc);
+			}
 			return;
+		}
 		AutoMove = true;
 		AutoMoveMapIndex = kPos.nMapIndex;
 		AutoMoveDestPos = kPos.kPos;
