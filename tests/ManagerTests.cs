@@ -115,31 +115,44 @@ public class ManagerTests
 		}
 	}
 
-	[Fact]
-	public void AStatisticsRequestGoesOutThroughSendPacket()
+	/// <summary>The packet that kSend puts out through SendPacket, as the server reads it.</summary>
+	internal static byte[] Sent(System.Action kSend)
 	{
 		TcpListener kListener = new TcpListener(IPAddress.Loopback, 0);
 		kListener.Start();
-		using (Socket kClient = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+		try
 		{
-			kClient.Connect((IPEndPoint)kListener.LocalEndpoint);
-			using (Socket kServer = kListener.AcceptSocket())
+			using (Socket kClient = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
 			{
-				SendPacket.GetInstance().SetSocket(kClient);
-				NrTSingleton<BattleKindStatisticsManager>.Instance.Request_GS_ARENA_RANK_REQ();
-
-				byte[] arPacket = new byte[256];
-				int iSize = kServer.Receive(arPacket);
-				SendPacket.GetInstance().SetSocket(null);
-				Assert.Equal((int)eGAME_PACKET_ID.GS_ARENA_RANK_REQ, System.BitConverter.ToInt32(arPacket, 4));
-				Assert.Equal(iSize - SendPacket.HEADER_SIZE, System.BitConverter.ToInt32(arPacket, 0));
-
-				GS_ARENA_RANK_REQ kReq = new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_ARENA_RANK_REQ>();
-				Assert.Equal(1, kReq.i32StartRank);
-				Assert.Equal(10, kReq.i32RankCount);
+				kClient.Connect((IPEndPoint)kListener.LocalEndpoint);
+				using (Socket kServer = kListener.AcceptSocket())
+				{
+					SendPacket.GetInstance().SetSocket(kClient);
+					kSend();
+					byte[] arPacket = new byte[256];
+					int iSize = kServer.Receive(arPacket);
+					SendPacket.GetInstance().SetSocket(null);
+					System.Array.Resize(ref arPacket, iSize);
+					return arPacket;
+				}
 			}
 		}
-		kListener.Stop();
+		finally
+		{
+			kListener.Stop();
+		}
+	}
+
+	[Fact]
+	public void AStatisticsRequestGoesOutThroughSendPacket()
+	{
+		byte[] arPacket = Sent(NrTSingleton<BattleKindStatisticsManager>.Instance.Request_GS_ARENA_RANK_REQ);
+		Assert.Equal((int)eGAME_PACKET_ID.GS_ARENA_RANK_REQ, System.BitConverter.ToInt32(arPacket, 4));
+		Assert.Equal(arPacket.Length - SendPacket.HEADER_SIZE, System.BitConverter.ToInt32(arPacket, 0));
+
+		GS_ARENA_RANK_REQ kReq = new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_ARENA_RANK_REQ>();
+		Assert.Equal(1, kReq.i32StartRank);
+		Assert.Equal(10, kReq.i32RankCount);
 	}
 
 	private static CONTENTSLIMIT_DATA Limit(eCONTENTSLIMIT eType, params long[] arParam)

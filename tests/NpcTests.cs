@@ -1,7 +1,4 @@
-using System.Net;
-using System.Net.Sockets;
 using PROTOCOL;
-using PROTOCOL.BASE;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using UnityForms;
@@ -16,15 +13,6 @@ public class NpcTests
 	private static FormsManager Forms
 	{
 		get { return NrTSingleton<FormsManager>.Instance; }
-	}
-
-	private static void Receive(eGAME_PACKET_ID eID, object kPacket)
-	{
-		byte[] btPacket = SendPacket.MakePacket((int)eID, kPacket);
-		PacketHeader header = new PacketHeader();
-		header.size = btPacket.Length - SendPacket.HEADER_SIZE;
-		header.type = (int)eID;
-		NrReceiveGame.Receive_GamePacket(btPacket, SendPacket.HEADER_SIZE, header);
 	}
 
 	/// <summary>
@@ -46,7 +34,7 @@ public class NpcTests
 		kMe.CharKind = 1;
 		kCharManager.SetChar(kMe, false, false);
 		NrTSingleton<ContentsLimitManager>.Instance.Clear();
-		Receive(eGAME_PACKET_ID.GS_CONTENTSLIMIT_ACK, new GS_CONTENTSLIMIT_ACK());
+		StageTests.Receive(eGAME_PACKET_ID.GS_CONTENTSLIMIT_ACK, new GS_CONTENTSLIMIT_ACK());
 		Stand(i32CharKind, i16CharUnique);
 	}
 
@@ -57,7 +45,7 @@ public class NpcTests
 		kNpc.MakeCharInfo.CharKind = i32CharKind;
 		kNpc.MakeCharInfo.CharUnique = i16CharUnique;
 		kNpc.MakeCharInfo.CharPos.x = 5f;
-		Receive(eGAME_PACKET_ID.GS_MAKE_CHAR_NFY, kNpc);
+		StageTests.Receive(eGAME_PACKET_ID.GS_MAKE_CHAR_NFY, kNpc);
 	}
 
 	[Fact]
@@ -116,7 +104,7 @@ public class NpcTests
 		Assert.False(Forms.IsShow(G_ID.NPC_TALK_DLG));
 
 		// The next contents limits make the menus again.
-		Receive(eGAME_PACKET_ID.GS_CONTENTSLIMIT_ACK, new GS_CONTENTSLIMIT_ACK());
+		StageTests.Receive(eGAME_PACKET_ID.GS_CONTENTSLIMIT_ACK, new GS_CONTENTSLIMIT_ACK());
 		NrTSingleton<NkQuestManager>.Instance.NPCAutoMove(ALCHEMY_NPC);
 		Assert.True(Forms.IsShow(G_ID.NPC_TALK_DLG));
 
@@ -131,25 +119,11 @@ public class NpcTests
 	{
 		NpcStands(SPECIAL_EVENT_NPC, 77);
 		NrTSingleton<NkQuestManager>.Instance.NPCAutoMove(SPECIAL_EVENT_NPC);
-		TcpListener kListener = new TcpListener(IPAddress.Loopback, 0);
-		kListener.Start();
-		using (Socket kClient = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
-		{
-			kClient.Connect((IPEndPoint)kListener.LocalEndpoint);
-			using (Socket kServer = kListener.AcceptSocket())
-			{
-				SendPacket.GetInstance().SetSocket(kClient);
-				Assert.True(Forms.ClickControl("LB_Menu:2"));
-				byte[] arPacket = new byte[256];
-				kServer.Receive(arPacket);
-				SendPacket.GetInstance().SetSocket(null);
-				Assert.Equal((int)eGAME_PACKET_ID.GS_TREASUREBOX_CLICK_REQ, System.BitConverter.ToInt32(arPacket, 4));
-				GS_TREASUREBOX_CLICK_REQ kReq = new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_TREASUREBOX_CLICK_REQ>();
-				Assert.Equal(77, kReq.i32CharUnique);
-				Assert.Equal(2, kReq.i32SelectNum);
-			}
-		}
-		kListener.Stop();
+		byte[] arPacket = ManagerTests.Sent(() => Forms.ClickControl("LB_Menu:2"));
+		Assert.Equal((int)eGAME_PACKET_ID.GS_TREASUREBOX_CLICK_REQ, System.BitConverter.ToInt32(arPacket, 4));
+		GS_TREASUREBOX_CLICK_REQ kReq = new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_TREASUREBOX_CLICK_REQ>();
+		Assert.Equal(77, kReq.i32CharUnique);
+		Assert.Equal(2, kReq.i32SelectNum);
 		Forms.CloseAllExcepts();
 	}
 }

@@ -9,7 +9,7 @@ using Xunit;
 
 public class StageTests
 {
-	private static void Receive(eGAME_PACKET_ID eID, object kPacket)
+	internal static void Receive(eGAME_PACKET_ID eID, object kPacket)
 	{
 		byte[] btPacket = SendPacket.MakePacket((int)eID, kPacket);
 		PacketHeader header = new PacketHeader();
