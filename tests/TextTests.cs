@@ -1,0 +1,58 @@
+using PROTOCOL;
+using PROTOCOL.BASE;
+using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
+using UnityForms;
+using Xunit;
+
+public class TextTests
+{
+	private static void LoadNotifyTexts()
+	{
+		NrTextMgr kTextMgr = NrTSingleton<NrTextMgr>.Instance;
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTextTable_ForTsTxtMgr(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY, kTextMgr.GetTextFilePath(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY))));
+	}
+
+	[Fact]
+	public void AMessageTheHandlerBuildsComesOutWithItsValueFilledIn()
+	{
+		LoadNotifyTexts();
+		NrReceiveGame.RegisterReceivePacketFunction();
+		GS_NEWGUILD_CHANGE_LEVEL_ACK kAck = new GS_NEWGUILD_CHANGE_LEVEL_ACK();
+		kAck.i16Level = 7;
+		byte[] btPacket = SendPacket.MakePacket((int)eGAME_PACKET_ID.GS_NEWGUILD_CHANGE_LEVEL_ACK, kAck);
+		PacketHeader header = new PacketHeader();
+		header.size = btPacket.Length - SendPacket.HEADER_SIZE;
+		header.type = (int)eGAME_PACKET_ID.GS_NEWGUILD_CHANGE_LEVEL_ACK;
+		NrReceiveGame.Receive_GamePacket(btPacket, SendPacket.HEADER_SIZE, header);
+
+		string shown = NrTSingleton<FormsManager>.Instance.DescribeShown();
+		Assert.Contains("The guild reached level 7.", shown);
+		Assert.DoesNotContain("{count}", shown);
+	}
+
+	[Fact]
+	public void ARaidClickBelowTheEntryLevelSaysSo()
+	{
+		LoadNotifyTexts();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(COMMON_CONSTANT_Manager.GetInstance()));
+		CONTENTSLIMIT_DATA kRaidOn = new CONTENTSLIMIT_DATA();
+		kRaidOn.i32ContentsLimitType = (int)eCONTENTSLIMIT.MYTHIC_RAID_ON;
+		kRaidOn.i64Param[0] = 1;
+		NrTSingleton<ContentsLimitManager>.Instance.AddLimitData(kRaidOn);
+		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
+		kForms.CloseAllExcepts();
+		try
+		{
+			LobbyMain_DLG kLobby = kForms.LoadForm(G_ID.LOBBY_DLG) as LobbyMain_DLG;
+			kLobby.Set_LimitInit();
+			Assert.True(kForms.ClickControl("Btn_Raid"));
+			Assert.Contains("Your level is too low for the raid.", kForms.DescribeShown());
+		}
+		finally
+		{
+			NrTSingleton<ContentsLimitManager>.Instance.Clear();
+			kForms.CloseAllExcepts();
+		}
+	}
+}
