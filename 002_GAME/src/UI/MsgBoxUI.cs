@@ -3,7 +3,8 @@ using UnityForms;
 
 /// <summary>
 /// The message box: a title, a message and OK / cancel (and a second cancel) buttons whose
-/// delegates get the object given with them. A press closes the box, then runs the delegate.
+/// delegates get the object given with them. A press closes the box (at the next frame, so the
+/// delegate still finds it open), then runs the delegate.
 /// </summary>
 public class MsgBoxUI : Form
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace UnityForms
 {
 	/// <summary>
-	/// A drop-down: a list of entries, one of them selected; choosing one runs the delegate.
+	/// A drop-down: a list of entries, one of them selected; pressing one runs the delegate.
 	/// Forms also look it up as the ListBox it drops down.
 	/// </summary>
 	public class DropDownList : ListBox
@@ -53,7 +53,7 @@ namespace UnityForms
 		}
 
 		/// <summary>
-		/// Selects the first entry and runs the delegate for it.
+		/// Selects the first entry; set from code, it runs no delegate (a press does).
 		/// </summary>
 		public void SetFirstItem()
 		{
@@ -62,10 +62,9 @@ namespace UnityForms
 
 		public void SetIndex(int index)
 		{
-			UIListItemContainer item = base.GetItem(index);
-			if (item != null)
+			if (base.GetItem(index) != null)
 			{
-				base.ClickItem(item);
+				base.SetSelectedItem(index);
 			}
 		}
 

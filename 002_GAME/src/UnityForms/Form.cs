@@ -188,9 +188,15 @@ namespace UnityForms
 		{
 		}
 
+		/// <summary>
+		/// The form leaves the screen now and closes at the start of the next frame, so the handler
+		/// that closed it still finds it open; CloseNow closes it at once.
+		/// </summary>
 		public virtual void Close()
 		{
-			NrTSingleton<FormsManager>.Instance.CloseForm(this);
+			this.m_bVisible = false;
+			this.m_Panel.gameObject.SetActive(false);
+			NrTSingleton<FormsManager>.Instance.AddReserveDeleteForm(this.m_nWindowID);
 		}
 
 		/// <summary>

@@ -394,6 +394,11 @@ namespace UnityForms
 			{
 				this.m_Forms.Add(id, form);
 			}
+			if (this.m_Forms[id] == form)
+			{
+				// Shown again before its deferred close: it stays.
+				this.m_ReserveDelete.Remove(id);
+			}
 			this.m_ShowOrder.Remove(form);
 			this.m_ShowOrder.Add(form);
 		}
