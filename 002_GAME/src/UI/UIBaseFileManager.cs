@@ -5,7 +5,8 @@ using UnityForms;
 
 /// <summary>
 /// Builds a form's controls from its layout file, Resources/UI/&lt;path&gt;.txt: one control per line,
-/// "name TAB type TAB text [TAB layer]" (a toolbar's text is its tab captions split by '|').
+/// "name TAB type TAB text [TAB layer [TAB columns]]" (a toolbar's text is its tab captions split by '|';
+/// a NewListBox's columns are its column layout, a control type per column split by ',').
 /// </summary>
 public class UIBaseFileManager
 {
@@ -91,6 +92,10 @@ public class UIBaseFileManager
 			{
 				int.TryParse(fields[3], out control.Layer);
 			}
+			if (fields.Length > 4 && control is NewListBox)
+			{
+				((NewListBox)control).SetColumnTypes(fields[4].Split(','));
+			}
 		}
 		Button close = form.GetControl(UIDataManager.closeButtonName) as Button;
 		if (close != null)
@@ -127,7 +132,10 @@ public class UIBaseFileManager
 		this.m_CurrentForm.closeButton = closeButton;
 	}
 
-	private AutoSpriteControlBase MakeControl(string name, string type)
+	/// <summary>
+	/// A new control of a layout type; null for a type the layouts don't have.
+	/// </summary>
+	public AutoSpriteControlBase MakeControl(string name, string type)
 	{
 		GameObject go = new GameObject(name);
 		switch (type)

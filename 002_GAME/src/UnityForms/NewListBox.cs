@@ -35,6 +35,8 @@ namespace UnityForms
 
 		protected List<KeyValuePair<int, NewListItem>> m_Reserved = new List<KeyValuePair<int, NewListItem>>();
 
+		protected List<string> m_ColumnTypes = new List<string>();
+
 		public void SetMakeCompleteDelegate(EZValueChangedDelegate del)
 		{
 			this.makeCompleteDelegate = del;
@@ -55,8 +57,39 @@ namespace UnityForms
 			this.reUseScrollDelegate = del;
 		}
 
+		/// <summary>
+		/// Loads the column layout Resources/UI/&lt;path&gt;.txt (path given with the bundle extension):
+		/// a control type per column, one a line. Rows added from now on are built by it.
+		/// </summary>
 		public void SetColumnData(string path)
 		{
+			string addPath = NrTSingleton<UIDataManager>.Instance.AddFilePath;
+			string file = path.EndsWith(addPath) ? path.Substring(0, path.Length - addPath.Length) : path;
+			TextAsset columns = Resources.Load("UI/" + file) as TextAsset;
+			if (columns == null)
+			{
+				Debug.LogError("NewListBox: no column data UI/" + file);
+				return;
+			}
+			this.SetColumnTypes(columns.text.Split('\n'));
+		}
+
+		/// <summary>
+		/// The column layout: a control type per column ("Label", "Button", "DrawTexture", ...).
+		/// Every row has a control for each column, filled or not.
+		/// </summary>
+		public void SetColumnTypes(string[] types)
+		{
+			this.m_ColumnTypes.Clear();
+			for (int i = 0; i < types.Length; i++)
+			{
+				string type = types[i].Trim();
+				if (type.Length > 0 && type[0] != '#')
+				{
+					this.m_ColumnTypes.Add(type);
+				}
+			}
+			this.ColumnNum = this.m_ColumnTypes.Count;
 		}
 
 		public void BackButtonAniEnable(bool enable)
@@ -196,72 +229,70 @@ namespace UnityForms
 			row.SetTextureKey(item.m_strBackImgKey);
 			row.SetValueChangedDelegate(item.m_ClickDelegate);
 			row.SetMouseDownDelegate(item.m_DownDelegate);
-			for (int i = 0; i < item.ColumnCount; i++)
+			int columns = Mathf.Max(item.ColumnCount, this.m_ColumnTypes.Count);
+			for (int i = 0; i < columns; i++)
 			{
-				row.SetElement(i, this.MakeElement(row, i, item.GetData(i)));
+				row.SetElement(i, this.MakeElement(i, item.GetData(i)));
 			}
 			return row;
 		}
 
-		protected AutoSpriteControlBase MakeElement(UIListItemContainer row, int column, NewListItem.NewListItemData columnData)
+		/// <summary>
+		/// The control of a column: of the type the column layout gives (past the layout, of the
+		/// type its contents need), filled with the column's text, picture or value.
+		/// </summary>
+		protected AutoSpriteControlBase MakeElement(int column, NewListItem.NewListItemData columnData)
 		{
-			AutoSpriteControlBase element;
-			GameObject go = new GameObject(string.Format("{0}_{1}", base.name, column));
+			string type = (column < this.m_ColumnTypes.Count) ? this.m_ColumnTypes[column] : NewListBox.ContentsType(columnData);
+			if (type == null)
+			{
+				return null;
+			}
+			AutoSpriteControlBase element = NrTSingleton<UIBaseFileManager>.Instance.MakeControl(string.Format("{0}_{1}", base.name, column), type);
+			if (element == null)
+			{
+				Debug.LogError(string.Format("NewListBox {0}: column {1} has unknown type {2}", base.name, column, type));
+				return null;
+			}
 			switch (columnData.kind)
 			{
 			case NewListItem.eCOLUMN_KIND.TEXT:
-				if (columnData.clickDelegate != null || columnData.downDelegate != null)
+				if (element is DrawTexture)
 				{
-					element = go.AddComponent<Button>();
+					element.SetTextureKey(columnData.text);
 				}
 				else
 				{
-					element = go.AddComponent<Label>();
+					element.Text = columnData.text;
 				}
-				element.Text = columnData.text;
 				break;
 			case NewListItem.eCOLUMN_KIND.TEXTURE:
-				element = go.AddComponent<DrawTexture>();
 				element.SetTextureKey(columnData.textureKey);
 				if (columnData.value > 0f)
 				{
 					element.width = columnData.value;
 				}
 				break;
-			case NewListItem.eCOLUMN_KIND.ITEM:
-			case NewListItem.eCOLUMN_KIND.SOLDIER:
-				element = go.AddComponent<ItemTexture>();
-				break;
 			case NewListItem.eCOLUMN_KIND.SLIDER:
 			{
-				HorizontalSlider slider = go.AddComponent<HorizontalSlider>();
-				slider.CallChangeDelegate = false;
-				slider.Value = columnData.value;
-				slider.CallChangeDelegate = true;
-				element = slider;
+				HorizontalSlider slider = element as HorizontalSlider;
+				if (slider != null)
+				{
+					slider.CallChangeDelegate = false;
+					slider.Value = columnData.value;
+					slider.CallChangeDelegate = true;
+				}
 				break;
 			}
 			case NewListItem.eCOLUMN_KIND.VALUE:
-				if (columnData.value == 0f || columnData.value == 1f)
+				if (element is CheckBox)
 				{
-					CheckBox check = go.AddComponent<CheckBox>();
-					check.SetCheckState((int)columnData.value);
-					element = check;
+					((CheckBox)element).SetCheckState((int)columnData.value);
 				}
-				else
+				else if (element is ItemTexture)
 				{
-					ItemTexture portrait = go.AddComponent<ItemTexture>();
-					portrait.SetSolImageTexure(eCharImageType.SMALL, (int)columnData.value, -1);
-					element = portrait;
+					((ItemTexture)element).SetSolImageTexure(eCharImageType.SMALL, (int)columnData.value, -1);
 				}
-				break;
-			default:
-				if (columnData.clickDelegate == null && columnData.data == null)
-				{
-					Object.Destroy(go);
-					return null;
-				}
-				element = go.AddComponent<Button>();
 				break;
 			}
 			element.Data = columnData.data;
@@ -270,6 +301,29 @@ namespace UnityForms
 			element.AddMouseDownDelegate(columnData.downDelegate);
 			element.Visible = columnData.visible;
 			return element;
+		}
+
+		/// <summary>
+		/// The control type a column's contents need where the list has no layout for it; null for
+		/// a column with nothing in it.
+		/// </summary>
+		private static string ContentsType(NewListItem.NewListItemData columnData)
+		{
+			switch (columnData.kind)
+			{
+			case NewListItem.eCOLUMN_KIND.TEXT:
+				return (columnData.clickDelegate != null || columnData.downDelegate != null) ? "Button" : "Label";
+			case NewListItem.eCOLUMN_KIND.TEXTURE:
+				return "DrawTexture";
+			case NewListItem.eCOLUMN_KIND.ITEM:
+			case NewListItem.eCOLUMN_KIND.SOLDIER:
+				return "ItemTexture";
+			case NewListItem.eCOLUMN_KIND.SLIDER:
+				return "HorizontalSlider";
+			case NewListItem.eCOLUMN_KIND.VALUE:
+				return (columnData.value == 0f || columnData.value == 1f) ? "CheckBox" : "ItemTexture";
+			}
+			return (columnData.clickDelegate == null && columnData.data == null) ? null : "Button";
 		}
 	}
 }

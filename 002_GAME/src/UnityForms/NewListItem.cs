@@ -122,6 +122,7 @@ namespace UnityForms
 			NewListItemData column = this.GetData(index);
 			column.kind = eCOLUMN_KIND.TEXT;
 			column.text = (text == null) ? string.Empty : text;
+			column.realData = column.text;
 			column.data = data;
 			column.clickDelegate = clickDelegate;
 			column.downDelegate = downDelegate;
