@@ -34,6 +34,8 @@ namespace UnityEngine
 	{
 		private readonly List<AnimationState> m_States = new List<AnimationState>();
 		private AnimationState m_Playing;
+		// Blank art's animation: a clip asked by name is a blank one, of no length.
+		internal bool m_Blank;
 
 		public AnimationClip clip { get; set; }
 		public WrapMode wrapMode { get; set; }
@@ -69,6 +71,13 @@ namespace UnityEngine
 				{
 					return s;
 				}
+			}
+			if (m_Blank && name != null)
+			{
+				AnimationClip blank = new AnimationClip();
+				blank.name = name;
+				AddClip(blank, name);
+				return m_States[m_States.Count - 1];
 			}
 			return null;
 		}
@@ -146,6 +155,7 @@ namespace UnityEngine
 			Animation copy = new Animation();
 			copy.clip = clip;
 			copy.wrapMode = wrapMode;
+			copy.m_Blank = m_Blank;
 			foreach (AnimationState s in m_States)
 			{
 				copy.AddClip(s.clip, s.name);

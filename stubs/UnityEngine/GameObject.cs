@@ -9,6 +9,8 @@ namespace UnityEngine
 		internal static readonly List<GameObject> s_All = new List<GameObject>();
 
 		internal readonly List<Component> m_Components = new List<Component>();
+		// Blank art: lookups of its children and art components answer with blank ones.
+		internal bool m_Placeholder;
 		private bool m_ActiveSelf = true;
 		private int m_Layer;
 		private string m_Tag = "Untagged";
@@ -106,7 +108,7 @@ namespace UnityEngine
 					return c;
 				}
 			}
-			return null;
+			return m_Placeholder ? Placeholder.Part(this, type) : null;
 		}
 
 		public T GetComponent<T>() where T : Component
@@ -244,6 +246,7 @@ namespace UnityEngine
 			copy.m_ActiveSelf = m_ActiveSelf;
 			copy.m_Layer = m_Layer;
 			copy.m_Tag = m_Tag;
+			copy.m_Placeholder = m_Placeholder;
 			Transform src = transform;
 			Transform dst = copy.transform;
 			dst.localPosition = src.localPosition;

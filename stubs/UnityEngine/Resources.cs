@@ -76,7 +76,11 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Blank art: a named object of the asked type (a GameObject is an asset, not in the scene).</summary>
+	/// <summary>
+	/// Blank art: a named object of the asked type (a GameObject is an asset, not in the scene). A
+	/// blank object has one blank child, answers a child asked by index or name with a blank one,
+	/// and an art component (renderer, particles, animation) with a blank one; its animations end at once.
+	/// </summary>
 	internal static class Placeholder
 	{
 		internal static Object Create(Type type, string path)
@@ -84,19 +88,48 @@ namespace UnityEngine
 			string name = string.IsNullOrEmpty(path) ? type.Name : Path.GetFileName(path);
 			if (type == typeof(GameObject))
 			{
-				GameObject go = new GameObject(name);
-				GameObject.s_All.Remove(go);
-				return go;
+				return Asset(name);
 			}
 			if (typeof(Component).IsAssignableFrom(type))
 			{
-				GameObject go = new GameObject(name);
-				GameObject.s_All.Remove(go);
-				return go.AddComponent(type);
+				return Asset(name).AddComponent(type);
 			}
 			Object obj = (Object)Activator.CreateInstance(type, true);
 			obj.name = name;
 			return obj;
+		}
+
+		private static GameObject Asset(string name)
+		{
+			GameObject go = new GameObject(name);
+			go.m_Placeholder = true;
+			GameObject.s_All.Remove(go);
+			GameObject.s_All.Remove(Child(go.transform, name + "_0").gameObject);
+			return go;
+		}
+
+		internal static Transform Child(Transform parent, string name)
+		{
+			GameObject go = new GameObject(name);
+			go.m_Placeholder = true;
+			go.transform.SetParentKeepLocal(parent);
+			return go.transform;
+		}
+
+		internal static Component Part(GameObject go, Type type)
+		{
+			if (!typeof(Renderer).IsAssignableFrom(type) && type != typeof(ParticleSystem) && type != typeof(Animation))
+			{
+				return null;
+			}
+			Component c = go.AddComponent(type);
+			Animation animation = c as Animation;
+			if ((object)animation != null)
+			{
+				animation.m_Blank = true;
+				animation.Play(go.name);
+			}
+			return c;
 		}
 	}
 }

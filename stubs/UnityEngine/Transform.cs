@@ -168,6 +168,10 @@ namespace UnityEngine
 
 		public Transform GetChild(int index)
 		{
+			while (gameObject.m_Placeholder && index >= m_Children.Count)
+			{
+				Placeholder.Child(this, name + "_" + m_Children.Count);
+			}
 			return m_Children[index];
 		}
 
@@ -184,6 +188,10 @@ namespace UnityEngine
 						found = child;
 						break;
 					}
+				}
+				if ((object)found == null && t.gameObject.m_Placeholder)
+				{
+					found = Placeholder.Child(t, part);
 				}
 				if ((object)found == null)
 				{

@@ -12,21 +12,29 @@ public static class NkUtil
 	/// <summary>Text colour key of a fight power that includes a demigod's.</summary>
 	private const string DEMIGOD_FIGHTPOWER_COLOR = "1107";
 
-	/// <summary>The first descendant with the name (depth first), or null.</summary>
+	/// <summary>
+	/// The first descendant with the name (depth first); else what the parent's own lookup gives
+	/// (blank art answers with a blank child), or null.
+	/// </summary>
 	public static Transform GetChild(Transform kParent, string strName)
 	{
 		if (kParent == null)
 		{
 			return null;
 		}
-		for (int i = 0; i < kParent.childCount; i++)
+		Transform kFound = FindDescendant(kParent, strName);
+		return (kFound != null) ? kFound : kParent.Find(strName);
+	}
+
+	private static Transform FindDescendant(Transform kParent, string strName)
+	{
+		foreach (Transform kChild in kParent)
 		{
-			Transform kChild = kParent.GetChild(i);
 			if (kChild.name == strName)
 			{
 				return kChild;
 			}
-			Transform kFound = GetChild(kChild, strName);
+			Transform kFound = FindDescendant(kChild, strName);
 			if (kFound != null)
 			{
 				return kFound;

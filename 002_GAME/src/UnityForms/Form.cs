@@ -263,7 +263,6 @@ namespace UnityForms
 			{
 				return control;
 			}
-			System.IO.File.AppendAllText("/tmp/uiframe/miss.txt", base.GetType().Name + "\t" + this.m_FormPath + "\t" + name + "\n");
 			return null;
 		}
 

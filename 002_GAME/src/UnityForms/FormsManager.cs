@@ -286,24 +286,44 @@ namespace UnityForms
 		}
 
 		/// <summary>
-		/// Hangs an effect object under a control; the control's effect delegates are told with param.
-		/// The effect itself draws nothing here.
+		/// Hangs an effect under a control: a holder named UIDataManager.AttachEffectKeyName, centred on
+		/// the control, with the effect's bundle object inside; the control's effect delegates get it.
 		/// </summary>
 		public void RequestAttachUIEffect(string effectPath, AutoSpriteControlBase control, Vector2 size, object param = null)
 		{
-			if (control == null)
+			if (control != null)
+			{
+				this.AttachEffect(TsBundle.Holder.TryGetOrCreateBundle(effectPath, NkBundleCallBack.UIBundleStackName), effectPath, control, size, param);
+			}
+		}
+
+		/// <summary>
+		/// The same for an effect named by its code, whose bundle the effect manager names.
+		/// </summary>
+		public void AttachEffectKey(string effectKey, AutoSpriteControlBase control, Vector2 size, object param = null)
+		{
+			if (control != null && !string.IsNullOrEmpty(effectKey))
+			{
+				this.AttachEffect(NkEffectManager.CreateWItem(effectKey), effectKey, control, size, param);
+			}
+		}
+
+		private void AttachEffect(TsBundle.WWWItem item, string effectKey, AutoSpriteControlBase control, Vector2 size, object param)
+		{
+			item.SetItemType(TsBundle.ItemType.EFFECT);
+			TsImmortal.bundleService.RequestDownloadCoroutine(item, TsBundle.DownGroup.UI, false);
+			GameObject prefab = item.mainAsset as GameObject;
+			if (prefab == null)
 			{
 				return;
 			}
-			GameObject effect = new GameObject(NrTSingleton<UIDataManager>.Instance.AttachEffectKeyName);
-			effect.transform.parent = control.transform;
-			effect.transform.localPosition = new Vector3(size.x / 2f, -size.y / 2f, -1f);
-			control.OnEffectLoaded(effectPath, effect, param);
-		}
-
-		public void AttachEffectKey(string effectKey, AutoSpriteControlBase control, Vector2 size, object param = null)
-		{
-			this.RequestAttachUIEffect(effectKey, control, size, param);
+			GameObject holder = new GameObject(NrTSingleton<UIDataManager>.Instance.AttachEffectKeyName);
+			holder.transform.parent = control.transform;
+			holder.transform.localPosition = new Vector3(size.x / 2f, -size.y / 2f, -1f);
+			GameObject effect = (GameObject)UnityEngine.Object.Instantiate(prefab);
+			effect.transform.parent = holder.transform;
+			effect.transform.localPosition = Vector3.zero;
+			control.OnEffectLoaded(effectKey, effect, param);
 		}
 
 		public MsgBoxUI ShowMessageBox(string title, string message, eMsgType type, YesDelegate yes = null, object param = null)
