@@ -1,0 +1,156 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityForms;
+using Xunit;
+
+/// <summary>
+/// The form framework as the screens use it: list rows built from their column layout, drop-downs,
+/// the message box's deferred close, effects hung under controls, and the layers of a layout.
+/// </summary>
+public class UiFrameworkTests
+{
+	private static FormsManager Forms
+	{
+		get
+		{
+			return NrTSingleton<FormsManager>.Instance;
+		}
+	}
+
+	[Fact]
+	public void AbyssFloorRowsHaveEveryColumnAndTheChallengeFloorShowsItsNoticeAndEffects()
+	{
+		Forms.CloseAllExcepts();
+		BabelAbyss_Info kInfo = new BabelAbyss_Info();
+		kInfo.m_nFloor = 10;
+		NrTSingleton<BabelAbyssManager>.Instance.AddBabelAbyssInfo(kInfo);
+		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.BabelAbyssClearFloor = 2;
+		BabelAbyss_MainDlg dlg = Forms.LoadForm(G_ID.BABELABYSS_MAIN_DLG) as BabelAbyss_MainDlg;
+		dlg.SetInfo();
+
+		NewListBox list = dlg.GetControl("NewListBox_floor") as NewListBox;
+		Assert.True(list.Count >= 2);
+		List<int> notices = new List<int>();
+		for (int i = 0; i < list.Count; i++)
+		{
+			UIListItemContainer row = list.GetItem(i);
+			for (int j = 1; j <= 5; j++)
+			{
+				// Each floor button carries its floor effect; the notices were only made hidden.
+				Transform holder = row.GetElement(j).transform.FindChild(NrTSingleton<UIDataManager>.Instance.AttachEffectKeyName);
+				Assert.Equal(1, holder.childCount);
+				DrawTexture notice = row.GetElement(20 + j) as DrawTexture;
+				if (notice.Visible)
+				{
+					notices.Add((short)row.GetElement(j).Data);
+				}
+			}
+		}
+		Assert.Equal(new[] { 3 }, notices);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void AColumnLayoutGivesEachColumnItsTypeAndTextGoesToAPictureAsItsImage()
+	{
+		Forms.CloseAllExcepts();
+		Form form = Forms.LoadForm(G_ID.MSGBOX_DLG);
+		NewListBox list = new GameObject("NLB_Columns").AddComponent<NewListBox>();
+		form.AddControl(list);
+		list.SetColumnTypes("Label,DrawTexture,TextField,CheckBox".Split(','));
+		NewListItem item = new NewListItem(list.ColumnNum);
+		item.SetListItemData(1, "Win_I_New", null, null, null, true, SpriteText.Font_Effect.NONE);
+		item.SetListItemData(2, "comment");
+		item.SetListItemData(3, false);
+		list.Add(item);
+
+		UIListItemContainer row = list.GetItem(0);
+		Assert.Equal(4, list.ColumnNum);
+		Assert.IsType<UnityForms.Label>(row.GetElement(0));
+		Assert.Equal("Win_I_New", row.GetElement(1).DescribeText());
+		Assert.Equal("comment", ((TextField)row.GetElement(2)).GetText());
+		Assert.False(row.GetElement(3).Visible);
+		Assert.Null(row.GetElement(4));
+
+		list.SetColumnData("Mobile/DLG/NoSuchColumns" + NrTSingleton<UIDataManager>.Instance.AddFilePath);
+		Assert.Equal(4, list.ColumnNum);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void ADropDownIndexSetFromCodeRunsNoDelegateButAPressDoes()
+	{
+		Forms.CloseAllExcepts();
+		Form form = Forms.LoadForm(G_ID.MSGBOX_DLG);
+		DropDownList ddl = new GameObject("DDL_Test").AddComponent<DropDownList>();
+		form.AddControl(ddl);
+		int changes = 0;
+		ddl.AddValueChangedDelegate(delegate(IUIObject o) { changes++; });
+		ddl.AddItem("first", 1);
+		ddl.AddItem("second", 2);
+
+		ddl.SetIndex(1);
+		Assert.Equal(2, ddl.GetSelectItemData());
+		ddl.SetFirstItem();
+		Assert.Equal(1, ddl.GetSelectItemData());
+		ddl.SetIndex(5);
+		Assert.Equal(1, ddl.GetSelectItemData());
+		Assert.Equal(0, changes);
+
+		Assert.True(Forms.ClickControl("DDL_Test:1"));
+		Assert.Equal(1, changes);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void MessageBoxOkRunsItsHandlerWhileTheBoxIsStillOpenAndClosesItNextFrame()
+	{
+		Forms.CloseAllExcepts();
+		List<bool> openInHandler = new List<bool>();
+		MsgBoxUI box = Forms.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
+		box.SetMsg(delegate(object o) { openInHandler.Add(Forms.GetForm(G_ID.MSGBOX_DLG) != null); }, null, "Title", "Go?", eMsgType.MB_OK_CANCEL);
+
+		Assert.True(Forms.ClickControl("BT_OK"));
+		Assert.Equal(new[] { true }, openInHandler);
+		Assert.False(Forms.IsShow(G_ID.MSGBOX_DLG));
+		Forms.Update();
+		Assert.Null(Forms.GetForm(G_ID.MSGBOX_DLG));
+		Assert.True(box.IsClosed);
+
+		// A handler that shows the box again keeps it open.
+		box = Forms.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
+		box.SetMsg(delegate(object o) { Forms.ShowMessageBox("Title", "Next", eMsgType.MB_OK); }, null, "Title", "Go?", eMsgType.MB_OK_CANCEL);
+		Assert.True(Forms.ClickControl("BT_OK"));
+		Forms.Update();
+		Assert.Same(box, Forms.GetForm(G_ID.MSGBOX_DLG));
+		Assert.Contains("LB_Message [Label] Next", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void AnAttachedEffectIsBlankArtWhoseLookupsAnswerAndWhoseAnimationEndsAtOnce()
+	{
+		Forms.CloseAllExcepts();
+		Form form = Forms.LoadForm(G_ID.MSGBOX_DLG);
+		DrawTexture icon = form.GetControl("DT_MileageNoti") as DrawTexture;
+		List<GameObject> loaded = new List<GameObject>();
+		icon.AddEffectLoadDelegate(delegate(string key, IUIObject control, GameObject effect, object param) { loaded.Add(effect); });
+		Forms.RequestAttachUIEffect("ui/mythicraid/fx_myth_raid_treasure_chest_mobile", icon, icon.GetSize(), null);
+
+		// control > holder > effect > its first part, which carries the animation.
+		Transform holder = icon.transform.GetChild(0);
+		Assert.Equal(NrTSingleton<UIDataManager>.Instance.AttachEffectKeyName, holder.name);
+		Assert.Same(holder.GetChild(0).gameObject, loaded[0]);
+		Animation animation = holder.GetChild(0).GetChild(0).GetComponent<Animation>();
+		animation.wrapMode = WrapMode.Once;
+		Assert.False(animation.isPlaying);
+		Assert.Equal(0f, animation.clip.length);
+		Assert.NotNull(loaded[0].transform.GetChild(0).FindChild("Particle System").renderer);
+		Transform cut = NkUtil.GetChild(loaded[0].transform, "fx_cut01");
+		Assert.Same(cut, NkUtil.GetChild(loaded[0].transform, "fx_cut01"));
+		Assert.Same(loaded[0].transform, cut.parent);
+		// Objects of the game's own keep their shape.
+		Assert.Null(NkUtil.GetChild(holder.parent, "fx_cut02"));
+		Forms.CloseAllExcepts();
+	}
+}
