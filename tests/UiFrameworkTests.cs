@@ -153,4 +153,21 @@ public class UiFrameworkTests
 		Assert.Null(NkUtil.GetChild(holder.parent, "fx_cut02"));
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void ATabShowsOnlyItsOwnLayer()
+	{
+		Forms.CloseAllExcepts();
+		Forms.LoadForm((G_ID)510);
+		string shown = Forms.DescribeShown();
+		Assert.Contains("nlb_RankListBox [NewListBox]", shown);
+		Assert.DoesNotContain("nlb_RewardListBox", shown);
+
+		Assert.True(Forms.ClickControl("ToolBar_Right#1"));
+		shown = Forms.DescribeShown();
+		Assert.Contains("nlb_RewardListBox [NewListBox]", shown);
+		Assert.DoesNotContain("nlb_RankListBox", shown);
+		Assert.Contains("LB_MyBest02 [Label]", shown);
+		Forms.CloseAllExcepts();
+	}
 }
