@@ -37,8 +37,7 @@ public class UiFrameworkTests
 			for (int j = 1; j <= 5; j++)
 			{
 				// Each floor button carries its floor effect; the notices were only made hidden.
-				Transform holder = row.GetElement(j).transform.FindChild(NrTSingleton<UIDataManager>.Instance.AttachEffectKeyName);
-				Assert.Equal(1, holder.childCount);
+				Assert.NotNull(row.GetElement(j).transform.FindChild(NrTSingleton<UIDataManager>.Instance.AttachEffectKeyName));
 				DrawTexture notice = row.GetElement(20 + j) as DrawTexture;
 				if (notice.Visible)
 				{
@@ -137,20 +136,21 @@ public class UiFrameworkTests
 		icon.AddEffectLoadDelegate(delegate(string key, IUIObject control, GameObject effect, object param) { loaded.Add(effect); });
 		Forms.RequestAttachUIEffect("ui/mythicraid/fx_myth_raid_treasure_chest_mobile", icon, icon.GetSize(), null);
 
-		// control > holder > effect > its first part, which carries the animation.
-		Transform holder = icon.transform.GetChild(0);
-		Assert.Equal(NrTSingleton<UIDataManager>.Instance.AttachEffectKeyName, holder.name);
-		Assert.Same(holder.GetChild(0).gameObject, loaded[0]);
-		Animation animation = holder.GetChild(0).GetChild(0).GetComponent<Animation>();
+		// control > effect > its part > that part's part, which carries the animation.
+		Transform effect = icon.transform.GetChild(0);
+		Assert.Equal(NrTSingleton<UIDataManager>.Instance.AttachEffectKeyName, effect.name);
+		Assert.Same(effect.gameObject, loaded[0]);
+		Animation animation = effect.GetChild(0).GetChild(0).GetComponent<Animation>();
 		animation.wrapMode = WrapMode.Once;
 		Assert.False(animation.isPlaying);
 		Assert.Equal(0f, animation.clip.length);
-		Assert.NotNull(loaded[0].transform.GetChild(0).FindChild("Particle System").renderer);
-		Transform cut = NkUtil.GetChild(loaded[0].transform, "fx_cut01");
-		Assert.Same(cut, NkUtil.GetChild(loaded[0].transform, "fx_cut01"));
-		Assert.Same(loaded[0].transform, cut.parent);
+		Assert.NotNull(effect.GetChild(0).FindChild("Particle System").renderer);
+		Transform cut = NkUtil.GetChild(effect, "fx_cut01");
+		Assert.Same(cut, NkUtil.GetChild(effect, "fx_cut01"));
+		Assert.Same(effect, cut.parent);
+		Assert.NotNull(cut.GetChild(1).GetComponent<BoxCollider>());
 		// Objects of the game's own keep their shape.
-		Assert.Null(NkUtil.GetChild(holder.parent, "fx_cut02"));
+		Assert.Null(NkUtil.GetChild(icon.transform.parent, "fx_cut02"));
 		Forms.CloseAllExcepts();
 	}
 

@@ -12,6 +12,23 @@ namespace UnityEngine
 			get { return m_GameObject; }
 		}
 
+		// A component's name is its object's.
+		public override string name
+		{
+			get { return (object)m_GameObject == null ? base.name : m_GameObject.name; }
+			set
+			{
+				if ((object)m_GameObject == null)
+				{
+					base.name = value;
+				}
+				else
+				{
+					m_GameObject.name = value;
+				}
+			}
+		}
+
 		public Transform transform
 		{
 			get { return (object)m_GameObject == null ? null : m_GameObject.transform; }

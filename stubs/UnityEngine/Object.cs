@@ -8,7 +8,7 @@ namespace UnityEngine
 		private string m_Name = string.Empty;
 		internal bool m_Destroyed;
 
-		public string name
+		public virtual string name
 		{
 			get { return m_Name; }
 			set { m_Name = value; }

@@ -78,8 +78,9 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Blank art: a named object of the asked type (a GameObject is an asset, not in the scene). A
-	/// blank object has one blank child, answers a child asked by index or name with a blank one,
-	/// and an art component (renderer, particles, animation) with a blank one; its animations end at once.
+	/// blank object has a blank part with a blank part of its own (as an effect has its parts),
+	/// answers a child asked by index or name with a blank one,
+	/// and an art component (renderer, collider, particles, animation) with a blank one; its animations end at once.
 	/// </summary>
 	internal static class Placeholder
 	{
@@ -104,7 +105,9 @@ namespace UnityEngine
 			GameObject go = new GameObject(name);
 			go.m_Placeholder = true;
 			GameObject.s_All.Remove(go);
-			GameObject.s_All.Remove(Child(go.transform, name + "_0").gameObject);
+			Transform part = Child(go.transform, name + "_0");
+			GameObject.s_All.Remove(part.gameObject);
+			GameObject.s_All.Remove(Child(part, name + "_0_0").gameObject);
 			return go;
 		}
 
@@ -118,7 +121,7 @@ namespace UnityEngine
 
 		internal static Component Part(GameObject go, Type type)
 		{
-			if (!typeof(Renderer).IsAssignableFrom(type) && type != typeof(ParticleSystem) && type != typeof(Animation))
+			if (!typeof(Renderer).IsAssignableFrom(type) && !typeof(Collider).IsAssignableFrom(type) && type != typeof(ParticleSystem) && type != typeof(Animation))
 			{
 				return null;
 			}

@@ -286,8 +286,8 @@ namespace UnityForms
 		}
 
 		/// <summary>
-		/// Hangs an effect under a control: a holder named UIDataManager.AttachEffectKeyName, centred on
-		/// the control, with the effect's bundle object inside; the control's effect delegates get it.
+		/// Hangs an effect under a control: the effect's bundle object, named
+		/// UIDataManager.AttachEffectKeyName and centred on the control; the control's effect delegates get it.
 		/// </summary>
 		public void RequestAttachUIEffect(string effectPath, AutoSpriteControlBase control, Vector2 size, object param = null)
 		{
@@ -317,12 +317,10 @@ namespace UnityForms
 			{
 				return;
 			}
-			GameObject holder = new GameObject(NrTSingleton<UIDataManager>.Instance.AttachEffectKeyName);
-			holder.transform.parent = control.transform;
-			holder.transform.localPosition = new Vector3(size.x / 2f, -size.y / 2f, -1f);
 			GameObject effect = (GameObject)UnityEngine.Object.Instantiate(prefab);
-			effect.transform.parent = holder.transform;
-			effect.transform.localPosition = Vector3.zero;
+			effect.name = NrTSingleton<UIDataManager>.Instance.AttachEffectKeyName;
+			effect.transform.parent = control.transform;
+			effect.transform.localPosition = new Vector3(size.x / 2f, -size.y / 2f, -1f);
 			control.OnEffectLoaded(effectKey, effect, param);
 		}
 
