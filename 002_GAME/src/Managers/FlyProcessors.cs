@@ -95,16 +95,19 @@ public class FlyMoneyProcessor
 	}
 }
 
-/// <summary>The hero shown with the wings: name, visibility, and the level-up effect.</summary>
+/// <summary>
+/// The hero shown with the wings: the hero model (wearing its wings) and its name, the level and
+/// image of the wings picked in the list, visibility, and the level-up effect.
+/// </summary>
 public class FlyCharViewProcessor
 {
 	private CharFlyDlg m_Owner;
 	private bool m_bVisibleChar = true;
+	private GameObject m_goChar = null;
 	private const float LEVELUP_EFFECT_TIME = 2f;
 
 	private bool m_bLevelUpEffect = false;
 	private float m_fLevelUpEffectEnd = 0f;
-	private int m_iTouchCount = 0;
 
 	public FlyCharViewProcessor(CharFlyDlg kOwner)
 	{
@@ -114,6 +117,7 @@ public class FlyCharViewProcessor
 	public void Init()
 	{
 		m_bLevelUpEffect = false;
+		SetChar();
 		Refresh();
 	}
 
@@ -121,7 +125,41 @@ public class FlyCharViewProcessor
 	{
 		NkSoldierInfo kHero = NrTSingleton<NrCharFlyTableManager>.Instance.GetHeroSoldierInfo();
 		m_Owner.m_lbCharName.SetText((kHero == null) ? string.Empty : kHero.GetName());
-		m_Owner.m_dtCharBG.Visible = m_bVisibleChar;
+		CharFlyInfo_Data kData = m_Owner.m_flyListProcessor.GetSelectedFlyData();
+		string strLevel = string.Empty;
+		if (kData != null)
+		{
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strLevel, NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("1142"), "count", kData.m_iLevel);
+			m_Owner.m_dtWingImg.SetTextureFromBundle("ui/soldier/" + kData.m_strBundleName);
+		}
+		m_Owner.m_lbWingLevel.SetText(strLevel);
+		SetVisibleChar(m_bVisibleChar);
+	}
+
+	/// <summary>Loads the hero's model; the worn wings are put on it once it is loaded.</summary>
+	private void SetChar()
+	{
+		NkSoldierInfo kHero = NrTSingleton<NrCharFlyTableManager>.Instance.GetHeroSoldierInfo();
+		if (m_goChar != null || kHero == null || kHero.GetCharKindInfo() == null)
+		{
+			return;
+		}
+		NrTSingleton<NkBundleCallBack>.Instance.RequestBundleCallBackRunTime("Char/" + kHero.GetCharKindInfo().GetBundlePath(),
+			NkBundleCallBack.BattlePreLoadingChar, new NkBundleParam.funcParamBundleCallBack(OnCharLoadComplete), kHero, false);
+	}
+
+	private void OnCharLoadComplete(ref TsBundle.IDownloadedItem bundle, object paramobj)
+	{
+		NkSoldierInfo kHero = paramobj as NkSoldierInfo;
+		if (bundle == null || bundle.isCanceled || bundle.GetSafeBundle() == null || !(bundle.GetSafeBundle().mainAsset is GameObject) || kHero == null)
+		{
+			return;
+		}
+		m_goChar = (GameObject)UnityEngine.Object.Instantiate(bundle.GetSafeBundle().mainAsset);
+		m_goChar.transform.parent = m_Owner.InteractivePanel.transform;
+		m_goChar.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
+		CharFlyDlg.SetCharFly(m_goChar, kHero.GetFlyLevelByEquip(), kHero.GetCharCode());
+		m_goChar.SetActive(m_bVisibleChar);
 	}
 
 	/// <summary>The level-up effect lasts LEVELUP_EFFECT_TIME seconds.</summary>
@@ -137,6 +175,10 @@ public class FlyCharViewProcessor
 	{
 		m_bVisibleChar = bVisible;
 		m_Owner.m_dtCharBG.Visible = bVisible;
+		if (m_goChar != null)
+		{
+			m_goChar.SetActive(bVisible);
+		}
 	}
 
 	/// <summary>The wings rose a level: the next refresh shows the effect.</summary>
@@ -150,13 +192,21 @@ public class FlyCharViewProcessor
 	/// <summary>Touching the background turns the hero around, a half turn per touch.</summary>
 	public void OnCharTouch(IUIObject obj)
 	{
-		m_iTouchCount++;
+		if (m_goChar != null)
+		{
+			m_goChar.transform.localRotation = m_goChar.transform.localRotation * Quaternion.AngleAxis(180f, Vector3.up);
+		}
 	}
 
 	public void OnClose()
 	{
 		m_bLevelUpEffect = false;
 		m_bVisibleChar = true;
+		if (m_goChar != null)
+		{
+			UnityEngine.Object.Destroy(m_goChar);
+			m_goChar = null;
+		}
 	}
 }
 
@@ -217,6 +267,20 @@ public class FlyEvolutionProcessor
 		bool bMaxLevel = kFly.GetHeroFlyLevel() >= kFly.GetFlyMaxLevel();
 		m_Owner.m_btnEvolution.controlIsEnabled = kFly.IsFlyExpFull() && !bMaxLevel;
 		m_Owner.m_btnExpUP.controlIsEnabled = !kFly.IsFlyExpFull();
+		string strText = string.Empty;
+		if (!bMaxLevel)
+		{
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("1142"), "count", kFly.GetHeroFlyLevel() + 1);
+		}
+		m_Owner.m_lbNextLevelExplain.SetText(strText);
+		strText = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("3697"),
+			"count", kFly.GetNeedExpUpMaterialCount(), "count1", string.Format("{0:##,##0}", kFly.GetNeedExpOnePercent()));
+		m_Owner.m_lbExpUPExplain.SetText(strText);
+		CharFlyInfo_Data kData = m_Owner.m_flyListProcessor.GetSelectedFlyData();
+		NkSoldierInfo kHero = kFly.GetHeroSoldierInfo();
+		bool bEquip = kData != null && kHero != null && kData.m_iLevel == kHero.GetFlyLevelByEquip();
+		m_Owner.m_lbChangeExplain.SetText(bEquip ? NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("993") : string.Empty);
 		SetEvolutionVisible(true);
 	}
 
@@ -246,9 +310,15 @@ public class FlyEvolutionProcessor
 		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_FLY_LEVEL_UP_REQ, kReq);
 	}
 
+	/// <summary>The experience window covers the hero, who shows again when it closes.</summary>
 	public void OnClickExpUP(IUIObject obj)
 	{
-		NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.CHAR_FLY_EXP_UP_DLG);
+		CharFlyExpUPDlg kDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.CHAR_FLY_EXP_UP_DLG) as CharFlyExpUPDlg;
+		if (kDlg != null)
+		{
+			m_Owner.m_charViewProcessor.SetVisibleChar(false);
+			kDlg.Init();
+		}
 	}
 
 	/// <summary>Puts on the wings of the level picked in the list.</summary>

@@ -68,22 +68,6 @@ public class NkEquipItemInfo
 	}
 
 	/// <summary>
-	/// The fly (wing) level shown for the equipment: the lowest rank over the worn items, 0 unless
-	/// every slot is filled.
-	/// </summary>
-	public int GetFlyLevel()
-	{
-		int nLevel = int.MaxValue;
-		for (int i = 0; i < MAX_EQUIP; i++)
-		{
-			if (!m_kItem[i].IsValid())
-				return 0;
-			nLevel = System.Math.Min(nLevel, m_kItem[i].m_nRank);
-		}
-		return nLevel;
-	}
-
-	/// <summary>
 	/// Adds the worn items' table damage and defense, raised by 10% per rank.
 	/// </summary>
 	public void AddItemStat(ref int nMinDamage, ref int nMaxDamage, ref int nPhysicalDefense, ref int nMagicDefense)

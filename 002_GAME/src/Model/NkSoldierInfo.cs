@@ -525,14 +525,18 @@ public class NkSoldierInfo
 		return true;
 	}
 
+	/// <summary>
+	/// The wings sub data (EVOLUTION_EXP) holds the worn wings' level times 100000 plus the hero's
+	/// own wings level.
+	/// </summary>
 	public int GetFlyLevelByEquip()
 	{
-		return m_kEquipItemInfo.GetFlyLevel();
+		return (int)(GetSolSubData(eSOL_SUBDATA.EVOLUTION_EXP) / 100000L);
 	}
 
 	public int GetFlyLevelByStat()
 	{
-		return Math.Max(GetFlyLevelByEquip(), (int)(m_i64FightPower / 100000L));
+		return (int)(GetSolSubData(eSOL_SUBDATA.EVOLUTION_EXP) % 100000L);
 	}
 
 	// ---- artifact ----
