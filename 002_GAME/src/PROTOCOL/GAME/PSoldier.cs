@@ -583,14 +583,26 @@ namespace PROTOCOL.GAME
 		public int i32Kind;
 	}
 
+	/// <summary>A soldier's stats as the server counts them (the demigod stat board's common block).</summary>
 	public class SOLDIER_STAT
 	{
 		public int m_Kind;
+		public long m_MaxHP;
+		public int m_MinDamage;
+		public int m_MaxDamage;
+		public int m_PhysicalDefense;
+		public int m_MagicDefense;
+		public int m_CriticalDamageRate;
 
 		/// <summary>The board text of this stat block under the given name, as the special stat block shows its own.</summary>
 		public string ToString(string strName)
 		{
-			return string.Format("NAME : {0}\n - Kind : {1}", strName, m_Kind);
+			return string.Format("NAME : {0}\n" +
+								 " - Max HP : {1}\n" +
+								 " - Damage : {2} ~ {3}\n" +
+								 " - Physical Defense : {4}\n" +
+								 " - Magic Defense : {5}\n" +
+								 " - Critical Damage Rate : {6}", strName, m_MaxHP, m_MinDamage, m_MaxDamage, m_PhysicalDefense, m_MagicDefense, m_CriticalDamageRate);
 		}
 	}
 
