@@ -640,9 +640,9 @@ public class MissionManager : NrTSingleton<MissionManager>
 			}
 			else if( tableData.i8OpenUi == (byte)eMISSION_OPENUI.MISSIONOPENUI_SOLMILITARYGROUP )
 			{
-				if( NrTSingleton<FormsManager>.Instance.IsShow( G_ID.CHAR_LIST_DLG ) == false )
+				if( NrTSingleton<FormsManager>.Instance.IsShow( G_ID.SOL_MILITARY_GROUP_RENEW_DLG ) == false )
 				{
-					NrTSingleton<FormsManager>.Instance.ShowForm( G_ID.CHAR_LIST_DLG );
+					NrTSingleton<FormsManager>.Instance.ShowForm( G_ID.SOL_MILITARY_GROUP_RENEW_DLG );
 				}
 			}
 			else if( tableData.i8OpenUi == (byte)eMISSION_OPENUI.MISSIONOPENUI_BABELTOWERMAIN )

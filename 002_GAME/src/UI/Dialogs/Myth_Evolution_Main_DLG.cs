@@ -92,7 +92,7 @@ public class Myth_Evolution_Main_DLG : Form
 		this.m_nlbSolList.Clear();
 		foreach (NkSoldierInfo kSolInfo in NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetAllSolList())
 		{
-			if (!this.m_MythSolKinds.Contains(kSolInfo.GetCharKind()))
+			if (!this.CanEvolve(kSolInfo, eView))
 			{
 				continue;
 			}
@@ -105,6 +105,23 @@ public class Myth_Evolution_Main_DLG : Form
 			this.m_nlbSolList.Add(item);
 		}
 		this.m_nlbSolList.RepositionItems();
+	}
+
+	/// <summary>
+	/// A soldier of a kind the hero guide lists for the view that can still take the step: myth
+	/// evolution needs a cost row for its next season, immortality a soldier not yet immortal.
+	/// </summary>
+	private bool CanEvolve(NkSoldierInfo kSolInfo, eVIEW eView)
+	{
+		if (!this.m_MythSolKinds.Contains(kSolInfo.GetCharKind()))
+		{
+			return false;
+		}
+		if (eView == eVIEW.EVOLUTION)
+		{
+			return NrTSingleton<NrTableMyth_EvolutionManager>.Instance.GetMyth_EvolutionSeason((byte)(kSolInfo.GetSeason() + 1)) != null;
+		}
+		return eView != eVIEW.IMMORTALITY || !kSolInfo.IsImmortal();
 	}
 
 	private void OnClickSol(IUIObject obj)

@@ -107,8 +107,18 @@ public class NewExplorationMainDlg : Form
 		NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BONUSITEM_INFO_DLG);
 	}
 
+	/// <summary>The trait window of the player's first demigod; without one there is nothing to show.</summary>
 	private void OnClickDemigodNature(IUIObject obj)
 	{
-		NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NATURE_UPDATE_MAIN_DLG);
+		NkSoldierInfo kDemigod = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetSolList().Find((NkSoldierInfo s) => s.IsDemiGod());
+		if (kDemigod == null)
+		{
+			return;
+		}
+		SolNatureUpdateMainDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NATURE_UPDATE_MAIN_DLG) as SolNatureUpdateMainDlg;
+		if (dlg != null)
+		{
+			dlg.SetData(kDemigod);
+		}
 	}
 }
