@@ -1,0 +1,234 @@
+using System;
+using PROTOCOL;
+using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
+using UnityEngine;
+using UnityForms;
+using Xunit;
+
+public class SoldierTests
+{
+	private static FormsManager Forms
+	{
+		get { return NrTSingleton<FormsManager>.Instance; }
+	}
+
+	private static GAME.SOLDIER_INFO Soldier(long i64SolID, int i32CharKind, byte ui8Grade, short i16Level, byte ui8PosType)
+	{
+		GAME.SOLDIER_INFO kInfo = new GAME.SOLDIER_INFO();
+		kInfo.SolID = i64SolID;
+		kInfo.CharKind = i32CharKind;
+		kInfo.Grade = ui8Grade;
+		kInfo.Level = i16Level;
+		kInfo.SolPosType = ui8PosType;
+		return kInfo;
+	}
+
+	/// <summary>
+	/// The own character (the handlers on, kinds and interface texts read) with three soldiers from GS_SOLDIERS_NFY:
+	/// the leader knight 101 (its wings sub data given) and archers 102 and 103 ready.
+	/// </summary>
+	private static void HasSoldiers(int i32WingsSubData)
+	{
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableCharKindInfo()));
+		NrTextMgr kTextMgr = NrTSingleton<NrTextMgr>.Instance;
+		NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTextTable_ForTsTxtMgr(NrTextMgr.eTEXTMGR.eTEXTMGR_CHARINFO, kTextMgr.GetTextFilePath(NrTextMgr.eTEXTMGR.eTEXTMGR_CHARINFO)));
+		NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTextTable_ForTsTxtMgr(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE, kTextMgr.GetTextFilePath(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE)));
+		NrReceiveGame.RegisterReceivePacketFunction();
+		Forms.CloseAllExcepts();
+		NkCharManager kCharManager = NrTSingleton<NkCharManager>.Instance;
+		kCharManager.Init(false);
+		kCharManager.m_kMyCharInfo.m_PersonID = 1001;
+		GAME.NEW_MAKECHAR_INFO kMe = new GAME.NEW_MAKECHAR_INFO();
+		kMe.PersonID = 1001;
+		kMe.CharKind = 1;
+		kCharManager.SetChar(kMe, false, false);
+		kCharManager.m_kMyCharInfo.GetReadySolList().Clear();
+		GS_SOLDIERS_NFY kNfy = new GS_SOLDIERS_NFY();
+		kNfy.SolCount = 3;
+		kNfy.SolSubDataCount = 1;
+		GAME.SOLDIER_SUBDATA kWings = new GAME.SOLDIER_SUBDATA();
+		kWings.nSolID = 101;
+		kWings.nSubDataType = (int)GAME.eSOL_SUBDATA.EVOLUTION_EXP;
+		kWings.nSubDataValue = i32WingsSubData;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIERS_NFY, kNfy, Soldier(101, 1, 1, 10, NkSoldierInfo.SOLPOS_BATTLE), Soldier(102, 2, 1, 5, 0), Soldier(103, 2, 2, 7, 0), kWings);
+	}
+
+	private static int SentType(byte[] arPacket)
+	{
+		return BitConverter.ToInt32(arPacket, 4);
+	}
+
+	[Fact]
+	public void TheSoldierButtonListsTheOwnSoldiersAndOpensTheScreensOfThePickedOne()
+	{
+		HasSoldiers(0);
+		Forms.LoadForm(G_ID.LOBBY_DLG);
+		Assert.True(Forms.ClickControl("Btn_Soldier"));
+		Assert.Contains("NLB_SolList [NewListBox] (3) Knight 10 | Archer 5 | Archer 7", Forms.DescribeShown());
+
+		// The leader's knights.
+		Assert.True(Forms.ClickControl("BT_Knights"));
+		Assert.True(Forms.IsShow(G_ID.KNIGHTSMAIN_DLG));
+		Assert.Equal(101, ((KnightMain_DLG)Forms.GetForm(G_ID.KNIGHTSMAIN_DLG)).MainSoldierInfo.GetSolID());
+
+		// An archer becomes immortal with the other archer as material.
+		Assert.True(Forms.ClickControl("NLB_SolList:1"));
+		Assert.Contains("LB_SolName [Label] Archer", Forms.DescribeShown());
+		Assert.True(Forms.ClickControl("BT_Immortal"));
+		byte[] arSent = ManagerTests.Sent(delegate { Assert.True(Forms.ClickControl("BTN_OK")); });
+		Assert.Equal((int)eGAME_PACKET_ID.GS_ADVENT_IMMORTAL_REQ, SentType(arSent));
+		Assert.Equal(102L, BitConverter.ToInt64(arSent, SendPacket.HEADER_SIZE));
+		Assert.Equal(103L, BitConverter.ToInt64(arSent, SendPacket.HEADER_SIZE + 8));
+
+		// A grade 1 archer may have no knights: the knights window closes itself.
+		Assert.True(Forms.ClickControl("BT_Knights"));
+		Assert.False(Forms.IsShow(G_ID.KNIGHTSMAIN_DLG));
+
+		Assert.True(Forms.ClickControl("BT_MythSkill"));
+		Assert.True(Forms.IsShow(G_ID.HEROMYTHSKILLLIST_DLG));
+		Assert.True(Forms.ClickControl("BT_DemigodSkill"));
+		Assert.True(Forms.IsShow(G_ID.DLG_SOLDIER_DEMIGODSKILLUPDATE));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheTraitWindowOfThePickedSoldierSendsTheSlotsUpgradeAndShowsTheNewLevel()
+	{
+		HasSoldiers(0);
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableSoldierNatureUpdateSlotInfo()));
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTable_SoldierNatureUpdateSpecial()));
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableSoldierNatureUpdateInfo()));
+		Forms.LoadForm(G_ID.CHAR_INIT_DLG);
+		Assert.True(Forms.ClickControl("BT_Nature"));
+		SolNatureUpdateMainDlg kMain = Forms.GetForm(G_ID.NATURE_UPDATE_MAIN_DLG) as SolNatureUpdateMainDlg;
+		Assert.True(kMain.Visible);
+
+		// The tree's slot icons are copies of BT_ICON; slot 2 opens the upgrade window.
+		Transform kSlot = NkUtil.GetChild(kMain.InteractivePanel.transform, "BT_ICON_2");
+		Assert.True(kSlot.GetComponent<UnityForms.Button>().OnClick());
+		Assert.True(Forms.IsShow(G_ID.SOLNATUREUPDATE_DLG));
+		byte[] arSent = ManagerTests.Sent(delegate { Assert.True(Forms.ClickControl("Button_NatureSkillup")); });
+		Assert.Equal((int)eGAME_PACKET_ID.GS_SOLDIER_NATUREUPDATE_SET_REQ, SentType(arSent));
+		Assert.Equal(2, BitConverter.ToInt32(arSent, SendPacket.HEADER_SIZE));
+		Assert.Equal(101L, BitConverter.ToInt64(arSent, SendPacket.HEADER_SIZE + 4));
+
+		GS_SOLDIER_NATUREUPDATE_SET_ACK kAck = new GS_SOLDIER_NATUREUPDATE_SET_ACK();
+		kAck.i64SolID = 101;
+		kAck.i32SlotID = 2;
+		kAck.i32NatureLevel = 2;
+		kAck.i64AfterGold = 40000;
+		StageTests.Receive(eGAME_PACKET_ID.GS_SOLDIER_NATUREUPDATE_SET_ACK, kAck);
+		Assert.Contains("Label_level [Label] Nature Lv 2", Forms.DescribeShown());
+		Assert.Contains("LB_goldNum [Label] Gold: 40,000", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheWingsRoomShowsTheLeadersWingsAndItsExperienceWindowSendsTheStepsChosen()
+	{
+		// Worn wings level 1, own wings level 1 (sub data 1 * 100000 + 1).
+		HasSoldiers(100001);
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableCharFly(CDefinePath.CHAR_FLY)));
+		GS_GMCOMMAND_CITEM_NFY kPowder = new GS_GMCOMMAND_CITEM_NFY();
+		kPowder.item = new GAME.ITEM();
+		kPowder.item.m_nItemID = 701;
+		kPowder.item.m_nItemUnique = NrTSingleton<NrCharFlyTableManager>.Instance.GetExpMaterialUnique();
+		kPowder.item.m_nItemNum = 5;
+		kPowder.item.m_nPosType = 4;
+		StageTests.Receive(eGAME_PACKET_ID.GS_GMCOMMAND_CITEM_NFY, kPowder);
+
+		CharFlyDlg kRoom = Forms.LoadForm(G_ID.CHAR_FLY_DLG) as CharFlyDlg;
+		kRoom.Init();
+		Assert.Contains("LB_LvNum [Label] Lv 1", Forms.DescribeShown());
+		Assert.Contains("LB_Change [Label] Equipped", Forms.DescribeShown());
+
+		// A touch turns the hero a half turn.
+		Transform kHero = kRoom.InteractivePanel.transform.Find("hero_knight");
+		Assert.True(Forms.ClickControl("DT_MainBG"));
+		Assert.Equal(0f, kHero.localRotation.eulerAngles.y, 2);
+
+		// The experience window covers the hero until it closes.
+		Assert.True(Forms.ClickControl("Btn_EXPUP"));
+		Assert.False(kHero.gameObject.activeSelf);
+		Assert.Contains("LB_MyPowderNum [Label] 5", Forms.DescribeShown());
+		Assert.True(Forms.ClickControl("Btn_Plus"));
+		Assert.True(Forms.ClickControl("Btn_Plus"));
+		byte[] arSent = ManagerTests.Sent(delegate { Assert.True(Forms.ClickControl("Btn_ExpUp")); });
+		Assert.Equal((int)eGAME_PACKET_ID.GS_FLY_EXP_UP_REQ, SentType(arSent));
+		Assert.Equal(2, BitConverter.ToInt32(arSent, SendPacket.HEADER_SIZE));
+		Forms.CloseForm(G_ID.CHAR_FLY_EXP_UP_DLG);
+		Assert.True(kHero.gameObject.activeSelf);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void WithoutWingsTheExperienceWindowHasNoStepToSend()
+	{
+		HasSoldiers(0);
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableCharFly(CDefinePath.CHAR_FLY)));
+		CharFlyDlg kRoom = Forms.LoadForm(G_ID.CHAR_FLY_DLG) as CharFlyDlg;
+		kRoom.Init();
+		Assert.Contains("LB_LvNum [Label] \n", Forms.DescribeShown());
+		Assert.True(Forms.ClickControl("Btn_EXPUP"));
+		Assert.True(Forms.ClickControl("Btn_Plus"));
+		Assert.Contains("LB_Num [Label] 0", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheDemigodStatBoardPrintsTheStatsOfItsBlock()
+	{
+		HasSoldiers(0);
+		GS_DEMIGOD_STATINFO_NFY kNfy = new GS_DEMIGOD_STATINFO_NFY();
+		kNfy.ui8Type = 1;
+		SOLDIER_STAT kStat = new SOLDIER_STAT();
+		kStat.m_Kind = 2;
+		kStat.m_MaxHP = 1200;
+		kStat.m_MinDamage = 30;
+		kStat.m_MaxDamage = 45;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_DEMIGOD_STATINFO_NFY, kNfy, kStat);
+		string strShown = Forms.DescribeShown();
+		Assert.Contains("NAME : Archer(버프 스텟)", strShown);
+		Assert.Contains(" - Max HP : 1200", strShown);
+		Assert.Contains(" - Damage : 30 ~ 45", strShown);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void MythEvolutionListsTheGuidesSoldiersThatHaveAStepLeft()
+	{
+		HasSoldiers(0);
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableMythEvolution()));
+		GS_SOLGUIDE_INFO_ACK kAck = new GS_SOLGUIDE_INFO_ACK();
+		kAck.i8ElementType = (byte)SolGuide_Dlg.AWAKEN_ELEMENT.LEGEND;
+		kAck.i16Count = 2;
+		SOLGUIDE_DATA kKnight = new SOLGUIDE_DATA();
+		kKnight.i32CharKind = 1;
+		SOLGUIDE_DATA kGoblin = new SOLGUIDE_DATA();
+		kGoblin.i32CharKind = 3;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLGUIDE_INFO_ACK, kAck, kKnight, kGoblin);
+		Myth_Evolution_Main_DLG kDlg = Forms.GetForm(G_ID.MYTH_EVOLUTION_MAIN_DLG) as Myth_Evolution_Main_DLG;
+		// The knight's next season has a cost row; the archers are not of the guide's kinds.
+		Assert.Contains("NLB_SolList [NewListBox] (1) Knight 10", Forms.DescribeShown());
+		Assert.NotNull(kDlg.GetSoldierInfo(101));
+		Assert.Null(kDlg.GetSoldierInfo(102));
+
+		// Immortality takes every soldier of the guide's kinds not yet immortal.
+		kAck.i8ElementType = (byte)SolGuide_Dlg.AWAKEN_ELEMENT.IMMORTALITY;
+		kKnight.i32CharKind = 2;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLGUIDE_INFO_ACK, kAck, kKnight, kGoblin);
+		Assert.Contains("NLB_SolList [NewListBox] (2) Archer 5 2 | Archer 7 3", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheExplorationsDemigodTraitButtonOpensNothingWithoutADemigod()
+	{
+		HasSoldiers(0);
+		Forms.LoadForm(G_ID.NEWEXPLORATION_MAIN_DLG);
+		Assert.True(Forms.ClickControl("BT_DemigodNature"));
+		Assert.False(Forms.IsForm(G_ID.NATURE_UPDATE_MAIN_DLG));
+		Forms.CloseAllExcepts();
+	}
+}
