@@ -26,7 +26,7 @@ public class ModelTests
 		return kCharManager.GetCharPersonInfo(1);
 	}
 
-	private static SOLDIER_INFO Soldier(long i64SolID, byte ui8PosType, byte ui8PosIndex, int nCharKind, short i16Level)
+	internal static SOLDIER_INFO Soldier(long i64SolID, byte ui8PosType, byte ui8PosIndex, int nCharKind, short i16Level)
 	{
 		SOLDIER_INFO kInfo = new SOLDIER_INFO();
 		kInfo.SolID = i64SolID;

@@ -21,6 +21,15 @@ public class NpcTests
 	/// </summary>
 	private static void NpcStands(int i32CharKind, short i16CharUnique)
 	{
+		MyCharWithKinds();
+		NrTSingleton<ContentsLimitManager>.Instance.Clear();
+		StageTests.Receive(eGAME_PACKET_ID.GS_CONTENTSLIMIT_ACK, new GS_CONTENTSLIMIT_ACK());
+		Stand(i32CharKind, i16CharUnique);
+	}
+
+	/// <summary>The char kinds and their names read, the handlers on and the own character in place.</summary>
+	internal static void MyCharWithKinds()
+	{
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableCharKindInfo()));
 		NrTextMgr kTextMgr = NrTSingleton<NrTextMgr>.Instance;
 		NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTextTable_ForTsTxtMgr(NrTextMgr.eTEXTMGR.eTEXTMGR_CHARINFO, kTextMgr.GetTextFilePath(NrTextMgr.eTEXTMGR.eTEXTMGR_CHARINFO)));
@@ -33,9 +42,6 @@ public class NpcTests
 		kMe.PersonID = 1001;
 		kMe.CharKind = 1;
 		kCharManager.SetChar(kMe, false, false);
-		NrTSingleton<ContentsLimitManager>.Instance.Clear();
-		StageTests.Receive(eGAME_PACKET_ID.GS_CONTENTSLIMIT_ACK, new GS_CONTENTSLIMIT_ACK());
-		Stand(i32CharKind, i16CharUnique);
 	}
 
 	private static void Stand(int i32CharKind, short i16CharUnique)

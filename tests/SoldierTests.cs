@@ -13,36 +13,16 @@ public class SoldierTests
 		get { return NrTSingleton<FormsManager>.Instance; }
 	}
 
-	private static GAME.SOLDIER_INFO Soldier(long i64SolID, int i32CharKind, byte ui8Grade, short i16Level, byte ui8PosType)
-	{
-		GAME.SOLDIER_INFO kInfo = new GAME.SOLDIER_INFO();
-		kInfo.SolID = i64SolID;
-		kInfo.CharKind = i32CharKind;
-		kInfo.Grade = ui8Grade;
-		kInfo.Level = i16Level;
-		kInfo.SolPosType = ui8PosType;
-		return kInfo;
-	}
-
 	/// <summary>
-	/// The own character (the handlers on, kinds and interface texts read) with three soldiers from GS_SOLDIERS_NFY:
-	/// the leader knight 101 (its wings sub data given) and archers 102 and 103 ready.
+	/// The own character (kinds and interface texts read) with three soldiers from GS_SOLDIERS_NFY:
+	/// the leader knight 101 (its wings sub data given) and archers 102 and 103 ready, all of grade 2.
 	/// </summary>
 	private static void HasSoldiers(int i32WingsSubData)
 	{
-		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableCharKindInfo()));
+		NpcTests.MyCharWithKinds();
 		NrTextMgr kTextMgr = NrTSingleton<NrTextMgr>.Instance;
-		NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTextTable_ForTsTxtMgr(NrTextMgr.eTEXTMGR.eTEXTMGR_CHARINFO, kTextMgr.GetTextFilePath(NrTextMgr.eTEXTMGR.eTEXTMGR_CHARINFO)));
 		NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTextTable_ForTsTxtMgr(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE, kTextMgr.GetTextFilePath(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE)));
-		NrReceiveGame.RegisterReceivePacketFunction();
-		Forms.CloseAllExcepts();
 		NkCharManager kCharManager = NrTSingleton<NkCharManager>.Instance;
-		kCharManager.Init(false);
-		kCharManager.m_kMyCharInfo.m_PersonID = 1001;
-		GAME.NEW_MAKECHAR_INFO kMe = new GAME.NEW_MAKECHAR_INFO();
-		kMe.PersonID = 1001;
-		kMe.CharKind = 1;
-		kCharManager.SetChar(kMe, false, false);
 		kCharManager.m_kMyCharInfo.GetReadySolList().Clear();
 		GS_SOLDIERS_NFY kNfy = new GS_SOLDIERS_NFY();
 		kNfy.SolCount = 3;
@@ -51,7 +31,7 @@ public class SoldierTests
 		kWings.nSolID = 101;
 		kWings.nSubDataType = (int)GAME.eSOL_SUBDATA.EVOLUTION_EXP;
 		kWings.nSubDataValue = i32WingsSubData;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIERS_NFY, kNfy, Soldier(101, 1, 1, 10, NkSoldierInfo.SOLPOS_BATTLE), Soldier(102, 2, 1, 5, 0), Soldier(103, 2, 2, 7, 0), kWings);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIERS_NFY, kNfy, ModelTests.Soldier(101, NkSoldierInfo.SOLPOS_BATTLE, 0, 1, 10), ModelTests.Soldier(102, 0, 0, 2, 5), ModelTests.Soldier(103, 0, 0, 2, 7), kWings);
 	}
 
 	private static int SentType(byte[] arPacket)
@@ -81,7 +61,7 @@ public class SoldierTests
 		Assert.Equal(102L, BitConverter.ToInt64(arSent, SendPacket.HEADER_SIZE));
 		Assert.Equal(103L, BitConverter.ToInt64(arSent, SendPacket.HEADER_SIZE + 8));
 
-		// A grade 1 archer may have no knights: the knights window closes itself.
+		// A grade 2 archer may have no knights: the knights window closes itself.
 		Assert.True(Forms.ClickControl("BT_Knights"));
 		Assert.False(Forms.IsShow(G_ID.KNIGHTSMAIN_DLG));
 
@@ -218,7 +198,7 @@ public class SoldierTests
 		kAck.i8ElementType = (byte)SolGuide_Dlg.AWAKEN_ELEMENT.IMMORTALITY;
 		kKnight.i32CharKind = 2;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLGUIDE_INFO_ACK, kAck, kKnight, kGoblin);
-		Assert.Contains("NLB_SolList [NewListBox] (2) Archer 5 2 | Archer 7 3", Forms.DescribeShown());
+		Assert.Contains("NLB_SolList [NewListBox] (2) Archer 5 3 | Archer 7 3", Forms.DescribeShown());
 		Forms.CloseAllExcepts();
 	}
 
