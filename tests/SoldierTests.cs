@@ -203,6 +203,21 @@ public class SoldierTests
 	}
 
 	[Fact]
+	public void TheSoldierGroupMissionOpensTheSoldierGroupWindow()
+	{
+		HasSoldiers(0);
+		TableData_MissionData kMission = new TableData_MissionData();
+		kMission.i32MissionUnique = 9014;
+		kMission.i8MissionGroup = 99;
+		kMission.strOpenUI = "SOLMILITARYGROUP_DLG";
+		NrTSingleton<MissionManager>.Instance.AddMissionData(kMission);
+		NrTSingleton<MissionManager>.Instance.GetMissionOpenUi(9014);
+		Assert.True(Forms.GetForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG) is SolMilitaryGroupRenew_DLG);
+		Assert.True(Forms.IsShow(G_ID.SOL_MILITARY_GROUP_RENEW_DLG));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
 	public void TheExplorationsDemigodTraitButtonOpensNothingWithoutADemigod()
 	{
 		HasSoldiers(0);
