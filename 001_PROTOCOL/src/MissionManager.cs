@@ -865,17 +865,14 @@ public class MissionManager : NrTSingleton<MissionManager>
 			}
 			else if( tableData.i8OpenUi == (byte)eMISSION_OPENUI.MISSIONOPENUI_PVPSELECT )
 			{
-				// Below the maximum patch level a notice is shown, but the arena rank request is
-				// still sent afterward.
+				// Below the maximum patch level a notice is shown, but the PvP select window still
+				// opens afterward (its buttons then lead to the arena or the colosseum).
 				if( NPatch.Launcher.Instance.IsPatchLevelMax() == false )
 				{
 					Main_UI_SystemMessage.ADDMessage( NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("761"), SYSTEM_MESSAGE_TYPE.QUEST_TYPE );
 				}
 
-				PROTOCOL.GAME.GS_ARENA_RANK_GET_REQ	sendPacket = new PROTOCOL.GAME.GS_ARENA_RANK_GET_REQ();
-				// Person ID 0 is sent in the request.
-				sendPacket.i64PersonID		= 0;
-				PROTOCOL.SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_ARENA_RANK_GET_REQ, sendPacket);
+				NrTSingleton<FormsManager>.Instance.ShowForm( G_ID.PVPSELECT_DLG );
 			}
 
 			else if( tableData.i8OpenUi == (byte)eMISSION_OPENUI.MISSIONOPENUI_MYTH_EVOLUTION_MAIN )
