@@ -195,6 +195,7 @@ namespace PROTOCOL
             NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.ColosseumOldRank = gs_LOAD_CHAR_NFY.m_nColosseumOldRank;
             NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.ColosseumWinCount = gs_LOAD_CHAR_NFY.m_nColosseumWinCount;
             NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.InfiBattleReward = gs_LOAD_CHAR_NFY.m_i8RankingReward;
+            NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.BabelAbyssClearFloor = gs_LOAD_CHAR_NFY.i16BabelAbyssClearFloor;
 
             NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.NewColosseumGrade = gs_LOAD_CHAR_NFY.ui8NewColosseumGrade;
             NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.NewColosseumPoint = gs_LOAD_CHAR_NFY.i32NewColosseumPoint;

@@ -73,8 +73,8 @@ namespace PROTOCOL
         }
 
         /// <summary>
-        /// Applies the clear reward to the content dialog that is already open, and only on
-        /// success; a failure code is shown to the player with the numeric code appended, for
+        /// Keeps the cleared floor and applies the clear reward to the content dialog that is
+        /// already open, and only on success; a failure code is shown to the player with the numeric code appended, for
         /// example "(5)".
         /// </summary>
         public static void GS_BABELABYSS_CLEAR_REWARD_NFY(NkDeserializePacket kDeserializePacket)
@@ -86,6 +86,9 @@ namespace PROTOCOL
 
             if (packet.i32Result == (Int32)ResultCode.NEWRESULT.RESULT_SUCCESS)
             {
+                // The cleared floor is kept whether or not the result is shown: the abyss window
+                // challenges the floor above it and offers its daily reward.
+                myCharInfo.BabelAbyssClearFloor = packet.i16Floor;
                 Battle_NewResultDlg_Content clientResultDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_RESULTSCONTENTS_DLG) as Battle_NewResultDlg_Content;
                 if (clientResultDlg != null)
                 {
@@ -101,6 +104,27 @@ namespace PROTOCOL
             {
                 string strMsg = NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("270") + "(" + packet.i32Result.ToString() + ")";
                 Main_UI_SystemMessage.ADDMessage(strMsg, SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
+            }
+        }
+
+        /// <summary>
+        /// The answer to an abyss challenge (BabelAbyss_FloorInfo's btn_Challenge): the floor's room
+        /// and its refused weapon type are kept, the abyss windows close and the line-up opens in
+        /// the abyss mode (StageSoldierBatch hands the room to SoldierBatchDlg.InitDataFromBabelAbyss).
+        /// </summary>
+        public static void GS_BABELABYSS_GOLOBBY_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            PROTOCOL.GAME.GS_BABELABYSS_GOLOBBY_ACK packet = kDeserializePacket.GetPacket<PROTOCOL.GAME.GS_BABELABYSS_GOLOBBY_ACK>();
+            BabelAbyss_Info info = NrTSingleton<BabelAbyssManager>.Instance.GetBabelAbyssInfo(packet.i16Floor);
+            SoldierBatch.BABELABYSSINFO.BatchInit();
+            SoldierBatch.BABELABYSSINFO.SetBabelAbyssInfo(packet.i16Floor, packet.i32RoomIndex, (info != null) ? (int)info.m_eWeaponType : 0);
+
+            NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.DLG_BABELABYSS_INFO);
+            NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.BABELABYSS_MAIN_DLG);
+            if (!Teldetec.Framework.Stage.Scene.IsCurScene(Teldetec.Framework.Stage.Scene.Type.SOLDIERBATCH))
+            {
+                SoldierBatch.SOLDIER_BATCH_MODE = eSOLDIER_BATCH_MODE.MODE_BABELABYSS;
+                FacadeHandler.PushStage(Teldetec.Framework.Stage.Scene.Type.SOLDIERBATCH);
             }
         }
 

@@ -80,6 +80,14 @@ public abstract class StageSoldierBatchBase : AStage
 		case eSOLDIER_BATCH_MODE.MODE_BOUNTYHUNTING:
 			kDlg.InitDataFromBountyHunt(BabelTowerRoom());
 			break;
+		case eSOLDIER_BATCH_MODE.MODE_BABELABYSS:
+			{
+				GS_BABELABYSS_GOLOBBY_ACK kRoom = new GS_BABELABYSS_GOLOBBY_ACK();
+				kRoom.i16Floor = SoldierBatch.BABELABYSSINFO.GetFloor();
+				kRoom.i32RoomIndex = SoldierBatch.BABELABYSSINFO.GetRoomIndex();
+				kDlg.InitDataFromBabelAbyss(kRoom);
+			}
+			break;
 		}
 	}
 
@@ -147,7 +155,7 @@ public class StageBatchScene : StageSoldierBatchBase
 	}
 }
 
-/// <summary>The time dungeon's line-up (its enter button, when the 3D batch is not limited).</summary>
+/// <summary>The time dungeon's line-up (its enter button, when the 3D batch is not limited) and the abyss's (GS_BABELABYSS_GOLOBBY_ACK).</summary>
 public class StageSoldierBatch : StageSoldierBatchBase
 {
 	public override Scene.Type SceneType()

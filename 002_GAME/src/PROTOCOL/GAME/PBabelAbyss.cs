@@ -7,6 +7,7 @@ namespace PROTOCOL.GAME
 		public int i32Result;
 		public long i64ClearGold;
 		public long i64TotalGold;
+		public short i16Floor;
 	}
 
 	public struct GS_BABELABYSS_DAILYREWARD_GET_REQ

@@ -321,6 +321,7 @@ namespace PROTOCOL.GAME
 		public int WorldID;
 		public int MapUnique;
 		public bool bIsCanGetNewColosseumReward;
+		public short i16BabelAbyssClearFloor;
 		public short i16PlayerSkillNum;
 		public int i32HP_Auth;
 		public int i32NewColosseumPoint;
