@@ -7,6 +7,10 @@ using System.Collections.Generic;
 /// </summary>
 public class BabelTowerManager
 {
+	private short m_i16EnterFloorType;
+	private short m_i16EnterFloor;
+	private short m_i16EnterSubFloor;
+
 	private BabelTowerManager()
 	{
 	}
@@ -78,7 +82,27 @@ public class BabelTowerManager
 		return NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.IsEnableBattleUseActivityPoint(kData.m_nWillSpend);
 	}
 
+	/// <summary>The tower stage last entered (its lobby answer); the main window opens on it.</summary>
 	public void SetEnterBabelTowerInfo(short i16FloorType, short i16Floor, short i16SubFloor)
 	{
+		m_i16EnterFloorType = i16FloorType;
+		m_i16EnterFloor = i16Floor;
+		m_i16EnterSubFloor = i16SubFloor;
+	}
+
+	/// <summary>0 until a tower stage was entered.</summary>
+	public short GetEnterFloorType()
+	{
+		return m_i16EnterFloorType;
+	}
+
+	public short GetEnterFloor()
+	{
+		return m_i16EnterFloor;
+	}
+
+	public short GetEnterSubFloor()
+	{
+		return m_i16EnterSubFloor;
 	}
 }

@@ -134,6 +134,13 @@ namespace PROTOCOL.GAME
 		public byte mode;
 		public int Babel_FloorType;
 		public short i16BountyHuntUnique;
+
+		/// <summary>Open a room of the stage (nPersonID 0), or enter the open room of nPersonID.</summary>
+		public enum MODE
+		{
+			OPEN,
+			ENTER
+		}
 	}
 
 	public class GS_BABELTOWER_INVITE_FRIEND_ACK
@@ -206,6 +213,11 @@ namespace PROTOCOL.GAME
 	public struct GS_BABELTOWER_OPENROOMLIST_GET_ACK
 	{
 		public int count;
+	}
+
+	public struct GS_BABELTOWER_OPENROOMLIST_GET_REQ
+	{
+		public short i16FloorType;
 	}
 
 	public struct GS_BABELTOWER_READY_ACK

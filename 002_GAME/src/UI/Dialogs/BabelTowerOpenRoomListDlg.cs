@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using PROTOCOL;
+using PROTOCOL.GAME;
 using UnityForms;
 
 /// <summary>
-/// The open babel tower rooms of a floor type: per room its floor, leader, members and level range.
+/// The open babel tower rooms of a floor type: per room its floor, leader, members and level range;
+/// choosing a room closes the list and asks to enter the room.
 /// </summary>
 public class BabelTowerOpenRoomListDlg : Form
 {
@@ -40,12 +42,12 @@ public class BabelTowerOpenRoomListDlg : Form
 
 	public void ShowInfo()
 	{
-		this.m_lbFloorType.SetText(this.FloorType.ToString());
+		this.m_lbFloorType.SetText(BabelTowerMainDlg.GetFloorTypeText(this.FloorType));
 		this.m_nlbRoom.Clear();
 		foreach (BABELTOWER_OPENROOMLIST kRoom in this.m_kRooms)
 		{
-			NewListItem item = new NewListItem(this.m_nlbRoom.ColumnNum, true, string.Empty);
-			item.SetListItemData(0, string.Format("{0}-{1}", kRoom.i16Floor, kRoom.i16SubFloor));
+			NewListItem item = new NewListItem(this.m_nlbRoom.ColumnNum, true, string.Empty, new EZValueChangedDelegate(this.OnClickRoom));
+			item.SetListItemData(0, BabelTowerMainDlg.GetStageText(kRoom.i16Floor, kRoom.i16SubFloor));
 			item.SetListItemData(1, TKString.NEWString(kRoom.szLeaderName));
 			item.SetListItemData(2, string.Format("{0}/{1}", kRoom.byCurUserNum, kRoom.byMaxUserNum));
 			item.SetListItemData(3, string.Format("{0}~{1}", kRoom.MinLevel, kRoom.MaxLevel));
@@ -54,5 +56,23 @@ public class BabelTowerOpenRoomListDlg : Form
 		}
 		this.m_nlbRoom.RepositionItems();
 		this.Show();
+	}
+
+	/// <summary>Enters the room: its leader's room on its stage, of the listed floor type.</summary>
+	private void OnClickRoom(IUIObject obj)
+	{
+		BABELTOWER_OPENROOMLIST kRoom = obj.Data as BABELTOWER_OPENROOMLIST;
+		if (kRoom == null)
+		{
+			return;
+		}
+		GS_BABELTOWER_GOLOBBY_REQ kReq = new GS_BABELTOWER_GOLOBBY_REQ();
+		kReq.mode = (byte)GS_BABELTOWER_GOLOBBY_REQ.MODE.ENTER;
+		kReq.nPersonID = kRoom.i64LeaderPersonID;
+		kReq.babel_floor = kRoom.i16Floor;
+		kReq.babel_subfloor = kRoom.i16SubFloor;
+		kReq.Babel_FloorType = this.FloorType;
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_BABELTOWER_GOLOBBY_REQ, kReq);
+		this.Close();
 	}
 }

@@ -63,7 +63,37 @@ public class DirectionDLG : Form
 		this.m_nDetail = nDetail;
 		this.m_fEndTime = Time.time + DIRECTION_TIME;
 		this.m_bPlaying = true;
-		this.m_lbDirection.Text = string.Format("{0} {1}", eType, nDetail);
+		this.m_lbDirection.Text = GetDirectionText(eType, nDetail);
+	}
+
+	/// <summary>
+	/// Where the direction leads: the tower's floor (the one last entered), the abyss floor to
+	/// challenge, the myth raid or the line-up.
+	/// </summary>
+	private static string GetDirectionText(eDIRECTIONTYPE eType, int nDetail)
+	{
+		NrTextMgr kTexts = NrTSingleton<NrTextMgr>.Instance;
+		string strText = string.Empty;
+		switch (eType)
+		{
+		case eDIRECTIONTYPE.eDIRECTION_BABEL:
+			if (nDetail == (int)eDIRECTION_BABEL.BABEL_ABYSS)
+			{
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, kTexts.GetTextFromInterface("4694"), "floor", NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.BabelAbyssClearFloor + 1);
+			}
+			else
+			{
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, kTexts.GetTextFromInterface("833"), "floor", Mathf.Max(1, NrTSingleton<BabelTowerManager>.Instance.GetEnterFloor()));
+			}
+			break;
+		case eDIRECTIONTYPE.eDIRECTION_MYTHRAID:
+			strText = kTexts.GetTextFromInterface("3151");
+			break;
+		case eDIRECTIONTYPE.eDIRECTION_BATCHENTER:
+			strText = kTexts.GetTextFromInterface("3955");
+			break;
+		}
+		return strText;
 	}
 
 	public override void Update()
