@@ -91,18 +91,7 @@ public class BabelTowerManager
 	}
 
 	/// <summary>0 until a tower stage was entered.</summary>
-	public short GetEnterFloorType()
-	{
-		return m_i16EnterFloorType;
-	}
-
-	public short GetEnterFloor()
-	{
-		return m_i16EnterFloor;
-	}
-
-	public short GetEnterSubFloor()
-	{
-		return m_i16EnterSubFloor;
-	}
+	public short GetEnterFloorType()	{ return m_i16EnterFloorType; }
+	public short GetEnterFloor()		{ return m_i16EnterFloor; }
+	public short GetEnterSubFloor()		{ return m_i16EnterSubFloor; }
 }

@@ -183,15 +183,21 @@ public class BabelTowerMainDlg : Form
 	private void OnClickFloor(IUIObject obj)
 	{
 		BABELTOWER_DATA kData = obj.Data as BABELTOWER_DATA;
-		if (kData == null)
+		if (kData != null)
 		{
-			return;
+			RequestGoLobby(GS_BABELTOWER_GOLOBBY_REQ.MODE.OPEN, 0L, kData.m_nFloor, kData.m_nSubFloor, this.FloorType);
 		}
+	}
+
+	/// <summary>Asks to open a room of the stage, or to enter the open room of its leader.</summary>
+	public static void RequestGoLobby(GS_BABELTOWER_GOLOBBY_REQ.MODE eMode, long i64LeaderPersonID, short i16Floor, short i16SubFloor, short i16FloorType)
+	{
 		GS_BABELTOWER_GOLOBBY_REQ kReq = new GS_BABELTOWER_GOLOBBY_REQ();
-		kReq.mode = (byte)GS_BABELTOWER_GOLOBBY_REQ.MODE.OPEN;
-		kReq.babel_floor = kData.m_nFloor;
-		kReq.babel_subfloor = kData.m_nSubFloor;
-		kReq.Babel_FloorType = this.FloorType;
+		kReq.mode = (byte)eMode;
+		kReq.nPersonID = i64LeaderPersonID;
+		kReq.babel_floor = i16Floor;
+		kReq.babel_subfloor = i16SubFloor;
+		kReq.Babel_FloorType = i16FloorType;
 		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_BABELTOWER_GOLOBBY_REQ, kReq);
 	}
 

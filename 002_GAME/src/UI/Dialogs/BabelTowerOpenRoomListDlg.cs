@@ -66,13 +66,7 @@ public class BabelTowerOpenRoomListDlg : Form
 		{
 			return;
 		}
-		GS_BABELTOWER_GOLOBBY_REQ kReq = new GS_BABELTOWER_GOLOBBY_REQ();
-		kReq.mode = (byte)GS_BABELTOWER_GOLOBBY_REQ.MODE.ENTER;
-		kReq.nPersonID = kRoom.i64LeaderPersonID;
-		kReq.babel_floor = kRoom.i16Floor;
-		kReq.babel_subfloor = kRoom.i16SubFloor;
-		kReq.Babel_FloorType = this.FloorType;
-		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_BABELTOWER_GOLOBBY_REQ, kReq);
+		BabelTowerMainDlg.RequestGoLobby(GS_BABELTOWER_GOLOBBY_REQ.MODE.ENTER, kRoom.i64LeaderPersonID, kRoom.i16Floor, kRoom.i16SubFloor, this.FloorType);
 		this.Close();
 	}
 }
