@@ -19,7 +19,7 @@ public class ValuesTests
 		}
 	}
 
-	private static void Receive(eGAME_PACKET_ID eID, object kPacket, params object[] arRecord)
+	internal static void Receive(eGAME_PACKET_ID eID, object kPacket, params object[] arRecord)
 	{
 		System.Collections.Generic.List<byte> kBytes = new System.Collections.Generic.List<byte>(SendPacket.MakePacket((int)eID, kPacket));
 		foreach (object kRecord in arRecord)

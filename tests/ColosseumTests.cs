@@ -1,0 +1,190 @@
+using System;
+using PROTOCOL;
+using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
+using Teldetec.Framework.Stage;
+using UnityForms;
+using Xunit;
+
+/// <summary>
+/// The way to the colosseum, the abyss's challenge, clear and daily reward, the tower's main window
+/// with its open rooms, and the direction into them.
+/// </summary>
+public class ColosseumTests
+{
+	private static FormsManager Forms
+	{
+		get { return NrTSingleton<FormsManager>.Instance; }
+	}
+
+	private static NrMyCharInfo MyInfo
+	{
+		get { return NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo; }
+	}
+
+	private static void LoadTexts(NrTextMgr.eTEXTMGR eText)
+	{
+		NrTextMgr kTextMgr = NrTSingleton<NrTextMgr>.Instance;
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTextTable_ForTsTxtMgr(eText, kTextMgr.GetTextFilePath(eText))));
+	}
+
+	private static int SentId(byte[] arPacket)
+	{
+		return BitConverter.ToInt32(arPacket, 4);
+	}
+
+	private static T SentBody<T>(byte[] arPacket)
+	{
+		return new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<T>();
+	}
+
+	private static string LabelText(G_ID eForm, string strControl)
+	{
+		return (Forms.GetForm(eForm).GetControl(strControl) as Label).Text;
+	}
+
+	[Fact]
+	public void TheMissionRowNamingThePvpSelectOpensItAndItsColosseumButtonAsksForTheColosseum()
+	{
+		Forms.CloseAllExcepts();
+		TableData_MissionData kRow = new TableData_MissionData();
+		kRow.i32MissionUnique = 9190;
+		kRow.strMissionType = "ARENA_CHALLENGE";
+		kRow.strOpenUI = "PVPSELECT_DLG";
+		kRow.i8MissionGroup = 1;
+		kRow.i8PageGroup = 1;
+		NrTSingleton<MissionManager>.Instance.AddMissionData(kRow);
+
+		NrTSingleton<MissionManager>.Instance.GetMissionOpenUi(9190);
+		Assert.True(Forms.IsShow(G_ID.PVPSELECT_DLG));
+		Assert.False(Forms.IsShow(G_ID.DLG_ARENA_MAIN));
+		byte[] arPacket = ManagerTests.Sent(() => Forms.ClickControl("BT_Colosseum1"));
+		Assert.Equal((int)eGAME_PACKET_ID.GS_NEWCOLOSSEUM_INFO_REQ, SentId(arPacket));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void AnAbyssChallengeAnswerOpensTheLineUpOfItsFloorInTheAbyssMode()
+	{
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableCharKindInfo()));
+		LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE);
+		BabelAbyss_Info kInfo = new BabelAbyss_Info();
+		kInfo.m_nFloor = 7;
+		kInfo.m_strBossCharCode = "MON_GOBLIN";
+		kInfo.m_eWeaponType = GAME.eWEAPON_TYPE.WT_BOW;
+		NrTSingleton<BabelAbyssManager>.Instance.AddBabelAbyssInfo(kInfo);
+		StageTests.InLobby();
+		Forms.LoadForm(G_ID.BABELABYSS_MAIN_DLG);
+
+		GS_BABELABYSS_GOLOBBY_ACK kAck = new GS_BABELABYSS_GOLOBBY_ACK();
+		kAck.i16Floor = 7;
+		kAck.i32RoomIndex = 5;
+		StageTests.Receive(eGAME_PACKET_ID.GS_BABELABYSS_GOLOBBY_ACK, kAck);
+		StageSystem.Update();
+		Assert.False(Forms.IsShow(G_ID.BABELABYSS_MAIN_DLG));
+		Assert.IsType<StageSoldierBatch>(StageSystem.CurrentStage);
+		Assert.Equal(eSOLDIER_BATCH_MODE.MODE_BABELABYSS, SoldierBatch.SOLDIER_BATCH_MODE);
+		Assert.Equal(7, SoldierBatch.BABELABYSSINFO.GetFloor());
+		Assert.Equal(5, SoldierBatch.BABELABYSSINFO.GetRoomIndex());
+		Assert.Equal((int)GAME.eWEAPON_TYPE.WT_BOW, SoldierBatch.BABELABYSSINFO.GetLimitWeaponType());
+		Assert.Equal("Abyss floor 7", LabelText(G_ID.SOLDIER_BATCH_DLG, "Label_title1"));
+		Forms.CloseForm(G_ID.SOLDIER_BATCH_DLG);
+		StageSystem.Update();
+		StageSystem.Update();
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void AClearedAbyssFloorIsKeptAndThenItsDailyRewardIsAskedFor()
+	{
+		Forms.CloseAllExcepts();
+		NrReceiveGame.RegisterReceivePacketFunction();
+		MyInfo.BabelAbyssClearFloor = 0;
+		GS_BABELABYSS_CLEAR_REWARD_NFY kNfy = new GS_BABELABYSS_CLEAR_REWARD_NFY();
+		kNfy.i32Result = 5;
+		kNfy.i16Floor = 3;
+		StageTests.Receive(eGAME_PACKET_ID.GS_BABELABYSS_CLEAR_REWARD_NFY, kNfy);
+		Assert.Equal(0, MyInfo.BabelAbyssClearFloor);
+
+		// Nothing cleared yet: the reward button offers nothing.
+		(Forms.LoadForm(G_ID.BABELABYSS_MAIN_DLG) as BabelAbyss_MainDlg).SetInfo();
+		Forms.ClickControl("Button_reward");
+		Assert.False(Forms.IsShow(G_ID.DLG_BABELABYSS_END));
+
+		kNfy.i32Result = 0;
+		StageTests.Receive(eGAME_PACKET_ID.GS_BABELABYSS_CLEAR_REWARD_NFY, kNfy);
+		Assert.Equal(3, MyInfo.BabelAbyssClearFloor);
+		(Forms.LoadForm(G_ID.BABELABYSS_MAIN_DLG) as BabelAbyss_MainDlg).SetInfo();
+		Forms.ClickControl("Button_reward");
+		Assert.True(Forms.IsShow(G_ID.DLG_BABELABYSS_END));
+		byte[] arPacket = ManagerTests.Sent(() => Forms.ClickControl("Button_End"));
+		Assert.Equal((int)eGAME_PACKET_ID.GS_BABELABYSS_DAILYREWARD_GET_REQ, SentId(arPacket));
+		MyInfo.BabelAbyssClearFloor = 0;
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheTowerShowsTheTypeLastEnteredAndItsClearedStagesAndEntersAListedOpenRoom()
+	{
+		Forms.CloseAllExcepts();
+		NrReceiveGame.RegisterReceivePacketFunction();
+		LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE);
+		BABELTOWER_DATA kStage = new BABELTOWER_DATA();
+		kStage.m_nFloorType = 2;
+		kStage.m_nFloor = 99;
+		kStage.m_nSubFloor = 1;
+		NrTSingleton<NrBaseTableManager>.Instance.SetData(kStage);
+		MyInfo.SetBabelClearInfo(99, 2L, 2);
+		NrTSingleton<BabelTowerManager>.Instance.SetEnterBabelTowerInfo(2, 99, 1);
+
+		// Opens on the type and floor last entered, the cleared stage (the last of the type) marked.
+		Form kMain = Forms.LoadForm(G_ID.BABELTOWER_MAIN_DLG);
+		Assert.Equal("Hidden Tower", LabelText(G_ID.BABELTOWER_MAIN_DLG, "LB_FloorType"));
+		Assert.Contains("*Floor 99-2 Done", Forms.DescribeShown());
+		Forms.ClickControl("NLB_Floor:" + ((kMain.GetControl("NLB_Floor") as NewListBox).Count - 1) + ":2");
+		Assert.True(Forms.IsShow(G_ID.DLG_MSGBOX_AUTOCLEAR_DLG));
+		Forms.CloseForm(G_ID.DLG_MSGBOX_AUTOCLEAR_DLG);
+
+		byte[] arPacket = ManagerTests.Sent(() => Forms.ClickControl("BT_RoomList"));
+		Assert.Equal((int)eGAME_PACKET_ID.GS_BABELTOWER_OPENROOMLIST_GET_REQ, SentId(arPacket));
+		Assert.Equal(2, SentBody<GS_BABELTOWER_OPENROOMLIST_GET_REQ>(arPacket).i16FloorType);
+
+		BABELTOWER_OPENROOMLIST kRoom = new BABELTOWER_OPENROOMLIST();
+		kRoom.i64LeaderPersonID = 2002;
+		kRoom.i16Floor = 99;
+		kRoom.i16SubFloor = 1;
+		GS_BABELTOWER_OPENROOMLIST_GET_ACK kAck = new GS_BABELTOWER_OPENROOMLIST_GET_ACK();
+		kAck.count = 1;
+		ValuesTests.Receive(eGAME_PACKET_ID.GS_BABELTOWER_OPENROOMLIST_GET_ACK, kAck, kRoom);
+		Assert.True(Forms.IsShow(G_ID.BABELTOWER_OPENROOMLIST_DLG));
+		arPacket = ManagerTests.Sent(() => Forms.ClickControl("NLB_Room:0"));
+		Assert.Equal((int)eGAME_PACKET_ID.GS_BABELTOWER_GOLOBBY_REQ, SentId(arPacket));
+		GS_BABELTOWER_GOLOBBY_REQ kReq = SentBody<GS_BABELTOWER_GOLOBBY_REQ>(arPacket);
+		Assert.Equal((byte)GS_BABELTOWER_GOLOBBY_REQ.MODE.ENTER, kReq.mode);
+		Assert.Equal(2002, kReq.nPersonID);
+		Assert.Equal(99, kReq.babel_floor);
+		Assert.Equal(2, kReq.Babel_FloorType);
+		Assert.False(Forms.IsShow(G_ID.BABELTOWER_OPENROOMLIST_DLG));
+
+		Forms.ClickControl("BT_Normal");
+		Assert.Equal("Normal", LabelText(G_ID.BABELTOWER_MAIN_DLG, "LB_FloorType"));
+		Assert.DoesNotContain("Floor 99-2", Forms.DescribeShown());
+		NrTSingleton<BabelTowerManager>.Instance.SetEnterBabelTowerInfo(0, 0, 0);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheAbyssDirectionNamesTheFloorToChallengeThenOpensTheAbyss()
+	{
+		Forms.CloseAllExcepts();
+		LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE);
+		MyInfo.BabelAbyssClearFloor = 3;
+		DirectionDLG kDlg = Forms.LoadForm(G_ID.DIRECTION_DLG) as DirectionDLG;
+		kDlg.ShowDirection(DirectionDLG.eDIRECTIONTYPE.eDIRECTION_BABEL, (int)DirectionDLG.eDIRECTION_BABEL.BABEL_ABYSS);
+		Assert.Equal("Abyss floor 4", LabelText(G_ID.DIRECTION_DLG, "LB_Direction"));
+		Forms.ClickControl("BT_Skip");
+		Assert.True(Forms.IsShow(G_ID.BABELABYSS_MAIN_DLG));
+		MyInfo.BabelAbyssClearFloor = 0;
+		Forms.CloseAllExcepts();
+	}
+}
