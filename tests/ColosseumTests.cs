@@ -106,16 +106,19 @@ public class ColosseumTests
 		StageTests.Receive(eGAME_PACKET_ID.GS_BABELABYSS_CLEAR_REWARD_NFY, kNfy);
 		Assert.Equal(0, MyInfo.BabelAbyssClearFloor);
 
+		Action kClickReward = () =>
+		{
+			(Forms.LoadForm(G_ID.BABELABYSS_MAIN_DLG) as BabelAbyss_MainDlg).SetInfo();
+			Forms.ClickControl("Button_reward");
+		};
 		// Nothing cleared yet: the reward button offers nothing.
-		(Forms.LoadForm(G_ID.BABELABYSS_MAIN_DLG) as BabelAbyss_MainDlg).SetInfo();
-		Forms.ClickControl("Button_reward");
+		kClickReward();
 		Assert.False(Forms.IsShow(G_ID.DLG_BABELABYSS_END));
 
 		kNfy.i32Result = 0;
 		StageTests.Receive(eGAME_PACKET_ID.GS_BABELABYSS_CLEAR_REWARD_NFY, kNfy);
 		Assert.Equal(3, MyInfo.BabelAbyssClearFloor);
-		(Forms.LoadForm(G_ID.BABELABYSS_MAIN_DLG) as BabelAbyss_MainDlg).SetInfo();
-		Forms.ClickControl("Button_reward");
+		kClickReward();
 		Assert.True(Forms.IsShow(G_ID.DLG_BABELABYSS_END));
 		byte[] arPacket = ManagerTests.Sent(() => Forms.ClickControl("Button_End"));
 		Assert.Equal((int)eGAME_PACKET_ID.GS_BABELABYSS_DAILYREWARD_GET_REQ, SentId(arPacket));
