@@ -172,6 +172,7 @@ public static class CDefinePath
 	public const string NEWEXPLORATION_RANK_REWARD_INFO_URL = TABLE_FOLDER + "NewExploration_Rank_reward";
 	public const string MYTH_EVOLUTION_URL = TABLE_FOLDER + "myth_evolution_spend";
 	public const string MOVIE_URL = TABLE_FOLDER + "movieurl";
+	public const string MOVIE_LIST = TABLE_FOLDER + "movielist";
 	public const string TREASUREBOX_URL = TABLE_FOLDER + "treasure_talk";
 	public const string SELECT_SOLTICKET_URL = TABLE_FOLDER + "select_sol_ticket";
 	public const string CHARKNIGHTS_SLOT_URL = TABLE_FOLDER + "char_knights_slot";

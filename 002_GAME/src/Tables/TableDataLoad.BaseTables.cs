@@ -4,7 +4,7 @@ public partial class TableDataLoad
 	/// <summary>
 	/// Loads every table BaseTableDefineManager lists, in the order it registers them (texts and the
 	/// char kinds come before the tables that look them up). Kinds without a loader are skipped.
-	/// True when every listed table loaded.
+	/// True when every listed table loaded. The movie list, which the manager does not list, comes last.
 	/// </summary>
 	public bool LoadBaseTables()
 	{
@@ -21,6 +21,10 @@ public partial class TableDataLoad
 			{
 				bAllLoaded = false;
 			}
+		}
+		if (!this.LoadTableData(new TableMovieList(CDefinePath.MOVIE_LIST)))
+		{
+			bAllLoaded = false;
 		}
 		return bAllLoaded;
 	}
