@@ -16,7 +16,7 @@ public class NkAdventureManager
 
 	private void Refresh()
 	{
-		ICollection kRows = NrTSingleton<NrBaseTableManager>.Instance.GetResource_Col<ADVENTURE_INFO>();
+		ICollection kRows = NrTSingleton<NrBaseTableManager>.Instance.GetResource_Col<TableData_AdventureInfo>();
 		int nCount = (kRows == null) ? 0 : kRows.Count;
 		if (nCount == m_nLoadedCount)
 			return;
@@ -24,7 +24,7 @@ public class NkAdventureManager
 		m_kAdventure.Clear();
 		if (kRows == null)
 			return;
-		foreach (ADVENTURE_INFO kRow in kRows)
+		foreach (TableData_AdventureInfo kRow in kRows)
 		{
 			Adventure kAdventure = null;
 			if (!m_kAdventure.TryGetValue(kRow.i32Index, out kAdventure))
@@ -34,7 +34,11 @@ public class NkAdventureManager
 				m_kAdventure.Add(kRow.i32Index, kAdventure);
 			}
 			Adventure.AdventureInfo kInfo = new Adventure.AdventureInfo();
-			kInfo.questGroupUnique = kRow.i32QuestUnique;
+			kInfo.questGroupUnique = kRow.i32QuestGroupUnique;
+			kInfo.mapIndex = kRow.i32MapIndex;
+			kInfo.destX = kRow.i32DestX;
+			kInfo.destY = kRow.i32DestY;
+			kInfo.monsterCode = kRow.strMonsterCode;
 			kAdventure.m_kInfoList.Add(kInfo);
 		}
 	}

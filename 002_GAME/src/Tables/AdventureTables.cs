@@ -3,7 +3,7 @@ using TsLibs;
 /// <summary>One adventure stage: quest, difficulty, order, costs and rewards (items picked by index).</summary>
 public class ADVENTURE_INFO : NrTableData
 {
-	public const int MAX_REWARD_ITEM = 5;
+	public const int MAX_REWARD_ITEM = 10;
 
 	public int i32QuestUnique;
 
@@ -138,10 +138,32 @@ public class ADVENTURE_STAR_REWARD : NrTableData
 	}
 }
 
-/// <summary>A quest group of an adventure (episode), by the adventure's index; kept in NrBaseTableManager.</summary>
+/// <summary>
+/// A quest group of an adventure (episode), by the adventure's index (its page), with the map, place and
+/// monster it is fought at; kept in NrBaseTableManager.
+/// </summary>
 public class TableData_AdventureInfo : NrTableData
 {
+	public int i32Index;
+
+	public int i32QuestGroupUnique;
+
+	public int i32MapIndex;
+
+	public int i32DestX;
+
+	public int i32DestY;
+
+	public string strMonsterCode = string.Empty;
+
 	public override void SetData(TsDataReader.Row row)
 	{
+		int i = 0;
+		row.GetColumn(i++, out this.i32Index);
+		row.GetColumn(i++, out this.i32QuestGroupUnique);
+		row.GetColumn(i++, out this.i32MapIndex);
+		row.GetColumn(i++, out this.i32DestX);
+		row.GetColumn(i++, out this.i32DestY);
+		row.GetColumn(i++, out this.strMonsterCode);
 	}
 }
