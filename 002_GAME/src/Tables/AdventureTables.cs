@@ -156,6 +156,12 @@ public class TableData_AdventureInfo : NrTableData
 
 	public string strMonsterCode = string.Empty;
 
+	/// <summary>A quest group stands on one page only.</summary>
+	public override string GetKeyValue()
+	{
+		return this.i32QuestGroupUnique.ToString();
+	}
+
 	public override void SetData(TsDataReader.Row row)
 	{
 		int i = 0;
