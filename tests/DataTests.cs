@@ -15,6 +15,15 @@ using Xunit;
 /// <summary>The table and text files hold what the jobs read.</summary>
 public class DataTests
 {
+	// The start loads the tables once; loading them again would add every row a second time.
+	private static void TablesLoaded()
+	{
+		if (NrTSingleton<MissionManager>.Instance.GetMissionTableData(1) == null)
+		{
+			Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		}
+	}
+
 	private static void GmItem(int nPos, int nUnique, int nSkillLevel)
 	{
 		GS_GMCOMMAND_CITEM_NFY kNfy = new GS_GMCOMMAND_CITEM_NFY();
@@ -33,7 +42,9 @@ public class DataTests
 	[Fact]
 	public void AMissionsMoveOpensTheRuneScreenWhichListsNormalItemsBelowTheConstantCap()
 	{
-		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		TablesLoaded();
+		// The constants as their table gives them; a constants packet from the server replaces them all.
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(COMMON_CONSTANT_Manager.GetInstance()));
 		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
 		kForms.CloseAllExcepts();
 		NkUserInventory.GetInstance().Clear();
@@ -50,7 +61,7 @@ public class DataTests
 	[Fact]
 	public void EveryScreenTheMissionsOpenHasAMissionRow()
 	{
-		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		TablesLoaded();
 		MissionManager kMissions = NrTSingleton<MissionManager>.Instance;
 		BindingFlags eFlags = BindingFlags.Instance | BindingFlags.NonPublic;
 		NkValueParse<MissionManager.eMISSION_OPENUI> kCodes = (NkValueParse<MissionManager.eMISSION_OPENUI>)typeof(MissionManager).GetField("m_kConstantOpenUICode", eFlags).GetValue(kMissions);
@@ -62,7 +73,7 @@ public class DataTests
 	[Fact]
 	public void TheMovieListShowsTheMoviesOfItsTable()
 	{
-		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		TablesLoaded();
 		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
 		kForms.CloseAllExcepts();
 		kForms.LoadForm(G_ID.MOBILE_MOVIEPLAYLIST_DLG);
@@ -73,7 +84,7 @@ public class DataTests
 	[Fact]
 	public void AnAdventurePageListsTheQuestGroupsItsTableRowsPutOnIt()
 	{
-		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		TablesLoaded();
 		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
 		kForms.CloseAllExcepts();
 		AdventureDlg.SetAdventurePage(1);
