@@ -389,7 +389,7 @@ public class KingsWar_Main_DLG : Form
 
 	public void OnClickBattleCondition(IUIObject obj)
 	{
-		NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.KINGSWAR_MYGUILD_DLG);
+		NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.KINGSWAR_CONDITION_DLG);
 	}
 
 	public void OnClickBattleRecord(IUIObject obj)

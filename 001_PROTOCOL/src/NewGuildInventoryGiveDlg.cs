@@ -97,6 +97,7 @@ public class NewGuildInventoryGiveDlg : Form
 	public void SetGuildMemberList()
 	{
 		this.m_connectMemberCount = 0;
+		this.m_nlbMember.Clear();
 		List<NewGuildMember> list = new List<NewGuildMember>();
 		for (int i = 0; i < NrTSingleton<NewGuildManager>.Instance.GetMemberCount(); i++)
 		{

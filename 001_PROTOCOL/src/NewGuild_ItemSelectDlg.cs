@@ -41,7 +41,7 @@ public class NewGuild_ItemSelectDlg : Form
     {
         // The list fills only while the guild hall main dialog is open; otherwise it stays empty
         // and nothing reports it.
-        if (!(NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEW_GUILD_AGIT_DLG) is Agit_MainDlg agit_MainDlg))
+        if (!(NrTSingleton<FormsManager>.Instance.GetForm(G_ID.AGIT_MAIN_DLG) is Agit_MainDlg agit_MainDlg))
         {
             return;
         }

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text;
 using PROTOCOL;
 
@@ -15,7 +16,8 @@ namespace GameServer
 	/// A line is "ID_NAME field=value ...", optionally "ID_NAME:StructName ..." when the body's struct
 	/// is named otherwise; a following "+ StructName field=value ..." line appends a trailing record.
 	/// Values: numbers, enum member names, true/false, text for string/char[] fields, comma lists for
-	/// arrays; "a.b=1" sets a field of a nested record; "..." quotes text with spaces.
+	/// arrays; "a.b=1" sets a field of a nested record, "a.0.b=1" one of a record of an array; "..."
+	/// quotes text with spaces.
 	/// </summary>
 	public static class PacketText
 	{
@@ -171,7 +173,17 @@ namespace GameServer
 			{
 				throw new ArgumentException(target.GetType().Name + " has no field " + path[index]);
 			}
-			if (index < path.Length - 1)
+			int element;
+			if (index < path.Length - 2 && field.FieldType.IsArray && int.TryParse(path[index + 1], out element))
+			{
+				// "List.0.field=value": a record of an array of records, the array as long as its SizeConst.
+				MarshalAsAttribute marshal = field.GetCustomAttribute<MarshalAsAttribute>();
+				Array array = (Array)field.GetValue(target) ?? Array.CreateInstance(field.FieldType.GetElementType(), Math.Max(element + 1, (marshal != null) ? marshal.SizeConst : 0));
+				object item = array.GetValue(element) ?? Activator.CreateInstance(field.FieldType.GetElementType(), true);
+				array.SetValue(SetPath(item, path, index + 2, value), element);
+				field.SetValue(target, array);
+			}
+			else if (index < path.Length - 1)
 			{
 				object inner = field.GetValue(target) ?? Activator.CreateInstance(field.FieldType, true);
 				field.SetValue(target, SetPath(inner, path, index + 1, value));

@@ -14,12 +14,22 @@ public class NewGuildManager
 	public const int AGIT_MAP_INDEX = 12;
 	public const int MAX_MEMBER = 30;
 	public const int NEWBIE_LIMIT_HOUR = 72;
-	private int m_i32FundDonation = 10000;
-	private int m_i32FundExchangeRate = 100;
+	// The donation unit NewGuild_Fund_MsgBoxDlg starts from; no packet sends another.
+	private int m_i32FundDonation = 1000000;
+	// No packet carries an exchange rate: 0 leaves the exchange out of the fund box.
+	private int m_i32FundExchangeRate;
+	private long m_i64Fund;
 	private short m_i16AgitLevel;
+	private long m_i64AgitExp;
+	private bool m_bExistAgit;
+	private int m_i32WeeklyContributeLevel;
+	private int m_i32WeeklyContributeRewardLevel;
 	private int m_i32GoldenEggGetCount;
+	private bool m_bCanGoldenEggReward;
 	private bool m_bAutoJoin;
 	private long m_i64PowerJoinLimit;
+	private string m_strGuildMessage = string.Empty;
+	private string m_strGuildNotice = string.Empty;
 	private MEMBER_DAILYRESET_INFO m_kDailyResetInfo = new MEMBER_DAILYRESET_INFO();
 	private List<NewGuildMember> m_kMember = new List<NewGuildMember>();
 	private List<NEWGUILD_APPLICANT_INFO> m_kApplicant = new List<NEWGUILD_APPLICANT_INFO>();
@@ -68,12 +78,35 @@ public class NewGuildManager
 			kInfo.m_strGuildName = strGuildName;
 	}
 
-	public void ChangeGuildMessage(string strMessage)		{ }
-	public void ChangeGuildNotice(string strNotice)			{ }
-	public void SetImage(bool bSetImage)					{ }
+	public void ChangeGuildMessage(string strMessage)		{ m_strGuildMessage = strMessage; }
+	public string GetGuildMessage()							{ return m_strGuildMessage; }
+	public void ChangeGuildNotice(string strNotice)			{ m_strGuildNotice = strNotice; }
+	public string GetGuildNotice()							{ return m_strGuildNotice; }
 
+	/// <summary>
+	/// Whether the own guild has set its mark image (read by its mark, SetGuildMark).
+	/// </summary>
+	public void SetImage(bool bSetImage)
+	{
+		GUILD_NAME_INFO_CLIENT kInfo = GetMyGuildNameInfo();
+		if (kInfo != null)
+			kInfo.m_info.bIsSetImg = bSetImage;
+	}
+
+	/// <summary>
+	/// The own character made the guild it now has: it is its master and first member.
+	/// </summary>
 	public void AddJoin()
 	{
+		NkCharManager kCharManager = NrTSingleton<NkCharManager>.Instance;
+		NewGuildMember kMember = new NewGuildMember();
+		kMember.m_i64PersonID = kCharManager.m_kMyCharInfo.m_PersonID;
+		kMember.m_strCharName = kCharManager.GetCharName();
+		kMember.m_eRank = NEWGUILD_RANK.MASTER;
+		kMember.m_i16Level = (short)kCharManager.m_kMyCharInfo.GetLevel();
+		kMember.m_bConnected = true;
+		m_kMember.Clear();
+		m_kMember.Add(kMember);
 	}
 
 	/// <summary>
@@ -90,6 +123,7 @@ public class NewGuildManager
 	{
 		m_kMember.Clear();
 		m_kApplicant.Clear();
+		m_bExistAgit = false;
 	}
 
 	/// <summary>Closes the guild's screens (its member list and the master's menu).</summary>
@@ -124,6 +158,20 @@ public class NewGuildManager
 	public bool IsSubMaster(long i64PersonID)				{ return IsRank(i64PersonID, NEWGUILD_RANK.SUB_MASTER); }
 	public bool IsOfficer(long i64PersonID)					{ return IsRank(i64PersonID, NEWGUILD_RANK.OFFICER); }
 
+	/// <summary>
+	/// The members as the server lists them (GS_NEWGUILD_MEMBER_LOG_ACK).
+	/// </summary>
+	public void SetMemberList(List<NEWGUILD_MEMBER_INFO> kList)
+	{
+		m_kMember.Clear();
+		foreach (NEWGUILD_MEMBER_INFO kInfo in kList)
+		{
+			NewGuildMember kMember = new NewGuildMember();
+			kMember.Set(kInfo);
+			m_kMember.Add(kMember);
+		}
+	}
+
 	public void AddApplicantInfo(NEWGUILD_APPLICANT_INFO kInfo)
 	{
 		m_kApplicant.Add(kInfo);
@@ -132,12 +180,19 @@ public class NewGuildManager
 	public bool IsAutoJoin()								{ return m_bAutoJoin; }
 	public long GetPowerJoinLimit()							{ return m_i64PowerJoinLimit; }
 
+	public void SetJoinCondition(bool bAutoJoin, long i64PowerJoinLimit)
+	{
+		m_bAutoJoin = bAutoJoin;
+		m_i64PowerJoinLimit = i64PowerJoinLimit;
+	}
+
 	/// <summary>
-	/// A guild younger than the newbie limit is a newbie guild (it has fewer members than half).
+	/// The own guild is a newbie guild as its name info says.
 	/// </summary>
 	public bool IsNewbieGuild()
 	{
-		return GetGuildID() > 0L && m_kMember.Count < MAX_MEMBER / 2 && m_i16AgitLevel <= 1;
+		GUILD_NAME_INFO_CLIENT kInfo = GetMyGuildNameInfo();
+		return kInfo != null && kInfo.m_info.IsValid() && kInfo.m_info.bIsNewbieGuild;
 	}
 
 	public int GetNewbieLimitTimeHour()						{ return NEWBIE_LIMIT_HOUR; }
@@ -154,11 +209,14 @@ public class NewGuildManager
 
 	// ---- fund and contribution ----
 
-	public void SetFund(long i64Fund)						{ }
+	public void SetFund(long i64Fund)						{ m_i64Fund = i64Fund; }
+	public long GetFund()									{ return m_i64Fund; }
 	public int GetFundDonation()							{ return m_i32FundDonation; }
 	public int GetFundExchangeRate()						{ return m_i32FundExchangeRate; }
-	public void SetWeeklyContributeLevel(int nLevel)		{ }
-	public void SetWeeklyContributeRewardLevel(int nLevel)	{ }
+	public void SetWeeklyContributeLevel(int nLevel)		{ m_i32WeeklyContributeLevel = nLevel; }
+	public int GetWeeklyContributeLevel()					{ return m_i32WeeklyContributeLevel; }
+	public void SetWeeklyContributeRewardLevel(int nLevel)	{ m_i32WeeklyContributeRewardLevel = nLevel; }
+	public int GetWeeklyContributeRewardLevel()				{ return m_i32WeeklyContributeRewardLevel; }
 
 	public void AddContirubuteData(NEWGUILD_CONTRIBUTE_DATA kData)
 	{
@@ -172,9 +230,22 @@ public class NewGuildManager
 
 	public short GetAgitLevel()								{ return m_i16AgitLevel; }
 	public void SetAgitLevel(short i16Level)				{ m_i16AgitLevel = i16Level; }
-	public void SetAgitExp(long i64Exp)						{ }
-	public void Set_Agit_Resut(int i32Result)				{ }
-	public void SetExitAgit(bool bExit)						{ }
+	public void SetAgitExp(long i64Exp)						{ m_i64AgitExp = i64Exp; }
+	public long GetAgitExp()								{ return m_i64AgitExp; }
+
+	/// <summary>
+	/// A failed guild fund or agit request: its result shown as the guild's failures are.
+	/// </summary>
+	public void Set_Agit_Resut(int i32Result)
+	{
+		NewGuildInventory.ShowErrorMessage(i32Result);
+	}
+
+	/// <summary>
+	/// Whether the guild has an agit (set once it is made).
+	/// </summary>
+	public void SetExitAgit(bool bExist)					{ m_bExistAgit = bExist; }
+	public bool IsExistAgit()								{ return m_bExistAgit || m_i16AgitLevel > 0; }
 
 	public void ClearAgit()
 	{
@@ -226,11 +297,13 @@ public class NewGuildManager
 
 	public void Set_GS_NEWGUILD_AGIT_NPC_USE_ACK(int i32Result)
 	{
+		Set_Agit_Resut(i32Result);
 	}
 
 	public int GetGoldenEggGetCount()						{ return m_i32GoldenEggGetCount; }
 	public void SetGoldenEggGetCount(int nCount)			{ m_i32GoldenEggGetCount = nCount; }
-	public void SetCanGoldenEggReward(bool bCan)			{ }
+	public void SetCanGoldenEggReward(bool bCan)			{ m_bCanGoldenEggReward = bCan; }
+	public bool IsCanGoldenEggReward()						{ return m_bCanGoldenEggReward; }
 	public List<AGIT_GOLDENEGG_INFO_SUB_DATA> GetRewardPersonInfoList()	{ return m_kRewardPersonInfo; }
 
 	/// <summary>

@@ -28,6 +28,21 @@ public class NewGuildMember
 	public int GetMapUnique()			{ return m_i32MapUnique; }
 	public long GetLogOffTime()			{ return m_i64LogOffTime; }
 
+	public void Set(PROTOCOL.GAME.NEWGUILD_MEMBER_INFO kInfo)
+	{
+		m_i64PersonID = kInfo.i64PersonID;
+		m_strCharName = TKString.NEWString(kInfo.szCharName);
+		m_eRank = (NEWGUILD_RANK)kInfo.ui8Rank;
+		m_i16Level = kInfo.i16Level;
+		m_i64Contribute = kInfo.i64Contribute;
+		m_i32FaceCharKind = kInfo.i32FaceCharKind;
+		m_i32CostumeUnique = kInfo.i32CostumeUnique;
+		m_bConnected = kInfo.bConnected;
+		m_i16ChannelID = kInfo.i16ChannelID;
+		m_i32MapUnique = kInfo.i32MapUnique;
+		m_i64LogOffTime = kInfo.i64LogOffTime;
+	}
+
 	/// <summary>
 	/// The rank's name (interface text 1380 + rank).
 	/// </summary>

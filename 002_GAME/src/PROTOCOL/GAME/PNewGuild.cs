@@ -230,6 +230,26 @@ namespace PROTOCOL.GAME
 		public ITEM item;
 	}
 
+	public struct GS_NEWGUILD_INVITE_ACK
+	{
+		public int i32Result;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
+		public char[] strCharName;
+
+		public GS_NEWGUILD_INVITE_ACK()
+		{
+			strCharName = new char[21];
+		}
+	}
+
+	/// <summary>
+	/// Followed by i16Count GS_NEWGUILD_INVITE_LIST_ACK_SUB records.
+	/// </summary>
+	public struct GS_NEWGUILD_INVITE_LIST_ACK
+	{
+		public short i16Count;
+	}
+
 	public class GS_NEWGUILD_INVITE_LIST_ACK_SUB
 	{
 		public int i32FaceCharCostumeUnique;
@@ -326,6 +346,13 @@ namespace PROTOCOL.GAME
 		public ITEM kItem;
 	}
 
+	public struct GS_NEWGUILD_JOINCONDITION_SET_ACK
+	{
+		public int i32Result;
+		public bool bIsAutoJoin;
+		public long i64JoinLimitPower;
+	}
+
 	public struct GS_NEWGUILD_JOINCONDITION_SET_REQ
 	{
 		public bool bIsAutoJoin;
@@ -352,6 +379,14 @@ namespace PROTOCOL.GAME
 	public struct GS_NEWGUILD_MEMBER_DAILYRESET_INFO_SET_NFY
 	{
 		public MEMBER_DAILYRESET_INFO info;
+	}
+
+	/// <summary>
+	/// The guild's members: followed by i16Count NEWGUILD_MEMBER_INFO records.
+	/// </summary>
+	public struct GS_NEWGUILD_MEMBER_LOG_ACK
+	{
+		public short i16Count;
 	}
 
 	public struct GS_NEWGUILD_MEMBER_LOG_REQ
@@ -394,6 +429,25 @@ namespace PROTOCOL.GAME
 
 	public struct NEWGUILD_BOSS_PLAYER_INFO
 	{
+	}
+
+	/// <summary>
+	/// A guild member as NewGuildMember keeps it.
+	/// </summary>
+	public class NEWGUILD_MEMBER_INFO
+	{
+		public long i64PersonID;
+		public byte ui8Rank;
+		public short i16Level;
+		public long i64Contribute;
+		public int i32FaceCharKind;
+		public int i32CostumeUnique;
+		public bool bConnected;
+		public short i16ChannelID;
+		public int i32MapUnique;
+		public long i64LogOffTime;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
+		public char[] szCharName = new char[21];
 	}
 
 	public struct NEWGUILD_FUND_USE_INFO

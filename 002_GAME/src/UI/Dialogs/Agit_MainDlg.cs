@@ -5,9 +5,10 @@ using PROTOCOL.GAME;
 using UnityForms;
 
 /// <summary>
-/// The guild hideout: the guild's name and hideout level, today's guild coin, the guild
-/// storage (its tab blinks when goods come in), the storage log, the fund use history and the
-/// contribution rewards.
+/// The guild hideout: the guild's name, hideout level and exp, fund, weekly contribution level,
+/// today's guild coin and collections, the guild storage (its tab blinks when goods come in), the
+/// storage log, the fund use history and the contribution rewards; from it the fund donation, the
+/// storage hand-out and the collection reset open.
 /// </summary>
 public class Agit_MainDlg : Form
 {
@@ -15,7 +16,15 @@ public class Agit_MainDlg : Form
 
 	private Label m_lbAgitLevel;
 
+	private Label m_lbAgitExp;
+
+	private Label m_lbGuildFund;
+
+	private Label m_lbContributeLevel;
+
 	private Label m_lbGuildCoin;
+
+	private Label m_lbCollectCount;
 
 	private DrawTexture m_dtInvenBlink;
 
@@ -43,13 +52,20 @@ public class Agit_MainDlg : Form
 	{
 		this.m_lbGuildName = base.GetControl("LB_GuildName") as Label;
 		this.m_lbAgitLevel = base.GetControl("LB_AgitLevel") as Label;
+		this.m_lbAgitExp = base.GetControl("LB_AgitExp") as Label;
+		this.m_lbGuildFund = base.GetControl("LB_GuildFund") as Label;
+		this.m_lbContributeLevel = base.GetControl("LB_ContributeLevel") as Label;
 		this.m_lbGuildCoin = base.GetControl("LB_GuildCoin") as Label;
+		this.m_lbCollectCount = base.GetControl("LB_CollectCount") as Label;
 		this.m_dtInvenBlink = base.GetControl("DT_InvenBlink") as DrawTexture;
 		this.m_nlbInven = base.GetControl("NLB_Inven") as NewListBox;
 		this.m_nlbInvenLog = base.GetControl("NLB_InvenLog") as NewListBox;
 		this.m_nlbFundUse = base.GetControl("NLB_FundUse") as NewListBox;
 		this.m_nlbContributeReward = base.GetControl("NLB_ContributeReward") as NewListBox;
 		(base.GetControl("BT_Inven") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickInven));
+		(base.GetControl("BT_Fund") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickFund));
+		(base.GetControl("BT_Give") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickGive));
+		(base.GetControl("BT_CollectReset") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickCollectReset));
 		this.m_dtInvenBlink.Visible = false;
 		this.RefreshInfo();
 		this.SetContributeRewardList();
@@ -65,8 +81,21 @@ public class Agit_MainDlg : Form
 		NewGuildManager kGuild = NrTSingleton<NewGuildManager>.Instance;
 		this.m_lbGuildName.SetText(kGuild.GetGuildName());
 		this.m_lbAgitLevel.SetText(kGuild.GetAgitLevel().ToString());
+		this.m_lbAgitExp.SetText(kGuild.GetAgitExp().ToString());
+		this.m_lbGuildFund.SetText(ANNUALIZED.Convert(kGuild.GetFund()));
 		MEMBER_DAILYRESET_INFO kDaily = kGuild.GetMemberDailyResetInfo();
 		this.m_lbGuildCoin.SetText((kDaily != null) ? kDaily.ui8GetTodayGuildCoin.ToString() : "0");
+		this.m_lbCollectCount.SetText(NrTSingleton<AgitCollectionManager>.Instance.GetCollectionCount().ToString());
+		this.SetContributeLevel();
+	}
+
+	/// <summary>
+	/// The week's contribution level and the reward level taken of it.
+	/// </summary>
+	private void SetContributeLevel()
+	{
+		NewGuildManager kGuild = NrTSingleton<NewGuildManager>.Instance;
+		this.m_lbContributeLevel.SetText(kGuild.GetWeeklyContributeLevel() + "/" + kGuild.GetWeeklyContributeRewardLevel());
 	}
 
 	/// <summary>
@@ -177,11 +206,27 @@ public class Agit_MainDlg : Form
 			}
 		}
 		this.m_nlbContributeReward.RepositionItems();
+		this.SetContributeLevel();
 	}
 
 	private void OnClickInven(IUIObject obj)
 	{
 		this.m_dtInvenBlink.Visible = false;
 		this.RefreshInven();
+	}
+
+	private void OnClickFund(IUIObject obj)
+	{
+		NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.NEWGUILD_FUND_DLG);
+	}
+
+	private void OnClickGive(IUIObject obj)
+	{
+		NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.NEWGUILD_INVENTORY_GIVE);
+	}
+
+	private void OnClickCollectReset(IUIObject obj)
+	{
+		NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.NEWGUILD_AGIT_COLLECT_RESET_BOX_DLG);
 	}
 }

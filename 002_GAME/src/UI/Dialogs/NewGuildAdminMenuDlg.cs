@@ -1,7 +1,8 @@
 using UnityForms;
 
 /// <summary>
-/// The guild master's menu: the guild's mark, its message and its notice.
+/// The guild master's menu: the guild's mark, its message and its notice, and the ways to the
+/// recruit settings and the invite list.
 /// </summary>
 public class NewGuildAdminMenuDlg : Form
 {
@@ -22,6 +23,10 @@ public class NewGuildAdminMenuDlg : Form
 		this.m_dtGuildMark = (base.GetControl("DT_GuildMark") as DrawTexture);
 		this.m_lbGuildMessage = (base.GetControl("LB_GuildMessage") as Label);
 		this.m_lbGuildNotice = (base.GetControl("LB_GuildNotice") as Label);
+		(base.GetControl("BT_Recruit") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickRecruit));
+		(base.GetControl("BT_Invite") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickInvite));
+		this.RefreshGuildMessage(NrTSingleton<NewGuildManager>.Instance.GetGuildMessage());
+		this.RefreshGuildNotice(NrTSingleton<NewGuildManager>.Instance.GetGuildNotice());
 		this.SetLoadGuildMark();
 		base.SetScreenCenter();
 	}
@@ -42,5 +47,15 @@ public class NewGuildAdminMenuDlg : Form
 	public void SetLoadGuildMark()
 	{
 		NrTSingleton<NewGuildManager>.Instance.GetGuildNameInfo().m_info.SetGuildMark(this.m_dtGuildMark);
+	}
+
+	private void OnClickRecruit(IUIObject obj)
+	{
+		NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.NEWGUILD_RECRUITMANAGE_DLG);
+	}
+
+	private void OnClickInvite(IUIObject obj)
+	{
+		NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.GUILD_INVITE_DLG);
 	}
 }

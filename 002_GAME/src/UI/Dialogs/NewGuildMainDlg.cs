@@ -3,8 +3,8 @@ using PROTOCOL.GAME;
 using UnityForms;
 
 /// <summary>
-/// The guild's main window: the guilds that declared war (and on whom), and the declare / cancel
-/// button that fits whether the guild has a declare-war target.
+/// The guild's battles window: the guilds that declared war (and on whom), the declare / cancel
+/// button that fits whether the guild has a declare-war target, and the way to the kings war map.
 /// </summary>
 public class NewGuildMainDlg : Form
 {
@@ -30,6 +30,7 @@ public class NewGuildMainDlg : Form
 		this.m_lbDeclareWarCount = (base.GetControl("LB_DeclareWarCount") as Label);
 		this.m_btDeclareWar = (base.GetControl("BT_DeclareWar") as Button);
 		this.m_btDeclareWarCancel = (base.GetControl("BT_DeclareWarCancel") as Button);
+		(base.GetControl("BT_KingsWar") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickKingsWar));
 		this.SetButton();
 	}
 
@@ -45,6 +46,11 @@ public class NewGuildMainDlg : Form
 	{
 		this.m_btDeclareWar.Visible = !this.m_bIsDeclareWarTarget;
 		this.m_btDeclareWarCancel.Visible = this.m_bIsDeclareWarTarget;
+	}
+
+	private void OnClickKingsWar(IUIObject obj)
+	{
+		NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.KINGSWAR_MAIN_DLG);
 	}
 
 	public void Send_GS_DECLAREWAR_LIST_REQ()

@@ -2,7 +2,8 @@ using UnityForms;
 
 /// <summary>
 /// The guild members' window: the agit part (level and enter button once the guild has an agit,
-/// otherwise the create button) and the guild boss notice mark.
+/// otherwise the create button), the guild boss notice mark, the way to the guild battles and, for
+/// the master and sub-master, to the master's menu.
 /// </summary>
 public class NewGuildMemberDlg : Form
 {
@@ -27,20 +28,23 @@ public class NewGuildMemberDlg : Form
 		this.m_lbAgitLevel = (base.GetControl("LB_AgitLevel") as Label);
 		this.m_btAgitEnter = (base.GetControl("BT_AgitEnter") as Button);
 		this.m_lbGuildBossNotice = (base.GetControl("LB_GuildBossNotice") as Label);
+		this.m_btAgitEnter.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickAgitEnter));
+		(base.GetControl("BT_Battle") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickBattle));
+		Button btAdmin = base.GetControl("BT_Admin") as Button;
+		btAdmin.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickAdmin));
+		long i64PersonID = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_PersonID;
+		btAdmin.Visible = NrTSingleton<NewGuildManager>.Instance.IsMaster(i64PersonID) || NrTSingleton<NewGuildManager>.Instance.IsSubMaster(i64PersonID);
 		this.SetLayerState();
 		this.CheckAgitEnter();
 		this.m_lbGuildBossNotice.Visible = false;
 	}
 
-	/// <summary>
-	/// An agit exists once the guild has an agit level.
-	/// </summary>
 	public void SetLayerState()
 	{
-		short i16AgitLevel = NrTSingleton<NewGuildManager>.Instance.GetAgitLevel();
-		base.SetShowLayer(LAYER_AGIT, i16AgitLevel > 0);
-		base.SetShowLayer(LAYER_NO_AGIT, i16AgitLevel <= 0);
-		this.m_lbAgitLevel.Text = i16AgitLevel.ToString();
+		bool bExistAgit = NrTSingleton<NewGuildManager>.Instance.IsExistAgit();
+		base.SetShowLayer(LAYER_AGIT, bExistAgit);
+		base.SetShowLayer(LAYER_NO_AGIT, !bExistAgit);
+		this.m_lbAgitLevel.Text = NrTSingleton<NewGuildManager>.Instance.GetAgitLevel().ToString();
 	}
 
 	/// <summary>
@@ -48,7 +52,29 @@ public class NewGuildMemberDlg : Form
 	/// </summary>
 	public void CheckAgitEnter()
 	{
-		this.m_btAgitEnter.SetEnabled(NrTSingleton<NewGuildManager>.Instance.GetAgitLevel() > 0 && !NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.IsGuildAgit());
+		this.m_btAgitEnter.SetEnabled(NrTSingleton<NewGuildManager>.Instance.IsExistAgit() && !NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.IsGuildAgit());
+	}
+
+	private void OnClickAgitEnter(IUIObject obj)
+	{
+		NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.AGIT_MAIN_DLG);
+	}
+
+	/// <summary>
+	/// The guild battles' window opens with the declare war list (GS_DECLAREWAR_LIST_ACK fills it).
+	/// </summary>
+	private void OnClickBattle(IUIObject obj)
+	{
+		NewGuildMainDlg kDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.GUILD_BG_DLG) as NewGuildMainDlg;
+		if (kDlg != null)
+		{
+			kDlg.Send_GS_DECLAREWAR_LIST_REQ();
+		}
+	}
+
+	private void OnClickAdmin(IUIObject obj)
+	{
+		NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.NEWGUILD_ADMIN_MENU_DLG);
 	}
 
 	/// <summary>
