@@ -1,0 +1,246 @@
+using System;
+using GAME;
+using PROTOCOL;
+using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
+using UnityForms;
+using Xunit;
+
+public class GuildTests
+{
+	private static FormsManager Forms
+	{
+		get { return NrTSingleton<FormsManager>.Instance; }
+	}
+
+	private static NewGuildManager Guild
+	{
+		get { return NrTSingleton<NewGuildManager>.Instance; }
+	}
+
+	private static NEWGUILD_MEMBER_INFO Member(long i64PersonID, NEWGUILD_RANK eRank, string strName)
+	{
+		NEWGUILD_MEMBER_INFO kInfo = new NEWGUILD_MEMBER_INFO();
+		kInfo.i64PersonID = i64PersonID;
+		kInfo.ui8Rank = (byte)eRank;
+		kInfo.szCharName = (strName + new string('\0', 21)).Substring(0, 21).ToCharArray();
+		return kInfo;
+	}
+
+	private static void Members(params NEWGUILD_MEMBER_INFO[] arMember)
+	{
+		GS_NEWGUILD_MEMBER_LOG_ACK kAck = new GS_NEWGUILD_MEMBER_LOG_ACK();
+		kAck.i16Count = (short)arMember.Length;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_MEMBER_LOG_ACK, kAck, arMember);
+	}
+
+	/// <summary>The program started, the own character in guild 55 with an agit of level 2; the given members.</summary>
+	private static void InGuild(params NEWGUILD_MEMBER_INFO[] arMember)
+	{
+		SweepTests.StartLoggedIn();
+		Forms.CloseAllExcepts();
+		GS_NEWGUILD_NAME_NFY kName = new GS_NEWGUILD_NAME_NFY();
+		kName.PersonID = 1001;
+		kName.GuildNameInfo = new GUILD_NAME_INFO();
+		kName.GuildNameInfo.i64GuildID = 55;
+		"Lions".ToCharArray().CopyTo(kName.GuildNameInfo.szGuildName, 0);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_NAME_NFY, kName);
+		Members(arMember);
+		GS_NEWGUILD_AGIT_LEVEL_ACK kAgit = new GS_NEWGUILD_AGIT_LEVEL_ACK();
+		kAgit.i16AfterAgitLevel = 2;
+		kAgit.i64AfterGuildFund = 100000;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_AGIT_LEVEL_ACK, kAgit);
+	}
+
+	private static void Click(string strControl, G_ID eOpens)
+	{
+		Assert.True(Forms.ClickControl(strControl), strControl);
+		Assert.True(Forms.IsShow(eOpens), eOpens.ToString());
+	}
+
+	[Fact]
+	public void TheLobbysGuildButtonLeadsToTheGuildsScreensAndTheKingsWarMap()
+	{
+		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
+		Forms.LoadForm(G_ID.LOBBY_DLG);
+		Click("Btn_Guild", G_ID.NEWGUILD_INVITATIONAGGREMENT_DLG);
+		Assert.Contains("LB_GuildName [Label] Lions", Forms.DescribeShown());
+		Click("BT_Member", G_ID.NEWGUILD_MEMBER_DLG);
+		Click("BT_Admin", G_ID.NEWGUILD_ADMIN_MENU_DLG);
+		Click("BT_Invite", G_ID.GUILD_INVITE_DLG);
+		Click("BT_Recruit", G_ID.NEWGUILD_RECRUITMANAGE_DLG);
+		Click("BT_AgitEnter", G_ID.AGIT_MAIN_DLG);
+		Click("BT_Fund", G_ID.NEWGUILD_FUND_DLG);
+		Click("BT_Give", G_ID.NEWGUILD_INVENTORY_GIVE);
+		Click("BT_CollectReset", G_ID.NEWGUILD_AGIT_COLLECT_RESET_BOX_DLG);
+		Click("BT_Battle", G_ID.GUILD_BG_DLG);
+		Click("BT_KingsWar", G_ID.KINGSWAR_MAIN_DLG);
+		Click("BT_BattleCondition", G_ID.KINGSWAR_CONDITION_DLG);
+		Assert.True(Forms.GetForm(G_ID.KINGSWAR_CONDITION_DLG) is KingsWar_Condition_DLG);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void OnlyTheMastersSeeTheirMenuAndOnlyAMemberEntersTheGuild()
+	{
+		InGuild(Member(1001, NEWGUILD_RANK.OFFICER, "Me"));
+		Forms.ShowForm(G_ID.NEWGUILD_MEMBER_DLG);
+		Assert.False(Forms.ClickControl("BT_Admin"));
+		Forms.CloseAllExcepts();
+
+		Guild.Leave();
+		Forms.ShowForm(G_ID.NEWGUILD_INVITATIONAGGREMENT_DLG);
+		Assert.False(Forms.ClickControl("BT_Member"));
+		Assert.False(Forms.IsShow(G_ID.NEWGUILD_MEMBER_DLG));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheInviteListShowsTheServersRowsAndAnInviteGoesOut()
+	{
+		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
+		Forms.ShowForm(G_ID.GUILD_INVITE_DLG);
+		GS_NEWGUILD_INVITE_LIST_ACK kAck = new GS_NEWGUILD_INVITE_LIST_ACK();
+		kAck.i16Count = 2;
+		GS_NEWGUILD_INVITE_LIST_ACK_SUB kCarol = new GS_NEWGUILD_INVITE_LIST_ACK_SUB();
+		"Carol".ToCharArray().CopyTo(kCarol.szCharName, 0);
+		GS_NEWGUILD_INVITE_LIST_ACK_SUB kDave = new GS_NEWGUILD_INVITE_LIST_ACK_SUB();
+		"Dave".ToCharArray().CopyTo(kDave.szCharName, 0);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_INVITE_LIST_ACK, kAck, kCarol, kDave);
+		Assert.Contains("NLB_Guildinvite [NewListBox] (2)", Forms.DescribeShown());
+
+		// An empty reply keeps the page shown.
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_INVITE_LIST_ACK, new GS_NEWGUILD_INVITE_LIST_ACK());
+		Assert.Contains("NLB_Guildinvite [NewListBox] (2)", Forms.DescribeShown());
+
+		Assert.True(Forms.ClickControl("NLB_Guildinvite:0"));
+		byte[] arPacket = ManagerTests.Sent(() => Forms.ClickControl("Button_GuildInvite"));
+		Assert.Equal((int)eGAME_PACKET_ID.GS_NEWGUILD_INVITE_REQ, BitConverter.ToInt32(arPacket, 4));
+		GS_NEWGUILD_INVITE_REQ kReq = new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_NEWGUILD_INVITE_REQ>();
+		Assert.Equal("Carol", TKString.NEWString(kReq.strCharName));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheJoinConditionReplyIsWhatTheRecruitWindowOpensWithAndAFailureKeepsIt()
+	{
+		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
+		GS_NEWGUILD_JOINCONDITION_SET_ACK kAck = new GS_NEWGUILD_JOINCONDITION_SET_ACK();
+		kAck.bIsAutoJoin = true;
+		kAck.i64JoinLimitPower = 500;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_JOINCONDITION_SET_ACK, kAck);
+		kAck.i32Result = 3;
+		kAck.bIsAutoJoin = false;
+		kAck.i64JoinLimitPower = 9;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_JOINCONDITION_SET_ACK, kAck);
+
+		Assert.True(Guild.IsAutoJoin());
+		Assert.Equal(500L, Guild.GetPowerJoinLimit());
+		Forms.ShowForm(G_ID.NEWGUILD_RECRUITMANAGE_DLG);
+		Assert.Contains("Toggle_Free [Toggle] (o)", Forms.DescribeShown());
+		Assert.Contains("Label_power [Label] 500", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheMemberListGivesTheRanksAndTheHandOutListsItsOfficersOnce()
+	{
+		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"), Member(2002, NEWGUILD_RANK.MEMBER, "Ally"), Member(3003, NEWGUILD_RANK.SUB_MASTER, "Sub"));
+		Assert.True(Guild.IsMaster(1001));
+		Assert.True(Guild.IsSubMaster(3003));
+		Assert.False(Guild.IsMaster(2002));
+
+		Forms.ShowForm(G_ID.NEWGUILD_INVENTORY_GIVE);
+		Members(Member(1001, NEWGUILD_RANK.MASTER, "Me"), Member(3003, NEWGUILD_RANK.SUB_MASTER, "Sub"));
+		Assert.Contains("NLB_give_memberList [NewListBox] (2) Me", Forms.DescribeShown());
+		Assert.Equal(2, Guild.GetMemberCount());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheGuildMadeByTheCharacterHasItAsMaster()
+	{
+		InGuild();
+		GS_NEWGUILD_CREATE_ACK kAck = new GS_NEWGUILD_CREATE_ACK();
+		kAck.GuildNameInfo = new GUILD_NAME_INFO();
+		kAck.GuildNameInfo.i64GuildID = 56;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_CREATE_ACK, kAck);
+		Assert.Equal(56L, Guild.GetGuildID());
+		Assert.True(Guild.IsMaster(1001));
+		Assert.Equal(1, Guild.GetMemberCount());
+	}
+
+	[Fact]
+	public void ADonationReplyUpdatesTheFundAndAFailedOneLeavesIt()
+	{
+		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
+		Assert.Equal(1000000, Guild.GetFundDonation());
+		Forms.ShowForm(G_ID.AGIT_MAIN_DLG);
+		Assert.Contains("LB_GuildFund [Label] 100,000", Forms.DescribeShown());
+
+		GS_NEWGUILD_DONATION_FUND_ACK kAck = new GS_NEWGUILD_DONATION_FUND_ACK();
+		kAck.i64PersonID = 1001;
+		kAck.i64AfterGuildFund = 2100000;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_DONATION_FUND_ACK, kAck);
+		Assert.Contains("LB_GuildFund [Label] 2,100,000", Forms.DescribeShown());
+
+		kAck.i32Result = 7;
+		kAck.i64AfterGuildFund = 5;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_DONATION_FUND_ACK, kAck);
+		Assert.Equal(2100000L, Guild.GetFund());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheAgitMadeShowsItsPartAndTheGuildsTextsAreKeptForTheMastersMenu()
+	{
+		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
+		Guild.ClearAgit();
+		Forms.ShowForm(G_ID.NEWGUILD_MEMBER_DLG);
+		Assert.Contains("BT_AgitCreate", Forms.DescribeShown());
+		GS_NEWGUILD_AGIT_CREATE_ACK kCreate = new GS_NEWGUILD_AGIT_CREATE_ACK();
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_AGIT_CREATE_ACK, kCreate);
+		Assert.Contains("BT_AgitEnter", Forms.DescribeShown());
+		Assert.DoesNotContain("BT_AgitCreate", Forms.DescribeShown());
+
+		GS_NEWGUILD_UPDATE_ACK kMessage = new GS_NEWGUILD_UPDATE_ACK();
+		kMessage.strGuildMessage = "Hello".PadRight(129, '\0').ToCharArray();
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_UPDATE_ACK, kMessage);
+		GS_NEWGUILD_NOTICE_SET_ACK kNotice = new GS_NEWGUILD_NOTICE_SET_ACK();
+		kNotice.strGuildNotice = "Meet".PadRight(129, '\0').ToCharArray();
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_NOTICE_SET_ACK, kNotice);
+		Forms.ShowForm(G_ID.NEWGUILD_ADMIN_MENU_DLG);
+		Assert.Contains("LB_GuildMessage [Label] Hello", Forms.DescribeShown());
+		Assert.Contains("LB_GuildNotice [Label] Meet", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheKingsWarMapShowsTheCastlesOfTheServersScriptAndARecallRefreshesOne()
+	{
+		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
+		Forms.ShowForm(G_ID.KINGSWAR_MAIN_DLG);
+		byte[] arPacket = GameServer.PacketText.Build("GS_KINGSWAR_CASTLE_STATE_INFO_ALL_ACK i64WarEndLeftTime=3725 ui8TimeState=1"
+			+ " CastleInfoList.0.i16CastleDataID=1 CastleInfoList.0.DefenceGuildInfo.i64GuildID=77"
+			+ " CastleInfoList.1.i16CastleDataID=2 CastleInfoList.1.DefenceGuildInfo.i64GuildID=78 CastleInfoList.1.AttackGuildInfo.i64GuildID=55", new string[0]);
+		PROTOCOL.BASE.PacketHeader kHeader = new PROTOCOL.BASE.PacketHeader();
+		kHeader.size = arPacket.Length - SendPacket.HEADER_SIZE;
+		kHeader.type = BitConverter.ToInt32(arPacket, 4);
+		NrReceiveGame.Receive_GamePacket(arPacket, SendPacket.HEADER_SIZE, kHeader);
+		UnityEngine.EngineHost.Frame(0.03f);
+
+		KingsWar_Main_DLG kMain = Forms.GetForm(G_ID.KINGSWAR_MAIN_DLG) as KingsWar_Main_DLG;
+		Assert.Equal(78L, kMain.GetCastleData(2).DefenceGuildInfo.i64GuildID);
+		Assert.Equal(55L, kMain.GetCastleData(2).AttackGuildInfo.i64GuildID);
+		Assert.Contains("DT_ConditionMark02 [DrawTexture] Win_I_KingsWarIconGuild02", Forms.DescribeShown());
+		Assert.Contains("LB_Time [Label] Interface 1527: 01 02 0", Forms.DescribeShown());
+
+		GS_MILITARY_BACKMOVE_ACK kBack = new GS_MILITARY_BACKMOVE_ACK();
+		kBack.m_nMineID = 2;
+		kBack.m_nMode = 1;
+		byte[] arSent = ManagerTests.Sent(() => LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MILITARY_BACKMOVE_ACK, kBack));
+		Assert.Equal((int)eGAME_PACKET_ID.GS_KINGSWAR_CASTLE_STATE_INFO_REQ, BitConverter.ToInt32(arSent, 4));
+		Assert.Equal(2, new NkDeserializePacket(arSent, SendPacket.HEADER_SIZE).GetPacket<GS_KINGSWAR_CASTLE_STATE_INFO_REQ>().i16CastleDataID);
+		Forms.CloseAllExcepts();
+	}
+}
