@@ -286,24 +286,42 @@ namespace UnityForms
 		}
 
 		/// <summary>
-		/// Hangs an effect object under a control; the control's effect delegates are told with param.
-		/// The effect itself draws nothing here.
+		/// Hangs an effect under a control: the effect's bundle object, named
+		/// UIDataManager.AttachEffectKeyName and centred on the control; the control's effect delegates get it.
 		/// </summary>
 		public void RequestAttachUIEffect(string effectPath, AutoSpriteControlBase control, Vector2 size, object param = null)
 		{
-			if (control == null)
+			if (control != null)
+			{
+				this.AttachEffect(TsBundle.Holder.TryGetOrCreateBundle(effectPath, NkBundleCallBack.UIBundleStackName), effectPath, control, size, param);
+			}
+		}
+
+		/// <summary>
+		/// The same for an effect named by its code, whose bundle the effect manager names.
+		/// </summary>
+		public void AttachEffectKey(string effectKey, AutoSpriteControlBase control, Vector2 size, object param = null)
+		{
+			if (control != null && !string.IsNullOrEmpty(effectKey))
+			{
+				this.AttachEffect(NkEffectManager.CreateWItem(effectKey), effectKey, control, size, param);
+			}
+		}
+
+		private void AttachEffect(TsBundle.WWWItem item, string effectKey, AutoSpriteControlBase control, Vector2 size, object param)
+		{
+			item.SetItemType(TsBundle.ItemType.EFFECT);
+			TsImmortal.bundleService.RequestDownloadCoroutine(item, TsBundle.DownGroup.UI, false);
+			GameObject prefab = item.mainAsset as GameObject;
+			if (prefab == null)
 			{
 				return;
 			}
-			GameObject effect = new GameObject(NrTSingleton<UIDataManager>.Instance.AttachEffectKeyName);
+			GameObject effect = (GameObject)UnityEngine.Object.Instantiate(prefab);
+			effect.name = NrTSingleton<UIDataManager>.Instance.AttachEffectKeyName;
 			effect.transform.parent = control.transform;
 			effect.transform.localPosition = new Vector3(size.x / 2f, -size.y / 2f, -1f);
-			control.OnEffectLoaded(effectPath, effect, param);
-		}
-
-		public void AttachEffectKey(string effectKey, AutoSpriteControlBase control, Vector2 size, object param = null)
-		{
-			this.RequestAttachUIEffect(effectKey, control, size, param);
+			control.OnEffectLoaded(effectKey, effect, param);
 		}
 
 		public MsgBoxUI ShowMessageBox(string title, string message, eMsgType type, YesDelegate yes = null, object param = null)
@@ -393,6 +411,11 @@ namespace UnityForms
 			if (!this.m_Forms.ContainsKey(id))
 			{
 				this.m_Forms.Add(id, form);
+			}
+			if (this.m_Forms[id] == form)
+			{
+				// Shown again before its deferred close: it stays.
+				this.m_ReserveDelete.Remove(id);
 			}
 			this.m_ShowOrder.Remove(form);
 			this.m_ShowOrder.Add(form);
