@@ -34,10 +34,15 @@ public class GuildTests
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_MEMBER_LOG_ACK, kAck, arMember);
 	}
 
-	/// <summary>The program started, the own character in guild 55 with an agit of level 2; the given members.</summary>
+	/// <summary>The program started (once: its tables load once), the own character in guild 55 with an agit of level 2;
+	/// the given members.</summary>
 	private static void InGuild(params NEWGUILD_MEMBER_INFO[] arMember)
 	{
-		SweepTests.StartLoggedIn();
+		if (NrTSingleton<KingsWarManager>.Instance.GetCastleTotalNum() == 0)
+		{
+			SweepTests.StartLoggedIn();
+		}
+		SweepTests.LoadMyChar();
 		Forms.CloseAllExcepts();
 		GS_NEWGUILD_NAME_NFY kName = new GS_NEWGUILD_NAME_NFY();
 		kName.PersonID = 1001;
@@ -227,13 +232,12 @@ public class GuildTests
 		kHeader.size = arPacket.Length - SendPacket.HEADER_SIZE;
 		kHeader.type = BitConverter.ToInt32(arPacket, 4);
 		NrReceiveGame.Receive_GamePacket(arPacket, SendPacket.HEADER_SIZE, kHeader);
-		UnityEngine.EngineHost.Frame(0.03f);
-
 		KingsWar_Main_DLG kMain = Forms.GetForm(G_ID.KINGSWAR_MAIN_DLG) as KingsWar_Main_DLG;
+		kMain.Update();
 		Assert.Equal(78L, kMain.GetCastleData(2).DefenceGuildInfo.i64GuildID);
 		Assert.Equal(55L, kMain.GetCastleData(2).AttackGuildInfo.i64GuildID);
 		Assert.Contains("DT_ConditionMark02 [DrawTexture] Win_I_KingsWarIconGuild02", Forms.DescribeShown());
-		Assert.Contains("LB_Time [Label] Interface 1527: 01 02 0", Forms.DescribeShown());
+		Assert.Contains("LB_Time [Label] 01:02:0", Forms.DescribeShown());
 
 		GS_MILITARY_BACKMOVE_ACK kBack = new GS_MILITARY_BACKMOVE_ACK();
 		kBack.m_nMineID = 2;

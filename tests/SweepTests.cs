@@ -107,7 +107,7 @@ public class SweepTests
 	}
 
 	// The player's character, as the game server's GS_LOAD_CHAR_NFY gives it at login.
-	private static void LoadMyChar()
+	internal static void LoadMyChar()
 	{
 		PROTOCOL.GAME.GS_LOAD_CHAR_NFY kLoad = new PROTOCOL.GAME.GS_LOAD_CHAR_NFY();
 		kLoad.PersonID = 1001;

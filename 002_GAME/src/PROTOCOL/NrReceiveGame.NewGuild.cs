@@ -37,7 +37,7 @@ namespace PROTOCOL
 				return;
 			}
 			string strMessage = string.Empty;
-			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strMessage, NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("1157"), "targetname", TKString.NEWString(kAck.strCharName));
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strMessage, NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("302"), "charname", TKString.NEWString(kAck.strCharName));
 			Main_UI_SystemMessage.ADDMessage(strMessage, SYSTEM_MESSAGE_TYPE.NOT_IMPORTANT_MSG);
 		}
 
