@@ -197,7 +197,7 @@ public class GuildTests
 	}
 
 	[Fact]
-	public void TheAgitMadeShowsItsPartAndTheGuildsTextsAreKeptForTheMastersMenu()
+	public void TheAgitMadeTheGuildsTextsAndTheEggRewardAreKeptForTheWindowsThatShowThem()
 	{
 		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
 		Guild.ClearAgit();
@@ -217,6 +217,12 @@ public class GuildTests
 		Forms.ShowForm(G_ID.NEWGUILD_ADMIN_MENU_DLG);
 		Assert.Contains("LB_GuildMessage [Label] Hello", Forms.DescribeShown());
 		Assert.Contains("LB_GuildNotice [Label] Meet", Forms.DescribeShown());
+
+		GS_NEWGUILD_AGIT_GOLDENEGG_REWARD_NFY kEgg = new GS_NEWGUILD_AGIT_GOLDENEGG_REWARD_NFY();
+		kEgg.bCanGet = true;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_AGIT_GOLDENEGG_REWARD_NFY, kEgg);
+		Forms.ShowForm(G_ID.AGIT_GOLDEN_EGG_DLG);
+		Assert.Contains("LB_CanGetReward", Forms.DescribeShown());
 		Forms.CloseAllExcepts();
 	}
 

@@ -24,6 +24,7 @@ public class Agit_GoldenEggDlg : Form
 		this.m_lbPoint = base.GetControl("LB_Point") as Label;
 		this.m_lbCanGetReward = base.GetControl("LB_CanGetReward") as Label;
 		this.m_nlbRewardPerson = base.GetControl("NLB_RewardPerson") as NewListBox;
+		this.m_lbCanGetReward.Visible = NrTSingleton<NewGuildManager>.Instance.IsCanGoldenEggReward();
 		base.SetScreenCenter();
 	}
 
