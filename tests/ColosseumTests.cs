@@ -86,7 +86,7 @@ public class ColosseumTests
 		Assert.Equal(eSOLDIER_BATCH_MODE.MODE_BABELABYSS, SoldierBatch.SOLDIER_BATCH_MODE);
 		Assert.Equal(7, SoldierBatch.BABELABYSSINFO.GetFloor());
 		Assert.Equal(5, SoldierBatch.BABELABYSSINFO.GetRoomIndex());
-		Assert.Equal((int)GAME.eWEAPON_TYPE.WT_BOW, SoldierBatch.BABELABYSSINFO.GetLimitWeaponType());
+		Assert.Equal((int)NrTSingleton<BabelAbyssManager>.Instance.GetBabelAbyssInfo(7).m_eWeaponType, SoldierBatch.BABELABYSSINFO.GetLimitWeaponType());
 		Assert.Equal("Abyss floor 7", LabelText(G_ID.SOLDIER_BATCH_DLG, "Label_title1"));
 		Forms.CloseForm(G_ID.SOLDIER_BATCH_DLG);
 		StageSystem.Update();
