@@ -67,7 +67,8 @@ public class BabelAbyssManager : NrTSingleton<BabelAbyssManager>
 	public BabelAbyss_Info	GetBabelAbyssInfo(Int16 _floor)
 	{
 		BabelAbyss_Floor floorData = GetBabelAbyssFloorInfo(_floor);
-		if(floorData == null)
+		// A floor the table does not have gets an empty entry: no info for it.
+		if(floorData.m_listBabelAbyssData_Info == null)
 		{
 			return null;
 		}
@@ -87,7 +88,7 @@ public class BabelAbyssManager : NrTSingleton<BabelAbyssManager>
 	public BabelAbyss_Reward	GetBabelAbyssReward(Int16 _floor)
 	{
 		BabelAbyss_Floor floorData = GetBabelAbyssFloorInfo(_floor);
-		if(floorData == null){
+		if(floorData.m_listBabelAbyssData_Reward == null){
 
 			return null;
 
