@@ -64,7 +64,7 @@ public class GuildTests
 	}
 
 	[Fact]
-	public void TheLobbysGuildButtonLeadsToTheGuildsScreensAndTheKingsWarMap()
+	public void TheLobbysGuildButtonLeadsToTheGuildsScreens()
 	{
 		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
 		Forms.LoadForm(G_ID.LOBBY_DLG);
@@ -79,9 +79,6 @@ public class GuildTests
 		Click("BT_Give", G_ID.NEWGUILD_INVENTORY_GIVE);
 		Click("BT_CollectReset", G_ID.NEWGUILD_AGIT_COLLECT_RESET_BOX_DLG);
 		Click("BT_Battle", G_ID.GUILD_BG_DLG);
-		Click("BT_KingsWar", G_ID.KINGSWAR_MAIN_DLG);
-		Click("BT_BattleCondition", G_ID.KINGSWAR_CONDITION_DLG);
-		Assert.True(Forms.GetForm(G_ID.KINGSWAR_CONDITION_DLG) is KingsWar_Condition_DLG);
 		Forms.CloseAllExcepts();
 	}
 
@@ -244,6 +241,7 @@ public class GuildTests
 		Assert.Equal(55L, kMain.GetCastleData(2).AttackGuildInfo.i64GuildID);
 		Assert.Contains("DT_ConditionMark02 [DrawTexture] Win_I_KingsWarIconGuild02", Forms.DescribeShown());
 		Assert.Contains("LB_Time [Label] 01:02:0", Forms.DescribeShown());
+		Click("BT_BattleCondition", G_ID.KINGSWAR_CONDITION_DLG);
 
 		GS_MILITARY_BACKMOVE_ACK kBack = new GS_MILITARY_BACKMOVE_ACK();
 		kBack.m_nMineID = 2;

@@ -30,7 +30,6 @@ public class NewGuildMainDlg : Form
 		this.m_lbDeclareWarCount = (base.GetControl("LB_DeclareWarCount") as Label);
 		this.m_btDeclareWar = (base.GetControl("BT_DeclareWar") as Button);
 		this.m_btDeclareWarCancel = (base.GetControl("BT_DeclareWarCancel") as Button);
-		(base.GetControl("BT_KingsWar") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickKingsWar));
 		this.SetButton();
 	}
 
@@ -46,11 +45,6 @@ public class NewGuildMainDlg : Form
 	{
 		this.m_btDeclareWar.Visible = !this.m_bIsDeclareWarTarget;
 		this.m_btDeclareWarCancel.Visible = this.m_bIsDeclareWarTarget;
-	}
-
-	private void OnClickKingsWar(IUIObject obj)
-	{
-		NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.KINGSWAR_MAIN_DLG);
 	}
 
 	public void Send_GS_DECLAREWAR_LIST_REQ()
