@@ -74,8 +74,8 @@ namespace PROTOCOL
 
         /// <summary>
         /// Keeps the cleared floor and applies the clear reward to the content dialog that is
-        /// already open, and only on success; a failure code is shown to the player with the numeric code appended, for
-        /// example "(5)".
+        /// already open, and only on success; a failure code is shown to the player with the
+        /// numeric code appended, for example "(5)".
         /// </summary>
         public static void GS_BABELABYSS_CLEAR_REWARD_NFY(NkDeserializePacket kDeserializePacket)
         {
