@@ -383,25 +383,25 @@ public partial class LobbyMain_DLG : Form
         if (NrTSingleton<ContentsLimitManager>.Instance.IsLimiteEvent())
         {
             //제한 이벤트
-            if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.REPLAYEVENT_DLG) == false)
+            if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.NEWEVENT_MAIN_DLG) == false)
             {
-                NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.REPLAYEVENT_DLG);
+                NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.NEWEVENT_MAIN_DLG);
             }
             else
             {
-                NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.REPLAYEVENT_DLG);
+                NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.NEWEVENT_MAIN_DLG);
             }
         }
         else
         {
             //언리미티드 이벤트
-            if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.UNLIMITEDEVENT_DLG) == false)
+            if (NrTSingleton<FormsManager>.Instance.IsShow(G_ID.EVENT_DLG) == false)
             {
-                NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.UNLIMITEDEVENT_DLG);
+                NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.EVENT_DLG);
             }
             else
             {
-                NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.UNLIMITEDEVENT_DLG);
+                NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.EVENT_DLG);
             }
         }
 

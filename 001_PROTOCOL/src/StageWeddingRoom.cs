@@ -117,6 +117,7 @@ public class StageWeddingRoom : Teldetec.Framework.Stage.AStage
 		NrTSingleton<UnityForms.FormsManager>.Instance.ShowForm(G_ID.CHAT_MOBILE_DLG);
 		NrTSingleton<UnityForms.FormsManager>.Instance.ShowForm(G_ID.MINIMAP_DLG);
 		NrTSingleton<UnityForms.FormsManager>.Instance.ShowForm(G_ID.CHAT_RENEWAL_DLG);
+		NrTSingleton<UnityForms.FormsManager>.Instance.ShowForm(G_ID.WEDROOM_MAIN_DLG);
 		yield return true;
 	}
 

@@ -335,6 +335,25 @@ partial class NrReceiveGame
 		}
 	}
 
+	// The friends who helped wait hidden (above) until their arena grades come back.
+	static public void GS_ARENA_PERSON_GRADE_GET_ACK(NkDeserializePacket kDeserializePacket)
+	{
+		GS_ARENA_PERSON_GRADE_GET_ACK sPacket = kDeserializePacket.GetPacket<GS_ARENA_PERSON_GRADE_GET_ACK>();
+		RecommandFriend_DLG dlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.RECOMMANDFRIEND_DLG) as RecommandFriend_DLG;
+		if (dlg == null)
+			return;
+
+		System.Collections.Generic.Dictionary<long, int> kGrades = new System.Collections.Generic.Dictionary<long, int>();
+		for (int i = 0; i < sPacket.i64PersonIDs.Length; ++i)
+		{
+			if (sPacket.i64PersonIDs[i] > 0)
+				kGrades[sPacket.i64PersonIDs[i]] = sPacket.i32Grades[i];
+		}
+		dlg.SetArenaGradeDic(kGrades);
+		dlg.Show();
+		dlg.Set_RecommandInfo();
+	}
+
 	static public void GS_RECOMMAND_FRIEND_ALL_APPLY_ACK(NkDeserializePacket kDeserializePacket)
 	{
 		GS_RECOMMAND_FRIEND_ALL_APPLY_ACK sPacket = kDeserializePacket.GetPacket<GS_RECOMMAND_FRIEND_ALL_APPLY_ACK>();

@@ -183,6 +183,29 @@ namespace PROTOCOL
 			}
 		}
 
+		// The reward choice of a treasure box (the special event NPC's box), shown for the player to take.
+		public static void GS_TREASUREBOX_REWARD_DLG_NFY(NkDeserializePacket kDeserializePacket)
+		{
+			GS_TREASUREBOX_REWARD_DLG_NFY NFY = kDeserializePacket.GetPacket<GS_TREASUREBOX_REWARD_DLG_NFY>();
+
+			SpecialEvent_Dlg kDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.DLG4_SPECIALREWARD_DLG) as SpecialEvent_Dlg;
+			if(null != kDlg)
+			{
+				kDlg.SetRewardItem(NFY);
+			}
+		}
+
+		public static void GS_TREASUREBOX_GETREWARD_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_TREASUREBOX_GETREWARD_ACK ACK = kDeserializePacket.GetPacket<GS_TREASUREBOX_GETREWARD_ACK>();
+
+			SpecialEvent_Dlg kDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.DLG4_SPECIALREWARD_DLG) as SpecialEvent_Dlg;
+			if(null != kDlg)
+			{
+				kDlg.SendRewardItem(ACK);
+			}
+		}
+
 		//-----------------------------------------------------------------------------------------
 		// Data : 2011-05-04
 		// Desc : 일상 이벤트 보상 요청

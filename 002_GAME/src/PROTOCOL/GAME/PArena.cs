@@ -165,6 +165,23 @@ namespace PROTOCOL.GAME
 		public byte i8Mode;
 	}
 
+	/// <summary>
+	/// The arena grades of the persons asked for by GS_ARENA_PERSON_GRADE_GET_REQ, slot by slot (person 0: empty slot).
+	/// </summary>
+	public struct GS_ARENA_PERSON_GRADE_GET_ACK
+	{
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 3)]
+		public long[] i64PersonIDs;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 3)]
+		public int[] i32Grades;
+
+		public GS_ARENA_PERSON_GRADE_GET_ACK()
+		{
+			i64PersonIDs = new long[3];
+			i32Grades = new int[3];
+		}
+	}
+
 	public struct GS_ARENA_PERSON_GRADE_GET_REQ
 	{
 		public bool lastweek;

@@ -2,8 +2,9 @@ using GAME;
 using UnityForms;
 
 /// <summary>
-/// The player's character panel: name, level and portrait, the achievement level and points, and
-/// the marks of new events, challenge quests, the special recruit and the package shop.
+/// The player's character panel: name, level and portrait, the achievement level and points (whose
+/// button opens the achievement window, which refreshes them here), and the marks of new events,
+/// challenge quests, the special recruit and the package shop.
 /// </summary>
 public class MyCharInfoDlg : Form
 {
@@ -45,6 +46,7 @@ public class MyCharInfoDlg : Form
 		this.m_dtPortrait = base.GetControl("DT_Portrait") as DrawTexture;
 		this.m_lbAchieveLevel = base.GetControl("LB_AchieveLevel") as Label;
 		this.m_lbAchievePoint = base.GetControl("LB_AchievePoint") as Label;
+		(base.GetControl("BT_AchieveMent") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickAchieveMent));
 		this.m_dtEventNotice = base.GetControl("DT_EventNotice") as DrawTexture;
 		this.m_dtQuestNotice = base.GetControl("DT_QuestNotice") as DrawTexture;
 		this.m_lbSpecialRecruitMark = base.GetControl("LB_SpecialRecruitMark") as Label;
@@ -89,6 +91,11 @@ public class MyCharInfoDlg : Form
 	{
 		this.m_lbAchieveLevel.SetText(NrTSingleton<PlayerAchievement_Manager>.Instance.GetPlayerAchieveLevel().ToString());
 		this.m_lbAchievePoint.SetText(NrTSingleton<PlayerAchievement_Manager>.Instance.GetAchieveMentPoint().ToString());
+	}
+
+	private void OnClickAchieveMent(IUIObject obj)
+	{
+		NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ACHIEVE_MAIN_DLG);
 	}
 
 	public void SetShowLayer(MyCharInfoDlg.eMYCHARINFO_LAYER eLayer, bool bShow)
