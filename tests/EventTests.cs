@@ -5,16 +5,22 @@ using PROTOCOL;
 using PROTOCOL.BASE;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
+using Teldetec.Framework.Stage;
+using UnityEngine;
 using UnityForms;
 using Xunit;
 
 public class EventTests
 {
+	private const int LIMIT_EVENTS = 65;
+	private const int LIMIT_ENERGY_EVENT = 64;
+
 	private static FormsManager Forms
 	{
 		get { return NrTSingleton<FormsManager>.Instance; }
 	}
 
+	/// <summary>Hands a packet (and its trailing records) to the game as the network does.</summary>
 	private static void Receive(eGAME_PACKET_ID eID, object kPacket, params object[] arRecord)
 	{
 		if (NrReceiveGame.m_kDicReceivePacketFunction == null)
@@ -33,10 +39,251 @@ public class EventTests
 		Assert.Equal(header.size, NrReceiveGame.Receive_GamePacket(btBuffer, nHeaderSize, header));
 	}
 
-	[Fact]
-	public void Debug()
+	private static T SentPacket<T>(eGAME_PACKET_ID eID, Action kSend)
 	{
-		GAME.USER_FRIEND_INFO u = new GAME.USER_FRIEND_INFO();
-		throw new Exception("sizes " + PacketSerializer.GetSize(typeof(GAME.USER_FRIEND_INFO)) + " ser " + PacketSerializer.Serialize(u).Length + " gacha " + PacketSerializer.GetSize(typeof(GS_GACHA_INFO_ACK)) + " ser " + PacketSerializer.Serialize(new GS_GACHA_INFO_ACK()).Length + " set " + PacketSerializer.GetSize(typeof(GS_RECOMMAND_FRIEND_SET_ACK)));
+		byte[] arPacket = ManagerTests.Sent(kSend);
+		Assert.Equal((int)eID, BitConverter.ToInt32(arPacket, 4));
+		return new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<T>();
+	}
+
+	/// <summary>The tables read, the own character (level 10 leader) in place and the limits of the given records only.</summary>
+	private static void LoggedIn(params CONTENTSLIMIT_DATA[] arLimit)
+	{
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		Forms.CloseAllExcepts();
+		NkCharManager kCharManager = NrTSingleton<NkCharManager>.Instance;
+		kCharManager.Init(false);
+		kCharManager.m_kMyCharInfo.m_PersonID = 1001;
+		NEW_MAKECHAR_INFO kMe = new NEW_MAKECHAR_INFO();
+		kMe.PersonID = 1001;
+		kMe.CharKind = 1;
+		kCharManager.SetChar(kMe, false, false);
+		GS_SOLDIERS_NFY kSoldiers = new GS_SOLDIERS_NFY();
+		kSoldiers.SolCount = 1;
+		SOLDIER_INFO kLeader = new SOLDIER_INFO();
+		kLeader.SolID = 101;
+		kLeader.CharKind = 1;
+		kLeader.Level = 10;
+		kLeader.SolPosType = 1;
+		Receive(eGAME_PACKET_ID.GS_SOLDIERS_NFY, kSoldiers, kLeader);
+		NrTSingleton<ContentsLimitManager>.Instance.Clear();
+		GS_CONTENTSLIMIT_ACK kLimits = new GS_CONTENTSLIMIT_ACK();
+		kLimits.i16Count = (short)arLimit.Length;
+		Receive(eGAME_PACKET_ID.GS_CONTENTSLIMIT_ACK, kLimits, arLimit);
+	}
+
+	private static CONTENTSLIMIT_DATA Limit(int i32Type, int iSlot)
+	{
+		CONTENTSLIMIT_DATA kData = new CONTENTSLIMIT_DATA();
+		kData.i32ContentsLimitType = i32Type;
+		kData.i64Param[iSlot] = 1;
+		return kData;
+	}
+
+	private static NEW_EVENTINFO_DATA NewEvent(byte i8Sort, byte i8ShowType, short i16Unique, int i32TitleTextKey)
+	{
+		NEW_EVENTINFO_DATA kData = new NEW_EVENTINFO_DATA();
+		kData.i8Sort = i8Sort;
+		kData.i8ShowType = i8ShowType;
+		kData.i16EventUnique = i16Unique;
+		kData.i32TitleTextKey = i32TitleTextKey;
+		return kData;
+	}
+
+	/// <summary>The server's events: a text page and an event list (unique 6) whose running event walks to the wedding NPC.</summary>
+	private static void ServerEvents()
+	{
+		GS_NEWEVENTINFO_NFY kNew = new GS_NEWEVENTINFO_NFY();
+		kNew.i16Count = 2;
+		Receive(eGAME_PACKET_ID.GS_NEWEVENTINFO_NFY, kNew, NewEvent(1, 0, 5, 3466), NewEvent(2, (byte)NewEventMain_DLG.eNEWEVENT_TYPE.EVENT_DLG, 6, 672));
+		GS_GET_EVENT_INFO_ACK kAck = new GS_GET_EVENT_INFO_ACK();
+		kAck.m_nCount = 1;
+		kAck.m_nEventMode = (int)eEVENT_INFO_MODE.EVENTINFO_MODE_CURRENTEVENT;
+		GS_GET_CURRENT_EVENT_LIST_ACK kEvent = new GS_GET_CURRENT_EVENT_LIST_ACK();
+		kEvent.m_nEventType = (int)eBUNNING_EVENT.EVENT_MOVE_NPC_1;
+		kEvent.m_nMaxLimitCount = -1;
+		kEvent.m_i16NewEventUnique = 6;
+		Receive(eGAME_PACKET_ID.GS_GET_EVENT_INFO_ACK, kAck, kEvent);
+	}
+
+	[Fact]
+	public void TheWeddingRoomStageShowsTheRoomsCountdownWhichTheStartTurnsToTheWayOut()
+	{
+		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_PersonID = 1001;
+		StageSystem.Clear();
+		NkCharManager kCharManager = NrTSingleton<NkCharManager>.Instance;
+		NEW_MAKECHAR_INFO kMe = new NEW_MAKECHAR_INFO();
+		kMe.PersonID = 1001;
+		kMe.CharKind = 1;
+		kCharManager.SetChar(kMe, false, false);
+		GameMessage.Private.FacadeHandler.MoveStage(Scene.Type.LOBBY);
+		StageSystem.Update();
+		CWeddingSystem.Instance.GetConstantData().SetValue(WeddingConstantData.eCONSTANT_TYPE.eCONSTANT_TYPE_WEDDINGWAITING_TIME, 300);
+		CWeddingSystem.Instance.GetConstantData().SetValue(WeddingConstantData.eCONSTANT_TYPE.eCONSTANT_TYPE_WEDDINGROOM_END_TIME, 3600);
+		GS_WEDDING_ROOM_ENTER_ACK kAck = new GS_WEDDING_ROOM_ENTER_ACK();
+		kAck.i64RoomCreatePersonID = 1001;
+		kAck.i32RoomID = 7;
+		kAck.i32CreateCharCount = 1;
+		kAck.i32RoomState = (int)CWeddingRoom.eWeddingRoomState.eWeddingRoomState_Waiting;
+		kAck.i64RoomCreateTime = PublicMethod.GetCurTime();
+		Receive(eGAME_PACKET_ID.GS_WEDDING_ROOM_ENTER_ACK, kAck, kMe);
+		for (int i = 0; i < 20 && !Forms.IsShow(G_ID.WEDROOM_MAIN_DLG); i++)
+		{
+			StageSystem.Update();
+			EngineHost.Frame(0.03f);
+		}
+		Assert.IsType<StageWeddingRoom>(StageSystem.CurrentStage);
+		Assert.True(Forms.IsShow(G_ID.WEDROOM_MAIN_DLG));
+		Forms.Update();
+		Assert.Contains("Label_WeddingTime [Label] 00:0", Forms.DescribeShown());
+		Assert.DoesNotContain("Btn_World", Forms.DescribeShown());
+
+		Receive(eGAME_PACKET_ID.GS_WEDDING_START_NFY, new GS_WEDDING_START_NFY());
+		Forms.Update();
+		Assert.Contains("Btn_World [Button]", Forms.DescribeShown());
+		StageSystem.Clear();
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void AProposalGoesToTheNamedPlayerAndAnEmptyNameSendsNothing()
+	{
+		Forms.CloseAllExcepts();
+		Forms.LoadForm(G_ID.WEDDING_PROPOSEMSG_DLG);
+		Assert.True(Forms.ClickControl("Button_add"));
+		Assert.True(Forms.IsShow(G_ID.WEDDING_PROPOSEMSG_DLG));
+
+		Assert.True(Forms.InputText("TextField_charname", "Juliet"));
+		GS_WEDDING_PROPOSE_REQUEST_REQ kReq = SentPacket<GS_WEDDING_PROPOSE_REQUEST_REQ>(eGAME_PACKET_ID.GS_WEDDING_PROPOSE_REQUEST_REQ, () => Forms.ClickControl("Button_add"));
+		Assert.Equal("Juliet", TKString.NEWString(kReq.szCoupleName));
+		Assert.Equal(0L, kReq.i64CoupleID);
+		Assert.False(Forms.IsForm(G_ID.WEDDING_PROPOSEMSG_DLG));
+	}
+
+	[Fact]
+	public void WithLimitedEventsTheEventButtonOpensTheEventScreensWithTheServersEvents()
+	{
+		LoggedIn(Limit(LIMIT_EVENTS, 0));
+		ServerEvents();
+		Forms.LoadForm(G_ID.LOBBY_DLG);
+		Assert.True(Forms.ClickControl("Btn_Event"));
+		Assert.True(Forms.GetForm(G_ID.NEWEVENT_MAIN_DLG) is NewEventMain_DLG);
+		Assert.Contains("ListBox_NewEventList [NewListBox] (2)", Forms.DescribeShown());
+
+		Assert.True(Forms.ClickControl("ListBox_NewEventList:1"));
+		Assert.True(Forms.IsShow(G_ID.NEW_EVENTINFO_DLG));
+		Assert.Contains("nlb_newevent [NewListBox] (1)", Forms.DescribeShown());
+
+		// Its button walks to the event's NPC, the wedding NPC standing here, whose talk opens.
+		GS_MAKE_CHAR_NFY kNpc = new GS_MAKE_CHAR_NFY();
+		kNpc.MakeCharInfo = new NEW_MAKECHAR_INFO();
+		kNpc.MakeCharInfo.CharKind = 6131;
+		kNpc.MakeCharInfo.CharUnique = 61;
+		Receive(eGAME_PACKET_ID.GS_MAKE_CHAR_NFY, kNpc);
+		Assert.True(Forms.ClickControl("nlb_newevent:0:" + (int)EVENTLIST.COLUMN_BUTTON_02));
+		Assert.True(Forms.IsShow(G_ID.NPC_TALK_DLG));
+
+		Assert.True(Forms.ClickControl("Btn_Event"));
+		Assert.False(Forms.IsForm(G_ID.NEWEVENT_MAIN_DLG));
+		Assert.False(Forms.IsForm(G_ID.NEW_EVENTINFO_DLG));
+		NrTSingleton<ContentsLimitManager>.Instance.Clear();
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void WithoutLimitedEventsTheEventButtonOpensTheEventList()
+	{
+		LoggedIn();
+		Forms.LoadForm(G_ID.LOBBY_DLG);
+		Assert.True(Forms.ClickControl("Btn_Event"));
+		Assert.True(Forms.GetForm(G_ID.EVENT_DLG) is Event_Dlg);
+		Assert.False(Forms.IsForm(G_ID.NEWEVENT_MAIN_DLG));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheCharacterPanelOpensTheAchievementWindowWithTheAchievementData()
+	{
+		LoggedIn();
+		NrTSingleton<NrTextMgr>.Instance.AddText(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE, "3816", "points {count}");
+		GS_PLAYERACHIEVEMENTPOINT_SET_ACK kPoint = new GS_PLAYERACHIEVEMENTPOINT_SET_ACK();
+		kPoint.i64AchievementPoint = 1500;
+		kPoint.i8PlayerTotalPoint = 3;
+		kPoint.i8PlayerUsablePoint = 2;
+		Receive(eGAME_PACKET_ID.GS_PLAYERACHIEVEMENTPOINT_SET_ACK, kPoint);
+		GS_SPECIALRECRUIT_MARK_ACK kMark = new GS_SPECIALRECRUIT_MARK_ACK();
+		Receive(eGAME_PACKET_ID.GS_SPECIALRECRUIT_MARK_ACK, kMark);
+		Assert.True(Forms.IsShow(G_ID.MYCHARINFO_DLG));
+		Assert.Contains("LB_AchievePoint [Label] 1500", Forms.DescribeShown());
+
+		Assert.True(Forms.ClickControl("BT_AchieveMent"));
+		Assert.True(Forms.GetForm(G_ID.ACHIEVE_MAIN_DLG) is AchieveMent_Main_DLG);
+		Assert.True(Forms.IsShow(G_ID.ACHIEVE_MAIN_DLG));
+		Assert.Contains("LB_PlayerSkillPoint [Label] points 2", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	private static USER_FRIEND_INFO Friend(long nPersonID, string strName, long i64HelpSolID)
+	{
+		USER_FRIEND_INFO kInfo = new USER_FRIEND_INFO();
+		kInfo.nPersonID = nPersonID;
+		kInfo.i32FaceCharKind = 1;
+		strName.ToCharArray().CopyTo(kInfo.szName, 0);
+		kInfo.FriendHelpSolInfo = new FRIEND_HELPSOL_INFO();
+		kInfo.FriendHelpSolInfo.i64HelpSolID = i64HelpSolID;
+		kInfo.FriendHelpSolInfo.i32SolKind = 1;
+		return kInfo;
+	}
+
+	[Fact]
+	public void TheFriendsWhoHelpedShowOnceTheirArenaGradesComeBack()
+	{
+		LoggedIn(Limit(LIMIT_ENERGY_EVENT, 2));
+		GS_RECOMMAND_FRIEND_SET_ACK kFriends = new GS_RECOMMAND_FRIEND_SET_ACK();
+		kFriends.arrFriendList = new USER_FRIEND_INFO[] { Friend(2002, "Juliet", 501), Friend(3003, "Romeo", 502), Friend(0, string.Empty, 0) };
+		Receive(eGAME_PACKET_ID.GS_RECOMMAND_FRIEND_SET_ACK, kFriends);
+		GS_RECOMMAND_BATTLEUSE_FRIENDLIST_NFY kUsed = new GS_RECOMMAND_BATTLEUSE_FRIENDLIST_NFY();
+		kUsed.i8Count = 2;
+		kUsed.i64FriendSolID = new long[] { 501, 502, 0 };
+		GS_ARENA_PERSON_GRADE_GET_REQ kReq = SentPacket<GS_ARENA_PERSON_GRADE_GET_REQ>(eGAME_PACKET_ID.GS_ARENA_PERSON_GRADE_GET_REQ, () => Receive(eGAME_PACKET_ID.GS_RECOMMAND_BATTLEUSE_FRIENDLIST_NFY, kUsed));
+		Assert.Equal(new long[] { 501, 502, 0 }, kReq.i32TagetPersonIDs);
+		Assert.False(Forms.IsShow(G_ID.RECOMMANDFRIEND_DLG));
+
+		GS_ARENA_PERSON_GRADE_GET_ACK kGrades = new GS_ARENA_PERSON_GRADE_GET_ACK();
+		kGrades.i64PersonIDs = new long[] { 2002, 3003, 0 };
+		kGrades.i32Grades = new int[] { 3, 2, 0 };
+		Receive(eGAME_PACKET_ID.GS_ARENA_PERSON_GRADE_GET_ACK, kGrades);
+		Assert.True(Forms.IsShow(G_ID.RECOMMANDFRIEND_DLG));
+		string strShown = Forms.DescribeShown();
+		Assert.Contains("NLB_FriendList [NewListBox] (2)", strShown);
+		Assert.Matches("Win_I_Arena03 [^|]*Juliet", strShown);
+		Assert.Matches("Win_I_Arena02 [^|]*Romeo", strShown);
+		NrTSingleton<ContentsLimitManager>.Instance.Clear();
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void ATreasureBoxRewardShowsAndTakingItSendsTheBoxAndClosesOnTheReply()
+	{
+		LoggedIn();
+		GS_TREASUREBOX_REWARD_DLG_NFY kNfy = new GS_TREASUREBOX_REWARD_DLG_NFY();
+		kNfy.i16TreasureUnique = 3;
+		kNfy.i32SelectNum = 1;
+		kNfy.i32ItemUnique = new int[] { 70001, 0, 60001 };
+		kNfy.i32ItemNum = new int[] { 5, 0, 2 };
+		Receive(eGAME_PACKET_ID.GS_TREASUREBOX_REWARD_DLG_NFY, kNfy);
+		Assert.True(Forms.IsShow(G_ID.DLG4_SPECIALREWARD_DLG));
+		Assert.Matches(@"ListBox_List \[ListBox\] \(2\) [^|]*Iron Ore 5 \|[^|]*Potion 2", Forms.DescribeShown());
+
+		GS_TREASUREBOX_GETREWARD_REQ kReq = SentPacket<GS_TREASUREBOX_GETREWARD_REQ>(eGAME_PACKET_ID.GS_TREASUREBOX_GETREWARD_REQ, () => Forms.ClickControl("Button_OK"));
+		Assert.Equal(3, kReq.i16TreasureUnique);
+		Assert.Equal(1, kReq.i32SelectNum);
+		GS_TREASUREBOX_GETREWARD_ACK kAck = new GS_TREASUREBOX_GETREWARD_ACK();
+		kAck.i32Result = (int)ENUM_TREASUREBOX_GETREWARD_RESULT.ENUM_TREASUREBOX_GETREWARD_RESULT_FULLINVEN;
+		Receive(eGAME_PACKET_ID.GS_TREASUREBOX_GETREWARD_ACK, kAck);
+		Assert.False(Forms.IsForm(G_ID.DLG4_SPECIALREWARD_DLG));
+		// A reply with no reward window open is dropped.
+		Receive(eGAME_PACKET_ID.GS_TREASUREBOX_GETREWARD_ACK, kAck);
+		Forms.CloseAllExcepts();
 	}
 }
