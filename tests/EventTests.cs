@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using GAME;
 using PROTOCOL;
-using PROTOCOL.BASE;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using Teldetec.Framework.Stage;
@@ -20,23 +19,9 @@ public class EventTests
 		get { return NrTSingleton<FormsManager>.Instance; }
 	}
 
-	/// <summary>Hands a packet (and its trailing records) to the game as the network does.</summary>
 	private static void Receive(eGAME_PACKET_ID eID, object kPacket, params object[] arRecord)
 	{
-		if (NrReceiveGame.m_kDicReceivePacketFunction == null)
-		{
-			NrReceiveGame.RegisterReceivePacketFunction();
-		}
-		List<byte> kBytes = new List<byte>(SendPacket.MakePacket((int)eID, kPacket));
-		foreach (object kRecord in arRecord)
-		{
-			kBytes.AddRange(PacketSerializer.Serialize(kRecord));
-		}
-		byte[] btBuffer = kBytes.ToArray();
-		BitConverter.GetBytes(btBuffer.Length - SendPacket.HEADER_SIZE).CopyTo(btBuffer, 0);
-		int nHeaderSize = 0;
-		PacketHeader header = (PacketHeader)ReceivePakcet.DeserializePacket(btBuffer, 0, ref nHeaderSize, typeof(PacketHeader));
-		Assert.Equal(header.size, NrReceiveGame.Receive_GamePacket(btBuffer, nHeaderSize, header));
+		LobbyTests.Dispatch(eID, kPacket, arRecord);
 	}
 
 	private static T SentPacket<T>(eGAME_PACKET_ID eID, Action kSend)
@@ -50,14 +35,8 @@ public class EventTests
 	private static void LoggedIn(params CONTENTSLIMIT_DATA[] arLimit)
 	{
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		StageTests.InLobby();
 		Forms.CloseAllExcepts();
-		NkCharManager kCharManager = NrTSingleton<NkCharManager>.Instance;
-		kCharManager.Init(false);
-		kCharManager.m_kMyCharInfo.m_PersonID = 1001;
-		NEW_MAKECHAR_INFO kMe = new NEW_MAKECHAR_INFO();
-		kMe.PersonID = 1001;
-		kMe.CharKind = 1;
-		kCharManager.SetChar(kMe, false, false);
 		GS_SOLDIERS_NFY kSoldiers = new GS_SOLDIERS_NFY();
 		kSoldiers.SolCount = 1;
 		SOLDIER_INFO kLeader = new SOLDIER_INFO();
@@ -109,15 +88,7 @@ public class EventTests
 	[Fact]
 	public void TheWeddingRoomStageShowsTheRoomsCountdownWhichTheStartTurnsToTheWayOut()
 	{
-		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_PersonID = 1001;
-		StageSystem.Clear();
-		NkCharManager kCharManager = NrTSingleton<NkCharManager>.Instance;
-		NEW_MAKECHAR_INFO kMe = new NEW_MAKECHAR_INFO();
-		kMe.PersonID = 1001;
-		kMe.CharKind = 1;
-		kCharManager.SetChar(kMe, false, false);
-		GameMessage.Private.FacadeHandler.MoveStage(Scene.Type.LOBBY);
-		StageSystem.Update();
+		StageTests.InLobby();
 		CWeddingSystem.Instance.GetConstantData().SetValue(WeddingConstantData.eCONSTANT_TYPE.eCONSTANT_TYPE_WEDDINGWAITING_TIME, 300);
 		CWeddingSystem.Instance.GetConstantData().SetValue(WeddingConstantData.eCONSTANT_TYPE.eCONSTANT_TYPE_WEDDINGROOM_END_TIME, 3600);
 		GS_WEDDING_ROOM_ENTER_ACK kAck = new GS_WEDDING_ROOM_ENTER_ACK();
@@ -126,6 +97,9 @@ public class EventTests
 		kAck.i32CreateCharCount = 1;
 		kAck.i32RoomState = (int)CWeddingRoom.eWeddingRoomState.eWeddingRoomState_Waiting;
 		kAck.i64RoomCreateTime = PublicMethod.GetCurTime();
+		NEW_MAKECHAR_INFO kMe = new NEW_MAKECHAR_INFO();
+		kMe.PersonID = 1001;
+		kMe.CharKind = 1;
 		Receive(eGAME_PACKET_ID.GS_WEDDING_ROOM_ENTER_ACK, kAck, kMe);
 		for (int i = 0; i < 20 && !Forms.IsShow(G_ID.WEDROOM_MAIN_DLG); i++)
 		{
@@ -135,7 +109,7 @@ public class EventTests
 		Assert.IsType<StageWeddingRoom>(StageSystem.CurrentStage);
 		Assert.True(Forms.IsShow(G_ID.WEDROOM_MAIN_DLG));
 		Forms.Update();
-		Assert.Contains("Label_WeddingTime [Label] 00:0", Forms.DescribeShown());
+		Assert.Matches(@"Label_WeddingTime \[Label\] 00:0[45]:", Forms.DescribeShown());
 		Assert.DoesNotContain("Btn_World", Forms.DescribeShown());
 
 		Receive(eGAME_PACKET_ID.GS_WEDDING_START_NFY, new GS_WEDDING_START_NFY());
