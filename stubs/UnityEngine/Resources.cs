@@ -76,7 +76,12 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Blank art: a named object of the asked type (a GameObject is an asset, not in the scene).</summary>
+	/// <summary>
+	/// Blank art: a named object of the asked type (a GameObject is an asset, not in the scene). A
+	/// blank object has a blank part with a blank part of its own (as an effect has its parts),
+	/// answers a child asked by index or name with a blank one,
+	/// and an art component (renderer, collider, particles, animation) with a blank one; its animations end at once.
+	/// </summary>
 	internal static class Placeholder
 	{
 		internal static Object Create(Type type, string path)
@@ -84,19 +89,50 @@ namespace UnityEngine
 			string name = string.IsNullOrEmpty(path) ? type.Name : Path.GetFileName(path);
 			if (type == typeof(GameObject))
 			{
-				GameObject go = new GameObject(name);
-				GameObject.s_All.Remove(go);
-				return go;
+				return Asset(name);
 			}
 			if (typeof(Component).IsAssignableFrom(type))
 			{
-				GameObject go = new GameObject(name);
-				GameObject.s_All.Remove(go);
-				return go.AddComponent(type);
+				return Asset(name).AddComponent(type);
 			}
 			Object obj = (Object)Activator.CreateInstance(type, true);
 			obj.name = name;
 			return obj;
+		}
+
+		private static GameObject Asset(string name)
+		{
+			GameObject go = new GameObject(name);
+			go.m_Placeholder = true;
+			GameObject.s_All.Remove(go);
+			Transform part = Child(go.transform, name + "_0");
+			GameObject.s_All.Remove(part.gameObject);
+			GameObject.s_All.Remove(Child(part, name + "_0_0").gameObject);
+			return go;
+		}
+
+		internal static Transform Child(Transform parent, string name)
+		{
+			GameObject go = new GameObject(name);
+			go.m_Placeholder = true;
+			go.transform.SetParentKeepLocal(parent);
+			return go.transform;
+		}
+
+		internal static Component Part(GameObject go, Type type)
+		{
+			if (!typeof(Renderer).IsAssignableFrom(type) && !typeof(Collider).IsAssignableFrom(type) && type != typeof(ParticleSystem) && type != typeof(Animation))
+			{
+				return null;
+			}
+			Component c = go.AddComponent(type);
+			Animation animation = c as Animation;
+			if ((object)animation != null)
+			{
+				animation.m_Blank = true;
+				animation.Play(go.name);
+			}
+			return c;
 		}
 	}
 }
