@@ -131,6 +131,7 @@ public class EventTests
 		GS_WEDDING_PROPOSE_REQUEST_REQ kReq = SentPacket<GS_WEDDING_PROPOSE_REQUEST_REQ>(eGAME_PACKET_ID.GS_WEDDING_PROPOSE_REQUEST_REQ, () => Forms.ClickControl("Button_add"));
 		Assert.Equal("Juliet", TKString.NEWString(kReq.szCoupleName));
 		Assert.Equal(0L, kReq.i64CoupleID);
+		Forms.Update();
 		Assert.False(Forms.IsForm(G_ID.WEDDING_PROPOSEMSG_DLG));
 	}
 
@@ -158,6 +159,7 @@ public class EventTests
 		Assert.True(Forms.IsShow(G_ID.NPC_TALK_DLG));
 
 		Assert.True(Forms.ClickControl("Btn_Event"));
+		Forms.Update();
 		Assert.False(Forms.IsForm(G_ID.NEWEVENT_MAIN_DLG));
 		Assert.False(Forms.IsForm(G_ID.NEW_EVENTINFO_DLG));
 		NrTSingleton<ContentsLimitManager>.Instance.Clear();
@@ -179,7 +181,6 @@ public class EventTests
 	public void TheCharacterPanelOpensTheAchievementWindowWithTheAchievementData()
 	{
 		LoggedIn();
-		NrTSingleton<NrTextMgr>.Instance.AddText(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE, "3816", "points {count}");
 		GS_PLAYERACHIEVEMENTPOINT_SET_ACK kPoint = new GS_PLAYERACHIEVEMENTPOINT_SET_ACK();
 		kPoint.i64AchievementPoint = 1500;
 		kPoint.i8PlayerTotalPoint = 3;
@@ -193,7 +194,7 @@ public class EventTests
 		Assert.True(Forms.ClickControl("BT_AchieveMent"));
 		Assert.True(Forms.GetForm(G_ID.ACHIEVE_MAIN_DLG) is AchieveMent_Main_DLG);
 		Assert.True(Forms.IsShow(G_ID.ACHIEVE_MAIN_DLG));
-		Assert.Contains("LB_PlayerSkillPoint [Label] points 2", Forms.DescribeShown());
+		Assert.Contains("LB_PlayerLevel [Label] Achievement level 2/", Forms.DescribeShown());
 		Forms.CloseAllExcepts();
 	}
 
@@ -255,6 +256,7 @@ public class EventTests
 		GS_TREASUREBOX_GETREWARD_ACK kAck = new GS_TREASUREBOX_GETREWARD_ACK();
 		kAck.i32Result = (int)ENUM_TREASUREBOX_GETREWARD_RESULT.ENUM_TREASUREBOX_GETREWARD_RESULT_FULLINVEN;
 		Receive(eGAME_PACKET_ID.GS_TREASUREBOX_GETREWARD_ACK, kAck);
+		Forms.Update();
 		Assert.False(Forms.IsForm(G_ID.DLG4_SPECIALREWARD_DLG));
 		// A reply with no reward window open is dropped.
 		Receive(eGAME_PACKET_ID.GS_TREASUREBOX_GETREWARD_ACK, kAck);
