@@ -49,9 +49,17 @@ public static class Program
 			{
 				if (kLines.TryTake(out strLine))
 				{
-					if (!Run(strLine.Trim(), ref lWaitUntil))
+					// As Unity does with an exception in an input handler: logged, and the next frame comes.
+					try
 					{
-						break;
+						if (!Run(strLine.Trim(), ref lWaitUntil))
+						{
+							break;
+						}
+					}
+					catch (Exception e)
+					{
+						UnityEngine.Debug.LogException(e);
 					}
 				}
 				else if (kLines.IsCompleted)

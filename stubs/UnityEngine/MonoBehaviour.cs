@@ -82,7 +82,19 @@ namespace UnityEngine
 		{
 			foreach (Coroutine co in m_Coroutines.ToArray())
 			{
-				if (!co.Step())
+				// A coroutine that throws is logged and ends; the others go on.
+				bool bGoesOn;
+				try
+				{
+					bGoesOn = co.Step();
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+					co.m_Done = true;
+					bGoesOn = false;
+				}
+				if (!bGoesOn)
 				{
 					m_Coroutines.Remove(co);
 				}

@@ -166,7 +166,8 @@ namespace PROTOCOL
 				}
 				catch (Exception e)
 				{
-					UnityEngine.Debug.LogError("Packet " + header.type + " failed: " + e);
+					UnityEngine.Debug.LogError("Packet " + header.type + " failed");
+					UnityEngine.Debug.LogException(e);
 				}
 				index += header.size;
 			}
