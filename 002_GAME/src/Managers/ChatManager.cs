@@ -7,19 +7,20 @@ using PROTOCOL;
 using PROTOCOL.GAME;
 
 /// <summary>
-/// Chat traffic of the client: lines received from the server wait here until the chat window
-/// takes them (one per frame), speech bubbles wait for their character, and lines typed by the
-/// player go out as GS_CHAT_REQ.
+/// Chat traffic of the client: lines received from the server are kept in the history and wait in
+/// the queue until the chat window takes them (one per frame), speech bubbles wait for their
+/// character, and lines typed by the player go out as GS_CHAT_REQ.
 /// </summary>
 public class ChatManager
 {
 	/// <summary>Longest line the input fields accept.</summary>
 	private const int MAX_INPUT_LENGTH = 60;
 
-	/// <summary>Oldest lines are dropped beyond this many waiting lines.</summary>
+	/// <summary>Oldest lines are dropped beyond this many lines, in the history and in the queue.</summary>
 	private const int MAX_CHAT_MSG = 100;
 
 	private List<MainChatMsg> m_lstChatMsg = new List<MainChatMsg>();
+	private Queue<MainChatMsg> m_ChatMsgQueue = new Queue<MainChatMsg>();
 	private Queue<CharChat> m_CharChatQueue = new Queue<CharChat>();
 	private Dictionary<int, int> m_dicRoomUnique = new Dictionary<int, int>();
 
@@ -134,6 +135,11 @@ public class ChatManager
 		{
 			m_lstChatMsg.RemoveAt(0);
 		}
+		m_ChatMsgQueue.Enqueue(kMsg);
+		if (m_ChatMsgQueue.Count > MAX_CHAT_MSG)
+		{
+			m_ChatMsgQueue.Dequeue();
+		}
 		m_LastMessageTime = DateTime.Now;
 	}
 
@@ -146,9 +152,10 @@ public class ChatManager
 		m_CharChatQueue.Enqueue(kCharChat);
 	}
 
+	/// <summary>Lines waiting for the chat window.</summary>
 	public int GetChatMsgCount()
 	{
-		return m_lstChatMsg.Count;
+		return m_ChatMsgQueue.Count;
 	}
 
 	public int GetChatMsgListCount()
@@ -165,15 +172,14 @@ public class ChatManager
 		return m_lstChatMsg[iIndex];
 	}
 
+	/// <summary>The oldest waiting line, taken from the queue; the history keeps it.</summary>
 	public MainChatMsg ChatMsgDequeue()
 	{
-		if (m_lstChatMsg.Count == 0)
+		if (m_ChatMsgQueue.Count == 0)
 		{
 			return null;
 		}
-		MainChatMsg kMsg = m_lstChatMsg[0];
-		m_lstChatMsg.RemoveAt(0);
-		return kMsg;
+		return m_ChatMsgQueue.Dequeue();
 	}
 
 	public int GetCharChatCount()
