@@ -84,9 +84,10 @@ namespace UnityEngine
 			get { return AppContext.BaseDirectory; }
 		}
 
+		/// <summary>The device this client ships for: an Android phone.</summary>
 		public static RuntimePlatform platform
 		{
-			get { return RuntimePlatform.LinuxPlayer; }
+			get { return RuntimePlatform.Android; }
 		}
 
 		public static bool isEditor

@@ -1,20 +1,21 @@
-// Engine stand-in (UnityEngine.WWW, Caching, Social, AndroidJavaClass/Object/Runnable): web, cache, social and device bridges; no network or device here.
+// Engine stand-in (UnityEngine.WWW, Caching, Social): web, cache and social services.
 using System;
+using System.Text;
 
 namespace UnityEngine
 {
-	/// <summary>A finished request that fetched nothing: error says so, text is empty.</summary>
+	/// <summary>A finished request, answered by the web stand-in: text is its file, error is null, or "404 Not Found" when it has none.</summary>
 	public class WWW : IDisposable
 	{
-		private readonly string m_Url;
+		private readonly byte[] m_Bytes;
 
 		public WWW(string url)
 		{
-			m_Url = url;
+			m_Bytes = WebStandIn.Get(url);
 		}
 
-		public string error { get { return "no network in the stand-in: " + m_Url; } }
-		public string text { get { return string.Empty; } }
+		public string error { get { return m_Bytes == null ? "404 Not Found" : null; } }
+		public string text { get { return m_Bytes == null ? string.Empty : new UTF8Encoding(false).GetString(m_Bytes); } }
 
 		public static string UnEscapeURL(string s)
 		{
@@ -66,41 +67,6 @@ namespace UnityEngine
 		public static ILocalUser localUser
 		{
 			get { return Active.localUser; }
-		}
-	}
-
-	public delegate void AndroidJavaRunnable();
-
-	/// <summary>No Java VM here: calls answer the type's default.</summary>
-	public class AndroidJavaObject : IDisposable
-	{
-		public AndroidJavaObject(string className, params object[] args)
-		{
-		}
-
-		public T Call<T>(string methodName, params object[] args)
-		{
-			return default(T);
-		}
-
-		public void Call(string methodName, params object[] args)
-		{
-		}
-
-		public T GetStatic<T>(string fieldName)
-		{
-			return default(T);
-		}
-
-		public void Dispose()
-		{
-		}
-	}
-
-	public class AndroidJavaClass : AndroidJavaObject
-	{
-		public AndroidJavaClass(string className) : base(className)
-		{
 		}
 	}
 }

@@ -1,10 +1,12 @@
+using System.Collections;
 using Teldetec.Framework.Stage;
 using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// The first stage: readies the analytics object and runs the patch check. When the patch has
-/// ended, the download dialog's start button moves on to login.
+/// The first stage: readies the analytics object and runs the patch check, on a phone once the
+/// device's permissions are granted. When the patch has ended, the download dialog's start button
+/// moves on to login.
 /// </summary>
 public class StageSystemCheck : AStage
 {
@@ -24,6 +26,19 @@ public class StageSystemCheck : AStage
 			pkGoOminiata = new GameObject("OmniataManager");
 			pkGoOminiata.AddComponent<omniata.OmniataComponent>();
 			Object.DontDestroyOnLoad(pkGoOminiata);
+		}
+		if (NrTSingleton<NrPlatform>.Instance.IsMobile)
+		{
+			PermissionCheckManager.Instance.PermissionCheckStart();
+		}
+		StartTaskSerial(StartPatch());
+	}
+
+	private IEnumerator StartPatch()
+	{
+		while (NrTSingleton<NrPlatform>.Instance.IsMobile && !PermissionCheckManager.Instance.IsPermissionCheck())
+		{
+			yield return null;
 		}
 		StageNPatchManager kPatch = NrTSingleton<StageNPatchManager>.Instance;
 		kPatch.Init(SceneType());
