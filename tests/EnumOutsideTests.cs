@@ -104,6 +104,13 @@ public class EnumOutsideTests
 			EngineHost.Frame(0.03f);
 		}
 		Assert.Equal(Scene.Type.SYSTEMCHECK, Scene.CurScene);
+		// On the phone the patch starts once the device's permissions are granted (OK on the first start).
+		for (int i = 0; i < 50 && !PermissionCheckManager.Instance.IsPermissionCheck(); i++)
+		{
+			NrTSingleton<UnityForms.FormsManager>.Instance.ClickControl("BT_OK");
+			EngineHost.Frame(0.03f);
+		}
+		EngineHost.Frame(0.03f);
 		for (int i = 0; i < 200 && !NPatchLauncherBehaviour.Instance.IsFinish; i++)
 		{
 			EngineHost.Frame(0.03f);

@@ -154,7 +154,12 @@ public class NetworkTests : IDisposable
 		goMain.AddComponent<NmMainFrameWork>();
 		try
 		{
-			Assert.True(Frames(() => NrTSingleton<FormsManager>.Instance.ClickControl("Button_GameStart")));
+			// On the phone the first start asks for the permission the device lacks: OK grants it.
+			Assert.True(Frames(() =>
+			{
+				NrTSingleton<FormsManager>.Instance.ClickControl("BT_OK");
+				return NrTSingleton<FormsManager>.Instance.ClickControl("Button_GameStart");
+			}));
 			Assert.True(Frames(() => StageSystem.CurrentStage is StageLogin));
 			Assert.True(NrTSingleton<FormsManager>.Instance.ClickControl("Btn_Guest"));
 			Assert.True(Frames(() => StageSystem.CurrentStage is StageLobby));

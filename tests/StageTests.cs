@@ -9,7 +9,7 @@ using Xunit;
 
 public class StageTests
 {
-	private static void Receive(eGAME_PACKET_ID eID, object kPacket)
+	internal static void Receive(eGAME_PACKET_ID eID, object kPacket)
 	{
 		byte[] btPacket = SendPacket.MakePacket((int)eID, kPacket);
 		PacketHeader header = new PacketHeader();
@@ -19,7 +19,7 @@ public class StageTests
 	}
 
 	/// <summary>In the lobby with the own character (as after entering the game), the handlers on.</summary>
-	private static void InLobby()
+	internal static void InLobby()
 	{
 		NrReceiveGame.RegisterReceivePacketFunction();
 		StageSystem.Clear();

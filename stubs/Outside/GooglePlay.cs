@@ -19,6 +19,14 @@ namespace GooglePlayGames
 			get { return m_kLocalUser; }
 		}
 
+		/// <summary>Makes Google Play Games the device's social platform (Social.Active).</summary>
+		public static PlayGamesPlatform Activate()
+		{
+			PlayGamesPlatform kPlatform = new PlayGamesPlatform();
+			Social.Active = kPlatform;
+			return kPlatform;
+		}
+
 		public void SignOut()
 		{
 		}

@@ -14,7 +14,6 @@ namespace UnityEngine
 	{
 		private const string ACTIVITY = "com.teldetec.permissioncheck.MainActivity";
 
-		private static readonly HashSet<string> s_Granted = new HashSet<string>();
 		private static readonly Queue<Action> s_UiThread = new Queue<Action>();
 
 		private readonly string m_ClassName;
@@ -28,7 +27,7 @@ namespace UnityEngine
 		{
 			if (m_ClassName == ACTIVITY && methodName == "checkSelfPermission")
 			{
-				return (T)(object)s_Granted.Contains((string)args[0]);
+				return (T)(object)AndroidDevice.s_Granted.Contains((string)args[0]);
 			}
 			return default(T);
 		}
@@ -41,7 +40,7 @@ namespace UnityEngine
 			}
 			else if (m_ClassName == ACTIVITY && methodName == "requestPermissions")
 			{
-				s_Granted.Add((string)args[0]);
+				AndroidDevice.s_Granted.Add((string)args[0]);
 				s_UiThread.Enqueue(() => UnitySendMessage("PermissionCheckManager", "onRequestPermissionsResult", "AGREE"));
 			}
 		}
@@ -91,6 +90,18 @@ namespace UnityEngine
 	{
 		public AndroidJavaClass(string className) : base(className)
 		{
+		}
+	}
+
+	/// <summary>The phone's settings: the permissions the user has granted the game.</summary>
+	public static class AndroidDevice
+	{
+		internal static readonly HashSet<string> s_Granted = new HashSet<string>();
+
+		/// <summary>The user takes a permission back in the phone's settings (only a test's own call does).</summary>
+		public static void Revoke(string permission)
+		{
+			s_Granted.Remove(permission);
 		}
 	}
 }

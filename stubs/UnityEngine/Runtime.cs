@@ -119,7 +119,7 @@ namespace UnityEngine
 	{
 		public static string deviceUniqueIdentifier { get { return "standin-device-0001"; } }
 		public static string deviceModel { get { return "StandIn"; } }
-		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
+		public static string operatingSystem { get { return "Android OS 7.1.2 / API-25"; } }
 		public static int processorCount { get { return Environment.ProcessorCount; } }
 		public static int systemMemorySize { get { return 4096; } }
 	}

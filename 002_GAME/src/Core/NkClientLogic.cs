@@ -185,8 +185,10 @@ public class NkClientLogic : NrTSingleton<NkClientLogic>
 		}
 	}
 
+	/// <summary>Asks for the one-time key of this request type (entering the lobby asks for ENTER's).</summary>
 	public void SetOTPRequestInfo(SERVICE.eOTPRequestType eType)
 	{
+		RequestOTPAuthKey(eType);
 	}
 
 	/// <summary>Asks the world server for a one-time key; WS_OTPAUTH_ACK brings it to SetOTPAuthKey.</summary>

@@ -49,6 +49,11 @@ public class NmMainFrameWork : MonoBehaviour
 		frameWorkGuiTexture = new GameObject("FrameWorkGuiTexture");
 		frameWorkGuiTexture.AddComponent<GUITexture>();
 
+		// On Android the social platform is Google Play Games (the sign-out on a failed link casts to it).
+		if (NrTSingleton<NrPlatform>.Instance.IsAndroid)
+		{
+			GooglePlayGames.PlayGamesPlatform.Activate();
+		}
 		PROTOCOL.NrReceiveGame.RegisterReceivePacketFunction();
 		if (!NrTSingleton<TableDataLoad>.Instance.LoadBaseTables())
 		{

@@ -3,8 +3,8 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// What the game asks of the device it runs on. This host is a desktop build: not the editor, not
-/// mobile, no store platform; device answers come from the engine stand-in.
+/// What the game asks of the device it runs on: the Android phone the client ships for (not the
+/// editor, no store platform); device answers come from the engine stand-in.
 /// </summary>
 public class NrPlatform : NrTSingleton<NrPlatform>
 {
@@ -112,7 +112,7 @@ public class NrPlatform : NrTSingleton<NrPlatform>
 		return System.Diagnostics.Process.GetCurrentProcess().VirtualMemorySize64 / (1024 * 1024);
 	}
 
-	/// <summary>A desktop host is on a wired/wifi network, never on mobile data.</summary>
+	/// <summary>The phone is on wifi, never on mobile data.</summary>
 	public bool IsWifiConnect()
 	{
 		return true;

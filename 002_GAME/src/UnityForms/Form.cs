@@ -176,6 +176,7 @@ namespace UnityForms
 			this.m_bVisible = true;
 			this.m_Panel.gameObject.SetActive(true);
 			NrTSingleton<FormsManager>.Instance.OnFormShown(this);
+			this.AfterShow();
 		}
 
 		public virtual void Hide()

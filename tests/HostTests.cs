@@ -1,0 +1,144 @@
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using PROTOCOL;
+using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
+using Teldetec.Framework.Stage;
+using UnityEngine;
+using UnityForms;
+using Xunit;
+
+public class HostTests
+{
+	private static FormsManager Forms
+	{
+		get { return NrTSingleton<FormsManager>.Instance; }
+	}
+
+	private static void Frames(int iCount)
+	{
+		for (int i = 0; i < iCount; i++)
+		{
+			EngineHost.Frame(0.03f);
+		}
+	}
+
+	private static string Text(G_ID eID, string strControl)
+	{
+		return ((Label)Forms.GetForm(eID).GetControl(strControl)).Text;
+	}
+
+	[Fact]
+	public void OnThePhoneTheStartAsksForTheMissingPermissionThenPatches()
+	{
+		string strDir = Path.Combine(Path.GetTempPath(), "HostTests");
+		Directory.CreateDirectory(strDir);
+		PlayerPrefs.FilePath = Path.Combine(strDir, "PlayerPrefs.txt");
+		Application.persistentDataPath = strDir;
+		// A fresh manager (as after a scene load) on a phone whose user took the permission back.
+		GameObject goOld = GameObject.Find("PermissionCheckManager");
+		if (goOld != null)
+		{
+			Object.DestroyImmediate(goOld);
+		}
+		AndroidDevice.Revoke("android.permission.WRITE_EXTERNAL_STORAGE");
+		Forms.CloseForm(G_ID.MSGBOX_DLG);
+		Forms.CloseForm(G_ID.MOBILE_NEW_DOWNLOAD);
+		StageSystem.Clear();
+		GameObject goMain = new GameObject("NmMainFrameWork");
+		goMain.AddComponent<NmMainFrameWork>();
+		try
+		{
+			Frames(10);
+			Assert.True(Forms.IsShow(G_ID.MSGBOX_DLG));
+			Assert.Equal(NrTSingleton<NrTextMgr>.Instance.GetTextFromPreloadText("60"), Text(G_ID.MSGBOX_DLG, "LB_Message"));
+			Assert.False(Forms.IsForm(G_ID.MOBILE_NEW_DOWNLOAD));
+
+			// OK requests it; the device grants it through onRequestPermissionsResult, and the patch starts.
+			Assert.True(Forms.ClickControl("BT_OK"));
+			Frames(10);
+			Assert.True(PermissionCheckManager.Instance.IsPermissionCheck());
+			Assert.True(Forms.IsShow(G_ID.MOBILE_NEW_DOWNLOAD));
+		}
+		finally
+		{
+			Object.DestroyImmediate(goMain);
+		}
+	}
+
+	[Fact]
+	public void TheChatWindowShowsEachLineOnceInTheOrderTheyCame()
+	{
+		StageTests.InLobby();
+		for (int i = 0; i < 50 && !StageSystem.IsStable; i++)
+		{
+			StageSystem.Update();
+		}
+		string[] arLines = new string[] { "one", "two", "three", "four" };
+		foreach (string strLine in arLines)
+		{
+			GS_CHAT_ACK kAck = new GS_CHAT_ACK();
+			kAck.SenderPersonID = 2002;
+			kAck.ChatType = (int)CHAT_TYPE.NORMAL;
+			kAck.Msg = new char[129];
+			kAck.SenderName = new char[21];
+			TKString.StringChar(strLine, ref kAck.Msg);
+			TKString.StringChar("Bob", ref kAck.SenderName);
+			StageTests.Receive(eGAME_PACKET_ID.GS_CHAT_ACK, kAck);
+		}
+
+		// As the lobby's chat button opens it; the lines still waiting are then taken one a frame.
+		Forms.CloseForm(G_ID.CHAT_RENEWAL_DLG);
+		ChatRenewal_DLG kChat = Forms.LoadForm(G_ID.CHAT_RENEWAL_DLG) as ChatRenewal_DLG;
+		kChat.Init_ChatType(CHAT_TYPE.NORMAL);
+		for (int i = 0; i < 10; i++)
+		{
+			Forms.Update();
+		}
+		Assert.Contains("[Bob] one / 1101[Bob] two / 1101[Bob] three / 1101[Bob] four\n", Forms.DescribeShown());
+		Assert.Equal(0, NrTSingleton<ChatManager>.Instance.GetChatMsgCount());
+		Forms.CloseForm(G_ID.CHAT_RENEWAL_DLG);
+	}
+
+	[Fact]
+	public void TheLobbysCountryLookupReadsTheWebStandInAndRecordsTheCode()
+	{
+		TcpListener kListener = new TcpListener(IPAddress.Loopback, 0);
+		kListener.Start();
+		using (Socket kClient = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+		{
+			kClient.Connect((IPEndPoint)kListener.LocalEndpoint);
+			using (Socket kServer = kListener.AcceptSocket())
+			{
+				SendPacket.GetInstance().SetSocket(kClient);
+				System.Collections.IEnumerator kLookup = new StageLobby().RequestIPCountryCode();
+				while (kLookup.MoveNext())
+				{
+				}
+				byte[] arPacket = new byte[256];
+				kServer.Receive(arPacket);
+				SendPacket.GetInstance().SetSocket(null);
+				Assert.Equal((int)eGAME_PACKET_ID.GS_COUNTRY_CODE_RECORD_REQ, System.BitConverter.ToInt32(arPacket, 4));
+				GS_COUNTRY_CODE_RECORD_REQ kReq = new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_COUNTRY_CODE_RECORD_REQ>();
+				Assert.Equal("KR", TKString.NEWString(kReq.CountryCode));
+			}
+		}
+		kListener.Stop();
+	}
+
+	[Fact]
+	public void TheNoticeBoardReadsItsNoticesFromTheWebStandIn()
+	{
+		// The phone is on the web once the engine runs.
+		Frames(1);
+		Forms.CloseForm(G_ID.NOTICE_BOARD);
+		Forms.LoadForm(G_ID.NOTICE_BOARD);
+		Assert.True(Forms.IsShow(G_ID.NOTICE_BOARD));
+		// Notices newest first; the event banner's image is fetched, which ends the loading.
+		Assert.Equal("Server check at 6", Text(G_ID.NOTICE_BOARD, "LB_Notice01"));
+		Assert.Equal("Double gold weekend", Text(G_ID.NOTICE_BOARD, "LB_Notice02"));
+		Assert.Contains("Arena season opens", Forms.DescribeShown());
+		Forms.CloseForm(G_ID.NOTICE_BOARD);
+	}
+}
