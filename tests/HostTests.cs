@@ -1,6 +1,3 @@
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
@@ -32,10 +29,7 @@ public class HostTests
 	[Fact]
 	public void OnThePhoneTheStartAsksForTheMissingPermissionThenPatches()
 	{
-		string strDir = Path.Combine(Path.GetTempPath(), "HostTests");
-		Directory.CreateDirectory(strDir);
-		PlayerPrefs.FilePath = Path.Combine(strDir, "PlayerPrefs.txt");
-		Application.persistentDataPath = strDir;
+		StartTests.UseTempFolders();
 		// A fresh manager (as after a scene load) on a phone whose user took the permission back.
 		GameObject goOld = GameObject.Find("PermissionCheckManager");
 		if (goOld != null)
@@ -104,27 +98,17 @@ public class HostTests
 	[Fact]
 	public void TheLobbysCountryLookupReadsTheWebStandInAndRecordsTheCode()
 	{
-		TcpListener kListener = new TcpListener(IPAddress.Loopback, 0);
-		kListener.Start();
-		using (Socket kClient = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+		int iSize;
+		byte[] arPacket = ManagerTests.Sent(() =>
 		{
-			kClient.Connect((IPEndPoint)kListener.LocalEndpoint);
-			using (Socket kServer = kListener.AcceptSocket())
+			System.Collections.IEnumerator kLookup = new StageLobby().RequestIPCountryCode();
+			while (kLookup.MoveNext())
 			{
-				SendPacket.GetInstance().SetSocket(kClient);
-				System.Collections.IEnumerator kLookup = new StageLobby().RequestIPCountryCode();
-				while (kLookup.MoveNext())
-				{
-				}
-				byte[] arPacket = new byte[256];
-				kServer.Receive(arPacket);
-				SendPacket.GetInstance().SetSocket(null);
-				Assert.Equal((int)eGAME_PACKET_ID.GS_COUNTRY_CODE_RECORD_REQ, System.BitConverter.ToInt32(arPacket, 4));
-				GS_COUNTRY_CODE_RECORD_REQ kReq = new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_COUNTRY_CODE_RECORD_REQ>();
-				Assert.Equal("KR", TKString.NEWString(kReq.CountryCode));
 			}
-		}
-		kListener.Stop();
+		}, out iSize);
+		Assert.Equal((int)eGAME_PACKET_ID.GS_COUNTRY_CODE_RECORD_REQ, System.BitConverter.ToInt32(arPacket, 4));
+		GS_COUNTRY_CODE_RECORD_REQ kReq = new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_COUNTRY_CODE_RECORD_REQ>();
+		Assert.Equal("KR", TKString.NEWString(kReq.CountryCode));
 	}
 
 	[Fact]

@@ -115,31 +115,38 @@ public class ManagerTests
 		}
 	}
 
-	[Fact]
-	public void AStatisticsRequestGoesOutThroughSendPacket()
+	/// <summary>What the send() puts on the client's connection: the bytes and their count.</summary>
+	internal static byte[] Sent(System.Action send, out int iSize)
 	{
 		TcpListener kListener = new TcpListener(IPAddress.Loopback, 0);
 		kListener.Start();
+		byte[] arPacket = new byte[256];
 		using (Socket kClient = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
 		{
 			kClient.Connect((IPEndPoint)kListener.LocalEndpoint);
 			using (Socket kServer = kListener.AcceptSocket())
 			{
 				SendPacket.GetInstance().SetSocket(kClient);
-				NrTSingleton<BattleKindStatisticsManager>.Instance.Request_GS_ARENA_RANK_REQ();
-
-				byte[] arPacket = new byte[256];
-				int iSize = kServer.Receive(arPacket);
+				send();
+				iSize = kServer.Receive(arPacket);
 				SendPacket.GetInstance().SetSocket(null);
-				Assert.Equal((int)eGAME_PACKET_ID.GS_ARENA_RANK_REQ, System.BitConverter.ToInt32(arPacket, 4));
-				Assert.Equal(iSize - SendPacket.HEADER_SIZE, System.BitConverter.ToInt32(arPacket, 0));
-
-				GS_ARENA_RANK_REQ kReq = new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_ARENA_RANK_REQ>();
-				Assert.Equal(1, kReq.i32StartRank);
-				Assert.Equal(10, kReq.i32RankCount);
 			}
 		}
 		kListener.Stop();
+		return arPacket;
+	}
+
+	[Fact]
+	public void AStatisticsRequestGoesOutThroughSendPacket()
+	{
+		int iSize;
+		byte[] arPacket = Sent(() => NrTSingleton<BattleKindStatisticsManager>.Instance.Request_GS_ARENA_RANK_REQ(), out iSize);
+		Assert.Equal((int)eGAME_PACKET_ID.GS_ARENA_RANK_REQ, System.BitConverter.ToInt32(arPacket, 4));
+		Assert.Equal(iSize - SendPacket.HEADER_SIZE, System.BitConverter.ToInt32(arPacket, 0));
+
+		GS_ARENA_RANK_REQ kReq = new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_ARENA_RANK_REQ>();
+		Assert.Equal(1, kReq.i32StartRank);
+		Assert.Equal(10, kReq.i32RankCount);
 	}
 
 	private static CONTENTSLIMIT_DATA Limit(eCONTENTSLIMIT eType, params long[] arParam)

@@ -7,7 +7,7 @@ using Xunit;
 
 public class StartTests
 {
-	private static void UseTempFolders()
+	internal static void UseTempFolders()
 	{
 		string strDir = Path.Combine(Path.GetTempPath(), "StartTests");
 		Directory.CreateDirectory(strDir);
