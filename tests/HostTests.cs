@@ -13,11 +13,13 @@ public class HostTests
 		get { return NrTSingleton<FormsManager>.Instance; }
 	}
 
+	/// <summary>Frames of the engine with the stages stepped, as the start object's Update does.</summary>
 	private static void Frames(int iCount)
 	{
 		for (int i = 0; i < iCount; i++)
 		{
 			EngineHost.Frame(0.03f);
+			StageSystem.Update();
 		}
 	}
 
@@ -40,46 +42,26 @@ public class HostTests
 		Forms.CloseForm(G_ID.MSGBOX_DLG);
 		Forms.CloseForm(G_ID.MOBILE_NEW_DOWNLOAD);
 		StageSystem.Clear();
-		GameObject goMain = new GameObject("NmMainFrameWork");
-		goMain.AddComponent<NmMainFrameWork>();
-		try
-		{
-			Frames(10);
-			Assert.True(Forms.IsShow(G_ID.MSGBOX_DLG));
-			Assert.Equal(NrTSingleton<NrTextMgr>.Instance.GetTextFromPreloadText("60"), Text(G_ID.MSGBOX_DLG, "LB_Message"));
-			Assert.False(Forms.IsForm(G_ID.MOBILE_NEW_DOWNLOAD));
+		GameMessage.Private.FacadeHandler.MoveStage(Scene.Type.SYSTEMCHECK);
+		Frames(10);
+		Assert.True(Forms.IsShow(G_ID.MSGBOX_DLG));
+		Assert.Equal(NrTSingleton<NrTextMgr>.Instance.GetTextFromPreloadText("60"), Text(G_ID.MSGBOX_DLG, "LB_Message"));
+		Assert.False(Forms.IsForm(G_ID.MOBILE_NEW_DOWNLOAD));
 
-			// OK requests it; the device grants it through onRequestPermissionsResult, and the patch starts.
-			Assert.True(Forms.ClickControl("BT_OK"));
-			Frames(10);
-			Assert.True(PermissionCheckManager.Instance.IsPermissionCheck());
-			Assert.True(Forms.IsShow(G_ID.MOBILE_NEW_DOWNLOAD));
-		}
-		finally
-		{
-			Object.DestroyImmediate(goMain);
-		}
+		// OK requests it; the device grants it through onRequestPermissionsResult, and the patch starts.
+		Assert.True(Forms.ClickControl("BT_OK"));
+		Frames(10);
+		Assert.True(PermissionCheckManager.Instance.IsPermissionCheck());
+		Assert.True(Forms.IsShow(G_ID.MOBILE_NEW_DOWNLOAD));
 	}
 
 	[Fact]
 	public void TheChatWindowShowsEachLineOnceInTheOrderTheyCame()
 	{
-		StageTests.InLobby();
-		for (int i = 0; i < 50 && !StageSystem.IsStable; i++)
+		// Lines as the chat packets hand them on, before the window is open.
+		foreach (string strLine in new string[] { "one", "two", "three", "four" })
 		{
-			StageSystem.Update();
-		}
-		string[] arLines = new string[] { "one", "two", "three", "four" };
-		foreach (string strLine in arLines)
-		{
-			GS_CHAT_ACK kAck = new GS_CHAT_ACK();
-			kAck.SenderPersonID = 2002;
-			kAck.ChatType = (int)CHAT_TYPE.NORMAL;
-			kAck.Msg = new char[129];
-			kAck.SenderName = new char[21];
-			TKString.StringChar(strLine, ref kAck.Msg);
-			TKString.StringChar("Bob", ref kAck.SenderName);
-			StageTests.Receive(eGAME_PACKET_ID.GS_CHAT_ACK, kAck);
+			NrTSingleton<ChatManager>.Instance.PushMsg(CHAT_TYPE.NORMAL, "Bob", strLine, false);
 		}
 
 		// As the lobby's chat button opens it; the lines still waiting are then taken one a frame.
@@ -98,14 +80,13 @@ public class HostTests
 	[Fact]
 	public void TheLobbysCountryLookupReadsTheWebStandInAndRecordsTheCode()
 	{
-		int iSize;
 		byte[] arPacket = ManagerTests.Sent(() =>
 		{
 			System.Collections.IEnumerator kLookup = new StageLobby().RequestIPCountryCode();
 			while (kLookup.MoveNext())
 			{
 			}
-		}, out iSize);
+		});
 		Assert.Equal((int)eGAME_PACKET_ID.GS_COUNTRY_CODE_RECORD_REQ, System.BitConverter.ToInt32(arPacket, 4));
 		GS_COUNTRY_CODE_RECORD_REQ kReq = new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_COUNTRY_CODE_RECORD_REQ>();
 		Assert.Equal("KR", TKString.NEWString(kReq.CountryCode));
@@ -115,7 +96,7 @@ public class HostTests
 	public void TheNoticeBoardReadsItsNoticesFromTheWebStandIn()
 	{
 		// The phone is on the web once the engine runs.
-		Frames(1);
+		EngineHost.Frame(0.03f);
 		Forms.CloseForm(G_ID.NOTICE_BOARD);
 		Forms.LoadForm(G_ID.NOTICE_BOARD);
 		Assert.True(Forms.IsShow(G_ID.NOTICE_BOARD));

@@ -34,15 +34,16 @@ public class NkClientLogic : NrTSingleton<NkClientLogic>
 		return (int)AuthPlatformType;
 	}
 
-	// The device platform as the engine names it; this build sells through no store (0).
+	// The device platform as the engine names it.
 	public int GetPlayerPlatformType()
 	{
 		return (int)Application.platform;
 	}
 
+	// The store this build sells through (the billing type).
 	public int GetStoreType()
 	{
-		return 0;
+		return (int)BillingManager.eBillingType;
 	}
 
 	public void SetGuestLogin(bool bGuest)
@@ -70,8 +71,18 @@ public class NkClientLogic : NrTSingleton<NkClientLogic>
 		m_bNPCTalk = bTalk;
 	}
 
+	/// <summary>The character picked on the map: an NPC with a menu opens its talk window.</summary>
 	public void SetPickChar(NrCharBase kChar)
 	{
+		if (kChar == null || NrTSingleton<CNpcUIManager>.Instance.GetNpcUI(kChar.GetCharKind()) == null)
+		{
+			return;
+		}
+		NpcTalkUI_DLG kTalk = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.NPC_TALK_DLG) as NpcTalkUI_DLG;
+		if (kTalk != null)
+		{
+			kTalk.SetNpcID(kChar.GetCharKind(), kChar.GetCharUnique());
+		}
 	}
 
 	public void SetWarp(bool bWarp)

@@ -249,7 +249,7 @@ public class NrCharCostumeTableManager
 		return NrTSingleton<NrBaseTableManager>.Instance.GetResource<CharCostumeInfo_Data>(i32CostumeUnique.ToString());
 	}
 
-	/// <summary>The costumes of a hero kind in table order; empty when it has none.</summary>
+	/// <summary>The costumes of a hero kind in table order; null when it has none (callers test for null, then take [0]).</summary>
 	public List<CharCostumeInfo_Data> GetCostumeDataList(string strCharCode)
 	{
 		List<CharCostumeInfo_Data> kList = new List<CharCostumeInfo_Data>();
@@ -264,7 +264,7 @@ public class NrCharCostumeTableManager
 				}
 			}
 		}
-		return kList;
+		return (kList.Count > 0) ? kList : null;
 	}
 
 	/// <summary>The hero kinds that have costumes.</summary>
@@ -522,13 +522,20 @@ public class NrTableMovieUrlManager
 {
 	private List<Table_MovieList_Data> m_kMovieList = new List<Table_MovieList_Data>();
 
+	private Dictionary<string, string> m_kMovieUrl = new Dictionary<string, string>();
+
 	private NrTableMovieUrlManager()
 	{
 	}
 
-	/// <summary>A row of the movie url table (code and url); nothing asks for a movie by code.</summary>
+	/// <summary>A row of the movie url table: the url of a movie code.</summary>
 	public void SetData(TsDataReader.Row row)
 	{
+		string strCode;
+		string strUrl;
+		row.GetColumn(0, out strCode);
+		row.GetColumn(1, out strUrl);
+		this.m_kMovieUrl[strCode] = strUrl;
 	}
 
 	public void SetMovieList(TsDataReader.Row row)
