@@ -41,9 +41,7 @@ public class DataFixTests
 		Forms.CloseAllExcepts();
 		Forms.LoadForm(G_ID.ARENA_RANKINFO_DLG);
 		string shown = Forms.DescribeShown();
-		Assert.Contains("Gold", shown);
-		Assert.Contains("Silver", shown);
-		Assert.Contains("Bronze", shown);
+		Assert.All(new string[] { "Gold", "Silver", "Bronze" }, x => Assert.Contains(x, shown));
 		Assert.DoesNotContain("{usergrade}", shown);
 		Forms.CloseAllExcepts();
 	}
