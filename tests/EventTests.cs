@@ -86,7 +86,7 @@ public class EventTests
 	}
 
 	[Fact]
-	public void TheWeddingRoomStageShowsTheRoomsCountdownWhichTheStartTurnsToTheWayOut()
+	public void TheWeddingRoomStageShowsTheRoomsCountdownWhichTheStartTurnsToTheWayOutThatWarpsToTheWorld()
 	{
 		StageTests.InLobby();
 		CWeddingSystem.Instance.GetConstantData().SetValue(WeddingConstantData.eCONSTANT_TYPE.eCONSTANT_TYPE_WEDDINGWAITING_TIME, 300);
@@ -115,6 +115,7 @@ public class EventTests
 		Receive(eGAME_PACKET_ID.GS_WEDDING_START_NFY, new GS_WEDDING_START_NFY());
 		Forms.Update();
 		Assert.Contains("Btn_World [Button]", Forms.DescribeShown());
+		Assert.Equal(2, SentPacket<GS_WARP_REQ>(eGAME_PACKET_ID.GS_WARP_REQ, () => Forms.ClickControl("Btn_World")).nWorldMapWarp_MapIDX);
 		StageSystem.Clear();
 		Forms.CloseAllExcepts();
 	}

@@ -36,8 +36,9 @@ namespace Teldetec.Framework.Stage
 			AUTO_BATTLE_SKIP,
 			BATTLE_NEWCOLOSSEUM,
 			MYTHRAID_BATTLE,
-			WEDDING,
 			WEDDING_ROOM,
+			// The wedding room's scene, as the room's code names it.
+			WEDDING = WEDDING_ROOM,
 			MAX
 		}
 
