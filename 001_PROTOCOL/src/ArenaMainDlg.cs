@@ -585,10 +585,10 @@ public class ArenaMainDlg : Form
 	{
 		// The wait dialog is loaded only if it is not already open, so a second click or the
 		// confirm box cannot open two copies.
-		Form temp = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.DLG_ARENA_VERSUSWAIT);
+		Form temp = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_MATCH_NOTIFY);
 		if( null == temp )
 		{
-			NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.DLG_ARENA_VERSUSWAIT);
+			NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARENA_MATCH_NOTIFY);
 		}
 	}
 
@@ -674,9 +674,9 @@ public class ArenaMainDlg : Form
 
 	void OnClickGradeInfo(IUIObject obj)
 	{
-		if( false == NrTSingleton<UnityForms.FormsManager>.Instance.IsShow(G_ID.DLG_ARENA_GRADEINFO) )
+		if( false == NrTSingleton<UnityForms.FormsManager>.Instance.IsShow(G_ID.ARENA_RANKINFO_DLG) )
 		{
-			NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.DLG_ARENA_GRADEINFO);
+			NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.ARENA_RANKINFO_DLG);
 		}
 	}
 

@@ -99,6 +99,7 @@ public class ArenaRankDlg : Form
 	public void ShowLastWeekRankInfo( PROTOCOL.GAME.ARENA_TOPRANK TopRank, List<PROTOCOL.GAME.ARENA_TOPRANK> TopRankList )
 	{
 		// Last week's list is always shown as a single page of up to 10.
+		mRankMode = ArenaDefine.eARENA_RANKMODE.ARENA_RANKMODE_OLD;
 		UpdatePage( 1, 10 );
 		ChangeLastWeekRankInfo( TopRankList );
 		SetLastWeekRankList();

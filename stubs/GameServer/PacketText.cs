@@ -15,7 +15,7 @@ namespace GameServer
 	/// A line is "ID_NAME field=value ...", optionally "ID_NAME:StructName ..." when the body's struct
 	/// is named otherwise; a following "+ StructName field=value ..." line appends a trailing record.
 	/// Values: numbers, enum member names, true/false, text for string/char[] fields, comma lists for
-	/// arrays; "a.b=1" sets a field of a nested record; "..." quotes text with spaces.
+	/// arrays; "a.b=1" sets a field of a nested record, "a.2.b=1" of an array's element; "..." quotes text with spaces.
 	/// </summary>
 	public static class PacketText
 	{
@@ -170,6 +170,16 @@ namespace GameServer
 			if (field == null)
 			{
 				throw new ArgumentException(target.GetType().Name + " has no field " + path[index]);
+			}
+			int element;
+			if (field.FieldType.IsArray && index < path.Length - 1 && int.TryParse(path[index + 1], out element))
+			{
+				// "list.2.a=1" sets field a of element 2 of an array of records
+				Array array = (Array)field.GetValue(target);
+				Type elementType = field.FieldType.GetElementType();
+				object item = (index + 2 < path.Length) ? SetPath(array.GetValue(element) ?? Activator.CreateInstance(elementType, true), path, index + 2, value) : Parse(elementType, value);
+				array.SetValue(item, element);
+				return target;
 			}
 			if (index < path.Length - 1)
 			{

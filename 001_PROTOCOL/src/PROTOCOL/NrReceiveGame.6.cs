@@ -296,6 +296,34 @@ namespace PROTOCOL
             NrTSingleton<NoticeManager>.Instance.Update_LobbyMainNotice(LobbyMain_DLG.eLOBBY_MAIN_CONTENTS.HUNT);
         }
 
+        /// <summary>
+        /// The lobby's hunt button asks for this; the bounty screen opens as the mission link
+        /// opens it (the older one while the new bounty is limited).
+        /// </summary>
+        public static void GS_BOUNTYHUNT_DETAILINFO_ACK(NkDeserializePacket kDeserializePacket)
+        {
+            GS_BOUNTYHUNT_DETAILINFO_ACK kPacket = kDeserializePacket.GetPacket<GS_BOUNTYHUNT_DETAILINFO_ACK>();
+            if (kPacket.i32Result != (int)NetWorkResult.RESULT_SUCCESS)
+            {
+                string strMessage = NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("270") + "(" + kPacket.i32Result.ToString() + ")";
+                Main_UI_SystemMessage.ADDMessage(strMessage, SYSTEM_MESSAGE_TYPE.NAGATIVE_MESSAGE);
+                return;
+            }
+
+            if (NrTSingleton<ContentsLimitManager>.Instance.IsLimitNewBountyLimit())
+            {
+                BountyHuntingDlg bountyDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BOUNTYHUNTING_DLG) as BountyHuntingDlg;
+                if (bountyDlg != null)
+                    bountyDlg.SetData();
+            }
+            else
+            {
+                NewBountyMain newBountyMainDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.NEWBOUNTY_DLG) as NewBountyMain;
+                if (newBountyMainDlg != null)
+                    newBountyMainDlg.RequestBountyInfo();
+            }
+        }
+
         public static void GS_NEWBOUNTYHUNT_ACCEPT_ACK(NkDeserializePacket kDeserializePacket)
         {
             GS_NEWBOUNTYHUNT_ACCEPT_ACK kPacket = kDeserializePacket.GetPacket<GS_NEWBOUNTYHUNT_ACCEPT_ACK>();

@@ -516,6 +516,11 @@ namespace PROTOCOL
 		public static void GS_ARENA_REWARDINFO_ACK(NkDeserializePacket kDeserializePacket)
 		{
 			GS_ARENA_REWARDINFO_ACK kRecvPacket = kDeserializePacket.GetPacket<GS_ARENA_REWARDINFO_ACK>();
+			List<ARENA_TOPRANK> topRankList = new List<ARENA_TOPRANK>();
+			for (int i = 0; i < kRecvPacket.i32TopRankCount; ++i)
+			{
+				topRankList.Add(kDeserializePacket.GetPacket<ARENA_TOPRANK>());
+			}
 			ArenaRankDlg RankDlg;
 			
 			// Loads the rank dialog when it is hidden and reuses the instance when it is showing.
@@ -532,6 +537,7 @@ namespace PROTOCOL
 			{
 				// The reward dialog is closed only when a rank dialog instance is available.
 				NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.ARENA_REWARD_DLG);
+				RankDlg.ShowLastWeekRankInfo(kRecvPacket.MyTopRank, topRankList);
 			}
 		}
 		
@@ -738,6 +744,60 @@ namespace PROTOCOL
             // Reached after a successful update of the main dialog and for every result other than
             // OK, except the early returns above.
             NrTSingleton<NoticeManager>.Instance.Update_LobbyMainNotice(LobbyMain_DLG.eLOBBY_MAIN_CONTENTS.PVP);
+		}
+
+		public static void GS_ARENA_CAN_MATCH_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_ARENA_CAN_MATCH_ACK kRecvPacket = kDeserializePacket.GetPacket<GS_ARENA_CAN_MATCH_ACK>();
+			if (kRecvPacket.i32Result != 0)
+			{
+				ArenaMatchNotifyDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_MATCH_NOTIFY) as ArenaMatchNotifyDlg;
+				if (dlg != null)
+					dlg.SetReceiveState(kRecvPacket.i32Result);
+
+				Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("1069"), SYSTEM_MESSAGE_TYPE.CENTER_IMPORTANT_1);
+				return;
+			}
+
+			// The player may match: the opponents are asked for as the auto battle's enemy select
+			// does, and GS_ARENA_MATCH_ACK hands them to the waiting dialog.
+			GS_ARENA_MATCH_REQ kPacket = new GS_ARENA_MATCH_REQ();
+			SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GS_ARENA_MATCH_REQ, kPacket);
+		}
+
+		public static void GS_ARENA_MATCH_LOG_GET_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_ARENA_MATCH_LOG_GET_ACK kRecvPacket = kDeserializePacket.GetPacket<GS_ARENA_MATCH_LOG_GET_ACK>();
+			ArenaEnemySelectDlg dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ARENA_ENEMY_SELECT_DLG) as ArenaEnemySelectDlg;
+			if (dlg != null)
+				dlg.SetMatchLog(kRecvPacket);
+		}
+
+		public static void GS_ARENA_SOLDIER_BATCH_GET_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_ARENA_SOLDIER_BATCH_GET_ACK kRecvPacket = kDeserializePacket.GetPacket<GS_ARENA_SOLDIER_BATCH_GET_ACK>();
+			if (kRecvPacket.i32Result != 0)
+			{
+				TsLog.LogError("GS_ARENA_SOLDIER_BATCH_GET_ACK Result:{0}", kRecvPacket.i32Result);
+				return;
+			}
+
+			for (byte i = 0; i < kRecvPacket.BATCH_DATA.Length; ++i)
+			{
+				NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.SetArenaBatchSolData(i, kRecvPacket.BATCH_DATA[i]);
+			}
+		}
+
+		public static void GS_ARENA_SOLDIER_BATCH_SET_ACK(NkDeserializePacket kDeserializePacket)
+		{
+			GS_ARENA_SOLDIER_BATCH_SET_ACK kRecvPacket = kDeserializePacket.GetPacket<GS_ARENA_SOLDIER_BATCH_SET_ACK>();
+			if (kRecvPacket.i32Result != 0)
+			{
+				Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("270"), SYSTEM_MESSAGE_TYPE.CENTER_IMPORTANT_1);
+				return;
+			}
+
+			NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.SetArenaBatchSolData(kRecvPacket.ui8BatchIndex, kRecvPacket.BATCH_DATA);
 		}
 
 		#endregion GS HANDLER

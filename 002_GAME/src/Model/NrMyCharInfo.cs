@@ -738,6 +738,8 @@ public class NrMyCharInfo
 		}
 	}
 
+	public void SetArenaBatchSolData(byte ui8Index, ARENA_SOL_BATCH_DATA kData)	{ m_kArenaBatchSolData[ui8Index] = kData; }
+
 	public bool IsArenaBatchSoldier(long i64SolID)
 	{
 		foreach (ARENA_SOL_BATCH_DATA kData in m_kArenaBatchSolData.Values)
@@ -753,9 +755,19 @@ public class NrMyCharInfo
 
 	public void SetArena_TargetInfo(ARENA_MATCH_TARGET_INFO kInfo)		{ m_kArenaTargetInfo = kInfo; }
 	public ARENA_MATCH_TARGET_INFO GetArena_TargetInfo()				{ return m_kArenaTargetInfo; }
-	public void SET_ARENA_LAST_RANK_DATA(ARENA_USER_RANK_DATA kData)		{ m_kArenaLastRankData = kData; }
+	/// <summary>The player's latest standing: it gives the grade and rank the arena screens show.</summary>
+	public void SET_ARENA_LAST_RANK_DATA(ARENA_USER_RANK_DATA kData)
+	{
+		m_kArenaLastRankData = kData;
+		Arena_Grade = kData.GRADE;
+		Arena_Rank = kData.RANK;
+	}
 	public ARENA_USER_RANK_DATA GET_ARENA_LAST_RANK_DATA()				{ return m_kArenaLastRankData; }
-	public void SET_ARENA_LASTWEEK_RANK_DATA(ARENA_USER_RANK_DATA kData)	{ m_kArenaLastWeekRankData = kData; }
+	public void SET_ARENA_LASTWEEK_RANK_DATA(ARENA_USER_RANK_DATA kData)
+	{
+		m_kArenaLastWeekRankData = kData;
+		Arena_LastWeek_Grade = kData.GRADE;
+	}
 	public ARENA_USER_RANK_DATA GET_ARENA_LASTWEEK_RANK_DATA()			{ return m_kArenaLastWeekRankData; }
 
 	// ================================================================ colosseum
@@ -964,7 +976,25 @@ public class NrMyCharInfo
 	public void AddNewBountyHuntKindInfo(int nIndex, PROTOCOL.NEWBOUNTY_KIND kKind)	{ m_kNewBountyHuntKind[nIndex] = kKind; }
 	public void AddNewBountyHuntCurInfo(PROTOCOL.NEWBOUNTYHUNT_CURRENT kCur)		{ m_kNewBountyHuntCur = kCur; }
 	public PROTOCOL.NEWBOUNTYHUNT_CURRENT GetNewBountyHuntCur()					{ return m_kNewBountyHuntCur; }
-	public void NEWBOUNTYHUNT_INFO_SET(GS_NEWBOUNTYHUNT_INFO_GET_ACK kInfo)	{ }
+	/// <summary>Takes the current bounty and the three offered kinds from the info reply.</summary>
+	public void NEWBOUNTYHUNT_INFO_SET(GS_NEWBOUNTYHUNT_INFO_GET_ACK kInfo)
+	{
+		if (m_kNewBountyHuntCur == null)
+		{
+			m_kNewBountyHuntCur = new PROTOCOL.NEWBOUNTYHUNT_CURRENT();
+		}
+		m_kNewBountyHuntCur.i32BountyKIND = kInfo.i32BountyHuntKind;
+		m_kNewBountyHuntCur.i6Page = kInfo.i16BountyHuntPage;
+		m_kNewBountyHuntCur.i64AcceptTimeDate = kInfo.i64AcceptTime;
+		m_kNewBountyHuntCur.i64BossKINDSetupDate = kInfo.i64BossKindListSetUpDate;
+		for (int i = 0; i < 3; i++)
+		{
+			PROTOCOL.NEWBOUNTY_KIND kKind = new PROTOCOL.NEWBOUNTY_KIND();
+			kKind.i32BOUNTYKind = kInfo.i32RandomBountyHuntKind[i];
+			kKind.i32CharKind = kInfo.i32RandomKind[i];
+			AddNewBountyHuntKindInfo(i, kKind);
+		}
+	}
 
 	public PROTOCOL.NEWBOUNTY_KIND GetNewBountyHuntKindInfoFromIndex(int nIndex)
 	{

@@ -95,6 +95,11 @@ namespace PROTOCOL.GAME
 		public int POINT;
 	}
 
+	public struct GS_ARENA_CAN_MATCH_ACK
+	{
+		public int i32Result;
+	}
+
 	public struct GS_ARENA_CAN_MATCH_REQ
 	{
 	}
@@ -137,13 +142,14 @@ namespace PROTOCOL.GAME
 		public int i32Result;
 		public int i32CurrentGrade;
 		public byte i8BattleMode;
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 1)]
+		// The opponents to pick from (as many as GS_ARENA_PERSON_GRADE_GET_REQ asks grades for).
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 3)]
 		public ARENA_MATCH_TARGET_INFO[] TARGET_INFO;
 
 		public GS_ARENA_MATCH_ACK()
 		{
-			TARGET_INFO = new ARENA_MATCH_TARGET_INFO[1];
-			for (int i = 0; i < 1; i++)
+			TARGET_INFO = new ARENA_MATCH_TARGET_INFO[3];
+			for (int i = 0; i < 3; i++)
 				TARGET_INFO[i] = new ARENA_MATCH_TARGET_INFO();
 		}
 	}
@@ -259,8 +265,11 @@ namespace PROTOCOL.GAME
 		}
 	}
 
+	// Last week's top ranks: the player's own, then i32TopRankCount ARENA_TOPRANK records.
 	public struct GS_ARENA_REWARDINFO_ACK
 	{
+		public ARENA_TOPRANK MyTopRank;
+		public int i32TopRankCount;
 	}
 
 	public struct GS_ARENA_REWARDINFO_REQ
@@ -268,8 +277,28 @@ namespace PROTOCOL.GAME
 		public long i64PersonID;
 	}
 
+	// The four saved line-ups, by batch index.
+	public struct GS_ARENA_SOLDIER_BATCH_GET_ACK
+	{
+		public int i32Result;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
+		public ARENA_SOL_BATCH_DATA[] BATCH_DATA;
+
+		public GS_ARENA_SOLDIER_BATCH_GET_ACK()
+		{
+			BATCH_DATA = new ARENA_SOL_BATCH_DATA[4];
+		}
+	}
+
 	public struct GS_ARENA_SOLDIER_BATCH_GET_REQ
 	{
+	}
+
+	public struct GS_ARENA_SOLDIER_BATCH_SET_ACK
+	{
+		public int i32Result;
+		public byte ui8BatchIndex;
+		public ARENA_SOL_BATCH_DATA BATCH_DATA;
 	}
 
 	public struct GS_ARENA_SOLDIER_BATCH_SET_REQ

@@ -5,6 +5,11 @@ namespace PROTOCOL.GAME
 		public short i16BountyHuntUnique;
 	}
 
+	public struct GS_BOUNTYHUNT_DETAILINFO_ACK
+	{
+		public int i32Result;
+	}
+
 	public struct GS_BOUNTYHUNT_DETAILINFO_REQ
 	{
 	}

@@ -35,9 +35,18 @@ namespace PROTOCOL.GAME
 		}
 	}
 
+	// The bounty state the info push (GS_NEWBOUNTYHUNT_INFO_NFY) carries, asked for by the bounty screen.
 	public struct GS_NEWBOUNTYHUNT_INFO_GET_ACK
 	{
 		public int i32Result;
+		public short i16BountyHuntPage;
+		public int i32BountyHuntKind;
+		public long i64AcceptTime;
+		public long i64BossKindListSetUpDate;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 3)]
+		public int[] i32RandomBountyHuntKind;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 3)]
+		public int[] i32RandomKind;
 	}
 
 	public struct GS_NEWBOUNTYHUNT_INFO_GET_REQ
