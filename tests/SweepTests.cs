@@ -93,7 +93,7 @@ public class SweepTests
 		return kChars.m_kMyCharInfo != null && kChars.m_kMyCharInfo.m_PersonID == 1001 && kChars.GetChar(1) is NrCharUser && kChars.GetCharPersonInfo(1) != null;
 	}
 
-	private static void StartLoggedIn()
+	internal static void StartLoggedIn()
 	{
 		string strDir = Path.Combine(Path.GetTempPath(), "SweepTests");
 		Directory.CreateDirectory(strDir);

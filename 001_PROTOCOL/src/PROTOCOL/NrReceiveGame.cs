@@ -537,7 +537,9 @@ namespace PROTOCOL
 			{
 				// The reward dialog is closed only when a rank dialog instance is available.
 				NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.ARENA_REWARD_DLG);
-				RankDlg.ShowLastWeekRankInfo(kRecvPacket.MyTopRank, topRankList);
+				// With nobody ranked last week the dialog keeps the current ranking it asks for.
+				if (0 < topRankList.Count)
+					RankDlg.ShowLastWeekRankInfo(kRecvPacket.MyTopRank, topRankList);
 			}
 		}
 		
