@@ -4,6 +4,7 @@ using PROTOCOL;
 using PROTOCOL.BASE;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
+using Teldetec.Framework.Stage;
 using UnityEngine;
 using UnityForms;
 using Xunit;
@@ -34,11 +35,35 @@ public class ArenaTests
 		return kBytes.Count == NrReceiveGame.Receive_GamePacket(kBytes.ToArray(), 0, kHeader);
 	}
 
+	/// <summary>In the lobby with the arena, bounty and char kind tables read, the handlers on and the player's character in place.</summary>
+	private static void LoggedIn()
+	{
+		TableDataLoad kLoad = NrTSingleton<TableDataLoad>.Instance;
+		Assert.True(kLoad.LoadTableData(new NrTable_ARENARANK()));
+		Assert.True(kLoad.LoadTableData(new NrTable_NewBountyInfo()));
+		Assert.True(kLoad.LoadTableData(new NrTableCharKindInfo()));
+		NrTextMgr kTextMgr = NrTSingleton<NrTextMgr>.Instance;
+		foreach (NrTextMgr.eTEXTMGR eText in new[] { NrTextMgr.eTEXTMGR.eTEXTMGR_CHARINFO, NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE })
+		{
+			Assert.True(kLoad.LoadTableData(new NrTextTable_ForTsTxtMgr(eText, kTextMgr.GetTextFilePath(eText))));
+		}
+		NrReceiveGame.RegisterReceivePacketFunction();
+		StageSystem.Clear();
+		GameMessage.Private.FacadeHandler.MoveStage(Scene.Type.LOBBY);
+		StageSystem.Update();
+		Forms.CloseAllExcepts();
+		NkCharManager kChars = NrTSingleton<NkCharManager>.Instance;
+		kChars.m_kMyCharInfo.m_PersonID = 1001;
+		NEW_MAKECHAR_INFO kMe = new NEW_MAKECHAR_INFO();
+		kMe.PersonID = 1001;
+		kMe.CharKind = 1;
+		kChars.SetChar(kMe, false, false);
+	}
+
 	/// <summary>The logged-in program with the arena's first reply (tickets) taken, no screen open.</summary>
 	private static void InArena(int i32Tickets)
 	{
-		SweepTests.StartLoggedIn();
-		Forms.CloseAllExcepts();
+		LoggedIn();
 		Me.Arena_TicketNum = -1;
 		GS_ARENA_RANK_GET_ACK kAck = new GS_ARENA_RANK_GET_ACK();
 		kAck.i32ArenaTicketNum = i32Tickets;
@@ -158,6 +183,7 @@ public class ArenaTests
 		kMatch.TARGET_INFO[1].PersonID = 2003;
 		Assert.True(Receive(eGAME_PACKET_ID.GS_ARENA_MATCH_ACK, kMatch));
 		EngineHost.Frame(3.1f);
+		Forms.Update();
 		Assert.False(Forms.IsShow(G_ID.ARENA_MATCH_NOTIFY));
 		Assert.True(Forms.IsShow(G_ID.ARENA_ENEMY_SELECT_DLG));
 		Assert.Contains("NLB_EnemyList [NewListBox] (3)", Forms.DescribeShown());
@@ -169,6 +195,7 @@ public class ArenaTests
 		kRefused.i32Result = 1;
 		Assert.True(Receive(eGAME_PACKET_ID.GS_ARENA_CAN_MATCH_ACK, kRefused));
 		EngineHost.Frame(3.1f);
+		Forms.Update();
 		Assert.False(Forms.IsShow(G_ID.ARENA_MATCH_NOTIFY));
 		Assert.False(Forms.IsShow(G_ID.ARENA_ENEMY_SELECT_DLG));
 		Forms.CloseAllExcepts();
@@ -187,8 +214,7 @@ public class ArenaTests
 	[Fact]
 	public void TheHuntReplyOpensTheBountyScreenThatListsTheOfferedMonsters()
 	{
-		SweepTests.StartLoggedIn();
-		Forms.CloseAllExcepts();
+		LoggedIn();
 		GS_BOUNTYHUNT_DETAILINFO_ACK kRefused = new GS_BOUNTYHUNT_DETAILINFO_ACK();
 		kRefused.i32Result = 1;
 		Assert.True(Receive(eGAME_PACKET_ID.GS_BOUNTYHUNT_DETAILINFO_ACK, kRefused));
@@ -206,7 +232,9 @@ public class ArenaTests
 		Assert.Equal((int)eGAME_PACKET_ID.GS_NEWBOUNTYHUNT_INFO_GET_REQ, System.BitConverter.ToInt32(arSent, 4));
 		Assert.True(Forms.IsShow(G_ID.NEWBOUNTY_DLG));
 		// Kind 1 (page 1) is the table's goblin, offered in the second slot.
-		Assert.Contains("Label_Monname2 [Label] " + NrTSingleton<NrCharKindInfoManager>.Instance.GetName(NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindByCode("MON_GOBLIN")), Forms.DescribeShown());
+		string strGoblin = NrTSingleton<NrCharKindInfoManager>.Instance.GetName(NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindByCode("MON_GOBLIN"));
+		Assert.NotEmpty(strGoblin);
+		Assert.Contains("Label_Monname2 [Label] " + strGoblin, Forms.DescribeShown());
 		Forms.CloseAllExcepts();
 	}
 }
