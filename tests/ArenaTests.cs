@@ -4,7 +4,6 @@ using PROTOCOL;
 using PROTOCOL.BASE;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
-using Teldetec.Framework.Stage;
 using UnityEngine;
 using UnityForms;
 using Xunit;
@@ -47,17 +46,8 @@ public class ArenaTests
 		{
 			Assert.True(kLoad.LoadTableData(new NrTextTable_ForTsTxtMgr(eText, kTextMgr.GetTextFilePath(eText))));
 		}
-		NrReceiveGame.RegisterReceivePacketFunction();
-		StageSystem.Clear();
-		GameMessage.Private.FacadeHandler.MoveStage(Scene.Type.LOBBY);
-		StageSystem.Update();
+		StageTests.InLobby();
 		Forms.CloseAllExcepts();
-		NkCharManager kChars = NrTSingleton<NkCharManager>.Instance;
-		kChars.m_kMyCharInfo.m_PersonID = 1001;
-		NEW_MAKECHAR_INFO kMe = new NEW_MAKECHAR_INFO();
-		kMe.PersonID = 1001;
-		kMe.CharKind = 1;
-		kChars.SetChar(kMe, false, false);
 	}
 
 	/// <summary>The logged-in program with the arena's first reply (tickets) taken, no screen open.</summary>
