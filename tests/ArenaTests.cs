@@ -177,6 +177,13 @@ public class ArenaTests
 		Assert.False(Forms.IsShow(G_ID.ARENA_MATCH_NOTIFY));
 		Assert.True(Forms.IsShow(G_ID.ARENA_ENEMY_SELECT_DLG));
 		Assert.Contains("NLB_EnemyList [NewListBox] (3)", Forms.DescribeShown());
+		GS_ARENA_MATCH_LOG_GET_ACK kLog = new GS_ARENA_MATCH_LOG_GET_ACK();
+		kLog.i64TargetID = new long[10];
+		kLog.szMatchLog = new ARENA_MATCH_LOG[10];
+		kLog.i64TargetID[4] = 2003;
+		kLog.szMatchLog[4].szLog = "Beat you twice".ToCharArray();
+		Assert.True(Receive(eGAME_PACKET_ID.GS_ARENA_MATCH_LOG_GET_ACK, kLog));
+		Assert.Equal("Beat you twice", (Forms.GetForm(G_ID.ARENA_ENEMY_SELECT_DLG).GetControl("NLB_EnemyList") as NewListBox).GetItem(1).GetElement(13).Text);
 
 		// A refused match closes the wait without a list.
 		Forms.CloseAllExcepts();
