@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Teldetec.Framework.Stage;
+using UnityForms;
 
 /// <summary>
 /// The stage stack. Changes asked for during a frame are kept and made at the start of the next
@@ -91,6 +92,12 @@ public static class StageSystem
 
 	private static void ApplyChange(Change kChange)
 	{
+		// An adventure result kept over the change learns that the battle's scene is left.
+		Battle_Adventure_ResultDlg kResultDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_ADVENTURE_NESULT_REPEATE_DLG) as Battle_Adventure_ResultDlg;
+		if (kResultDlg != null)
+		{
+			kResultDlg.IsSceneChange = true;
+		}
 		AStage kOld = CurrentStage;
 		switch (kChange.eKind)
 		{

@@ -3,6 +3,7 @@ using GAME;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using UnityEngine;
+using UnityForms;
 
 /// <summary>
 /// The battle being fought: its room type and state, which side is the own one and whose turn it
@@ -100,9 +101,17 @@ public class Battle : MonoBehaviour
 		set { s_bReplay = value; }
 	}
 
+	/// <summary>
+	/// The battle's scene loads the result effect (its "result" part plays victory or defeat) that the
+	/// result screens show.
+	/// </summary>
 	private void Awake()
 	{
 		s_kBattle = this;
+		TsBundle.WWWItem kItem = NkEffectManager.CreateWItem("FX_BATTLE_RESULT");
+		kItem.SetItemType(TsBundle.ItemType.EFFECT);
+		TsImmortal.bundleService.RequestDownloadCoroutine(kItem, TsBundle.DownGroup.RUNTIME, false);
+		ResultEffect = kItem.mainAsset as GameObject;
 	}
 
 	private void OnDestroy()
@@ -137,6 +146,7 @@ public class Battle : MonoBehaviour
 
 	private void SetBattleInfo(GS_BATTLE_INFO_NFY kPacket)
 	{
+		BattleRoomtype = kPacket.eBattleRoomType;
 		m_nTurnCount = 0;
 		ExitReservation = false;
 		m_eRoomState = eBATTLE_ROOM_STATE.BATTLE;
@@ -202,12 +212,18 @@ public class Battle : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The battle is over: no more orders, and the scene leaves when the result is shown.
+	/// The battle is over: no more orders, and the scene leaves when the result is shown (the
+	/// adventure result learns of the close).
 	/// </summary>
 	public void GS_BATTLE_CLOSE_NFY(GS_BATTLE_CLOSE_NFY kPacket)
 	{
 		m_eRoomState = eBATTLE_ROOM_STATE.BATTLE_TARGET_SELECT;
 		ExitReservation = true;
+		Battle_Adventure_ResultDlg kResultDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_ADVENTURE_NESULT_REPEATE_DLG) as Battle_Adventure_ResultDlg;
+		if (kResultDlg != null)
+		{
+			kResultDlg.IsReceiveBattleClose = true;
+		}
 	}
 
 	public void GS_BATTLE_SLOW_ACK(GS_BATTLE_SLOW_ACK kPacket)

@@ -33,6 +33,7 @@ namespace PROTOCOL.GAME
 	{
 		public short i16NumItems;
 		public byte i8NumSoldiers;
+		public byte ui8WinAlly;
 	}
 
 	public struct GS_BABELABYSS_START_REQ

@@ -185,6 +185,7 @@ namespace PROTOCOL.GAME
 	public struct GS_BATTLE_INFO_NFY
 	{
 		public int i32CombinationIDX;
+		public eBATTLE_ROOMTYPE eBattleRoomType;
 	}
 
 	public struct GS_BATTLE_KINGSWAR_CHARINFO_NFY
@@ -261,6 +262,7 @@ namespace PROTOCOL.GAME
 
 	public struct GS_BATTLE_NEWRESULT_NFY
 	{
+		public byte ui8WinAlly;
 	}
 
 	public class GS_BATTLE_NEWRESULT_SOLDIER

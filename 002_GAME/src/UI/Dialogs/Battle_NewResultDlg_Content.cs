@@ -74,18 +74,20 @@ public class Battle_NewResultDlg_Content : Form
 	}
 
 	/// <summary>
-	/// A new result: no rank effect is pending until one is set for it.
+	/// A new result, won when the own side (ally 0) won; no rank effect is pending until one is set for it.
 	/// </summary>
 	public void SetBasicData(GS_BATTLE_NEWRESULT_NFY kBasicData)
 	{
+		this.m_bWin = (kBasicData.ui8WinAlly == 0);
 		this.RankEffectSet = false;
 	}
 
 	/// <summary>
-	/// An abyss result: its clear gold shows once the clear reward arrives.
+	/// An abyss result, won when the own side (ally 0) won: its clear gold shows once the clear reward arrives.
 	/// </summary>
 	public void SetBabelAbyssData(GS_BABELABYSS_RESULT_NFY kAbyssData)
 	{
+		this.m_bWin = (kAbyssData.ui8WinAlly == 0);
 		this.m_lbAbyssGold.SetText("0");
 	}
 
