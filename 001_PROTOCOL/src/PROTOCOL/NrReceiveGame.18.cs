@@ -172,6 +172,7 @@ namespace PROTOCOL
             if ( !Scene.IsCurScene ( Scene.Type.NEWEXPLORATION_BATTLE ) )
             {
                 SoldierBatch.SOLDIER_BATCH_MODE = eSOLDIER_BATCH_MODE.MODE_NEWEXPLORATION;
+                SoldierBatch.NEWEXPLORATION_CHALLENGE_INFO = kRecvPacket;
                 GameMessage.Private.FacadeHandler.PushStage( Scene.Type.NEWEXPLORATION_BATTLE );
             }
                

@@ -68,8 +68,7 @@ public abstract class StageSoldierBatchBase : AStage
 			}
 			break;
 		case eSOLDIER_BATCH_MODE.MODE_NEWEXPLORATION:
-			// The form reads nothing from the challenge answer.
-			kDlg.InitDataFromNewExlploration(null);
+			kDlg.InitDataFromNewExlploration(SoldierBatch.NEWEXPLORATION_CHALLENGE_INFO);
 			break;
 		case eSOLDIER_BATCH_MODE.MODE_MYTHRAID:
 			kDlg.InitDataFromRaid(MythRaidRoom());

@@ -56,6 +56,14 @@ public class NewExplorationManager
 		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_NEWEXPLORATION_START_REQ, kReq);
 	}
 
+	/// <summary>Challenges a floor; the answer opens its line-up.</summary>
+	public void Send_GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ(byte i8Floor)
+	{
+		GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ kReq = new GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ();
+		kReq.i8Floor = i8Floor;
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ, kReq);
+	}
+
 	public void Send_GS_NEWEXPLORATION_RANKREWARD_CHECK_REQ()
 	{
 		GS_NEWEXPLORATION_RANKREWARD_CHECK_REQ kReq = new GS_NEWEXPLORATION_RANKREWARD_CHECK_REQ();

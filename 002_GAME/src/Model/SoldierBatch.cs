@@ -220,6 +220,7 @@ public class SoldierBatch : MonoBehaviour
 	public static clBabelAbyssInfo BABELABYSSINFO = new clBabelAbyssInfo();
 	public static cMonsterWarInfo MONSTERWARINFO = new cMonsterWarInfo();
 	public static TIMEDUNGEON_ENTERINFO TIMEDUNGEONENTERINFO_SOLDERIBATCH = new TIMEDUNGEON_ENTERINFO();
+	public static GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK NEWEXPLORATION_CHALLENGE_INFO;
 	public static SoldierBatch_SmartMilitary SMART_MILITARY_BATCH = new SoldierBatch_SmartMilitary();
 	private static SoldierBatch s_kSoldierBatch;
 	private static List<string> s_kNotify = new List<string>();

@@ -76,6 +76,11 @@ namespace PROTOCOL.GAME
 		public int i32Result;
 	}
 
+	public struct GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ
+	{
+		public byte i8Floor;
+	}
+
 	public class GS_NEWEXPLORATION_START_ACK
 	{
 		public int i32Result;

@@ -65,7 +65,8 @@ public class NewExplorationMainDlg : Form
 		{
 			foreach (NEWEXPLORATION_INFO kInfo in kRows)
 			{
-				NewListItem item = new NewListItem(3, true, string.Empty);
+				NewListItem item = new NewListItem(3, true, string.Empty, new EZValueChangedDelegate(this.OnClickFloor));
+				item.Data = kInfo;
 				item.SetListItemData(0, kInfo.m_nFloor.ToString());
 				item.SetListItemData(1, NrTSingleton<NrCharKindInfoManager>.Instance.GetName(kInfo.m_strBossCharCode));
 				item.SetListItemData(2, string.Format("{0} x{1}", NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(kInfo.m_nItemUnique), kInfo.m_nItemNum));
@@ -100,6 +101,15 @@ public class NewExplorationMainDlg : Form
 	public void SetTreasureAllGetBnt()
 	{
 		this.m_btTreasureAllGet.Visible = (NrTSingleton<NewExplorationManager>.Instance.CanGetTreasureData() != null);
+	}
+
+	private void OnClickFloor(IUIObject obj)
+	{
+		NEWEXPLORATION_INFO kInfo = obj.Data as NEWEXPLORATION_INFO;
+		if (kInfo != null)
+		{
+			NrTSingleton<NewExplorationManager>.Instance.Send_GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ((byte)kInfo.m_nFloor);
+		}
 	}
 
 	private void OnClickTreasureAllGet(IUIObject obj)
