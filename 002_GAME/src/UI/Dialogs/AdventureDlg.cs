@@ -4,7 +4,8 @@ using UnityForms;
 /// <summary>
 /// The adventure (story) map: one page of stages with their clear stars in the current mode,
 /// the chapter's stars and the last star reward taken, the repeat points, the VIP level and the
-/// babel hidden state. Choosing a stage opens its episode check; the next button turns the page.
+/// babel hidden state. Choosing a stage opens its episode check; the next button turns the page; the
+/// mode button switches normal and hard (kept as the mode the map next opens in).
 /// </summary>
 public class AdventureDlg : Form
 {
@@ -49,6 +50,7 @@ public class AdventureDlg : Form
 		this.m_lbBabelHidden = base.GetControl("LB_BabelHidden") as Label;
 		this.m_nlbStage = base.GetControl("NLB_Stage") as NewListBox;
 		(base.GetControl("BT_Next") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickNext));
+		(base.GetControl("BT_Mode") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickMode));
 	}
 
 	public static int GetAdventurePage()
@@ -87,13 +89,17 @@ public class AdventureDlg : Form
 	public void DrawAdventure()
 	{
 		this.AdventureMode = AdventureDlg.m_eOpenMode;
-		this.m_lbTitle.SetText(AdventureDlg.m_AdventurePage.ToString());
-		this.m_lbMode.SetText(this.AdventureMode.ToString());
+		this.m_lbTitle.SetText(string.Empty);
+		this.m_lbMode.SetText(NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface((this.AdventureMode == eADVENTURE_MODE.HARD) ? "5203" : "4994"));
 		this.m_kCurrentQuest = null;
 		this.m_nlbStage.Clear();
 		Adventure kAdventure = NrTSingleton<NkAdventureManager>.Instance.GetAdventureFromIndex(AdventureDlg.m_AdventurePage);
-		if (kAdventure != null)
+		if (kAdventure != null && kAdventure.m_kInfoList.Count > 0)
 		{
+			// The page is a chapter of the act (quest group act*10000 + chapter*100 + episode).
+			string strTitle = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strTitle, NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("75"), "count", kAdventure.m_kInfoList[0].questGroupUnique % 10000 / 100);
+			this.m_lbTitle.SetText(strTitle);
 			NkQuestManager kQuestManager = NrTSingleton<NkQuestManager>.Instance;
 			foreach (Adventure.AdventureInfo kInfo in kAdventure.m_kInfoList)
 			{
@@ -142,7 +148,9 @@ public class AdventureDlg : Form
 
 	public void SetAdventureVipInfo()
 	{
-		this.m_lbVipLevel.SetText(NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.VipLevel.ToString());
+		string strVip = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strVip, NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("2790"), "level", NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.VipLevel);
+		this.m_lbVipLevel.SetText(strVip);
 	}
 
 	public void RefreshBabelTowerHidden_State()
@@ -171,6 +179,13 @@ public class AdventureDlg : Form
 	private void OnClickNext(IUIObject obj)
 	{
 		this.ShowNextPage();
+	}
+
+	private void OnClickMode(IUIObject obj)
+	{
+		AdventureDlg.m_eOpenMode = (this.AdventureMode == eADVENTURE_MODE.HARD) ? eADVENTURE_MODE.NORMAL : eADVENTURE_MODE.HARD;
+		NrTSingleton<AdventureManager>.Instance.SetLastPlayAdventureMode(AdventureDlg.m_eOpenMode);
+		this.DrawAdventure();
 	}
 
 	private void OnClickStage(IUIObject obj)
