@@ -5,7 +5,8 @@ using UnityForms;
 /// The adventure (story) map: one page of stages with their clear stars in the current mode,
 /// the chapter's stars and the last star reward taken, the repeat points, the VIP level and the
 /// babel hidden state. Choosing a stage opens its episode check; the next button turns the page; the
-/// mode button switches normal and hard (kept as the mode the map next opens in).
+/// mode button switches normal and hard (kept as the mode the map next opens in); the star button shows
+/// the act's star rewards.
 /// </summary>
 public class AdventureDlg : Form
 {
@@ -51,6 +52,7 @@ public class AdventureDlg : Form
 		this.m_nlbStage = base.GetControl("NLB_Stage") as NewListBox;
 		(base.GetControl("BT_Next") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickNext));
 		(base.GetControl("BT_Mode") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickMode));
+		(base.GetControl("BT_StarReward") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickStarReward));
 	}
 
 	public static int GetAdventurePage()
@@ -186,6 +188,23 @@ public class AdventureDlg : Form
 		AdventureDlg.m_eOpenMode = (this.AdventureMode == eADVENTURE_MODE.HARD) ? eADVENTURE_MODE.NORMAL : eADVENTURE_MODE.HARD;
 		NrTSingleton<AdventureManager>.Instance.SetLastPlayAdventureMode(AdventureDlg.m_eOpenMode);
 		this.DrawAdventure();
+	}
+
+	/// <summary>
+	/// The star rewards of the page's act in the current mode.
+	/// </summary>
+	private void OnClickStarReward(IUIObject obj)
+	{
+		Adventure kAdventure = NrTSingleton<NkAdventureManager>.Instance.GetAdventureFromIndex(AdventureDlg.m_AdventurePage);
+		if (kAdventure == null || kAdventure.m_kInfoList.Count == 0)
+		{
+			return;
+		}
+		StarRewardInfoDlg kDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.STARREWARDINFO_DLG) as StarRewardInfoDlg;
+		if (kDlg != null)
+		{
+			kDlg.Settinginfo(this.AdventureMode, kAdventure.m_kInfoList[0].questGroupUnique / 10000);
+		}
 	}
 
 	private void OnClickStage(IUIObject obj)

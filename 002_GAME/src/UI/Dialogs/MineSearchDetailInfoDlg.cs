@@ -31,6 +31,7 @@ public class MineSearchDetailInfoDlg : Form
 		this.m_nlbMilitary = base.GetControl("NLB_Military") as NewListBox;
 		(base.GetControl("BT_Start") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnBtnClickStart));
 		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		(base.GetControl("BT_SaveSolList") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickSaveSolList));
 		base.SetScreenCenter();
 	}
 
@@ -57,6 +58,16 @@ public class MineSearchDetailInfoDlg : Form
 			this.m_nlbMilitary.Add(item);
 		}
 		this.m_nlbMilitary.RepositionItems();
+	}
+
+	/// <summary>
+	/// The saved mine line-ups, to send one to this guild's mine at once.
+	/// </summary>
+	private void OnClickSaveSolList(IUIObject obj)
+	{
+		SoldierBatch.MINE_INFO.m_lastSearchGuildID = this.m_i64GuildID;
+		SoldierBatch.SOLDIER_BATCH_MODE = eSOLDIER_BATCH_MODE.MODE_MINE_MAKEUP;
+		NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BATTLE_SAVESOLLIST_DLG);
 	}
 
 	/// <summary>

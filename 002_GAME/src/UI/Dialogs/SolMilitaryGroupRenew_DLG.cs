@@ -62,6 +62,7 @@ public class SolMilitaryGroupRenew_DLG : Form
 		this.m_btCostume = base.GetControl("BT_Costume") as Button;
 		this.m_btReincarnation = base.GetControl("BT_Reincarnation") as Button;
 		this.m_btRingSlot = base.GetControl("BT_RingSlot") as Button;
+		(base.GetControl("BT_Artifact") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickArtifact));
 		this.MakeSolListAndSort();
 		this.CheckSelectedSol();
 		this.CheckSkillUpSolNum();
@@ -289,6 +290,38 @@ public class SolMilitaryGroupRenew_DLG : Form
 		req.i64SolID = this.m_SelectedSol.GetSolID();
 		req.m_nItemID = item.m_nItemID;
 		NrTSingleton<ArtifactsManager>.Instance.Send_GS_ARTIFACT_INFO_SET_REQ(req);
+	}
+
+	/// <summary>
+	/// The shown soldier's artifact window, or, without one, the held artifacts of its kind to equip
+	/// (the pick comes back to SetArtifactAttach).
+	/// </summary>
+	private void OnClickArtifact(IUIObject obj)
+	{
+		if (this.m_SelectedSol == null)
+		{
+			return;
+		}
+		if (this.m_SelectedSol.IsArtifact())
+		{
+			ArtifactsDlg kDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARTIFACTS_DLG) as ArtifactsDlg;
+			if (kDlg != null)
+			{
+				kDlg.SetSol(this.m_SelectedSol);
+				kDlg.Init(true);
+			}
+			return;
+		}
+		ARTIFACT_BASE kBase = NrTSingleton<ArtifactsManager>.Instance.GetArtifactBaseData_Lv1_ByCharKind(this.m_SelectedSol.GetCharKind());
+		if (kBase == null)
+		{
+			return;
+		}
+		ArtifactsSelectDlg kSelectDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARTIFACTSSELECT_DLG) as ArtifactsSelectDlg;
+		if (kSelectDlg != null)
+		{
+			kSelectDlg.Init(kBase.i32ArtifactUnique, kBase.i32ArtifactSkillUnique, true);
+		}
 	}
 
 	private bool IsSelected(NkSoldierInfo solInfo)
