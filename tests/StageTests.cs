@@ -19,7 +19,7 @@ public class StageTests
 	}
 
 	/// <summary>In the lobby with the own character (as after entering the game), the handlers on.</summary>
-	private static void InLobby()
+	internal static void InLobby()
 	{
 		NrReceiveGame.RegisterReceivePacketFunction();
 		StageSystem.Clear();

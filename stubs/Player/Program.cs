@@ -64,6 +64,21 @@ public static class Program
 		return 0;
 	}
 
+	/// <summary>
+	/// A touch no control takes goes to the scene object of that name, as the engine sends it to the
+	/// collider touched.
+	/// </summary>
+	private static bool Touch(string strName)
+	{
+		GameObject go = GameObject.Find(strName);
+		if (go == null)
+		{
+			return false;
+		}
+		go.SendMessage("OnMouseUpAsButton");
+		return true;
+	}
+
 	/// <summary>One typed command; false ends the program.</summary>
 	private static bool Run(string strLine, ref long lWaitUntil)
 	{
@@ -81,7 +96,7 @@ public static class Program
 			Console.Write(kForms.DescribeShown());
 			break;
 		case "click":
-			if (arParts.Length < 2 || !kForms.ClickControl(arParts[1]))
+			if (arParts.Length < 2 || !(kForms.ClickControl(arParts[1]) || Touch(arParts[1])))
 			{
 				Console.WriteLine("[click] no shown control " + (arParts.Length < 2 ? string.Empty : arParts[1]));
 			}

@@ -183,6 +183,19 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Runs the method of that name on each script of the object (as a touch's OnMouseUpAsButton).</summary>
+		public void SendMessage(string methodName)
+		{
+			foreach (Component c in m_Components.ToArray())
+			{
+				MonoBehaviour mb = c as MonoBehaviour;
+				if ((object)mb != null && !mb.m_Destroyed)
+				{
+					mb.InvokeMessage(methodName, null);
+				}
+			}
+		}
+
 		public static GameObject Find(string name)
 		{
 			if (string.IsNullOrEmpty(name))

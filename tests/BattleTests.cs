@@ -1,0 +1,219 @@
+using System.Collections;
+using GAME;
+using PROTOCOL;
+using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
+using UnityEngine;
+using UnityForms;
+using Xunit;
+
+public class BattleTests
+{
+	private static FormsManager Forms
+	{
+		get { return NrTSingleton<FormsManager>.Instance; }
+	}
+
+	private static GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ SentChallenge(System.Action kSend)
+	{
+		byte[] arPacket = ManagerTests.Sent(kSend);
+		Assert.Equal((int)eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ, System.BitConverter.ToInt32(arPacket, 4));
+		return new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ>();
+	}
+
+	/// <summary>A frame of the player: time goes on, then the forms update (as NmMainFrameWork runs them).</summary>
+	private static void Frame()
+	{
+		EngineHost.Frame(0.1f);
+		Forms.Update();
+	}
+
+	/// <summary>In an exploration's battle (its line-up, with the battle's object).</summary>
+	private static void InBattle()
+	{
+		Forms.CloseAllExcepts();
+		StageTests.InLobby();
+		StageTests.Receive(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
+		StageSystem.Update();
+		Assert.NotNull(Battle.BATTLE);
+	}
+
+	private static GS_BATTLE_NEWRESULT_SOLDIER ResultSoldier()
+	{
+		GS_BATTLE_NEWRESULT_SOLDIER kSol = new GS_BATTLE_NEWRESULT_SOLDIER();
+		kSol.SolID = 501;
+		kSol.CharKind = 2;
+		kSol.i16Level = 11;
+		kSol.i32AddExp = 150;
+		return kSol;
+	}
+
+	private static GS_BATTLE_RESULT_ITEM ResultItem()
+	{
+		GS_BATTLE_RESULT_ITEM kItem = new GS_BATTLE_RESULT_ITEM();
+		kItem.ItemNum = 3;
+		kItem.m_sItem.m_nItemUnique = 70001;
+		kItem.m_sItem.m_nItemNum = 3;
+		return kItem;
+	}
+
+	private static void AdventureResult(byte ui8WinAlly)
+	{
+		GS_BATTLE_ADVENTURE_RESULT_NFY kResult = new GS_BATTLE_ADVENTURE_RESULT_NFY();
+		kResult.i32QuestUnique = 10101;
+		kResult.i32SpecialRewardUnique = 5;
+		kResult.ui8SoldierCount = 1;
+		kResult.ui8AcquiredItemCount = 1;
+		kResult.ui8WinAlly = ui8WinAlly;
+		kResult.arrSpecialRewardIndex = new byte[5];
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_ADVENTURE_RESULT_NFY, kResult, ResultSoldier(), ResultItem());
+	}
+
+	[Fact]
+	public void AFloorClickChallengesItsFloorAndOnlyASuccessfulReplyOpensTheLineUpWithTheReply()
+	{
+		Forms.CloseAllExcepts();
+		StageTests.InLobby();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTable_NewExplorationInfoTable(CDefinePath.NEWEXPLORATION_INFO_URL)));
+		IEnumerator kRows = NrTSingleton<NrBaseTableManager>.Instance.GetResource_Col<NEWEXPLORATION_INFO>().GetEnumerator();
+		Assert.True(kRows.MoveNext());
+		Forms.LoadForm(G_ID.NEWEXPLORATION_MAIN_DLG);
+		Assert.Equal(((NEWEXPLORATION_INFO)kRows.Current).m_nFloor, SentChallenge(() => Forms.ClickControl("NLB_FloorList:0")).i8Floor);
+
+		SoldierBatch.NEWEXPLORATION_CHALLENGE_INFO = null;
+		GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK kRefused = new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK();
+		kRefused.i32Result = 1;
+		StageTests.Receive(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, kRefused);
+		StageSystem.Update();
+		Assert.IsType<StageLobby>(StageSystem.CurrentStage);
+		Assert.Null(SoldierBatch.NEWEXPLORATION_CHALLENGE_INFO);
+
+		StageTests.Receive(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
+		StageSystem.Update();
+		Assert.IsType<StageNewExplorationBattle>(StageSystem.CurrentStage);
+		Assert.Equal(0, SoldierBatch.NEWEXPLORATION_CHALLENGE_INFO.i32Result);
+		Assert.True(Forms.IsShow(G_ID.SOLDIER_BATCH_DLG));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheBattleInfoKeepsTheRoomTypeSoAnArenaBattleLoadsItsControls()
+	{
+		InBattle();
+		GS_BATTLE_INFO_NFY kInfo = new GS_BATTLE_INFO_NFY();
+		kInfo.eBattleRoomType = eBATTLE_ROOMTYPE.BR_ARENA;
+		StageTests.Receive(eGAME_PACKET_ID.GS_BATTLE_INFO_NFY, kInfo);
+		Assert.Equal(eBATTLE_ROOMTYPE.BR_ARENA, Battle.BATTLE.BattleRoomtype);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_DEMIGOD_INFO_NFY, new GS_BATTLE_DEMIGOD_INFO_NFY());
+		Assert.IsType<Battle_Arena_Control_TopDlg>(Forms.GetForm(G_ID.BATTLE_ARENA_CONTROL_TOP_DLG));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheResultShowsThePacketsSoldiersItemsAndOutcomeOnceTheResultEffectHasPlayed()
+	{
+		InBattle();
+		Assert.NotNull(Battle.BATTLE.ResultEffect);
+		Frame();
+		GS_BABELABYSS_RESULT_NFY kResult = new GS_BABELABYSS_RESULT_NFY();
+		kResult.i8NumSoldiers = 1;
+		kResult.i16NumItems = 1;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BABELABYSS_RESULT_NFY, kResult, ResultSoldier(), ResultItem());
+		Assert.False(Forms.IsShow(G_ID.BATTLE_RESULTSCONTENTS_DLG));
+		Frame();
+		string strShown = Forms.DescribeShown();
+		Assert.Contains("LB_Result [Label] WIN", strShown);
+		Assert.Contains("NLB_Soldier [NewListBox] (1)", strShown);
+		Assert.Contains("+150", strShown);
+		Assert.Contains("NLB_Item [NewListBox] (1)", strShown);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void ALostAdventureListsItsSoldiersAndItemsAndOffersTheNextBattleOnceTheBattleClosesAndTheSceneChanges()
+	{
+		Forms.CloseAllExcepts();
+		StageTests.InLobby();
+		AdventureResult(1);
+		Battle_Adventure_ResultDlg kDlg = Forms.GetForm(G_ID.BATTLE_ADVENTURE_NESULT_REPEATE_DLG) as Battle_Adventure_ResultDlg;
+		string strShown = Forms.DescribeShown();
+		Assert.Contains("NewListBox_SolGetEXP [NewListBox] (1)", strShown);
+		Assert.Contains("ListBox_RootItemList [ListBox] (1)", strShown);
+		Assert.DoesNotContain("Button_ok [Button]", strShown);
+
+		StageTests.Receive(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
+		Assert.False(kDlg.IsSceneChange);
+		StageSystem.Update();
+		Assert.True(kDlg.IsSceneChange);
+		Assert.False(kDlg.IsReceiveBattleClose);
+		StageTests.Receive(eGAME_PACKET_ID.GS_BATTLE_CLOSE_NFY, new GS_BATTLE_CLOSE_NFY());
+		Assert.True(kDlg.IsReceiveBattleClose);
+		Frame();
+		Assert.Contains("Button_ok [Button]", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void AWonAdventureOffersTheRewardCardsAndATouchedCardAsksForTheSpecialReward()
+	{
+		Forms.CloseAllExcepts();
+		StageTests.InLobby();
+		AdventureResult(0);
+		Assert.DoesNotContain("NewListBox_SolGetEXP", Forms.DescribeShown());
+		GameObject goCard = GameObject.Find("card2");
+		Assert.NotNull(goCard);
+		byte[] arPacket = ManagerTests.Sent(() => goCard.SendMessage("OnMouseUpAsButton"));
+		Assert.Equal((int)eGAME_PACKET_ID.GS_BATTLE_SREWARD_REQ, System.BitConverter.ToInt32(arPacket, 4));
+		Assert.Equal(5, new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_BATTLE_SREWARD_REQ>().m_nRewardUnique);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void ANewArtifactOpensItsWindowAndTheSoldierWindowsArtifactButtonOpensItAgain()
+	{
+		Forms.CloseAllExcepts();
+		// The effect's wait runs on the main frame work, as in the game.
+		if (NmMainFrameWork.GetMainFrameWork() == null)
+		{
+			new GameObject("NmMainFrameWork").AddComponent<NmMainFrameWork>();
+			EngineHost.Frame(0.03f);
+		}
+		StageTests.InLobby();
+		GS_SOLDIERS_NFY kSoldiers = new GS_SOLDIERS_NFY();
+		kSoldiers.SolCount = 1;
+		SOLDIER_INFO kSol = new SOLDIER_INFO();
+		kSol.SolID = 501;
+		kSol.SolPosType = 1;
+		kSol.CharKind = 2;
+		kSol.Grade = 2;
+		kSol.Level = 10;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIERS_NFY, kSoldiers, kSol);
+		GS_ARTIFACT_INFO_SET_ACK kAck = new GS_ARTIFACT_INFO_SET_ACK();
+		kAck.i64SolID = 501;
+		kAck.i8ArtifactLevel = 1;
+		kAck.i32ArtifactUnique = 1;
+		StageTests.Receive(eGAME_PACKET_ID.GS_ARTIFACT_INFO_SET_ACK, kAck);
+		Frame();
+		Frame();
+		Assert.True(Forms.IsShow(G_ID.ARTIFACTS_DLG));
+
+		Forms.CloseAllExcepts();
+		Forms.LoadForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG);
+		Assert.True(Forms.ClickControl("NLB_SolList:0"));
+		Assert.True(Forms.ClickControl("BT_Artifact"));
+		Assert.True(Forms.IsShow(G_ID.ARTIFACTS_DLG));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheMineDetailsSavedLineUpsOpenForTheMine()
+	{
+		Forms.CloseAllExcepts();
+		SoldierBatch.SOLDIER_BATCH_MODE = eSOLDIER_BATCH_MODE.MODE_NONE;
+		Forms.LoadForm(G_ID.MINE_SEARCH_DETAIL_INFO_DLG);
+		Assert.True(Forms.ClickControl("BT_SaveSolList"));
+		Assert.True(Forms.IsShow(G_ID.BATTLE_SAVESOLLIST_DLG));
+		Assert.Equal(eSOLDIER_BATCH_MODE.MODE_MINE_MAKEUP, SoldierBatch.SOLDIER_BATCH_MODE);
+		Forms.CloseAllExcepts();
+	}
+}
