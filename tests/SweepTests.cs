@@ -92,7 +92,7 @@ public class SweepTests
 		return kChars.m_kMyCharInfo != null && kChars.m_kMyCharInfo.m_PersonID == 1001 && kChars.GetChar(1) is NrCharUser && kChars.GetCharPersonInfo(1) != null;
 	}
 
-	private static void StartLoggedIn()
+	internal static void StartLoggedIn()
 	{
 		string strDir = Path.Combine(Path.GetTempPath(), "SweepTests");
 		Directory.CreateDirectory(strDir);
@@ -107,7 +107,7 @@ public class SweepTests
 	}
 
 	// The player's character, as the game server's GS_LOAD_CHAR_NFY gives it at login.
-	private static void LoadMyChar()
+	internal static void LoadMyChar()
 	{
 		PROTOCOL.GAME.GS_LOAD_CHAR_NFY kLoad = new PROTOCOL.GAME.GS_LOAD_CHAR_NFY();
 		kLoad.PersonID = 1001;

@@ -3,8 +3,8 @@ using PROTOCOL.GAME;
 using UnityForms;
 
 /// <summary>
-/// The guild's main window: the guilds that declared war (and on whom), and the declare / cancel
-/// button that fits whether the guild has a declare-war target.
+/// The guild's battles window: the guilds that declared war (and on whom), the declare / cancel
+/// button that fits whether the guild has a declare-war target, and the way to the kings war map.
 /// </summary>
 public class NewGuildMainDlg : Form
 {
