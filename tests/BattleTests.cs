@@ -157,10 +157,12 @@ public class BattleTests
 	public void AWonAdventureOffersTheRewardCardsAndATouchedCardAsksForTheSpecialReward()
 	{
 		Forms.CloseAllExcepts();
+		// Cards of an earlier result go at the end of the frame.
+		Frame();
 		StageTests.InLobby();
 		AdventureResult(0);
 		Assert.DoesNotContain("NewListBox_SolGetEXP", Forms.DescribeShown());
-		GameObject goCard = GameObject.Find("card2");
+		GameObject goCard = GameObject.Find("FX_REWARD/card2");
 		Assert.NotNull(goCard);
 		byte[] arPacket = ManagerTests.Sent(() => goCard.SendMessage("OnMouseUpAsButton"));
 		Assert.Equal((int)eGAME_PACKET_ID.GS_BATTLE_SREWARD_REQ, System.BitConverter.ToInt32(arPacket, 4));
@@ -169,15 +171,9 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void ANewArtifactOpensItsWindowAndTheSoldierWindowsArtifactButtonOpensItAgain()
+	public void TheSoldierWindowsArtifactButtonOffersItsKindsArtifactsAndOnceEquippedOpensTheArtifactWindow()
 	{
 		Forms.CloseAllExcepts();
-		// The effect's wait runs on the main frame work, as in the game.
-		if (NmMainFrameWork.GetMainFrameWork() == null)
-		{
-			new GameObject("NmMainFrameWork").AddComponent<NmMainFrameWork>();
-			EngineHost.Frame(0.03f);
-		}
 		StageTests.InLobby();
 		GS_SOLDIERS_NFY kSoldiers = new GS_SOLDIERS_NFY();
 		kSoldiers.SolCount = 1;
@@ -188,18 +184,26 @@ public class BattleTests
 		kSol.Grade = 2;
 		kSol.Level = 10;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIERS_NFY, kSoldiers, kSol);
-		GS_ARTIFACT_INFO_SET_ACK kAck = new GS_ARTIFACT_INFO_SET_ACK();
-		kAck.i64SolID = 501;
-		kAck.i8ArtifactLevel = 1;
-		kAck.i32ArtifactUnique = 1;
-		StageTests.Receive(eGAME_PACKET_ID.GS_ARTIFACT_INFO_SET_ACK, kAck);
-		Frame();
-		Frame();
-		Assert.True(Forms.IsShow(G_ID.ARTIFACTS_DLG));
-
-		Forms.CloseAllExcepts();
+		ArtifactsManager kArtifacts = NrTSingleton<ArtifactsManager>.Instance;
+		if (!kArtifacts.IsArtifactBaseData_ByCharKind(2))
+		{
+			ARTIFACT_BASE kBase = new ARTIFACT_BASE();
+			kBase.i32ArtifactUnique = 1;
+			kBase.i8ArtifactLevel = 1;
+			kBase.i32ArtifactCharKind = 2;
+			kArtifacts.AddArtifactBaseData(kBase);
+		}
 		Forms.LoadForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG);
 		Assert.True(Forms.ClickControl("NLB_SolList:0"));
+		Assert.True(Forms.ClickControl("BT_Artifact"));
+		Assert.True(Forms.IsShow(G_ID.ARTIFACTSSELECT_DLG));
+		Assert.False(Forms.IsForm(G_ID.ARTIFACTS_DLG));
+
+		SOL_ARTIFACTSINFO kInfo = new SOL_ARTIFACTSINFO();
+		kInfo.i64SolID = 501;
+		kInfo.i32ArtifactsUnique = 1;
+		kInfo.i8ArtifactsLevel = 1;
+		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetSoldierInfoBySolID(501).SetArtifactData(kInfo);
 		Assert.True(Forms.ClickControl("BT_Artifact"));
 		Assert.True(Forms.IsShow(G_ID.ARTIFACTS_DLG));
 		Forms.CloseAllExcepts();

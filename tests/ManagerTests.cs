@@ -127,6 +127,7 @@ public class ManagerTests
 				kClient.Connect((IPEndPoint)kListener.LocalEndpoint);
 				using (Socket kServer = kListener.AcceptSocket())
 				{
+					kServer.ReceiveTimeout = 5000;
 					SendPacket.GetInstance().SetSocket(kClient);
 					kSend();
 					byte[] arPacket = new byte[256];
