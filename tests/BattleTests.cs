@@ -220,4 +220,39 @@ public class BattleTests
 		Assert.Equal(eSOLDIER_BATCH_MODE.MODE_MINE_MAKEUP, SoldierBatch.SOLDIER_BATCH_MODE);
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void TheAdventureMapNamesItsChapterModeAndVipSwitchesToHardWhereAStageOffersItsResetAndShowsTheActsStarRewards()
+	{
+		Forms.CloseAllExcepts();
+		StageTests.InLobby();
+		TableDataLoad kLoad = NrTSingleton<TableDataLoad>.Instance;
+		NrTextMgr kTexts = NrTSingleton<NrTextMgr>.Instance;
+		if (NrTSingleton<NkAdventureManager>.Instance.GetAdventureFromIndex(0) == null)
+		{
+			Assert.True(kLoad.LoadTableData(new NrTable_AdventureInfo()));
+		}
+		Assert.True(kLoad.LoadTableData(new NrTable_Adventure_Info()));
+		Assert.True(kLoad.LoadTableData(new NrTextTable_ForTsTxtMgr(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE, kTexts.GetTextFilePath(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE))));
+		AdventureDlg.SetAdventurePage(0);
+		NrTSingleton<AdventureManager>.Instance.SetLastPlayAdventureMode(eADVENTURE_MODE.NORMAL);
+		Forms.LoadForm(G_ID.LOBBY_DLG);
+		Assert.True(Forms.ClickControl("Btn_AdventureStory"));
+		string strShown = Forms.DescribeShown();
+		Assert.Contains("LB_Title [Label] Chapter 1", strShown);
+		Assert.Contains("LB_Mode [Label] " + kTexts.GetTextFromInterface("4994"), strShown);
+		Assert.Contains("LB_VipLevel [Label] VIP " + NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.VipLevel, strShown);
+
+		Assert.True(Forms.ClickControl("BT_Mode"));
+		Assert.Contains("LB_Mode [Label] " + kTexts.GetTextFromInterface("5203"), Forms.DescribeShown());
+		Assert.Equal(eADVENTURE_MODE.HARD, NrTSingleton<AdventureManager>.Instance.GetLastPlayAdventureMode());
+		Assert.True(Forms.ClickControl("NLB_Stage:0"));
+		Assert.True(Forms.ClickControl("BT_Reset"));
+		Assert.True(Forms.IsShow(G_ID.ADVENTURE_RESET_DLG));
+
+		Assert.True(Forms.ClickControl("BT_StarReward"));
+		Assert.Contains("Label_title [Label] Act 1", Forms.DescribeShown());
+		NrTSingleton<AdventureManager>.Instance.SetLastPlayAdventureMode(eADVENTURE_MODE.NORMAL);
+		Forms.CloseAllExcepts();
+	}
 }
