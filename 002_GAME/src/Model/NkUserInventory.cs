@@ -2,14 +2,13 @@ using System.Collections.Generic;
 using GAME;
 
 /// <summary>
-/// The own inventory: for each item position type a row of slots (m_nItemPos), pages of
-/// PAGE_SLOT_COUNT slots. The server's item records are kept as copies.
+/// The own inventory: for each item position type a row of slots (m_nItemPos), pages (from 1) of
+/// ItemDefine.INVENTORY_ITEMSLOT_MAX slots. The server's item records are kept as copies.
 /// </summary>
 public class NkUserInventory
 {
 	public const int MAX_POSTYPE = 16;
 	public const int SLOT_COUNT = 100;
-	public const int PAGE_SLOT_COUNT = 20;
 
 	public static NkUserInventory instance = new NkUserInventory();
 
@@ -68,9 +67,15 @@ public class NkUserInventory
 		Inventory_Refresh(nPosType, nItemPos);
 	}
 
+	/// <summary>
+	/// A slot changed: the open inventory window shows it again.
+	/// </summary>
 	public void Inventory_Refresh(int nPosType, int nItemPos)
 	{
 		m_nUpdateCount++;
+		Inventory_Dlg kDlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.INVENTORY_DLG) as Inventory_Dlg;
+		if (kDlg != null)
+			kDlg.Refresh_PosType(nPosType, nItemPos);
 	}
 
 	public ITEM GetItem(int nPosType, int nItemPos)
@@ -167,13 +172,14 @@ public class NkUserInventory
 
 	public int GetInventoryMaxPage(int nPosType)
 	{
-		return GetInventorySlotCount(nPosType) / PAGE_SLOT_COUNT;
+		return (GetInventorySlotCount(nPosType) + ItemDefine.INVENTORY_ITEMSLOT_MAX - 1) / ItemDefine.INVENTORY_ITEMSLOT_MAX;
 	}
 
+	/// <summary>Slots holding an item on a page (pages from 1).</summary>
 	public int GetItemCountByPage(int nPosType, int nPage)
 	{
 		int nCount = 0;
-		for (int j = nPage * PAGE_SLOT_COUNT; j < (nPage + 1) * PAGE_SLOT_COUNT; j++)
+		for (int j = (nPage - 1) * ItemDefine.INVENTORY_ITEMSLOT_MAX; j < nPage * ItemDefine.INVENTORY_ITEMSLOT_MAX; j++)
 		{
 			if (GetItem(nPosType, j) != null)
 				nCount++;

@@ -35,7 +35,8 @@ public class ImageView : UIScrollList
 
 	/// <summary>
 	/// Puts a slot into cell index (making the cell if needed); the cell's press runs dragDrop and
-	/// the right press rightMouse.
+	/// the right press rightMouse. The cell shows the item with its count and rank when they are
+	/// visible.
 	/// </summary>
 	public void SetImageSlot(int index, ImageSlot slot, EZValueChangedDelegate dragDrop, EZValueChangedDelegate rightMouse, EZValueChangedDelegate mouseOver, EZValueChangedDelegate mouseOut)
 	{
@@ -46,6 +47,20 @@ public class ImageView : UIScrollList
 		UIListItemContainer cell = base.GetItem(index);
 		cell.Data = slot;
 		cell.SetTextureKey((slot.c_oItem != null) ? ("item/" + slot.itemunique) : slot.imageStr);
+		string text = string.Empty;
+		if (slot.c_oItem != null)
+		{
+			text = NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(slot.itemunique);
+			if (slot.SlotInfo._visibleNum)
+			{
+				text += " x" + slot.SlotInfo._num;
+			}
+			if (slot.SlotInfo._visibleRank)
+			{
+				text += " " + slot.SlotInfo._rank;
+			}
+		}
+		cell.Text = text;
 		cell.SetValueChangedDelegate(dragDrop);
 		cell.SetMouseDownDelegate(rightMouse);
 	}

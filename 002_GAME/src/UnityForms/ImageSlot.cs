@@ -11,8 +11,14 @@ namespace UnityForms
 
 			public bool _visibleRank;
 
+			public string _num = string.Empty;
+
+			public string _rank = string.Empty;
+
 			public void Set(string num, string rank)
 			{
+				this._num = num;
+				this._rank = rank;
 			}
 		}
 

@@ -129,6 +129,21 @@ namespace PROTOCOL.GAME
 		public int i32ItemPos;
 	}
 
+	public struct GS_ITEM_LOCK_REQ
+	{
+		public long i64ItemID;
+		public int i32PosType;
+		public int i32ItemPos;
+		public int i32Lock;
+	}
+
+	public struct GS_ITEM_DELETE_REQ
+	{
+		public long i64ItemID;
+		public int i32PosType;
+		public int i32ItemPos;
+	}
+
 	public struct GS_EXPLORATION_ACK
 	{
 		public int m_nResult;
@@ -293,6 +308,14 @@ namespace PROTOCOL.GAME
 		public int Result;
 		public long m_lMoney;
 		public int m_SellItemUnique;
+	}
+
+	public struct GS_SELLITEM_REQ
+	{
+		public long i64ItemID;
+		public int i32PosType;
+		public int i32ItemPos;
+		public int i32ItemNum;
 	}
 
 	public struct GS_SET_LEADER_MYTH_BATTLESKILL_LEVELUP_REQ

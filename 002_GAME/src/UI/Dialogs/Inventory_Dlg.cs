@@ -1,11 +1,16 @@
 using System.Collections.Generic;
 using GAME;
+using PROTOCOL;
+using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
 using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// The player's inventory: a tab per item kind, a grid of item slots and the item action buttons.
-/// Items picked for breaking down are kept until the break is sent.
+/// The player's inventory: a tab per item position type (tab 0 the bag), a page of
+/// INVENTORY_ITEMSLOT_MAX item slots and the item action buttons, which act on the slot pressed
+/// last. Items picked for breaking down (or for moving to another page) are kept until the break
+/// or the move is sent.
 /// </summary>
 public class Inventory_Dlg : Form
 {
@@ -27,7 +32,7 @@ public class Inventory_Dlg : Form
 
 	protected int m_nCurrentTap;
 
-	protected int m_nCurrentPage;
+	protected int m_nCurrentPage = 1;
 
 	protected List<ITEM> m_BreakItemList = new List<ITEM>();
 
@@ -68,18 +73,110 @@ public class Inventory_Dlg : Form
 		{
 			this.m_tbToolbar.Control_Tab[i].ButtonClick = new EZValueChangedDelegate(this.OnClickTab);
 		}
+		this.m_btDelete.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickDelete));
+		this.m_btItemSell.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickItemSell));
+		this.m_btLock.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickLock));
+		this.m_btItemBreak.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickItemBreak));
+		this.m_btnAddGold.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickAddGold));
 		base.SetScreenCenter();
+	}
+
+	public override void Show()
+	{
+		base.Show();
+		this.RefreshItems();
 	}
 
 	public void SetTap(int tap)
 	{
 		this.m_nCurrentTap = tap;
 		this.m_tbToolbar.SetSelectTabIndex(tap);
+		this.m_nCurrentPage = 1;
+		this.RefreshItems();
 	}
 
+	/// <summary>The item position type the current tab shows.</summary>
+	public int GetPosType()
+	{
+		return this.m_nCurrentTap + (int)eITEM_POSTYPE.ITEM_POSTYPE_BAG;
+	}
+
+	/// <summary>
+	/// Moves the picked items into the free slots of a page (pages from 1) of the current tab.
+	/// </summary>
 	public void MoveItem(int page)
 	{
-		this.m_nCurrentPage = page;
+		int posType = this.GetPosType();
+		int slot = (page - 1) * ItemDefine.INVENTORY_ITEMSLOT_MAX;
+		int endSlot = slot + ItemDefine.INVENTORY_ITEMSLOT_MAX;
+		foreach (ITEM item in this.m_BreakItemList)
+		{
+			while (slot < endSlot && NkUserInventory.instance.GetItem(posType, slot) != null)
+			{
+				slot++;
+			}
+			if (slot >= endSlot)
+			{
+				Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("932"));
+				break;
+			}
+			GS_ITEM_MOVE_REQ req = new GS_ITEM_MOVE_REQ();
+			req.m_nMoveType = NrTSingleton<ItemManager>.Instance.GetItemMoveType_InvenToInven(posType);
+			req.m_nSrcItemID = item.m_nItemID;
+			req.m_nSrcItemPos = item.m_nItemPos;
+			req.m_nDestItemPos = slot++;
+			SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GS_ITEM_MOVE_REQ, req);
+		}
+		this.InitMultiItem();
+	}
+
+	/// <summary>
+	/// A slot of the inventory changed: the page is shown again when it is on the current tab.
+	/// </summary>
+	public void Refresh_PosType(int posType, int itemPos)
+	{
+		if (posType == this.GetPosType())
+		{
+			this.RefreshItems();
+		}
+	}
+
+	/// <summary>
+	/// Fills the grid with the current page of the current tab, an empty slot where no item lies.
+	/// </summary>
+	public void RefreshItems()
+	{
+		int posType = this.GetPosType();
+		int firstSlot = (this.m_nCurrentPage - 1) * ItemDefine.INVENTORY_ITEMSLOT_MAX;
+		this.m_DragSlot = null;
+		this.m_BreakItemList.RemoveAll(x => NkUserInventory.instance.GetItemFromItemID(x.m_nItemID) == null);
+		this.c_ivImageView.Clear();
+		for (int i = 0; i < ItemDefine.INVENTORY_ITEMSLOT_MAX; i++)
+		{
+			ITEM item = NkUserInventory.instance.GetItem(posType, firstSlot + i);
+			ImageSlot slot = new ImageSlot();
+			slot.p_nAddEnableSlot = i;
+			slot.c_oItem = item;
+			slot.c_bEnable = item != null;
+			slot.Index = firstSlot + i;
+			slot.imageStr = "Win_T_ItemEmpty";
+			slot.WindowID = base.WindowID;
+			if (item != null)
+			{
+				slot.itemunique = item.m_nItemUnique;
+				slot.SlotInfo._visibleNum = item.m_nItemNum > 1;
+				slot.SlotInfo._visibleRank = Protocol_Item.Is_EquipItem(item.m_nItemUnique);
+				slot.SlotInfo.Set(item.m_nItemNum.ToString(), "+" + item.m_nRank.ToString());
+			}
+			this.c_ivImageView.SetImageSlot(i, slot, new EZValueChangedDelegate(this.DragDrop), new EZValueChangedDelegate(this.On_Right_Mouse_Up), null, null);
+		}
+		this.c_ivImageView.RepositionItems();
+	}
+
+	/// <summary>The item of the slot pressed last, or null.</summary>
+	protected ITEM GetSelectItem()
+	{
+		return (this.m_DragSlot == null) ? null : this.m_DragSlot.c_oItem;
 	}
 
 	/// <summary>
@@ -136,8 +233,99 @@ public class Inventory_Dlg : Form
 		UIPanelTab tab = obj as UIPanelTab;
 		if (tab != null)
 		{
-			this.m_nCurrentTap = tab.index;
+			this.SetTap(tab.index);
 		}
+	}
+
+	/// <summary>
+	/// Sells the item of the pressed slot once the sell window confirms it.
+	/// </summary>
+	protected void OnClickItemSell(IUIObject obj)
+	{
+		ITEM item = this.GetSelectItem();
+		if (item == null)
+		{
+			return;
+		}
+		ItemSellDlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MESSETERIDL) as ItemSellDlg;
+		if (dlg != null)
+		{
+			dlg.SetItemSell(item);
+		}
+	}
+
+	/// <summary>
+	/// Throws away the item of the pressed slot once the box confirms it.
+	/// </summary>
+	protected void OnClickDelete(IUIObject obj)
+	{
+		ITEM item = this.GetSelectItem();
+		if (item == null)
+		{
+			return;
+		}
+		MsgBoxUI msgBox = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
+		if (msgBox != null)
+		{
+			msgBox.SetMsg(new YesDelegate(this.MsgBoxOKEvent_Delete), item, NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("10"), NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(item.m_nItemUnique) + " x" + item.m_nItemNum, eMsgType.OK_CANCEL);
+		}
+	}
+
+	private void MsgBoxOKEvent_Delete(object obj)
+	{
+		ITEM item = obj as ITEM;
+		GS_ITEM_DELETE_REQ req = new GS_ITEM_DELETE_REQ();
+		req.i64ItemID = item.m_nItemID;
+		req.i32PosType = item.m_nPosType;
+		req.i32ItemPos = item.m_nItemPos;
+		SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GS_ITEM_DELETE_REQ, req);
+	}
+
+	/// <summary>
+	/// Locks the item of the pressed slot, or unlocks it when locked.
+	/// </summary>
+	protected void OnClickLock(IUIObject obj)
+	{
+		ITEM item = this.GetSelectItem();
+		if (item == null)
+		{
+			return;
+		}
+		GS_ITEM_LOCK_REQ req = new GS_ITEM_LOCK_REQ();
+		req.i64ItemID = item.m_nItemID;
+		req.i32PosType = item.m_nPosType;
+		req.i32ItemPos = item.m_nItemPos;
+		req.i32Lock = item.IsLock() ? 0 : 1;
+		SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GS_ITEM_LOCK_REQ, req);
+	}
+
+	/// <summary>
+	/// Breaks down the picked items; a locked one is refused with the notice.
+	/// </summary>
+	protected void OnClickItemBreak(IUIObject obj)
+	{
+		foreach (ITEM item in this.m_BreakItemList)
+		{
+			if (item.IsLock())
+			{
+				Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("1210"), SYSTEM_MESSAGE_TYPE.HELP_MESSAGE);
+				continue;
+			}
+			GS_DISASSEMBLEITEM_REQ req = new GS_DISASSEMBLEITEM_REQ();
+			req.i64ItemID = item.m_nItemID;
+			req.i32PosType = item.m_nPosType;
+			req.i32ItemPos = item.m_nItemPos;
+			SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GS_DISASSEMBLEITEM_REQ, req);
+		}
+		this.InitMultiItem();
+	}
+
+	/// <summary>
+	/// Opens the item mall on its gold page.
+	/// </summary>
+	protected void OnClickAddGold(IUIObject obj)
+	{
+		NrTSingleton<ItemMallItemManager>.Instance.Send_GS_ITEMMALL_INFO_REQ(eITEMMALL_TYPE.ITEMMALL_TYPE_GOLD, true);
 	}
 
 	/// <summary>
