@@ -94,6 +94,12 @@ public class ItemMallPoPupShopManager
 		m_lstBanner.Add(kBanner);
 	}
 
+	/// <summary>The banners to show, less those stopped for today.</summary>
+	public List<ITEMMALL_BANNER> GetItemMallBannerData()
+	{
+		return m_lstBanner.FindAll(x => PlayerPrefs.GetString(BANNER_TODAY_STOP_KEY + x.m_i64Banner_ItemShopUnique) != Today());
+	}
+
 	/// <summary>"Don't show again today" was ticked for this banner.</summary>
 	public void SetItemMallBannerCondition(ITEMMALL_BANNER kBanner)
 	{

@@ -92,6 +92,12 @@ public class ItemMallItemManager
 
 	// ================================================================ what is on sale (server)
 
+	/// <summary>The products of a group that can be bought now, in table order.</summary>
+	public List<ITEM_MALL_ITEM> GetSaleItems(int i32Group)
+	{
+		return GetGroup(i32Group).FindAll(x => BuyItem(x.m_Idx));
+	}
+
 	public void ClearItemMallData()
 	{
 		m_kSale.Clear();

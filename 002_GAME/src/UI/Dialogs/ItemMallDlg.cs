@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Generic;
+using PROTOCOL;
 using PROTOCOL.GAME;
 using UnityForms;
 
 /// <summary>
-/// The item mall. Its shop pages are drawn from the mall tables; this window keeps what its
-/// callers give it: the shown tab and mode, and the box gacha state that the box gacha window
-/// reads (rewards per box, the win list, the current box).
+/// The item mall: the products of the shown type (the item mall table's rows of that group) that
+/// the server puts on sale, each with its price and a buy button; the day's shop banners pop up
+/// over it when it opens. It also keeps the box gacha state that the box gacha window reads
+/// (rewards per box, the win list, the current box).
 /// </summary>
 public class ItemMallDlg : Form
 {
@@ -35,6 +37,43 @@ public class ItemMallDlg : Form
 
 	private NowBoxGachaInfo m_NowBoxGachaInfo;
 
+	private NewListBox m_nlbItemMall;
+
+	private bool m_bBannerShown;
+
+	public override void InitializeComponent()
+	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Shop/DLG_ItemMall", G_ID.ITEMMALL_DLG, false);
+	}
+
+	public override void SetComponent()
+	{
+		this.m_nlbItemMall = base.GetControl("NLB_ItemMall") as NewListBox;
+		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
+		base.SetScreenCenter();
+		base.ShowBlackBG(0.5f);
+	}
+
+	public override void Show()
+	{
+		base.Show();
+		this.SetShowData();
+		if (!this.m_bBannerShown)
+		{
+			this.m_bBannerShown = true;
+			List<ITEMMALL_BANNER> banners = NrTSingleton<ItemMallPoPupShopManager>.Instance.GetItemMallBannerData();
+			if (banners.Count > 0)
+			{
+				PoPupShop_Banner_DLG bannerDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.POPUPSHOP_BANNER_TODAYBUY_DLG) as PoPupShop_Banner_DLG;
+				if (bannerDlg != null)
+				{
+					bannerDlg.SetItemMallBannerData(banners);
+				}
+			}
+		}
+	}
+
 	public GAME.eITEMMALL_TYPE ShowType
 	{
 		get
@@ -60,9 +99,17 @@ public class ItemMallDlg : Form
 		}
 	}
 
+	/// <summary>
+	/// Shows the products of a type; the server is asked what is on sale when none of them is.
+	/// </summary>
 	public void SetShowType(GAME.eITEMMALL_TYPE showType)
 	{
 		this.m_ShowType = showType;
+		if (NrTSingleton<ItemMallItemManager>.Instance.GetSaleItems((int)showType).Count == 0)
+		{
+			NrTSingleton<ItemMallItemManager>.Instance.Send_GS_ITEMMALL_INFO_REQ(showType, false);
+		}
+		this.SetShowData();
 	}
 
 	public void SetShowMode(ItemMallDlg.eMODE showMode, bool bShowDirect)
@@ -86,6 +133,69 @@ public class ItemMallDlg : Form
 	public void SetShowData()
 	{
 		this.m_UpdateCount++;
+		if (this.m_nlbItemMall == null)
+		{
+			return;
+		}
+		this.m_nlbItemMall.Clear();
+		foreach (ITEM_MALL_ITEM kItem in NrTSingleton<ItemMallItemManager>.Instance.GetSaleItems((int)this.m_ShowType))
+		{
+			NewListItem item = new NewListItem(this.m_nlbItemMall.ColumnNum, true, string.Empty);
+			item.SetListItemData(0, NrTSingleton<NrTextMgr>.Instance.GetTextFromItem(kItem.m_strTextKey) + " x" + kItem.m_nItemNum);
+			item.SetListItemData(1, ItemMallItemManager.GetCashPrice(kItem));
+			item.SetListItemData(2, NrTSingleton<UIImageInfoManager>.Instance.FindUIImageDictionary(ItemMallItemManager.GetCashTextureName((GAME.eITEMMALL_MONEY_TYPE)kItem.m_nMoneyType)));
+			item.SetListItemData(3, string.Empty, kItem, new EZValueChangedDelegate(this.OnClickBuy), null);
+			item.Data = kItem;
+			this.m_nlbItemMall.Add(item);
+		}
+		this.m_nlbItemMall.RepositionItems();
+	}
+
+	/// <summary>
+	/// A product's buy button: the user confirms, as for every mall purchase.
+	/// </summary>
+	private void OnClickBuy(IUIObject obj)
+	{
+		ITEM_MALL_ITEM kItem = ((IEZDragDrop)obj).Data as ITEM_MALL_ITEM;
+		ItemMallItemManager kManager = NrTSingleton<ItemMallItemManager>.Instance;
+		if (kItem == null || kManager.Trading || !kManager.IsBuyCountLimit(kItem) || !kManager.CanBuyItemByHeartsOrGold_Notify(kItem))
+		{
+			return;
+		}
+		string strName = string.Empty;
+		NrCharUser kMyChar = NrTSingleton<NkCharManager>.Instance.GetChar(1) as NrCharUser;
+		if (kMyChar != null && kMyChar.GetPersonInfo() != null)
+		{
+			strName = kMyChar.GetPersonInfo().GetCharName();
+		}
+		string strText = string.Empty;
+		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox("78"), "charname", strName, "targetname", NrTSingleton<NrTextMgr>.Instance.GetTextFromItem(kItem.m_strTextKey));
+		MsgBoxUI msgBox = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MSGBOX_DLG) as MsgBoxUI;
+		if (msgBox != null)
+		{
+			kManager.CheckMsgBox = msgBox;
+			msgBox.SetMsg(new YesDelegate(this.MsgBoxOKEvent_Buy), kItem, NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("845"), strText, eMsgType.OK_CANCEL);
+		}
+	}
+
+	/// <summary>
+	/// The purchase goes to the server's check (GS_ITEMMALL_CHECK_CAN_TRADE_REQ), whose answer pays
+	/// and buys it; a product no longer on sale is refused.
+	/// </summary>
+	private void MsgBoxOKEvent_Buy(object obj)
+	{
+		ITEM_MALL_ITEM kItem = obj as ITEM_MALL_ITEM;
+		ItemMallItemManager kManager = NrTSingleton<ItemMallItemManager>.Instance;
+		if (!NrTSingleton<ContentsLimitManager>.Instance.IsShopProduct(kItem.m_Idx) || !BaseNet_Game.GetInstance().IsSocketConnected() || !kManager.BuyItem(kItem.m_Idx))
+		{
+			Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("658"));
+			return;
+		}
+		kManager.SetTradeItem(kItem, ItemMallItemManager.eItemMall_SellType.ITEMMALL);
+		kManager.SetLastItemMallType((GAME.eITEMMALL_MONEY_TYPE)kItem.m_nMoneyType);
+		GS_ITEMMALL_CHECK_CAN_TRADE_REQ kReq = new GS_ITEMMALL_CHECK_CAN_TRADE_REQ();
+		kReq.MallIndex = kItem.m_Idx;
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_ITEMMALL_CHECK_CAN_TRADE_REQ, kReq);
 	}
 
 	/// <summary>
