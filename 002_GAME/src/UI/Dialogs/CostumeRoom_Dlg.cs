@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using CostumeRoomDlg;
 using UnityForms;
 
@@ -80,9 +81,16 @@ public class CostumeRoom_Dlg : Form
 		}
 	}
 
+	/// <summary>
+	/// Lists the player's characters of the room's kind, strongest first; the given one (else the
+	/// first) is picked.
+	/// </summary>
 	protected virtual void MyCharListSetting(NkSoldierInfo initSelectedSolInfo)
 	{
-		this._myCharListSetter._SelectedSolInfo = initSelectedSolInfo;
+		List<NkSoldierInfo> solList = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetAllSolList().FindAll(x => x.GetCharKind() == this._settingCostumeKind);
+		new CostumeRoomDlg.MY_CHAR_LIST.SortProcessor().SortMySolListByPower(ref solList);
+		this._myCharListSetter._SelectedSolInfo = (initSelectedSolInfo != null || solList.Count == 0) ? initSelectedSolInfo : solList[0];
+		this._myCharListSetter._listItemSetter.SetMySolList(ref this._variables._mySolKindListBox, ref solList);
 	}
 
 	protected CharCostumeInfo_Data GetBaseCostumeData(int costumeKind)

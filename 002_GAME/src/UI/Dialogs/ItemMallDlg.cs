@@ -7,8 +7,8 @@ using UnityForms;
 /// <summary>
 /// The item mall: the products of the shown type (the item mall table's rows of that group) that
 /// the server puts on sale, each with its price and a buy button; the day's shop banners pop up
-/// over it when it opens. It also keeps the box gacha state that the box gacha window reads
-/// (rewards per box, the win list, the current box).
+/// over it when it opens. Its box page opens the magic box (BoxGacha_DLG) over it, and it keeps the
+/// box gacha state that window reads (rewards per box, the win list, the current box).
 /// </summary>
 public class ItemMallDlg : Form
 {
@@ -100,12 +100,18 @@ public class ItemMallDlg : Form
 	}
 
 	/// <summary>
-	/// Shows the products of a type; the server is asked what is on sale when none of them is.
+	/// Shows the products of a type; the server is asked what is on sale when none of them is. The
+	/// box page asks for the magic box instead, which opens once its state arrives.
 	/// </summary>
 	public void SetShowType(GAME.eITEMMALL_TYPE showType)
 	{
 		this.m_ShowType = showType;
-		if (NrTSingleton<ItemMallItemManager>.Instance.GetSaleItems((int)showType).Count == 0)
+		if (showType == GAME.eITEMMALL_TYPE.ITEMMALL_TYPE_BOX)
+		{
+			NrTSingleton<GachaManager>.Instance.OpenGacha();
+			NrTSingleton<GachaManager>.Instance.SendGachaInfoToServer();
+		}
+		else if (NrTSingleton<ItemMallItemManager>.Instance.GetSaleItems((int)showType).Count == 0)
 		{
 			NrTSingleton<ItemMallItemManager>.Instance.Send_GS_ITEMMALL_INFO_REQ(showType, false);
 		}
@@ -251,6 +257,15 @@ public class ItemMallDlg : Form
 		info.i32ReadyTime = readyTime;
 		info.i32RefreshTime = refreshTime;
 		this.m_NowBoxGachaInfo = info;
+		BoxGacha_DLG boxGachaDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BOXGACHA_DLG) as BoxGacha_DLG;
+		if (boxGachaDlg == null)
+		{
+			NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.BOXGACHA_DLG);
+		}
+		else
+		{
+			boxGachaDlg.UpdateGachaData();
+		}
 	}
 
 	/// <summary>
