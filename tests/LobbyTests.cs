@@ -17,7 +17,7 @@ public class LobbyTests
 	}
 
 	/// <summary>Hands a packet (and its trailing records) to the game as the network does.</summary>
-	private static void Dispatch(eGAME_PACKET_ID eID, object kPacket, params object[] arRecord)
+	internal static void Dispatch(eGAME_PACKET_ID eID, object kPacket, params object[] arRecord)
 	{
 		if (NrReceiveGame.m_kDicReceivePacketFunction == null)
 		{
