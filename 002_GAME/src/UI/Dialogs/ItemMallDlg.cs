@@ -39,7 +39,7 @@ public class ItemMallDlg : Form
 
 	private NewListBox m_nlbItemMall;
 
-	private bool m_bBannerShown;
+	private bool m_bShowBanner;
 
 	public override void InitializeComponent()
 	{
@@ -53,15 +53,16 @@ public class ItemMallDlg : Form
 		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 		base.ShowBlackBG(0.5f);
+		this.m_bShowBanner = true;
 	}
 
 	public override void Show()
 	{
 		base.Show();
 		this.SetShowData();
-		if (!this.m_bBannerShown)
+		if (this.m_bShowBanner)
 		{
-			this.m_bBannerShown = true;
+			this.m_bShowBanner = false;
 			List<ITEMMALL_BANNER> banners = NrTSingleton<ItemMallPoPupShopManager>.Instance.GetItemMallBannerData();
 			if (banners.Count > 0)
 			{
