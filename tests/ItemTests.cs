@@ -272,7 +272,7 @@ public class ItemTests
 		Forms.CloseAllExcepts();
 		NkReadySolList kReady = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetReadySolList();
 		kReady.Clear();
-		int[,] arSol = { { 1, 3 }, { 2, 3 }, { 1, 7 } };
+		int[,] arSol = { { 7731, 3 }, { 7732, 3 }, { 7731, 7 } };
 		for (int i = 0; i < arSol.GetLength(0); i++)
 		{
 			NkSoldierInfo kSol = new NkSoldierInfo();
@@ -282,7 +282,7 @@ public class ItemTests
 			kReady.AddSolInfo(kSol);
 		}
 		CostumeRoom_Dlg kRoom = Forms.LoadForm(G_ID.COSTUMEROOM_DLG) as CostumeRoom_Dlg;
-		kRoom.InitCostumeRoom(1);
+		kRoom.InitCostumeRoom(7731);
 		NewListBox kList = kRoom._variables._mySolKindListBox;
 		Assert.Equal(2, kList.Count);
 		Assert.Equal(9102, ((NkSoldierInfo)kList.GetItem(0).Data).GetSolID());
