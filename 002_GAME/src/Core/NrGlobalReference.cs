@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Build-wide settings: service area, data paths, versions. This build serves the local area, whose
-/// web and data hosts are 127.0.0.1.
+/// web and data hosts come from Resources/Settings/Service.txt.
 /// </summary>
 public class NrGlobalReference : NrTSingleton<NrGlobalReference>
 {
@@ -13,7 +13,7 @@ public class NrGlobalReference : NrTSingleton<NrGlobalReference>
 		public string szEdgeDataCDNPath;
 	}
 
-	public static string strWebPageDomain = "127.0.0.1";
+	public static string strWebPageDomain = NetworkSettings.WebPageDomain;
 	public static string MOBILEID = "standin";
 
 	public bool IsEnableLog = true;
@@ -31,8 +31,8 @@ public class NrGlobalReference : NrTSingleton<NrGlobalReference>
 	private NrGlobalReference()
 	{
 		m_kServiceArea.eServiceArea = SERVICE.eSERVICE_AREA.LOCAL;
-		m_kServiceArea.szOriginalDataCDNPath = "127.0.0.1/patch";
-		m_kServiceArea.szEdgeDataCDNPath = "127.0.0.1/patch";
+		m_kServiceArea.szOriginalDataCDNPath = NetworkSettings.DataCDNPath;
+		m_kServiceArea.szEdgeDataCDNPath = NetworkSettings.DataCDNPath;
 	}
 
 	public SERVICE.eSERVICE_AREA GetCurrentServiceArea()

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Server addresses from Resources/Settings/Network.txt (key=value lines). These win over any
-/// address the tables or the service-area info name.
+/// Server addresses from Resources/Settings/Network.txt, web and data hosts from Resources/Settings/Service.txt
+/// (key=value lines). These win over any address the tables or the service-area info name.
 /// </summary>
 public static class NetworkSettings
 {
-	private static Dictionary<string, string> s_kValues = null;
+	private static readonly Dictionary<string, Dictionary<string, string>> s_kFiles = new Dictionary<string, Dictionary<string, string>>();
 
 	public static string LoginServerIP
 	{
@@ -30,15 +30,26 @@ public static class NetworkSettings
 		get { return int.Parse(GetValue("GameServerPort")); }
 	}
 
-	private static string GetValue(string key)
+	public static string WebPageDomain
 	{
-		if (s_kValues == null)
+		get { return GetValue("WebPageDomain", "Service"); }
+	}
+
+	public static string DataCDNPath
+	{
+		get { return GetValue("DataCDNPath", "Service"); }
+	}
+
+	private static string GetValue(string key, string file = "Network")
+	{
+		Dictionary<string, string> kValues;
+		if (!s_kFiles.TryGetValue(file, out kValues))
 		{
 			Dictionary<string, string> values = new Dictionary<string, string>();
-			TextAsset asset = Resources.Load("Settings/Network") as TextAsset;
+			TextAsset asset = Resources.Load("Settings/" + file) as TextAsset;
 			if (asset == null)
 			{
-				throw new InvalidOperationException("Resources/Settings/Network.txt is missing");
+				throw new InvalidOperationException("Resources/Settings/" + file + ".txt is missing");
 			}
 			foreach (string line in asset.text.Split('\n'))
 			{
@@ -48,8 +59,9 @@ public static class NetworkSettings
 					values[line.Substring(0, sep).Trim()] = line.Substring(sep + 1).Trim();
 				}
 			}
-			s_kValues = values;
+			kValues = values;
+			s_kFiles[file] = values;
 		}
-		return s_kValues[key];
+		return kValues[key];
 	}
 }
