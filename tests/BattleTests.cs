@@ -154,7 +154,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void AWonAdventureOffersTheRewardCardsAndATouchedCardAsksForTheSpecialReward()
+	public void AWonAdventureOffersTheRewardCardsAndATouchedCardAsksForTheSpecialRewardThatTheReplyShows()
 	{
 		Forms.CloseAllExcepts();
 		// Cards of an earlier result go at the end of the frame.
@@ -167,6 +167,13 @@ public class BattleTests
 		byte[] arPacket = ManagerTests.Sent(() => goCard.SendMessage("OnMouseUpAsButton"));
 		Assert.Equal((int)eGAME_PACKET_ID.GS_BATTLE_SREWARD_REQ, System.BitConverter.ToInt32(arPacket, 4));
 		Assert.Equal(5, new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_BATTLE_SREWARD_REQ>().m_nRewardUnique);
+		GS_BATTLE_SREWARD_ACK kReward = new GS_BATTLE_SREWARD_ACK();
+		kReward.m_nRewardUnique = 5;
+		kReward.m_nRewardRealMoney = 300;
+		kReward.m_nRewardNumItems = 1;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_SREWARD_ACK, kReward, ResultItem());
+		Frame();
+		Assert.Contains("Label_RewardExplain [Label] " + NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("1911").Replace("{money}", "300"), Forms.DescribeShown());
 		Forms.CloseAllExcepts();
 	}
 

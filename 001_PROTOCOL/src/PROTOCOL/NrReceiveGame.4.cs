@@ -272,6 +272,15 @@ namespace PROTOCOL
             }
         }
 
+        public static void GS_BATTLE_SREWARD_ACK(NkDeserializePacket DeserializePacket)
+        {
+            Battle_Adventure_ResultDlg pDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_ADVENTURE_NESULT_REPEATE_DLG) as Battle_Adventure_ResultDlg;
+            if (pDlg != null)
+            {
+                pDlg.ReceiveSpecialRewardData(DeserializePacket);
+            }
+        }
+
         public static void GS_BUY_ITEM_ACK(NkDeserializePacket kDeserializePacket)
         {
             GS_BUY_ITEM_ACK kPacket = kDeserializePacket.GetPacket<GS_BUY_ITEM_ACK>();

@@ -387,14 +387,15 @@ namespace PROTOCOL.GAME
 		public float fAddBattleSpeedRate;
 	}
 
+	// Laid out as Battle_Adventure_ResultDlg.ReceiveSpecialRewardData reads it; the soldiers, then the items follow.
 	public struct GS_BATTLE_SREWARD_ACK
 	{
-		public bool bGiveVal;
-		public int m_nRewardNumItems;
-		public int m_nRewardNumSoldiers;
-		public int m_nRewardProductIndex;
 		public int m_nRewardRealMoney;
 		public int m_nRewardUnique;
+		public int m_nRewardProductIndex;
+		public int m_nRewardNumSoldiers;
+		public int m_nRewardNumItems;
+		public bool bGiveVal;
 	}
 
 	public struct GS_BATTLE_SREWARD_REQ
