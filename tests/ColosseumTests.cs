@@ -3,6 +3,7 @@ using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using Teldetec.Framework.Stage;
+using UnityEngine;
 using UnityForms;
 using Xunit;
 
@@ -188,6 +189,63 @@ public class ColosseumTests
 		Forms.ClickControl("BT_Skip");
 		Assert.True(Forms.IsShow(G_ID.BABELABYSS_MAIN_DLG));
 		MyInfo.BabelAbyssClearFloor = 0;
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheStartingMatchEntersItsBattleWhoseTurnShowsTheTeamsAndWaitingSoldiersAndWhoseClosedResultLeadsBack()
+	{
+		Forms.CloseAllExcepts();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableNewColosseumGrade()));
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableNewColosseumConstant()));
+		// The scene's UI camera (NmMainFrameWork makes it), which the waiting-soldier list looks up.
+		if (GameObject.Find("UI Camera") == null)
+		{
+			new GameObject("UI Camera").AddComponent<Camera>();
+		}
+		StageTests.InLobby();
+		while (!StageHelper.CommonTasks.IsEndOfPrework)
+		{
+			StageSystem.Update();
+		}
+		GS_NEWCOLOSSEUM_MATCH_ACK kMatch = new GS_NEWCOLOSSEUM_MATCH_ACK();
+		kMatch.i32Result = (int)eRESULT.R_OK_WAIT_NEWCOLOSSEUM_START_BATTLE;
+		StageTests.Receive(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kMatch);
+		StageSystem.Update();
+		Assert.IsType<StageNewColosseumBattle>(StageSystem.CurrentStage);
+		Assert.False(Forms.IsShow(G_ID.NEWCOLOSSEUM_MATCH_NOTIFY_DLG));
+
+		GS_BATTLE_INFO_NFY kInfo = new GS_BATTLE_INFO_NFY();
+		kInfo.eBattleRoomType = eBATTLE_ROOMTYPE.eBATTLE_ROOMTYPE_NEWCOLOSSEUM;
+		StageTests.Receive(eGAME_PACKET_ID.GS_BATTLE_INFO_NFY, kInfo);
+		GS_BATTLE_NEWCOLOSSEUM_INFO_NFY kColosseum = new GS_BATTLE_NEWCOLOSSEUM_INFO_NFY();
+		kColosseum.i64PersonID = 1001;
+		kColosseum.BattleWaitSolData.i64SolID[0] = 21;
+		kColosseum.BattleWaitSolData.i32BaseCharKind[0] = 2;
+		StageTests.Receive(eGAME_PACKET_ID.GS_BATTLE_NEWCOLOSSEUM_INFO_NFY, kColosseum);
+		Assert.False(Forms.IsShow(G_ID.BATTLE_NEWCOLOSSEUM_WAITLIST_DLG));
+		StageTests.Receive(eGAME_PACKET_ID.GS_BF_NEWCOLOSSEUM_ACTIONTURN_NFY, new GS_BF_NEWCOLOSSEUM_ACTIONTURN_NFY());
+		Assert.True(Forms.IsShow(G_ID.BATTLE_NEWCOLOSSEUM_WAITLIST_DLG));
+		Assert.True(Forms.IsShow(G_ID.DLG_NEWCOLOSSEUM_ENEMYTEAMLIST_DLG));
+
+		GS_NEWCOLOSSEUM_RESULT_ACK kResult = new GS_NEWCOLOSSEUM_RESULT_ACK();
+		kResult.i64PersonID = 1001;
+		StageTests.Receive(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_RESULT_ACK, kResult);
+		StageTests.Receive(eGAME_PACKET_ID.GS_BATTLE_CLOSE_NFY, new GS_BATTLE_CLOSE_NFY());
+		Assert.True(Battle.BATTLE.ExitReservation);
+		StageSystem.Update();
+		Assert.IsType<StageNewColosseumBattle>(StageSystem.CurrentStage);
+		// The result's effect plays out, then its close button shows.
+		for (int i = 0; i < 2; i++)
+		{
+			EngineHost.Frame(0.5f);
+			Forms.Update();
+		}
+		Assert.True(Forms.ClickControl("Btn_OK"));
+		Forms.Update();
+		StageSystem.Update();
+		StageSystem.Update();
+		Assert.IsType<StageLobby>(StageSystem.CurrentStage);
 		Forms.CloseAllExcepts();
 	}
 }

@@ -216,6 +216,9 @@ public class NewColosseumMatchNotify : Form
             case eRESULT.R_OK_WAIT_NEWCOLOSSEUM_START_BATTLE:
                 this.m_lbExplanation.Text = NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox("477");
                 this.m_notSendMatchDel = true;
+                // The battle starts: on to its scene, where the battle's packets play.
+                if (eRESULT.R_OK_WAIT_NEWCOLOSSEUM_START_BATTLE == (eRESULT)i32Result)
+                    GameMessage.Private.FacadeHandler.PushStage(Teldetec.Framework.Stage.Scene.Type.BATTLE_NEWCOLOSSEUM);
                 break;
             default:
                 this.m_notSendMatchDel = true;

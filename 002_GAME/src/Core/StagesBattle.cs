@@ -210,6 +210,45 @@ public class StageNewExplorationBattle : StageSoldierBatchBase
 	}
 }
 
+/// <summary>
+/// The new colosseum's battle, entered when the match answer says the battle starts
+/// (R_OK_WAIT_NEWCOLOSSEUM_START_BATTLE): its object carries Battle (BATTLE), on which the battle
+/// packets and the result play. It leaves once the battle has closed and its result is closed.
+/// </summary>
+public class StageNewColosseumBattle : AStage
+{
+	private GameObject m_goBattle;
+
+	public override Scene.Type SceneType()
+	{
+		return Scene.Type.BATTLE_NEWCOLOSSEUM;
+	}
+
+	public override void OnEnter()
+	{
+		TsLog.Log("====== {0}.OnEnter", GetType().FullName);
+		Scene.ChangeSceneType(SceneType());
+		NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.NEWCOLOSSEUM_MATCH_NOTIFY_DLG);
+		m_goBattle = new GameObject("Battle");
+		m_goBattle.AddComponent<Battle>();
+	}
+
+	public override void OnExit()
+	{
+		Object.Destroy(m_goBattle);
+		m_goBattle = null;
+	}
+
+	protected override void OnUpdateAfterStagePrework()
+	{
+		if (Battle.BATTLE != null && Battle.BATTLE.ExitReservation && NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NEWCOLOSSEUM_RESULT_DLG) == null)
+		{
+			Battle.BATTLE.ExitReservation = false;
+			StageSystem.ReservePopStage();
+		}
+	}
+}
+
 /// <summary>Where a warp or respawn in the world (WORLD, WORLDPVP) goes (GS_WARP_ACK).</summary>
 public class StageWorldPvpReady : AStage
 {

@@ -188,10 +188,21 @@ public class Battle : MonoBehaviour
 		SelectCharList.Clear();
 	}
 
+	/// <summary>
+	/// A new colosseum turn: the team panels and the waiting-soldier list, which the battle's info
+	/// loaded hidden, show and take the turn.
+	/// </summary>
 	public void GS_BF_NEWCOLOSSEUM_ACTIONTURN_NFY(GS_BF_NEWCOLOSSEUM_ACTIONTURN_NFY kPacket)
 	{
 		m_nTurnCount++;
 		SelectCharList.Clear();
+		Battle_NewColosseumBatchTeamManager.Instance.SetVisible(true);
+		Battle_NewColosseumWaitSolDlg kWaitDlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.BATTLE_NEWCOLOSSEUM_WAITLIST_DLG) as Battle_NewColosseumWaitSolDlg;
+		if (kWaitDlg != null)
+		{
+			kWaitDlg.Visible = true;
+			kWaitDlg.ReceiveActionTurnChange();
+		}
 	}
 
 	public void GS_BF_TURN_STATE_NFY(GS_BF_TURN_STATE_NFY kPacket)

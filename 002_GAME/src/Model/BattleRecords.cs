@@ -80,7 +80,7 @@ public class NEWCOLOSSEUM_BATTLE_WAIT_SOL_DATA
 	public int[] i32DemiGodCharKind = new int[MAX_WAIT_SOL];
 	[MarshalAs(UnmanagedType.ByValArray, SizeConst = MAX_WAIT_SOL)]
 	public long[] i64CostumeUnique = new long[MAX_WAIT_SOL];
-	public const int MAX_WAIT_SOL = 6;
+	public const int MAX_WAIT_SOL = 10;
 }
 
 /// <summary>
