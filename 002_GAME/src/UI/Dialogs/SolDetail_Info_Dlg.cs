@@ -114,9 +114,7 @@ public class SolDetail_Info_Dlg : Form
 			this.m_lbElementSol.Text = string.Empty;
 			return;
 		}
-		NrCharKindInfo kindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(this.m_ElementSol.CharKind);
-		string name = (kindInfo == null) ? string.Empty : NrTSingleton<NrCharKindInfoManager>.Instance.GetLegendName(this.m_ElementSol.CharKind, this.m_ElementSol.Grade, kindInfo.GetName());
-		this.m_lbElementSol.Text = string.Format("{0} Lv.{1}", name, this.m_ElementSol.Level);
+		this.m_lbElementSol.Text = string.Format("{0} Lv.{1}", SolRecruitSuccessDlg.GetSolName(this.m_ElementSol.CharKind, this.m_ElementSol.Grade), this.m_ElementSol.Level);
 	}
 
 	private void ShowTab(eSOLTOOLBAR tab)

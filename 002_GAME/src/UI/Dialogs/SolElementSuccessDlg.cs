@@ -28,8 +28,7 @@ public class SolElementSuccessDlg : Form
 
 	public void LoadSolCompleteElement(GAME.SOLDIER_INFO solInfo)
 	{
-		NrCharKindInfo kindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(solInfo.CharKind);
-		this.m_lbName.Text = (kindInfo == null) ? string.Empty : NrTSingleton<NrCharKindInfoManager>.Instance.GetLegendName(solInfo.CharKind, solInfo.Grade, kindInfo.GetName());
+		this.m_lbName.Text = SolRecruitSuccessDlg.GetSolName(solInfo.CharKind, solInfo.Grade);
 		this.m_lbGrade.Text = solInfo.Grade.ToString();
 		this.m_lbLevel.Text = solInfo.Level.ToString();
 	}

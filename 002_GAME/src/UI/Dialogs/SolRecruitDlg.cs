@@ -71,8 +71,7 @@ public class SolRecruitDlg : Form
 		{
 			TICKET_SELL_INFO sellInfo = this.m_TicketSellInfoList[i];
 			NewListItem item = new NewListItem(this.m_nlbTicket.ColumnNum, true);
-			NrCharKindInfo kindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(sellInfo.i32CharKind);
-			item.SetListItemData(1, (kindInfo == null) ? string.Empty : NrTSingleton<NrCharKindInfoManager>.Instance.GetLegendName(sellInfo.i32CharKind, sellInfo.i8Grade, kindInfo.GetName()));
+			item.SetListItemData(1, SolRecruitSuccessDlg.GetSolName(sellInfo.i32CharKind, sellInfo.i8Grade));
 			item.SetListItemData(2, sellInfo.i32HeartsNum.ToString());
 			item.SetListItemData(3, NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("573"), sellInfo, new EZValueChangedDelegate(this.OnClickSellInfoRecruit));
 			item.SetListItemEnable(3, this.m_bRecruitEnable);

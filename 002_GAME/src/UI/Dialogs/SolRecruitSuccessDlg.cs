@@ -105,13 +105,30 @@ public class SolRecruitSuccessDlg : Form
 		this.m_lbRemainSolPost.Text = NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("685");
 	}
 
-	private NewListItem MakeSolRow(GAME.SOLDIER_INFO solInfo, NkSoldierInfo solData)
+	/// <summary>
+	/// A soldier kind's name at a grade, with its legend mark (empty for a kind not in the table).
+	/// </summary>
+	public static string GetSolName(int charKind, int grade)
 	{
-		NewListItem item = new NewListItem(this.m_nlbSol.ColumnNum, true);
-		NrCharKindInfo kindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(solInfo.CharKind);
-		item.SetListItemData(0, (kindInfo == null) ? string.Empty : NrTSingleton<NrCharKindInfoManager>.Instance.GetLegendName(solInfo.CharKind, solInfo.Grade, kindInfo.GetName()));
+		NrCharKindInfoManager kManager = NrTSingleton<NrCharKindInfoManager>.Instance;
+		return kManager.GetLegendName(charKind, grade, kManager.GetName(charKind));
+	}
+
+	/// <summary>
+	/// A recruited soldier's row of the recruit result windows: name, grade and level.
+	/// </summary>
+	public static NewListItem MakeSolRow(NewListBox list, GAME.SOLDIER_INFO solInfo)
+	{
+		NewListItem item = new NewListItem(list.ColumnNum, true);
+		item.SetListItemData(0, SolRecruitSuccessDlg.GetSolName(solInfo.CharKind, solInfo.Grade));
 		item.SetListItemData(1, solInfo.Grade.ToString());
 		item.SetListItemData(2, solInfo.Level.ToString());
+		return item;
+	}
+
+	private NewListItem MakeSolRow(GAME.SOLDIER_INFO solInfo, NkSoldierInfo solData)
+	{
+		NewListItem item = SolRecruitSuccessDlg.MakeSolRow(this.m_nlbSol, solInfo);
 		item.SetListItemData(3, (solData == null) ? string.Empty : solData.GetFightPower().ToString());
 		return item;
 	}

@@ -81,13 +81,7 @@ public class SolRecruitSuccessGroupDlg : Form
 		this.m_nlbSol.Clear();
 		for (int i = 0; i < this.m_SolList.Count; i++)
 		{
-			GAME.SOLDIER_INFO solInfo = this.m_SolList[i];
-			NewListItem item = new NewListItem(this.m_nlbSol.ColumnNum, true);
-			NrCharKindInfo kindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(solInfo.CharKind);
-			item.SetListItemData(0, (kindInfo == null) ? string.Empty : NrTSingleton<NrCharKindInfoManager>.Instance.GetLegendName(solInfo.CharKind, solInfo.Grade, kindInfo.GetName()));
-			item.SetListItemData(1, solInfo.Grade.ToString());
-			item.SetListItemData(2, solInfo.Level.ToString());
-			this.m_nlbSol.Add(item);
+			this.m_nlbSol.Add(SolRecruitSuccessDlg.MakeSolRow(this.m_nlbSol, this.m_SolList[i]));
 		}
 		this.m_nlbSol.RepositionItems();
 	}

@@ -32,7 +32,7 @@ public class SolRecruitSuccess_RenewalDlg : Form
 		{
 			if (solInfos[i] != null)
 			{
-				this.AddSol(solInfos[i]);
+				this.m_nlbSol.Add(SolRecruitSuccessDlg.MakeSolRow(this.m_nlbSol, solInfos[i]));
 			}
 		}
 		this.m_nlbSol.RepositionItems();
@@ -42,17 +42,7 @@ public class SolRecruitSuccess_RenewalDlg : Form
 	{
 		this.m_lbRecruitType.Text = recruitType.ToString();
 		this.m_nlbSol.Clear();
-		this.AddSol(solInfo);
+		this.m_nlbSol.Add(SolRecruitSuccessDlg.MakeSolRow(this.m_nlbSol, solInfo));
 		this.m_nlbSol.RepositionItems();
-	}
-
-	private void AddSol(GAME.SOLDIER_INFO solInfo)
-	{
-		NewListItem item = new NewListItem(this.m_nlbSol.ColumnNum, true);
-		NrCharKindInfo kindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(solInfo.CharKind);
-		item.SetListItemData(0, (kindInfo == null) ? string.Empty : NrTSingleton<NrCharKindInfoManager>.Instance.GetLegendName(solInfo.CharKind, solInfo.Grade, kindInfo.GetName()));
-		item.SetListItemData(1, solInfo.Grade.ToString());
-		item.SetListItemData(2, solInfo.Level.ToString());
-		this.m_nlbSol.Add(item);
 	}
 }
