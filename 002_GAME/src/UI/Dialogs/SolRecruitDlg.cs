@@ -29,12 +29,19 @@ public class SolRecruitDlg : Form
 	}
 
 	/// <summary>
-	/// The recruit buttons stay off from a request until its reply.
+	/// The recruit buttons stay off from a request until its reply (rows made later take the state).
 	/// </summary>
 	public void SetRecruitButtonEnable(bool bEnable)
 	{
 		this.m_bRecruitEnable = bEnable;
-		this.SetTicketList();
+		for (int i = 0; i < this.m_nlbTicket.Count; i++)
+		{
+			UIButton button = this.m_nlbTicket.GetItem(i).GetElement(3) as UIButton;
+			if (button != null)
+			{
+				button.SetEnabled(bEnable);
+			}
+		}
 	}
 
 	/// <summary>
