@@ -29,12 +29,19 @@ public class SolRecruitDlg : Form
 	}
 
 	/// <summary>
-	/// The recruit buttons stay off from a request until its reply.
+	/// The recruit buttons stay off from a request until its reply (rows made later take the state).
 	/// </summary>
 	public void SetRecruitButtonEnable(bool bEnable)
 	{
 		this.m_bRecruitEnable = bEnable;
-		this.SetTicketList();
+		for (int i = 0; i < this.m_nlbTicket.Count; i++)
+		{
+			UIButton button = this.m_nlbTicket.GetItem(i).GetElement(3) as UIButton;
+			if (button != null)
+			{
+				button.SetEnabled(bEnable);
+			}
+		}
 	}
 
 	/// <summary>
@@ -71,8 +78,7 @@ public class SolRecruitDlg : Form
 		{
 			TICKET_SELL_INFO sellInfo = this.m_TicketSellInfoList[i];
 			NewListItem item = new NewListItem(this.m_nlbTicket.ColumnNum, true);
-			NrCharKindInfo kindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(sellInfo.i32CharKind);
-			item.SetListItemData(1, (kindInfo == null) ? string.Empty : NrTSingleton<NrCharKindInfoManager>.Instance.GetLegendName(sellInfo.i32CharKind, sellInfo.i8Grade, kindInfo.GetName()));
+			item.SetListItemData(1, SolRecruitSuccessDlg.GetSolName(sellInfo.i32CharKind, sellInfo.i8Grade));
 			item.SetListItemData(2, sellInfo.i32HeartsNum.ToString());
 			item.SetListItemData(3, NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("573"), sellInfo, new EZValueChangedDelegate(this.OnClickSellInfoRecruit));
 			item.SetListItemEnable(3, this.m_bRecruitEnable);
