@@ -178,6 +178,8 @@ public class SoldierBatch : MonoBehaviour
 
 		public void SetSlotType(int nPos, byte ui8SlotType)
 		{
+			if (nPos >= 0 && nPos < MAX_PARTY)
+				stBabelPersonInfo[nPos].ui8SlotType = ui8SlotType;
 		}
 
 		public void AddRndInvitePerson(BABEL_RNDINVITE_PERSON kPerson)
