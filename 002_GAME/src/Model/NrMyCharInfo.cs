@@ -49,13 +49,14 @@ public class NrMyCharInfo
 	public int PlunderCharLevel { get; set; }
 	public int PlunderMoney { get; set; }
 
-	public int Arena_Grade { get; set; }
+	// The grade and rank the arena screens show are those of the latest rank data (SET_ARENA_LAST_RANK_DATA).
+	public int Arena_Grade { get { return (m_kArenaLastRankData == null) ? 0 : m_kArenaLastRankData.GRADE; } }
 	public int Arena_Point { get; set; }
-	public int Arena_Rank { get; set; }
+	public int Arena_Rank { get { return (m_kArenaLastRankData == null) ? 0 : m_kArenaLastRankData.RANK; } }
 	public int Arena_TotalCount { get; set; }
 	public int Arena_WinCount { get; set; }
 	public int Arena_TicketNum { get; set; } = -1;	// negative until the arena data is loaded
-	public int Arena_LastWeek_Grade { get; set; }
+	public int Arena_LastWeek_Grade { get { return (m_kArenaLastWeekRankData == null) ? 0 : m_kArenaLastWeekRankData.GRADE; } }
 	public bool Arena_ExistTargets { get; set; }
 	public int ArenaReward { get; set; }
 	public string ArenaWorldName { get; set; } = string.Empty;
@@ -755,19 +756,9 @@ public class NrMyCharInfo
 
 	public void SetArena_TargetInfo(ARENA_MATCH_TARGET_INFO kInfo)		{ m_kArenaTargetInfo = kInfo; }
 	public ARENA_MATCH_TARGET_INFO GetArena_TargetInfo()				{ return m_kArenaTargetInfo; }
-	/// <summary>The player's latest standing: it gives the grade and rank the arena screens show.</summary>
-	public void SET_ARENA_LAST_RANK_DATA(ARENA_USER_RANK_DATA kData)
-	{
-		m_kArenaLastRankData = kData;
-		Arena_Grade = kData.GRADE;
-		Arena_Rank = kData.RANK;
-	}
+	public void SET_ARENA_LAST_RANK_DATA(ARENA_USER_RANK_DATA kData)		{ m_kArenaLastRankData = kData; }
 	public ARENA_USER_RANK_DATA GET_ARENA_LAST_RANK_DATA()				{ return m_kArenaLastRankData; }
-	public void SET_ARENA_LASTWEEK_RANK_DATA(ARENA_USER_RANK_DATA kData)
-	{
-		m_kArenaLastWeekRankData = kData;
-		Arena_LastWeek_Grade = kData.GRADE;
-	}
+	public void SET_ARENA_LASTWEEK_RANK_DATA(ARENA_USER_RANK_DATA kData)	{ m_kArenaLastWeekRankData = kData; }
 	public ARENA_USER_RANK_DATA GET_ARENA_LASTWEEK_RANK_DATA()			{ return m_kArenaLastWeekRankData; }
 
 	// ================================================================ colosseum
