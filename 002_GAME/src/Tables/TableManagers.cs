@@ -522,20 +522,13 @@ public class NrTableMovieUrlManager
 {
 	private List<Table_MovieList_Data> m_kMovieList = new List<Table_MovieList_Data>();
 
-	private Dictionary<string, string> m_kMovieUrl = new Dictionary<string, string>();
-
 	private NrTableMovieUrlManager()
 	{
 	}
 
-	/// <summary>A row of the movie url table: the url of a movie code.</summary>
+	/// <summary>A row of the movie url table (code and url); nothing asks for a movie by code, so nothing is kept.</summary>
 	public void SetData(TsDataReader.Row row)
 	{
-		string strCode;
-		string strUrl;
-		row.GetColumn(0, out strCode);
-		row.GetColumn(1, out strUrl);
-		this.m_kMovieUrl[strCode] = strUrl;
 	}
 
 	public void SetMovieList(TsDataReader.Row row)
