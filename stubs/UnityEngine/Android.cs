@@ -71,17 +71,9 @@ namespace UnityEngine
 		private static void UnitySendMessage(string objectName, string methodName, string message)
 		{
 			GameObject go = GameObject.Find(objectName);
-			if (go == null)
+			if (go != null)
 			{
-				return;
-			}
-			foreach (Component c in go.m_Components.ToArray())
-			{
-				MonoBehaviour mb = c as MonoBehaviour;
-				if ((object)mb != null && !mb.m_Destroyed)
-				{
-					mb.InvokeMessage(methodName, message);
-				}
+				go.SendMessage(methodName, message);
 			}
 		}
 	}

@@ -186,12 +186,18 @@ namespace UnityEngine
 		/// <summary>Runs the method of that name on each script of the object (as a touch's OnMouseUpAsButton).</summary>
 		public void SendMessage(string methodName)
 		{
+			SendMessage(methodName, null);
+		}
+
+		/// <summary>The same with an argument (as the device's UnitySendMessage hands a script its message).</summary>
+		public void SendMessage(string methodName, object value)
+		{
 			foreach (Component c in m_Components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
 				if ((object)mb != null && !mb.m_Destroyed)
 				{
-					mb.InvokeMessage(methodName, null);
+					mb.InvokeMessage(methodName, value);
 				}
 			}
 		}
