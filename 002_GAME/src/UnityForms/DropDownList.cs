@@ -21,14 +21,6 @@ namespace UnityForms
 			}
 		}
 
-		public new void Add(ListItem item)
-		{
-			ListBoxItem row = base.CreateRow<ListBoxItem>(string.Format("{0}_item", base.name));
-			row.Data = item;
-			row.Text = item.GetColumnStr(0);
-			base.AddItem(row);
-		}
-
 		public void AddItem(string text, object data)
 		{
 			ListBoxItem row = base.CreateRow<ListBoxItem>(string.Format("{0}_item", base.name));

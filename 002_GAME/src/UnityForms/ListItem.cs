@@ -22,11 +22,6 @@ namespace UnityForms
 			}
 		}
 
-		public string GetColumnStr(int column)
-		{
-			return (column < this.m_Texts.Count) ? this.m_Texts[column] : string.Empty;
-		}
-
 		public void SetColumnStr(int column, string text)
 		{
 			this.Grow(column);
