@@ -97,7 +97,7 @@ public class Congraturation_DLG : Form
 
 	public void PushMine(char[] szCharName, long i64Param, byte byReceiveUserType, short i16Param, int i32TitleKey, int i32TextKey)
 	{
-		this.Push(this.GetText(i32TitleKey), this.GetText(i32TextKey, "targetname", TKString.NEWString(szCharName), "count", i16Param));
+		this.PushKingsWar(szCharName, i64Param, byReceiveUserType, i16Param, i32TitleKey, i32TextKey);
 	}
 
 	public void PushMythRaidStartMessage(GS_COMMUNITY_MESSAGE_BABELTOWER_START kMessage, byte byReceiveUserType)
