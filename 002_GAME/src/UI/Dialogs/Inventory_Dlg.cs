@@ -311,11 +311,7 @@ public class Inventory_Dlg : Form
 				Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("1210"), SYSTEM_MESSAGE_TYPE.HELP_MESSAGE);
 				continue;
 			}
-			GS_DISASSEMBLEITEM_REQ req = new GS_DISASSEMBLEITEM_REQ();
-			req.i64ItemID = item.m_nItemID;
-			req.i32PosType = item.m_nPosType;
-			req.i32ItemPos = item.m_nItemPos;
-			SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GS_DISASSEMBLEITEM_REQ, req);
+			ItemSellDlg.SendItemBreak(item);
 		}
 		this.InitMultiItem();
 	}
