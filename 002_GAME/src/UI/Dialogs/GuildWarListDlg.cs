@@ -27,7 +27,6 @@ public class GuildWarListDlg : Form
 		this.m_nlbMatch = base.GetControl("NLB_Match") as NewListBox;
 		this.m_lbPage = base.GetControl("LB_Page") as Label;
 		this.m_lbTimeState = base.GetControl("LB_TimeState") as Label;
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 	}
 

@@ -24,7 +24,6 @@ public class GuildWarMainDlg : Form
 		this.m_btApply.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickApply));
 		this.m_btCancel = base.GetControl("BT_Cancel") as Button;
 		this.m_btCancel.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickCancel));
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 	}
 

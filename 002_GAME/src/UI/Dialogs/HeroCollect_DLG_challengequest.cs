@@ -19,7 +19,6 @@ public class HeroCollect_DLG_challengequest : Form
 	public override void SetComponent()
 	{
 		this.m_lbTitle = base.GetControl("LB_Title") as Label;
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 	}
 

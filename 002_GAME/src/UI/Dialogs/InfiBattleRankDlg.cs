@@ -31,7 +31,6 @@ public class InfiBattleRankDlg : Form
 		this.m_nlbTopRank = base.GetControl("NLB_TopRank") as NewListBox;
 		this.m_lbMyOldRank = base.GetControl("LB_MyOldRank") as Label;
 		this.m_dtRewardTaken = base.GetControl("DT_RewardTaken") as DrawTexture;
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		this.SetRewardTexutre();
 		base.SetScreenCenter();
 	}

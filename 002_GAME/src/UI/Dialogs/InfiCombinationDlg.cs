@@ -13,7 +13,6 @@ public class InfiCombinationDlg : Form
 
 	public override void SetComponent()
 	{
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 	}
 }

@@ -20,7 +20,6 @@ public class InitiativeSetDlg : Form
 	public override void SetComponent()
 	{
 		this.m_nlbSolList = base.GetControl("NLB_SolList") as NewListBox;
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 	}
 

@@ -35,7 +35,6 @@ public class ItemBoxContinue_Dlg : Form
 		this.m_lbItemName = base.GetControl("LB_ItemName") as Label;
 		this.m_lbItemNum = base.GetControl("LB_ItemNum") as Label;
 		(base.GetControl("BT_Use") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickUse));
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 	}
 

@@ -18,7 +18,6 @@ public class ItemComposeDlg : Form
 	public override void SetComponent()
 	{
 		this.m_lbResult = base.GetControl("LB_Result") as Label;
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 	}
 

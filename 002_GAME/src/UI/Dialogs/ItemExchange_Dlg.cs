@@ -18,7 +18,6 @@ public class ItemExchange_Dlg : Form
 	public override void SetComponent()
 	{
 		this.m_nlbItem = base.GetControl("NLB_Item") as NewListBox;
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 		this.RefreshData();
 	}

@@ -50,7 +50,6 @@ public class ItemMallDlg : Form
 	public override void SetComponent()
 	{
 		this.m_nlbItemMall = base.GetControl("NLB_ItemMall") as NewListBox;
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 		base.ShowBlackBG(0.5f);
 		this.m_bShowBanner = true;

@@ -22,7 +22,6 @@ public class ItemMallDlg_ChallengeQuest : ItemMallDlg
 	{
 		this.m_lbTitle = base.GetControl("LB_Title") as Label;
 		this.m_lbMode = base.GetControl("LB_Mode") as Label;
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 	}
 

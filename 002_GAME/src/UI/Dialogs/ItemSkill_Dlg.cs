@@ -23,7 +23,6 @@ public class ItemSkill_Dlg : Form
 	{
 		this.m_lbItemName = base.GetControl("LB_ItemName") as Label;
 		this.m_lbMoney = base.GetControl("LB_Money") as Label;
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 	}
 

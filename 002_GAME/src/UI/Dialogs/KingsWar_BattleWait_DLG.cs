@@ -19,7 +19,6 @@ public class KingsWar_BattleWait_DLG : Form
 	public override void SetComponent()
 	{
 		this.m_nlbWaitGuild = base.GetControl("NLB_WaitGuild") as NewListBox;
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 	}
 

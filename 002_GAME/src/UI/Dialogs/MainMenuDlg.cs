@@ -35,7 +35,6 @@ public class MainMenuDlg : Form
 		this.m_dtDailyCheckNotice = base.GetControl("DT_DailyCheckNotice") as DrawTexture;
 		this.m_btCoupon = base.GetControl("BT_Coupon") as Button;
 		this.m_btAuction = base.GetControl("BT_Auction") as Button;
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		this.SetItroMsg(NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.IntroMsg);
 		this.Update_StoryChatNotice();
 		this.Update_DailyChekcNotice();

@@ -16,7 +16,6 @@ public class MessageDlg : Form
 	public override void SetComponent()
 	{
 		this.m_nlbMessage = base.GetControl("NLB_Message") as NewListBox;
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 	}
 

@@ -33,7 +33,6 @@ public class MineGuildCurrentStatusInfoDlg : Form
 		this.m_lbJoinCount = base.GetControl("LB_JoinCount") as Label;
 		this.m_lbCountGiveTime = base.GetControl("LB_CountGiveTime") as Label;
 		(base.GetControl("BT_Refresh") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickRefresh));
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 	}
 

@@ -14,7 +14,6 @@ public class MineGuildPushConfirmDlg : Form
 
 	public override void SetComponent()
 	{
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 	}
 }

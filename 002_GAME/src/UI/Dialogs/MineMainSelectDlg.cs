@@ -15,7 +15,6 @@ public class MineMainSelectDlg : Form
 	public override void SetComponent()
 	{
 		(base.GetControl("BT_Mine") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickMine));
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 	}
 

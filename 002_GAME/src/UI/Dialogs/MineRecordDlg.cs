@@ -18,7 +18,6 @@ public class MineRecordDlg : Form
 	public override void SetComponent()
 	{
 		this.m_nlbRecord = base.GetControl("NLB_Record") as NewListBox;
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 	}
 

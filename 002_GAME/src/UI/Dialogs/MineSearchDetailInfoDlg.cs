@@ -30,7 +30,6 @@ public class MineSearchDetailInfoDlg : Form
 		this.m_lbMode = base.GetControl("LB_Mode") as Label;
 		this.m_nlbMilitary = base.GetControl("NLB_Military") as NewListBox;
 		(base.GetControl("BT_Start") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnBtnClickStart));
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		(base.GetControl("BT_SaveSolList") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickSaveSolList));
 		base.SetScreenCenter();
 	}

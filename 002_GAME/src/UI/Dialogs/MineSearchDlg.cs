@@ -17,7 +17,6 @@ public class MineSearchDlg : Form
 	public override void SetComponent()
 	{
 		this.m_btButton[(int)eBUTTON.eBUTTON_GUILDWAR] = base.GetControl("BT_GuildWar") as Button;
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 	}
 

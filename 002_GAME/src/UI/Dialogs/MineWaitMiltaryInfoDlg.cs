@@ -19,7 +19,6 @@ public class MineWaitMiltaryInfoDlg : Form
 	public override void SetComponent()
 	{
 		this.m_nlbWaitGuild = base.GetControl("NLB_WaitGuild") as NewListBox;
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 	}
 

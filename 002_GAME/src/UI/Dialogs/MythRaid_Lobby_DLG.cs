@@ -25,7 +25,6 @@ public class MythRaid_Lobby_DLG : Form
 	{
 		this.m_nlbRank = base.GetControl("NLB_Rank") as NewListBox;
 		this.m_lbPage = base.GetControl("LB_Page") as Label;
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 	}
 
 	public void SetSoloRank(int nPage, MYTHRAID_RANK_INFO[] kRankInfo)

@@ -16,7 +16,6 @@ public class MythRaid_ModeSelect_DLG : Form
 	public override void SetComponent()
 	{
 		this.m_lbOpenType = base.GetControl("LB_OpenType") as Label;
-		(base.GetControl("BT_Close") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.CloseForm));
 		base.SetScreenCenter();
 	}
 
