@@ -1,7 +1,5 @@
-using System.Collections.Generic;
 using GAME;
 using PROTOCOL;
-using PROTOCOL.BASE;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using UnityEngine;
@@ -20,21 +18,7 @@ public class ArenaTests
 		get { return NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo; }
 	}
 
-	/// <summary>Dispatches the packet and its trailing records; returns whether the handler read all of it.</summary>
-	private static bool Receive(eGAME_PACKET_ID eID, object kPacket, params object[] arRecord)
-	{
-		List<byte> kBytes = new List<byte>(PacketSerializer.Serialize(kPacket));
-		foreach (object kRecord in arRecord)
-		{
-			kBytes.AddRange(PacketSerializer.Serialize(kRecord));
-		}
-		PacketHeader kHeader = new PacketHeader();
-		kHeader.size = kBytes.Count;
-		kHeader.type = (int)eID;
-		return kBytes.Count == NrReceiveGame.Receive_GamePacket(kBytes.ToArray(), 0, kHeader);
-	}
-
-	/// <summary>In the lobby with the arena, bounty and char kind tables read, the handlers on and the player's character in place.</summary>
+	/// <summary>In the lobby with the arena, bounty and char kind tables read and the player's character in place.</summary>
 	private static void LoggedIn()
 	{
 		TableDataLoad kLoad = NrTSingleton<TableDataLoad>.Instance;
@@ -62,7 +46,7 @@ public class ArenaTests
 		kAck.i32timeLeftToOpenArena = 9000;
 		kAck.LAST_RANK_DATA = new ARENA_USER_RANK_DATA { RANK = 40, LASTRANK = 200, GRADE = 2, POINT = 1500 };
 		kAck.LASTWEEK_RANK_DATA = new ARENA_USER_RANK_DATA { RANK = 3, LASTRANK = 10, GRADE = 1, POINT = 3100 };
-		Assert.True(Receive(eGAME_PACKET_ID.GS_ARENA_RANK_GET_ACK, kAck));
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_RANK_GET_ACK, kAck);
 	}
 
 	private static ARENA_SOL_BATCH_DATA Lineup(int iCount)
@@ -87,14 +71,14 @@ public class ArenaTests
 
 		GS_ARENA_RECORD_ACK kRecord = new GS_ARENA_RECORD_ACK();
 		kRecord.i32RecordCount = 2;
-		Assert.True(Receive(eGAME_PACKET_ID.GS_ARENA_RECORD_ACK, kRecord, new ARENA_RECORDINFO { i32WinPoint = 20 }, new ARENA_RECORDINFO { i32WinPoint = -10 }));
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_RECORD_ACK, kRecord, new ARENA_RECORDINFO { i32WinPoint = 20 }, new ARENA_RECORDINFO { i32WinPoint = -10 });
 		Assert.Contains("NLB_Recordlist [NewListBox] (2)", Forms.DescribeShown());
 
 		GS_ARENA_GET_REWARDINFO_ACK kReward = new GS_ARENA_GET_REWARDINFO_ACK();
 		kReward.count = 2;
 		kReward.param = 1;
 		ARENA_REWARD_DATA kMine = new ARENA_REWARD_DATA { RANK = 2, RANK_TYPE = 1, MIN_RATE = 10, MAX_RATE = 30, REWARD_UNIQUE_1 = 1001, REWARD_NUM_1 = 3, POINT = 1000 };
-		Assert.True(Receive(eGAME_PACKET_ID.GS_ARENA_GET_REWARDINFO_ACK, kReward, kMine, new ARENA_REWARD_DATA { RANK = 3, RANK_TYPE = 1, MIN_RATE = 31, MAX_RATE = 100 }));
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_GET_REWARDINFO_ACK, kReward, kMine, new ARENA_REWARD_DATA { RANK = 3, RANK_TYPE = 1, MIN_RATE = 31, MAX_RATE = 100 });
 		Assert.Contains("NLB_ArenaRewardInfo [NewListBox] (2)", Forms.DescribeShown());
 		// Rank 40 of 200 is the top 20%: the grade-2 row of 10..30% gives the player's two rewards.
 		Assert.Contains("+", (Forms.GetForm(G_ID.ARENA_REWARD_DLG).GetControl("LB_CurrentReward") as Label).Text);
@@ -107,15 +91,15 @@ public class ArenaTests
 		InArena(0);
 		GS_ARENA_SOLDIER_BATCH_GET_ACK kGet = new GS_ARENA_SOLDIER_BATCH_GET_ACK();
 		kGet.BATCH_DATA[2] = Lineup(1);
-		Assert.True(Receive(eGAME_PACKET_ID.GS_ARENA_SOLDIER_BATCH_GET_ACK, kGet));
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_SOLDIER_BATCH_GET_ACK, kGet);
 		Assert.Equal(101, Me.GetArenaBatchSolData(2).SOLDIER_DATA[0].i64SolID);
 		Assert.Equal(0, Me.GetArenaBatchSolData(0).SOLDIER_DATA[0].i64SolID);
 
 		kGet.BATCH_DATA[2] = null;
-		Assert.True(Receive(eGAME_PACKET_ID.GS_ARENA_SOLDIER_BATCH_GET_ACK, kGet));
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_SOLDIER_BATCH_GET_ACK, kGet);
 		GS_ARENA_RANK_GET_ACK kOpen = new GS_ARENA_RANK_GET_ACK();
 		kOpen.i32ArenaTicketNum = 3;
-		Assert.True(Receive(eGAME_PACKET_ID.GS_ARENA_RANK_GET_ACK, kOpen));
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_RANK_GET_ACK, kOpen);
 		Assert.True(Forms.IsShow(G_ID.DLG_ARENA_MAIN));
 		Assert.True(Forms.ClickControl("Btn_FightIcon"));	// no lineup: "no deck"
 		Assert.False(Forms.IsShow(G_ID.ARENA_MATCH_NOTIFY));
@@ -123,7 +107,7 @@ public class ArenaTests
 		GS_ARENA_SOLDIER_BATCH_SET_ACK kSet = new GS_ARENA_SOLDIER_BATCH_SET_ACK();
 		kSet.ui8BatchIndex = 1;
 		kSet.BATCH_DATA = Lineup(10);
-		Assert.True(Receive(eGAME_PACKET_ID.GS_ARENA_SOLDIER_BATCH_SET_ACK, kSet));
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_SOLDIER_BATCH_SET_ACK, kSet);
 		Assert.Equal(110, Me.GetArenaBatchSolData(1).SOLDIER_DATA[9].i64SolID);
 		Assert.True(Forms.ClickControl("Btn_FightIcon"));
 		Assert.True(Forms.GetForm(G_ID.ARENA_MATCH_NOTIFY) is ArenaMatchNotifyDlg);
@@ -131,7 +115,7 @@ public class ArenaTests
 		// A refused save keeps the saved lineup.
 		kSet.i32Result = 1;
 		kSet.BATCH_DATA = Lineup(0);
-		Assert.True(Receive(eGAME_PACKET_ID.GS_ARENA_SOLDIER_BATCH_SET_ACK, kSet));
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_SOLDIER_BATCH_SET_ACK, kSet);
 		Assert.Equal(101, Me.GetArenaBatchSolData(1).SOLDIER_DATA[0].i64SolID);
 		Forms.CloseAllExcepts();
 	}
@@ -144,7 +128,7 @@ public class ArenaTests
 		GS_ARENA_REWARDINFO_ACK kAck = new GS_ARENA_REWARDINFO_ACK();
 		kAck.MyTopRank = new ARENA_TOPRANK { i32Grade = 2, i32GradeRank = 40, i32Point = 1200 };
 		kAck.i32TopRankCount = 2;
-		Assert.True(Receive(eGAME_PACKET_ID.GS_ARENA_REWARDINFO_ACK, kAck, new ARENA_TOPRANK { i32Grade = 1, i32GradeRank = 1, i32Point = 3500 }, new ARENA_TOPRANK { i32Grade = 1, i32GradeRank = 2, i32Point = 3300 }));
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_REWARDINFO_ACK, kAck, new ARENA_TOPRANK { i32Grade = 1, i32GradeRank = 1, i32Point = 3500 }, new ARENA_TOPRANK { i32Grade = 1, i32GradeRank = 2, i32Point = 3300 });
 		Assert.True(Forms.IsShow(G_ID.ARENA_RANK_DLG));
 		Assert.False(Forms.IsShow(G_ID.ARENA_REWARD_DLG));
 		string strShown = Forms.DescribeShown();
@@ -154,7 +138,7 @@ public class ArenaTests
 
 		// Nobody ranked last week: the dialog opens on the current ranking it asks for.
 		Forms.CloseAllExcepts();
-		Assert.True(Receive(eGAME_PACKET_ID.GS_ARENA_REWARDINFO_ACK, new GS_ARENA_REWARDINFO_ACK()));
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_REWARDINFO_ACK, new GS_ARENA_REWARDINFO_ACK());
 		Assert.True(Forms.IsShow(G_ID.ARENA_RANK_DLG));
 		Assert.Contains("NLB_ArenaRankList [NewListBox] (0)", Forms.DescribeShown());
 		Forms.CloseAllExcepts();
@@ -164,14 +148,14 @@ public class ArenaTests
 	public void AMatchThatMayGoOnAsksForOpponentsAndTheirListOpensFromTheWait()
 	{
 		InArena(3);
-		byte[] arSent = ManagerTests.Sent(() => Receive(eGAME_PACKET_ID.GS_ARENA_CAN_MATCH_ACK, new GS_ARENA_CAN_MATCH_ACK()));
+		byte[] arSent = ManagerTests.Sent(() => LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_CAN_MATCH_ACK, new GS_ARENA_CAN_MATCH_ACK()));
 		Assert.Equal((int)eGAME_PACKET_ID.GS_ARENA_MATCH_REQ, System.BitConverter.ToInt32(arSent, 4));
 
 		Forms.LoadForm(G_ID.ARENA_MATCH_NOTIFY);
 		GS_ARENA_MATCH_ACK kMatch = new GS_ARENA_MATCH_ACK();
 		kMatch.TARGET_INFO[0].PersonID = 2002;
 		kMatch.TARGET_INFO[1].PersonID = 2003;
-		Assert.True(Receive(eGAME_PACKET_ID.GS_ARENA_MATCH_ACK, kMatch));
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_MATCH_ACK, kMatch);
 		EngineHost.Frame(3.1f);
 		Forms.Update();
 		Assert.False(Forms.IsShow(G_ID.ARENA_MATCH_NOTIFY));
@@ -182,7 +166,7 @@ public class ArenaTests
 		kLog.szMatchLog = new ARENA_MATCH_LOG[10];
 		kLog.i64TargetID[4] = 2003;
 		kLog.szMatchLog[4].szLog = "Beat you twice".ToCharArray();
-		Assert.True(Receive(eGAME_PACKET_ID.GS_ARENA_MATCH_LOG_GET_ACK, kLog));
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_MATCH_LOG_GET_ACK, kLog);
 		Assert.Equal("Beat you twice", (Forms.GetForm(G_ID.ARENA_ENEMY_SELECT_DLG).GetControl("NLB_EnemyList") as NewListBox).GetItem(1).GetElement(13).Text);
 
 		// A refused match closes the wait without a list.
@@ -190,7 +174,7 @@ public class ArenaTests
 		Forms.LoadForm(G_ID.ARENA_MATCH_NOTIFY);
 		GS_ARENA_CAN_MATCH_ACK kRefused = new GS_ARENA_CAN_MATCH_ACK();
 		kRefused.i32Result = 1;
-		Assert.True(Receive(eGAME_PACKET_ID.GS_ARENA_CAN_MATCH_ACK, kRefused));
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_CAN_MATCH_ACK, kRefused);
 		EngineHost.Frame(3.1f);
 		Forms.Update();
 		Assert.False(Forms.IsShow(G_ID.ARENA_MATCH_NOTIFY));
@@ -214,18 +198,18 @@ public class ArenaTests
 		LoggedIn();
 		GS_BOUNTYHUNT_DETAILINFO_ACK kRefused = new GS_BOUNTYHUNT_DETAILINFO_ACK();
 		kRefused.i32Result = 1;
-		Assert.True(Receive(eGAME_PACKET_ID.GS_BOUNTYHUNT_DETAILINFO_ACK, kRefused));
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BOUNTYHUNT_DETAILINFO_ACK, kRefused);
 		Assert.False(Forms.IsShow(G_ID.NEWBOUNTY_DLG));
 
 		GS_NEWBOUNTYHUNT_INFO_GET_ACK kInfo = new GS_NEWBOUNTYHUNT_INFO_GET_ACK();
 		kInfo.i16BountyHuntPage = 1;
 		kInfo.i32RandomBountyHuntKind = new int[] { 2, 1, 3 };
 		kInfo.i32RandomKind = new int[] { 5, 6, 7 };
-		Assert.True(Receive(eGAME_PACKET_ID.GS_NEWBOUNTYHUNT_INFO_GET_ACK, kInfo));
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWBOUNTYHUNT_INFO_GET_ACK, kInfo);
 		Assert.Equal(1, Me.GetNewBountyHuntCur().i6Page);
 		Assert.Equal(6, Me.GetNewBountyHuntKindInfoFromIndex(1).i32CharKind);
 
-		byte[] arSent = ManagerTests.Sent(() => Receive(eGAME_PACKET_ID.GS_BOUNTYHUNT_DETAILINFO_ACK, new GS_BOUNTYHUNT_DETAILINFO_ACK()));
+		byte[] arSent = ManagerTests.Sent(() => LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BOUNTYHUNT_DETAILINFO_ACK, new GS_BOUNTYHUNT_DETAILINFO_ACK()));
 		Assert.Equal((int)eGAME_PACKET_ID.GS_NEWBOUNTYHUNT_INFO_GET_REQ, System.BitConverter.ToInt32(arSent, 4));
 		Assert.True(Forms.IsShow(G_ID.NEWBOUNTY_DLG));
 		// Kind 1 (page 1) is the table's goblin, offered in the second slot.

@@ -33,7 +33,7 @@ public class BattleTests
 	{
 		Forms.CloseAllExcepts();
 		StageTests.InLobby();
-		StageTests.Receive(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
 		StageSystem.Update();
 		Assert.NotNull(Battle.BATTLE);
 	}
@@ -83,12 +83,12 @@ public class BattleTests
 		SoldierBatch.NEWEXPLORATION_CHALLENGE_INFO = null;
 		GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK kRefused = new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK();
 		kRefused.i32Result = 1;
-		StageTests.Receive(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, kRefused);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, kRefused);
 		StageSystem.Update();
 		Assert.IsType<StageLobby>(StageSystem.CurrentStage);
 		Assert.Null(SoldierBatch.NEWEXPLORATION_CHALLENGE_INFO);
 
-		StageTests.Receive(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
 		StageSystem.Update();
 		Assert.IsType<StageNewExplorationBattle>(StageSystem.CurrentStage);
 		Assert.Equal(0, SoldierBatch.NEWEXPLORATION_CHALLENGE_INFO.i32Result);
@@ -102,7 +102,7 @@ public class BattleTests
 		InBattle();
 		GS_BATTLE_INFO_NFY kInfo = new GS_BATTLE_INFO_NFY();
 		kInfo.eBattleRoomType = eBATTLE_ROOMTYPE.BR_ARENA;
-		StageTests.Receive(eGAME_PACKET_ID.GS_BATTLE_INFO_NFY, kInfo);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_INFO_NFY, kInfo);
 		Assert.Equal(eBATTLE_ROOMTYPE.BR_ARENA, Battle.BATTLE.BattleRoomtype);
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_DEMIGOD_INFO_NFY, new GS_BATTLE_DEMIGOD_INFO_NFY());
 		Assert.IsType<Battle_Arena_Control_TopDlg>(Forms.GetForm(G_ID.BATTLE_ARENA_CONTROL_TOP_DLG));
@@ -141,12 +141,12 @@ public class BattleTests
 		Assert.Contains("ListBox_RootItemList [ListBox] (1)", strShown);
 		Assert.DoesNotContain("Button_ok [Button]", strShown);
 
-		StageTests.Receive(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
 		Assert.False(kDlg.IsSceneChange);
 		StageSystem.Update();
 		Assert.True(kDlg.IsSceneChange);
 		Assert.False(kDlg.IsReceiveBattleClose);
-		StageTests.Receive(eGAME_PACKET_ID.GS_BATTLE_CLOSE_NFY, new GS_BATTLE_CLOSE_NFY());
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_CLOSE_NFY, new GS_BATTLE_CLOSE_NFY());
 		Assert.True(kDlg.IsReceiveBattleClose);
 		Frame();
 		Assert.Contains("Button_ok [Button]", Forms.DescribeShown());

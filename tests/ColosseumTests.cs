@@ -80,7 +80,7 @@ public class ColosseumTests
 		GS_BABELABYSS_GOLOBBY_ACK kAck = new GS_BABELABYSS_GOLOBBY_ACK();
 		kAck.i16Floor = 7;
 		kAck.i32RoomIndex = 5;
-		StageTests.Receive(eGAME_PACKET_ID.GS_BABELABYSS_GOLOBBY_ACK, kAck);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BABELABYSS_GOLOBBY_ACK, kAck);
 		StageSystem.Update();
 		Assert.False(Forms.IsShow(G_ID.BABELABYSS_MAIN_DLG));
 		Assert.IsType<StageSoldierBatch>(StageSystem.CurrentStage);
@@ -99,12 +99,11 @@ public class ColosseumTests
 	public void AClearedAbyssFloorIsKeptAndThenItsDailyRewardIsAskedFor()
 	{
 		Forms.CloseAllExcepts();
-		NrReceiveGame.RegisterReceivePacketFunction();
 		MyInfo.BabelAbyssClearFloor = 0;
 		GS_BABELABYSS_CLEAR_REWARD_NFY kNfy = new GS_BABELABYSS_CLEAR_REWARD_NFY();
 		kNfy.i32Result = 5;
 		kNfy.i16Floor = 3;
-		StageTests.Receive(eGAME_PACKET_ID.GS_BABELABYSS_CLEAR_REWARD_NFY, kNfy);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BABELABYSS_CLEAR_REWARD_NFY, kNfy);
 		Assert.Equal(0, MyInfo.BabelAbyssClearFloor);
 
 		Action kClickReward = () =>
@@ -117,7 +116,7 @@ public class ColosseumTests
 		Assert.False(Forms.IsShow(G_ID.DLG_BABELABYSS_END));
 
 		kNfy.i32Result = 0;
-		StageTests.Receive(eGAME_PACKET_ID.GS_BABELABYSS_CLEAR_REWARD_NFY, kNfy);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BABELABYSS_CLEAR_REWARD_NFY, kNfy);
 		Assert.Equal(3, MyInfo.BabelAbyssClearFloor);
 		kClickReward();
 		Assert.True(Forms.IsShow(G_ID.DLG_BABELABYSS_END));
@@ -131,7 +130,6 @@ public class ColosseumTests
 	public void TheTowerShowsTheTypeLastEnteredAndItsClearedStagesAndEntersAListedOpenRoom()
 	{
 		Forms.CloseAllExcepts();
-		NrReceiveGame.RegisterReceivePacketFunction();
 		LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE);
 		BABELTOWER_DATA kStage = new BABELTOWER_DATA();
 		kStage.m_nFloorType = 2;
@@ -159,7 +157,7 @@ public class ColosseumTests
 		kRoom.i16SubFloor = 1;
 		GS_BABELTOWER_OPENROOMLIST_GET_ACK kAck = new GS_BABELTOWER_OPENROOMLIST_GET_ACK();
 		kAck.count = 1;
-		ValuesTests.Receive(eGAME_PACKET_ID.GS_BABELTOWER_OPENROOMLIST_GET_ACK, kAck, kRoom);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BABELTOWER_OPENROOMLIST_GET_ACK, kAck, kRoom);
 		Assert.True(Forms.IsShow(G_ID.BABELTOWER_OPENROOMLIST_DLG));
 		arPacket = ManagerTests.Sent(() => Forms.ClickControl("NLB_Room:0"));
 		Assert.Equal((int)eGAME_PACKET_ID.GS_BABELTOWER_GOLOBBY_REQ, SentId(arPacket));
@@ -210,28 +208,28 @@ public class ColosseumTests
 		}
 		GS_NEWCOLOSSEUM_MATCH_ACK kMatch = new GS_NEWCOLOSSEUM_MATCH_ACK();
 		kMatch.i32Result = (int)eRESULT.R_OK_WAIT_NEWCOLOSSEUM_START_BATTLE;
-		StageTests.Receive(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kMatch);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kMatch);
 		StageSystem.Update();
 		Assert.IsType<StageNewColosseumBattle>(StageSystem.CurrentStage);
 		Assert.False(Forms.IsShow(G_ID.NEWCOLOSSEUM_MATCH_NOTIFY_DLG));
 
 		GS_BATTLE_INFO_NFY kInfo = new GS_BATTLE_INFO_NFY();
 		kInfo.eBattleRoomType = eBATTLE_ROOMTYPE.eBATTLE_ROOMTYPE_NEWCOLOSSEUM;
-		StageTests.Receive(eGAME_PACKET_ID.GS_BATTLE_INFO_NFY, kInfo);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_INFO_NFY, kInfo);
 		GS_BATTLE_NEWCOLOSSEUM_INFO_NFY kColosseum = new GS_BATTLE_NEWCOLOSSEUM_INFO_NFY();
 		kColosseum.i64PersonID = 1001;
 		kColosseum.BattleWaitSolData.i64SolID[0] = 21;
 		kColosseum.BattleWaitSolData.i32BaseCharKind[0] = 2;
-		StageTests.Receive(eGAME_PACKET_ID.GS_BATTLE_NEWCOLOSSEUM_INFO_NFY, kColosseum);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_NEWCOLOSSEUM_INFO_NFY, kColosseum);
 		Assert.False(Forms.IsShow(G_ID.BATTLE_NEWCOLOSSEUM_WAITLIST_DLG));
-		StageTests.Receive(eGAME_PACKET_ID.GS_BF_NEWCOLOSSEUM_ACTIONTURN_NFY, new GS_BF_NEWCOLOSSEUM_ACTIONTURN_NFY());
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BF_NEWCOLOSSEUM_ACTIONTURN_NFY, new GS_BF_NEWCOLOSSEUM_ACTIONTURN_NFY());
 		Assert.True(Forms.IsShow(G_ID.BATTLE_NEWCOLOSSEUM_WAITLIST_DLG));
 		Assert.True(Forms.IsShow(G_ID.DLG_NEWCOLOSSEUM_ENEMYTEAMLIST_DLG));
 
 		GS_NEWCOLOSSEUM_RESULT_ACK kResult = new GS_NEWCOLOSSEUM_RESULT_ACK();
 		kResult.i64PersonID = 1001;
-		StageTests.Receive(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_RESULT_ACK, kResult);
-		StageTests.Receive(eGAME_PACKET_ID.GS_BATTLE_CLOSE_NFY, new GS_BATTLE_CLOSE_NFY());
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_RESULT_ACK, kResult);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_CLOSE_NFY, new GS_BATTLE_CLOSE_NFY());
 		Assert.True(Battle.BATTLE.ExitReservation);
 		StageSystem.Update();
 		Assert.IsType<StageNewColosseumBattle>(StageSystem.CurrentStage);

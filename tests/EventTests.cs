@@ -19,11 +19,6 @@ public class EventTests
 		get { return NrTSingleton<FormsManager>.Instance; }
 	}
 
-	private static void Receive(eGAME_PACKET_ID eID, object kPacket, params object[] arRecord)
-	{
-		LobbyTests.Dispatch(eID, kPacket, arRecord);
-	}
-
 	private static T SentPacket<T>(eGAME_PACKET_ID eID, Action kSend)
 	{
 		byte[] arPacket = ManagerTests.Sent(kSend);
@@ -44,11 +39,11 @@ public class EventTests
 		kLeader.CharKind = 1;
 		kLeader.Level = 10;
 		kLeader.SolPosType = 1;
-		Receive(eGAME_PACKET_ID.GS_SOLDIERS_NFY, kSoldiers, kLeader);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIERS_NFY, kSoldiers, kLeader);
 		NrTSingleton<ContentsLimitManager>.Instance.Clear();
 		GS_CONTENTSLIMIT_ACK kLimits = new GS_CONTENTSLIMIT_ACK();
 		kLimits.i16Count = (short)arLimit.Length;
-		Receive(eGAME_PACKET_ID.GS_CONTENTSLIMIT_ACK, kLimits, arLimit);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CONTENTSLIMIT_ACK, kLimits, arLimit);
 	}
 
 	private static CONTENTSLIMIT_DATA Limit(int i32Type, int iSlot)
@@ -74,7 +69,7 @@ public class EventTests
 	{
 		GS_NEWEVENTINFO_NFY kNew = new GS_NEWEVENTINFO_NFY();
 		kNew.i16Count = 2;
-		Receive(eGAME_PACKET_ID.GS_NEWEVENTINFO_NFY, kNew, NewEvent(1, 0, 5, 3466), NewEvent(2, (byte)NewEventMain_DLG.eNEWEVENT_TYPE.EVENT_DLG, 6, 672));
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEVENTINFO_NFY, kNew, NewEvent(1, 0, 5, 3466), NewEvent(2, (byte)NewEventMain_DLG.eNEWEVENT_TYPE.EVENT_DLG, 6, 672));
 		GS_GET_EVENT_INFO_ACK kAck = new GS_GET_EVENT_INFO_ACK();
 		kAck.m_nCount = 1;
 		kAck.m_nEventMode = (int)eEVENT_INFO_MODE.EVENTINFO_MODE_CURRENTEVENT;
@@ -82,7 +77,7 @@ public class EventTests
 		kEvent.m_nEventType = (int)eBUNNING_EVENT.EVENT_MOVE_NPC_1;
 		kEvent.m_nMaxLimitCount = -1;
 		kEvent.m_i16NewEventUnique = 6;
-		Receive(eGAME_PACKET_ID.GS_GET_EVENT_INFO_ACK, kAck, kEvent);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_GET_EVENT_INFO_ACK, kAck, kEvent);
 	}
 
 	[Fact]
@@ -100,7 +95,7 @@ public class EventTests
 		NEW_MAKECHAR_INFO kMe = new NEW_MAKECHAR_INFO();
 		kMe.PersonID = 1001;
 		kMe.CharKind = 1;
-		Receive(eGAME_PACKET_ID.GS_WEDDING_ROOM_ENTER_ACK, kAck, kMe);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_WEDDING_ROOM_ENTER_ACK, kAck, kMe);
 		for (int i = 0; i < 20 && !Forms.IsShow(G_ID.WEDROOM_MAIN_DLG); i++)
 		{
 			StageSystem.Update();
@@ -112,7 +107,7 @@ public class EventTests
 		Assert.Matches(@"Label_WeddingTime \[Label\] 00:0[45]:", Forms.DescribeShown());
 		Assert.DoesNotContain("Btn_World", Forms.DescribeShown());
 
-		Receive(eGAME_PACKET_ID.GS_WEDDING_START_NFY, new GS_WEDDING_START_NFY());
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_WEDDING_START_NFY, new GS_WEDDING_START_NFY());
 		Forms.Update();
 		Assert.Contains("Btn_World [Button]", Forms.DescribeShown());
 		Assert.Equal(2, SentPacket<GS_WARP_REQ>(eGAME_PACKET_ID.GS_WARP_REQ, () => Forms.ClickControl("Btn_World")).nWorldMapWarp_MapIDX);
@@ -155,7 +150,7 @@ public class EventTests
 		kNpc.MakeCharInfo = new NEW_MAKECHAR_INFO();
 		kNpc.MakeCharInfo.CharKind = 6131;
 		kNpc.MakeCharInfo.CharUnique = 61;
-		Receive(eGAME_PACKET_ID.GS_MAKE_CHAR_NFY, kNpc);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MAKE_CHAR_NFY, kNpc);
 		Assert.True(Forms.ClickControl("nlb_newevent:0:" + (int)EVENTLIST.COLUMN_BUTTON_02));
 		Assert.True(Forms.IsShow(G_ID.NPC_TALK_DLG));
 
@@ -186,9 +181,9 @@ public class EventTests
 		kPoint.i64AchievementPoint = 1500;
 		kPoint.i8PlayerTotalPoint = 3;
 		kPoint.i8PlayerUsablePoint = 2;
-		Receive(eGAME_PACKET_ID.GS_PLAYERACHIEVEMENTPOINT_SET_ACK, kPoint);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_PLAYERACHIEVEMENTPOINT_SET_ACK, kPoint);
 		GS_SPECIALRECRUIT_MARK_ACK kMark = new GS_SPECIALRECRUIT_MARK_ACK();
-		Receive(eGAME_PACKET_ID.GS_SPECIALRECRUIT_MARK_ACK, kMark);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SPECIALRECRUIT_MARK_ACK, kMark);
 		Assert.True(Forms.IsShow(G_ID.MYCHARINFO_DLG));
 		Assert.Contains("LB_AchievePoint [Label] 1500", Forms.DescribeShown());
 
@@ -217,18 +212,18 @@ public class EventTests
 		LoggedIn(Limit(LIMIT_ENERGY_EVENT, 2));
 		GS_RECOMMAND_FRIEND_SET_ACK kFriends = new GS_RECOMMAND_FRIEND_SET_ACK();
 		kFriends.arrFriendList = new USER_FRIEND_INFO[] { Friend(2002, "Juliet", 501), Friend(3003, "Romeo", 502), Friend(0, string.Empty, 0) };
-		Receive(eGAME_PACKET_ID.GS_RECOMMAND_FRIEND_SET_ACK, kFriends);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_RECOMMAND_FRIEND_SET_ACK, kFriends);
 		GS_RECOMMAND_BATTLEUSE_FRIENDLIST_NFY kUsed = new GS_RECOMMAND_BATTLEUSE_FRIENDLIST_NFY();
 		kUsed.i8Count = 2;
 		kUsed.i64FriendSolID = new long[] { 501, 502, 0 };
-		GS_ARENA_PERSON_GRADE_GET_REQ kReq = SentPacket<GS_ARENA_PERSON_GRADE_GET_REQ>(eGAME_PACKET_ID.GS_ARENA_PERSON_GRADE_GET_REQ, () => Receive(eGAME_PACKET_ID.GS_RECOMMAND_BATTLEUSE_FRIENDLIST_NFY, kUsed));
+		GS_ARENA_PERSON_GRADE_GET_REQ kReq = SentPacket<GS_ARENA_PERSON_GRADE_GET_REQ>(eGAME_PACKET_ID.GS_ARENA_PERSON_GRADE_GET_REQ, () => LobbyTests.Dispatch(eGAME_PACKET_ID.GS_RECOMMAND_BATTLEUSE_FRIENDLIST_NFY, kUsed));
 		Assert.Equal(new long[] { 501, 502, 0 }, kReq.i32TagetPersonIDs);
 		Assert.False(Forms.IsShow(G_ID.RECOMMANDFRIEND_DLG));
 
 		GS_ARENA_PERSON_GRADE_GET_ACK kGrades = new GS_ARENA_PERSON_GRADE_GET_ACK();
 		kGrades.i64PersonIDs = new long[] { 2002, 3003, 0 };
 		kGrades.i32Grades = new int[] { 3, 2, 0 };
-		Receive(eGAME_PACKET_ID.GS_ARENA_PERSON_GRADE_GET_ACK, kGrades);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_PERSON_GRADE_GET_ACK, kGrades);
 		Assert.True(Forms.IsShow(G_ID.RECOMMANDFRIEND_DLG));
 		string strShown = Forms.DescribeShown();
 		Assert.Contains("NLB_FriendList [NewListBox] (2)", strShown);
@@ -247,7 +242,7 @@ public class EventTests
 		kNfy.i32SelectNum = 1;
 		kNfy.i32ItemUnique = new int[] { 70001, 0, 60001 };
 		kNfy.i32ItemNum = new int[] { 5, 0, 2 };
-		Receive(eGAME_PACKET_ID.GS_TREASUREBOX_REWARD_DLG_NFY, kNfy);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_TREASUREBOX_REWARD_DLG_NFY, kNfy);
 		Assert.True(Forms.IsShow(G_ID.DLG4_SPECIALREWARD_DLG));
 		Assert.Matches(@"ListBox_List \[ListBox\] \(2\) [^|]*Iron Ore 5 \|[^|]*Potion 2", Forms.DescribeShown());
 
@@ -256,11 +251,11 @@ public class EventTests
 		Assert.Equal(1, kReq.i32SelectNum);
 		GS_TREASUREBOX_GETREWARD_ACK kAck = new GS_TREASUREBOX_GETREWARD_ACK();
 		kAck.i32Result = (int)ENUM_TREASUREBOX_GETREWARD_RESULT.ENUM_TREASUREBOX_GETREWARD_RESULT_FULLINVEN;
-		Receive(eGAME_PACKET_ID.GS_TREASUREBOX_GETREWARD_ACK, kAck);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_TREASUREBOX_GETREWARD_ACK, kAck);
 		Forms.Update();
 		Assert.False(Forms.IsForm(G_ID.DLG4_SPECIALREWARD_DLG));
 		// A reply with no reward window open is dropped.
-		Receive(eGAME_PACKET_ID.GS_TREASUREBOX_GETREWARD_ACK, kAck);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_TREASUREBOX_GETREWARD_ACK, kAck);
 		Forms.CloseAllExcepts();
 	}
 }

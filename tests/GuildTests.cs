@@ -228,13 +228,9 @@ public class GuildTests
 	{
 		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
 		Forms.ShowForm(G_ID.KINGSWAR_MAIN_DLG);
-		byte[] arPacket = GameServer.PacketText.Build("GS_KINGSWAR_CASTLE_STATE_INFO_ALL_ACK i64WarEndLeftTime=3725 ui8TimeState=1"
+		LobbyTests.Dispatch(GameServer.PacketText.Build("GS_KINGSWAR_CASTLE_STATE_INFO_ALL_ACK i64WarEndLeftTime=3725 ui8TimeState=1"
 			+ " CastleInfoList.0.i16CastleDataID=1 CastleInfoList.0.DefenceGuildInfo.i64GuildID=77"
-			+ " CastleInfoList.1.i16CastleDataID=2 CastleInfoList.1.DefenceGuildInfo.i64GuildID=78 CastleInfoList.1.AttackGuildInfo.i64GuildID=55", new string[0]);
-		PROTOCOL.BASE.PacketHeader kHeader = new PROTOCOL.BASE.PacketHeader();
-		kHeader.size = arPacket.Length - SendPacket.HEADER_SIZE;
-		kHeader.type = BitConverter.ToInt32(arPacket, 4);
-		NrReceiveGame.Receive_GamePacket(arPacket, SendPacket.HEADER_SIZE, kHeader);
+			+ " CastleInfoList.1.i16CastleDataID=2 CastleInfoList.1.DefenceGuildInfo.i64GuildID=78 CastleInfoList.1.AttackGuildInfo.i64GuildID=55", new string[0]));
 		KingsWar_Main_DLG kMain = Forms.GetForm(G_ID.KINGSWAR_MAIN_DLG) as KingsWar_Main_DLG;
 		kMain.Update();
 		Assert.Equal(78L, kMain.GetCastleData(2).DefenceGuildInfo.i64GuildID);

@@ -16,13 +16,9 @@ public class LobbyTests
 		get { return NrTSingleton<FormsManager>.Instance; }
 	}
 
-	/// <summary>Hands a packet (and its trailing records) to the game as the network does.</summary>
-	internal static void Dispatch(eGAME_PACKET_ID eID, object kPacket, params object[] arRecord)
+	/// <summary>The packet as the network carries it: header, body and its trailing records.</summary>
+	internal static byte[] Packet(eGAME_PACKET_ID eID, object kPacket, params object[] arRecord)
 	{
-		if (NrReceiveGame.m_kDicReceivePacketFunction == null)
-		{
-			NrReceiveGame.RegisterReceivePacketFunction();
-		}
 		List<byte> kBytes = new List<byte>(SendPacket.MakePacket((int)eID, kPacket));
 		foreach (object kRecord in arRecord)
 		{
@@ -30,6 +26,22 @@ public class LobbyTests
 		}
 		byte[] btBuffer = kBytes.ToArray();
 		BitConverter.GetBytes(btBuffer.Length - SendPacket.HEADER_SIZE).CopyTo(btBuffer, 0);
+		return btBuffer;
+	}
+
+	/// <summary>Hands a packet (and its trailing records) to the game as the network does.</summary>
+	internal static void Dispatch(eGAME_PACKET_ID eID, object kPacket, params object[] arRecord)
+	{
+		Dispatch(Packet(eID, kPacket, arRecord));
+	}
+
+	/// <summary>Hands a whole packet, header first, to the game as the network does; its handler reads all of it.</summary>
+	internal static void Dispatch(byte[] btBuffer)
+	{
+		if (NrReceiveGame.m_kDicReceivePacketFunction == null)
+		{
+			NrReceiveGame.RegisterReceivePacketFunction();
+		}
 		int nHeaderSize = 0;
 		PacketHeader header = (PacketHeader)ReceivePakcet.DeserializePacket(btBuffer, 0, ref nHeaderSize, typeof(PacketHeader));
 		Assert.Equal(header.size, NrReceiveGame.Receive_GamePacket(btBuffer, nHeaderSize, header));

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using PROTOCOL;
@@ -13,12 +12,7 @@ public class ManagerTests
 {
 	private static NkDeserializePacket Received(eGAME_PACKET_ID eID, object kPacket, params object[] arRecord)
 	{
-		List<byte> kBytes = new List<byte>(SendPacket.MakePacket((int)eID, kPacket));
-		foreach (object kRecord in arRecord)
-		{
-			kBytes.AddRange(PacketSerializer.Serialize(kRecord));
-		}
-		return new NkDeserializePacket(kBytes.ToArray(), SendPacket.HEADER_SIZE);
+		return new NkDeserializePacket(LobbyTests.Packet(eID, kPacket, arRecord), SendPacket.HEADER_SIZE);
 	}
 
 	private static PROTOCOL.GAME.GS_CHARACTER_DAILYDUNGEON_GET_ACK DailyDungeonAck(params int[] arDayOfWeek)

@@ -23,17 +23,16 @@ public class NpcTests
 	{
 		MyCharWithKinds();
 		NrTSingleton<ContentsLimitManager>.Instance.Clear();
-		StageTests.Receive(eGAME_PACKET_ID.GS_CONTENTSLIMIT_ACK, new GS_CONTENTSLIMIT_ACK());
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CONTENTSLIMIT_ACK, new GS_CONTENTSLIMIT_ACK());
 		Stand(i32CharKind, i16CharUnique);
 	}
 
-	/// <summary>The char kinds and their names read, the handlers on and the own character in place.</summary>
+	/// <summary>The char kinds and their names read and the own character in place.</summary>
 	internal static void MyCharWithKinds()
 	{
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableCharKindInfo()));
 		NrTextMgr kTextMgr = NrTSingleton<NrTextMgr>.Instance;
 		NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTextTable_ForTsTxtMgr(NrTextMgr.eTEXTMGR.eTEXTMGR_CHARINFO, kTextMgr.GetTextFilePath(NrTextMgr.eTEXTMGR.eTEXTMGR_CHARINFO)));
-		NrReceiveGame.RegisterReceivePacketFunction();
 		Forms.CloseAllExcepts();
 		NkCharManager kCharManager = NrTSingleton<NkCharManager>.Instance;
 		kCharManager.Init(false);
@@ -51,7 +50,7 @@ public class NpcTests
 		kNpc.MakeCharInfo.CharKind = i32CharKind;
 		kNpc.MakeCharInfo.CharUnique = i16CharUnique;
 		kNpc.MakeCharInfo.CharPos.x = 5f;
-		StageTests.Receive(eGAME_PACKET_ID.GS_MAKE_CHAR_NFY, kNpc);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MAKE_CHAR_NFY, kNpc);
 	}
 
 	[Fact]
@@ -110,7 +109,7 @@ public class NpcTests
 		Assert.False(Forms.IsShow(G_ID.NPC_TALK_DLG));
 
 		// The next contents limits make the menus again.
-		StageTests.Receive(eGAME_PACKET_ID.GS_CONTENTSLIMIT_ACK, new GS_CONTENTSLIMIT_ACK());
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CONTENTSLIMIT_ACK, new GS_CONTENTSLIMIT_ACK());
 		NrTSingleton<NkQuestManager>.Instance.NPCAutoMove(ALCHEMY_NPC);
 		Assert.True(Forms.IsShow(G_ID.NPC_TALK_DLG));
 

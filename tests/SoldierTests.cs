@@ -98,7 +98,7 @@ public class SoldierTests
 		kAck.i32SlotID = 2;
 		kAck.i32NatureLevel = 2;
 		kAck.i64AfterGold = 40000;
-		StageTests.Receive(eGAME_PACKET_ID.GS_SOLDIER_NATUREUPDATE_SET_ACK, kAck);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIER_NATUREUPDATE_SET_ACK, kAck);
 		Assert.Contains("Label_level [Label] Nature Lv 2", Forms.DescribeShown());
 		Assert.Contains("LB_goldNum [Label] Gold: 40,000", Forms.DescribeShown());
 		Forms.CloseAllExcepts();
@@ -116,7 +116,7 @@ public class SoldierTests
 		kPowder.item.m_nItemUnique = NrTSingleton<NrCharFlyTableManager>.Instance.GetExpMaterialUnique();
 		kPowder.item.m_nItemNum = 5;
 		kPowder.item.m_nPosType = 4;
-		StageTests.Receive(eGAME_PACKET_ID.GS_GMCOMMAND_CITEM_NFY, kPowder);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_GMCOMMAND_CITEM_NFY, kPowder);
 
 		CharFlyDlg kRoom = Forms.LoadForm(G_ID.CHAR_FLY_DLG) as CharFlyDlg;
 		kRoom.Init();

@@ -1,5 +1,4 @@
 using PROTOCOL;
-using PROTOCOL.BASE;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using Teldetec.Framework.Stage;
@@ -9,19 +8,9 @@ using Xunit;
 
 public class StageTests
 {
-	internal static void Receive(eGAME_PACKET_ID eID, object kPacket)
-	{
-		byte[] btPacket = SendPacket.MakePacket((int)eID, kPacket);
-		PacketHeader header = new PacketHeader();
-		header.size = btPacket.Length - SendPacket.HEADER_SIZE;
-		header.type = (int)eID;
-		NrReceiveGame.Receive_GamePacket(btPacket, SendPacket.HEADER_SIZE, header);
-	}
-
-	/// <summary>In the lobby with the own character (as after entering the game), the handlers on.</summary>
+	/// <summary>In the lobby with the own character (as after entering the game).</summary>
 	internal static void InLobby()
 	{
-		NrReceiveGame.RegisterReceivePacketFunction();
 		StageSystem.Clear();
 		NkCharManager kCharManager = NrTSingleton<NkCharManager>.Instance;
 		kCharManager.m_kMyCharInfo.m_PersonID = 1001;
@@ -37,7 +26,7 @@ public class StageTests
 	public void TheExplorationChallengeEntersItsBattleWhereTheBattlePacketsPlay()
 	{
 		InLobby();
-		Receive(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
 		StageSystem.Update();
 		Assert.IsType<StageNewExplorationBattle>(StageSystem.CurrentStage);
 		Assert.Equal(Scene.Type.NEWEXPLORATION_BATTLE, Scene.CurScene);
@@ -46,8 +35,8 @@ public class StageTests
 		Assert.NotNull(Battle.BATTLE);
 		GS_BATTLE_INFO_NFY kInfo = new GS_BATTLE_INFO_NFY();
 		kInfo.i32CombinationIDX = 42;
-		Receive(eGAME_PACKET_ID.GS_BATTLE_INFO_NFY, kInfo);
-		Receive(eGAME_PACKET_ID.GS_BF_TURNINFO_NFY, new GS_BF_TURNINFO_NFY());
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_INFO_NFY, kInfo);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BF_TURNINFO_NFY, new GS_BF_TURNINFO_NFY());
 		Assert.Equal(42, Battle.BattleSolComBinationUnique);
 		Assert.Equal(1, Battle.BATTLE.m_nTurnCount);
 		StageSystem.ReservePopStage();
@@ -65,7 +54,7 @@ public class StageTests
 		GS_NEWGUILD_BOSS_ROOMCHECK_ACK kRoom = new GS_NEWGUILD_BOSS_ROOMCHECK_ACK();
 		kRoom.i16Floor = 1;
 		kRoom.i64BossHP = 500;
-		Receive(eGAME_PACKET_ID.GS_NEWGUILD_BOSS_ROOMCHECK_ACK, kRoom);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_BOSS_ROOMCHECK_ACK, kRoom);
 		StageSystem.Update();
 		Assert.IsType<StageGuildBossMakeup>(StageSystem.CurrentStage);
 		Assert.NotNull(SoldierBatch.SOLDIERBATCH);

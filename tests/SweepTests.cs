@@ -115,10 +115,7 @@ public class SweepTests
 		kChar.PersonID = 1001;
 		kChar.CharKind = 1;
 		kChar.CharUnique = 1;
-		List<byte> kBytes = new List<byte>(PacketSerializer.Serialize(kLoad));
-		kBytes.AddRange(PacketSerializer.Serialize(kChar));
-		kBytes.AddRange(PacketSerializer.Serialize(new GAME.SUBCHAR_INFO()));
-		Dispatch((int)eGAME_PACKET_ID.GS_LOAD_CHAR_NFY, kBytes.ToArray());
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_LOAD_CHAR_NFY, kLoad, kChar, new GAME.SUBCHAR_INFO());
 	}
 
 	private static string Fault(Exception e)

@@ -1,5 +1,4 @@
 using PROTOCOL;
-using PROTOCOL.BASE;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using UnityForms;
@@ -17,14 +16,9 @@ public class TextTests
 	public void AMessageTheHandlerBuildsComesOutWithItsValueFilledIn()
 	{
 		LoadNotifyTexts();
-		NrReceiveGame.RegisterReceivePacketFunction();
 		GS_NEWGUILD_CHANGE_LEVEL_ACK kAck = new GS_NEWGUILD_CHANGE_LEVEL_ACK();
 		kAck.i16Level = 7;
-		byte[] btPacket = SendPacket.MakePacket((int)eGAME_PACKET_ID.GS_NEWGUILD_CHANGE_LEVEL_ACK, kAck);
-		PacketHeader header = new PacketHeader();
-		header.size = btPacket.Length - SendPacket.HEADER_SIZE;
-		header.type = (int)eGAME_PACKET_ID.GS_NEWGUILD_CHANGE_LEVEL_ACK;
-		NrReceiveGame.Receive_GamePacket(btPacket, SendPacket.HEADER_SIZE, header);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_CHANGE_LEVEL_ACK, kAck);
 
 		string shown = NrTSingleton<FormsManager>.Instance.DescribeShown();
 		Assert.Contains("The guild reached level 7.", shown);

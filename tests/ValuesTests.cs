@@ -1,6 +1,5 @@
 using GAME;
 using PROTOCOL;
-using PROTOCOL.BASE;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using Teldetec.Framework.Stage;
@@ -19,33 +18,19 @@ public class ValuesTests
 		}
 	}
 
-	internal static void Receive(eGAME_PACKET_ID eID, object kPacket, params object[] arRecord)
-	{
-		System.Collections.Generic.List<byte> kBytes = new System.Collections.Generic.List<byte>(SendPacket.MakePacket((int)eID, kPacket));
-		foreach (object kRecord in arRecord)
-		{
-			kBytes.AddRange(PacketSerializer.Serialize(kRecord));
-		}
-		PacketHeader header = new PacketHeader();
-		header.size = kBytes.Count - SendPacket.HEADER_SIZE;
-		header.type = (int)eID;
-		NrReceiveGame.RegisterReceivePacketFunction();
-		NrReceiveGame.Receive_GamePacket(kBytes.ToArray(), SendPacket.HEADER_SIZE, header);
-	}
-
 	[Fact]
 	public void AColosseumWaitingResultKeepsTheMatchWindowAndAFailureClosesIt()
 	{
 		Forms.CloseAllExcepts();
 		GS_NEWCOLOSSEUM_MATCH_ACK kAck = new GS_NEWCOLOSSEUM_MATCH_ACK();
 		kAck.i32Result = 25050;
-		Receive(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kAck);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kAck);
 		Assert.True(Forms.IsShow(G_ID.NEWCOLOSSEUM_MATCH_NOTIFY_DLG));
 		kAck.i32Result = 25053;
-		Receive(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kAck);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kAck);
 		Assert.True(Forms.IsShow(G_ID.NEWCOLOSSEUM_MATCH_NOTIFY_DLG));
 		kAck.i32Result = (int)eRESULT.R_FAIL_NEWCOLOSSEUM_MATCH_USER_CANCEL;
-		Receive(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kAck);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kAck);
 		Assert.False(Forms.IsShow(G_ID.NEWCOLOSSEUM_MATCH_NOTIFY_DLG));
 	}
 
@@ -86,12 +71,12 @@ public class ValuesTests
 		Forms.CloseAllExcepts();
 		GS_SOLGUIDE_INFO_ACK kAck = new GS_SOLGUIDE_INFO_ACK();
 		kAck.i8ElementType = 1;	// ChallengeManager's hero guide
-		Receive(eGAME_PACKET_ID.GS_SOLGUIDE_INFO_ACK, kAck);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLGUIDE_INFO_ACK, kAck);
 		Assert.True(Forms.IsShow(G_ID.SOLGUIDE_DLG));
 		Assert.False(Forms.IsShow(G_ID.MYTH_EVOLUTION_MAIN_DLG));
 		Forms.CloseAllExcepts();
 		kAck.i8ElementType = 3;	// MissionManager's myth evolution
-		Receive(eGAME_PACKET_ID.GS_SOLGUIDE_INFO_ACK, kAck);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLGUIDE_INFO_ACK, kAck);
 		Assert.True(Forms.IsShow(G_ID.MYTH_EVOLUTION_MAIN_DLG));
 		Assert.False(Forms.IsShow(G_ID.SOLGUIDE_DLG));
 		Forms.CloseAllExcepts();
@@ -137,7 +122,7 @@ public class ValuesTests
 		kAck.i64RoomCreatePersonID = 1001;
 		kAck.i32RoomID = 7;
 		kAck.i32CreateCharCount = 1;
-		Receive(eGAME_PACKET_ID.GS_WEDDING_ROOM_ENTER_ACK, kAck, kMe);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_WEDDING_ROOM_ENTER_ACK, kAck, kMe);
 		StageSystem.Update();
 		Assert.IsType<StageWeddingRoom>(StageSystem.CurrentStage);
 		StageSystem.Clear();
