@@ -148,8 +148,7 @@ public class ArenaTests
 	public void AMatchThatMayGoOnAsksForOpponentsAndTheirListOpensFromTheWait()
 	{
 		InArena(3);
-		byte[] arSent = ManagerTests.Sent(() => LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_CAN_MATCH_ACK, new GS_ARENA_CAN_MATCH_ACK()));
-		Assert.Equal((int)eGAME_PACKET_ID.GS_ARENA_MATCH_REQ, System.BitConverter.ToInt32(arSent, 4));
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_ARENA_MATCH_REQ, () => LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_CAN_MATCH_ACK, new GS_ARENA_CAN_MATCH_ACK()));
 
 		Forms.LoadForm(G_ID.ARENA_MATCH_NOTIFY);
 		GS_ARENA_MATCH_ACK kMatch = new GS_ARENA_MATCH_ACK();
@@ -209,8 +208,7 @@ public class ArenaTests
 		Assert.Equal(1, Me.GetNewBountyHuntCur().i6Page);
 		Assert.Equal(6, Me.GetNewBountyHuntKindInfoFromIndex(1).i32CharKind);
 
-		byte[] arSent = ManagerTests.Sent(() => LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BOUNTYHUNT_DETAILINFO_ACK, new GS_BOUNTYHUNT_DETAILINFO_ACK()));
-		Assert.Equal((int)eGAME_PACKET_ID.GS_NEWBOUNTYHUNT_INFO_GET_REQ, System.BitConverter.ToInt32(arSent, 4));
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_NEWBOUNTYHUNT_INFO_GET_REQ, () => LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BOUNTYHUNT_DETAILINFO_ACK, new GS_BOUNTYHUNT_DETAILINFO_ACK()));
 		Assert.True(Forms.IsShow(G_ID.NEWBOUNTY_DLG));
 		// Kind 1 (page 1) is the table's goblin, offered in the second slot.
 		string strGoblin = NrTSingleton<NrCharKindInfoManager>.Instance.GetName(NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindByCode("MON_GOBLIN"));

@@ -1,6 +1,5 @@
 using System.Collections;
 using GAME;
-using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using UnityEngine;
@@ -12,13 +11,6 @@ public class BattleTests
 	private static FormsManager Forms
 	{
 		get { return NrTSingleton<FormsManager>.Instance; }
-	}
-
-	private static GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ SentChallenge(System.Action kSend)
-	{
-		byte[] arPacket = ManagerTests.Sent(kSend);
-		Assert.Equal((int)eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ, System.BitConverter.ToInt32(arPacket, 4));
-		return new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ>();
 	}
 
 	/// <summary>A frame of the player: time goes on, then the forms update (as NmMainFrameWork runs them).</summary>
@@ -78,7 +70,7 @@ public class BattleTests
 		IEnumerator kRows = NrTSingleton<NrBaseTableManager>.Instance.GetResource_Col<NEWEXPLORATION_INFO>().GetEnumerator();
 		Assert.True(kRows.MoveNext());
 		Forms.LoadForm(G_ID.NEWEXPLORATION_MAIN_DLG);
-		Assert.Equal(((NEWEXPLORATION_INFO)kRows.Current).m_nFloor, SentChallenge(() => Forms.ClickControl("NLB_FloorList:0")).i8Floor);
+		Assert.Equal(((NEWEXPLORATION_INFO)kRows.Current).m_nFloor, ManagerTests.SentPacket<GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ>(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ, () => Forms.ClickControl("NLB_FloorList:0")).i8Floor);
 
 		SoldierBatch.NEWEXPLORATION_CHALLENGE_INFO = null;
 		GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK kRefused = new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK();
@@ -164,9 +156,7 @@ public class BattleTests
 		Assert.DoesNotContain("NewListBox_SolGetEXP", Forms.DescribeShown());
 		GameObject goCard = GameObject.Find("FX_REWARD/card2");
 		Assert.NotNull(goCard);
-		byte[] arPacket = ManagerTests.Sent(() => goCard.SendMessage("OnMouseUpAsButton"));
-		Assert.Equal((int)eGAME_PACKET_ID.GS_BATTLE_SREWARD_REQ, System.BitConverter.ToInt32(arPacket, 4));
-		Assert.Equal(5, new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_BATTLE_SREWARD_REQ>().m_nRewardUnique);
+		Assert.Equal(5, ManagerTests.SentPacket<GS_BATTLE_SREWARD_REQ>(eGAME_PACKET_ID.GS_BATTLE_SREWARD_REQ, () => goCard.SendMessage("OnMouseUpAsButton")).m_nRewardUnique);
 		GS_BATTLE_SREWARD_ACK kReward = new GS_BATTLE_SREWARD_ACK();
 		kReward.m_nRewardUnique = 5;
 		kReward.m_nRewardRealMoney = 300;

@@ -29,16 +29,6 @@ public class ColosseumTests
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTextTable_ForTsTxtMgr(eText, kTextMgr.GetTextFilePath(eText))));
 	}
 
-	private static int SentId(byte[] arPacket)
-	{
-		return BitConverter.ToInt32(arPacket, 4);
-	}
-
-	private static T SentBody<T>(byte[] arPacket)
-	{
-		return new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<T>();
-	}
-
 	private static string LabelText(G_ID eForm, string strControl)
 	{
 		return (Forms.GetForm(eForm).GetControl(strControl) as Label).Text;
@@ -59,8 +49,7 @@ public class ColosseumTests
 		NrTSingleton<MissionManager>.Instance.GetMissionOpenUi(9190);
 		Assert.True(Forms.IsShow(G_ID.PVPSELECT_DLG));
 		Assert.False(Forms.IsShow(G_ID.DLG_ARENA_MAIN));
-		byte[] arPacket = ManagerTests.Sent(() => Forms.ClickControl("BT_Colosseum1"));
-		Assert.Equal((int)eGAME_PACKET_ID.GS_NEWCOLOSSEUM_INFO_REQ, SentId(arPacket));
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_INFO_REQ, () => Forms.ClickControl("BT_Colosseum1"));
 		Forms.CloseAllExcepts();
 	}
 
@@ -120,8 +109,7 @@ public class ColosseumTests
 		Assert.Equal(3, MyInfo.BabelAbyssClearFloor);
 		kClickReward();
 		Assert.True(Forms.IsShow(G_ID.DLG_BABELABYSS_END));
-		byte[] arPacket = ManagerTests.Sent(() => Forms.ClickControl("Button_End"));
-		Assert.Equal((int)eGAME_PACKET_ID.GS_BABELABYSS_DAILYREWARD_GET_REQ, SentId(arPacket));
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_BABELABYSS_DAILYREWARD_GET_REQ, () => Forms.ClickControl("Button_End"));
 		MyInfo.BabelAbyssClearFloor = 0;
 		Forms.CloseAllExcepts();
 	}
@@ -147,9 +135,7 @@ public class ColosseumTests
 		Assert.True(Forms.IsShow(G_ID.DLG_MSGBOX_AUTOCLEAR_DLG));
 		Forms.CloseForm(G_ID.DLG_MSGBOX_AUTOCLEAR_DLG);
 
-		byte[] arPacket = ManagerTests.Sent(() => Forms.ClickControl("BT_RoomList"));
-		Assert.Equal((int)eGAME_PACKET_ID.GS_BABELTOWER_OPENROOMLIST_GET_REQ, SentId(arPacket));
-		Assert.Equal(2, SentBody<GS_BABELTOWER_OPENROOMLIST_GET_REQ>(arPacket).i16FloorType);
+		Assert.Equal(2, ManagerTests.SentPacket<GS_BABELTOWER_OPENROOMLIST_GET_REQ>(eGAME_PACKET_ID.GS_BABELTOWER_OPENROOMLIST_GET_REQ, () => Forms.ClickControl("BT_RoomList")).i16FloorType);
 
 		BABELTOWER_OPENROOMLIST kRoom = new BABELTOWER_OPENROOMLIST();
 		kRoom.i64LeaderPersonID = 2002;
@@ -159,9 +145,7 @@ public class ColosseumTests
 		kAck.count = 1;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BABELTOWER_OPENROOMLIST_GET_ACK, kAck, kRoom);
 		Assert.True(Forms.IsShow(G_ID.BABELTOWER_OPENROOMLIST_DLG));
-		arPacket = ManagerTests.Sent(() => Forms.ClickControl("NLB_Room:0"));
-		Assert.Equal((int)eGAME_PACKET_ID.GS_BABELTOWER_GOLOBBY_REQ, SentId(arPacket));
-		GS_BABELTOWER_GOLOBBY_REQ kReq = SentBody<GS_BABELTOWER_GOLOBBY_REQ>(arPacket);
+		GS_BABELTOWER_GOLOBBY_REQ kReq = ManagerTests.SentPacket<GS_BABELTOWER_GOLOBBY_REQ>(eGAME_PACKET_ID.GS_BABELTOWER_GOLOBBY_REQ, () => Forms.ClickControl("NLB_Room:0"));
 		Assert.Equal((byte)GS_BABELTOWER_GOLOBBY_REQ.MODE.ENTER, kReq.mode);
 		Assert.Equal(2002, kReq.nPersonID);
 		Assert.Equal(99, kReq.babel_floor);

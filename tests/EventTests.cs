@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using GAME;
 using PROTOCOL;
@@ -17,13 +16,6 @@ public class EventTests
 	private static FormsManager Forms
 	{
 		get { return NrTSingleton<FormsManager>.Instance; }
-	}
-
-	private static T SentPacket<T>(eGAME_PACKET_ID eID, Action kSend)
-	{
-		byte[] arPacket = ManagerTests.Sent(kSend);
-		Assert.Equal((int)eID, BitConverter.ToInt32(arPacket, 4));
-		return new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<T>();
 	}
 
 	/// <summary>The tables read, the own character (level 10 leader) in place and the limits of the given records only.</summary>
@@ -110,7 +102,7 @@ public class EventTests
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_WEDDING_START_NFY, new GS_WEDDING_START_NFY());
 		Forms.Update();
 		Assert.Contains("Btn_World [Button]", Forms.DescribeShown());
-		Assert.Equal(2, SentPacket<GS_WARP_REQ>(eGAME_PACKET_ID.GS_WARP_REQ, () => Forms.ClickControl("Btn_World")).nWorldMapWarp_MapIDX);
+		Assert.Equal(2, ManagerTests.SentPacket<GS_WARP_REQ>(eGAME_PACKET_ID.GS_WARP_REQ, () => Forms.ClickControl("Btn_World")).nWorldMapWarp_MapIDX);
 		StageSystem.Clear();
 		Forms.CloseAllExcepts();
 	}
@@ -124,7 +116,7 @@ public class EventTests
 		Assert.True(Forms.IsShow(G_ID.WEDDING_PROPOSEMSG_DLG));
 
 		Assert.True(Forms.InputText("TextField_charname", "Juliet"));
-		GS_WEDDING_PROPOSE_REQUEST_REQ kReq = SentPacket<GS_WEDDING_PROPOSE_REQUEST_REQ>(eGAME_PACKET_ID.GS_WEDDING_PROPOSE_REQUEST_REQ, () => Forms.ClickControl("Button_add"));
+		GS_WEDDING_PROPOSE_REQUEST_REQ kReq = ManagerTests.SentPacket<GS_WEDDING_PROPOSE_REQUEST_REQ>(eGAME_PACKET_ID.GS_WEDDING_PROPOSE_REQUEST_REQ, () => Forms.ClickControl("Button_add"));
 		Assert.Equal("Juliet", TKString.NEWString(kReq.szCoupleName));
 		Assert.Equal(0L, kReq.i64CoupleID);
 		Forms.Update();
@@ -216,7 +208,7 @@ public class EventTests
 		GS_RECOMMAND_BATTLEUSE_FRIENDLIST_NFY kUsed = new GS_RECOMMAND_BATTLEUSE_FRIENDLIST_NFY();
 		kUsed.i8Count = 2;
 		kUsed.i64FriendSolID = new long[] { 501, 502, 0 };
-		GS_ARENA_PERSON_GRADE_GET_REQ kReq = SentPacket<GS_ARENA_PERSON_GRADE_GET_REQ>(eGAME_PACKET_ID.GS_ARENA_PERSON_GRADE_GET_REQ, () => LobbyTests.Dispatch(eGAME_PACKET_ID.GS_RECOMMAND_BATTLEUSE_FRIENDLIST_NFY, kUsed));
+		GS_ARENA_PERSON_GRADE_GET_REQ kReq = ManagerTests.SentPacket<GS_ARENA_PERSON_GRADE_GET_REQ>(eGAME_PACKET_ID.GS_ARENA_PERSON_GRADE_GET_REQ, () => LobbyTests.Dispatch(eGAME_PACKET_ID.GS_RECOMMAND_BATTLEUSE_FRIENDLIST_NFY, kUsed));
 		Assert.Equal(new long[] { 501, 502, 0 }, kReq.i32TagetPersonIDs);
 		Assert.False(Forms.IsShow(G_ID.RECOMMANDFRIEND_DLG));
 
@@ -246,7 +238,7 @@ public class EventTests
 		Assert.True(Forms.IsShow(G_ID.DLG4_SPECIALREWARD_DLG));
 		Assert.Matches(@"ListBox_List \[ListBox\] \(2\) [^|]*Iron Ore 5 \|[^|]*Potion 2", Forms.DescribeShown());
 
-		GS_TREASUREBOX_GETREWARD_REQ kReq = SentPacket<GS_TREASUREBOX_GETREWARD_REQ>(eGAME_PACKET_ID.GS_TREASUREBOX_GETREWARD_REQ, () => Forms.ClickControl("Button_OK"));
+		GS_TREASUREBOX_GETREWARD_REQ kReq = ManagerTests.SentPacket<GS_TREASUREBOX_GETREWARD_REQ>(eGAME_PACKET_ID.GS_TREASUREBOX_GETREWARD_REQ, () => Forms.ClickControl("Button_OK"));
 		Assert.Equal(3, kReq.i16TreasureUnique);
 		Assert.Equal(1, kReq.i32SelectNum);
 		GS_TREASUREBOX_GETREWARD_ACK kAck = new GS_TREASUREBOX_GETREWARD_ACK();

@@ -1,6 +1,4 @@
-using System;
 using GAME;
-using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using UnityForms;
@@ -116,9 +114,7 @@ public class GuildTests
 		Assert.Contains("NLB_Guildinvite [NewListBox] (2)", Forms.DescribeShown());
 
 		Assert.True(Forms.ClickControl("NLB_Guildinvite:0"));
-		byte[] arPacket = ManagerTests.Sent(() => Forms.ClickControl("Button_GuildInvite"));
-		Assert.Equal((int)eGAME_PACKET_ID.GS_NEWGUILD_INVITE_REQ, BitConverter.ToInt32(arPacket, 4));
-		GS_NEWGUILD_INVITE_REQ kReq = new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_NEWGUILD_INVITE_REQ>();
+		GS_NEWGUILD_INVITE_REQ kReq = ManagerTests.SentPacket<GS_NEWGUILD_INVITE_REQ>(eGAME_PACKET_ID.GS_NEWGUILD_INVITE_REQ, () => Forms.ClickControl("Button_GuildInvite"));
 		Assert.Equal("Carol", TKString.NEWString(kReq.strCharName));
 		Forms.CloseAllExcepts();
 	}
@@ -242,9 +238,7 @@ public class GuildTests
 		GS_MILITARY_BACKMOVE_ACK kBack = new GS_MILITARY_BACKMOVE_ACK();
 		kBack.m_nMineID = 2;
 		kBack.m_nMode = 1;
-		byte[] arSent = ManagerTests.Sent(() => LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MILITARY_BACKMOVE_ACK, kBack));
-		Assert.Equal((int)eGAME_PACKET_ID.GS_KINGSWAR_CASTLE_STATE_INFO_REQ, BitConverter.ToInt32(arSent, 4));
-		Assert.Equal(2, new NkDeserializePacket(arSent, SendPacket.HEADER_SIZE).GetPacket<GS_KINGSWAR_CASTLE_STATE_INFO_REQ>().i16CastleDataID);
+		Assert.Equal(2, ManagerTests.SentPacket<GS_KINGSWAR_CASTLE_STATE_INFO_REQ>(eGAME_PACKET_ID.GS_KINGSWAR_CASTLE_STATE_INFO_REQ, () => LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MILITARY_BACKMOVE_ACK, kBack)).i16CastleDataID);
 		Forms.CloseAllExcepts();
 	}
 }

@@ -1,4 +1,3 @@
-using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using Teldetec.Framework.Stage;
@@ -80,15 +79,13 @@ public class HostTests
 	[Fact]
 	public void TheLobbysCountryLookupReadsTheWebStandInAndRecordsTheCode()
 	{
-		byte[] arPacket = ManagerTests.Sent(() =>
+		GS_COUNTRY_CODE_RECORD_REQ kReq = ManagerTests.SentPacket<GS_COUNTRY_CODE_RECORD_REQ>(eGAME_PACKET_ID.GS_COUNTRY_CODE_RECORD_REQ, () =>
 		{
 			System.Collections.IEnumerator kLookup = new StageLobby().RequestIPCountryCode();
 			while (kLookup.MoveNext())
 			{
 			}
 		});
-		Assert.Equal((int)eGAME_PACKET_ID.GS_COUNTRY_CODE_RECORD_REQ, System.BitConverter.ToInt32(arPacket, 4));
-		GS_COUNTRY_CODE_RECORD_REQ kReq = new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_COUNTRY_CODE_RECORD_REQ>();
 		Assert.Equal("KR", TKString.NEWString(kReq.CountryCode));
 	}
 

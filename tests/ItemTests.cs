@@ -32,13 +32,6 @@ public class ItemTests
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_GMCOMMAND_CITEM_NFY, kNfy);
 	}
 
-	private static T SentPacket<T>(eGAME_PACKET_ID eID, Action kSend)
-	{
-		byte[] arPacket = ManagerTests.Sent(kSend);
-		Assert.Equal((int)eID, BitConverter.ToInt32(arPacket, 4));
-		return new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<T>();
-	}
-
 	private static void OpenInventory()
 	{
 		Forms.CloseAllExcepts();
@@ -64,7 +57,7 @@ public class ItemTests
 		Assert.True(Forms.ClickControl("ImageView_Inven:0"));
 		Assert.True(Forms.ClickControl("BT_ItemSell"));
 		Assert.True(Forms.IsShow(G_ID.MESSETERIDL));
-		GS_SELLITEM_REQ kReq = SentPacket<GS_SELLITEM_REQ>(eGAME_PACKET_ID.GS_SELLITEM_REQ, () => Forms.ClickControl("BT_OK"));
+		GS_SELLITEM_REQ kReq = ManagerTests.SentPacket<GS_SELLITEM_REQ>(eGAME_PACKET_ID.GS_SELLITEM_REQ, () => Forms.ClickControl("BT_OK"));
 		Assert.Equal(501, kReq.i64ItemID);
 		Assert.Equal(1, kReq.i32PosType);
 		Assert.Equal(0, kReq.i32ItemPos);
@@ -88,7 +81,7 @@ public class ItemTests
 		NrTSingleton<NrTextMgr>.Instance.AddText(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY, "1210", "locked items stay");
 		GmItem(601, 10001, 1, 1, 4, 1);
 		Assert.True(Forms.ClickControl("ImageView_Inven:4"));
-		Assert.Equal(0, SentPacket<GS_ITEM_LOCK_REQ>(eGAME_PACKET_ID.GS_ITEM_LOCK_REQ, () => Forms.ClickControl("BT_Lock")).i32Lock);
+		Assert.Equal(0, ManagerTests.SentPacket<GS_ITEM_LOCK_REQ>(eGAME_PACKET_ID.GS_ITEM_LOCK_REQ, () => Forms.ClickControl("BT_Lock")).i32Lock);
 
 		Inventory_Dlg kDlg = Forms.GetForm(G_ID.INVENTORY_DLG) as Inventory_Dlg;
 		Assert.Single(kDlg.BreakItemList);
@@ -98,8 +91,8 @@ public class ItemTests
 
 		GmItem(601, 10001, 1, 1, 4, 0);
 		Assert.True(Forms.ClickControl("ImageView_Inven:4"));
-		Assert.Equal(1, SentPacket<GS_ITEM_LOCK_REQ>(eGAME_PACKET_ID.GS_ITEM_LOCK_REQ, () => Forms.ClickControl("BT_Lock")).i32Lock);
-		Assert.Equal(601, SentPacket<GS_DISASSEMBLEITEM_REQ>(eGAME_PACKET_ID.GS_DISASSEMBLEITEM_REQ, () => Forms.ClickControl("BT_ItemBreak")).i64ItemID);
+		Assert.Equal(1, ManagerTests.SentPacket<GS_ITEM_LOCK_REQ>(eGAME_PACKET_ID.GS_ITEM_LOCK_REQ, () => Forms.ClickControl("BT_Lock")).i32Lock);
+		Assert.Equal(601, ManagerTests.SentPacket<GS_DISASSEMBLEITEM_REQ>(eGAME_PACKET_ID.GS_DISASSEMBLEITEM_REQ, () => Forms.ClickControl("BT_ItemBreak")).i64ItemID);
 		Forms.CloseAllExcepts();
 		NkUserInventory.GetInstance().Clear();
 	}
@@ -116,7 +109,7 @@ public class ItemTests
 
 		InventoryItemMove_Dlg kMove = Forms.LoadForm(G_ID.INVENTORYITEMMOVE_DLG) as InventoryItemMove_Dlg;
 		kMove.Init(1, 1);
-		GS_ITEM_MOVE_REQ kReq = SentPacket<GS_ITEM_MOVE_REQ>(eGAME_PACKET_ID.GS_ITEM_MOVE_REQ, () => Forms.ClickControl("Button_ok"));
+		GS_ITEM_MOVE_REQ kReq = ManagerTests.SentPacket<GS_ITEM_MOVE_REQ>(eGAME_PACKET_ID.GS_ITEM_MOVE_REQ, () => Forms.ClickControl("Button_ok"));
 		Assert.Equal(701, kReq.m_nSrcItemID);
 		Assert.Equal(2, kReq.m_nSrcItemPos);
 		Assert.Equal(ItemDefine.INVENTORY_ITEMSLOT_MAX + 1, kReq.m_nDestItemPos);
@@ -168,7 +161,7 @@ public class ItemTests
 		OnSale(0, false);
 
 		ItemMallDlg kMall = Forms.LoadForm(G_ID.ITEMMALL_DLG) as ItemMallDlg;
-		GS_ITEMMALL_INFO_REQ kInfoReq = SentPacket<GS_ITEMMALL_INFO_REQ>(eGAME_PACKET_ID.GS_ITEMMALL_INFO_REQ, () => kMall.SetShowType(eITEMMALL_TYPE.ITEMMALL_TYPE_PACK));
+		GS_ITEMMALL_INFO_REQ kInfoReq = ManagerTests.SentPacket<GS_ITEMMALL_INFO_REQ>(eGAME_PACKET_ID.GS_ITEMMALL_INFO_REQ, () => kMall.SetShowType(eITEMMALL_TYPE.ITEMMALL_TYPE_PACK));
 		Assert.Equal(nPack, kInfoReq.i32ItemMallType);
 		Assert.Contains("NLB_ItemMall [NewListBox] (0)", Forms.DescribeShown());
 

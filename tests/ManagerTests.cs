@@ -138,6 +138,20 @@ public class ManagerTests
 		}
 	}
 
+	/// <summary>The packet that kSend puts out, checked to be of eID.</summary>
+	internal static byte[] Sent(eGAME_PACKET_ID eID, System.Action kSend)
+	{
+		byte[] arPacket = Sent(kSend);
+		Assert.Equal((int)eID, System.BitConverter.ToInt32(arPacket, 4));
+		return arPacket;
+	}
+
+	/// <summary>The packet that kSend puts out, checked to be of eID, as T.</summary>
+	internal static T SentPacket<T>(eGAME_PACKET_ID eID, System.Action kSend)
+	{
+		return new NkDeserializePacket(Sent(eID, kSend), SendPacket.HEADER_SIZE).GetPacket<T>();
+	}
+
 	[Fact]
 	public void AStatisticsRequestGoesOutThroughSendPacket()
 	{

@@ -1,4 +1,3 @@
-using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using UnityForms;
@@ -124,9 +123,7 @@ public class NpcTests
 	{
 		NpcStands(SPECIAL_EVENT_NPC, 77);
 		NrTSingleton<NkQuestManager>.Instance.NPCAutoMove(SPECIAL_EVENT_NPC);
-		byte[] arPacket = ManagerTests.Sent(() => Forms.ClickControl("LB_Menu:2"));
-		Assert.Equal((int)eGAME_PACKET_ID.GS_TREASUREBOX_CLICK_REQ, System.BitConverter.ToInt32(arPacket, 4));
-		GS_TREASUREBOX_CLICK_REQ kReq = new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_TREASUREBOX_CLICK_REQ>();
+		GS_TREASUREBOX_CLICK_REQ kReq = ManagerTests.SentPacket<GS_TREASUREBOX_CLICK_REQ>(eGAME_PACKET_ID.GS_TREASUREBOX_CLICK_REQ, () => Forms.ClickControl("LB_Menu:2"));
 		Assert.Equal(77, kReq.i32CharUnique);
 		Assert.Equal(2, kReq.i32SelectNum);
 		Forms.CloseAllExcepts();

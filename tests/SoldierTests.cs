@@ -34,11 +34,6 @@ public class SoldierTests
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIERS_NFY, kNfy, ModelTests.Soldier(101, NkSoldierInfo.SOLPOS_BATTLE, 0, 1, 10), ModelTests.Soldier(102, 0, 0, 2, 5), ModelTests.Soldier(103, 0, 0, 2, 7), kWings);
 	}
 
-	private static int SentType(byte[] arPacket)
-	{
-		return BitConverter.ToInt32(arPacket, 4);
-	}
-
 	[Fact]
 	public void TheSoldierButtonListsTheOwnSoldiersAndOpensTheScreensOfThePickedOne()
 	{
@@ -56,8 +51,7 @@ public class SoldierTests
 		Assert.True(Forms.ClickControl("NLB_SolList:1"));
 		Assert.Contains("LB_SolName [Label] Archer", Forms.DescribeShown());
 		Assert.True(Forms.ClickControl("BT_Immortal"));
-		byte[] arSent = ManagerTests.Sent(delegate { Assert.True(Forms.ClickControl("BTN_OK")); });
-		Assert.Equal((int)eGAME_PACKET_ID.GS_ADVENT_IMMORTAL_REQ, SentType(arSent));
+		byte[] arSent = ManagerTests.Sent(eGAME_PACKET_ID.GS_ADVENT_IMMORTAL_REQ, delegate { Assert.True(Forms.ClickControl("BTN_OK")); });
 		Assert.Equal(102L, BitConverter.ToInt64(arSent, SendPacket.HEADER_SIZE));
 		Assert.Equal(103L, BitConverter.ToInt64(arSent, SendPacket.HEADER_SIZE + 8));
 
@@ -88,8 +82,7 @@ public class SoldierTests
 		Transform kSlot = NkUtil.GetChild(kMain.InteractivePanel.transform, "BT_ICON_2");
 		Assert.True(kSlot.GetComponent<UnityForms.Button>().OnClick());
 		Assert.True(Forms.IsShow(G_ID.SOLNATUREUPDATE_DLG));
-		byte[] arSent = ManagerTests.Sent(delegate { Assert.True(Forms.ClickControl("Button_NatureSkillup")); });
-		Assert.Equal((int)eGAME_PACKET_ID.GS_SOLDIER_NATUREUPDATE_SET_REQ, SentType(arSent));
+		byte[] arSent = ManagerTests.Sent(eGAME_PACKET_ID.GS_SOLDIER_NATUREUPDATE_SET_REQ, delegate { Assert.True(Forms.ClickControl("Button_NatureSkillup")); });
 		Assert.Equal(2, BitConverter.ToInt32(arSent, SendPacket.HEADER_SIZE));
 		Assert.Equal(101L, BitConverter.ToInt64(arSent, SendPacket.HEADER_SIZE + 4));
 
@@ -134,8 +127,7 @@ public class SoldierTests
 		Assert.Contains("LB_MyPowderNum [Label] 5", Forms.DescribeShown());
 		Assert.True(Forms.ClickControl("Btn_Plus"));
 		Assert.True(Forms.ClickControl("Btn_Plus"));
-		byte[] arSent = ManagerTests.Sent(delegate { Assert.True(Forms.ClickControl("Btn_ExpUp")); });
-		Assert.Equal((int)eGAME_PACKET_ID.GS_FLY_EXP_UP_REQ, SentType(arSent));
+		byte[] arSent = ManagerTests.Sent(eGAME_PACKET_ID.GS_FLY_EXP_UP_REQ, delegate { Assert.True(Forms.ClickControl("Btn_ExpUp")); });
 		Assert.Equal(2, BitConverter.ToInt32(arSent, SendPacket.HEADER_SIZE));
 		Forms.CloseForm(G_ID.CHAR_FLY_EXP_UP_DLG);
 		Assert.True(kHero.gameObject.activeSelf);
