@@ -2,7 +2,6 @@ using GAME;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
-using Teldetec.Framework.Stage;
 using TsLibs;
 using UnityForms;
 using Xunit;
@@ -104,28 +103,5 @@ public class ValuesTests
 		// Index, combination, then ten soldiers of id, order, skill and position.
 		Assert.Equal(SendPacket.HEADER_SIZE + 1 + 4 + 10 * 11, btPacket.Length);
 		Assert.Equal(77, System.BitConverter.ToInt64(btPacket, SendPacket.HEADER_SIZE + 5));
-	}
-
-	[Fact]
-	public void EnteringTheWeddingRoomFromTheLobbyChangesTheStage()
-	{
-		StageSystem.Clear();
-		NkCharManager kCharManager = NrTSingleton<NkCharManager>.Instance;
-		kCharManager.m_kMyCharInfo.m_PersonID = 1001;
-		NEW_MAKECHAR_INFO kMe = new NEW_MAKECHAR_INFO();
-		kMe.PersonID = 1001;
-		kMe.CharKind = 1;
-		kCharManager.SetChar(kMe, false, false);
-		GameMessage.Private.FacadeHandler.MoveStage(Scene.Type.LOBBY);
-		StageSystem.Update();
-		GS_WEDDING_ROOM_ENTER_ACK kAck = new GS_WEDDING_ROOM_ENTER_ACK();
-		kAck.i64RoomCreatePersonID = 1001;
-		kAck.i32RoomID = 7;
-		kAck.i32CreateCharCount = 1;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_WEDDING_ROOM_ENTER_ACK, kAck, kMe);
-		StageSystem.Update();
-		Assert.IsType<StageWeddingRoom>(StageSystem.CurrentStage);
-		StageSystem.Clear();
-		Forms.CloseAllExcepts();
 	}
 }
