@@ -172,15 +172,7 @@ public class BattleTests
 	{
 		Forms.CloseAllExcepts();
 		StageTests.InLobby();
-		GS_SOLDIERS_NFY kSoldiers = new GS_SOLDIERS_NFY();
-		kSoldiers.SolCount = 1;
-		SOLDIER_INFO kSol = new SOLDIER_INFO();
-		kSol.SolID = 501;
-		kSol.SolPosType = 1;
-		kSol.CharKind = 2;
-		kSol.Grade = 2;
-		kSol.Level = 10;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIERS_NFY, kSoldiers, kSol);
+		SoldierTests.Soldiers(new[] { ModelTests.Soldier(501, 1, 0, 2, 10) });
 		ArtifactsManager kArtifacts = NrTSingleton<ArtifactsManager>.Instance;
 		if (!kArtifacts.IsArtifactBaseData_ByCharKind(2))
 		{

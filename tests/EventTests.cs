@@ -24,14 +24,7 @@ public class EventTests
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
 		StageTests.InLobby();
 		Forms.CloseAllExcepts();
-		GS_SOLDIERS_NFY kSoldiers = new GS_SOLDIERS_NFY();
-		kSoldiers.SolCount = 1;
-		SOLDIER_INFO kLeader = new SOLDIER_INFO();
-		kLeader.SolID = 101;
-		kLeader.CharKind = 1;
-		kLeader.Level = 10;
-		kLeader.SolPosType = 1;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIERS_NFY, kSoldiers, kLeader);
+		SoldierTests.Soldiers(new[] { ModelTests.Soldier(101, 1, 0, 1, 10) });
 		NrTSingleton<ContentsLimitManager>.Instance.Clear();
 		GS_CONTENTSLIMIT_ACK kLimits = new GS_CONTENTSLIMIT_ACK();
 		kLimits.i16Count = (short)arLimit.Length;

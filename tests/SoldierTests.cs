@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
@@ -24,14 +25,20 @@ public class SoldierTests
 		NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTextTable_ForTsTxtMgr(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE, kTextMgr.GetTextFilePath(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE)));
 		NkCharManager kCharManager = NrTSingleton<NkCharManager>.Instance;
 		kCharManager.m_kMyCharInfo.GetReadySolList().Clear();
-		GS_SOLDIERS_NFY kNfy = new GS_SOLDIERS_NFY();
-		kNfy.SolCount = 3;
-		kNfy.SolSubDataCount = 1;
 		GAME.SOLDIER_SUBDATA kWings = new GAME.SOLDIER_SUBDATA();
 		kWings.nSolID = 101;
 		kWings.nSubDataType = (int)GAME.eSOL_SUBDATA.EVOLUTION_EXP;
 		kWings.nSubDataValue = i32WingsSubData;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIERS_NFY, kNfy, ModelTests.Soldier(101, NkSoldierInfo.SOLPOS_BATTLE, 0, 1, 10), ModelTests.Soldier(102, 0, 0, 2, 5), ModelTests.Soldier(103, 0, 0, 2, 7), kWings);
+		Soldiers(new[] { ModelTests.Soldier(101, NkSoldierInfo.SOLPOS_BATTLE, 0, 1, 10), ModelTests.Soldier(102, 0, 0, 2, 5), ModelTests.Soldier(103, 0, 0, 2, 7) }, kWings);
+	}
+
+	/// <summary>The server's GS_SOLDIERS_NFY with these soldiers and, after them, their sub data.</summary>
+	internal static void Soldiers(GAME.SOLDIER_INFO[] arSol, params GAME.SOLDIER_SUBDATA[] arSubData)
+	{
+		GS_SOLDIERS_NFY kNfy = new GS_SOLDIERS_NFY();
+		kNfy.SolCount = arSol.Length;
+		kNfy.SolSubDataCount = arSubData.Length;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIERS_NFY, kNfy, arSol.Concat<object>(arSubData).ToArray());
 	}
 
 	[Fact]
