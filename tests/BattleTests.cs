@@ -215,14 +215,8 @@ public class BattleTests
 	{
 		Forms.CloseAllExcepts();
 		StageTests.InLobby();
-		TableDataLoad kLoad = NrTSingleton<TableDataLoad>.Instance;
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
 		NrTextMgr kTexts = NrTSingleton<NrTextMgr>.Instance;
-		if (NrTSingleton<NkAdventureManager>.Instance.GetAdventureFromIndex(0) == null)
-		{
-			Assert.True(kLoad.LoadTableData(new NrTable_AdventureInfo()));
-		}
-		Assert.True(kLoad.LoadTableData(new NrTable_Adventure_Info()));
-		Assert.True(kLoad.LoadTableData(new NrTextTable_ForTsTxtMgr(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE, kTexts.GetTextFilePath(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE))));
 		AdventureDlg.SetAdventurePage(0);
 		NrTSingleton<AdventureManager>.Instance.SetLastPlayAdventureMode(eADVENTURE_MODE.NORMAL);
 		Forms.LoadForm(G_ID.LOBBY_DLG);

@@ -34,10 +34,7 @@ public class DataFixTests
 	[Fact]
 	public void EachArenaGradeShowsItsOwnName()
 	{
-		if (NrTSingleton<NrBaseTableManager>.Instance.GetResourceCount(NrTableData.eResourceType.cs_arenarank) == 0)
-		{
-			Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
-		}
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
 		Forms.CloseAllExcepts();
 		Forms.LoadForm(G_ID.ARENA_RANKINFO_DLG);
 		string shown = Forms.DescribeShown();

@@ -15,15 +15,6 @@ using Xunit;
 /// <summary>The table and text files hold what the jobs read.</summary>
 public class DataTests
 {
-	// The start loads the tables once; loading them again would add every row a second time.
-	private static void TablesLoaded()
-	{
-		if (NrTSingleton<MissionManager>.Instance.GetMissionTableData(1) == null)
-		{
-			Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
-		}
-	}
-
 	private static void GmItem(int nPos, int nUnique, int nSkillLevel)
 	{
 		GS_GMCOMMAND_CITEM_NFY kNfy = new GS_GMCOMMAND_CITEM_NFY();
@@ -42,7 +33,7 @@ public class DataTests
 	[Fact]
 	public void AMissionsMoveOpensTheRuneScreenWhichListsNormalItemsBelowTheConstantCap()
 	{
-		TablesLoaded();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
 		// The constants as their table gives them; a constants packet from the server replaces them all.
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(COMMON_CONSTANT_Manager.GetInstance()));
 		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
@@ -61,7 +52,7 @@ public class DataTests
 	[Fact]
 	public void EveryScreenTheMissionsOpenHasAMissionRow()
 	{
-		TablesLoaded();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
 		MissionManager kMissions = NrTSingleton<MissionManager>.Instance;
 		BindingFlags eFlags = BindingFlags.Instance | BindingFlags.NonPublic;
 		NkValueParse<MissionManager.eMISSION_OPENUI> kCodes = (NkValueParse<MissionManager.eMISSION_OPENUI>)typeof(MissionManager).GetField("m_kConstantOpenUICode", eFlags).GetValue(kMissions);
@@ -73,7 +64,7 @@ public class DataTests
 	[Fact]
 	public void TheMovieListShowsTheMoviesOfItsTable()
 	{
-		TablesLoaded();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
 		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
 		kForms.CloseAllExcepts();
 		kForms.LoadForm(G_ID.MOBILE_MOVIEPLAYLIST_DLG);
@@ -84,7 +75,7 @@ public class DataTests
 	[Fact]
 	public void AnAdventurePageListsTheQuestGroupsItsTableRowsPutOnIt()
 	{
-		TablesLoaded();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
 		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
 		kForms.CloseAllExcepts();
 		AdventureDlg.SetAdventurePage(1);
