@@ -25,11 +25,8 @@ public class ArenaTests
 		Assert.True(kLoad.LoadTableData(new NrTable_ARENARANK()));
 		Assert.True(kLoad.LoadTableData(new NrTable_NewBountyInfo()));
 		Assert.True(kLoad.LoadTableData(new NrTableCharKindInfo()));
-		NrTextMgr kTextMgr = NrTSingleton<NrTextMgr>.Instance;
-		foreach (NrTextMgr.eTEXTMGR eText in new[] { NrTextMgr.eTEXTMGR.eTEXTMGR_CHARINFO, NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE })
-		{
-			Assert.True(kLoad.LoadTableData(new NrTextTable_ForTsTxtMgr(eText, kTextMgr.GetTextFilePath(eText))));
-		}
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_CHARINFO);
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE);
 		StageTests.InLobby();
 		Forms.CloseAllExcepts();
 	}

@@ -23,7 +23,8 @@ public class ColosseumTests
 		get { return NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo; }
 	}
 
-	private static void LoadTexts(NrTextMgr.eTEXTMGR eText)
+	/// <summary>The text table of eText, read from its file.</summary>
+	internal static void LoadTexts(NrTextMgr.eTEXTMGR eText)
 	{
 		NrTextMgr kTextMgr = NrTSingleton<NrTextMgr>.Instance;
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTextTable_ForTsTxtMgr(eText, kTextMgr.GetTextFilePath(eText))));

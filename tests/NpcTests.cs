@@ -30,8 +30,7 @@ public class NpcTests
 	internal static void MyCharWithKinds()
 	{
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableCharKindInfo()));
-		NrTextMgr kTextMgr = NrTSingleton<NrTextMgr>.Instance;
-		NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTextTable_ForTsTxtMgr(NrTextMgr.eTEXTMGR.eTEXTMGR_CHARINFO, kTextMgr.GetTextFilePath(NrTextMgr.eTEXTMGR.eTEXTMGR_CHARINFO)));
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_CHARINFO);
 		Forms.CloseAllExcepts();
 		NkCharManager kCharManager = NrTSingleton<NkCharManager>.Instance;
 		kCharManager.Init(false);

@@ -21,8 +21,7 @@ public class SoldierTests
 	private static void HasSoldiers(int i32WingsSubData)
 	{
 		NpcTests.MyCharWithKinds();
-		NrTextMgr kTextMgr = NrTSingleton<NrTextMgr>.Instance;
-		NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTextTable_ForTsTxtMgr(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE, kTextMgr.GetTextFilePath(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE)));
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE);
 		NkCharManager kCharManager = NrTSingleton<NkCharManager>.Instance;
 		kCharManager.m_kMyCharInfo.GetReadySolList().Clear();
 		GAME.SOLDIER_SUBDATA kWings = new GAME.SOLDIER_SUBDATA();

@@ -6,16 +6,10 @@ using Xunit;
 
 public class TextTests
 {
-	private static void LoadNotifyTexts()
-	{
-		NrTextMgr kTextMgr = NrTSingleton<NrTextMgr>.Instance;
-		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTextTable_ForTsTxtMgr(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY, kTextMgr.GetTextFilePath(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY))));
-	}
-
 	[Fact]
 	public void AMessageTheHandlerBuildsComesOutWithItsValueFilledIn()
 	{
-		LoadNotifyTexts();
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY);
 		GS_NEWGUILD_CHANGE_LEVEL_ACK kAck = new GS_NEWGUILD_CHANGE_LEVEL_ACK();
 		kAck.i16Level = 7;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_CHANGE_LEVEL_ACK, kAck);
@@ -28,7 +22,7 @@ public class TextTests
 	[Fact]
 	public void ARaidClickBelowTheEntryLevelSaysSo()
 	{
-		LoadNotifyTexts();
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY);
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(COMMON_CONSTANT_Manager.GetInstance()));
 		CONTENTSLIMIT_DATA kRaidOn = new CONTENTSLIMIT_DATA();
 		kRaidOn.i32ContentsLimitType = (int)eCONTENTSLIMIT.MYTHIC_RAID_ON;
