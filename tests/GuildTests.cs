@@ -32,14 +32,10 @@ public class GuildTests
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_MEMBER_LOG_ACK, kAck, arMember);
 	}
 
-	/// <summary>The program started (once: its tables load once), the own character in guild 55 with an agit of level 2;
-	/// the given members.</summary>
+	/// <summary>The tables read, the own character as the login loads it, in guild 55 with an agit of level 2; the given members.</summary>
 	private static void InGuild(params NEWGUILD_MEMBER_INFO[] arMember)
 	{
-		if (NrTSingleton<KingsWarManager>.Instance.GetCastleTotalNum() == 0)
-		{
-			SweepTests.StartLoggedIn();
-		}
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
 		SweepTests.LoadMyChar();
 		Forms.CloseAllExcepts();
 		GS_NEWGUILD_NAME_NFY kName = new GS_NEWGUILD_NAME_NFY();

@@ -92,7 +92,7 @@ public class SweepTests
 		return kChars.m_kMyCharInfo != null && kChars.m_kMyCharInfo.m_PersonID == 1001 && kChars.GetChar(1) is NrCharUser && kChars.GetCharPersonInfo(1) != null;
 	}
 
-	internal static void StartLoggedIn()
+	private static void StartLoggedIn()
 	{
 		string strDir = Path.Combine(Path.GetTempPath(), "SweepTests");
 		Directory.CreateDirectory(strDir);
