@@ -19,7 +19,7 @@ public class ItemTests
 	}
 
 	/// <summary>The server's item notify, through its handler.</summary>
-	private static void GmItem(long i64ItemID, int nUnique, int nNum, int nPosType, int nPos, int nLock = 0)
+	internal static void GmItem(long i64ItemID, int nUnique, int nNum, int nPosType, int nPos, int nLock = 0)
 	{
 		GS_GMCOMMAND_CITEM_NFY kNfy = new GS_GMCOMMAND_CITEM_NFY();
 		kNfy.item = new ITEM();

@@ -109,13 +109,7 @@ public class SoldierTests
 		// Worn wings level 1, own wings level 1 (sub data 1 * 100000 + 1).
 		HasSoldiers(100001);
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableCharFly(CDefinePath.CHAR_FLY)));
-		GS_GMCOMMAND_CITEM_NFY kPowder = new GS_GMCOMMAND_CITEM_NFY();
-		kPowder.item = new GAME.ITEM();
-		kPowder.item.m_nItemID = 701;
-		kPowder.item.m_nItemUnique = NrTSingleton<NrCharFlyTableManager>.Instance.GetExpMaterialUnique();
-		kPowder.item.m_nItemNum = 5;
-		kPowder.item.m_nPosType = 4;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_GMCOMMAND_CITEM_NFY, kPowder);
+		ItemTests.GmItem(701, NrTSingleton<NrCharFlyTableManager>.Instance.GetExpMaterialUnique(), 5, 4, 0);
 
 		CharFlyDlg kRoom = Forms.LoadForm(G_ID.CHAR_FLY_DLG) as CharFlyDlg;
 		kRoom.Init();
