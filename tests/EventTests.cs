@@ -10,9 +10,6 @@ using Xunit;
 
 public class EventTests
 {
-	private const int LIMIT_EVENTS = 65;
-	private const int LIMIT_ENERGY_EVENT = 64;
-
 	private static FormsManager Forms
 	{
 		get { return NrTSingleton<FormsManager>.Instance; }
@@ -29,14 +26,6 @@ public class EventTests
 		GS_CONTENTSLIMIT_ACK kLimits = new GS_CONTENTSLIMIT_ACK();
 		kLimits.i16Count = (short)arLimit.Length;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CONTENTSLIMIT_ACK, kLimits, arLimit);
-	}
-
-	private static CONTENTSLIMIT_DATA Limit(int i32Type, int iSlot)
-	{
-		CONTENTSLIMIT_DATA kData = new CONTENTSLIMIT_DATA();
-		kData.i32ContentsLimitType = i32Type;
-		kData.i64Param[iSlot] = 1;
-		return kData;
 	}
 
 	private static NEW_EVENTINFO_DATA NewEvent(byte i8Sort, byte i8ShowType, short i16Unique, int i32TitleTextKey)
@@ -119,7 +108,7 @@ public class EventTests
 	[Fact]
 	public void WithLimitedEventsTheEventButtonOpensTheEventScreensWithTheServersEvents()
 	{
-		LoggedIn(Limit(LIMIT_EVENTS, 0));
+		LoggedIn(ManagerTests.Limit(eCONTENTSLIMIT.LIMIT_EVENTS, 1));
 		ServerEvents();
 		Forms.LoadForm(G_ID.LOBBY_DLG);
 		Assert.True(Forms.ClickControl("Btn_Event"));
@@ -194,7 +183,7 @@ public class EventTests
 	[Fact]
 	public void TheFriendsWhoHelpedShowOnceTheirArenaGradesComeBack()
 	{
-		LoggedIn(Limit(LIMIT_ENERGY_EVENT, 2));
+		LoggedIn(ManagerTests.Limit(eCONTENTSLIMIT.LIMIT_ENERGY_EVENT, 0, 0, 1));
 		GS_RECOMMAND_FRIEND_SET_ACK kFriends = new GS_RECOMMAND_FRIEND_SET_ACK();
 		kFriends.arrFriendList = new USER_FRIEND_INFO[] { Friend(2002, "Juliet", 501), Friend(3003, "Romeo", 502), Friend(0, string.Empty, 0) };
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_RECOMMAND_FRIEND_SET_ACK, kFriends);

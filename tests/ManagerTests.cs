@@ -164,7 +164,7 @@ public class ManagerTests
 		Assert.Equal(10, kReq.i32RankCount);
 	}
 
-	private static CONTENTSLIMIT_DATA Limit(eCONTENTSLIMIT eType, params long[] arParam)
+	internal static CONTENTSLIMIT_DATA Limit(eCONTENTSLIMIT eType, params long[] arParam)
 	{
 		CONTENTSLIMIT_DATA kData = new CONTENTSLIMIT_DATA();
 		kData.i32ContentsLimitType = (int)eType;

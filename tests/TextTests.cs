@@ -24,10 +24,7 @@ public class TextTests
 	{
 		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY);
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(COMMON_CONSTANT_Manager.GetInstance()));
-		CONTENTSLIMIT_DATA kRaidOn = new CONTENTSLIMIT_DATA();
-		kRaidOn.i32ContentsLimitType = (int)eCONTENTSLIMIT.MYTHIC_RAID_ON;
-		kRaidOn.i64Param[0] = 1;
-		NrTSingleton<ContentsLimitManager>.Instance.AddLimitData(kRaidOn);
+		NrTSingleton<ContentsLimitManager>.Instance.AddLimitData(ManagerTests.Limit(eCONTENTSLIMIT.MYTHIC_RAID_ON, 1));
 		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
 		kForms.CloseAllExcepts();
 		try
