@@ -78,7 +78,7 @@ public class ArenaTests
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_GET_REWARDINFO_ACK, kReward, kMine, new ARENA_REWARD_DATA { RANK = 3, RANK_TYPE = 1, MIN_RATE = 31, MAX_RATE = 100 });
 		Assert.Contains("NLB_ArenaRewardInfo [NewListBox] (2)", Forms.DescribeShown());
 		// Rank 40 of 200 is the top 20%: the grade-2 row of 10..30% gives the player's two rewards.
-		Assert.Contains("+", (Forms.GetForm(G_ID.ARENA_REWARD_DLG).GetControl("LB_CurrentReward") as Label).Text);
+		Assert.Contains("+", ColosseumTests.LabelText(G_ID.ARENA_REWARD_DLG, "LB_CurrentReward"));
 		Forms.CloseAllExcepts();
 	}
 

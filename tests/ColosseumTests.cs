@@ -30,7 +30,7 @@ public class ColosseumTests
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTextTable_ForTsTxtMgr(eText, kTextMgr.GetTextFilePath(eText))));
 	}
 
-	private static string LabelText(G_ID eForm, string strControl)
+	internal static string LabelText(G_ID eForm, string strControl)
 	{
 		return (Forms.GetForm(eForm).GetControl(strControl) as Label).Text;
 	}

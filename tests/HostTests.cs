@@ -22,11 +22,6 @@ public class HostTests
 		}
 	}
 
-	private static string Text(G_ID eID, string strControl)
-	{
-		return ((Label)Forms.GetForm(eID).GetControl(strControl)).Text;
-	}
-
 	[Fact]
 	public void OnThePhoneTheStartAsksForTheMissingPermissionThenPatches()
 	{
@@ -44,7 +39,7 @@ public class HostTests
 		GameMessage.Private.FacadeHandler.MoveStage(Scene.Type.SYSTEMCHECK);
 		Frames(10);
 		Assert.True(Forms.IsShow(G_ID.MSGBOX_DLG));
-		Assert.Equal(NrTSingleton<NrTextMgr>.Instance.GetTextFromPreloadText("60"), Text(G_ID.MSGBOX_DLG, "LB_Message"));
+		Assert.Equal(NrTSingleton<NrTextMgr>.Instance.GetTextFromPreloadText("60"), ColosseumTests.LabelText(G_ID.MSGBOX_DLG, "LB_Message"));
 		Assert.False(Forms.IsForm(G_ID.MOBILE_NEW_DOWNLOAD));
 
 		// OK requests it; the device grants it through onRequestPermissionsResult, and the patch starts.
@@ -98,8 +93,8 @@ public class HostTests
 		Forms.LoadForm(G_ID.NOTICE_BOARD);
 		Assert.True(Forms.IsShow(G_ID.NOTICE_BOARD));
 		// Notices newest first; the event banner's image is fetched, which ends the loading.
-		Assert.Equal("Server check at 6", Text(G_ID.NOTICE_BOARD, "LB_Notice01"));
-		Assert.Equal("Double gold weekend", Text(G_ID.NOTICE_BOARD, "LB_Notice02"));
+		Assert.Equal("Server check at 6", ColosseumTests.LabelText(G_ID.NOTICE_BOARD, "LB_Notice01"));
+		Assert.Equal("Double gold weekend", ColosseumTests.LabelText(G_ID.NOTICE_BOARD, "LB_Notice02"));
 		Assert.Contains("Arena season opens", Forms.DescribeShown());
 		Forms.CloseForm(G_ID.NOTICE_BOARD);
 	}
