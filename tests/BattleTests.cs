@@ -1,6 +1,5 @@
 using System.Collections;
 using GAME;
-using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using UnityEngine;
@@ -12,13 +11,6 @@ public class BattleTests
 	private static FormsManager Forms
 	{
 		get { return NrTSingleton<FormsManager>.Instance; }
-	}
-
-	private static GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ SentChallenge(System.Action kSend)
-	{
-		byte[] arPacket = ManagerTests.Sent(kSend);
-		Assert.Equal((int)eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ, System.BitConverter.ToInt32(arPacket, 4));
-		return new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ>();
 	}
 
 	/// <summary>A frame of the player: time goes on, then the forms update (as NmMainFrameWork runs them).</summary>
@@ -33,7 +25,7 @@ public class BattleTests
 	{
 		Forms.CloseAllExcepts();
 		StageTests.InLobby();
-		StageTests.Receive(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
 		StageSystem.Update();
 		Assert.NotNull(Battle.BATTLE);
 	}
@@ -78,17 +70,17 @@ public class BattleTests
 		IEnumerator kRows = NrTSingleton<NrBaseTableManager>.Instance.GetResource_Col<NEWEXPLORATION_INFO>().GetEnumerator();
 		Assert.True(kRows.MoveNext());
 		Forms.LoadForm(G_ID.NEWEXPLORATION_MAIN_DLG);
-		Assert.Equal(((NEWEXPLORATION_INFO)kRows.Current).m_nFloor, SentChallenge(() => Forms.ClickControl("NLB_FloorList:0")).i8Floor);
+		Assert.Equal(((NEWEXPLORATION_INFO)kRows.Current).m_nFloor, ManagerTests.SentPacket<GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ>(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ, () => Forms.ClickControl("NLB_FloorList:0")).i8Floor);
 
 		SoldierBatch.NEWEXPLORATION_CHALLENGE_INFO = null;
 		GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK kRefused = new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK();
 		kRefused.i32Result = 1;
-		StageTests.Receive(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, kRefused);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, kRefused);
 		StageSystem.Update();
 		Assert.IsType<StageLobby>(StageSystem.CurrentStage);
 		Assert.Null(SoldierBatch.NEWEXPLORATION_CHALLENGE_INFO);
 
-		StageTests.Receive(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
 		StageSystem.Update();
 		Assert.IsType<StageNewExplorationBattle>(StageSystem.CurrentStage);
 		Assert.Equal(0, SoldierBatch.NEWEXPLORATION_CHALLENGE_INFO.i32Result);
@@ -102,7 +94,7 @@ public class BattleTests
 		InBattle();
 		GS_BATTLE_INFO_NFY kInfo = new GS_BATTLE_INFO_NFY();
 		kInfo.eBattleRoomType = eBATTLE_ROOMTYPE.BR_ARENA;
-		StageTests.Receive(eGAME_PACKET_ID.GS_BATTLE_INFO_NFY, kInfo);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_INFO_NFY, kInfo);
 		Assert.Equal(eBATTLE_ROOMTYPE.BR_ARENA, Battle.BATTLE.BattleRoomtype);
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_DEMIGOD_INFO_NFY, new GS_BATTLE_DEMIGOD_INFO_NFY());
 		Assert.IsType<Battle_Arena_Control_TopDlg>(Forms.GetForm(G_ID.BATTLE_ARENA_CONTROL_TOP_DLG));
@@ -141,12 +133,12 @@ public class BattleTests
 		Assert.Contains("ListBox_RootItemList [ListBox] (1)", strShown);
 		Assert.DoesNotContain("Button_ok [Button]", strShown);
 
-		StageTests.Receive(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
 		Assert.False(kDlg.IsSceneChange);
 		StageSystem.Update();
 		Assert.True(kDlg.IsSceneChange);
 		Assert.False(kDlg.IsReceiveBattleClose);
-		StageTests.Receive(eGAME_PACKET_ID.GS_BATTLE_CLOSE_NFY, new GS_BATTLE_CLOSE_NFY());
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_CLOSE_NFY, new GS_BATTLE_CLOSE_NFY());
 		Assert.True(kDlg.IsReceiveBattleClose);
 		Frame();
 		Assert.Contains("Button_ok [Button]", Forms.DescribeShown());
@@ -164,9 +156,7 @@ public class BattleTests
 		Assert.DoesNotContain("NewListBox_SolGetEXP", Forms.DescribeShown());
 		GameObject goCard = GameObject.Find("FX_REWARD/card2");
 		Assert.NotNull(goCard);
-		byte[] arPacket = ManagerTests.Sent(() => goCard.SendMessage("OnMouseUpAsButton"));
-		Assert.Equal((int)eGAME_PACKET_ID.GS_BATTLE_SREWARD_REQ, System.BitConverter.ToInt32(arPacket, 4));
-		Assert.Equal(5, new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_BATTLE_SREWARD_REQ>().m_nRewardUnique);
+		Assert.Equal(5, ManagerTests.SentPacket<GS_BATTLE_SREWARD_REQ>(eGAME_PACKET_ID.GS_BATTLE_SREWARD_REQ, () => goCard.SendMessage("OnMouseUpAsButton")).m_nRewardUnique);
 		GS_BATTLE_SREWARD_ACK kReward = new GS_BATTLE_SREWARD_ACK();
 		kReward.m_nRewardUnique = 5;
 		kReward.m_nRewardRealMoney = 300;
@@ -182,15 +172,7 @@ public class BattleTests
 	{
 		Forms.CloseAllExcepts();
 		StageTests.InLobby();
-		GS_SOLDIERS_NFY kSoldiers = new GS_SOLDIERS_NFY();
-		kSoldiers.SolCount = 1;
-		SOLDIER_INFO kSol = new SOLDIER_INFO();
-		kSol.SolID = 501;
-		kSol.SolPosType = 1;
-		kSol.CharKind = 2;
-		kSol.Grade = 2;
-		kSol.Level = 10;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIERS_NFY, kSoldiers, kSol);
+		SoldierTests.Soldiers(new[] { ModelTests.Soldier(501, 1, 0, 2, 10) });
 		ArtifactsManager kArtifacts = NrTSingleton<ArtifactsManager>.Instance;
 		if (!kArtifacts.IsArtifactBaseData_ByCharKind(2))
 		{
@@ -233,14 +215,8 @@ public class BattleTests
 	{
 		Forms.CloseAllExcepts();
 		StageTests.InLobby();
-		TableDataLoad kLoad = NrTSingleton<TableDataLoad>.Instance;
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
 		NrTextMgr kTexts = NrTSingleton<NrTextMgr>.Instance;
-		if (NrTSingleton<NkAdventureManager>.Instance.GetAdventureFromIndex(0) == null)
-		{
-			Assert.True(kLoad.LoadTableData(new NrTable_AdventureInfo()));
-		}
-		Assert.True(kLoad.LoadTableData(new NrTable_Adventure_Info()));
-		Assert.True(kLoad.LoadTableData(new NrTextTable_ForTsTxtMgr(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE, kTexts.GetTextFilePath(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE))));
 		AdventureDlg.SetAdventurePage(0);
 		NrTSingleton<AdventureManager>.Instance.SetLastPlayAdventureMode(eADVENTURE_MODE.NORMAL);
 		Forms.LoadForm(G_ID.LOBBY_DLG);

@@ -1,6 +1,4 @@
-using System;
 using GAME;
-using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
 using UnityForms;
@@ -34,14 +32,10 @@ public class GuildTests
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_MEMBER_LOG_ACK, kAck, arMember);
 	}
 
-	/// <summary>The program started (once: its tables load once), the own character in guild 55 with an agit of level 2;
-	/// the given members.</summary>
+	/// <summary>The tables read, the own character as the login loads it, in guild 55 with an agit of level 2; the given members.</summary>
 	private static void InGuild(params NEWGUILD_MEMBER_INFO[] arMember)
 	{
-		if (NrTSingleton<KingsWarManager>.Instance.GetCastleTotalNum() == 0)
-		{
-			SweepTests.StartLoggedIn();
-		}
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
 		SweepTests.LoadMyChar();
 		Forms.CloseAllExcepts();
 		GS_NEWGUILD_NAME_NFY kName = new GS_NEWGUILD_NAME_NFY();
@@ -116,9 +110,7 @@ public class GuildTests
 		Assert.Contains("NLB_Guildinvite [NewListBox] (2)", Forms.DescribeShown());
 
 		Assert.True(Forms.ClickControl("NLB_Guildinvite:0"));
-		byte[] arPacket = ManagerTests.Sent(() => Forms.ClickControl("Button_GuildInvite"));
-		Assert.Equal((int)eGAME_PACKET_ID.GS_NEWGUILD_INVITE_REQ, BitConverter.ToInt32(arPacket, 4));
-		GS_NEWGUILD_INVITE_REQ kReq = new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_NEWGUILD_INVITE_REQ>();
+		GS_NEWGUILD_INVITE_REQ kReq = ManagerTests.SentPacket<GS_NEWGUILD_INVITE_REQ>(eGAME_PACKET_ID.GS_NEWGUILD_INVITE_REQ, () => Forms.ClickControl("Button_GuildInvite"));
 		Assert.Equal("Carol", TKString.NEWString(kReq.strCharName));
 		Forms.CloseAllExcepts();
 	}
@@ -228,13 +220,9 @@ public class GuildTests
 	{
 		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
 		Forms.ShowForm(G_ID.KINGSWAR_MAIN_DLG);
-		byte[] arPacket = GameServer.PacketText.Build("GS_KINGSWAR_CASTLE_STATE_INFO_ALL_ACK i64WarEndLeftTime=3725 ui8TimeState=1"
+		LobbyTests.Dispatch(GameServer.PacketText.Build("GS_KINGSWAR_CASTLE_STATE_INFO_ALL_ACK i64WarEndLeftTime=3725 ui8TimeState=1"
 			+ " CastleInfoList.0.i16CastleDataID=1 CastleInfoList.0.DefenceGuildInfo.i64GuildID=77"
-			+ " CastleInfoList.1.i16CastleDataID=2 CastleInfoList.1.DefenceGuildInfo.i64GuildID=78 CastleInfoList.1.AttackGuildInfo.i64GuildID=55", new string[0]);
-		PROTOCOL.BASE.PacketHeader kHeader = new PROTOCOL.BASE.PacketHeader();
-		kHeader.size = arPacket.Length - SendPacket.HEADER_SIZE;
-		kHeader.type = BitConverter.ToInt32(arPacket, 4);
-		NrReceiveGame.Receive_GamePacket(arPacket, SendPacket.HEADER_SIZE, kHeader);
+			+ " CastleInfoList.1.i16CastleDataID=2 CastleInfoList.1.DefenceGuildInfo.i64GuildID=78 CastleInfoList.1.AttackGuildInfo.i64GuildID=55", new string[0]));
 		KingsWar_Main_DLG kMain = Forms.GetForm(G_ID.KINGSWAR_MAIN_DLG) as KingsWar_Main_DLG;
 		kMain.Update();
 		Assert.Equal(78L, kMain.GetCastleData(2).DefenceGuildInfo.i64GuildID);
@@ -246,9 +234,7 @@ public class GuildTests
 		GS_MILITARY_BACKMOVE_ACK kBack = new GS_MILITARY_BACKMOVE_ACK();
 		kBack.m_nMineID = 2;
 		kBack.m_nMode = 1;
-		byte[] arSent = ManagerTests.Sent(() => LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MILITARY_BACKMOVE_ACK, kBack));
-		Assert.Equal((int)eGAME_PACKET_ID.GS_KINGSWAR_CASTLE_STATE_INFO_REQ, BitConverter.ToInt32(arSent, 4));
-		Assert.Equal(2, new NkDeserializePacket(arSent, SendPacket.HEADER_SIZE).GetPacket<GS_KINGSWAR_CASTLE_STATE_INFO_REQ>().i16CastleDataID);
+		Assert.Equal(2, ManagerTests.SentPacket<GS_KINGSWAR_CASTLE_STATE_INFO_REQ>(eGAME_PACKET_ID.GS_KINGSWAR_CASTLE_STATE_INFO_REQ, () => LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MILITARY_BACKMOVE_ACK, kBack)).i16CastleDataID);
 		Forms.CloseAllExcepts();
 	}
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using PROTOCOL;
@@ -13,12 +12,7 @@ public class ManagerTests
 {
 	private static NkDeserializePacket Received(eGAME_PACKET_ID eID, object kPacket, params object[] arRecord)
 	{
-		List<byte> kBytes = new List<byte>(SendPacket.MakePacket((int)eID, kPacket));
-		foreach (object kRecord in arRecord)
-		{
-			kBytes.AddRange(PacketSerializer.Serialize(kRecord));
-		}
-		return new NkDeserializePacket(kBytes.ToArray(), SendPacket.HEADER_SIZE);
+		return new NkDeserializePacket(LobbyTests.Packet(eID, kPacket, arRecord), SendPacket.HEADER_SIZE);
 	}
 
 	private static PROTOCOL.GAME.GS_CHARACTER_DAILYDUNGEON_GET_ACK DailyDungeonAck(params int[] arDayOfWeek)
@@ -144,6 +138,20 @@ public class ManagerTests
 		}
 	}
 
+	/// <summary>The packet that kSend puts out, checked to be of eID.</summary>
+	internal static byte[] Sent(eGAME_PACKET_ID eID, System.Action kSend)
+	{
+		byte[] arPacket = Sent(kSend);
+		Assert.Equal((int)eID, System.BitConverter.ToInt32(arPacket, 4));
+		return arPacket;
+	}
+
+	/// <summary>The packet that kSend puts out, checked to be of eID, as T.</summary>
+	internal static T SentPacket<T>(eGAME_PACKET_ID eID, System.Action kSend)
+	{
+		return new NkDeserializePacket(Sent(eID, kSend), SendPacket.HEADER_SIZE).GetPacket<T>();
+	}
+
 	[Fact]
 	public void AStatisticsRequestGoesOutThroughSendPacket()
 	{
@@ -156,7 +164,7 @@ public class ManagerTests
 		Assert.Equal(10, kReq.i32RankCount);
 	}
 
-	private static CONTENTSLIMIT_DATA Limit(eCONTENTSLIMIT eType, params long[] arParam)
+	internal static CONTENTSLIMIT_DATA Limit(eCONTENTSLIMIT eType, params long[] arParam)
 	{
 		CONTENTSLIMIT_DATA kData = new CONTENTSLIMIT_DATA();
 		kData.i32ContentsLimitType = (int)eType;

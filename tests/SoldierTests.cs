@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
@@ -20,23 +21,23 @@ public class SoldierTests
 	private static void HasSoldiers(int i32WingsSubData)
 	{
 		NpcTests.MyCharWithKinds();
-		NrTextMgr kTextMgr = NrTSingleton<NrTextMgr>.Instance;
-		NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTextTable_ForTsTxtMgr(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE, kTextMgr.GetTextFilePath(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE)));
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE);
 		NkCharManager kCharManager = NrTSingleton<NkCharManager>.Instance;
 		kCharManager.m_kMyCharInfo.GetReadySolList().Clear();
-		GS_SOLDIERS_NFY kNfy = new GS_SOLDIERS_NFY();
-		kNfy.SolCount = 3;
-		kNfy.SolSubDataCount = 1;
 		GAME.SOLDIER_SUBDATA kWings = new GAME.SOLDIER_SUBDATA();
 		kWings.nSolID = 101;
 		kWings.nSubDataType = (int)GAME.eSOL_SUBDATA.EVOLUTION_EXP;
 		kWings.nSubDataValue = i32WingsSubData;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIERS_NFY, kNfy, ModelTests.Soldier(101, NkSoldierInfo.SOLPOS_BATTLE, 0, 1, 10), ModelTests.Soldier(102, 0, 0, 2, 5), ModelTests.Soldier(103, 0, 0, 2, 7), kWings);
+		Soldiers(new[] { ModelTests.Soldier(101, NkSoldierInfo.SOLPOS_BATTLE, 0, 1, 10), ModelTests.Soldier(102, 0, 0, 2, 5), ModelTests.Soldier(103, 0, 0, 2, 7) }, kWings);
 	}
 
-	private static int SentType(byte[] arPacket)
+	/// <summary>The server's GS_SOLDIERS_NFY with these soldiers and, after them, their sub data.</summary>
+	internal static void Soldiers(GAME.SOLDIER_INFO[] arSol, params GAME.SOLDIER_SUBDATA[] arSubData)
 	{
-		return BitConverter.ToInt32(arPacket, 4);
+		GS_SOLDIERS_NFY kNfy = new GS_SOLDIERS_NFY();
+		kNfy.SolCount = arSol.Length;
+		kNfy.SolSubDataCount = arSubData.Length;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIERS_NFY, kNfy, arSol.Concat<object>(arSubData).ToArray());
 	}
 
 	[Fact]
@@ -56,8 +57,7 @@ public class SoldierTests
 		Assert.True(Forms.ClickControl("NLB_SolList:1"));
 		Assert.Contains("LB_SolName [Label] Archer", Forms.DescribeShown());
 		Assert.True(Forms.ClickControl("BT_Immortal"));
-		byte[] arSent = ManagerTests.Sent(delegate { Assert.True(Forms.ClickControl("BTN_OK")); });
-		Assert.Equal((int)eGAME_PACKET_ID.GS_ADVENT_IMMORTAL_REQ, SentType(arSent));
+		byte[] arSent = ManagerTests.Sent(eGAME_PACKET_ID.GS_ADVENT_IMMORTAL_REQ, delegate { Assert.True(Forms.ClickControl("BTN_OK")); });
 		Assert.Equal(102L, BitConverter.ToInt64(arSent, SendPacket.HEADER_SIZE));
 		Assert.Equal(103L, BitConverter.ToInt64(arSent, SendPacket.HEADER_SIZE + 8));
 
@@ -88,8 +88,7 @@ public class SoldierTests
 		Transform kSlot = NkUtil.GetChild(kMain.InteractivePanel.transform, "BT_ICON_2");
 		Assert.True(kSlot.GetComponent<UnityForms.Button>().OnClick());
 		Assert.True(Forms.IsShow(G_ID.SOLNATUREUPDATE_DLG));
-		byte[] arSent = ManagerTests.Sent(delegate { Assert.True(Forms.ClickControl("Button_NatureSkillup")); });
-		Assert.Equal((int)eGAME_PACKET_ID.GS_SOLDIER_NATUREUPDATE_SET_REQ, SentType(arSent));
+		byte[] arSent = ManagerTests.Sent(eGAME_PACKET_ID.GS_SOLDIER_NATUREUPDATE_SET_REQ, delegate { Assert.True(Forms.ClickControl("Button_NatureSkillup")); });
 		Assert.Equal(2, BitConverter.ToInt32(arSent, SendPacket.HEADER_SIZE));
 		Assert.Equal(101L, BitConverter.ToInt64(arSent, SendPacket.HEADER_SIZE + 4));
 
@@ -98,7 +97,7 @@ public class SoldierTests
 		kAck.i32SlotID = 2;
 		kAck.i32NatureLevel = 2;
 		kAck.i64AfterGold = 40000;
-		StageTests.Receive(eGAME_PACKET_ID.GS_SOLDIER_NATUREUPDATE_SET_ACK, kAck);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIER_NATUREUPDATE_SET_ACK, kAck);
 		Assert.Contains("Label_level [Label] Nature Lv 2", Forms.DescribeShown());
 		Assert.Contains("LB_goldNum [Label] Gold: 40,000", Forms.DescribeShown());
 		Forms.CloseAllExcepts();
@@ -110,13 +109,7 @@ public class SoldierTests
 		// Worn wings level 1, own wings level 1 (sub data 1 * 100000 + 1).
 		HasSoldiers(100001);
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableCharFly(CDefinePath.CHAR_FLY)));
-		GS_GMCOMMAND_CITEM_NFY kPowder = new GS_GMCOMMAND_CITEM_NFY();
-		kPowder.item = new GAME.ITEM();
-		kPowder.item.m_nItemID = 701;
-		kPowder.item.m_nItemUnique = NrTSingleton<NrCharFlyTableManager>.Instance.GetExpMaterialUnique();
-		kPowder.item.m_nItemNum = 5;
-		kPowder.item.m_nPosType = 4;
-		StageTests.Receive(eGAME_PACKET_ID.GS_GMCOMMAND_CITEM_NFY, kPowder);
+		ItemTests.GmItem(701, NrTSingleton<NrCharFlyTableManager>.Instance.GetExpMaterialUnique(), 5, 4, 0);
 
 		CharFlyDlg kRoom = Forms.LoadForm(G_ID.CHAR_FLY_DLG) as CharFlyDlg;
 		kRoom.Init();
@@ -134,8 +127,7 @@ public class SoldierTests
 		Assert.Contains("LB_MyPowderNum [Label] 5", Forms.DescribeShown());
 		Assert.True(Forms.ClickControl("Btn_Plus"));
 		Assert.True(Forms.ClickControl("Btn_Plus"));
-		byte[] arSent = ManagerTests.Sent(delegate { Assert.True(Forms.ClickControl("Btn_ExpUp")); });
-		Assert.Equal((int)eGAME_PACKET_ID.GS_FLY_EXP_UP_REQ, SentType(arSent));
+		byte[] arSent = ManagerTests.Sent(eGAME_PACKET_ID.GS_FLY_EXP_UP_REQ, delegate { Assert.True(Forms.ClickControl("Btn_ExpUp")); });
 		Assert.Equal(2, BitConverter.ToInt32(arSent, SendPacket.HEADER_SIZE));
 		Forms.CloseForm(G_ID.CHAR_FLY_EXP_UP_DLG);
 		Assert.True(kHero.gameObject.activeSelf);

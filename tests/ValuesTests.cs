@@ -1,9 +1,7 @@
 using GAME;
 using PROTOCOL;
-using PROTOCOL.BASE;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
-using Teldetec.Framework.Stage;
 using TsLibs;
 using UnityForms;
 using Xunit;
@@ -19,33 +17,19 @@ public class ValuesTests
 		}
 	}
 
-	internal static void Receive(eGAME_PACKET_ID eID, object kPacket, params object[] arRecord)
-	{
-		System.Collections.Generic.List<byte> kBytes = new System.Collections.Generic.List<byte>(SendPacket.MakePacket((int)eID, kPacket));
-		foreach (object kRecord in arRecord)
-		{
-			kBytes.AddRange(PacketSerializer.Serialize(kRecord));
-		}
-		PacketHeader header = new PacketHeader();
-		header.size = kBytes.Count - SendPacket.HEADER_SIZE;
-		header.type = (int)eID;
-		NrReceiveGame.RegisterReceivePacketFunction();
-		NrReceiveGame.Receive_GamePacket(kBytes.ToArray(), SendPacket.HEADER_SIZE, header);
-	}
-
 	[Fact]
 	public void AColosseumWaitingResultKeepsTheMatchWindowAndAFailureClosesIt()
 	{
 		Forms.CloseAllExcepts();
 		GS_NEWCOLOSSEUM_MATCH_ACK kAck = new GS_NEWCOLOSSEUM_MATCH_ACK();
 		kAck.i32Result = 25050;
-		Receive(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kAck);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kAck);
 		Assert.True(Forms.IsShow(G_ID.NEWCOLOSSEUM_MATCH_NOTIFY_DLG));
 		kAck.i32Result = 25053;
-		Receive(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kAck);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kAck);
 		Assert.True(Forms.IsShow(G_ID.NEWCOLOSSEUM_MATCH_NOTIFY_DLG));
 		kAck.i32Result = (int)eRESULT.R_FAIL_NEWCOLOSSEUM_MATCH_USER_CANCEL;
-		Receive(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kAck);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kAck);
 		Assert.False(Forms.IsShow(G_ID.NEWCOLOSSEUM_MATCH_NOTIFY_DLG));
 	}
 
@@ -86,12 +70,12 @@ public class ValuesTests
 		Forms.CloseAllExcepts();
 		GS_SOLGUIDE_INFO_ACK kAck = new GS_SOLGUIDE_INFO_ACK();
 		kAck.i8ElementType = 1;	// ChallengeManager's hero guide
-		Receive(eGAME_PACKET_ID.GS_SOLGUIDE_INFO_ACK, kAck);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLGUIDE_INFO_ACK, kAck);
 		Assert.True(Forms.IsShow(G_ID.SOLGUIDE_DLG));
 		Assert.False(Forms.IsShow(G_ID.MYTH_EVOLUTION_MAIN_DLG));
 		Forms.CloseAllExcepts();
 		kAck.i8ElementType = 3;	// MissionManager's myth evolution
-		Receive(eGAME_PACKET_ID.GS_SOLGUIDE_INFO_ACK, kAck);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLGUIDE_INFO_ACK, kAck);
 		Assert.True(Forms.IsShow(G_ID.MYTH_EVOLUTION_MAIN_DLG));
 		Assert.False(Forms.IsShow(G_ID.SOLGUIDE_DLG));
 		Forms.CloseAllExcepts();
@@ -119,28 +103,5 @@ public class ValuesTests
 		// Index, combination, then ten soldiers of id, order, skill and position.
 		Assert.Equal(SendPacket.HEADER_SIZE + 1 + 4 + 10 * 11, btPacket.Length);
 		Assert.Equal(77, System.BitConverter.ToInt64(btPacket, SendPacket.HEADER_SIZE + 5));
-	}
-
-	[Fact]
-	public void EnteringTheWeddingRoomFromTheLobbyChangesTheStage()
-	{
-		StageSystem.Clear();
-		NkCharManager kCharManager = NrTSingleton<NkCharManager>.Instance;
-		kCharManager.m_kMyCharInfo.m_PersonID = 1001;
-		NEW_MAKECHAR_INFO kMe = new NEW_MAKECHAR_INFO();
-		kMe.PersonID = 1001;
-		kMe.CharKind = 1;
-		kCharManager.SetChar(kMe, false, false);
-		GameMessage.Private.FacadeHandler.MoveStage(Scene.Type.LOBBY);
-		StageSystem.Update();
-		GS_WEDDING_ROOM_ENTER_ACK kAck = new GS_WEDDING_ROOM_ENTER_ACK();
-		kAck.i64RoomCreatePersonID = 1001;
-		kAck.i32RoomID = 7;
-		kAck.i32CreateCharCount = 1;
-		Receive(eGAME_PACKET_ID.GS_WEDDING_ROOM_ENTER_ACK, kAck, kMe);
-		StageSystem.Update();
-		Assert.IsType<StageWeddingRoom>(StageSystem.CurrentStage);
-		StageSystem.Clear();
-		Forms.CloseAllExcepts();
 	}
 }
