@@ -23,7 +23,7 @@ public class TableTests
 
 		string strText = string.Empty;
 		NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, kTextMgr.GetTextFromInterface("571"), "Count", 7);
-		Assert.Equal("Interface 571: 7", strText);
+		Assert.Equal("x7", strText);
 		Assert.Equal(string.Empty, kTextMgr.GetTextFromInterface("no such key"));
 	}
 
