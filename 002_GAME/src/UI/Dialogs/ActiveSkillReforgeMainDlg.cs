@@ -47,7 +47,8 @@ public class ActiveSkillReforgeMainDlg : Form
 		this.m_i64ItemSelectSolID = 0L;
 		if (NkUserInventory.GetInstance().GetItemFromItemID(this.m_i64ItemID) == null)
 		{
-			NkSoldierInfo kSol = this.FindSolWearing(this.m_i64ItemID);
+			// The soldier (in battle or waiting) that wears it.
+			NkSoldierInfo kSol = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetSolList().Find(x => x.GetEquipItemInfo().GetItemFromItemID(this.m_i64ItemID) != null);
 			if (kSol != null)
 			{
 				this.m_i64ItemSelectSolID = kSol.GetSolID();
@@ -77,31 +78,4 @@ public class ActiveSkillReforgeMainDlg : Form
 		return (kSol != null) ? kSol.GetEquipItemInfo().GetItemFromItemID(this.m_i64ItemID) : null;
 	}
 
-	/// <summary>
-	/// The soldier (in battle or waiting) that wears the item.
-	/// </summary>
-	private NkSoldierInfo FindSolWearing(long i64ItemID)
-	{
-		NrMyCharInfo kMyCharInfo = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo;
-		NrPersonInfoUser kPerson = NrTSingleton<NkCharManager>.Instance.GetCharPersonInfo(1);
-		if (kPerson != null)
-		{
-			for (int i = 0; i < NrSoldierList.MAX_SOLDIER; i++)
-			{
-				NkSoldierInfo kSol = kPerson.GetSoldierInfo(i);
-				if (kSol != null && kSol.GetEquipItemInfo().GetItemFromItemID(i64ItemID) != null)
-				{
-					return kSol;
-				}
-			}
-		}
-		foreach (NkSoldierInfo kSol in kMyCharInfo.GetReadySolList().GetList().Values)
-		{
-			if (kSol.GetEquipItemInfo().GetItemFromItemID(i64ItemID) != null)
-			{
-				return kSol;
-			}
-		}
-		return null;
-	}
 }
