@@ -80,25 +80,11 @@ public class BabelLobbyUserListDlg : Form
 	}
 
 	/// <summary>
-	/// Counts the own placed soldiers that are injured.
+	/// Shows how many of the own placed soldiers are injured.
 	/// </summary>
 	public void CheckInjurySoldierList()
 	{
-		int nInjury = 0;
-		SoldierBatch kBatch = SoldierBatch.SOLDIERBATCH;
-		NrMyCharInfo kMyCharInfo = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo;
-		if (kBatch != null)
-		{
-			for (int i = 0; i < kBatch.GetBabelTowerTotalBatchInfoCount(); i++)
-			{
-				NkSoldierInfo kSol = kMyCharInfo.GetSoldierInfoBySolID(kBatch.GetBabelTowerSolIDFromIndex(i));
-				if (kSol != null && kSol.IsInjuryStatus())
-				{
-					nInjury++;
-				}
-			}
-		}
-		this.m_lbInjuryCount.SetText(nInjury.ToString());
+		this.m_lbInjuryCount.SetText(BabelTower_FunctionDlg.GetInjurySolCount().ToString());
 	}
 
 	private void OnClickKick(IUIObject obj)

@@ -31,6 +31,14 @@ public class BabelTower_FunctionDlg : Form
 
 	public void CheckInjurySoldier()
 	{
+		this.m_lbInjuryCount.SetText(GetInjurySolCount().ToString());
+	}
+
+	/// <summary>
+	/// The own placed soldiers that are injured (the lobby's user list shows the count too).
+	/// </summary>
+	public static int GetInjurySolCount()
+	{
 		int nInjury = 0;
 		SoldierBatch kBatch = SoldierBatch.SOLDIERBATCH;
 		if (kBatch != null)
@@ -44,7 +52,7 @@ public class BabelTower_FunctionDlg : Form
 				}
 			}
 		}
-		this.m_lbInjuryCount.SetText(nInjury.ToString());
+		return nInjury;
 	}
 
 	private void OnClickChat(IUIObject obj)
