@@ -122,11 +122,7 @@ public class Battle_NewResultDlg_Content : Form
 		this.m_nlbSoldier.Clear();
 		foreach (GS_BATTLE_NEWRESULT_SOLDIER kSol in this.m_kSolData)
 		{
-			NrCharKindInfo kKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(kSol.CharKind);
-			NewListItem item = new NewListItem(this.m_nlbSoldier.ColumnNum, true, string.Empty);
-			item.SetListItemData(0, (kKindInfo != null) ? kKindInfo.GetName() : kSol.CharKind.ToString());
-			item.SetListItemData(1, kSol.i16Level.ToString());
-			item.SetListItemData(2, "+" + kSol.i32AddExp.ToString());
+			NewListItem item = MakeSolExpItem(this.m_nlbSoldier.ColumnNum, kSol.CharKind, kSol.i16Level, kSol.i32AddExp);
 			item.Data = kSol;
 			this.m_nlbSoldier.Add(item);
 		}
@@ -141,6 +137,20 @@ public class Battle_NewResultDlg_Content : Form
 			this.m_nlbItem.Add(item);
 		}
 		this.m_nlbItem.RepositionItems();
+	}
+
+	/// <summary>
+	/// A soldier's row in a battle result list (here and in the mine and infinity battle results):
+	/// its name (its kind when unknown), level and the exp gained.
+	/// </summary>
+	public static NewListItem MakeSolExpItem(int nColumnNum, int nCharKind, short i16Level, int nAddExp)
+	{
+		NrCharKindInfo kKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(nCharKind);
+		NewListItem item = new NewListItem(nColumnNum, true, string.Empty);
+		item.SetListItemData(0, (kKindInfo != null) ? kKindInfo.GetName() : nCharKind.ToString());
+		item.SetListItemData(1, i16Level.ToString());
+		item.SetListItemData(2, "+" + nAddExp.ToString());
+		return item;
 	}
 
 	/// <summary>

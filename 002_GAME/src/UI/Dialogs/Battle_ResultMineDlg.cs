@@ -73,12 +73,7 @@ public class Battle_ResultMineDlg : Form
 
 	public void AddSolData(GS_BATTLE_RESULT_SOLDIER kSolData)
 	{
-		NrCharKindInfo kKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(kSolData.CharKind);
-		NewListItem item = new NewListItem(this.m_nlbSoldier.ColumnNum, true, string.Empty);
-		item.SetListItemData(0, (kKindInfo != null) ? kKindInfo.GetName() : kSolData.CharKind.ToString());
-		item.SetListItemData(1, kSolData.i16Level.ToString());
-		item.SetListItemData(2, "+" + kSolData.i32AddExp.ToString());
-		this.m_nlbSoldier.Add(item);
+		this.m_nlbSoldier.Add(Battle_NewResultDlg_Content.MakeSolExpItem(this.m_nlbSoldier.ColumnNum, kSolData.CharKind, kSolData.i16Level, kSolData.i32AddExp));
 		this.m_nlbSoldier.RepositionItems();
 	}
 

@@ -64,12 +64,7 @@ public class Battle_ResultPlunderDlg : Form
 		this.m_nlbSoldier.Clear();
 		foreach (GS_BATTLE_RESULT_SOLDIER kSol in this.m_kSolData)
 		{
-			NrCharKindInfo kKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(kSol.CharKind);
-			NewListItem item = new NewListItem(this.m_nlbSoldier.ColumnNum, true, string.Empty);
-			item.SetListItemData(0, (kKindInfo != null) ? kKindInfo.GetName() : kSol.CharKind.ToString());
-			item.SetListItemData(1, kSol.i16Level.ToString());
-			item.SetListItemData(2, "+" + kSol.i32AddExp.ToString());
-			this.m_nlbSoldier.Add(item);
+			this.m_nlbSoldier.Add(Battle_NewResultDlg_Content.MakeSolExpItem(this.m_nlbSoldier.ColumnNum, kSol.CharKind, kSol.i16Level, kSol.i32AddExp));
 		}
 		this.m_nlbSoldier.RepositionItems();
 	}
