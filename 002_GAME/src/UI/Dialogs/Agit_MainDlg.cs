@@ -149,15 +149,7 @@ public class Agit_MainDlg : Form
 	/// </summary>
 	public void SetList()
 	{
-		this.m_nlbInvenLog.Clear();
-		for (int i = 0; i < this.m_kInvenLog.Count; i++)
-		{
-			NewListItem item = new NewListItem(this.m_nlbInvenLog.ColumnNum, true, string.Empty);
-			item.SetListItemData(0, (i + 1).ToString());
-			item.Data = this.m_kInvenLog[i];
-			this.m_nlbInvenLog.Add(item);
-		}
-		this.m_nlbInvenLog.RepositionItems();
+		DrawNumbered(this.m_nlbInvenLog, this.m_kInvenLog);
 	}
 
 	public void ClearFundUseInfo()
@@ -175,15 +167,23 @@ public class Agit_MainDlg : Form
 	/// </summary>
 	public void RefreshInfoGold()
 	{
-		this.m_nlbFundUse.Clear();
-		for (int i = 0; i < this.m_kFundUseInfo.Count; i++)
+		DrawNumbered(this.m_nlbFundUse, this.m_kFundUseInfo);
+	}
+
+	/// <summary>
+	/// One numbered row per entry (the storage log and the fund use history).
+	/// </summary>
+	private static void DrawNumbered<T>(NewListBox kList, List<T> kEntries)
+	{
+		kList.Clear();
+		for (int i = 0; i < kEntries.Count; i++)
 		{
-			NewListItem item = new NewListItem(this.m_nlbFundUse.ColumnNum, true, string.Empty);
+			NewListItem item = new NewListItem(kList.ColumnNum, true, string.Empty);
 			item.SetListItemData(0, (i + 1).ToString());
-			item.Data = this.m_kFundUseInfo[i];
-			this.m_nlbFundUse.Add(item);
+			item.Data = kEntries[i];
+			kList.Add(item);
 		}
-		this.m_nlbFundUse.RepositionItems();
+		kList.RepositionItems();
 	}
 
 	/// <summary>
