@@ -157,7 +157,7 @@ public class AdventureDlg : Form
 
 	public void RefreshBabelTowerHidden_State()
 	{
-		this.m_lbBabelHidden.SetText(NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetCharSubData(eCHAR_SUBDATA.BABELTOWER_HIDDENSTATE_ID).ToString());
+		this.m_lbBabelHidden.SetText(BabelTowerMainDlg.GetHiddenStateText());
 	}
 
 	public void SetVisibleTitle(bool visible)

@@ -132,8 +132,15 @@ public class BabelTowerMainDlg : Form
 		}
 	}
 
-	/// <summary>The hidden stage open to the player, as the hidden floors name it.</summary>
 	public void UpdateBabelTowerHidden_State()
+	{
+		this.m_lbHiddenState.SetText(GetHiddenStateText());
+	}
+
+	/// <summary>
+	/// The hidden stage open to the player, as the hidden floors name it (the adventure map shows it too).
+	/// </summary>
+	public static string GetHiddenStateText()
 	{
 		short i16HiddenStage = (short)NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetCharSubData(eCHAR_SUBDATA.BABELTOWER_HIDDENSTATE_ID);
 		string strText = string.Empty;
@@ -141,7 +148,7 @@ public class BabelTowerMainDlg : Form
 		{
 			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, NrTSingleton<NrTextMgr>.Instance.GetTextFromMessageBox("381"), "type", NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("4495") + " ", "floor", i16HiddenStage);
 		}
-		this.m_lbHiddenState.SetText(strText);
+		return strText;
 	}
 
 	public void UpdateVipBonus()
