@@ -4,35 +4,16 @@ using UnityForms;
 /// <summary>
 /// The mine battle's character info, one row per record the battle sent; the names can be hidden.
 /// </summary>
-public class Battle_Mine_CharinfoDlg : Form
+public class Battle_Mine_CharinfoDlg : KingsWar_Battle_Charinfo_DLG
 {
-	private NewListBox m_nlbCharInfo;
-
-	private Label m_lbName;
-
 	public override void InitializeComponent()
 	{
 		Form form = this;
 		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Battle/DLG_Battle_Mine_Charinfo", G_ID.BATTLE_MINE_CHARINFO_DLG, false);
 	}
 
-	public override void SetComponent()
-	{
-		this.m_nlbCharInfo = base.GetControl("NLB_CharInfo") as NewListBox;
-		this.m_lbName = base.GetControl("LB_Name") as Label;
-	}
-
 	public void Set(BATTLE_MINE_CHARINFO kInfo)
 	{
-		NewListItem item = new NewListItem(this.m_nlbCharInfo.ColumnNum, true, string.Empty);
-		item.SetListItemData(0, (this.m_nlbCharInfo.Count + 1).ToString());
-		item.Data = kInfo;
-		this.m_nlbCharInfo.Add(item);
-		this.m_nlbCharInfo.RepositionItems();
-	}
-
-	public void HiddenName()
-	{
-		this.m_lbName.Visible = false;
+		this.AddRow(kInfo);
 	}
 }

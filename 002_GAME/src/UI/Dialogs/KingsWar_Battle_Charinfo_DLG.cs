@@ -3,7 +3,7 @@ using UnityForms;
 
 /// <summary>
 /// The kings war battle's character info, one row per record the battle sent; the names can be
-/// hidden.
+/// hidden. The mine battle's info window is the same list on its own layout.
 /// </summary>
 public class KingsWar_Battle_Charinfo_DLG : Form
 {
@@ -24,6 +24,11 @@ public class KingsWar_Battle_Charinfo_DLG : Form
 	}
 
 	public void Set(BATTLE_KINGSWAR_CHARINFO kInfo)
+	{
+		this.AddRow(kInfo);
+	}
+
+	protected void AddRow(object kInfo)
 	{
 		NewListItem item = new NewListItem(this.m_nlbCharInfo.ColumnNum, true, string.Empty);
 		item.SetListItemData(0, (this.m_nlbCharInfo.Count + 1).ToString());
