@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
 using UnityEngine;
 using UnityForms;
 using Xunit;
@@ -103,6 +105,21 @@ public class UiTests
 
 		list.Visible = false;
 		Assert.False(Forms.ClickControl("NLB_Test:0"));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheKingsWarBattleInfoPacketOpensItsWindowWithARowPerRecord()
+	{
+		Forms.CloseAllExcepts();
+		GS_BATTLE_KINGSWAR_CHARINFO_NFY kInfo = new GS_BATTLE_KINGSWAR_CHARINFO_NFY();
+		kInfo.nKingsWarCharinfoCount = 2;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_KINGSWAR_CHARINFO_NFY, kInfo, new BATTLE_KINGSWAR_CHARINFO(), new BATTLE_KINGSWAR_CHARINFO());
+		Assert.True(Forms.GetForm(G_ID.KINGSWAR_BATTLE_CHARINFO_DLG) is KingsWar_Battle_Charinfo_DLG);
+		string strShown = Forms.DescribeShown();
+		Assert.Contains("== KingsWar_Battle_Charinfo_DLG KINGSWAR_BATTLE_CHARINFO_DLG", strShown);
+		Assert.Contains("NLB_CharInfo [NewListBox] (2)", strShown);
+		Assert.DoesNotContain("LB_Name", strShown);
 		Forms.CloseAllExcepts();
 	}
 }
