@@ -122,4 +122,28 @@ public class UiTests
 		Assert.DoesNotContain("LB_Name", strShown);
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void TheRecruitsTimeShopButtonOpensTheTimeShopWhichAsksAndShowsItsLimits()
+	{
+		NpcTests.MyCharWithKinds();
+		NrTSingleton<ContentsLimitManager>.Instance.Clear();
+		NrTSingleton<ContentsLimitManager>.Instance.AddLimitData(ManagerTests.Limit(eCONTENTSLIMIT.TIMESHOP, 1));
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableRankEvent()));
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTable_EventExchangeTable(CDefinePath.EVENT_EXCHANGE_TABLE_PATH)));
+		Forms.LoadForm(G_ID.INITHIRE_DLG);
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_EXCHANGE_EVENTITEM_LIMITCOUNT_INFO_REQ, () => Assert.True(Forms.ClickControl("Btn_TimeShop")));
+		Assert.True(Forms.IsShow(G_ID.TIMESHOPEXCHANGE_DLG));
+		Assert.Contains("NLB_Timeshop [NewListBox] (2) Gem Dust", Forms.DescribeShown());
+
+		GS_EXCHANGE_EVENTITEM_LIMITCOUNT_INFO_ACK kAck = new GS_EXCHANGE_EVENTITEM_LIMITCOUNT_INFO_ACK();
+		kAck.i16Count = 1;
+		ITEM_EXCHANGE_LIMIT kLimit = new ITEM_EXCHANGE_LIMIT();
+		kLimit.i32EventUnique = 2;
+		kLimit.i32ExchangeLimit = 3;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_EXCHANGE_EVENTITEM_LIMITCOUNT_INFO_ACK, kAck, kLimit);
+		Assert.Contains("10    3/5", Forms.DescribeShown());
+		NrTSingleton<ContentsLimitManager>.Instance.Clear();
+		Forms.CloseAllExcepts();
+	}
 }

@@ -984,7 +984,7 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 		else if ( OpenUiTemp == GAME.eChallenge_OpenUi.Gotothe_timeshop.ToString() ) //타임샵으로 이동
 		{
 			if ( NrTSingleton<ContentsLimitManager>.Instance.IsTimeShop() )
-				NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.TIMESHOP_DLG);
+				NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.TIMESHOPEXCHANGE_DLG);
 		}
 		else if ( OpenUiTemp == GAME.eChallenge_OpenUi.TicketBuy.ToString() )
 		{

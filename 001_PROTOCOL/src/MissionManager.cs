@@ -684,7 +684,7 @@ public class MissionManager : NrTSingleton<MissionManager>
 			{
 				if( NrTSingleton<ContentsLimitManager>.Instance.IsTimeShop() == true )
 				{
-					NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.TIMESHOP_DLG);
+					NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.TIMESHOPEXCHANGE_DLG);
 				}
 			}
 			else if( tableData.i8OpenUi == (byte)eMISSION_OPENUI.MISSIONOPENUI_REFORGEMAIN )

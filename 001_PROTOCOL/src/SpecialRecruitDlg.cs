@@ -1136,7 +1136,7 @@ public class SpecialRecruitDlg : Form
 			return;
 		}
 
-		NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.TIMESHOP_DLG);
+		NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.TIMESHOPEXCHANGE_DLG);
 	}
 
 	private void OnClickHelp(IUIObject _Obj)
@@ -3187,7 +3187,7 @@ public class SpecialRecruitDlg : Form
 			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.CARDINVENTORY_DLG) ||
 			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.POWER_RECRUIT) ||
 			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ITEMMALL_DLG) ||
-			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.TIMESHOP_DLG) ||
+			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.TIMESHOPEXCHANGE_DLG) ||
 			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ITEMSHOP_DIAMOND_DLG))
 			{
 				m_GOPowerRecruitEffect03.SetActive(false);
@@ -3801,7 +3801,7 @@ public class SpecialRecruitDlg : Form
 			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.CARDINVENTORY_DLG) ||
 			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.POWER_RECRUIT) ||
 			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ITEMMALL_DLG) ||
-			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.TIMESHOP_DLG) ||
+			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.TIMESHOPEXCHANGE_DLG) ||
 			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ITEMSHOP_DIAMOND_DLG) ||
 			NrTSingleton<FormsManager>.Instance.IsShow(G_ID.ITEMSPECIALGACHA_DETAILINFO_DLG))
 			{
