@@ -16,7 +16,7 @@ public class CExchangeEventItem : CNpcUI
 		m_kMenu[0].byMenuType = NPC_UI.E_NPC_UI_TYPE.E_NPC_UI_TYPE_COMMON;
 		m_kMenu[0].strIconPath = "NPC_I_QuestI11";
 
-		SetUIID(0, G_ID.EXCHANGE_ENCHANT_EVENT_DLG);
+		SetUIID(0, G_ID.EVENTITEM_EXCHANGE_DLG);
 
 		m_kMenu[1].strMenu = "";
 		m_kMenu[2].strMenu = "";

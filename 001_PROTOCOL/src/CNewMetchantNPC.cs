@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Agit merchant NPC; slot 0 opens AGIT_NEW_MERCHANT only when IsAgitNewMerchant is true.
+/// Agit merchant NPC; slot 0 opens the merchant (AGIT_MERCHANT_DLG) only when IsAgitNewMerchant is true.
 /// </summary>
 public class CNewMetchantNPC : CNpcUI
 {
@@ -16,7 +16,7 @@ public class CNewMetchantNPC : CNpcUI
             m_kMenu[0].byMenuType = NPC_UI.E_NPC_UI_TYPE.E_NPC_UI_TYPE_COMMON;
             m_kMenu[0].strIconPath = "NPC_I_QuestI11";
 
-            SetUIID(0, G_ID.AGIT_NEW_MERCHANT);
+            SetUIID(0, G_ID.AGIT_MERCHANT_DLG);
         }
         else
         {

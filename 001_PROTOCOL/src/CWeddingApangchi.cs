@@ -18,7 +18,7 @@ public class CWeddingApangchi : CNpcUI
 		m_kMenu[1].strMenu = NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("4437");
 		m_kMenu[1].byMenuType = NPC_UI.E_NPC_UI_TYPE.E_NPC_UI_TYPE_COMMON;
 		m_kMenu[1].strIconPath = "NPC_I_QuestI11";
-		SetUIID(1, (G_ID)G_ID.DLG_WEDDING_WARE_HOUSE);
+		SetUIID(1, (G_ID)G_ID.EXCHANGE_WEDDING_DLG);
 	}
 
 	public override void OpenUI(int nSelect)

@@ -35,7 +35,17 @@ public class EventItem_ExchangDlg : Form
 	}
 
 	/// <summary>
-	/// Rows: item and count given, the first item and count needed, and the server's limit (empty until it came).
+	/// The NPC that opens it gives its char kind (p_nSelectIndex) after the load: the list is drawn again for it.
+	/// </summary>
+	public override void Show()
+	{
+		this.ShowUI();
+		base.Show();
+	}
+
+	/// <summary>
+	/// Rows, the exchanges of the NPC that opened it: item and count given, the first item and count needed, and
+	/// the server's limit (empty until it came).
 	/// </summary>
 	public void ShowUI()
 	{
@@ -43,6 +53,10 @@ public class EventItem_ExchangDlg : Form
 		foreach (EventExchangeTable kTable in NrTSingleton<PointManager>.Instance.GetTotalEventExchangeTable().Values)
 		{
 			int i32Limit;
+			if (kTable.m_nNpcInfo != base.p_nSelectIndex)
+			{
+				continue;
+			}
 			NewListItem item = new NewListItem(5, true, string.Empty, new EZValueChangedDelegate(this.OnClickItem));
 			item.Data = kTable.m_nIDX;
 			item.SetListItemData(0, NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(kTable.m_nItemUnique));
