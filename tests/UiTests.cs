@@ -185,4 +185,32 @@ public class UiTests
 		Assert.True(kMerchant is Agit_MerchantDlg && kMerchant.Visible);
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void OpenersOfAnotherNameReachTheWindowTheyMean()
+	{
+		NpcTests.MyCharWithKinds();
+		// The kings war condition's record button: the battle records, which ask for their first page.
+		Forms.LoadForm(G_ID.KINGSWAR_CONDITION_DLG);
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_KINGSWAR_BATTLE_RESULT_LIST_REQ, () => Assert.True(Forms.ClickControl("BT_KingswarRecord")));
+		Assert.True(Forms.GetForm(G_ID.KINGSWARRECORD_DLG) is KingsWar_Record_DLG);
+
+		// A mission whose screen is the soldier compose.
+		TableData_MissionData kMission = new TableData_MissionData();
+		kMission.i32MissionUnique = 9015;
+		kMission.i8MissionGroup = 99;
+		kMission.strOpenUI = "SOLCOMPOSE_MAIN_DLG";
+		NrTSingleton<MissionManager>.Instance.AddMissionData(kMission);
+		NrTSingleton<MissionManager>.Instance.GetMissionOpenUi(9015);
+		Assert.True(Forms.GetForm(G_ID.SOLCOMPOSEMAIN_DLG) is SolComposeMainDlg);
+		Assert.True(Forms.IsShow(G_ID.SOLCOMPOSEMAIN_DLG));
+
+		// The day challenge's move to the tower toggles the tower's main window.
+		new CPeriodEvent_Challenge().CheckRewardContentMove(GAME.ePERIOD_EVENT_CHALLENGE_TYPE.E_CHALLENGE_5);
+		Assert.True(Forms.GetForm(G_ID.BABELTOWER_MAIN_DLG) is BabelTowerMainDlg);
+		Assert.True(Forms.IsShow(G_ID.BABELTOWER_MAIN_DLG));
+		new CPeriodEvent_Challenge().CheckRewardContentMove(GAME.ePERIOD_EVENT_CHALLENGE_TYPE.E_CHALLENGE_5);
+		Assert.False(Forms.IsShow(G_ID.BABELTOWER_MAIN_DLG));
+		Forms.CloseAllExcepts();
+	}
 }

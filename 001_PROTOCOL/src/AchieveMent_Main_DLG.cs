@@ -878,7 +878,7 @@ public class AchieveMent_Main_DLG : Form
 					else
 					{
 						// Only buffs of the BUFF type get the info button, which opens the King's
-						// War reward dialog; other types hide it.
+						// War buff information; other types hide it.
 						newListItem.SetListItemData(12, true);
 						newListItem.SetListItemData(12, string.Empty, null, new EZValueChangedDelegate(this.OnClickKingsWarInformation), null, true, SpriteText.Font_Effect.NONE);
 					}
@@ -970,7 +970,7 @@ public class AchieveMent_Main_DLG : Form
 
 	private void OnClickKingsWarInformation(IUIObject _Obj)
 	{
-		NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.KINGSWAR_REWARD_CHECK_DLG);
+		NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ACHIEVEMENT_KINGSWAR_DLG);
 	}
 
 	private void SetPlayerSkillTreeButton()

@@ -217,7 +217,7 @@ public class CPeriodEvent_Challenge : CPeriodEvent
                                     }
                                     else
                                     {
-                                        NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.BABEL_WINDOW);
+                                        NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.BABELTOWER_MAIN_DLG);
                                     }
 
                                 }

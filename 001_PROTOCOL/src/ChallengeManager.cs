@@ -737,7 +737,7 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 			{
 				int nBabelCheckLevel = COMMON_CONSTANT_Manager.GetInstance().GetValue(eCOMMON_CONSTANT.BABEL_SHOP_ENTER_LEVEL);
 				// A second, separate threshold decides between the direction guide and the Babel
-				// shop.
+				// tower itself.
 				if ( nRecommandLevel < nBabelCheckLevel )
 				{
 					DirectionDLG directionDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.DIRECTION_DLG) as DirectionDLG;
@@ -746,7 +746,7 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 				}
 				else
 				{
-					NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.BABEL_SHOP_DLG);
+					NrTSingleton<FormsManager>.Instance.ShowForm(G_ID.BABELTOWER_MAIN_DLG);
 				}
 			}
 			else

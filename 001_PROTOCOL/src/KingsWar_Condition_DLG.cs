@@ -733,7 +733,7 @@ public class KingsWar_Condition_DLG : UnityForms.Form
 
     public void OnClickKingsWarBattleRecord(IUIObject obj)
     {
-        NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.KINGSWAR_BATTLE_RECORD_DLG);
+        NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.KINGSWARRECORD_DLG);
     }
 
     public void OnClickCommentBnt(IUIObject obj)

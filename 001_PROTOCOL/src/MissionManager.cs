@@ -669,7 +669,7 @@ public class MissionManager : NrTSingleton<MissionManager>
 			}
 			else if( tableData.i8OpenUi == (byte)eMISSION_OPENUI.MISSIONOPENUI_SOLCOMPOSE_MAIN )
 			{
-				NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.CHAR_COMPOSE_DLG);
+				NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLCOMPOSEMAIN_DLG);
 			}
 			else if( tableData.i8OpenUi == (byte)eMISSION_OPENUI.MISSIONOPENUI_INVENTORY )
 			{	
