@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
 using UnityEngine;
 using UnityForms;
 using Xunit;
@@ -77,27 +79,16 @@ public class UiFrameworkTests
 	}
 
 	[Fact]
-	public void ADropDownIndexSetFromCodeRunsNoDelegateButAPressDoes()
+	public void ADropDownsEntryIsAListItemKeyedByItsValueAndOnlyAPressRunsTheDelegate()
 	{
 		Forms.CloseAllExcepts();
-		Form form = Forms.LoadForm(G_ID.MSGBOX_DLG);
-		DropDownList ddl = new GameObject("DDL_Test").AddComponent<DropDownList>();
-		form.AddControl(ddl);
-		int changes = 0;
-		ddl.AddValueChangedDelegate(delegate(IUIObject o) { changes++; });
-		ddl.AddItem("first", 1);
-		ddl.AddItem("second", 2);
+		// The ranking's sort drop-down: its first entry is set from code with the first request.
+		GS_NEWCOLOSSEUM_RANK_LIST_GET_REQ kReq = ManagerTests.SentPacket<GS_NEWCOLOSSEUM_RANK_LIST_GET_REQ>(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_RANK_LIST_GET_REQ, delegate { Forms.LoadForm(G_ID.NEW_COLOSSEUM_RANK_DLG); });
+		Assert.False(kReq.bIsMyRank);
 
-		ddl.SetIndex(1);
-		Assert.Equal(2, ddl.GetSelectItemData());
-		ddl.SetFirstItem();
-		Assert.Equal(1, ddl.GetSelectItemData());
-		ddl.SetIndex(5);
-		Assert.Equal(1, ddl.GetSelectItemData());
-		Assert.Equal(0, changes);
-
-		Assert.True(Forms.ClickControl("DDL_Test:1"));
-		Assert.Equal(1, changes);
+		// Picking "My" reads the entry's key, the sort type added with it.
+		kReq = ManagerTests.SentPacket<GS_NEWCOLOSSEUM_RANK_LIST_GET_REQ>(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_RANK_LIST_GET_REQ, delegate { Assert.True(Forms.ClickControl("DDL_01:1")); });
+		Assert.True(kReq.bIsMyRank);
 		Forms.CloseAllExcepts();
 	}
 

@@ -21,12 +21,15 @@ namespace UnityForms
 			}
 		}
 
+		/// <summary>
+		/// An entry shown as the text, its row's data a ListItem keyed by the value given.
+		/// </summary>
 		public void AddItem(string text, object data)
 		{
-			ListBoxItem row = base.CreateRow<ListBoxItem>(string.Format("{0}_item", base.name));
-			row.Data = data;
-			row.Text = text;
-			base.AddItem(row);
+			ListItem item = new ListItem();
+			item.Key = data;
+			item.SetColumnStr(0, text);
+			base.Add(item);
 		}
 
 		public void SetViewArea(int count)
