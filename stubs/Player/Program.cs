@@ -73,8 +73,9 @@ public static class Program
 	}
 
 	/// <summary>
-	/// A touch no control takes goes to the scene object of that name, as the engine sends it to the
-	/// collider touched.
+	/// A touch no layout control takes goes to the scene object of that name: a UI control (one copied
+	/// at runtime) takes it as a click, as a layout control does; any other object gets it as the engine
+	/// sends it to the collider touched.
 	/// </summary>
 	private static bool Touch(string strName)
 	{
@@ -82,6 +83,11 @@ public static class Program
 		if (go == null)
 		{
 			return false;
+		}
+		AutoSpriteControlBase kControl = go.GetComponent<AutoSpriteControlBase>();
+		if (kControl != null)
+		{
+			return kControl.OnClick();
 		}
 		go.SendMessage("OnMouseUpAsButton");
 		return true;
