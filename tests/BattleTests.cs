@@ -238,4 +238,48 @@ public class BattleTests
 		NrTSingleton<AdventureManager>.Instance.SetLastPlayAdventureMode(eADVENTURE_MODE.NORMAL);
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void TheExplorationWindowShowsTheResetsLeftAndTheWaitingTreasureFromTheCharacterDataAndSendsItsResetAndRankRewardRequests()
+	{
+		Forms.CloseAllExcepts();
+		StageTests.InLobby();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		NrMyCharInfo kMyCharInfo = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo;
+		kMyCharInfo.InitCharDetail();
+		kMyCharInfo.InitCharWeekData();
+		GS_CHARACTER_SUBDATA_ACK kSubData = new GS_CHARACTER_SUBDATA_ACK();
+		kSubData.nDataCount = 1;
+		CHARACTER_SUBDATA kFloor = new CHARACTER_SUBDATA();
+		kFloor.nSubDataType = (int)eCHAR_SUBDATA.NEWEXPLORATION_PLAY_FLOOR;
+		kFloor.nSubDataValue = 2;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_SUBDATA_ACK, kSubData, kFloor);
+		Forms.LoadForm(G_ID.NEWEXPLORATION_MAIN_DLG);
+		int iMax = NrTSingleton<NewExplorationManager>.Instance.GetMaxResetCount();
+		Assert.True(0 < iMax);
+		Assert.Equal(iMax + "/" + iMax, ColosseumTests.LabelText(G_ID.NEWEXPLORATION_MAIN_DLG, "LB_ResetCount"));
+		Assert.Contains("BT_TreasureAllGet [Button]", Forms.DescribeShown());
+
+		// Opening the boxes up to the floor reached leaves none waiting.
+		GS_NEWEXPLORATION_TREASURE_ACK kTreasure = new GS_NEWEXPLORATION_TREASURE_ACK();
+		kTreasure.i32WeekDataType = (int)eCHAR_WEEKDATA.NEWEXPLORATION_TREASURE_FLOOR;
+		kTreasure.i64WeekDataValue = 2;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEXPLORATION_TREASURE_ACK, kTreasure);
+		Assert.DoesNotContain("BT_TreasureAllGet [Button]", Forms.DescribeShown());
+
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_NEWEXPLORATION_RESET_REQ, () => Forms.ClickControl("BT_Reset"));
+		GS_NEWEXPLORATION_RESET_ACK kReset = new GS_NEWEXPLORATION_RESET_ACK();
+		kReset.i32DetailType = new int[] { (int)eCHAR_DETAIL.NEWEXPLORATION_RESET_COUNT, 0 };
+		kReset.i64DetailValue = new long[] { 1, 0 };
+		kReset.i32SubDataType = (int)eCHAR_SUBDATA.NEWEXPLORATION_PLAY_FLOOR;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEXPLORATION_RESET_ACK, kReset);
+		Assert.Equal((iMax - 1) + "/" + iMax, ColosseumTests.LabelText(G_ID.NEWEXPLORATION_MAIN_DLG, "LB_ResetCount"));
+		Assert.True(NrTSingleton<NewExplorationManager>.Instance.DoNotPlay());
+
+		GS_NEWEXPLORATION_RANK_GET_ACK kRank = new GS_NEWEXPLORATION_RANK_GET_ACK();
+		kRank.bCanGetRankReward = true;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEXPLORATION_RANK_GET_ACK, kRank);
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_NEWEXPLORATION_RANK_REWARD_GET_REQ, () => Forms.ClickControl("BT_RankReward"));
+		Forms.CloseAllExcepts();
+	}
 }

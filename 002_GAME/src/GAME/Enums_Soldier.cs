@@ -24,7 +24,9 @@ namespace GAME
 		DAILY_ATTEND,
 		eDETAIL_NEWCOLOSSEUM = 6,
 		EVENT_GACHA_FOREVER,
-		EXPLORATION_EVENT_ENTRANCE_LIMIT = 10
+		EXPLORATION_EVENT_ENTRANCE_LIMIT = 10,
+		// new exploration resets used today (a day's detail: the new day clears it)
+		NEWEXPLORATION_RESET_COUNT = 14
 	}
 	/// <summary>
 	/// Character sub-data types (GS_CHAR_SUBDATA nSubDataType). The callers pass 0 (the face soldier), 8..10 (the
@@ -63,6 +65,8 @@ namespace GAME
 		MINE_TUTORIAL,
 		MONTH_PARTY_POINT,
 		MORALE_USE_CNT,
+		// the floor the new exploration run has cleared (0: not started)
+		NEWEXPLORATION_PLAY_FLOOR = 43,
 		NOW_KNIGHT_SOLID = 35,
 		PLUNDER_BEGIN,
 		PROTBUILTIME,
@@ -82,7 +86,9 @@ namespace GAME
 	}
 	public enum eCHAR_WEEKDATA
 	{
-		WEEKDATA_JOIN_SERVER_GROUP
+		WEEKDATA_JOIN_SERVER_GROUP,
+		// the floor up to which this week's new exploration treasure boxes were opened
+		NEWEXPLORATION_TREASURE_FLOOR = 3
 	}
 	public enum eCharAnimationType
 	{

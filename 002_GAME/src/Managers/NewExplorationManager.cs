@@ -17,11 +17,8 @@ public class NewExplorationManager
 	/// <summary>Last week's rank reward can be taken.</summary>
 	public bool CanGetRankReward = false;
 
-	private sbyte m_i8ResetCount = 0;
-	private sbyte m_i8MaxResetCount = 0;
-	private sbyte m_i8PlayFloor = 0;
-	private bool m_bEndReward = false;
-	private GS_NEWEXPLORATION_TREASURE_ACK m_kTreasureData = null;
+	/// <summary>The line-up of the last start.</summary>
+	private clTempBattlePos[] m_arBattlePos = new clTempBattlePos[0];
 
 	private NewExplorationManager()
 	{
@@ -29,6 +26,7 @@ public class NewExplorationManager
 
 	public void SetBattlePos(clTempBattlePos[] arBattlePos)
 	{
+		m_arBattlePos = arBattlePos;
 	}
 
 	public void SetAutoBattle(bool bAutoBattle, bool bRepeat, bool bQuick)
@@ -62,6 +60,18 @@ public class NewExplorationManager
 		GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ kReq = new GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ();
 		kReq.i8Floor = i8Floor;
 		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ, kReq);
+	}
+
+	/// <summary>Starts the exploration over from the first floor (a reset of the day).</summary>
+	public void Send_GS_NEWEXPLORATION_RESET_REQ()
+	{
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_NEWEXPLORATION_RESET_REQ, new GS_NEWEXPLORATION_RESET_REQ());
+	}
+
+	/// <summary>Takes last week's rank reward.</summary>
+	public void Send_GS_NEWEXPLORATION_RANK_REWARD_GET_REQ()
+	{
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_NEWEXPLORATION_RANK_REWARD_GET_REQ, new GS_NEWEXPLORATION_RANK_REWARD_GET_REQ());
 	}
 
 	public void Send_GS_NEWEXPLORATION_RANKREWARD_CHECK_REQ()
@@ -119,30 +129,86 @@ public class NewExplorationManager
 		return null;
 	}
 
+	private static NrMyCharInfo MyCharInfo
+	{
+		get { return NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo; }
+	}
+
+	/// <summary>Resets used today (the day's character detail the reset answer stores).</summary>
 	public sbyte GetResetCount()
 	{
-		return m_i8ResetCount;
+		return (MyCharInfo == null) ? (sbyte)0 : (sbyte)MyCharInfo.GetCharDetail((int)GAME.eCHAR_DETAIL.NEWEXPLORATION_RESET_COUNT);
 	}
 
+	/// <summary>Resets a day: the last one the reset table prices.</summary>
 	public sbyte GetMaxResetCount()
 	{
-		return m_i8MaxResetCount;
+		int iMax = 0;
+		ICollection kRows = NrTSingleton<NrBaseTableManager>.Instance.GetResource_Col<NEWEXPLORATION_RESETINFO>();
+		if (kRows != null)
+		{
+			foreach (NEWEXPLORATION_RESETINFO kInfo in kRows)
+			{
+				iMax = System.Math.Max(iMax, kInfo.m_nResetCount);
+			}
+		}
+		return (sbyte)iMax;
 	}
 
-	/// <summary>Not played this week yet.</summary>
+	/// <summary>The floor the current run has cleared (the sub data the reset and end answers store); 0 before the first.</summary>
+	public int GetPlayFloor()
+	{
+		return (MyCharInfo == null) ? 0 : (int)MyCharInfo.GetCharSubData(GAME.eCHAR_SUBDATA.NEWEXPLORATION_PLAY_FLOOR);
+	}
+
+	/// <summary>The top floor of the floor table.</summary>
+	private int GetLastFloor()
+	{
+		int iLast = 0;
+		ICollection kRows = NrTSingleton<NrBaseTableManager>.Instance.GetResource_Col<NEWEXPLORATION_INFO>();
+		if (kRows != null)
+		{
+			foreach (NEWEXPLORATION_INFO kInfo in kRows)
+			{
+				iLast = System.Math.Max(iLast, kInfo.m_nFloor);
+			}
+		}
+		return iLast;
+	}
+
+	/// <summary>No floor cleared in the current run yet.</summary>
 	public bool DoNotPlay()
 	{
-		return m_i8PlayFloor <= 0;
+		return GetPlayFloor() <= 0;
 	}
 
+	/// <summary>The run cleared the top floor: its end reward waits.</summary>
 	public bool CanGetEndReward()
 	{
-		return m_bEndReward;
+		int iLast = GetLastFloor();
+		return 0 < iLast && iLast <= GetPlayFloor();
 	}
 
-	/// <summary>A treasure box waiting to be opened, or null.</summary>
-	public GS_NEWEXPLORATION_TREASURE_ACK CanGetTreasureData()
+	/// <summary>
+	/// The first treasure box waiting: a floor with a box that the run has cleared, above the floor
+	/// this week's boxes were opened up to (the week data the treasure answer stores); null when none.
+	/// </summary>
+	public NEWEXPLORATION_TREASURE CanGetTreasureData()
 	{
-		return m_kTreasureData;
+		long i64Opened = (MyCharInfo == null) ? 0L : MyCharInfo.GetCharWeekData((int)GAME.eCHAR_WEEKDATA.NEWEXPLORATION_TREASURE_FLOOR);
+		int iPlayFloor = GetPlayFloor();
+		NEWEXPLORATION_TREASURE kFirst = null;
+		ICollection kRows = NrTSingleton<NrBaseTableManager>.Instance.GetResource_Col<NEWEXPLORATION_TREASURE>();
+		if (kRows != null)
+		{
+			foreach (NEWEXPLORATION_TREASURE kBox in kRows)
+			{
+				if (i64Opened < kBox.m_nFloor && kBox.m_nFloor <= iPlayFloor && (kFirst == null || kBox.m_nFloor < kFirst.m_nFloor))
+				{
+					kFirst = kBox;
+				}
+			}
+		}
+		return kFirst;
 	}
 }

@@ -120,4 +120,8 @@ namespace PROTOCOL.GAME
 	public struct GS_NEWEXPLORATION_TREASURE_REQ
 	{
 	}
+
+	public struct GS_NEWEXPLORATION_RESET_REQ
+	{
+	}
 }

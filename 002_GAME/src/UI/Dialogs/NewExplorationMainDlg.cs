@@ -2,12 +2,15 @@ using System.Collections;
 using UnityForms;
 
 /// <summary>
-/// The new exploration main window: resets left, event entries, the floors with their boss and
-/// reward, this week's rank and record, and the treasure box button.
+/// The new exploration main window: resets left with the reset button, event entries, the floors
+/// with their boss and reward, this week's rank and record with last week's rank reward, and the
+/// treasure box button.
 /// </summary>
 public class NewExplorationMainDlg : Form
 {
 	private Label m_lbResetCount;
+
+	private Button m_btReset;
 
 	private Label m_lbEventEntrance;
 
@@ -15,7 +18,7 @@ public class NewExplorationMainDlg : Form
 
 	private Label m_lbRank;
 
-	private Label m_lbRankReward;
+	private Button m_btRankReward;
 
 	private Label m_lbPlayRecord;
 
@@ -32,16 +35,20 @@ public class NewExplorationMainDlg : Form
 	public override void SetComponent()
 	{
 		this.m_lbResetCount = (base.GetControl("LB_ResetCount") as Label);
+		this.m_btReset = (base.GetControl("BT_Reset") as Button);
+		this.m_btReset.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickReset));
 		this.m_lbEventEntrance = (base.GetControl("LB_EventEntrance") as Label);
 		this.m_nlbFloorList = (base.GetControl("NLB_FloorList") as NewListBox);
 		this.m_lbRank = (base.GetControl("LB_Rank") as Label);
-		this.m_lbRankReward = (base.GetControl("LB_RankReward") as Label);
-		this.m_lbRankReward.Visible = false;
+		this.m_btRankReward = (base.GetControl("BT_RankReward") as Button);
+		this.m_btRankReward.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickRankReward));
+		this.m_btRankReward.Visible = false;
 		this.m_lbPlayRecord = (base.GetControl("LB_PlayRecord") as Label);
 		this.m_btTreasureAllGet = (base.GetControl("BT_TreasureAllGet") as Button);
 		this.m_btTreasureAllGet.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickTreasureAllGet));
 		this.m_btDemigodNature = (base.GetControl("BT_DemigodNature") as Button);
 		this.m_btDemigodNature.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickDemigodNature));
+		this.SetInfo();
 		this.SetFloorList();
 		this.SetTreasureAllGetBnt();
 		base.SetScreenCenter();
@@ -79,7 +86,7 @@ public class NewExplorationMainDlg : Form
 	public void SetRankInfo(int i32Rank, int i32TotalUserCount, bool bCanGetRankReward)
 	{
 		this.m_lbRank.Text = string.Format("{0}/{1}", i32Rank, i32TotalUserCount);
-		this.m_lbRankReward.Visible = bCanGetRankReward;
+		this.m_btRankReward.Visible = bCanGetRankReward;
 	}
 
 	public void SetPlayRecord(byte i8Floor, byte i8SubFloor, long i64BossDamage)
@@ -110,6 +117,16 @@ public class NewExplorationMainDlg : Form
 		{
 			NrTSingleton<NewExplorationManager>.Instance.Send_GS_NEWEXPLORATION_STAGE_CHALLENGE_REQ((byte)kInfo.m_nFloor);
 		}
+	}
+
+	private void OnClickReset(IUIObject obj)
+	{
+		NrTSingleton<NewExplorationManager>.Instance.Send_GS_NEWEXPLORATION_RESET_REQ();
+	}
+
+	private void OnClickRankReward(IUIObject obj)
+	{
+		NrTSingleton<NewExplorationManager>.Instance.Send_GS_NEWEXPLORATION_RANK_REWARD_GET_REQ();
 	}
 
 	private void OnClickTreasureAllGet(IUIObject obj)
