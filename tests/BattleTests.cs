@@ -282,4 +282,38 @@ public class BattleTests
 		ManagerTests.Sent(eGAME_PACKET_ID.GS_NEWEXPLORATION_RANK_REWARD_GET_REQ, () => Forms.ClickControl("BT_RankReward"));
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void ADailyDungeonDayAsksForItsResetAndRewardAndEntersItsLineUpWhoseStartSendsTheSetRequestForTheDay()
+	{
+		Forms.CloseAllExcepts();
+		StageTests.InLobby();
+		SoldierTests.Soldiers(new[] { ModelTests.Soldier(501, 1, 1, 2, 10) });
+		DailyDungeonManager kDaily = NrTSingleton<DailyDungeonManager>.Instance;
+		kDaily.ClearDailyDungeon();
+		DAILYDUNGEON_INFO kDay = new DAILYDUNGEON_INFO();
+		kDay.m_i32DayOfWeek = 3;
+		kDay.m_i8Diff = 4;
+		kDaily.AddDailyDungeonInfo(kDay);
+		(Forms.LoadForm(G_ID.DAILYDUNGEON_SELECT_DLG) as DailyDungeon_Select_Dlg).SetData();
+		Assert.True(Forms.ClickControl("NLB_Day:0"));
+		Assert.Equal(3, ManagerTests.SentPacket<GS_CHARACTER_DAILYDUNGEON_RESET_REQ>(eGAME_PACKET_ID.GS_CHARACTER_DAILYDUNGEON_RESET_REQ, () => Forms.ClickControl("BT_Reset")).i32DayOfWeek);
+		Assert.Equal(3, ManagerTests.SentPacket<GS_CHARACTER_DAILYDUNGEON_REWARD_REQ>(eGAME_PACKET_ID.GS_CHARACTER_DAILYDUNGEON_REWARD_REQ, () => Forms.ClickControl("BT_Reward")).i32DayOfWeek);
+
+		Assert.True(Forms.ClickControl("BT_Start"));
+		StageSystem.Update();
+		Assert.IsType<StageSoldierBatch>(StageSystem.CurrentStage);
+		// The line-up shows once its entry direction has played.
+		for (int i = 0; i < 30 && !Forms.IsShow(G_ID.SOLDIER_BATCH_DLG); i++)
+		{
+			Frame();
+		}
+		Assert.True(Forms.ClickControl("BT_AUTO_BATCH"));
+		Assert.True(Forms.ClickControl("Button_Base_Start"));
+		GS_CHARACTER_DAILYDUNGEON_SET_REQ kSet = ManagerTests.SentPacket<GS_CHARACTER_DAILYDUNGEON_SET_REQ>(eGAME_PACKET_ID.GS_CHARACTER_DAILYDUNGEON_SET_REQ, () => Forms.ClickControl("BT_OK"));
+		Assert.Equal(3, kSet.i32DayOfWeek);
+		Assert.Equal(4, kSet.i8Diff);
+		Assert.Equal(501, kSet.clSolBatchPosInfo[0].SolID);
+		Forms.CloseAllExcepts();
+	}
 }

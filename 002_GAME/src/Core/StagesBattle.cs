@@ -70,6 +70,13 @@ public abstract class StageSoldierBatchBase : AStage
 		case eSOLDIER_BATCH_MODE.MODE_NEWEXPLORATION:
 			kDlg.InitDataFromNewExlploration(SoldierBatch.NEWEXPLORATION_CHALLENGE_INFO);
 			break;
+		case eSOLDIER_BATCH_MODE.MODE_DAILYDUNGEON:
+			{
+				DailyDungeonManager kDaily = NrTSingleton<DailyDungeonManager>.Instance;
+				DAILYDUNGEON_INFO kDay = kDaily.GetDailyDungeonInfo(kDaily.GetDayOfWeek());
+				kDlg.InitDataFromDailyDungeon((kDay == null) ? 0 : kDay.m_i8Diff);
+			}
+			break;
 		case eSOLDIER_BATCH_MODE.MODE_MYTHRAID:
 			kDlg.InitDataFromRaid(MythRaidRoom());
 			break;
@@ -154,7 +161,7 @@ public class StageBatchScene : StageSoldierBatchBase
 	}
 }
 
-/// <summary>The time dungeon's line-up (its enter button, when the 3D batch is not limited) and the abyss's (GS_BABELABYSS_GOLOBBY_ACK).</summary>
+/// <summary>The time dungeon's line-up (its enter button, when the 3D batch is not limited), the abyss's (GS_BABELABYSS_GOLOBBY_ACK) and the daily dungeon's (the day's start button).</summary>
 public class StageSoldierBatch : StageSoldierBatchBase
 {
 	public override Scene.Type SceneType()

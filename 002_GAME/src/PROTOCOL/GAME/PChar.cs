@@ -133,12 +133,22 @@ namespace PROTOCOL.GAME
 		public byte i8Sequence;
 	}
 
+	public struct GS_CHARACTER_DAILYDUNGEON_RESET_REQ
+	{
+		public int i32DayOfWeek;
+	}
+
 	public class GS_CHARACTER_DAILYDUNGEON_REWARD_ACK
 	{
 		public int i32Result;
 		public int i32DayOfWeek;
 		public byte i8Diff;
 		public byte i8IsReward;
+	}
+
+	public struct GS_CHARACTER_DAILYDUNGEON_REWARD_REQ
+	{
+		public int i32DayOfWeek;
 	}
 
 	public class GS_CHARACTER_DAILYDUNGEON_SET_ACK

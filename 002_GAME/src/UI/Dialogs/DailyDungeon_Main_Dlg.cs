@@ -1,8 +1,11 @@
 using System;
+using PROTOCOL;
+using PROTOCOL.GAME;
 using UnityForms;
 
 /// <summary>
-/// The daily dungeon of the chosen weekday: difficulty, clear and reward state, resets used and the event's weekdays.
+/// The daily dungeon of the chosen weekday: difficulty, clear and reward state, resets used and the event's weekdays;
+/// its start enters the line-up, its reset and reward buttons ask the server.
 /// </summary>
 public class DailyDungeon_Main_Dlg : Form
 {
@@ -37,6 +40,9 @@ public class DailyDungeon_Main_Dlg : Form
 		this.m_cbClear.SetEnabled(false);
 		this.m_cbReward = (base.GetControl("CB_Reward") as CheckBox);
 		this.m_cbReward.SetEnabled(false);
+		(base.GetControl("BT_Start") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickStart));
+		(base.GetControl("BT_Reset") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickReset));
+		(base.GetControl("BT_Reward") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickReward));
 		base.SetScreenCenter();
 	}
 
@@ -69,5 +75,26 @@ public class DailyDungeon_Main_Dlg : Form
 		this.m_lbResetCount.Text = NrTSingleton<DailyDungeonManager>.Instance.GetResetCount().ToString();
 		this.m_cbClear.SetCheckState((kInfo != null && kInfo.m_i32IsClear != 0) ? 1 : 0);
 		this.IsRewardCheck(kInfo != null && kInfo.m_i8IsReward == 1);
+	}
+
+	/// <summary>The day's line-up, in the daily dungeon mode (its start sends the set request).</summary>
+	private void OnClickStart(IUIObject obj)
+	{
+		SoldierBatch.SOLDIER_BATCH_MODE = eSOLDIER_BATCH_MODE.MODE_DAILYDUNGEON;
+		GameMessage.Private.FacadeHandler.PushStage(Teldetec.Framework.Stage.Scene.Type.SOLDIERBATCH);
+	}
+
+	private void OnClickReset(IUIObject obj)
+	{
+		GS_CHARACTER_DAILYDUNGEON_RESET_REQ kReq = new GS_CHARACTER_DAILYDUNGEON_RESET_REQ();
+		kReq.i32DayOfWeek = NrTSingleton<DailyDungeonManager>.Instance.GetDayOfWeek();
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_CHARACTER_DAILYDUNGEON_RESET_REQ, kReq);
+	}
+
+	private void OnClickReward(IUIObject obj)
+	{
+		GS_CHARACTER_DAILYDUNGEON_REWARD_REQ kReq = new GS_CHARACTER_DAILYDUNGEON_REWARD_REQ();
+		kReq.i32DayOfWeek = NrTSingleton<DailyDungeonManager>.Instance.GetDayOfWeek();
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_CHARACTER_DAILYDUNGEON_REWARD_REQ, kReq);
 	}
 }
