@@ -316,4 +316,21 @@ public class BattleTests
 		Assert.Equal(501, kSet.clSolBatchPosInfo[0].SolID);
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void TheMythRaidModeWindowAsksForTheOpenRaidNamesItByItsBossAndAModeAsksForThatModesLobby()
+	{
+		Forms.CloseAllExcepts();
+		StageTests.InLobby();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_MYTHRAID_OPENINFO_GET_REQ, () => Forms.LoadForm(G_ID.MYTHRAID_MODESELETE_DLG));
+		PROTOCOL.GS_MYTHRAID_OPENINFO_GET_ACK kOpen = new PROTOCOL.GS_MYTHRAID_OPENINFO_GET_ACK();
+		kOpen.nRaidOpenType = 1;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MYTHRAID_OPENINFO_GET_ACK, kOpen);
+		string strBoss = NrTSingleton<NrCharKindInfoManager>.Instance.GetName(NrTSingleton<NrBaseTableManager>.Instance.GetResource<MYTHRAIDINFO_DATA>("1").strBossCharCode);
+		Assert.NotEmpty(strBoss);
+		Assert.Equal(strBoss, ColosseumTests.LabelText(G_ID.MYTHRAID_MODESELETE_DLG, "LB_OpenType"));
+		Assert.Equal((int)eMYTHRAID_DIFFICULTY.eMYTHRAID_DIFFICULTY_HERO, ManagerTests.SentPacket<GS_MYTHRAID_GOLOBBY_REQ>(eGAME_PACKET_ID.GS_MYTHRAID_GOLOBBY_REQ, () => Forms.ClickControl("BT_Hero")).enumDifficulty);
+		Forms.CloseAllExcepts();
+	}
 }

@@ -21,6 +21,8 @@ public class MYTHRAIDINFO_DATA : NrTableData
 {
 	public int nRaidUnique;
 
+	public string strBossCharCode = string.Empty;
+
 	public override string GetKeyValue()
 	{
 		return this.nRaidUnique.ToString();
@@ -29,6 +31,7 @@ public class MYTHRAIDINFO_DATA : NrTableData
 	public override void SetData(TsDataReader.Row row)
 	{
 		row.GetColumn(0, out this.nRaidUnique);
+		row.GetColumn(1, out this.strBossCharCode);
 	}
 }
 

@@ -84,6 +84,15 @@ namespace PROTOCOL.GAME
 		}
 	}
 
+	public struct GS_MYTHRAID_GOLOBBY_REQ
+	{
+		public int enumDifficulty;
+	}
+
+	public struct GS_MYTHRAID_OPENINFO_GET_REQ
+	{
+	}
+
 	public struct GS_MYTHRAID_GUARDIANSELECT_REQ
 	{
 		public short i16SelectedGuardianUnique;
