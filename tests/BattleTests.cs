@@ -318,7 +318,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void TheMythRaidModeWindowAsksForTheOpenRaidNamesItByItsBossAndAModeAsksForThatModesLobby()
+	public void TheMythRaidModeWindowAsksForTheOpenRaidNamesItByItsBossAndAModeAsksForThatModesLobbyWhereTheBattlePacketsPlay()
 	{
 		Forms.CloseAllExcepts();
 		StageTests.InLobby();
@@ -331,6 +331,20 @@ public class BattleTests
 		Assert.NotEmpty(strBoss);
 		Assert.Equal(strBoss, ColosseumTests.LabelText(G_ID.MYTHRAID_MODESELETE_DLG, "LB_OpenType"));
 		Assert.Equal((int)eMYTHRAID_DIFFICULTY.eMYTHRAID_DIFFICULTY_HERO, ManagerTests.SentPacket<GS_MYTHRAID_GOLOBBY_REQ>(eGAME_PACKET_ID.GS_MYTHRAID_GOLOBBY_REQ, () => Forms.ClickControl("BT_Hero")).enumDifficulty);
+
+		GS_MYTHRAID_GOLOBBY_ACK kLobby = new GS_MYTHRAID_GOLOBBY_ACK();
+		kLobby.enumDifficulty = (int)eMYTHRAID_DIFFICULTY.eMYTHRAID_DIFFICULTY_HERO;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MYTHRAID_GOLOBBY_ACK, kLobby);
+		StageSystem.Update();
+		Assert.IsType<StageBatchScene>(StageSystem.CurrentStage);
+		GS_BATTLE_INFO_NFY kInfo = new GS_BATTLE_INFO_NFY();
+		kInfo.eBattleRoomType = eBATTLE_ROOMTYPE.BATTLE_ROOM_MYTHRAID;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_INFO_NFY, kInfo);
+		Assert.Equal(eBATTLE_ROOMTYPE.BATTLE_ROOM_MYTHRAID, Battle.BATTLE.BattleRoomtype);
+		StageSystem.ReservePopStage();
+		StageSystem.Update();
+		EngineHost.Frame(0.03f);
+		Assert.Null(Battle.BATTLE);
 		Forms.CloseAllExcepts();
 	}
 }

@@ -7,11 +7,13 @@ using UnityForms;
 /// A line-up (soldier batch) stage, pushed by the handler that opened the room after it set
 /// SoldierBatch.SOLDIER_BATCH_MODE and stored the room's data. The scene's object carries
 /// SoldierBatch (SOLDIERBATCH, which the room's handlers then fill); the soldier-batch form opens
-/// in that mode with that data. Closing the form outside a battle leaves the line-up: back to the
-/// stage below.
+/// in that mode with that data. The line-up is made on the battle's scene, whose object also
+/// carries Battle (BATTLE), so the battle packets that follow the start request play on it.
+/// Closing the form outside a battle leaves the line-up: back to the stage below.
 /// </summary>
 public abstract class StageSoldierBatchBase : AStage
 {
+	private GameObject m_goBattle;
 	private GameObject m_goSoldierBatch;
 	private SoldierBatchDlg m_kBatchDlg;
 
@@ -25,6 +27,8 @@ public abstract class StageSoldierBatchBase : AStage
 	{
 		TsLog.Log("====== {0}.OnEnter", GetType().FullName);
 		Scene.ChangeSceneType(SceneType());
+		m_goBattle = new GameObject("Battle");
+		m_goBattle.AddComponent<Battle>();
 		m_goSoldierBatch = new GameObject("SoldierBatch");
 		m_goSoldierBatch.AddComponent<SoldierBatch>();
 		m_kBatchDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLDIER_BATCH_DLG) as SoldierBatchDlg;
@@ -40,6 +44,8 @@ public abstract class StageSoldierBatchBase : AStage
 		m_kBatchDlg = null;
 		Object.Destroy(m_goSoldierBatch);
 		m_goSoldierBatch = null;
+		Object.Destroy(m_goBattle);
+		m_goBattle = null;
 	}
 
 	protected override void OnUpdateAfterStagePrework()
@@ -189,31 +195,14 @@ public class StageGuildBossMakeup : StageSoldierBatchBase
 }
 
 /// <summary>
-/// The new exploration's battle (GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK): the line-up is made on the
-/// battle's scene, whose object also carries Battle (BATTLE), so the battle packets that follow the
-/// start request (GS_NEWEXPLORATION_START_REQ) play on it.
+/// The new exploration's battle (GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK), whose start request is
+/// GS_NEWEXPLORATION_START_REQ.
 /// </summary>
 public class StageNewExplorationBattle : StageSoldierBatchBase
 {
-	private GameObject m_goBattle;
-
 	public override Scene.Type SceneType()
 	{
 		return Scene.Type.NEWEXPLORATION_BATTLE;
-	}
-
-	public override void OnEnter()
-	{
-		m_goBattle = new GameObject("Battle");
-		m_goBattle.AddComponent<Battle>();
-		base.OnEnter();
-	}
-
-	public override void OnExit()
-	{
-		base.OnExit();
-		Object.Destroy(m_goBattle);
-		m_goBattle = null;
 	}
 }
 
