@@ -347,4 +347,17 @@ public class BattleTests
 		Assert.Null(Battle.BATTLE);
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void TheTowerResultsSpecialRewardNamesItsProductsWithTheirCounts()
+	{
+		InBattle();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		BATTLE_BABEL_SREWARD_DATA kRow = NrTSingleton<NrBaseTableManager>.Instance.GetResource<BATTLE_BABEL_SREWARD_DATA>("1");
+		Assert.Equal((int)eBATTLE_SREWARD_TYPE.ADVENTURE_SREWARD_TYPE_ITEM, kRow.m_nRewardType[0]);
+		(Forms.LoadForm(G_ID.BATTLE_RESULT) as Battle_NewResultDlg).LinkData(1);
+		string strItem = NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(kRow.m_nRewardValue1[0]);
+		Assert.Equal(NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("1827").Replace("{itemname}", strItem).Replace("{num}", kRow.m_nRewardValue2[0].ToString()), ColosseumTests.LabelText(G_ID.BATTLE_RESULTSCONTENTS_DLG, "LB_SReward"));
+		Forms.CloseAllExcepts();
+	}
 }

@@ -162,15 +162,44 @@ public class Battle_NewResultDlg_Content : Form
 	}
 
 	/// <summary>
-	/// Offers the special reward; taking it asks the server for it and brings the result back.
+	/// Offers the special reward, named with its count (the tower's special reward row); taking it
+	/// asks the server for it and brings the result back.
 	/// </summary>
 	public void ShowSRewardDlg(int nSRewardUnique)
 	{
 		this.m_nSRewardUnique = nSRewardUnique;
-		this.m_lbSReward.SetText(nSRewardUnique.ToString());
+		this.m_lbSReward.SetText(GetSRewardText(NrTSingleton<NrBaseTableManager>.Instance.GetResource<BATTLE_BABEL_SREWARD_DATA>(nSRewardUnique.ToString())));
 		this.m_lbSReward.Visible = true;
 		this.m_btSReward.Visible = true;
 		this.Show();
+	}
+
+	/// <summary>The row's products, each as the adventure's special reward names it.</summary>
+	private static string GetSRewardText(BATTLE_SREWARD_DATA kReward)
+	{
+		List<string> kTexts = new List<string>();
+		for (int i = 0; kReward != null && i < BATTLE_SREWARD_DATA.MAX_PRODUCT; i++)
+		{
+			if (kReward.m_nRewardValue1[i] <= 0)
+			{
+				continue;
+			}
+			string strText = string.Empty;
+			switch ((eBATTLE_SREWARD_TYPE)kReward.m_nRewardType[i])
+			{
+			case eBATTLE_SREWARD_TYPE.ADVENTURE_SREWARD_TYPE_ITEM:
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("1827"), "itemname", NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(kReward.m_nRewardValue1[i]), "num", kReward.m_nRewardValue2[i]);
+				break;
+			case eBATTLE_SREWARD_TYPE.ADVENTURE_SREWARD_TYPE_MONEY:
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("1826"), "count", kReward.m_nRewardValue1[i]);
+				break;
+			default:
+				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("1911"), "money", kReward.m_nRewardValue1[i]);
+				break;
+			}
+			kTexts.Add(strText);
+		}
+		return string.Join(" / ", kTexts.ToArray());
 	}
 
 	private void OnClickSReward(IUIObject obj)
