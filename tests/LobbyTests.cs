@@ -170,4 +170,49 @@ public class LobbyTests
 		kMyCharInfo.m_SN = i64Before;
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void TheLanguageGuideTheEventTriggerNamesShowsItsLineAndItsButtonOpensTheOptionsOnTheLanguageTab()
+	{
+		Forms.CloseAllExcepts();
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_TOOLTIP);
+		Behavior_GameGuide kBehavior = new UnityEngine.GameObject("GameGuideTrigger").AddComponent<Behavior_GameGuide>();
+		kBehavior.GameGuideUnique = ((int)GameGuideType.MULTI_LANG).ToString();
+		Assert.True(kBehavior.Excute());
+		Assert.True(Forms.GetForm(G_ID.GAMEGUIDE_DLG) is GameGuideDlg);
+		Assert.Contains("NLB_Guide [NewListBox] (1) Choose the language of the game in the options.", Forms.DescribeShown());
+
+		// The guide's button opens the options window, which asks for the push blocks.
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_PUSH_BLOCK_GET_REQ, () => Forms.ClickControl("NLB_Guide:0:1"));
+		Forms.Update();
+		Assert.False(Forms.IsForm(G_ID.GAMEGUIDE_DLG));
+		Assert.True(Forms.IsShow(G_ID.SYSTEM_OPTION_DLG));
+		Assert.Contains("TB_Tab [Toolbar] Push Game [Language]", Forms.DescribeShown());
+		Assert.DoesNotContain("CB_NoticePushBlock", Forms.DescribeShown());
+		UnityEngine.Object.Destroy(kBehavior.gameObject);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheOptionsWindowShowsTheServersPushBlocksAndAChangeOfABoxSendsThemToBeSaved()
+	{
+		Forms.CloseAllExcepts();
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_PUSH_BLOCK_GET_REQ, () => Forms.LoadForm(G_ID.SYSTEM_OPTION_DLG));
+		GS_PUSH_BLOCK_GET_ACK kBlocks = new GS_PUSH_BLOCK_GET_ACK();
+		kBlocks.byFriend = 1;
+		Dispatch(eGAME_PACKET_ID.GS_PUSH_BLOCK_GET_ACK, kBlocks);
+		Assert.Contains("CB_FriendPushBlock [CheckBox] [x]", Forms.DescribeShown());
+		Assert.Contains("CB_GuildPushBlock [CheckBox] [ ]", Forms.DescribeShown());
+
+		GS_PUSH_BLOCK_SET_REQ kReq = ManagerTests.SentPacket<GS_PUSH_BLOCK_SET_REQ>(eGAME_PACKET_ID.GS_PUSH_BLOCK_SET_REQ, () => Forms.ClickControl("CB_GuildPushBlock"));
+		Assert.Equal(new byte[] { 0, 1, 1 }, new byte[] { kReq.byNotice, kReq.byFriend, kReq.byGuild });
+
+		// The boxes show what the server saved.
+		GS_PUSH_BLOCK_SET_ACK kSaved = new GS_PUSH_BLOCK_SET_ACK();
+		kSaved.byNotice = 1;
+		Dispatch(eGAME_PACKET_ID.GS_PUSH_BLOCK_SET_ACK, kSaved);
+		Assert.Contains("CB_NoticePushBlock [CheckBox] [x]", Forms.DescribeShown());
+		Assert.Contains("CB_GuildPushBlock [CheckBox] [ ]", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
 }

@@ -100,6 +100,12 @@ public class GameGuideManager
 		return true;
 	}
 
+	/// <summary>The guides waiting to be shown, oldest first.</summary>
+	public List<GameGuideType> GetReadyGuide()
+	{
+		return new List<GameGuideType>(m_lstReadyGuide);
+	}
+
 	private void AddReady(GameGuideType eType)
 	{
 		if (!m_lstReadyGuide.Contains(eType))

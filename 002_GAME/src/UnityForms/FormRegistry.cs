@@ -412,7 +412,7 @@ namespace UnityForms
 			{ G_ID.EVERYDAYMIND_DLG, "UnityForms.Form" },
 			{ G_ID.EXCHANGE_ENCHANT_EVENT_DLG, "UnityForms.Form" },
 			{ G_ID.EXCHANGE_MYTHIC_SOL_DLG, "UnityForms.Form" },
-			{ G_ID.GAMEGUIDE_DLG, "UnityForms.Form" },
+			{ G_ID.GAMEGUIDE_DLG, "GameGuideDlg" },
 			{ G_ID.GUILD_MEMEBER_PUSH_DLG, "UnityForms.Form" },
 			{ G_ID.GUILD_WAR_EXCHANGE_DLG, "UnityForms.Form" },
 			{ G_ID.HPAUCTION_DLG, "UnityForms.Form" },

@@ -1,8 +1,11 @@
+using PROTOCOL;
+using PROTOCOL.GAME;
 using UnityForms;
 
 /// <summary>
 /// The options window: a push tab (notice, friend and guild pushes blocked or not), a game tab
-/// (colosseum invites) and a language tab.
+/// (colosseum invites) and a language tab. On opening it asks the server for the push blocks; a
+/// change of a push box sends the three blocks to be saved.
 /// </summary>
 public class System_Option_Dlg : Form
 {
@@ -35,11 +38,15 @@ public class System_Option_Dlg : Form
 		this.m_cbNoticePushBlock = base.GetControl("CB_NoticePushBlock") as CheckBox;
 		this.m_cbFriendPushBlock = base.GetControl("CB_FriendPushBlock") as CheckBox;
 		this.m_cbGuildPushBlock = base.GetControl("CB_GuildPushBlock") as CheckBox;
+		this.m_cbNoticePushBlock.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickPushBlock));
+		this.m_cbFriendPushBlock.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickPushBlock));
+		this.m_cbGuildPushBlock.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickPushBlock));
 		this.m_cbColosseumInvite = base.GetControl("CB_ColosseumInvite") as CheckBox;
 		this.m_lbLanguage = base.GetControl("LB_Language") as Label;
 		this.m_lbLanguage.Text = NrTSingleton<LanguageManager>.Instance.LangType.ToString();
 		this.CheckColosseumInvite();
 		this.SetTab(0);
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_PUSH_BLOCK_GET_REQ, new GS_PUSH_BLOCK_GET_REQ());
 	}
 
 	/// <summary>
@@ -68,6 +75,15 @@ public class System_Option_Dlg : Form
 	public void CheckColosseumInvite()
 	{
 		this.m_cbColosseumInvite.controlIsEnabled = !NrTSingleton<ContentsLimitManager>.Instance.IsLimitColosseum();
+	}
+
+	private void OnClickPushBlock(IUIObject obj)
+	{
+		GS_PUSH_BLOCK_SET_REQ kReq = new GS_PUSH_BLOCK_SET_REQ();
+		kReq.byNotice = (byte)this.m_cbNoticePushBlock.StateNum;
+		kReq.byFriend = (byte)this.m_cbFriendPushBlock.StateNum;
+		kReq.byGuild = (byte)this.m_cbGuildPushBlock.StateNum;
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_PUSH_BLOCK_SET_REQ, kReq);
 	}
 
 	private void OnClickTab(IUIObject obj)
