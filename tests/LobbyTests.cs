@@ -215,4 +215,44 @@ public class LobbyTests
 		Assert.Contains("CB_GuildPushBlock [CheckBox] [ ]", Forms.DescribeShown());
 		Forms.CloseAllExcepts();
 	}
+
+	private static GAME.USER_FRIEND_INFO Friend(long nPersonID, string strName, bool bSentReward)
+	{
+		GAME.USER_FRIEND_INFO kInfo = new GAME.USER_FRIEND_INFO();
+		kInfo.nPersonID = nPersonID;
+		strName.ToCharArray().CopyTo(kInfo.szName, 0);
+		kInfo.bIsFriendSendReward = bSentReward;
+		return kInfo;
+	}
+
+	[Fact]
+	public void TheFriendsRewardsAreTakenAllAtOnceOrOneByOneAndGivenOneByOne()
+	{
+		StageTests.InLobby();
+		Forms.CloseAllExcepts();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		GS_FRIEND_LIST_NFY kList = new GS_FRIEND_LIST_NFY();
+		kList.byFriendInfoCount = 2;
+		Dispatch(eGAME_PACKET_ID.GS_FRIEND_LIST_NFY, kList, Friend(3001, "Amy", false), Friend(3002, "Zed", true));
+		CommunityUI_DLG kDlg = Forms.LoadForm(G_ID.COMMUNITYUI_DLG) as CommunityUI_DLG;
+		kDlg.Show(1);
+
+		Assert.Equal(3001L, ManagerTests.SentPacket<GS_FRIEND_HELPSOL_REWARD_GIVE_TO_FRIEND_REQ>(eGAME_PACKET_ID.GS_FRIEND_HELPSOL_REWARD_GIVE_TO_FRIEND_REQ, () => Forms.ClickControl("NLB_Friend:0:4")).i64FriendPersonID);
+		Assert.Equal(3002L, ManagerTests.SentPacket<GS_FRIEND_HELPSOL_REWARD_GET_REQ>(eGAME_PACKET_ID.GS_FRIEND_HELPSOL_REWARD_GET_REQ, () => Forms.ClickControl("NLB_Friend:1:3")).i64FriendPersonID);
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_FRIEND_HELPSOL_REWARD_GET_ALL_REQ, () => Forms.ClickControl("BT_ItemAll"));
+
+		GS_FRIEND_HELPSOL_REWARD_GET_ALL_ACK kAck = new GS_FRIEND_HELPSOL_REWARD_GET_ALL_ACK();
+		kAck.i32ItemUnique = 70001;
+		kAck.i32ItemNum = 2;
+		kAck.i64GiveMoney = 100;
+		kAck.i64TotalMoney = 5100;
+		kAck.i64FriendPersonID = new long[30];
+		kAck.i64FriendPersonID[0] = 3002;
+		kAck.i64SolID = new long[30];
+		Dispatch(eGAME_PACKET_ID.GS_FRIEND_HELPSOL_REWARD_GET_ALL_ACK, kAck);
+		Assert.Contains("You got 100 gold and Iron Ore x2.", Forms.DescribeShown());
+		Assert.True(NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_kFriendInfo.GetFriend(3002).bIsGetReward);
+		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_kFriendInfo.GetFriendList().Clear();
+		Forms.CloseAllExcepts();
+	}
 }

@@ -96,6 +96,17 @@ namespace PROTOCOL.GAME
 		public long i64TotalMoney;
 	}
 
+	/// <summary>Takes the reward a friend sent; GS_FRIEND_HELPSOL_REWARD_GET_ACK answers.</summary>
+	public struct GS_FRIEND_HELPSOL_REWARD_GET_REQ
+	{
+		public long i64FriendPersonID;
+	}
+
+	/// <summary>Takes every reward the friends sent; GS_FRIEND_HELPSOL_REWARD_GET_ALL_ACK answers.</summary>
+	public struct GS_FRIEND_HELPSOL_REWARD_GET_ALL_REQ
+	{
+	}
+
 	public struct GS_FRIEND_HELPSOL_REWARD_GET_ALL_ACK
 	{
 		public int i32Result;
@@ -110,6 +121,12 @@ namespace PROTOCOL.GAME
 		public long[] i64FriendPersonID;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 30)]
 		public long[] i64SolID;
+	}
+
+	/// <summary>Gives a friend a reward; GS_FRIEND_HELPSOL_REWARD_GIVE_TO_FRIEND_ACK answers.</summary>
+	public struct GS_FRIEND_HELPSOL_REWARD_GIVE_TO_FRIEND_REQ
+	{
+		public long i64FriendPersonID;
 	}
 
 	public struct GS_FRIEND_HELPSOL_REWARD_GIVE_TO_FRIEND_ACK

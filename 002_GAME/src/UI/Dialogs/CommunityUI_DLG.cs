@@ -6,6 +6,8 @@ using UnityForms;
 
 /// <summary>
 /// The community window: the friend list with each friend's level and lent-soldier and reward state.
+/// A row's reward mark takes that friend's reward, its give button gives the friend one; the
+/// take-all button takes every reward waiting.
 /// </summary>
 public class CommunityUI_DLG : Form
 {
@@ -36,6 +38,7 @@ public class CommunityUI_DLG : Form
 		this.m_nlbFriend = (base.GetControl("NLB_Friend") as NewListBox);
 		this.m_lbFriendCount = (base.GetControl("LB_FriendCount") as Label);
 		this.m_btItemAll = (base.GetControl("BT_ItemAll") as Button);
+		this.m_btItemAll.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickItemAll));
 		this.m_btSort = (base.GetControl("BT_Sort") as Button);
 		this.m_btSort.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickSort));
 		this.m_btSortName = (base.GetControl("BT_SortName") as Button);
@@ -146,13 +149,36 @@ public class CommunityUI_DLG : Form
 
 	private NewListItem MakeFriendItem(USER_FRIEND_INFO kFriend)
 	{
-		NewListItem item = new NewListItem(4, true, string.Empty);
+		NewListItem item = new NewListItem(5, true, string.Empty);
 		item.Data = kFriend.nPersonID;
 		item.SetListItemData(0, TKString.NEWString(kFriend.szName));
 		item.SetListItemData(1, kFriend.i16Level.ToString());
 		item.SetListItemData(2, kFriend.bUsedMySol ? 1 : 0);
-		item.SetListItemData(3, (kFriend.bIsFriendSendReward && !kFriend.bIsGetReward) ? 1 : 0);
+		bool bReward = kFriend.bIsFriendSendReward && !kFriend.bIsGetReward;
+		item.SetListItemData(3, bReward ? 1 : 0, kFriend.nPersonID, new EZValueChangedDelegate(this.OnClickGetReward));
+		item.SetListItemEnable(3, bReward);
+		item.SetListItemData(4, NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("3958"), kFriend.nPersonID, new EZValueChangedDelegate(this.OnClickGiveReward), null, true, SpriteText.Font_Effect.NONE);
+		item.SetListItemEnable(4, !kFriend.bIsISendReward);
 		return item;
+	}
+
+	private void OnClickItemAll(IUIObject obj)
+	{
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_FRIEND_HELPSOL_REWARD_GET_ALL_REQ, new GS_FRIEND_HELPSOL_REWARD_GET_ALL_REQ());
+	}
+
+	private void OnClickGetReward(IUIObject obj)
+	{
+		GS_FRIEND_HELPSOL_REWARD_GET_REQ kReq = new GS_FRIEND_HELPSOL_REWARD_GET_REQ();
+		kReq.i64FriendPersonID = (long)((IEZDragDrop)obj).Data;
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_FRIEND_HELPSOL_REWARD_GET_REQ, kReq);
+	}
+
+	private void OnClickGiveReward(IUIObject obj)
+	{
+		GS_FRIEND_HELPSOL_REWARD_GIVE_TO_FRIEND_REQ kReq = new GS_FRIEND_HELPSOL_REWARD_GIVE_TO_FRIEND_REQ();
+		kReq.i64FriendPersonID = (long)((IEZDragDrop)obj).Data;
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_FRIEND_HELPSOL_REWARD_GIVE_TO_FRIEND_REQ, kReq);
 	}
 
 	private void OnClickSort(IUIObject obj)
