@@ -255,4 +255,28 @@ public class LobbyTests
 		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_kFriendInfo.GetFriendList().Clear();
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void TheQuestionAndPurchaseRulesButtonsOpenTheirPagesOnTheWebHost()
+	{
+		Forms.CloseAllExcepts();
+		TextWriter kOut = Console.Out;
+		StringWriter kLog = new StringWriter();
+		Console.SetOut(kLog);
+		try
+		{
+			Forms.LoadForm(G_ID.POPUPSHOP_BANNER_TODAYBUY_DLG);
+			Assert.True(Forms.ClickControl("BTN_BuyRule"));
+			CustomerCenterDlg kCenter = Forms.LoadForm(G_ID.CUSTOMER_CENTER_DLG) as CustomerCenterDlg;
+			Assert.True(Forms.ClickControl("BT_03"));
+			kCenter.SetOTP("k1", "Hero");
+		}
+		finally
+		{
+			Console.SetOut(kOut);
+		}
+		Assert.Contains("[OpenURL] http://127.0.0.1/customer/policy.aspx", kLog.ToString());
+		Assert.Contains("[OpenURL] http://127.0.0.1/customer/question.aspx?otp=k1&CharacterName=Hero&Category=1", kLog.ToString());
+		Forms.CloseAllExcepts();
+	}
 }

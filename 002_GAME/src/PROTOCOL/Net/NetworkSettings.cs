@@ -40,6 +40,18 @@ public static class NetworkSettings
 		get { return GetValue("DataCDNPath", "Service"); }
 	}
 
+	/// <summary>The customer center's question page (path under the web host).</summary>
+	public static string GameQuestionPage
+	{
+		get { return GetValue("GameQuestionPage", "Service"); }
+	}
+
+	/// <summary>The purchase rules page (path under the web host).</summary>
+	public static string PolicyPage
+	{
+		get { return GetValue("PolicyPage", "Service"); }
+	}
+
 	private static string GetValue(string key, string file = "Network")
 	{
 		Dictionary<string, string> kValues;
