@@ -232,4 +232,54 @@ public class EventTests
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_TREASUREBOX_GETREWARD_ACK, kAck);
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void AnAttendanceEventInTheHubOpensItsWindowWithTheTablesDaysAndSendsItsRewardRequest()
+	{
+		LoggedIn(ManagerTests.Limit(eCONTENTSLIMIT.LIMIT_EVENTS, 1), ManagerTests.Limit(eCONTENTSLIMIT.EVENT_ATTENDANCE, 1));
+		GS_NEWEVENTINFO_NFY kNew = new GS_NEWEVENTINFO_NFY();
+		kNew.i16Count = 1;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEVENTINFO_NFY, kNew, NewEvent(1, (byte)NewEventMain_DLG.eNEWEVENT_TYPE.EVENT_DLG, 6, 672));
+		GS_GET_EVENT_INFO_ACK kAll = new GS_GET_EVENT_INFO_ACK();
+		kAll.m_nCount = 1;
+		kAll.m_nEventMode = (int)eEVENT_INFO_MODE.EVENTINFO_MODE_ALLEVENT;
+		GS_GET_EVENT_LIST_ACK kState = new GS_GET_EVENT_LIST_ACK();
+		kState.m_eEventType = (int)eBUNNING_EVENT.EVENT_ATTENDANCE;
+		kState.m_nLimitCount = -1;
+		kState.m_nRewardCount = 1;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_GET_EVENT_INFO_ACK, kAll, kState);
+		GS_GET_EVENT_INFO_ACK kAck = new GS_GET_EVENT_INFO_ACK();
+		kAck.m_nCount = 1;
+		kAck.m_nEventMode = (int)eEVENT_INFO_MODE.EVENTINFO_MODE_CURRENTEVENT;
+		GS_GET_CURRENT_EVENT_LIST_ACK kEvent = new GS_GET_CURRENT_EVENT_LIST_ACK();
+		kEvent.m_nEventType = (int)eBUNNING_EVENT.EVENT_ATTENDANCE;
+		kEvent.m_nMaxLimitCount = -1;
+		kEvent.m_nTitleText = 9222;
+		kEvent.m_i16NewEventUnique = 6;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_GET_EVENT_INFO_ACK, kAck, kEvent);
+		Forms.LoadForm(G_ID.LOBBY_DLG);
+		Assert.True(Forms.ClickControl("Btn_Event"));
+		Assert.True(Forms.ClickControl("ListBox_NewEventList:0"));
+		Assert.Contains("nlb_newevent [NewListBox] (1) Daily Attendance", Forms.DescribeShown());
+
+		// The window draws the table's days and, the day being due, asks for the attendance and its reward.
+		long i64ServerTime = PublicMethod.SERVERTIME;
+		PublicMethod.SERVERTIME = 1700000000;
+		byte[] arSent = ManagerTests.Sent(eGAME_PACKET_ID.GS_CHARACTER_GET_EVENT_ATTENDANCE_REQ, () => Forms.ClickControl("nlb_newevent:0:" + (int)EVENTLIST.COLUMN_BUTTON_01));
+		PublicMethod.SERVERTIME = i64ServerTime;
+		int iNext = SendPacket.HEADER_SIZE + System.BitConverter.ToInt32(arSent, 0);
+		Assert.Equal((int)eGAME_PACKET_ID.GS_CHARACTER_REWARD_EVENT_ATTENDANCE_REQ, System.BitConverter.ToInt32(arSent, iNext + 4));
+		Assert.True(Forms.IsShow(G_ID.EVENT_ATTENDANCE_DLG));
+		Assert.Contains("Label_ItemName01 [Label] Iron Ore x1", Forms.DescribeShown());
+		Assert.Contains("Label_ItemName07 [Label] Iron Ore x5", Forms.DescribeShown());
+
+		// Once the last day is reached the hub no longer lists the attendance.
+		NrMyCharInfo kMyCharInfo = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo;
+		kMyCharInfo.LastEventAttendanceInfo.i8Seq = 7;
+		(Forms.GetForm(G_ID.NEW_EVENTINFO_DLG) as NewEventInfo_DLG).Refresh_EventInfo();
+		Assert.Contains("nlb_newevent [NewListBox] (0)", Forms.DescribeShown());
+		kMyCharInfo.LastEventAttendanceInfo = new EVENT_ATTENDANCE();
+		NrTSingleton<ContentsLimitManager>.Instance.Clear();
+		Forms.CloseAllExcepts();
+	}
 }
