@@ -282,4 +282,38 @@ public class EventTests
 		NrTSingleton<ContentsLimitManager>.Instance.Clear();
 		Forms.CloseAllExcepts();
 	}
+
+	private static Challenge_Data Challenge(short i16Unique, short i16Value)
+	{
+		Challenge_Data kData = new Challenge_Data();
+		kData.Set(i16Unique, i16Value, 0);
+		return kData;
+	}
+
+	[Fact]
+	public void TheEventChallengeListsTheTablesChallengesAndAFinishedOneSendsItsRewardRequest()
+	{
+		LoggedIn(ManagerTests.Limit(eCONTENTSLIMIT.LIMIT_EVENTS, 1));
+		GS_NEWEVENTINFO_NFY kNew = new GS_NEWEVENTINFO_NFY();
+		kNew.i16Count = 1;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEVENTINFO_NFY, kNew, NewEvent(1, (byte)NewEventMain_DLG.eNEWEVENT_TYPE.CHALLENGE_DLG, 5, 9223));
+		Forms.LoadForm(G_ID.LOBBY_DLG);
+		Assert.True(Forms.ClickControl("Btn_Event"));
+		Assert.True(Forms.ClickControl("ListBox_NewEventList:0"));
+		Assert.Contains("NLB_NeweventChallenge [NewListBox] (2) First steps", Forms.DescribeShown());
+
+		GS_CHALLENGE_RENEW_ALLNFY kAll = new GS_CHALLENGE_RENEW_ALLNFY();
+		kAll.i8Daily_Count = 2;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHALLENGE_RENEW_ALLNFY, kAll, Challenge(101, 3), Challenge(102, 1));
+		Assert.True(Forms.ClickControl("TB_ToolBar1#1"));
+		Assert.Contains("NLB_NeweventChallenge [NewListBox] (2) Daily battles", Forms.DescribeShown());
+		Assert.Contains("LB_Count [Label] 0/2", Forms.DescribeShown());
+
+		GS_CHALLENGE_RENEW_REWARD_REQ kReq = ManagerTests.SentPacket<GS_CHALLENGE_RENEW_REWARD_REQ>(eGAME_PACKET_ID.GS_CHALLENGE_RENEW_REWARD_REQ, () => Forms.ClickControl("NLB_NeweventChallenge:0:8"));
+		Assert.Equal(101, kReq.i16ChallengeUnique);
+		Assert.Equal(3, kReq.i16ChallengeVaule);
+		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetUserChallengeInfo().SetUserChallengeClear((int)ChallengeManager.TYPE.DAILY);
+		NrTSingleton<ContentsLimitManager>.Instance.Clear();
+		Forms.CloseAllExcepts();
+	}
 }

@@ -160,7 +160,7 @@ public class NrTableFacebook_InviteReward : NrTableBase
 	}
 }
 
-/// <summary>Challenges; each row is one reward step, given to ChallengeManager.</summary>
+/// <summary>Challenges; each row is one reward step, given to ChallengeManager, which then sorts the recommended ones.</summary>
 public class NrTable_ChallengeTable : NrTableBase
 {
 	public NrTable_ChallengeTable(string strFilePath) : base(strFilePath)
@@ -175,6 +175,8 @@ public class NrTable_ChallengeTable : NrTableBase
 			kTable.SetData(row);
 			NrTSingleton<ChallengeManager>.Instance.AddChallengeTable(kTable);
 		}
+		// The recommended challenges are listed in their sequence once all rows are in.
+		NrTSingleton<ChallengeManager>.Instance.RecommandSort();
 		return true;
 	}
 }
