@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
 using UnityEngine;
 using UnityForms;
 using Xunit;
@@ -103,6 +105,112 @@ public class UiTests
 
 		list.Visible = false;
 		Assert.False(Forms.ClickControl("NLB_Test:0"));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheKingsWarBattleInfoPacketOpensItsWindowWithARowPerRecord()
+	{
+		Forms.CloseAllExcepts();
+		GS_BATTLE_KINGSWAR_CHARINFO_NFY kInfo = new GS_BATTLE_KINGSWAR_CHARINFO_NFY();
+		kInfo.nKingsWarCharinfoCount = 2;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_KINGSWAR_CHARINFO_NFY, kInfo, new BATTLE_KINGSWAR_CHARINFO(), new BATTLE_KINGSWAR_CHARINFO());
+		Assert.True(Forms.GetForm(G_ID.KINGSWAR_BATTLE_CHARINFO_DLG) is KingsWar_Battle_Charinfo_DLG);
+		string strShown = Forms.DescribeShown();
+		Assert.Contains("== KingsWar_Battle_Charinfo_DLG KINGSWAR_BATTLE_CHARINFO_DLG", strShown);
+		Assert.Contains("NLB_CharInfo [NewListBox] (2)", strShown);
+		Assert.DoesNotContain("LB_Name", strShown);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheRecruitsTimeShopButtonOpensTheTimeShopWhichAsksAndShowsItsLimits()
+	{
+		NpcTests.MyCharWithKinds();
+		NrTSingleton<ContentsLimitManager>.Instance.Clear();
+		NrTSingleton<ContentsLimitManager>.Instance.AddLimitData(ManagerTests.Limit(eCONTENTSLIMIT.TIMESHOP, 1));
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableRankEvent()));
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTable_EventExchangeTable(CDefinePath.EVENT_EXCHANGE_TABLE_PATH)));
+		Forms.LoadForm(G_ID.INITHIRE_DLG);
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_EXCHANGE_EVENTITEM_LIMITCOUNT_INFO_REQ, () => Assert.True(Forms.ClickControl("Btn_TimeShop")));
+		Assert.True(Forms.IsShow(G_ID.TIMESHOPEXCHANGE_DLG));
+		Assert.Contains("NLB_Timeshop [NewListBox] (2) Gem Dust", Forms.DescribeShown());
+
+		GS_EXCHANGE_EVENTITEM_LIMITCOUNT_INFO_ACK kAck = new GS_EXCHANGE_EVENTITEM_LIMITCOUNT_INFO_ACK();
+		kAck.i16Count = 1;
+		ITEM_EXCHANGE_LIMIT kLimit = new ITEM_EXCHANGE_LIMIT();
+		kLimit.i32EventUnique = 2;
+		kLimit.i32ExchangeLimit = 3;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_EXCHANGE_EVENTITEM_LIMITCOUNT_INFO_ACK, kAck, kLimit);
+		Assert.Contains("10    3/5", Forms.DescribeShown());
+		NrTSingleton<ContentsLimitManager>.Instance.Clear();
+		Forms.CloseAllExcepts();
+	}
+
+	/// <summary>Walks to the NPC of the kind standing on the map and picks the entry of its talk.</summary>
+	private static void Talk(int i32CharKind, short i16CharUnique, int iEntry)
+	{
+		GS_MAKE_CHAR_NFY kNpc = new GS_MAKE_CHAR_NFY();
+		kNpc.MakeCharInfo = new GAME.NEW_MAKECHAR_INFO();
+		kNpc.MakeCharInfo.CharKind = i32CharKind;
+		kNpc.MakeCharInfo.CharUnique = i16CharUnique;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MAKE_CHAR_NFY, kNpc);
+		NrTSingleton<NkQuestManager>.Instance.NPCAutoMove(i32CharKind);
+		Assert.True(Forms.ClickControl("LB_Menu:" + iEntry));
+	}
+
+	[Fact]
+	public void NpcMenusOpenTheExchangesAndTheMerchantTheyName()
+	{
+		NpcTests.MyCharWithKinds();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTable_EventExchangeTable(CDefinePath.EVENT_EXCHANGE_TABLE_PATH)));
+		NrTSingleton<ContentsLimitManager>.Instance.Clear();
+		GS_CONTENTSLIMIT_ACK kLimits = new GS_CONTENTSLIMIT_ACK();
+		kLimits.i16Count = 1;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CONTENTSLIMIT_ACK, kLimits, ManagerTests.Limit(eCONTENTSLIMIT.ANABLE_SVR_ESCORT, 0, 0, 0, 1));
+
+		// The wedding NPC's second entry is its goods exchange.
+		Talk(6131, 60, 1);
+		Assert.True(Forms.GetForm(G_ID.EXCHANGE_WEDDING_DLG) is Exchange_WeddingDLG);
+		Assert.True(Forms.IsShow(G_ID.EXCHANGE_WEDDING_DLG));
+
+		// The event trader lists its own exchanges, not the time shop's.
+		Talk(6137, 61, 0);
+		NewListBox kGoods = Forms.GetForm(G_ID.EVENTITEM_EXCHANGE_DLG).GetControl("NLB_Item") as NewListBox;
+		Assert.Equal(new object[] { 3 }, kGoods.GetItems().ConvertAll(kRow => kRow.Data).ToArray());
+
+		// The agit merchant asks for its goods; their answer fills the window it opened.
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_NEWGUILD_AGIT_MERCHANT_INFO_REQ, () => Talk(6141, 62, 0));
+		Form kMerchant = Forms.GetForm(G_ID.AGIT_MERCHANT_DLG);
+		Assert.True(kMerchant is Agit_MerchantDlg && kMerchant.Visible);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void OpenersOfAnotherNameReachTheWindowTheyMean()
+	{
+		NpcTests.MyCharWithKinds();
+		// The kings war condition's record button: the battle records, which ask for their first page.
+		Forms.LoadForm(G_ID.KINGSWAR_CONDITION_DLG);
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_KINGSWAR_BATTLE_RESULT_LIST_REQ, () => Assert.True(Forms.ClickControl("BT_KingswarRecord")));
+		Assert.True(Forms.GetForm(G_ID.KINGSWARRECORD_DLG) is KingsWar_Record_DLG);
+
+		// A mission whose screen is the soldier compose.
+		TableData_MissionData kMission = new TableData_MissionData();
+		kMission.i32MissionUnique = 9015;
+		kMission.i8MissionGroup = 99;
+		kMission.strOpenUI = "SOLCOMPOSE_MAIN_DLG";
+		NrTSingleton<MissionManager>.Instance.AddMissionData(kMission);
+		NrTSingleton<MissionManager>.Instance.GetMissionOpenUi(9015);
+		Assert.True(Forms.GetForm(G_ID.SOLCOMPOSEMAIN_DLG) is SolComposeMainDlg);
+		Assert.True(Forms.IsShow(G_ID.SOLCOMPOSEMAIN_DLG));
+
+		// The day challenge's move to the tower toggles the tower's main window.
+		new CPeriodEvent_Challenge().CheckRewardContentMove(GAME.ePERIOD_EVENT_CHALLENGE_TYPE.E_CHALLENGE_5);
+		Assert.True(Forms.GetForm(G_ID.BABELTOWER_MAIN_DLG) is BabelTowerMainDlg);
+		Assert.True(Forms.IsShow(G_ID.BABELTOWER_MAIN_DLG));
+		new CPeriodEvent_Challenge().CheckRewardContentMove(GAME.ePERIOD_EVENT_CHALLENGE_TYPE.E_CHALLENGE_5);
+		Assert.False(Forms.IsShow(G_ID.BABELTOWER_MAIN_DLG));
 		Forms.CloseAllExcepts();
 	}
 }
