@@ -176,6 +176,32 @@ public class ColosseumTests
 	}
 
 	[Fact]
+	public void TheLineUpSaveSendsThePlacedBattleSoldiersInAttackOrderWithTheirPositions()
+	{
+		NpcTests.MyCharWithKinds();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableNewColosseumConstant()));
+		GAME.SOLDIER_INFO[] arSol = { ModelTests.Soldier(11, NkSoldierInfo.SOLPOS_BATTLE, 0, 1, 10), ModelTests.Soldier(12, 0, 0, 3, 11), ModelTests.Soldier(13, 0, 0, 4, 12) };
+		arSol[1].Grade = arSol[2].Grade = (byte)SOLGRADE.CHAMPION;
+		SoldierTests.Soldiers(arSol);
+		NEWCOLOSSEUM_BATCH_DATA kSlot = new NEWCOLOSSEUM_BATCH_DATA();
+		kSlot.i64BattleSolID = new long[] { 11, 12, 0 };
+		kSlot.ui8BattleSolPosition = new byte[] { 2, 5, 0 };
+		kSlot.ui8BattleSolAttackOrder = new byte[] { 2, 1, 0 };
+		kSlot.i64WaitSolID[0] = 13;
+		GS_NEWCOLOSSEUM_BATCH_GET_ACK kAck = new GS_NEWCOLOSSEUM_BATCH_GET_ACK();
+		kAck.i32SubCount = 1;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_BATCH_GET_ACK, kAck, kSlot);
+
+		Forms.LoadForm(G_ID.NEWCOLOSSEUM_SOLGRIDSAVE_DLG);
+		NEWCOLOSSEUM_BATCH_DATA kSent = ManagerTests.SentPacket<GS_NEWCOLOSSEUM_BATCH_SET_REQ>(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_BATCH_SET_REQ, () => Forms.ClickControl("Btn_Save")).BatchData;
+		Assert.Equal(new long[] { 12, 11, 0 }, kSent.i64BattleSolID);
+		Assert.Equal(new byte[] { 5, 2, 0 }, kSent.ui8BattleSolPosition);
+		Assert.Equal(new byte[] { 1, 2, 0 }, kSent.ui8BattleSolAttackOrder);
+		Assert.Equal(13, kSent.i64WaitSolID[0]);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
 	public void TheStartingMatchEntersItsBattleWhoseTurnShowsTheTeamsAndWaitingSoldiersAndWhoseClosedResultLeadsBack()
 	{
 		Forms.CloseAllExcepts();

@@ -95,8 +95,8 @@ public class NewColosseumSolGridSave_SoldierManager
                 continue;
             }
 
-            // Positions above 9 are excluded; the grid uses positions 1 to 9.
-            if (eNEWCOLOSSEUM_BATCH_TYPE.READY == m_NewColoSolList[i].BatchType &&
+            // Placed (BATTLE) soldiers only; positions above 9 are excluded, the grid uses 1 to 9.
+            if (eNEWCOLOSSEUM_BATCH_TYPE.BATTLE == m_NewColoSolList[i].BatchType &&
                 i32Count >= m_NewColoSolList[i].Position)
             {
                 SolList.Add(m_NewColoSolList[i]);
