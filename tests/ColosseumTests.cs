@@ -217,12 +217,16 @@ public class ColosseumTests
 		{
 			StageSystem.Update();
 		}
+		Forms.LoadForm(G_ID.LOBBY_DLG);
+		Forms.LoadForm(G_ID.GENCO_MAIN);
 		GS_NEWCOLOSSEUM_MATCH_ACK kMatch = new GS_NEWCOLOSSEUM_MATCH_ACK();
 		kMatch.i32Result = (int)eRESULT.R_OK_WAIT_NEWCOLOSSEUM_START_BATTLE;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kMatch);
 		StageSystem.Update();
 		Assert.IsType<StageNewColosseumBattle>(StageSystem.CurrentStage);
 		Assert.False(Forms.IsShow(G_ID.NEWCOLOSSEUM_MATCH_NOTIFY_DLG));
+		Assert.False(Forms.IsShow(G_ID.LOBBY_DLG));
+		Assert.False(Forms.IsShow(G_ID.GENCO_MAIN));
 
 		GS_BATTLE_INFO_NFY kInfo = new GS_BATTLE_INFO_NFY();
 		kInfo.eBattleRoomType = eBATTLE_ROOMTYPE.eBATTLE_ROOMTYPE_NEWCOLOSSEUM;
@@ -255,6 +259,7 @@ public class ColosseumTests
 		StageSystem.Update();
 		StageSystem.Update();
 		Assert.IsType<StageLobby>(StageSystem.CurrentStage);
+		Assert.True(Forms.IsShow(G_ID.LOBBY_DLG));
 		Forms.CloseAllExcepts();
 	}
 }

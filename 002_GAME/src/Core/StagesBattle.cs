@@ -213,7 +213,8 @@ public class StageNewExplorationBattle : StageSoldierBatchBase
 /// <summary>
 /// The new colosseum's battle, entered when the match answer says the battle starts
 /// (R_OK_WAIT_NEWCOLOSSEUM_START_BATTLE): its object carries Battle (BATTLE), on which the battle
-/// packets and the result play. It leaves once the battle has closed and its result is closed.
+/// packets and the result play; the lobby's and the colosseum's main windows are hidden meanwhile.
+/// It leaves once the battle has closed and its result is closed, and the lobby's window shows again.
 /// </summary>
 public class StageNewColosseumBattle : AStage
 {
@@ -229,6 +230,8 @@ public class StageNewColosseumBattle : AStage
 		TsLog.Log("====== {0}.OnEnter", GetType().FullName);
 		Scene.ChangeSceneType(SceneType());
 		NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.NEWCOLOSSEUM_MATCH_NOTIFY_DLG);
+		NrTSingleton<FormsManager>.Instance.HideMainUI();
+		NrTSingleton<FormsManager>.Instance.Hide(G_ID.GENCO_MAIN);
 		m_goBattle = new GameObject("Battle");
 		m_goBattle.AddComponent<Battle>();
 	}
@@ -237,6 +240,7 @@ public class StageNewColosseumBattle : AStage
 	{
 		Object.Destroy(m_goBattle);
 		m_goBattle = null;
+		NrTSingleton<FormsManager>.Instance.Main_UI_Show(FormsManager.eMAIN_UI_VISIBLE_MODE.NORMAL);
 	}
 
 	protected override void OnUpdateAfterStagePrework()
