@@ -238,4 +238,126 @@ public class BattleTests
 		NrTSingleton<AdventureManager>.Instance.SetLastPlayAdventureMode(eADVENTURE_MODE.NORMAL);
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void TheExplorationWindowShowsTheResetsLeftAndTheWaitingTreasureFromTheCharacterDataAndSendsItsResetAndRankRewardRequests()
+	{
+		Forms.CloseAllExcepts();
+		StageTests.InLobby();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		NrMyCharInfo kMyCharInfo = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo;
+		kMyCharInfo.InitCharDetail();
+		kMyCharInfo.InitCharWeekData();
+		GS_CHARACTER_SUBDATA_ACK kSubData = new GS_CHARACTER_SUBDATA_ACK();
+		kSubData.nDataCount = 1;
+		CHARACTER_SUBDATA kFloor = new CHARACTER_SUBDATA();
+		kFloor.nSubDataType = (int)eCHAR_SUBDATA.NEWEXPLORATION_PLAY_FLOOR;
+		kFloor.nSubDataValue = 2;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_SUBDATA_ACK, kSubData, kFloor);
+		Forms.LoadForm(G_ID.NEWEXPLORATION_MAIN_DLG);
+		int iMax = NrTSingleton<NewExplorationManager>.Instance.GetMaxResetCount();
+		Assert.True(0 < iMax);
+		Assert.Equal(iMax + "/" + iMax, ColosseumTests.LabelText(G_ID.NEWEXPLORATION_MAIN_DLG, "LB_ResetCount"));
+		Assert.Contains("BT_TreasureAllGet [Button]", Forms.DescribeShown());
+
+		// Opening the boxes up to the floor reached leaves none waiting.
+		GS_NEWEXPLORATION_TREASURE_ACK kTreasure = new GS_NEWEXPLORATION_TREASURE_ACK();
+		kTreasure.i32WeekDataType = (int)eCHAR_WEEKDATA.NEWEXPLORATION_TREASURE_FLOOR;
+		kTreasure.i64WeekDataValue = 2;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEXPLORATION_TREASURE_ACK, kTreasure);
+		Assert.DoesNotContain("BT_TreasureAllGet [Button]", Forms.DescribeShown());
+
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_NEWEXPLORATION_RESET_REQ, () => Forms.ClickControl("BT_Reset"));
+		GS_NEWEXPLORATION_RESET_ACK kReset = new GS_NEWEXPLORATION_RESET_ACK();
+		kReset.i32DetailType = new int[] { (int)eCHAR_DETAIL.NEWEXPLORATION_RESET_COUNT, 0 };
+		kReset.i64DetailValue = new long[] { 1, 0 };
+		kReset.i32SubDataType = (int)eCHAR_SUBDATA.NEWEXPLORATION_PLAY_FLOOR;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEXPLORATION_RESET_ACK, kReset);
+		Assert.Equal((iMax - 1) + "/" + iMax, ColosseumTests.LabelText(G_ID.NEWEXPLORATION_MAIN_DLG, "LB_ResetCount"));
+		Assert.True(NrTSingleton<NewExplorationManager>.Instance.DoNotPlay());
+
+		GS_NEWEXPLORATION_RANK_GET_ACK kRank = new GS_NEWEXPLORATION_RANK_GET_ACK();
+		kRank.bCanGetRankReward = true;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEXPLORATION_RANK_GET_ACK, kRank);
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_NEWEXPLORATION_RANK_REWARD_GET_REQ, () => Forms.ClickControl("BT_RankReward"));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void ADailyDungeonDayAsksForItsResetAndRewardAndEntersItsLineUpWhoseStartSendsTheSetRequestForTheDay()
+	{
+		Forms.CloseAllExcepts();
+		StageTests.InLobby();
+		SoldierTests.Soldiers(new[] { ModelTests.Soldier(501, 1, 1, 2, 10) });
+		DailyDungeonManager kDaily = NrTSingleton<DailyDungeonManager>.Instance;
+		kDaily.ClearDailyDungeon();
+		DAILYDUNGEON_INFO kDay = new DAILYDUNGEON_INFO();
+		kDay.m_i32DayOfWeek = 3;
+		kDay.m_i8Diff = 4;
+		kDaily.AddDailyDungeonInfo(kDay);
+		(Forms.LoadForm(G_ID.DAILYDUNGEON_SELECT_DLG) as DailyDungeon_Select_Dlg).SetData();
+		Assert.True(Forms.ClickControl("NLB_Day:0"));
+		Assert.Equal(3, ManagerTests.SentPacket<GS_CHARACTER_DAILYDUNGEON_RESET_REQ>(eGAME_PACKET_ID.GS_CHARACTER_DAILYDUNGEON_RESET_REQ, () => Forms.ClickControl("BT_Reset")).i32DayOfWeek);
+		Assert.Equal(3, ManagerTests.SentPacket<GS_CHARACTER_DAILYDUNGEON_REWARD_REQ>(eGAME_PACKET_ID.GS_CHARACTER_DAILYDUNGEON_REWARD_REQ, () => Forms.ClickControl("BT_Reward")).i32DayOfWeek);
+
+		Assert.True(Forms.ClickControl("BT_Start"));
+		StageSystem.Update();
+		Assert.IsType<StageSoldierBatch>(StageSystem.CurrentStage);
+		// The line-up shows once its entry direction has played.
+		for (int i = 0; i < 30 && !Forms.IsShow(G_ID.SOLDIER_BATCH_DLG); i++)
+		{
+			Frame();
+		}
+		Assert.True(Forms.ClickControl("BT_AUTO_BATCH"));
+		Assert.True(Forms.ClickControl("Button_Base_Start"));
+		GS_CHARACTER_DAILYDUNGEON_SET_REQ kSet = ManagerTests.SentPacket<GS_CHARACTER_DAILYDUNGEON_SET_REQ>(eGAME_PACKET_ID.GS_CHARACTER_DAILYDUNGEON_SET_REQ, () => Forms.ClickControl("BT_OK"));
+		Assert.Equal(3, kSet.i32DayOfWeek);
+		Assert.Equal(4, kSet.i8Diff);
+		Assert.Equal(501, kSet.clSolBatchPosInfo[0].SolID);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheMythRaidModeWindowAsksForTheOpenRaidNamesItByItsBossAndAModeAsksForThatModesLobbyWhereTheBattlePacketsPlay()
+	{
+		Forms.CloseAllExcepts();
+		StageTests.InLobby();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_MYTHRAID_OPENINFO_GET_REQ, () => Forms.LoadForm(G_ID.MYTHRAID_MODESELETE_DLG));
+		PROTOCOL.GS_MYTHRAID_OPENINFO_GET_ACK kOpen = new PROTOCOL.GS_MYTHRAID_OPENINFO_GET_ACK();
+		kOpen.nRaidOpenType = 1;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MYTHRAID_OPENINFO_GET_ACK, kOpen);
+		string strBoss = NrTSingleton<NrCharKindInfoManager>.Instance.GetName(NrTSingleton<NrBaseTableManager>.Instance.GetResource<MYTHRAIDINFO_DATA>("1").strBossCharCode);
+		Assert.NotEmpty(strBoss);
+		Assert.Equal(strBoss, ColosseumTests.LabelText(G_ID.MYTHRAID_MODESELETE_DLG, "LB_OpenType"));
+		Assert.Equal((int)eMYTHRAID_DIFFICULTY.eMYTHRAID_DIFFICULTY_HERO, ManagerTests.SentPacket<GS_MYTHRAID_GOLOBBY_REQ>(eGAME_PACKET_ID.GS_MYTHRAID_GOLOBBY_REQ, () => Forms.ClickControl("BT_Hero")).enumDifficulty);
+
+		GS_MYTHRAID_GOLOBBY_ACK kLobby = new GS_MYTHRAID_GOLOBBY_ACK();
+		kLobby.enumDifficulty = (int)eMYTHRAID_DIFFICULTY.eMYTHRAID_DIFFICULTY_HERO;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MYTHRAID_GOLOBBY_ACK, kLobby);
+		StageSystem.Update();
+		Assert.IsType<StageBatchScene>(StageSystem.CurrentStage);
+		GS_BATTLE_INFO_NFY kInfo = new GS_BATTLE_INFO_NFY();
+		kInfo.eBattleRoomType = eBATTLE_ROOMTYPE.BATTLE_ROOM_MYTHRAID;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_INFO_NFY, kInfo);
+		Assert.Equal(eBATTLE_ROOMTYPE.BATTLE_ROOM_MYTHRAID, Battle.BATTLE.BattleRoomtype);
+		StageSystem.ReservePopStage();
+		StageSystem.Update();
+		EngineHost.Frame(0.03f);
+		Assert.Null(Battle.BATTLE);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheTowerResultsSpecialRewardNamesItsProductsWithTheirCounts()
+	{
+		InBattle();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		BATTLE_BABEL_SREWARD_DATA kRow = NrTSingleton<NrBaseTableManager>.Instance.GetResource<BATTLE_BABEL_SREWARD_DATA>("1");
+		Assert.Equal((int)eBATTLE_SREWARD_TYPE.ADVENTURE_SREWARD_TYPE_ITEM, kRow.m_nRewardType[0]);
+		(Forms.LoadForm(G_ID.BATTLE_RESULT) as Battle_NewResultDlg).LinkData(1);
+		string strItem = NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(kRow.m_nRewardValue1[0]);
+		Assert.Equal(NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("1827").Replace("{itemname}", strItem).Replace("{num}", kRow.m_nRewardValue2[0].ToString()), ColosseumTests.LabelText(G_ID.BATTLE_RESULTSCONTENTS_DLG, "LB_SReward"));
+		Forms.CloseAllExcepts();
+	}
 }

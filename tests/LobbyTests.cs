@@ -170,4 +170,113 @@ public class LobbyTests
 		kMyCharInfo.m_SN = i64Before;
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void TheLanguageGuideTheEventTriggerNamesShowsItsLineAndItsButtonOpensTheOptionsOnTheLanguageTab()
+	{
+		Forms.CloseAllExcepts();
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_TOOLTIP);
+		Behavior_GameGuide kBehavior = new UnityEngine.GameObject("GameGuideTrigger").AddComponent<Behavior_GameGuide>();
+		kBehavior.GameGuideUnique = ((int)GameGuideType.MULTI_LANG).ToString();
+		Assert.True(kBehavior.Excute());
+		Assert.True(Forms.GetForm(G_ID.GAMEGUIDE_DLG) is GameGuideDlg);
+		Assert.Contains("NLB_Guide [NewListBox] (1) Choose the language of the game in the options.", Forms.DescribeShown());
+
+		// The guide's button opens the options window, which asks for the push blocks.
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_PUSH_BLOCK_GET_REQ, () => Forms.ClickControl("NLB_Guide:0:1"));
+		Forms.Update();
+		Assert.False(Forms.IsForm(G_ID.GAMEGUIDE_DLG));
+		Assert.True(Forms.IsShow(G_ID.SYSTEM_OPTION_DLG));
+		Assert.Contains("TB_Tab [Toolbar] Push Game [Language]", Forms.DescribeShown());
+		Assert.DoesNotContain("CB_NoticePushBlock", Forms.DescribeShown());
+		UnityEngine.Object.Destroy(kBehavior.gameObject);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheOptionsWindowShowsTheServersPushBlocksAndAChangeOfABoxSendsThemToBeSaved()
+	{
+		Forms.CloseAllExcepts();
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_PUSH_BLOCK_GET_REQ, () => Forms.LoadForm(G_ID.SYSTEM_OPTION_DLG));
+		GS_PUSH_BLOCK_GET_ACK kBlocks = new GS_PUSH_BLOCK_GET_ACK();
+		kBlocks.byFriend = 1;
+		Dispatch(eGAME_PACKET_ID.GS_PUSH_BLOCK_GET_ACK, kBlocks);
+		Assert.Contains("CB_FriendPushBlock [CheckBox] [x]", Forms.DescribeShown());
+		Assert.Contains("CB_GuildPushBlock [CheckBox] [ ]", Forms.DescribeShown());
+
+		GS_PUSH_BLOCK_SET_REQ kReq = ManagerTests.SentPacket<GS_PUSH_BLOCK_SET_REQ>(eGAME_PACKET_ID.GS_PUSH_BLOCK_SET_REQ, () => Forms.ClickControl("CB_GuildPushBlock"));
+		Assert.Equal(new byte[] { 0, 1, 1 }, new byte[] { kReq.byNotice, kReq.byFriend, kReq.byGuild });
+
+		// The boxes show what the server saved.
+		GS_PUSH_BLOCK_SET_ACK kSaved = new GS_PUSH_BLOCK_SET_ACK();
+		kSaved.byNotice = 1;
+		Dispatch(eGAME_PACKET_ID.GS_PUSH_BLOCK_SET_ACK, kSaved);
+		Assert.Contains("CB_NoticePushBlock [CheckBox] [x]", Forms.DescribeShown());
+		Assert.Contains("CB_GuildPushBlock [CheckBox] [ ]", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	private static GAME.USER_FRIEND_INFO Friend(long nPersonID, string strName, bool bSentReward)
+	{
+		GAME.USER_FRIEND_INFO kInfo = new GAME.USER_FRIEND_INFO();
+		kInfo.nPersonID = nPersonID;
+		strName.ToCharArray().CopyTo(kInfo.szName, 0);
+		kInfo.bIsFriendSendReward = bSentReward;
+		return kInfo;
+	}
+
+	[Fact]
+	public void TheFriendsRewardsAreTakenAllAtOnceOrOneByOneAndGivenOneByOne()
+	{
+		StageTests.InLobby();
+		Forms.CloseAllExcepts();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		GS_FRIEND_LIST_NFY kList = new GS_FRIEND_LIST_NFY();
+		kList.byFriendInfoCount = 2;
+		Dispatch(eGAME_PACKET_ID.GS_FRIEND_LIST_NFY, kList, Friend(3001, "Amy", false), Friend(3002, "Zed", true));
+		CommunityUI_DLG kDlg = Forms.LoadForm(G_ID.COMMUNITYUI_DLG) as CommunityUI_DLG;
+		kDlg.Show(1);
+
+		Assert.Equal(3001L, ManagerTests.SentPacket<GS_FRIEND_HELPSOL_REWARD_GIVE_TO_FRIEND_REQ>(eGAME_PACKET_ID.GS_FRIEND_HELPSOL_REWARD_GIVE_TO_FRIEND_REQ, () => Forms.ClickControl("NLB_Friend:0:4")).i64FriendPersonID);
+		Assert.Equal(3002L, ManagerTests.SentPacket<GS_FRIEND_HELPSOL_REWARD_GET_REQ>(eGAME_PACKET_ID.GS_FRIEND_HELPSOL_REWARD_GET_REQ, () => Forms.ClickControl("NLB_Friend:1:3")).i64FriendPersonID);
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_FRIEND_HELPSOL_REWARD_GET_ALL_REQ, () => Forms.ClickControl("BT_ItemAll"));
+
+		GS_FRIEND_HELPSOL_REWARD_GET_ALL_ACK kAck = new GS_FRIEND_HELPSOL_REWARD_GET_ALL_ACK();
+		kAck.i32ItemUnique = 70001;
+		kAck.i32ItemNum = 2;
+		kAck.i64GiveMoney = 100;
+		kAck.i64TotalMoney = 5100;
+		kAck.i64FriendPersonID = new long[30];
+		kAck.i64FriendPersonID[0] = 3002;
+		kAck.i64SolID = new long[30];
+		Dispatch(eGAME_PACKET_ID.GS_FRIEND_HELPSOL_REWARD_GET_ALL_ACK, kAck);
+		Assert.Contains("You got 100 gold and Iron Ore x2.", Forms.DescribeShown());
+		Assert.True(NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_kFriendInfo.GetFriend(3002).bIsGetReward);
+		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_kFriendInfo.GetFriendList().Clear();
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheQuestionAndPurchaseRulesButtonsOpenTheirPagesOnTheWebHost()
+	{
+		Forms.CloseAllExcepts();
+		TextWriter kOut = Console.Out;
+		StringWriter kLog = new StringWriter();
+		Console.SetOut(kLog);
+		try
+		{
+			Forms.LoadForm(G_ID.POPUPSHOP_BANNER_TODAYBUY_DLG);
+			Assert.True(Forms.ClickControl("BTN_BuyRule"));
+			CustomerCenterDlg kCenter = Forms.LoadForm(G_ID.CUSTOMER_CENTER_DLG) as CustomerCenterDlg;
+			Assert.True(Forms.ClickControl("BT_03"));
+			kCenter.SetOTP("k1", "Hero");
+		}
+		finally
+		{
+			Console.SetOut(kOut);
+		}
+		Assert.Contains("[OpenURL] http://127.0.0.1/customer/policy.aspx", kLog.ToString());
+		Assert.Contains("[OpenURL] http://127.0.0.1/customer/question.aspx?otp=k1&CharacterName=Hero&Category=1", kLog.ToString());
+		Forms.CloseAllExcepts();
+	}
 }
