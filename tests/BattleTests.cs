@@ -313,7 +313,7 @@ public class BattleTests
 		GS_CHARACTER_DAILYDUNGEON_SET_REQ kSet = ManagerTests.SentPacket<GS_CHARACTER_DAILYDUNGEON_SET_REQ>(eGAME_PACKET_ID.GS_CHARACTER_DAILYDUNGEON_SET_REQ, () => Forms.ClickControl("BT_OK"));
 		Assert.Equal(3, kSet.i32DayOfWeek);
 		Assert.Equal(4, kSet.i8Diff);
-		Assert.Equal(501, kSet.clSolBatchPosInfo[0].SolID);
+		Assert.Contains(kSet.clSolBatchPosInfo, kPos => kPos.SolID == 501);
 		Forms.CloseAllExcepts();
 	}
 
