@@ -75,40 +75,55 @@ public class ItemTests
 	}
 
 	[Fact]
-	public void TheLockButtonTogglesThePressedItemsLockAndALockedPickIsNotBrokenDown()
+	public void APressedItemShowsItsTooltipWhoseBreakConfirmedAloneIsSentAndALockedOneIsRefused()
 	{
 		OpenInventory();
 		NrTSingleton<NrTextMgr>.Instance.AddText(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY, "1210", "locked items stay");
 		GmItem(601, 10001, 1, 1, 4, 1);
-		Assert.True(Forms.ClickControl("ImageView_Inven:4"));
-		Assert.Equal(0, ManagerTests.SentPacket<GS_ITEM_LOCK_REQ>(eGAME_PACKET_ID.GS_ITEM_LOCK_REQ, () => Forms.ClickControl("BT_Lock")).i32Lock);
-
+		GmItem(602, 10002, 1, 2, 0);
 		Inventory_Dlg kDlg = Forms.GetForm(G_ID.INVENTORY_DLG) as Inventory_Dlg;
-		Assert.Single(kDlg.BreakItemList);
-		Assert.True(Forms.ClickControl("BT_ItemBreak"));
-		Assert.Contains("locked items stay", Forms.DescribeShown());
+		Assert.True(Forms.ClickControl("ImageView_Inven:4"));
+		Assert.Same(NkUserInventory.GetInstance().GetItem(1, 4), (Forms.GetForm(G_ID.ITEM_TOOLTIP_DLG) as ItemTooltipDlg).Item);
 		Assert.Empty(kDlg.BreakItemList);
+		Assert.Equal(0, ManagerTests.SentPacket<GS_ITEM_LOCK_REQ>(eGAME_PACKET_ID.GS_ITEM_LOCK_REQ, () => Forms.ClickControl("BT_Lock")).i32Lock);
+		Assert.True(Forms.ClickControl("BT_Break"));
+		Assert.Contains("locked items stay", Forms.DescribeShown());
+		Assert.False(Forms.IsShow(G_ID.MESSETERIDL));
 
+		// Another tab's item pressed before is not broken with the one confirmed.
+		Forms.CloseForm(G_ID.ITEM_TOOLTIP_DLG);
+		Assert.True(Forms.ClickControl("ToolBar#1"));
+		Assert.True(Forms.ClickControl("ImageView_Inven:0"));
+		Assert.True(Forms.ClickControl("ToolBar#0"));
 		GmItem(601, 10001, 1, 1, 4, 0);
 		Assert.True(Forms.ClickControl("ImageView_Inven:4"));
-		Assert.Equal(1, ManagerTests.SentPacket<GS_ITEM_LOCK_REQ>(eGAME_PACKET_ID.GS_ITEM_LOCK_REQ, () => Forms.ClickControl("BT_Lock")).i32Lock);
-		Assert.Equal(601, ManagerTests.SentPacket<GS_DISASSEMBLEITEM_REQ>(eGAME_PACKET_ID.GS_DISASSEMBLEITEM_REQ, () => Forms.ClickControl("BT_ItemBreak")).i64ItemID);
+		Assert.True(Forms.ClickControl("BT_Break"));
+		Assert.True(Forms.IsShow(G_ID.MESSETERIDL));
+		Assert.False(Forms.IsShow(G_ID.ITEM_TOOLTIP_DLG));
+		byte[] arPacket = ManagerTests.Sent(eGAME_PACKET_ID.GS_DISASSEMBLEITEM_REQ, () => Forms.ClickControl("BT_OK"));
+		Assert.Equal(arPacket.Length - SendPacket.HEADER_SIZE, BitConverter.ToInt32(arPacket, 0));
+		Assert.Equal(601, new NkDeserializePacket(arPacket, SendPacket.HEADER_SIZE).GetPacket<GS_DISASSEMBLEITEM_REQ>().i64ItemID);
 		Forms.CloseAllExcepts();
 		NkUserInventory.GetInstance().Clear();
 	}
 
 	[Fact]
-	public void TheMoveWindowMovesThePicksToTheFirstFreeSlotOfItsPage()
+	public void TheInventoryTurnsItsPagesAndItsMoveWindowMovesThePressedItemToTheFirstFreeSlotOfAPage()
 	{
 		OpenInventory();
 		GmItem(701, 10001, 1, 1, 2);
 		GmItem(702, 10002, 1, 1, ItemDefine.INVENTORY_ITEMSLOT_MAX);
-		Assert.Equal(1, NkUserInventory.GetInstance().GetItemCountByPage(1, 1));
-		Assert.Equal(1, NkUserInventory.GetInstance().GetItemCountByPage(1, 2));
-		Assert.True(Forms.ClickControl("ImageView_Inven:2"));
+		Assert.Contains("LB_Page [Label] 1/4", Forms.DescribeShown());
+		Assert.True(Forms.ClickControl("BT_PageNext"));
+		Assert.Contains("LB_Page [Label] 2/4", Forms.DescribeShown());
+		Assert.Contains("ImageView_Inven [ImageView] (30) Mana Herb | ", Forms.DescribeShown());
+		Assert.True(Forms.ClickControl("BT_PagePrev"));
+		Assert.True(Forms.ClickControl("BT_PagePrev"));
+		Assert.Contains("LB_Page [Label] 1/4", Forms.DescribeShown());
 
-		InventoryItemMove_Dlg kMove = Forms.LoadForm(G_ID.INVENTORYITEMMOVE_DLG) as InventoryItemMove_Dlg;
-		kMove.Init(1, 1);
+		Assert.True(Forms.ClickControl("ImageView_Inven:2"));
+		Assert.True(Forms.ClickControl("BT_ItemMove"));
+		Assert.Contains("Label_Note [Label] 2", Forms.DescribeShown());
 		GS_ITEM_MOVE_REQ kReq = ManagerTests.SentPacket<GS_ITEM_MOVE_REQ>(eGAME_PACKET_ID.GS_ITEM_MOVE_REQ, () => Forms.ClickControl("Button_ok"));
 		Assert.Equal(701, kReq.m_nSrcItemID);
 		Assert.Equal(2, kReq.m_nSrcItemPos);

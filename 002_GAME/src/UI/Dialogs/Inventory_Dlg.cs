@@ -7,10 +7,11 @@ using UnityEngine;
 using UnityForms;
 
 /// <summary>
-/// The player's inventory: a tab per item position type (tab 0 the bag), a page of
+/// The player's inventory: a tab per item position type (tab 0 the bag), its pages of
 /// INVENTORY_ITEMSLOT_MAX item slots and the item action buttons, which act on the slot pressed
-/// last. Items picked for breaking down (or for moving to another page) are kept until the break
-/// or the move is sent.
+/// last; a press on an item also opens its tooltip. The picks are the items given to the break
+/// confirmation (ItemSellDlg, which sends the break) or the item to move to another page
+/// (InventoryItemMove_Dlg).
 /// </summary>
 public class Inventory_Dlg : Form
 {
@@ -29,6 +30,14 @@ public class Inventory_Dlg : Form
 	protected Button m_HelpButton;
 
 	protected Button m_btnAddGold;
+
+	protected Button m_btPagePrev;
+
+	protected Button m_btPageNext;
+
+	protected Button m_btItemMove;
+
+	protected Label m_lbPage;
 
 	protected int m_nCurrentTap;
 
@@ -69,6 +78,10 @@ public class Inventory_Dlg : Form
 		this.m_btItemBreak = base.GetControl("BT_ItemBreak") as Button;
 		this.m_HelpButton = base.GetControl("BT_Help") as Button;
 		this.m_btnAddGold = base.GetControl("BT_AddGold") as Button;
+		this.m_btPagePrev = base.GetControl("BT_PagePrev") as Button;
+		this.m_btPageNext = base.GetControl("BT_PageNext") as Button;
+		this.m_btItemMove = base.GetControl("BT_ItemMove") as Button;
+		this.m_lbPage = base.GetControl("LB_Page") as Label;
 		for (int i = 0; i < this.m_tbToolbar.Count; i++)
 		{
 			this.m_tbToolbar.Control_Tab[i].ButtonClick = new EZValueChangedDelegate(this.OnClickTab);
@@ -78,6 +91,9 @@ public class Inventory_Dlg : Form
 		this.m_btLock.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickLock));
 		this.m_btItemBreak.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickItemBreak));
 		this.m_btnAddGold.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickAddGold));
+		this.m_btPagePrev.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickPagePrev));
+		this.m_btPageNext.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickPageNext));
+		this.m_btItemMove.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickItemMove));
 		base.SetScreenCenter();
 	}
 
@@ -99,6 +115,25 @@ public class Inventory_Dlg : Form
 	public int GetPosType()
 	{
 		return this.m_nCurrentTap + (int)eITEM_POSTYPE.ITEM_POSTYPE_BAG;
+	}
+
+	public int CurrentPage
+	{
+		get
+		{
+			return this.m_nCurrentPage;
+		}
+	}
+
+	/// <summary>Shows a page (from 1) of the current tab.</summary>
+	public void SetPage(int page)
+	{
+		if (page < 1 || page > NkUserInventory.instance.GetInventoryMaxPage(this.GetPosType()))
+		{
+			return;
+		}
+		this.m_nCurrentPage = page;
+		this.RefreshItems();
 	}
 
 	/// <summary>
@@ -171,6 +206,7 @@ public class Inventory_Dlg : Form
 			this.c_ivImageView.SetImageSlot(i, slot, new EZValueChangedDelegate(this.DragDrop), new EZValueChangedDelegate(this.On_Right_Mouse_Up), null, null);
 		}
 		this.c_ivImageView.RepositionItems();
+		this.m_lbPage.SetText(string.Format("{0}/{1}", this.m_nCurrentPage, NkUserInventory.instance.GetInventoryMaxPage(posType)));
 	}
 
 	/// <summary>The item of the slot pressed last, or null.</summary>
@@ -300,20 +336,42 @@ public class Inventory_Dlg : Form
 	}
 
 	/// <summary>
-	/// Breaks down the picked items; a locked one is refused with the notice.
+	/// Breaks down the item of the pressed slot once the break window confirms it, as the item's
+	/// tooltip does.
 	/// </summary>
 	protected void OnClickItemBreak(IUIObject obj)
 	{
-		foreach (ITEM item in this.m_BreakItemList)
+		ItemTooltipDlg.ConfirmItemBreak(this.GetSelectItem());
+	}
+
+	protected void OnClickPagePrev(IUIObject obj)
+	{
+		this.SetPage(this.m_nCurrentPage - 1);
+	}
+
+	protected void OnClickPageNext(IUIObject obj)
+	{
+		this.SetPage(this.m_nCurrentPage + 1);
+	}
+
+	/// <summary>
+	/// Picks the item of the pressed slot and opens the move window on the current page, which
+	/// moves it to the page chosen there. The window takes the tab's item position type.
+	/// </summary>
+	protected void OnClickItemMove(IUIObject obj)
+	{
+		ITEM item = this.GetSelectItem();
+		if (item == null)
 		{
-			if (item.IsLock())
-			{
-				Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("1210"), SYSTEM_MESSAGE_TYPE.HELP_MESSAGE);
-				continue;
-			}
-			ItemSellDlg.SendItemBreak(item);
+			return;
 		}
 		this.InitMultiItem();
+		this.AddBreakItem(item);
+		InventoryItemMove_Dlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.INVENTORYITEMMOVE_DLG) as InventoryItemMove_Dlg;
+		if (dlg != null)
+		{
+			dlg.Init((byte)this.GetPosType(), this.m_nCurrentPage);
+		}
 	}
 
 	/// <summary>
@@ -325,7 +383,7 @@ public class Inventory_Dlg : Form
 	}
 
 	/// <summary>
-	/// A press on a slot picks it up (a second press on another slot would drop it there).
+	/// A press on a slot picks it: the action buttons act on its item.
 	/// </summary>
 	protected void DragDrop(IUIObject obj)
 	{
@@ -333,14 +391,29 @@ public class Inventory_Dlg : Form
 	}
 
 	/// <summary>
-	/// A right press on a slot picks its item for breaking down.
+	/// A press on an item opens its tooltip: the artifact tooltip for an artifact, else the item
+	/// tooltip.
 	/// </summary>
 	protected void On_Right_Mouse_Up(IUIObject obj)
 	{
 		ImageSlot slot = obj.Data as ImageSlot;
-		if (slot != null && slot.c_oItem != null)
+		if (slot == null || slot.c_oItem == null)
 		{
-			this.AddBreakItem(slot.c_oItem);
+			return;
+		}
+		if (NrTSingleton<ItemManager>.Instance.IsItemATB(slot.c_oItem.m_nItemUnique, 137438953472L))
+		{
+			ArtifactsToolTip artifactsToolTip = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARTIFACTS_INFO) as ArtifactsToolTip;
+			if (artifactsToolTip != null)
+			{
+				artifactsToolTip.SetToolTip(slot.c_oItem);
+			}
+			return;
+		}
+		ItemTooltipDlg itemTooltipDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_TOOLTIP_DLG) as ItemTooltipDlg;
+		if (itemTooltipDlg != null)
+		{
+			itemTooltipDlg.Set_Tooltip((G_ID)base.WindowID, slot.c_oItem);
 		}
 	}
 }
