@@ -179,6 +179,10 @@ public class ItemTests
 		GS_ITEMMALL_INFO_REQ kInfoReq = ManagerTests.SentPacket<GS_ITEMMALL_INFO_REQ>(eGAME_PACKET_ID.GS_ITEMMALL_INFO_REQ, () => kMall.SetShowType(eITEMMALL_TYPE.ITEMMALL_TYPE_PACK));
 		Assert.Equal(nPack, kInfoReq.i32ItemMallType);
 		Assert.Contains("NLB_ItemMall [NewListBox] (0)", Forms.DescribeShown());
+		Assert.Contains("Hearts Gold Item Box Protection", Forms.DescribeShown());
+		Assert.Equal((int)eITEMMALL_TYPE.GOLD, ManagerTests.SentPacket<GS_ITEMMALL_INFO_REQ>(eGAME_PACKET_ID.GS_ITEMMALL_INFO_REQ, () => Forms.ClickControl("ToolBar_Tap#4")).i32ItemMallType);
+		Assert.Contains("[Gold]", Forms.DescribeShown());
+		kMall.SetShowType(eITEMMALL_TYPE.ITEMMALL_TYPE_PACK);
 
 		OnSale(nPack, false, 9801, 9802);
 		Assert.Contains("NLB_ItemMall [NewListBox] (2) Product9801 x2 0 | Product9802 x2 30", Forms.DescribeShown());

@@ -5,8 +5,9 @@ using PROTOCOL.GAME;
 using UnityForms;
 
 /// <summary>
-/// The item mall: the products of the shown type (the item mall table's rows of that group) that
-/// the server puts on sale, each with its price and a buy button; the day's shop banners pop up
+/// The item mall: a tab per shop type, named by ItemMallDlg_TapName, and the products of the shown
+/// type (the item mall table's rows of that group) that the server puts on sale, each with its
+/// price and a buy button; the day's shop banners pop up
 /// over it when it opens. Its box page opens the magic box (BoxGacha_DLG) over it, and it keeps the
 /// box gacha state that window reads (rewards per box, the win list, the current box).
 /// </summary>
@@ -22,6 +23,20 @@ public class ItemMallDlg : Form
 	public static Action CloseCallback;
 
 	public static GAME.eITEMMALL_TYPE FirstTab;
+
+	/// <summary>The shop's tabs, in the order ItemMallDlg_TapName names them.</summary>
+	private static readonly GAME.eITEMMALL_TYPE[] TAB_TYPES = new GAME.eITEMMALL_TYPE[]
+	{
+		GAME.eITEMMALL_TYPE.RECOMMENED,
+		GAME.eITEMMALL_TYPE.PERIOD_ITEM,
+		GAME.eITEMMALL_TYPE.HERO,
+		GAME.eITEMMALL_TYPE.HEART,
+		GAME.eITEMMALL_TYPE.GOLD,
+		GAME.eITEMMALL_TYPE.ITEMBOX,
+		GAME.eITEMMALL_TYPE.PROTECT_ITEM,
+		GAME.eITEMMALL_TYPE.EXP_BOOSTER,
+		GAME.eITEMMALL_TYPE.MYTH_ELIXIR
+	};
 
 	private GAME.eITEMMALL_TYPE m_ShowType;
 
@@ -39,6 +54,8 @@ public class ItemMallDlg : Form
 
 	private NewListBox m_nlbItemMall;
 
+	private Toolbar m_tbTab;
+
 	private bool m_bShowBanner;
 
 	public override void InitializeComponent()
@@ -50,6 +67,13 @@ public class ItemMallDlg : Form
 	public override void SetComponent()
 	{
 		this.m_nlbItemMall = base.GetControl("NLB_ItemMall") as NewListBox;
+		this.m_tbTab = base.GetControl("ToolBar_Tap") as Toolbar;
+		ItemMallDlg_TapName tapName = new ItemMallDlg_TapName();
+		for (int i = 0; i < this.m_tbTab.Count; i++)
+		{
+			this.m_tbTab.Control_Tab[i].Text = tapName.GetTapName(ItemMallDlg.TAB_TYPES[i]);
+			this.m_tbTab.Control_Tab[i].ButtonClick = new EZValueChangedDelegate(this.OnClickTab);
+		}
 		base.SetScreenCenter();
 		base.ShowBlackBG(0.5f);
 		this.m_bShowBanner = true;
@@ -106,6 +130,7 @@ public class ItemMallDlg : Form
 	public void SetShowType(GAME.eITEMMALL_TYPE showType)
 	{
 		this.m_ShowType = showType;
+		this.m_tbTab.SetSelectTabIndex(Array.IndexOf(ItemMallDlg.TAB_TYPES, showType));
 		if (showType == GAME.eITEMMALL_TYPE.ITEMMALL_TYPE_BOX)
 		{
 			NrTSingleton<GachaManager>.Instance.OpenGacha();
@@ -116,6 +141,15 @@ public class ItemMallDlg : Form
 			NrTSingleton<ItemMallItemManager>.Instance.Send_GS_ITEMMALL_INFO_REQ(showType, false);
 		}
 		this.SetShowData();
+	}
+
+	private void OnClickTab(IUIObject obj)
+	{
+		UIPanelTab tab = obj as UIPanelTab;
+		if (tab != null)
+		{
+			this.SetShowType(ItemMallDlg.TAB_TYPES[tab.index]);
+		}
 	}
 
 	public void SetShowMode(ItemMallDlg.eMODE showMode, bool bShowDirect)
