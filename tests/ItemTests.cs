@@ -265,15 +265,19 @@ public class ItemTests
 		GS_GACHA_INFO_ACK kAck = new GS_GACHA_INFO_ACK();
 		kAck.i8GachaIndex = 1;
 		kAck.i8RewardDataCount = 1;
-		kAck.i32NeedItemNum = 4;
+		kAck.i32NowSelectNum = 3;
+		kAck.i32NeedItemNum = new int[] { 4, 6 };
+		kAck.i32NeedItemUnique = new int[] { 70002, 70003 };
 		BoxGachaRewardInfo kReward = new BoxGachaRewardInfo();
 		kReward.i8RewardIndex = 1;
 		kReward.i32RewardItemUnique = 70101;
 		kReward.i32RewardItemNum = 9;
+		kReward.i32GachaCount = 7;
 		kReward.bIsJackpot = true;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_GACHA_INFO_ACK, kAck, kReward);
 		Assert.True(Forms.IsShow(G_ID.BOXGACHA_DLG));
 		Assert.Contains("Btn_First_Summon [Button] 4", Forms.DescribeShown());
+		Assert.Contains("3/7", Forms.DescribeShown());
 		Assert.Contains(" x9", Forms.DescribeShown());
 		Forms.CloseAllExcepts();
 	}

@@ -133,6 +133,7 @@ public class NowBoxGachaInfo
 	public byte i8BoxGachaIndex;
 	public eGACHA_BOXGACHASTATE eGachaState;
 	public int i32NowSelectNum;
+	/// <summary>Draws the box holds: its rewards' counts added up.</summary>
 	public int i32TotalSelectNum;
 	public long i64GachaStartTime;
 	public int[] i32NeedItemUnique = new int[MAX_NEED_ITEM];

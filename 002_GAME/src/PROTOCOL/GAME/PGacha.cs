@@ -27,8 +27,11 @@ namespace PROTOCOL.GAME
 	public struct GS_GACHA_INFO_ACK
 	{
 		public byte i8GachaIndex;
-		public int i32NeedItemNum;
-		public int i32NeedItemUnique;
+		// Per ticket kind (NowBoxGachaInfo.MAX_NEED_ITEM): the first and the second ticket.
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
+		public int[] i32NeedItemNum;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
+		public int[] i32NeedItemUnique;
 		public int i32NowSelectNum;
 		public int i32ReadyTime;
 		public int i32RefreshTime;

@@ -279,15 +279,30 @@ public class ItemMallDlg : Form
 		return this.m_NowBoxGachaInfo;
 	}
 
-	public void SetNowBoxGachaInfo(byte gachaIndex, byte gachaState, int nowSelectNum, long gachaStartTime, int needItemUnique, int needItemNum, int readyTime, int refreshTime)
+	/// <summary>
+	/// The box being played; its total of draws is what its rewards' counts add up to (as
+	/// BoxGachaInfo counts it), the rewards having come before in the same reply.
+	/// </summary>
+	public void SetNowBoxGachaInfo(byte gachaIndex, byte gachaState, int nowSelectNum, long gachaStartTime, int[] needItemUnique, int[] needItemNum, int readyTime, int refreshTime)
 	{
 		NowBoxGachaInfo info = new NowBoxGachaInfo();
 		info.i8BoxGachaIndex = gachaIndex;
 		info.eGachaState = (eGACHA_BOXGACHASTATE)gachaState;
 		info.i32NowSelectNum = nowSelectNum;
 		info.i64GachaStartTime = gachaStartTime;
-		info.i32NeedItemUnique[0] = needItemUnique;
-		info.i32NeedItemNum[0] = needItemNum;
+		Array.Copy(needItemUnique, info.i32NeedItemUnique, NowBoxGachaInfo.MAX_NEED_ITEM);
+		Array.Copy(needItemNum, info.i32NeedItemNum, NowBoxGachaInfo.MAX_NEED_ITEM);
+		List<BoxGachaRewardInfo> rewards;
+		if (this.m_BoxGachaRewardInfo.TryGetValue(gachaIndex, out rewards))
+		{
+			foreach (BoxGachaRewardInfo reward in rewards)
+			{
+				if (reward.i32RewardItemUnique > 0 && reward.i32RewardItemNum > 0 && reward.i32GachaCount > 0)
+				{
+					info.i32TotalSelectNum += reward.i32GachaCount;
+				}
+			}
+		}
 		info.i32ReadyTime = readyTime;
 		info.i32RefreshTime = refreshTime;
 		this.m_NowBoxGachaInfo = info;
