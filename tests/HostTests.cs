@@ -66,7 +66,7 @@ public class HostTests
 		{
 			Forms.Update();
 		}
-		Assert.Contains("[Bob] one / 1101[Bob] two / 1101[Bob] three / 1101[Bob] four\n", Forms.DescribeShown());
+		Assert.Contains("[Bob] one / [#FFE65AFF][Bob] two / [#FFE65AFF][Bob] three / [#FFE65AFF][Bob] four\n", Forms.DescribeShown());
 		Assert.Equal(0, NrTSingleton<ChatManager>.Instance.GetChatMsgCount());
 		Forms.CloseForm(G_ID.CHAT_RENEWAL_DLG);
 	}

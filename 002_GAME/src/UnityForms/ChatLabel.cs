@@ -17,11 +17,13 @@ namespace UnityForms
 		}
 
 		/// <summary>
-		/// A chat line: the speaker's name and message in the colour given; a linked item rides along.
+		/// A chat line: the speaker's name and message in the colour of the font colour key given; a linked
+		/// item rides along.
 		/// </summary>
 		public void PushText(string name, string message, string color, GAME.ITEM linkItem, bool isMyChat)
 		{
-			this.m_Lines.Add(string.IsNullOrEmpty(name) ? (color + message) : string.Format("{0}[{1}] {2}", color, name, message));
+			string textColor = GameMessage.MsgHandler.HandleReturn<string>("GetTextColor", color);
+			this.m_Lines.Add(string.IsNullOrEmpty(name) ? (textColor + message) : string.Format("{0}[{1}] {2}", textColor, name, message));
 		}
 
 		public void PushText(string text, GAME.ITEM linkItem, bool isMyChat)
