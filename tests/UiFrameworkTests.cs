@@ -7,7 +7,8 @@ using Xunit;
 
 /// <summary>
 /// The form framework as the screens use it: list rows built from their column layout, drop-downs,
-/// the message box's deferred close, effects hung under controls, and the layers of a layout.
+/// the message box's deferred close, close buttons, effects hung under controls, and the layers of a
+/// layout.
 /// </summary>
 public class UiFrameworkTests
 {
@@ -90,6 +91,19 @@ public class UiFrameworkTests
 		kReq = ManagerTests.SentPacket<GS_NEWCOLOSSEUM_RANK_LIST_GET_REQ>(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_RANK_LIST_GET_REQ, delegate { Assert.True(Forms.ClickControl("DDL_01:1")); });
 		Assert.True(kReq.bIsMyRank);
 		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheArenaWindowsCloseByTheirCloseButton()
+	{
+		Forms.CloseAllExcepts();
+		foreach (G_ID eID in new G_ID[] { G_ID.DLG_ARENA_MAIN, G_ID.SOL_GRID_SAVE_DLG })
+		{
+			Form kForm = Forms.LoadForm(eID);
+			Assert.True(Forms.ClickControl("Button_Close"), eID.ToString());
+			Forms.Update();
+			Assert.True(kForm.IsClosed, eID.ToString());
+		}
 	}
 
 	[Fact]
