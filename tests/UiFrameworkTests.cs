@@ -7,7 +7,8 @@ using Xunit;
 
 /// <summary>
 /// The form framework as the screens use it: list rows built from their column layout, drop-downs,
-/// the message box's deferred close, effects hung under controls, and the layers of a layout.
+/// the message box's deferred close, close buttons, effects hung under controls, and the layers of a
+/// layout.
 /// </summary>
 public class UiFrameworkTests
 {
@@ -89,6 +90,32 @@ public class UiFrameworkTests
 		// Picking "My" reads the entry's key, the sort type added with it.
 		kReq = ManagerTests.SentPacket<GS_NEWCOLOSSEUM_RANK_LIST_GET_REQ>(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_RANK_LIST_GET_REQ, delegate { Assert.True(Forms.ClickControl("DDL_01:1")); });
 		Assert.True(kReq.bIsMyRank);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheArenaWindowsCloseByTheirCloseButton()
+	{
+		Forms.CloseAllExcepts();
+		foreach (G_ID eID in new G_ID[] { G_ID.DLG_ARENA_MAIN, G_ID.SOL_GRID_SAVE_DLG })
+		{
+			Form kForm = Forms.LoadForm(eID);
+			Assert.True(Forms.ClickControl("Button_Close"), eID.ToString());
+			Forms.Update();
+			Assert.True(kForm.IsClosed, eID.ToString());
+		}
+	}
+
+	[Fact]
+	public void TheWingsRoomsRowsShowTheirLevelInTheColumnTheLayoutMakesALabel()
+	{
+		Forms.CloseAllExcepts();
+		NpcTests.MyCharWithKinds();
+		SoldierTests.Soldiers(new[] { ModelTests.Soldier(101, NkSoldierInfo.SOLPOS_BATTLE, 0, 1, 10) });
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableCharFly(CDefinePath.CHAR_FLY)));
+		CharFlyDlg kRoom = Forms.LoadForm(G_ID.CHAR_FLY_DLG) as CharFlyDlg;
+		kRoom.Init();
+		Assert.Contains("NLB_WingsList [NewListBox] (3) Lv.1 | Lv.2 | Lv.3", Forms.DescribeShown());
 		Forms.CloseAllExcepts();
 	}
 
