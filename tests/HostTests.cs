@@ -52,6 +52,8 @@ public class HostTests
 	[Fact]
 	public void TheChatWindowShowsEachLineOnceInTheOrderTheyCame()
 	{
+		// The colour keys of the lines are read in the font colour table, which the start loads.
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
 		// Lines as the chat packets hand them on, before the window is open.
 		foreach (string strLine in new string[] { "one", "two", "three", "four" })
 		{
