@@ -104,4 +104,18 @@ public class ValuesTests
 		Assert.Equal(SendPacket.HEADER_SIZE + 1 + 4 + 10 * 11, btPacket.Length);
 		Assert.Equal(77, System.BitConverter.ToInt64(btPacket, SendPacket.HEADER_SIZE + 5));
 	}
+
+	[Fact]
+	public void AKnightForTheLeaderIsAskedForFromTheOwnChar()
+	{
+		NpcTests.MyCharWithKinds();
+		SoldierTests.Soldiers(new[] { ModelTests.Soldier(101, NkSoldierInfo.SOLPOS_BATTLE, 0, 1, 10), ModelTests.Soldier(103, 0, 0, 2, 7) });
+		NrKnightsManager kKnights = NrTSingleton<NrKnightsManager>.Instance;
+		kKnights.MainSolID = 101;
+		kKnights.SlotIndex = 0;
+		GS_SOLDIER_KNIGHTS_SET_REQ kReq = ManagerTests.SentPacket<GS_SOLDIER_KNIGHTS_SET_REQ>(eGAME_PACKET_ID.GS_SOLDIER_KNIGHTS_SET_REQ, delegate { kKnights.Request_KnightsSet(103); });
+		Assert.Equal(103L, kReq.i64KnightSolID);
+		Assert.Equal(101L, kReq.i64MainSolID);
+		kKnights.Init();
+	}
 }

@@ -28,9 +28,12 @@ public enum eCHAR_DETAIL_TYPE
 {
 	SOLDIER_COMMANDER_COUNT = 11
 }
+/// <summary>
+/// Char slots passed to NkCharManager.GetCharPersonInfo; the user's own char is slot 1 (eCharInfoPosType.INFOPOS_USER).
+/// </summary>
 public enum eCHAR_TYPE
 {
-	ME
+	ME = 1
 }
 /// <summary>
 /// Char slots passed to NkCharManager.GetChar(long); the user's own char is slot 1.
@@ -103,9 +106,12 @@ public enum eSolSubData0
 {
 	SSDCUT_INVEN_COSTUME_UNIQUE = GAME.eSOL_SUBDATA.COSTUME_CURRENT_UNIQUE
 }
+/// <summary>
+/// Char slots passed to NkCharManager.GetCharPersonInfo; the user's own char is slot 1.
+/// </summary>
 public enum PERSON_TYPE
 {
-	MY_TYPE
+	MY_TYPE = 1
 }
 /// <summary>
 /// Recruit kinds of GS_RECRUIT_ACK; 0 (gold) and 1 (hearts) are read as plain numbers.
