@@ -118,4 +118,56 @@ public class ValuesTests
 		Assert.Equal(101L, kReq.i64MainSolID);
 		kKnights.Init();
 	}
+
+	[Fact]
+	public void ASweepNeedsAllStarsAndGoesAsASweepAndAStoppedRepeatIsOneBattle()
+	{
+		Forms.CloseAllExcepts();
+		StageTests.InLobby();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		SOLDIER_INFO[] arSol = new SOLDIER_INFO[6];
+		for (int i = 0; i < arSol.Length; i++)
+			arSol[i] = ModelTests.Soldier(500 + i, NkSoldierInfo.SOLPOS_BATTLE, (byte)i, 2, 10);
+		SoldierTests.Soldiers(arSol);
+		GS_COMPLETED_QUEST_NFY kQuests = new GS_COMPLETED_QUEST_NFY();
+		kQuests.i8QuestCount = 2;
+		USER_QUEST_COMPLETE_INFO kFirst = new USER_QUEST_COMPLETE_INFO();
+		kFirst.i32GroupUnique = 10101;
+		kFirst.bCleared = true;
+		kFirst.byCompleteQuest = 1;
+		USER_QUEST_COMPLETE_INFO kSecond = new USER_QUEST_COMPLETE_INFO();
+		kSecond.i32GroupUnique = 10102;
+		kSecond.bCleared = true;
+		kSecond.byCompleteQuest = 1;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_COMPLETED_QUEST_NFY, kQuests, kFirst, kSecond);
+		GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY kStars = new GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY();
+		kStars.i32ClearStar = 3;
+		kStars.i32QuestGroupUnique = 10101;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY, kStars);
+		kStars.i32ClearStar = 2;
+		kStars.i32QuestGroupUnique = 10102;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY, kStars);
+		GS_CHARACTER_ADVENTURE_POINT_NFY kPoint = new GS_CHARACTER_ADVENTURE_POINT_NFY();
+		kPoint.i32Point = 40;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_ADVENTURE_POINT_NFY, kPoint);
+
+		// AdventureSweepDlg's room.
+		AdventureManager kAdventure = NrTSingleton<AdventureManager>.Instance;
+		ADVENTURE_ROOM_INFO kRoom = new ADVENTURE_ROOM_INFO();
+		kRoom.eBattleType = eADVENTURE_BATTLE_TYPE.eABT_SWEEP_BATTLE;
+		kRoom.i32QuestUnique = 10102;
+		kRoom.i32BattleCount = 1;
+		Assert.Equal(eADVENTURE_ROOM_OPEN_STATE.eADVENTURE_ROOM_OPEN_STATE_SHORT_STAR, kAdventure.GetRoomOpenState(kRoom));
+		kRoom.i32QuestUnique = 10101;
+		GS_CHARACTER_ADVENTURE_REQ kReq = ManagerTests.SentPacket<GS_CHARACTER_ADVENTURE_REQ>(eGAME_PACKET_ID.GS_CHARACTER_ADVENTURE_REQ, delegate { Assert.True(kAdventure.RequestAdventureBattle(kRoom)); });
+		Assert.True(kReq.bIsSweepBattle);
+
+		// NewEpisodeCheckDlg's repeat battle repeats until it is stopped.
+		kAdventure.RoomInfo.eBattleType = eADVENTURE_BATTLE_TYPE.eBATTLE_TYPE_REPEAT;
+		Assert.True(kAdventure.IsRepeatBattle());
+		Assert.True(kAdventure.CloseRepeatBattle());
+		Assert.Equal(eADVENTURE_BATTLE_TYPE.eBATTLE_TYPE_ONE, kAdventure.RoomInfo.eBattleType);
+		Assert.False(kAdventure.IsRepeatBattle());
+		Forms.CloseAllExcepts();
+	}
 }

@@ -11,22 +11,28 @@ public enum E_BF_AUTO_TYPE
 {
 	AUTO
 }
+/// <summary>
+/// How an adventure battle was started (sent as ui8BattleType). Each kind goes under the names its setters
+/// (NewEpisodeCheckDlg, AdventureSweepDlg) and its readers (AdventureManager, the repeat overlays, the result)
+/// use: the auto battle goes on to the next quest (the repeat overlay's ADVENTURE_1), the repeat battle counts
+/// its battles down (ADVENTURE_4), and a stopped repeat ends as one battle; only INIT and RANDOM repeat.
+/// </summary>
 public enum eADVENTURE_BATTLE_TYPE
 {
-	eADVENTURE_BATTLE_TYPE_NONE,
-	ADVENTURE_1,
-	ADVENTURE_4,
-	eABT_SWEEP_BATTLE,
-	eADVENTURE_BATTLE_TYPE_INIT,
-	eADVENTURE_BATTLE_TYPE_RANDOM,
-	eADVENTURE_BATTLE_TYPE_REPEAT,
-	eADVENTURE_BATTLE_TYPE_SWEEP,
-	eBATTLE_TYPE_AUTO,
-	eBATTLE_TYPE_ONE,
-	eBATTLE_TYPE_REPEAT,
-	eBATTLE_TYPE_SWEEP,
-	REPEAT_CONTINUE_BATTLE,
-	REPEAT_COUNT_BATTLE
+	eADVENTURE_BATTLE_TYPE_NONE = 0,
+	eBATTLE_TYPE_AUTO = 1,
+	eBATTLE_TYPE_ONE = 2,
+	eBATTLE_TYPE_SWEEP = 3,
+	eBATTLE_TYPE_REPEAT = 4,
+	eADVENTURE_BATTLE_TYPE_INIT = eBATTLE_TYPE_AUTO,
+	ADVENTURE_1 = eBATTLE_TYPE_AUTO,
+	REPEAT_CONTINUE_BATTLE = eBATTLE_TYPE_AUTO,
+	eADVENTURE_BATTLE_TYPE_REPEAT = eBATTLE_TYPE_ONE,
+	eADVENTURE_BATTLE_TYPE_SWEEP = eBATTLE_TYPE_SWEEP,
+	eABT_SWEEP_BATTLE = eBATTLE_TYPE_SWEEP,
+	eADVENTURE_BATTLE_TYPE_RANDOM = eBATTLE_TYPE_REPEAT,
+	ADVENTURE_4 = eBATTLE_TYPE_REPEAT,
+	REPEAT_COUNT_BATTLE = eBATTLE_TYPE_REPEAT
 }
 public enum eADVENTURE_ROOM_OPEN_STATE
 {
