@@ -170,4 +170,16 @@ public class ValuesTests
 		Assert.False(kAdventure.IsRepeatBattle());
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void TheAbyssNamesTheWeaponItsRowLimits()
+	{
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE);
+		// The weapon text of a table row, as the abyss table turns it into the weapon type.
+		GAME.eWEAPON_TYPE eSword = new NrTable_BabelAbyss_Info().GetWeaponType("SWORD");
+		string strName = NrTSingleton<ItemManager>.Instance.GetWeaponTypeName(eSword);
+		Assert.NotEqual(string.Empty, strName);
+		Assert.Equal(NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("9208"), strName);
+	}
 }

@@ -356,16 +356,20 @@ namespace GAME
 		SOLSORT_TYPE_MYOWNER,
 		SOLSORT_TYPE_RESERVE
 	}
+	/// <summary>
+	/// Weapon types, on the scale of ITEMTYPE_INFO's WEAPONTYPE (sword 1) and of the item texts 1..6 the batch buffs
+	/// name the weapons by (sword, spear, axe, bow, gun, cannon), in the order the abyss table registers them.
+	/// </summary>
 	public enum eWEAPON_TYPE
 	{
-		WT_AXE,
-		WT_BIBLE,
-		WT_BOW,
-		WT_CANNON,
-		WT_DEMIGOD,
-		WT_GUN,
+		WT_SWORD = 1,
 		WT_SPEAR,
+		WT_AXE,
+		WT_BOW,
+		WT_GUN,
+		WT_CANNON,
 		WT_STAFF,
-		WT_SWORD
+		WT_BIBLE,
+		WT_DEMIGOD
 	}
 }
