@@ -182,4 +182,23 @@ public class ValuesTests
 		Assert.NotEqual(string.Empty, strName);
 		Assert.Equal(NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("9208"), strName);
 	}
+
+	[Fact]
+	public void TheAdventureResultNamesASoldierByItsKind()
+	{
+		NpcTests.MyCharWithKinds();
+		SoldierTests.Soldiers(new[] { ModelTests.Soldier(501, NkSoldierInfo.SOLPOS_BATTLE, 1, 2, 10) });
+		GS_BATTLE_ADVENTURE_RESULT_NFY kResult = new GS_BATTLE_ADVENTURE_RESULT_NFY();
+		kResult.i32QuestUnique = 10101;
+		kResult.ui8SoldierCount = 1;
+		kResult.ui8WinAlly = 1;
+		kResult.arrSpecialRewardIndex = new byte[5];
+		GS_BATTLE_NEWRESULT_SOLDIER kSol = new GS_BATTLE_NEWRESULT_SOLDIER();
+		kSol.SolID = 501;
+		kSol.CharKind = 2;
+		kSol.i16Level = 11;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_ADVENTURE_RESULT_NFY, kResult, kSol);
+		Assert.Contains("NewListBox_SolGetEXP [NewListBox] (1) Archer ", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
 }

@@ -20,11 +20,12 @@ public class CHARKIND_INFO : CHARKIND_PART
 		IDX048_KING = 48
 	}
 
+	// The CHARTYPE column: 0 the hero (the user's own char kind), 1 a soldier, 2 a monster, 3 an NPC.
 	public enum eCHARTYPE
 	{
-		MONSTER,
-		USER,
-		NPC
+		USER = 0,
+		MONSTER = 2,
+		NPC = 3
 	}
 
 	public const int MAX_BATTLESKILL = 6;
