@@ -201,4 +201,36 @@ public class ValuesTests
 		Assert.Contains("NewListBox_SolGetEXP [NewListBox] (1) Archer ", Forms.DescribeShown());
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void OnlyALegionThatGaveUpIsNotedSoInItsDetail()
+	{
+		Forms.CloseAllExcepts();
+		StageTests.InLobby();
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE);
+		GS_KINGSWAR_MILITARY_SOLINFO_ACK kAck = new GS_KINGSWAR_MILITARY_SOLINFO_ACK();
+		kAck.i16CastleID = 1;
+		kAck.i64GuildID = 55;
+		kAck.bShowMode = 1;
+		kAck.IsAttack = true;
+		kAck.i32UserListCount = 1;
+		kAck.i32SolListCount = 1;
+		kAck.szGuildName = new char[21];
+		KINGSWAR_MILITARY_USERINFO kUser = new KINGSWAR_MILITARY_USERINFO();
+		kUser.i64PersonID = 2002;
+		kUser.ui8MilitaryUnique = 1;
+		kUser.i16CharLevel = 25;
+		"Ally".CopyTo(0, kUser.szCharName, 0, 4);
+		KINGSWAR_MILITARY_SOLINFO kSol = new KINGSWAR_MILITARY_SOLINFO();
+		kSol.i64PersonID = 2002;
+		kSol.ui8MilitaryUnique = 1;
+		kSol.i32Kind = 2;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_KINGSWAR_MILITARY_SOLINFO_ACK, kAck, kUser, kSol);
+		string strGiveUp = NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("1526");
+		Assert.DoesNotContain(strGiveUp, ColosseumTests.LabelText(G_ID.KINGSWAR_SEARCHDETAIL_DLG, "LB_UserInform"));
+		kAck.ui8LegionState = (byte)eLEGION_STATE.GIVEUP;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_KINGSWAR_MILITARY_SOLINFO_ACK, kAck, kUser, kSol);
+		Assert.Contains(strGiveUp, ColosseumTests.LabelText(G_ID.KINGSWAR_SEARCHDETAIL_DLG, "LB_UserInform"));
+		Forms.CloseAllExcepts();
+	}
 }

@@ -79,9 +79,12 @@ public enum eKNIGHTS_BOOST_EFFECT
 {
 	NONE
 }
+/// <summary>
+/// A legion's state (GS_KINGSWAR_MILITARY_SOLINFO_ACK ui8LegionState); 0, the default, is a legion in play.
+/// </summary>
 public enum eLEGION_STATE
 {
-	GIVEUP
+	GIVEUP = 1
 }
 /// <summary>
 /// Battle skills per soldier (six).
