@@ -233,4 +233,25 @@ public class ValuesTests
 		Assert.Contains(strGiveUp, ColosseumTests.LabelText(G_ID.KINGSWAR_SEARCHDETAIL_DLG, "LB_UserInform"));
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void TheMagicBoxShowsTheDailyLimitOfTheConstantsTable()
+	{
+		Forms.CloseAllExcepts();
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE);
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(COMMON_CONSTANT_Manager.GetInstance()));
+		ItemMallDlg kMall = Forms.LoadForm(G_ID.ITEMMALL_DLG) as ItemMallDlg;
+		kMall.SetShowType(eITEMMALL_TYPE.ITEMMALL_TYPE_BOX);
+		GS_GACHA_INFO_ACK kAck = new GS_GACHA_INFO_ACK();
+		kAck.i8GachaIndex = 1;
+		kAck.i32NeedItemNum = 4;
+		kAck.i8RewardDataCount = 1;
+		BoxGachaRewardInfo kReward = new BoxGachaRewardInfo();
+		kReward.i8RewardIndex = 1;
+		kReward.i32RewardItemUnique = 70101;
+		kReward.bIsJackpot = true;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_GACHA_INFO_ACK, kAck, kReward);
+		Assert.EndsWith("0/10", ColosseumTests.LabelText(G_ID.BOXGACHA_DLG, "LB_todaycount"));
+		Forms.CloseAllExcepts();
+	}
 }

@@ -1,7 +1,7 @@
 namespace GAME
 {
 	/// <summary>
-	/// Slots of COMMON_CONSTANT_Manager (1..258; the server sends slots 1..258 by value).
+	/// Slots of COMMON_CONSTANT_Manager (1..257; the server sends the slots by value).
 	/// The keys SetConstantCode registers come first, then the names read with no key; names that read an already
 	/// keyed slot share its value. The Babel direction level is a second threshold after the entry level (the
 	/// direction guide shows below it), so it has its own slot.
@@ -258,7 +258,6 @@ namespace GAME
 		ITEM_SKILLLEARN_SPECIAL_DOWN_SAVEMAX,
 		ITEM_SKILLLEARN_SPECIAL_DOWN_SAVEMIN,
 		LIGHTNING_ASSAULT_USER_CHAR,
-		MAGIC_BOX_TICKET_COUNT_LIMIT,
 		MAX_BABELSETTINGS_LEVEL,
 		MILEAGE_UNIT_PRISESILVER,
 		MIN_BATTLETOM_LEVEL,
@@ -282,6 +281,7 @@ namespace GAME
 		COSTUME_NEED_BIG_RUNESTONE_ITEM_UNIQUE = eCC_COSTUME_PRICE_ITEM_UNIQUE_2,
 		COSTUME_NEED_RUNESTONE_ITEM_UNIQUE = eCC_COSTUME_PRICE_ITEM_UNIQUE_1,
 		DAILYDUNGEON_DEFAULTRESET = eCC_DD_COUNT_BASE,
+		MAGIC_BOX_TICKET_COUNT_LIMIT = eCC_BOXGACHA_DAILY_LIMIT,
 		eADVENTURE_HARD_PLAY_COUNT = eCC_ADVENTURE_HARD_PLAY,
 		eCC_ADVENTURE_HARD_PLAYCOUNT = eCC_ADVENTURE_HARD_PLAY,
 		eCC_ADVENTURE_ONCE_SWEEP_BATTLECOUNT = eCC_SWEEPBATTLE_MAX,
