@@ -37,10 +37,11 @@ public class ValuesTests
 	public void ColosseumConstantsReachTheNamesTheScreensReadAndGradesRunToEight()
 	{
 		NewColosseumManager kManager = NrTSingleton<NewColosseumManager>.Instance;
-		new NrTableNewColosseumConstant().ParseDataFromNDT(new TsDataReader("Constant\tValue\nMAX_PLAY_COUNT\t5\nBATCH_HELPSOL\t1\nWAIT_SOLNUM\t4\n"));
+		new NrTableNewColosseumConstant().ParseDataFromNDT(new TsDataReader("Constant\tValue\nMAX_PLAY_COUNT\t5\nBATCH_HELPSOL\t1\nWAIT_SOLNUM\t4\nNO_PVP_MATCH_GRADE\t1\nREAL_PLAY_GRADE\t3\n"));
 		Assert.Equal(5, kManager.GetConstDataValue(eNEWCOLOSSEUM_CONSTANT.eNEWCOLOSSEUM_CONSTANT_DAILY_PLAY_COUNT));
 		Assert.Equal(1, kManager.GetConstDataValue(eNEWCOLOSSEUM_CONSTANT.eNEWCOLOSSEUM_CONSTANT_MAX_GM_BATCH_COUNT));
 		Assert.Equal(4, kManager.GetConstDataValue(eNEWCOLOSSEUM_CONSTANT.NCCON_BATCH_WAIT_SOLDIER_ADD_COUNT));
+		Assert.Equal(3, kManager.GetConstDataValue(eNEWCOLOSSEUM_CONSTANT.eNEWCOLOSSEUM_CONSTANT_REAL_PLAY_GRADE));
 		kManager.ClearToConstData();
 
 		NrMyCharInfo kMyInfo = NrTSingleton<NkCharManager>.Instance.GetMyCharInfo();

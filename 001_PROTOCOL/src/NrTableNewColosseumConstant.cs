@@ -60,6 +60,7 @@ public class NrTableNewColosseumConstant : NrTableBase
 
 		// Grade at which PVP matching is turned off.
 		m_kConstantCode.InsertCodeValue("NO_PVP_MATCH_GRADE", GAME.eNEWCOLOSSEUM_CONSTANT.NO_PVP_MATCH_GRADE);
+		m_kConstantCode.InsertCodeValue("REAL_PLAY_GRADE", GAME.eNEWCOLOSSEUM_CONSTANT.eNEWCOLOSSEUM_CONSTANT_REAL_PLAY_GRADE);
 
 		// Win point base, increment and its lower and upper limits.
 		m_kConstantCode.InsertCodeValue("BASE_WINPOINT", GAME.eNEWCOLOSSEUM_CONSTANT.BASE_WINPOINT); 
