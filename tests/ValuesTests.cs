@@ -255,4 +255,21 @@ public class ValuesTests
 		Assert.EndsWith("0/10", ColosseumTests.LabelText(G_ID.BOXGACHA_DLG, "LB_todaycount"));
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void TheOldColosseumsWaitActsInTheRoomItsBattleInfoNames()
+	{
+		Forms.CloseAllExcepts();
+		StageTests.InLobby();
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
+		StageSystem.Update();
+		GS_BATTLE_INFO_NFY kInfo = new GS_BATTLE_INFO_NFY();
+		kInfo.eBattleRoomType = eBATTLE_ROOMTYPE.COLOSSEUM;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_INFO_NFY, kInfo);
+		GS_BATTLE_COLOSSEUM_WAIT_NFY kWait = new GS_BATTLE_COLOSSEUM_WAIT_NFY();
+		kWait.m_fRemainTime = 10f;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_COLOSSEUM_WAIT_NFY, kWait);
+		Assert.True(Forms.IsShow(G_ID.BATTLE_COLOSSEUM_WAIT_DLG));
+		Forms.CloseAllExcepts();
+	}
 }
