@@ -272,4 +272,14 @@ public class ValuesTests
 		Assert.True(Forms.IsShow(G_ID.BATTLE_COLOSSEUM_WAIT_DLG));
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void ALegendJewelIsLegendForTheJewelsAndForTheSocketRules()
+	{
+		ITEM_JEWELRY kLegend = new ITEM_JEWELRY();
+		kLegend.JewelryUnique = 9901;
+		kLegend.JewelryGrade = eITEM_RANK_TYPE.LEGEND;	// as ItemSocketManager's one-legend rule names it
+		NrTSingleton<JewelryManager>.Instance.AddJewelryInfo(kLegend);
+		Assert.True(NrTSingleton<JewelryManager>.Instance.IsLegendJewelry(9901));
+	}
 }

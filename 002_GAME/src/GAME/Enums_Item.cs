@@ -51,15 +51,16 @@ namespace GAME
 	{
 		SOCKRT
 	}
+	// The ITEMPART of an item's type (ItemManager.GetItemPartByItemUnique), under the names its readers use.
 	public enum eITEM_PART
 	{
 		eITEM_PART_EQIP,
 		eITEM_PART_SCROLL,
 		eITEM_PART_USE,
 		eITEM_PART_WEAPON,
-		eITEMPART_EQUIP,
-		ITEM_PART_ARMOUR,
-		ITEM_PART_WEAPON
+		ITEM_PART_ARMOUR = 5,
+		eITEMPART_EQUIP = eITEM_PART_EQIP,
+		ITEM_PART_WEAPON = eITEM_PART_WEAPON
 	}
 	/// <summary>
 	/// Item position types; RuneEvolution_Dlg walks ITEM_POSTYPE_BAG..ITEM_POSTYPE_BANK_2 as the inventories.
@@ -83,12 +84,13 @@ namespace GAME
 		eITEMPOSTYPE_ARMOUR,
 		eITEMPOSTYPE_ACCESSORY
 	}
+	// A jewel's grade (JewelryGrade); JewelryManager and the socket rules name the legend grade each their way.
 	public enum eITEM_RANK_TYPE
 	{
-		ITEM_RANK_LEGEND,
-		ITEM_RANK_N,
+		ITEM_RANK_N = 1,
 		LEGEND,
-		PURPLE
+		PURPLE,
+		ITEM_RANK_LEGEND = LEGEND
 	}
 	public enum eITEM_SETTYPE
 	{
