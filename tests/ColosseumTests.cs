@@ -160,6 +160,70 @@ public class ColosseumTests
 		Forms.CloseAllExcepts();
 	}
 
+	/// <summary>The repeat runs' frames (NmMainFrameWork runs the per-frame callbacks each frame).</summary>
+	private static void MacroFrames(int nCount)
+	{
+		for (int i = 0; i < nCount; i++)
+		{
+			NrTSingleton<NrUpdateProcessor>.Instance.Update();
+		}
+	}
+
+	[Fact]
+	public void TheRepeatRunOpensTheFloorLastPlayedWaitsForACureAndStartsTheBattleAgainAfterItsEndUntilStopped()
+	{
+		LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE);
+		LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_MESSAGEBOX);
+		StageTests.InLobby();
+		SoldierTests.Soldiers(new[] { ModelTests.Soldier(11, NkSoldierInfo.SOLPOS_BATTLE, 0, 1, 10) });
+		MyInfo.GetSoldierInfoBySolID(11).SetInjuryStatus(true);
+		PlayerPrefs.SetInt(NrPrefsKey.LASTPLAY_BABELFLOOR, 2);
+		PlayerPrefs.SetInt(NrPrefsKey.LASTPLAY_BABELSUBFLOOR, 1);
+		Forms.LoadForm(G_ID.DLG_MSGBOX_AUTOCLEAR_DLG);
+		Forms.ClickControl("Button_Start");
+		Assert.True(NrTSingleton<NkBabelMacroManager>.Instance.IsMacro());
+		GS_BABELTOWER_GOLOBBY_REQ kGoLobby = ManagerTests.SentPacket<GS_BABELTOWER_GOLOBBY_REQ>(eGAME_PACKET_ID.GS_BABELTOWER_GOLOBBY_REQ, () => MacroFrames(1));
+		Assert.Equal(2, kGoLobby.babel_floor);
+		Assert.Equal(1, kGoLobby.babel_subfloor);
+
+		GS_BABELTOWER_GOLOBBY_ACK kRoom = new GS_BABELTOWER_GOLOBBY_ACK();
+		kRoom.nLeaderPersonID = 1001;
+		kRoom.babel_floor = 2;
+		kRoom.i16babel_floortype = 1;
+		kRoom.nBabelRoomIndex = 3;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BABELTOWER_GOLOBBY_ACK, kRoom);
+		StageSystem.Update();
+		// The battle's object, on which the tower's battle plays.
+		GameObject goBattle = new GameObject("Battle");
+		goBattle.AddComponent<Battle>();
+		GS_BABELTOWER_BATTLEPOS_SET_ACK kPos = new GS_BABELTOWER_BATTLEPOS_SET_ACK();
+		kPos.nSolID = 11;
+		kPos.nPersonID = 1001;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BABELTOWER_BATTLEPOS_SET_ACK, kPos);
+		// The placed soldier is injured: nothing starts before its cure.
+		MacroFrames(5);
+		GS_SOLDIER_INJURYCURE_ACK kCure = new GS_SOLDIER_INJURYCURE_ACK();
+		kCure.nSolID = 11;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIER_INJURYCURE_ACK, kCure);
+		Assert.Equal(3, ManagerTests.SentPacket<GS_BABELTOWER_START_REQ>(eGAME_PACKET_ID.GS_BABELTOWER_START_REQ, () => MacroFrames(4)).nBabelRoomIndex);
+
+		GS_BATTLE_INFO_NFY kInfo = new GS_BATTLE_INFO_NFY();
+		kInfo.i32CombinationIDX = 7;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_INFO_NFY, kInfo);
+		MacroFrames(5);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_CLOSE_NFY, new GS_BATTLE_CLOSE_NFY());
+		Assert.Equal(7, ManagerTests.SentPacket<GS_BABELTOWER_START_REQ>(eGAME_PACKET_ID.GS_BABELTOWER_START_REQ, () => MacroFrames(6)).nCombinationUnique);
+
+		GS_NOTIFY_NFY kStop = new GS_NOTIFY_NFY();
+		kStop.nNotifyCode = (ushort)eNOTIFY_CODE.SID_BABEL_MACRO_STOP;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NOTIFY_NFY, kStop);
+		Assert.False(NrTSingleton<NkBabelMacroManager>.Instance.IsMacro());
+		Assert.Equal("Battles: 2", LabelText(G_ID.RESULT_TACTICS, "LB_Turn"));
+		UnityEngine.Object.Destroy(goBattle);
+		StageSystem.Clear();
+		Forms.CloseAllExcepts();
+	}
+
 	[Fact]
 	public void TheAbyssDirectionNamesTheFloorToChallengeThenOpensTheAbyss()
 	{
