@@ -195,6 +195,29 @@ public class SoldierTests
 	}
 
 	[Fact]
+	public void TheEvolveButtonAsksForThePickedSoldiersMythEvolutionAndTheReplyShowsTheOldAndNewGrade()
+	{
+		HasSoldiers(0);
+		GS_SOLGUIDE_INFO_ACK kAck = new GS_SOLGUIDE_INFO_ACK();
+		kAck.i8ElementType = (byte)SolGuide_Dlg.AWAKEN_ELEMENT.MYTH;
+		kAck.i16Count = 1;
+		SOLGUIDE_DATA kArcher = new SOLGUIDE_DATA();
+		kArcher.i32CharKind = 2;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLGUIDE_INFO_ACK, kAck, kArcher);
+		Assert.True(Forms.ClickControl("NLB_SolList:1"));
+		Assert.True(Forms.ClickControl("BT_Evolution"));
+		Assert.Equal(103, ManagerTests.SentPacket<GS_MYTH_EVOLUTION_SOL_REQ>(eGAME_PACKET_ID.GS_MYTH_EVOLUTION_SOL_REQ, () => Forms.ClickControl("BT_OK")).i64SolID);
+		Assert.False(Forms.IsShow(G_ID.MYTH_EVOLUTION_CHECK_DLG));
+
+		GS_MYTH_EVOLUTION_SOL_ACK kEvolved = new GS_MYTH_EVOLUTION_SOL_ACK();
+		kEvolved.i64SolID = 103;
+		kEvolved.i8Grade = 3;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MYTH_EVOLUTION_SOL_ACK, kEvolved);
+		Assert.Contains("LB_Grade [Label] 3 -> 4", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
 	public void TheSoldierGroupMissionOpensTheSoldierGroupWindow()
 	{
 		HasSoldiers(0);

@@ -254,6 +254,7 @@ namespace UnityForms
 			{ G_ID.MYTHRAID_LOBBY_DLG, "MythRaid_Lobby_DLG" },
 			{ G_ID.MYTHRAID_MODESELETE_DLG, "MythRaid_ModeSelect_DLG" },
 			{ G_ID.MYTH_EVOLUTION_MAIN_CHALLENGEQUEST_DLG, "Myth_Evolution_Main_DLG_ChallengeQuest" },
+			{ G_ID.MYTH_EVOLUTION_CHECK_DLG, "Myth_Evolution_Check_DLG" },
 			{ G_ID.MYTH_EVOLUTION_MAIN_DLG, "Myth_Evolution_Main_DLG" },
 			{ G_ID.MYTH_EVOLUTION_SUCCESS_DLG, "Myth_Evolution_Success_DLG" },
 			{ G_ID.MYTH_LEGEND_INFO_DLG, "Myth_Legend_Info_DLG" },

@@ -251,6 +251,12 @@ namespace PROTOCOL.GAME
 		public int[] i32BattleSkillUnique;
 	}
 
+	/// <summary>Myth evolution of the soldier picked in the myth evolution window.</summary>
+	public struct GS_MYTH_EVOLUTION_SOL_REQ
+	{
+		public long i64SolID;
+	}
+
 	public struct GS_NEWEVENTINFO_NFY
 	{
 		public short i16Count;

@@ -1,7 +1,10 @@
+using PROTOCOL;
+using PROTOCOL.GAME;
 using UnityForms;
 
 /// <summary>
-/// Asks the player to confirm a myth evolution: the cost text and an OK / cancel pair.
+/// Asks the player to confirm a myth evolution: the cost text and an OK / cancel pair. OK asks the
+/// server to evolve the soldier (GS_MYTH_EVOLUTION_SOL_ACK answers with the new grade).
 /// </summary>
 public class Myth_Evolution_Check_DLG : Form
 {
@@ -14,6 +17,14 @@ public class Myth_Evolution_Check_DLG : Form
 	protected Button m_btOK;
 
 	protected Button m_btCancel;
+
+	private NkSoldierInfo m_SolInfo;
+
+	public override void InitializeComponent()
+	{
+		Form form = this;
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Soldier/Evolution/DLG_SolEvolutionCheck", G_ID.MYTH_EVOLUTION_CHECK_DLG, false);
+	}
 
 	public override void SetComponent()
 	{
@@ -28,8 +39,28 @@ public class Myth_Evolution_Check_DLG : Form
 		base.ShowBlackBG(0.5f);
 	}
 
+	/// <summary>
+	/// The soldier to evolve and the items its next season spends (the cost row of that season).
+	/// </summary>
+	public void SetMythEvolutionCheck(NkSoldierInfo solInfo)
+	{
+		this.m_SolInfo = solInfo;
+		this.m_Label_KnightEvolutionCheck.Visible = false;
+		this.m_Label_KnightEvolutionCheck2.Visible = false;
+		MYTH_EVOLUTION kSpend = NrTSingleton<NrTableMyth_EvolutionManager>.Instance.GetMyth_EvolutionSeason((byte)(solInfo.GetSeason() + 1));
+		if (kSpend != null)
+		{
+			string strText = string.Empty;
+			NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("3452"), "itemnum1", kSpend.m_i32SpendItemNum1, "itemnum2", kSpend.m_i32SpendItemNum2);
+			this.m_Label_EvolutionCheck.SetText(strText);
+		}
+	}
+
 	protected virtual void OnClickMythEvolution_OK(IUIObject obj)
 	{
+		GS_MYTH_EVOLUTION_SOL_REQ kReq = new GS_MYTH_EVOLUTION_SOL_REQ();
+		kReq.i64SolID = this.m_SolInfo.GetSolID();
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_MYTH_EVOLUTION_SOL_REQ, kReq);
 		this.Close();
 	}
 }

@@ -4,7 +4,8 @@ using UnityForms;
 
 /// <summary>
 /// The myth evolution window: the own soldiers of the kinds the hero guide lists for the chosen view
-/// (legend, evolution or immortality), and the soldier picked as the base.
+/// (legend, evolution or immortality), and the soldier picked as the base, whose evolution the
+/// evolve button asks to confirm.
 /// </summary>
 public class Myth_Evolution_Main_DLG : Form
 {
@@ -40,9 +41,8 @@ public class Myth_Evolution_Main_DLG : Form
 		this.m_lbTitle = (base.GetControl("LB_Title") as Label);
 		this.m_nlbSolList = (base.GetControl("NLB_SolList") as NewListBox);
 		this.m_lbBaseSol = (base.GetControl("LB_BaseSol") as Label);
-		// Only the challenge quest guide offers the evolve button.
 		this.m_btEvolution = (base.GetControl("BT_Evolution") as Button);
-		this.m_btEvolution.Visible = false;
+		this.m_btEvolution.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickEvolution));
 		base.SetScreenCenter();
 	}
 
@@ -127,5 +127,19 @@ public class Myth_Evolution_Main_DLG : Form
 	private void OnClickSol(IUIObject obj)
 	{
 		this.SetBaseSol(obj.Data as NkSoldierInfo);
+	}
+
+	/// <summary>The check for the picked soldier's myth evolution.</summary>
+	private void OnClickEvolution(IUIObject obj)
+	{
+		if (this.m_BaseSol == null)
+		{
+			return;
+		}
+		Myth_Evolution_Check_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MYTH_EVOLUTION_CHECK_DLG) as Myth_Evolution_Check_DLG;
+		if (dlg != null)
+		{
+			dlg.SetMythEvolutionCheck(this.m_BaseSol);
+		}
 	}
 }
