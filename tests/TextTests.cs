@@ -40,4 +40,23 @@ public class TextTests
 			kForms.CloseAllExcepts();
 		}
 	}
+
+	[Fact]
+	public void TheWeddingAttendanceReplySaysTakenOnSuccessAndAlreadyTakenWhenTakenBefore()
+	{
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY);
+		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
+		kForms.CloseAllExcepts();
+		GS_WEDDING_ATTENDANCE_REWARD_GET_ACK kAck = new GS_WEDDING_ATTENDANCE_REWARD_GET_ACK();
+		kAck.i32Result = (int)CWeddingSystem.eAttendanceRewardResult.eAttendanceRewardResult_Success;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_WEDDING_ATTENDANCE_REWARD_GET_ACK, kAck);
+		Assert.Contains("The wedding attendance reward was taken.", kForms.DescribeShown());
+		Assert.DoesNotContain("already", kForms.DescribeShown());
+
+		kForms.CloseAllExcepts();
+		kAck.i32Result = (int)CWeddingSystem.eAttendanceRewardResult.eAttendanceRewardResult_AlreadyReceive;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_WEDDING_ATTENDANCE_REWARD_GET_ACK, kAck);
+		Assert.Contains("The wedding attendance reward was already taken.", kForms.DescribeShown());
+		kForms.CloseAllExcepts();
+	}
 }

@@ -233,7 +233,7 @@ public class ItemMallItemManager
 		{
 			if (NkUserInventory.GetInstance().Get_First_ItemCnt(HEARTS_ITEM_UNIQUE) < kItem.m_nPrice)
 			{
-				Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("773"));
+				Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("273"));
 				return false;
 			}
 		}
