@@ -85,6 +85,27 @@ public class DataTests
 		kForms.CloseAllExcepts();
 	}
 
+	[Fact]
+	public void TheArtifactUpgradeOfAGradesTopLevelOpensWithItsCost()
+	{
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
+		kForms.CloseAllExcepts();
+		StageTests.InLobby();
+		SoldierTests.Soldiers(new[] { ModelTests.Soldier(501, 1, 0, 2, 10) });
+		SOL_ARTIFACTSINFO kInfo = new SOL_ARTIFACTSINFO();
+		kInfo.i64SolID = 501;
+		kInfo.i32ArtifactsUnique = 1;
+		kInfo.i8ArtifactsLevel = 2;
+		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetSoldierInfoBySolID(501).SetArtifactData(kInfo);
+		kForms.LoadForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG);
+		Assert.True(kForms.ClickControl("NLB_SolList:0"));
+		Assert.True(kForms.ClickControl("BT_Artifact"));
+		Assert.True(kForms.ClickControl("BT_UpGrade"));
+		Assert.Contains("LB_Notice05 [Label] Upgrade needs Iron Ore x1.", kForms.DescribeShown());
+		kForms.CloseAllExcepts();
+	}
+
 	// The row types a table's parse builds: the NrTableData it constructs or hands to ParseDataFromNDT_ForHelper.
 	private static IEnumerable<Type> RowTypes(NrTableBase kTable)
 	{
