@@ -106,6 +106,21 @@ public class DataTests
 		kForms.CloseAllExcepts();
 	}
 
+	[Fact]
+	public void TheTimeDungeonLineUpPlacesOneSoldierOfEachKindUpToItsMaximum()
+	{
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		NpcTests.MyCharWithKinds();
+		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetReadySolList().Clear();
+		SoldierTests.Soldiers(new[] { ModelTests.Soldier(101, NkSoldierInfo.SOLPOS_BATTLE, 0, 1, 10), ModelTests.Soldier(102, 0, 0, 2, 5), ModelTests.Soldier(103, 0, 0, 2, 7) });
+		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
+		kForms.LoadForm(G_ID.TIMEDUNGEON_MAIN_DLG);
+		Assert.True(kForms.ClickControl("BT_SolPlase"));
+		Assert.True(kForms.ClickControl("Btn_AutoGrid"));
+		Assert.Contains("LB_SolCount02 [Label] Soldiers 2/6", kForms.DescribeShown());
+		kForms.CloseAllExcepts();
+	}
+
 	// The row types a table's parse builds: the NrTableData it constructs or hands to ParseDataFromNDT_ForHelper.
 	private static IEnumerable<Type> RowTypes(NrTableBase kTable)
 	{
