@@ -121,6 +121,23 @@ public class DataTests
 		kForms.CloseAllExcepts();
 	}
 
+	[Fact]
+	public void TheMythSkillWindowsListTheLeadersSkillsAndNameTheKindsOwn()
+	{
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		NpcTests.MyCharWithKinds();
+		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetReadySolList().Clear();
+		SoldierTests.Soldiers(new[] { ModelTests.Soldier(101, NkSoldierInfo.SOLPOS_BATTLE, 0, 1, 10), ModelTests.Soldier(102, 0, 0, 2, 5) });
+		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
+		kForms.LoadForm(G_ID.CHAR_INIT_DLG);
+		Assert.True(kForms.ClickControl("BT_MythSkill"));
+		Assert.Contains("NLB_HeroMythskill [NewListBox] (2) Holy Blade", kForms.DescribeShown());
+		Assert.True(kForms.ClickControl("NLB_SolList:1"));
+		Assert.True(kForms.ClickControl("BT_DemigodSkill"));
+		Assert.Contains("LB_skillname [Label] Arrow Storm", kForms.DescribeShown());
+		kForms.CloseAllExcepts();
+	}
+
 	// The row types a table's parse builds: the NrTableData it constructs or hands to ParseDataFromNDT_ForHelper.
 	private static IEnumerable<Type> RowTypes(NrTableBase kTable)
 	{

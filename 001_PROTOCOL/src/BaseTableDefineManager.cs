@@ -331,6 +331,7 @@ public class BaseTableDefineManager : NrTSingleton<BaseTableDefineManager>
 		this.m_kBaseTableCode.InsertCodeValue("eventlimit", E_BASETABLE_TYPE.EVENT_LIMIT);
 		this.m_kBaseTableCode.InsertCodeValue("TimeDungeon_Base", E_BASETABLE_TYPE.TIMEDUNGEON_BASE);
 		this.m_kBaseTableCode.InsertCodeValue("TimeDungeon_Detail", E_BASETABLE_TYPE.TIMEDUNGEON_DETAIL);
+		this.m_kBaseTableCode.InsertCodeValue("leader_battleskill", E_BASETABLE_TYPE.LEADER_BATTLESKILL);
 	}
 
 	/// <summary>
@@ -1199,6 +1200,9 @@ public class BaseTableDefineManager : NrTSingleton<BaseTableDefineManager>
 			break;
 		case E_BASETABLE_TYPE.TIMEDUNGEON_DETAIL:
 			nrTableBase = new NrTable_TimeDungeon_Detail();
+			break;
+		case E_BASETABLE_TYPE.LEADER_BATTLESKILL:
+			nrTableBase = new NrTable_Leader_BattleSkill();
 			break;
 		}
 		// Null when etype matched no case.

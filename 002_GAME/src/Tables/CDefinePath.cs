@@ -256,6 +256,7 @@ public static class CDefinePath
 	public const string EVENT_LIMIT_URL = TABLE_FOLDER + "eventlimit";
 	public const string TIMEDUNGEON_BASE_URL = TABLE_FOLDER + "TimeDungeon_Base";
 	public const string TIMEDUNGEON_DETAIL_URL = TABLE_FOLDER + "TimeDungeon_Detail";
+	public const string LEADER_BATTLESKILL_URL = TABLE_FOLDER + "leader_battleskill";
 
 	/// <summary>The folder of the table files under Resources.</summary>
 	public static string NDTPath()

@@ -130,6 +130,19 @@ public class NrTable_MythSkill_Replace : NrTableBase
 	}
 }
 
+/// <summary>The myth skills a leader can choose (LEADER_BATTLESKILL_DATA rows, read by NkLeader_BattleSKILLManager).</summary>
+public class NrTable_Leader_BattleSkill : NrTableBase
+{
+	public NrTable_Leader_BattleSkill() : base(CDefinePath.LEADER_BATTLESKILL_URL)
+	{
+	}
+
+	public override bool ParseDataFromNDT(TsDataReader dr)
+	{
+		return ParseDataFromNDT_ForHelper<LEADER_BATTLESKILL_DATA>(dr);
+	}
+}
+
 public class NrTableSolCombinationSkill : NrTableBase
 {
 	public NrTableSolCombinationSkill(string strFilePath) : base(strFilePath)
