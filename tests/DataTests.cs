@@ -138,6 +138,17 @@ public class DataTests
 		kForms.CloseAllExcepts();
 	}
 
+	[Fact]
+	public void TheHiddenTowerStageShowsItsRewards()
+	{
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
+		kForms.CloseAllExcepts();
+		kForms.LoadForm(G_ID.BABELTOWERHIDDEN_DLG);
+		Assert.Contains("Label_first_reward [Label] Iron Ore x5", kForms.DescribeShown());
+		kForms.CloseAllExcepts();
+	}
+
 	// The row types a table's parse builds: the NrTableData it constructs or hands to ParseDataFromNDT_ForHelper.
 	private static IEnumerable<Type> RowTypes(NrTableBase kTable)
 	{
