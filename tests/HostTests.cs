@@ -52,6 +52,8 @@ public class HostTests
 	[Fact]
 	public void TheChatWindowShowsEachLineOnceInTheOrderTheyCame()
 	{
+		// The colour keys of the lines are read in the font colour table, which the start loads.
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
 		// Lines as the chat packets hand them on, before the window is open.
 		foreach (string strLine in new string[] { "one", "two", "three", "four" })
 		{
@@ -66,7 +68,7 @@ public class HostTests
 		{
 			Forms.Update();
 		}
-		Assert.Contains("[Bob] one / 1101[Bob] two / 1101[Bob] three / 1101[Bob] four\n", Forms.DescribeShown());
+		Assert.Contains("[Bob] one / [#FFE65AFF][Bob] two / [#FFE65AFF][Bob] three / [#FFE65AFF][Bob] four\n", Forms.DescribeShown());
 		Assert.Equal(0, NrTSingleton<ChatManager>.Instance.GetChatMsgCount());
 		Forms.CloseForm(G_ID.CHAT_RENEWAL_DLG);
 	}

@@ -37,10 +37,11 @@ public class ValuesTests
 	public void ColosseumConstantsReachTheNamesTheScreensReadAndGradesRunToEight()
 	{
 		NewColosseumManager kManager = NrTSingleton<NewColosseumManager>.Instance;
-		new NrTableNewColosseumConstant().ParseDataFromNDT(new TsDataReader("Constant\tValue\nMAX_PLAY_COUNT\t5\nBATCH_HELPSOL\t1\nWAIT_SOLNUM\t4\n"));
+		new NrTableNewColosseumConstant().ParseDataFromNDT(new TsDataReader("Constant\tValue\nMAX_PLAY_COUNT\t5\nBATCH_HELPSOL\t1\nWAIT_SOLNUM\t4\nNO_PVP_MATCH_GRADE\t1\nREAL_PLAY_GRADE\t3\n"));
 		Assert.Equal(5, kManager.GetConstDataValue(eNEWCOLOSSEUM_CONSTANT.eNEWCOLOSSEUM_CONSTANT_DAILY_PLAY_COUNT));
 		Assert.Equal(1, kManager.GetConstDataValue(eNEWCOLOSSEUM_CONSTANT.eNEWCOLOSSEUM_CONSTANT_MAX_GM_BATCH_COUNT));
 		Assert.Equal(4, kManager.GetConstDataValue(eNEWCOLOSSEUM_CONSTANT.NCCON_BATCH_WAIT_SOLDIER_ADD_COUNT));
+		Assert.Equal(3, kManager.GetConstDataValue(eNEWCOLOSSEUM_CONSTANT.eNEWCOLOSSEUM_CONSTANT_REAL_PLAY_GRADE));
 		kManager.ClearToConstData();
 
 		NrMyCharInfo kMyInfo = NrTSingleton<NkCharManager>.Instance.GetMyCharInfo();
@@ -103,5 +104,182 @@ public class ValuesTests
 		// Index, combination, then ten soldiers of id, order, skill and position.
 		Assert.Equal(SendPacket.HEADER_SIZE + 1 + 4 + 10 * 11, btPacket.Length);
 		Assert.Equal(77, System.BitConverter.ToInt64(btPacket, SendPacket.HEADER_SIZE + 5));
+	}
+
+	[Fact]
+	public void AKnightForTheLeaderIsAskedForFromTheOwnChar()
+	{
+		NpcTests.MyCharWithKinds();
+		SoldierTests.Soldiers(new[] { ModelTests.Soldier(101, NkSoldierInfo.SOLPOS_BATTLE, 0, 1, 10), ModelTests.Soldier(103, 0, 0, 2, 7) });
+		NrKnightsManager kKnights = NrTSingleton<NrKnightsManager>.Instance;
+		kKnights.MainSolID = 101;
+		kKnights.SlotIndex = 0;
+		GS_SOLDIER_KNIGHTS_SET_REQ kReq = ManagerTests.SentPacket<GS_SOLDIER_KNIGHTS_SET_REQ>(eGAME_PACKET_ID.GS_SOLDIER_KNIGHTS_SET_REQ, delegate { kKnights.Request_KnightsSet(103); });
+		Assert.Equal(103L, kReq.i64KnightSolID);
+		Assert.Equal(101L, kReq.i64MainSolID);
+		kKnights.Init();
+	}
+
+	[Fact]
+	public void ASweepNeedsAllStarsAndGoesAsASweepAndAStoppedRepeatIsOneBattle()
+	{
+		Forms.CloseAllExcepts();
+		StageTests.InLobby();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		SOLDIER_INFO[] arSol = new SOLDIER_INFO[6];
+		for (int i = 0; i < arSol.Length; i++)
+			arSol[i] = ModelTests.Soldier(500 + i, NkSoldierInfo.SOLPOS_BATTLE, (byte)i, 2, 10);
+		SoldierTests.Soldiers(arSol);
+		GS_COMPLETED_QUEST_NFY kQuests = new GS_COMPLETED_QUEST_NFY();
+		kQuests.i8QuestCount = 2;
+		USER_QUEST_COMPLETE_INFO kFirst = new USER_QUEST_COMPLETE_INFO();
+		kFirst.i32GroupUnique = 10101;
+		kFirst.bCleared = true;
+		kFirst.byCompleteQuest = 1;
+		USER_QUEST_COMPLETE_INFO kSecond = new USER_QUEST_COMPLETE_INFO();
+		kSecond.i32GroupUnique = 10102;
+		kSecond.bCleared = true;
+		kSecond.byCompleteQuest = 1;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_COMPLETED_QUEST_NFY, kQuests, kFirst, kSecond);
+		GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY kStars = new GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY();
+		kStars.i32ClearStar = 3;
+		kStars.i32QuestGroupUnique = 10101;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY, kStars);
+		kStars.i32ClearStar = 2;
+		kStars.i32QuestGroupUnique = 10102;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY, kStars);
+		GS_CHARACTER_ADVENTURE_POINT_NFY kPoint = new GS_CHARACTER_ADVENTURE_POINT_NFY();
+		kPoint.i32Point = 40;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_ADVENTURE_POINT_NFY, kPoint);
+
+		// AdventureSweepDlg's room.
+		AdventureManager kAdventure = NrTSingleton<AdventureManager>.Instance;
+		ADVENTURE_ROOM_INFO kRoom = new ADVENTURE_ROOM_INFO();
+		kRoom.eBattleType = eADVENTURE_BATTLE_TYPE.eABT_SWEEP_BATTLE;
+		kRoom.i32QuestUnique = 10102;
+		kRoom.i32BattleCount = 1;
+		Assert.Equal(eADVENTURE_ROOM_OPEN_STATE.eADVENTURE_ROOM_OPEN_STATE_SHORT_STAR, kAdventure.GetRoomOpenState(kRoom));
+		kRoom.i32QuestUnique = 10101;
+		GS_CHARACTER_ADVENTURE_REQ kReq = ManagerTests.SentPacket<GS_CHARACTER_ADVENTURE_REQ>(eGAME_PACKET_ID.GS_CHARACTER_ADVENTURE_REQ, delegate { Assert.True(kAdventure.RequestAdventureBattle(kRoom)); });
+		Assert.True(kReq.bIsSweepBattle);
+
+		// NewEpisodeCheckDlg's repeat battle repeats until it is stopped.
+		kAdventure.RoomInfo.eBattleType = eADVENTURE_BATTLE_TYPE.eBATTLE_TYPE_REPEAT;
+		Assert.True(kAdventure.IsRepeatBattle());
+		Assert.True(kAdventure.CloseRepeatBattle());
+		Assert.Equal(eADVENTURE_BATTLE_TYPE.eBATTLE_TYPE_ONE, kAdventure.RoomInfo.eBattleType);
+		Assert.False(kAdventure.IsRepeatBattle());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheAbyssNamesTheWeaponItsRowLimits()
+	{
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE);
+		// The weapon text of a table row, as the abyss table turns it into the weapon type.
+		GAME.eWEAPON_TYPE eSword = new NrTable_BabelAbyss_Info().GetWeaponType("SWORD");
+		string strName = NrTSingleton<ItemManager>.Instance.GetWeaponTypeName(eSword);
+		Assert.NotEqual(string.Empty, strName);
+		Assert.Equal(NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("9208"), strName);
+	}
+
+	[Fact]
+	public void TheAdventureResultNamesASoldierByItsKind()
+	{
+		NpcTests.MyCharWithKinds();
+		SoldierTests.Soldiers(new[] { ModelTests.Soldier(501, NkSoldierInfo.SOLPOS_BATTLE, 1, 2, 10) });
+		GS_BATTLE_ADVENTURE_RESULT_NFY kResult = new GS_BATTLE_ADVENTURE_RESULT_NFY();
+		kResult.i32QuestUnique = 10101;
+		kResult.ui8SoldierCount = 1;
+		kResult.ui8WinAlly = 1;
+		kResult.arrSpecialRewardIndex = new byte[5];
+		GS_BATTLE_NEWRESULT_SOLDIER kSol = new GS_BATTLE_NEWRESULT_SOLDIER();
+		kSol.SolID = 501;
+		kSol.CharKind = 2;
+		kSol.i16Level = 11;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_ADVENTURE_RESULT_NFY, kResult, kSol);
+		Assert.Contains("NewListBox_SolGetEXP [NewListBox] (1) Archer ", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void OnlyALegionThatGaveUpIsNotedSoInItsDetail()
+	{
+		Forms.CloseAllExcepts();
+		StageTests.InLobby();
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE);
+		GS_KINGSWAR_MILITARY_SOLINFO_ACK kAck = new GS_KINGSWAR_MILITARY_SOLINFO_ACK();
+		kAck.i16CastleID = 1;
+		kAck.i64GuildID = 55;
+		kAck.bShowMode = 1;
+		kAck.IsAttack = true;
+		kAck.i32UserListCount = 1;
+		kAck.i32SolListCount = 1;
+		kAck.szGuildName = new char[21];
+		KINGSWAR_MILITARY_USERINFO kUser = new KINGSWAR_MILITARY_USERINFO();
+		kUser.i64PersonID = 2002;
+		kUser.ui8MilitaryUnique = 1;
+		kUser.i16CharLevel = 25;
+		"Ally".CopyTo(0, kUser.szCharName, 0, 4);
+		KINGSWAR_MILITARY_SOLINFO kSol = new KINGSWAR_MILITARY_SOLINFO();
+		kSol.i64PersonID = 2002;
+		kSol.ui8MilitaryUnique = 1;
+		kSol.i32Kind = 2;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_KINGSWAR_MILITARY_SOLINFO_ACK, kAck, kUser, kSol);
+		string strGiveUp = NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("1526");
+		Assert.DoesNotContain(strGiveUp, ColosseumTests.LabelText(G_ID.KINGSWAR_SEARCHDETAIL_DLG, "LB_UserInform"));
+		kAck.ui8LegionState = (byte)eLEGION_STATE.GIVEUP;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_KINGSWAR_MILITARY_SOLINFO_ACK, kAck, kUser, kSol);
+		Assert.Contains(strGiveUp, ColosseumTests.LabelText(G_ID.KINGSWAR_SEARCHDETAIL_DLG, "LB_UserInform"));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheMagicBoxShowsTheDailyLimitOfTheConstantsTable()
+	{
+		Forms.CloseAllExcepts();
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE);
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(COMMON_CONSTANT_Manager.GetInstance()));
+		ItemMallDlg kMall = Forms.LoadForm(G_ID.ITEMMALL_DLG) as ItemMallDlg;
+		kMall.SetShowType(eITEMMALL_TYPE.ITEMMALL_TYPE_BOX);
+		GS_GACHA_INFO_ACK kAck = new GS_GACHA_INFO_ACK();
+		kAck.i8GachaIndex = 1;
+		kAck.i32NeedItemNum = new int[] { 4, 0 };
+		kAck.i8RewardDataCount = 1;
+		BoxGachaRewardInfo kReward = new BoxGachaRewardInfo();
+		kReward.i8RewardIndex = 1;
+		kReward.i32RewardItemUnique = 70101;
+		kReward.bIsJackpot = true;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_GACHA_INFO_ACK, kAck, kReward);
+		Assert.EndsWith("0/10", ColosseumTests.LabelText(G_ID.BOXGACHA_DLG, "LB_todaycount"));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheOldColosseumsWaitActsInTheRoomItsBattleInfoNames()
+	{
+		Forms.CloseAllExcepts();
+		StageTests.InLobby();
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
+		StageSystem.Update();
+		GS_BATTLE_INFO_NFY kInfo = new GS_BATTLE_INFO_NFY();
+		kInfo.eBattleRoomType = eBATTLE_ROOMTYPE.COLOSSEUM;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_INFO_NFY, kInfo);
+		GS_BATTLE_COLOSSEUM_WAIT_NFY kWait = new GS_BATTLE_COLOSSEUM_WAIT_NFY();
+		kWait.m_fRemainTime = 10f;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_COLOSSEUM_WAIT_NFY, kWait);
+		Assert.True(Forms.IsShow(G_ID.BATTLE_COLOSSEUM_WAIT_DLG));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void ALegendJewelIsLegendForTheJewelsAndForTheSocketRules()
+	{
+		ITEM_JEWELRY kLegend = new ITEM_JEWELRY();
+		kLegend.JewelryUnique = 9901;
+		kLegend.JewelryGrade = eITEM_RANK_TYPE.LEGEND;	// as ItemSocketManager's one-legend rule names it
+		NrTSingleton<JewelryManager>.Instance.AddJewelryInfo(kLegend);
+		Assert.True(NrTSingleton<JewelryManager>.Instance.IsLegendJewelry(9901));
 	}
 }
