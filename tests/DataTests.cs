@@ -86,7 +86,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void TheArtifactUpgradeOfAGradesTopLevelOpensWithItsCost()
+	public void TheArtifactUpgradeOfAGradesTopLevelOpensWithItsCostGradesAndChance()
 	{
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
 		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
@@ -102,7 +102,9 @@ public class DataTests
 		Assert.True(kForms.ClickControl("NLB_SolList:0"));
 		Assert.True(kForms.ClickControl("BT_Artifact"));
 		Assert.True(kForms.ClickControl("BT_UpGrade"));
-		Assert.Contains("LB_Notice05 [Label] Upgrade needs Iron Ore x1.", kForms.DescribeShown());
+		string strShown = kForms.DescribeShown();
+		Assert.Contains("LB_Notice05 [Label] Upgrade needs Iron Ore x1.", strShown);
+		Assert.Contains("LB_Notice04 [Label] Grade D -> C", strShown);
 		kForms.CloseAllExcepts();
 	}
 

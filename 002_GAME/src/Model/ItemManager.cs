@@ -13,7 +13,8 @@ public class ItemManager
 	public const int BOX_FUNCTION_INSTANT_EXCHANGE = 1;
 	public const int BOX_FUNCTION_ITEMGACHA = 2;
 
-	private static readonly string[] s_strRank = { "D", "C", "B", "A", "S", "SS", "SSS" };
+	// Grade letters by grade number: artifact grades D = 1 .. EX = 7 (eARTIFACTS_GRADE), jewel grades from 1; 0 has none.
+	private static readonly string[] s_strRank = { "", "D", "C", "B", "A", "S", "SS", "EX" };
 
 	private Dictionary<int, ITEMINFO> m_kItemInfo = new Dictionary<int, ITEMINFO>();
 	private int m_nScannedCount = -1;
