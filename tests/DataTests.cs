@@ -89,6 +89,7 @@ public class DataTests
 	public void TheArtifactUpgradeOfAGradesTopLevelOpensWithItsCostGradesAndChance()
 	{
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(COMMON_CONSTANT_Manager.GetInstance()));
 		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
 		kForms.CloseAllExcepts();
 		StageTests.InLobby();
@@ -105,6 +106,7 @@ public class DataTests
 		string strShown = kForms.DescribeShown();
 		Assert.Contains("LB_Notice05 [Label] Upgrade needs Iron Ore x1.", strShown);
 		Assert.Contains("LB_Notice04 [Label] Grade D -> C", strShown);
+		Assert.Contains("LB_AddPercentComment [Label] Base chance 100%", strShown);
 		kForms.CloseAllExcepts();
 	}
 

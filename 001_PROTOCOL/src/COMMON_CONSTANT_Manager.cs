@@ -15,7 +15,7 @@ public class COMMON_CONSTANT_Manager : NrTableBase
     /// One int per eCOMMON_CONSTANT value, indexed by the enum's integer value. The length 259 is
     /// also written out in the checks in SetData and GetValue. Adding enum members at 259 or above
     /// needs all three places raised, or those members silently read 0. SetConstantCode registers
-    /// 231 keys against these 259 slots.
+    /// 252 keys against these 259 slots.
     /// </summary>
     private int[] m_CommonConstant = new int[259];
 
@@ -295,6 +295,27 @@ public class COMMON_CONSTANT_Manager : NrTableBase
         m_kConstantCode.InsertCodeValue("ITEM_SPECIALITEMGACHA_NEEDCOUNT", GAME.eCOMMON_CONSTANT.eCC_ITEM_SPECIALITEMGACHA_NEEDCOUNT);
         m_kConstantCode.InsertCodeValue("ADVENTURE_HIDDEN_POINT_ADD", GAME.eCOMMON_CONSTANT.eCC_ADVENTURE_HIDDEN_POINT_ADD);
         m_kConstantCode.InsertCodeValue("IMMORTAL_ADVENT_HERO", GAME.eCOMMON_CONSTANT.eCC_IMMORTAL_ADVENT_HERO);
+        m_kConstantCode.InsertCodeValue("ARTIFACT_EVOLUTION_PROB", GAME.eCOMMON_CONSTANT.ARTIFACT_EVOLUTION_PROB);
+        m_kConstantCode.InsertCodeValue("ARTIFACT_EVOLUTION_PROB_ADD", GAME.eCOMMON_CONSTANT.ARTIFACT_EVOLUTION_PROB_ADD);
+        m_kConstantCode.InsertCodeValue("BABEL_BOUNTYHUNT_TUTORIAL_STAGE", GAME.eCOMMON_CONSTANT.BABEL_BOUNTYHUNT_TUTORIAL_STAGE);
+        m_kConstantCode.InsertCodeValue("BABEL_BOUNTYHUNT_TUTORIAL_SUBSTAGE", GAME.eCOMMON_CONSTANT.BABEL_BOUNTYHUNT_TUTORIAL_SUBSTAGE);
+        m_kConstantCode.InsertCodeValue("BABELABYSS_STARTLEVEL", GAME.eCOMMON_CONSTANT.BABELABYSS_STARTLEVEL);
+        m_kConstantCode.InsertCodeValue("BATCH_LIMIT_SOL_KIND", GAME.eCOMMON_CONSTANT.BATCH_LIMIT_SOL_KIND);
+        m_kConstantCode.InsertCodeValue("BATTLE_REWARD_MILEAGE", GAME.eCOMMON_CONSTANT.BATTLE_REWARD_MILEAGE);
+        m_kConstantCode.InsertCodeValue("COMMON_CONSTANT_ITEM_MAX_COUNT", GAME.eCOMMON_CONSTANT.COMMON_CONSTANT_ITEM_MAX_COUNT);
+        m_kConstantCode.InsertCodeValue("COMMON_CONSTANT_STORE_POINT_RATE_MAX", GAME.eCOMMON_CONSTANT.COMMON_CONSTANT_STORE_POINT_RATE_MAX);
+        m_kConstantCode.InsertCodeValue("eCOMMON_ITEM_MINLEVEL", GAME.eCOMMON_CONSTANT.eCOMMON_ITEM_MINLEVEL);
+        m_kConstantCode.InsertCodeValue("eCOMMON_LEVELSET", GAME.eCOMMON_CONSTANT.eCOMMON_LEVELSET);
+        m_kConstantCode.InsertCodeValue("EXCHANGE_LIST_ROW", GAME.eCOMMON_CONSTANT.EXCHANGE_LIST_ROW);
+        m_kConstantCode.InsertCodeValue("INFIMIN_CALCUL_POW", GAME.eCOMMON_CONSTANT.INFIMIN_CALCUL_POW);
+        m_kConstantCode.InsertCodeValue("LIGHTNING_ASSAULT_USER_CHAR", GAME.eCOMMON_CONSTANT.LIGHTNING_ASSAULT_USER_CHAR);
+        m_kConstantCode.InsertCodeValue("MAX_BABELSETTINGS_LEVEL", GAME.eCOMMON_CONSTANT.MAX_BABELSETTINGS_LEVEL);
+        m_kConstantCode.InsertCodeValue("MILEAGE_UNIT_PRISESILVER", GAME.eCOMMON_CONSTANT.MILEAGE_UNIT_PRISESILVER);
+        m_kConstantCode.InsertCodeValue("MIN_BATTLETOM_LEVEL", GAME.eCOMMON_CONSTANT.MIN_BATTLETOM_LEVEL);
+        m_kConstantCode.InsertCodeValue("RECRUIT_SOL_GOLD", GAME.eCOMMON_CONSTANT.RECRUIT_SOL_GOLD);
+        m_kConstantCode.InsertCodeValue("RECRUIT_SOL_HEART", GAME.eCOMMON_CONSTANT.RECRUIT_SOL_HEART);
+        m_kConstantCode.InsertCodeValue("SPECIAL_SOLDIER_CLASS", GAME.eCOMMON_CONSTANT.SPECIAL_SOLDIER_CLASS);
+        m_kConstantCode.InsertCodeValue("DIRECTION_TOOL_BABEL", GAME.eCOMMON_CONSTANT.DIRECTION_TOOL_BABEL);
     }
     /// <summary>
     /// Text-to-enum lookup used while parsing rows. For a key missing from SetConstantCode, the
