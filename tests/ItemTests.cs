@@ -191,7 +191,7 @@ public class ItemTests
 		}
 
 		// Gold the player lacks stops the purchase before the box.
-		NrTSingleton<NrTextMgr>.Instance.AddText(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY, "46", "not enough gold");
+		NrTSingleton<NrTextMgr>.Instance.AddText(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY, "89", "not enough gold");
 		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_Money = 10;
 		Forms.CloseForm(G_ID.MSGBOX_DLG);
 		Assert.True(Forms.ClickControl("NLB_ItemMall:1:3"));

@@ -241,7 +241,7 @@ public class ItemMallItemManager
 		{
 			if (NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_Money < kItem.m_nPrice)
 			{
-				Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("46"));
+				Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("89"));
 				return false;
 			}
 		}
