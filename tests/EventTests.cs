@@ -283,6 +283,32 @@ public class EventTests
 		Forms.CloseAllExcepts();
 	}
 
+	[Fact]
+	public void TheDailyAttendancesRewardRequestIsAnsweredOnTheBranchThatShowsTheReward()
+	{
+		LoggedIn(ManagerTests.Limit(eCONTENTSLIMIT.EVENT_ATTENDANCE, 1));
+		long i64ServerTime = PublicMethod.SERVERTIME;
+		PublicMethod.SERVERTIME = 1700000000;
+		byte[] arSent = ManagerTests.Sent(eGAME_PACKET_ID.GS_CHARACTER_GET_EVENT_ATTENDANCE_REQ, () => (Forms.LoadForm(G_ID.EVENT_ATTENDANCE_DLG) as EventAttendanceDlg).InitializeEventInfo(eBUNNING_EVENT.EVENT_ATTENDANCE));
+		PublicMethod.SERVERTIME = i64ServerTime;
+		int iNext = SendPacket.HEADER_SIZE + System.BitConverter.ToInt32(arSent, 0);
+		GS_CHARACTER_REWARD_EVENT_ATTENDANCE_REQ kReq = new NkDeserializePacket(arSent, iNext + SendPacket.HEADER_SIZE).GetPacket<GS_CHARACTER_REWARD_EVENT_ATTENDANCE_REQ>();
+
+		// The server answers with the reward type asked for.
+		GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK kAck = new GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK();
+		kAck.i8RewardType = kReq.i8RewardType;
+		kAck.i32ItemUnique = 70001;
+		kAck.i32ItemNum = 1;
+		kAck.i8Seq = 1;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK, kAck);
+		Assert.True(Forms.IsShow(G_ID.GET_ITEM_DLG));
+		Assert.Contains("NLB_Item [NewListBox] (1) Iron Ore 1", Forms.DescribeShown());
+		Assert.Equal(1, NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.LastEventAttendanceInfo.i8Seq);
+		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.LastEventAttendanceInfo = new EVENT_ATTENDANCE();
+		NrTSingleton<ContentsLimitManager>.Instance.Clear();
+		Forms.CloseAllExcepts();
+	}
+
 	private static Challenge_Data Challenge(short i16Unique, short i16Value)
 	{
 		Challenge_Data kData = new Challenge_Data();
