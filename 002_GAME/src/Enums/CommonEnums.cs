@@ -49,9 +49,10 @@ public enum eCONTENTSLIMIT
 	ATTEND,
 	AUCTION,
 	AWAKENING,
-	BABEL_ABYSS,
-	BABELTOWER,
+	BABELTOWER = 9,
 	BABELTOWER_ABYSS,
+	// The abyss's limit, as the lobby's IsBabelAbyssLimit and the abyss window's rows read it.
+	BABEL_ABYSS = BABELTOWER_ABYSS,
 	BABELTOWER_ABYSS_HIDDEN,
 	BATTLE_REPEAT,
 	CASH_BLOCK,
