@@ -282,4 +282,18 @@ public class ValuesTests
 		NrTSingleton<JewelryManager>.Instance.AddJewelryInfo(kLegend);
 		Assert.True(NrTSingleton<JewelryManager>.Instance.IsLegendJewelry(9901));
 	}
+
+	[Fact]
+	public void AnAttendanceRewardReplyOfTheTypeTheWindowAskedMovesTheAttendanceOn()
+	{
+		Forms.CloseAllExcepts();
+		NrMyCharInfo kMyCharInfo = NrTSingleton<NkCharManager>.Instance.GetMyCharInfo();
+		GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK kAck = new GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK();
+		kAck.i8RewardType = (byte)eEVENT_ATTENDANCE_REWARD_TYPE.eEVENT_ATTENDANCE_REWARD_TYPE_LAST;	// as EventAttendanceDlg asks
+		kAck.i8Seq = 3;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK, kAck);
+		Assert.Equal(3, kMyCharInfo.LastEventAttendanceInfo.i8Seq);
+		kMyCharInfo.LastEventAttendanceInfo = new EVENT_ATTENDANCE();
+		Forms.CloseAllExcepts();
+	}
 }
