@@ -296,4 +296,33 @@ public class ValuesTests
 		kMyCharInfo.LastEventAttendanceInfo = new EVENT_ATTENDANCE();
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void APeriodEventRewardToTakeMarksTheLobbyUntilTheDailyReset()
+	{
+		Forms.CloseAllExcepts();
+		StageTests.InLobby();
+		PeriodEventManager kEvents = NrTSingleton<PeriodEventManager>.Instance;
+		PERIOD_EVENT_INFO kInfo = new PERIOD_EVENT_INFO();
+		kInfo.i8Type = (byte)PERIOD_EVENT_TYPE.DAILY_CHANGE;
+		kInfo.i8Schedule = (byte)ePERIOD_EVENT_INIT_TYPE.INIT_DAILY;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_PERIOD_EVENT_ADD_NFY, new GS_PERIOD_EVENT_ADD_NFY(), kInfo);
+		PERIOD_EVENT_REWARD_DATA kReward = new PERIOD_EVENT_REWARD_DATA();
+		kReward.m_i8Type = kInfo.i8Type;
+		kReward.m_i8index = 1;
+		kReward.m_i32Param1 = 3;
+		kEvents.Add_PeriodEvenRewardData(kReward);
+		GS_PERIOD_EVENT_DAILY_USER_DATA_GET_NFY kDaily = new GS_PERIOD_EVENT_DAILY_USER_DATA_GET_NFY();
+		kDaily.i32UserDataCount = 1;
+		PERIOD_EVENT_USER_DATA kCount = new PERIOD_EVENT_USER_DATA();
+		kCount.i32EventType = kInfo.i8Type;
+		kCount.i32ParamValue = 3;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_PERIOD_EVENT_DAILY_USER_DATA_GET_NFY, kDaily, kCount);
+		LobbyMain_DLG kLobby = Forms.LoadForm(G_ID.LOBBY_DLG) as LobbyMain_DLG;
+		Assert.True(kLobby.EvnetRewardCheck());
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_PERIOD_EVENT_USER_DATA_DAILY_INIT_NFY, new GS_PERIOD_EVENT_USER_DATA_DAILY_INIT_NFY());
+		Assert.False(kLobby.EvnetRewardCheck());
+		kEvents.Del_CurrentPeriodEvent(kInfo.i8Type);
+		Forms.CloseAllExcepts();
+	}
 }

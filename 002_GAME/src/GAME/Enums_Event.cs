@@ -161,8 +161,9 @@ namespace GAME
 	}
 	public enum ePERIOD_EVENT_INIT_TYPE
 	{
-		DAILY,
-		INIT_DAILY,
+		INIT_DAILY = 1,
+		// The daily bucket, as the daily reset clears it.
+		DAILY = INIT_DAILY,
 		INIT_PERIOD,
 		INIT_PERSONAL,
 		PERIODEVENT_DROPITEM,
@@ -174,16 +175,18 @@ namespace GAME
 	}
 	public enum ePERIOD_EVENT_REWARD_CHECK_TYPE
 	{
+		// The three states the event window draws, under the names the events return and the
+		// lobby and event screens check.
 		NONE,
-		ALREADY_GET,
-		CAN_GET_REWARD,
-		CANT_REWARD,
+		CANT_REWARD = NONE,
+		REWARD_ENABLE,
+		CAN_GET_REWARD = REWARD_ENABLE,
+		CONDITION_OK_REWARD_YET = REWARD_ENABLE,
+		E_PERIOD_EVENT_REWARD_GET_AVAILABLE = REWARD_ENABLE,
+		GET = REWARD_ENABLE,
 		COMPLETE,
-		CONDITION_OK_REWARD_END,
-		CONDITION_OK_REWARD_YET,
-		E_PERIOD_EVENT_REWARD_GET_AVAILABLE,
-		GET,
-		REWARD_ENABLE
+		ALREADY_GET = COMPLETE,
+		CONDITION_OK_REWARD_END = COMPLETE
 	}
 	public enum eVOUCHER_TYPE
 	{
