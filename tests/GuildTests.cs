@@ -16,7 +16,7 @@ public class GuildTests
 		get { return NrTSingleton<NewGuildManager>.Instance; }
 	}
 
-	private static NEWGUILD_MEMBER_INFO Member(long i64PersonID, NEWGUILD_RANK eRank, string strName)
+	internal static NEWGUILD_MEMBER_INFO Member(long i64PersonID, NEWGUILD_RANK eRank, string strName)
 	{
 		NEWGUILD_MEMBER_INFO kInfo = new NEWGUILD_MEMBER_INFO();
 		kInfo.i64PersonID = i64PersonID;
@@ -33,7 +33,7 @@ public class GuildTests
 	}
 
 	/// <summary>The tables read, the own character as the login loads it, in guild 55 with an agit of level 2; the given members.</summary>
-	private static void InGuild(params NEWGUILD_MEMBER_INFO[] arMember)
+	internal static void InGuild(params NEWGUILD_MEMBER_INFO[] arMember)
 	{
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
 		SweepTests.LoadMyChar();

@@ -325,4 +325,17 @@ public class ValuesTests
 		kEvents.Del_CurrentPeriodEvent(kInfo.i8Type);
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void ACastleMyGuildDefendsUnderAttackKeepsItsMarkOnTheKingsWarMap()
+	{
+		Forms.CloseAllExcepts();
+		GuildTests.InGuild(GuildTests.Member(1001, NEWGUILD_RANK.MASTER, "Me"));
+		Forms.ShowForm(G_ID.KINGSWAR_MAIN_DLG);
+		LobbyTests.Dispatch(GameServer.PacketText.Build("GS_KINGSWAR_CASTLE_STATE_INFO_ALL_ACK i64WarEndLeftTime=3725 ui8TimeState=1"
+			+ " CastleInfoList.0.i16CastleDataID=1 CastleInfoList.0.DefenceGuildInfo.i64GuildID=55 CastleInfoList.0.AttackGuildInfo.i64GuildID=78", new string[0]));
+		(Forms.GetForm(G_ID.KINGSWAR_MAIN_DLG) as KingsWar_Main_DLG).Update();
+		Assert.Contains("DT_ConditionMark01 [DrawTexture] Win_I_KingsWarIconGuild02", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
 }

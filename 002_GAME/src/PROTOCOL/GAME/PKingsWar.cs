@@ -365,11 +365,7 @@ namespace PROTOCOL.GAME
 		public eKINGSWAR_MYGUILD_CASTLE_STATE GetMyGuildCastleState(long i64MyGuildID)
 		{
 			if (DefenceGuildInfo.i64GuildID == i64MyGuildID)
-			{
-				if (AttackGuildInfo.IsValid())
-					return eKINGSWAR_MYGUILD_CASTLE_STATE.KINGSWAR_CASTLE_DEFENCE;
 				return eKINGSWAR_MYGUILD_CASTLE_STATE.eKINGSWAR_MYGUILD_CASTLE_STATE_DEFENCE;
-			}
 			if (bIsMyGuildAttack || AttackGuildInfo.i64GuildID == i64MyGuildID)
 				return eKINGSWAR_MYGUILD_CASTLE_STATE.eKINGSWAR_MYGUILD_CASTLE_STATE_ATTACK;
 			if (DefenceGuildInfo.IsValid())
