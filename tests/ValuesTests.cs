@@ -120,8 +120,8 @@ public class ValuesTests
 		kKnights.Init();
 	}
 
-	[Fact]
-	public void ASweepNeedsAllStarsAndGoesAsASweepAndAStoppedRepeatIsOneBattle()
+	/// <summary>In the lobby with six soldiers, quest 10101 cleared with three stars, 10102 with two, 40 points.</summary>
+	private static void AdventureReady()
 	{
 		Forms.CloseAllExcepts();
 		StageTests.InLobby();
@@ -151,6 +151,12 @@ public class ValuesTests
 		GS_CHARACTER_ADVENTURE_POINT_NFY kPoint = new GS_CHARACTER_ADVENTURE_POINT_NFY();
 		kPoint.i32Point = 40;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_ADVENTURE_POINT_NFY, kPoint);
+	}
+
+	[Fact]
+	public void ASweepNeedsAllStarsAndGoesAsASweepAndAStoppedRepeatIsOneBattle()
+	{
+		AdventureReady();
 
 		// AdventureSweepDlg's room.
 		AdventureManager kAdventure = NrTSingleton<AdventureManager>.Instance;
@@ -336,6 +342,28 @@ public class ValuesTests
 			+ " CastleInfoList.0.i16CastleDataID=1 CastleInfoList.0.DefenceGuildInfo.i64GuildID=55 CastleInfoList.0.AttackGuildInfo.i64GuildID=78", new string[0]));
 		(Forms.GetForm(G_ID.KINGSWAR_MAIN_DLG) as KingsWar_Main_DLG).Update();
 		Assert.Contains("DT_ConditionMark01 [DrawTexture] Win_I_KingsWarIconGuild02", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void ARepeatBattlesResultLoadsTheNextBattleWhileTheRoomCanOpen()
+	{
+		AdventureReady();
+		AdventureManager kAdventure = NrTSingleton<AdventureManager>.Instance;
+		kAdventure.RoomInfo.eBattleType = eADVENTURE_BATTLE_TYPE.REPEAT_COUNT_BATTLE;
+		kAdventure.RoomInfo.i32QuestUnique = 10101;
+		kAdventure.RoomInfo.i32BattleCount = 2;
+		GS_BATTLE_ADVENTURE_RESULT_NFY kResult = new GS_BATTLE_ADVENTURE_RESULT_NFY();
+		kResult.i32QuestUnique = 10101;
+		kResult.ui8WinAlly = 1;
+		kResult.arrSpecialRewardIndex = new byte[5];
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_ADVENTURE_RESULT_NFY, kResult);
+		Battle_Adventure_ResultDlg kDlg = Forms.GetForm(G_ID.BATTLE_ADVENTURE_NESULT_REPEATE_DLG) as Battle_Adventure_ResultDlg;
+		kDlg.IsSceneChange = true;	// as the stage system flags it
+		kDlg.Update();
+		kDlg.Update();
+		Assert.True(Forms.IsShow(G_ID.BATTLE_ADVENTURE_REPEAT_LOAD_DLG));
+		kAdventure.CloseRepeatBattle();
 		Forms.CloseAllExcepts();
 	}
 }
