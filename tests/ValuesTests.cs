@@ -120,8 +120,8 @@ public class ValuesTests
 		kKnights.Init();
 	}
 
-	[Fact]
-	public void ASweepNeedsAllStarsAndGoesAsASweepAndAStoppedRepeatIsOneBattle()
+	/// <summary>In the lobby with six soldiers, quest 10101 cleared with three stars, 10102 with two, 40 points.</summary>
+	private static void AdventureReady()
 	{
 		Forms.CloseAllExcepts();
 		StageTests.InLobby();
@@ -151,6 +151,12 @@ public class ValuesTests
 		GS_CHARACTER_ADVENTURE_POINT_NFY kPoint = new GS_CHARACTER_ADVENTURE_POINT_NFY();
 		kPoint.i32Point = 40;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_ADVENTURE_POINT_NFY, kPoint);
+	}
+
+	[Fact]
+	public void ASweepNeedsAllStarsAndGoesAsASweepAndAStoppedRepeatIsOneBattle()
+	{
+		AdventureReady();
 
 		// AdventureSweepDlg's room.
 		AdventureManager kAdventure = NrTSingleton<AdventureManager>.Instance;
@@ -281,5 +287,83 @@ public class ValuesTests
 		kLegend.JewelryGrade = eITEM_RANK_TYPE.LEGEND;	// as ItemSocketManager's one-legend rule names it
 		NrTSingleton<JewelryManager>.Instance.AddJewelryInfo(kLegend);
 		Assert.True(NrTSingleton<JewelryManager>.Instance.IsLegendJewelry(9901));
+	}
+
+	[Fact]
+	public void AnAttendanceRewardReplyOfTheTypeTheWindowAskedMovesTheAttendanceOn()
+	{
+		Forms.CloseAllExcepts();
+		NrMyCharInfo kMyCharInfo = NrTSingleton<NkCharManager>.Instance.GetMyCharInfo();
+		GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK kAck = new GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK();
+		kAck.i8RewardType = (byte)eEVENT_ATTENDANCE_REWARD_TYPE.eEVENT_ATTENDANCE_REWARD_TYPE_LAST;	// as EventAttendanceDlg asks
+		kAck.i8Seq = 3;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK, kAck);
+		Assert.Equal(3, kMyCharInfo.LastEventAttendanceInfo.i8Seq);
+		kMyCharInfo.LastEventAttendanceInfo = new EVENT_ATTENDANCE();
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void APeriodEventRewardToTakeMarksTheLobbyUntilTheDailyReset()
+	{
+		Forms.CloseAllExcepts();
+		StageTests.InLobby();
+		PeriodEventManager kEvents = NrTSingleton<PeriodEventManager>.Instance;
+		PERIOD_EVENT_INFO kInfo = new PERIOD_EVENT_INFO();
+		kInfo.i8Type = (byte)PERIOD_EVENT_TYPE.DAILY_CHANGE;
+		kInfo.i8Schedule = (byte)ePERIOD_EVENT_INIT_TYPE.INIT_DAILY;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_PERIOD_EVENT_ADD_NFY, new GS_PERIOD_EVENT_ADD_NFY(), kInfo);
+		PERIOD_EVENT_REWARD_DATA kReward = new PERIOD_EVENT_REWARD_DATA();
+		kReward.m_i8Type = kInfo.i8Type;
+		kReward.m_i8index = 1;
+		kReward.m_i32Param1 = 3;
+		kEvents.Add_PeriodEvenRewardData(kReward);
+		GS_PERIOD_EVENT_DAILY_USER_DATA_GET_NFY kDaily = new GS_PERIOD_EVENT_DAILY_USER_DATA_GET_NFY();
+		kDaily.i32UserDataCount = 1;
+		PERIOD_EVENT_USER_DATA kCount = new PERIOD_EVENT_USER_DATA();
+		kCount.i32EventType = kInfo.i8Type;
+		kCount.i32ParamValue = 3;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_PERIOD_EVENT_DAILY_USER_DATA_GET_NFY, kDaily, kCount);
+		LobbyMain_DLG kLobby = Forms.LoadForm(G_ID.LOBBY_DLG) as LobbyMain_DLG;
+		Assert.True(kLobby.EvnetRewardCheck());
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_PERIOD_EVENT_USER_DATA_DAILY_INIT_NFY, new GS_PERIOD_EVENT_USER_DATA_DAILY_INIT_NFY());
+		Assert.False(kLobby.EvnetRewardCheck());
+		kEvents.Del_CurrentPeriodEvent(kInfo.i8Type);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void ACastleMyGuildDefendsUnderAttackKeepsItsMarkOnTheKingsWarMap()
+	{
+		Forms.CloseAllExcepts();
+		GuildTests.InGuild(GuildTests.Member(1001, NEWGUILD_RANK.MASTER, "Me"));
+		Forms.ShowForm(G_ID.KINGSWAR_MAIN_DLG);
+		LobbyTests.Dispatch(GameServer.PacketText.Build("GS_KINGSWAR_CASTLE_STATE_INFO_ALL_ACK i64WarEndLeftTime=3725 ui8TimeState=1"
+			+ " CastleInfoList.0.i16CastleDataID=1 CastleInfoList.0.DefenceGuildInfo.i64GuildID=55 CastleInfoList.0.AttackGuildInfo.i64GuildID=78", new string[0]));
+		(Forms.GetForm(G_ID.KINGSWAR_MAIN_DLG) as KingsWar_Main_DLG).Update();
+		Assert.Contains("DT_ConditionMark01 [DrawTexture] Win_I_KingsWarIconGuild02", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void ARepeatBattlesResultLoadsTheNextBattleWhileTheRoomCanOpen()
+	{
+		AdventureReady();
+		AdventureManager kAdventure = NrTSingleton<AdventureManager>.Instance;
+		kAdventure.RoomInfo.eBattleType = eADVENTURE_BATTLE_TYPE.REPEAT_COUNT_BATTLE;
+		kAdventure.RoomInfo.i32QuestUnique = 10101;
+		kAdventure.RoomInfo.i32BattleCount = 2;
+		GS_BATTLE_ADVENTURE_RESULT_NFY kResult = new GS_BATTLE_ADVENTURE_RESULT_NFY();
+		kResult.i32QuestUnique = 10101;
+		kResult.ui8WinAlly = 1;
+		kResult.arrSpecialRewardIndex = new byte[5];
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_ADVENTURE_RESULT_NFY, kResult);
+		Battle_Adventure_ResultDlg kDlg = Forms.GetForm(G_ID.BATTLE_ADVENTURE_NESULT_REPEATE_DLG) as Battle_Adventure_ResultDlg;
+		kDlg.IsSceneChange = true;	// as the stage system flags it
+		kDlg.Update();
+		kDlg.Update();
+		Assert.True(Forms.IsShow(G_ID.BATTLE_ADVENTURE_REPEAT_LOAD_DLG));
+		kAdventure.CloseRepeatBattle();
+		Forms.CloseAllExcepts();
 	}
 }
