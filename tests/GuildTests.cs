@@ -51,6 +51,12 @@ public class GuildTests
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_AGIT_LEVEL_ACK, kAgit);
 	}
 
+	/// <summary>A packet and its records as the server stand-in's script writes them.</summary>
+	private static void Script(string strLine, params string[] arRecord)
+	{
+		LobbyTests.Dispatch(GameServer.PacketText.Build(strLine, arRecord));
+	}
+
 	private static void Click(string strControl, G_ID eOpens)
 	{
 		Assert.True(Forms.ClickControl(strControl), strControl);
@@ -235,6 +241,34 @@ public class GuildTests
 		kBack.m_nMineID = 2;
 		kBack.m_nMode = 1;
 		Assert.Equal(2, ManagerTests.SentPacket<GS_KINGSWAR_CASTLE_STATE_INFO_REQ>(eGAME_PACKET_ID.GS_KINGSWAR_CASTLE_STATE_INFO_REQ, () => LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MILITARY_BACKMOVE_ACK, kBack)).i16CastleDataID);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheAgitAsksForItsStorageLogAndFundHistoryShowsTheirRowsListsTheContributionTableAndTakesTheWeeksReward()
+	{
+		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_NEWGUILD_FUND_USE_HISTORY_GET_REQ, () => Forms.ShowForm(G_ID.AGIT_MAIN_DLG));
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_NEWGUILD_INVEN_OPEN_REQ, () => Forms.ClickControl("BT_Inven"));
+		Script("GS_NEWGUILD_FUND_USE_HISTORY_GET_ACK i16Count=1", "+ NEWGUILD_FUND_USE_INFO i64Time=1700000000 i64UseFund=250000 szCharName=Me");
+		Script("GS_NEWGUILD_ITEM_LOG_ACK bIsReset=true i8Count=1", "+ GS_NEWGUILD_ITEM_LOG_ACK_SUB i64Time=1700000000 i32ItemUnique=70001 i32ItemNum=3 szCharName=Sub");
+		Assert.Contains(" Me 250,000", Forms.DescribeShown());
+		Assert.Contains(" Sub Iron Ore 3", Forms.DescribeShown());
+		Assert.Contains("NLB_ContributeReward [NewListBox] (1) 1 1000 10", Forms.DescribeShown());
+
+		Script("GS_NEWGUILD_CHANGE_GUILD_CONTRIBUTE_LEVEL_ACK i8ContributeLevel=3");
+		Assert.Equal(3, ManagerTests.SentPacket<GS_NEWGUILD_GUILD_CONTRIBUTE_REWARD_REQ>(eGAME_PACKET_ID.GS_NEWGUILD_GUILD_CONTRIBUTE_REWARD_REQ, () => Forms.ClickControl("BT_ContributeReward")).i8ContributeRewardLevel);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheMerchantListsItsGoodsAndBuysThePickedOne()
+	{
+		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
+		Script("GS_NEWGUILD_AGIT_MERCHANT_INFO_ACK i16Count=2", "+ AGIT_MERCHANT_SUB_INFO i32ItemUnique=70001 i32ItemNum=10 i64PriceGold=50000", "+ AGIT_MERCHANT_SUB_INFO i32ItemUnique=70002 i32ItemNum=1 i64PriceGold=120000");
+		Assert.Contains("NLB_MerchantItem [NewListBox] (2) Iron Ore 10 50,000 | Gem Dust 1 120,000", Forms.DescribeShown());
+		Assert.True(Forms.ClickControl("NLB_MerchantItem:1"));
+		Assert.Equal(70002, ManagerTests.SentPacket<GS_NEWGUILD_AGIT_NPC_USE_REQ>(eGAME_PACKET_ID.GS_NEWGUILD_AGIT_NPC_USE_REQ, () => Forms.ClickControl("BT_Buy")).i32ItemUnique);
 		Forms.CloseAllExcepts();
 	}
 }

@@ -223,6 +223,8 @@ public class NewGuildManager
 		m_kContributeData.Add(kData);
 	}
 
+	public List<NEWGUILD_CONTRIBUTE_DATA> GetContributeData()	{ return m_kContributeData; }
+
 	public MEMBER_DAILYRESET_INFO GetMemberDailyResetInfo()	{ return m_kDailyResetInfo; }
 	public void SetMemberDailyResetInfo(MEMBER_DAILYRESET_INFO kInfo)	{ m_kDailyResetInfo = kInfo; }
 

@@ -5,8 +5,14 @@ namespace PROTOCOL.GAME
 		public long i64PersonID;
 	}
 
+	/// <summary>
+	/// A good the agit merchant offers: the item, its count and its gold price.
+	/// </summary>
 	public struct AGIT_MERCHANT_SUB_INFO
 	{
+		public int i32ItemUnique;
+		public int i32ItemNum;
+		public long i64PriceGold;
 	}
 
 	public class AGIT_NPC_SUB_DATA

@@ -331,8 +331,16 @@ namespace PROTOCOL.GAME
 		public byte i8Count;
 	}
 
+	/// <summary>
+	/// A storage log entry: when, the item and count, and who.
+	/// </summary>
 	public struct GS_NEWGUILD_ITEM_LOG_ACK_SUB
 	{
+		public long i64Time;
+		public int i32ItemUnique;
+		public int i32ItemNum;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
+		public char[] szCharName;
 	}
 
 	public struct GS_NEWGUILD_ITEM_NOTI_NFY
@@ -450,8 +458,15 @@ namespace PROTOCOL.GAME
 		public char[] szCharName = new char[21];
 	}
 
+	/// <summary>
+	/// A fund use history entry: when, the fund used and who.
+	/// </summary>
 	public struct NEWGUILD_FUND_USE_INFO
 	{
+		public long i64Time;
+		public long i64UseFund;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
+		public char[] szCharName;
 	}
 
 	public class NEWGUILD_MY_BOSS_ROOMINFO
@@ -472,5 +487,33 @@ namespace PROTOCOL.GAME
 	public struct GS_NEWGUILD_DONATION_FUND_REQ
 	{
 		public long i64Fund;
+	}
+
+	public struct GS_NEWGUILD_INVEN_OPEN_REQ
+	{
+	}
+
+	public struct GS_NEWGUILD_ITEM_LOG_REQ
+	{
+	}
+
+	public struct GS_NEWGUILD_FUND_USE_HISTORY_GET_REQ
+	{
+	}
+
+	/// <summary>
+	/// A purchase from the agit merchant: the goods' item.
+	/// </summary>
+	public struct GS_NEWGUILD_AGIT_NPC_USE_REQ
+	{
+		public int i32ItemUnique;
+	}
+
+	/// <summary>
+	/// The contribution reward of the level the guild reached this week.
+	/// </summary>
+	public struct GS_NEWGUILD_GUILD_CONTRIBUTE_REWARD_REQ
+	{
+		public byte i8ContributeRewardLevel;
 	}
 }

@@ -1,7 +1,8 @@
-using System.Collections;
 using System.Collections.Generic;
 using GAME;
+using PROTOCOL;
 using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
 using UnityForms;
 
 /// <summary>
@@ -66,9 +67,11 @@ public class Agit_MainDlg : Form
 		(base.GetControl("BT_Fund") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickFund));
 		(base.GetControl("BT_Give") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickGive));
 		(base.GetControl("BT_CollectReset") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickCollectReset));
+		(base.GetControl("BT_ContributeReward") as Button).AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickContributeReward));
 		this.m_dtInvenBlink.Visible = false;
 		this.RefreshInfo();
 		this.SetContributeRewardList();
+		SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GS_NEWGUILD_FUND_USE_HISTORY_GET_REQ, new GS_NEWGUILD_FUND_USE_HISTORY_GET_REQ());
 	}
 
 	public NewGuildInventory GetInven()
@@ -145,11 +148,22 @@ public class Agit_MainDlg : Form
 	}
 
 	/// <summary>
-	/// Draws the storage log, one row per entry.
+	/// Draws the storage log, one row per entry: when, who, the item and its count.
 	/// </summary>
 	public void SetList()
 	{
-		DrawNumbered(this.m_nlbInvenLog, this.m_kInvenLog);
+		this.m_nlbInvenLog.Clear();
+		foreach (GS_NEWGUILD_ITEM_LOG_ACK_SUB kLog in this.m_kInvenLog)
+		{
+			NewListItem item = new NewListItem(this.m_nlbInvenLog.ColumnNum, true, string.Empty);
+			item.SetListItemData(0, PublicMethod.GetDueDate(kLog.i64Time).ToString("yyyy-MM-dd HH:mm"));
+			item.SetListItemData(1, TKString.NEWString(kLog.szCharName));
+			item.SetListItemData(2, NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(kLog.i32ItemUnique));
+			item.SetListItemData(3, kLog.i32ItemNum.ToString());
+			item.Data = kLog;
+			this.m_nlbInvenLog.Add(item);
+		}
+		this.m_nlbInvenLog.RepositionItems();
 	}
 
 	public void ClearFundUseInfo()
@@ -163,27 +177,21 @@ public class Agit_MainDlg : Form
 	}
 
 	/// <summary>
-	/// Draws the fund use history, one row per entry.
+	/// Draws the fund use history, one row per entry: when, who and the fund used.
 	/// </summary>
 	public void RefreshInfoGold()
 	{
-		DrawNumbered(this.m_nlbFundUse, this.m_kFundUseInfo);
-	}
-
-	/// <summary>
-	/// One numbered row per entry (the storage log and the fund use history).
-	/// </summary>
-	private static void DrawNumbered<T>(NewListBox kList, List<T> kEntries)
-	{
-		kList.Clear();
-		for (int i = 0; i < kEntries.Count; i++)
+		this.m_nlbFundUse.Clear();
+		foreach (NEWGUILD_FUND_USE_INFO kInfo in this.m_kFundUseInfo)
 		{
-			NewListItem item = new NewListItem(kList.ColumnNum, true, string.Empty);
-			item.SetListItemData(0, (i + 1).ToString());
-			item.Data = kEntries[i];
-			kList.Add(item);
+			NewListItem item = new NewListItem(this.m_nlbFundUse.ColumnNum, true, string.Empty);
+			item.SetListItemData(0, PublicMethod.GetDueDate(kInfo.i64Time).ToString("yyyy-MM-dd HH:mm"));
+			item.SetListItemData(1, TKString.NEWString(kInfo.szCharName));
+			item.SetListItemData(2, ANNUALIZED.Convert(kInfo.i64UseFund));
+			item.Data = kInfo;
+			this.m_nlbFundUse.Add(item);
 		}
-		kList.RepositionItems();
+		this.m_nlbFundUse.RepositionItems();
 	}
 
 	/// <summary>
@@ -193,26 +201,37 @@ public class Agit_MainDlg : Form
 	public void SetContributeRewardList()
 	{
 		this.m_nlbContributeReward.Clear();
-		ICollection kRows = NrTSingleton<NrBaseTableManager>.Instance.GetResource_Col<NEWGUILD_CONTRIBUTE_DATA>();
-		if (kRows != null)
+		foreach (NEWGUILD_CONTRIBUTE_DATA kData in NrTSingleton<NewGuildManager>.Instance.GetContributeData())
 		{
-			foreach (NEWGUILD_CONTRIBUTE_DATA kData in kRows)
-			{
-				NewListItem item = new NewListItem(this.m_nlbContributeReward.ColumnNum, true, string.Empty);
-				item.SetListItemData(0, kData.i32ContributeType.ToString());
-				item.SetListItemData(1, kData.i64ContributeValue.ToString());
-				item.SetListItemData(2, kData.i64GuildExp.ToString());
-				this.m_nlbContributeReward.Add(item);
-			}
+			NewListItem item = new NewListItem(this.m_nlbContributeReward.ColumnNum, true, string.Empty);
+			item.SetListItemData(0, kData.i32ContributeType.ToString());
+			item.SetListItemData(1, kData.i64ContributeValue.ToString());
+			item.SetListItemData(2, kData.i64GuildExp.ToString());
+			this.m_nlbContributeReward.Add(item);
 		}
 		this.m_nlbContributeReward.RepositionItems();
 		this.SetContributeLevel();
 	}
 
+	/// <summary>
+	/// The storage tab: the storage and its log are asked for.
+	/// </summary>
 	private void OnClickInven(IUIObject obj)
 	{
 		this.m_dtInvenBlink.Visible = false;
 		this.RefreshInven();
+		SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GS_NEWGUILD_INVEN_OPEN_REQ, new GS_NEWGUILD_INVEN_OPEN_REQ());
+		SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GS_NEWGUILD_ITEM_LOG_REQ, new GS_NEWGUILD_ITEM_LOG_REQ());
+	}
+
+	/// <summary>
+	/// Takes the reward of the contribution level the guild reached this week.
+	/// </summary>
+	private void OnClickContributeReward(IUIObject obj)
+	{
+		GS_NEWGUILD_GUILD_CONTRIBUTE_REWARD_REQ kReq = new GS_NEWGUILD_GUILD_CONTRIBUTE_REWARD_REQ();
+		kReq.i8ContributeRewardLevel = (byte)NrTSingleton<NewGuildManager>.Instance.GetWeeklyContributeLevel();
+		SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GS_NEWGUILD_GUILD_CONTRIBUTE_REWARD_REQ, kReq);
 	}
 
 	private void OnClickFund(IUIObject obj)
