@@ -271,4 +271,19 @@ public class GuildTests
 		Assert.Equal(70002, ManagerTests.SentPacket<GS_NEWGUILD_AGIT_NPC_USE_REQ>(eGAME_PACKET_ID.GS_NEWGUILD_AGIT_NPC_USE_REQ, () => Forms.ClickControl("BT_Buy")).i32ItemUnique);
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void WarIsDeclaredOnThePickedGuildAndTheAcceptedDeclarationCanBeCancelled()
+	{
+		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
+		Script("GS_DECLAREWAR_LIST_ACK i16Count=2 strTargetGuildName=Wolves", "+ GUILD_NAME strGuildName=Bears", "+ GUILD_NAME strGuildName=Hawks");
+		Assert.True(Forms.ClickControl("NLB_DeclareWar:1"));
+		GS_DECLAREWAR_SET_TARGET_REQ kReq = ManagerTests.SentPacket<GS_DECLAREWAR_SET_TARGET_REQ>(eGAME_PACKET_ID.GS_DECLAREWAR_SET_TARGET_REQ, () => Forms.ClickControl("BT_DeclareWar"));
+		Assert.Equal("Hawks", TKString.NEWString(kReq.strEnemyGuildName));
+		Assert.False(Forms.ClickControl("BT_DeclareWarCancel"));
+
+		Script("GS_DECLAREWAR_SET_TARGET_ACK i32Result=0 i64GuildID=55 strEnemyGuildName=Hawks");
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_DECLAREWAR_CANCEL_REQ, () => Forms.ClickControl("BT_DeclareWarCancel"));
+		Forms.CloseAllExcepts();
+	}
 }

@@ -40,4 +40,22 @@ namespace PROTOCOL.GAME
 	public struct GS_DECLAREWAR_LIST_REQ
 	{
 	}
+
+	/// <summary>
+	/// War declared on the guild picked in the list.
+	/// </summary>
+	public struct GS_DECLAREWAR_SET_TARGET_REQ
+	{
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
+		public char[] strEnemyGuildName;
+
+		public GS_DECLAREWAR_SET_TARGET_REQ()
+		{
+			strEnemyGuildName = new char[21];
+		}
+	}
+
+	public struct GS_DECLAREWAR_CANCEL_REQ
+	{
+	}
 }

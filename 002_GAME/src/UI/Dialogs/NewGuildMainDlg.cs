@@ -4,7 +4,8 @@ using UnityForms;
 
 /// <summary>
 /// The guild's battles window: the guilds that declared war (and on whom), the declare / cancel
-/// button that fits whether the guild has a declare-war target, and the way to the kings war map.
+/// button that fits whether the guild has a declare-war target (war is declared on the guild picked
+/// in the list), and the way to the kings war map.
 /// </summary>
 public class NewGuildMainDlg : Form
 {
@@ -30,6 +31,8 @@ public class NewGuildMainDlg : Form
 		this.m_lbDeclareWarCount = (base.GetControl("LB_DeclareWarCount") as Label);
 		this.m_btDeclareWar = (base.GetControl("BT_DeclareWar") as Button);
 		this.m_btDeclareWarCancel = (base.GetControl("BT_DeclareWarCancel") as Button);
+		this.m_btDeclareWar.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickDeclareWar));
+		this.m_btDeclareWarCancel.AddValueChangedDelegate(new EZValueChangedDelegate(this.OnClickDeclareWarCancel));
 		this.SetButton();
 	}
 
@@ -52,6 +55,23 @@ public class NewGuildMainDlg : Form
 		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_DECLAREWAR_LIST_REQ, new GS_DECLAREWAR_LIST_REQ());
 	}
 
+	private void OnClickDeclareWar(IUIObject obj)
+	{
+		UIListItemContainer item = this.m_nlbDeclareWar.SelectedItem;
+		if (item == null)
+		{
+			return;
+		}
+		GS_DECLAREWAR_SET_TARGET_REQ kReq = new GS_DECLAREWAR_SET_TARGET_REQ();
+		TKString.StringChar((string)item.Data, ref kReq.strEnemyGuildName);
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_DECLAREWAR_SET_TARGET_REQ, kReq);
+	}
+
+	private void OnClickDeclareWarCancel(IUIObject obj)
+	{
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_DECLAREWAR_CANCEL_REQ, new GS_DECLAREWAR_CANCEL_REQ());
+	}
+
 	public void ClearDeclareWarList()
 	{
 		this.m_nlbDeclareWar.Clear();
@@ -62,6 +82,7 @@ public class NewGuildMainDlg : Form
 		NewListItem item = new NewListItem(2, true, string.Empty);
 		item.SetListItemData(0, strGuildName);
 		item.SetListItemData(1, strTargetGuildName);
+		item.Data = strGuildName;
 		this.m_nlbDeclareWar.Add(item);
 	}
 
