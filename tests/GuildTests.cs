@@ -286,4 +286,29 @@ public class GuildTests
 		ManagerTests.Sent(eGAME_PACKET_ID.GS_DECLAREWAR_CANCEL_REQ, () => Forms.ClickControl("BT_DeclareWarCancel"));
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void TheMineWindowsShowTheRecordsOfTheirReplies()
+	{
+		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE);
+		Script("GS_MINE_GUILD_CURRENTSTATUS_INFO_GET_ACK bType=0 i32InfoCount=1 i32Page=1 i32TotalCount=1",
+			"+ MINE_GUILD_CURRENTSTATUS_INFO i16MineDataID=1 ui8MineGrade=1 byAttackMilitaryCount=2 byDefenceMilitaryCount=3 i64LeftTime=3725 szAttackGuildName=Lions szDefenceGuildName=Wolves");
+		Assert.Contains("NLB_Mine [NewListBox] (1) Copper Mine 1 Lions 2 Wolves 3 01:02:05", Forms.DescribeShown());
+
+		Script("GS_MINE_SEARCH_ACK i32Result=0 i64GuildID=77 i32SolListCount=1 i32MineInfoCount=1 m_nMode=1 szGuildName=Wolves", "+ MINE_INFO i16MineDataID=1 ui8MineGrade=1",
+			"+ MINE_MILITARY_USER_SOLINFO i16CharLevel=40 szCharName=Guard SolInfo.0.i32Kind=1 SolInfo.0.nFightPower=5000 SolInfo.1.i32Kind=2 SolInfo.1.nFightPower=4000");
+		Assert.Equal("Copper Mine", ColosseumTests.LabelText(G_ID.MINE_SEARCH_DETAIL_INFO_DLG, "LB_MineName"));
+		Assert.Equal("SEARCH", ColosseumTests.LabelText(G_ID.MINE_SEARCH_DETAIL_INFO_DLG, "LB_Mode"));
+		Assert.Contains("NLB_Military [NewListBox] (1) Guard 40 2 9,000", Forms.DescribeShown());
+
+		Forms.LoadForm(G_ID.MINE_RECORD_DLG);
+		Script("GS_MINE_BATTLE_RESULT_LIST_ACK i32Count=2", "+ MINE_BATTLE_RESULT_INFO i32ItemUnique=70001 i32ItemNum=5 i16MineDataID=1 bWin=true szEnemyGuildName=Wolves",
+			"+ MINE_BATTLE_RESULT_INFO i16MineDataID=1 bIsHiddenName=true szEnemyGuildName=Bears");
+		Assert.Contains(" Copper Mine Victory Wolves Iron Ore 5 | ", Forms.DescribeShown());
+		Assert.DoesNotContain("Bears", Forms.DescribeShown());
+		Script("GS_MINE_BATTLE_RESULT_GUILDWAR_LIST_ACK i32Count=1", "+ MINE_BATTLE_RESULT_GUILDWAR_INFO i32GildWarPoint=30 i16MineDataID=1 bWin=false");
+		Assert.Contains(" Copper Mine Defeat 30", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
 }

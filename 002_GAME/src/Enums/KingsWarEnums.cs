@@ -100,7 +100,8 @@ public enum eMINE_TUTORIAL_STEP
 }
 public enum eMineSearchDetailInfo_Mode
 {
-
+	INFO,
+	SEARCH
 }
 public enum eMINESEARCHOCCUPIE
 {

@@ -10,12 +10,20 @@ namespace PROTOCOL
 		public char[] szWinGuildName;
 	}
 
+	/// <summary>
+	/// Followed by i32Count MINE_BATTLE_RESULT_GUILDWAR_INFO records.
+	/// </summary>
 	public struct GS_MINE_BATTLE_RESULT_GUILDWAR_LIST_ACK
 	{
+		public int i32Count;
 	}
 
+	/// <summary>
+	/// Followed by i32Count MINE_BATTLE_RESULT_INFO records.
+	/// </summary>
 	public struct GS_MINE_BATTLE_RESULT_LIST_ACK
 	{
+		public int i32Count;
 	}
 
 	public struct GS_MINE_BATTLE_RESULT_REPORT_ACK

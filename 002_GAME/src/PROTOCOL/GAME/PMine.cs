@@ -95,16 +95,46 @@ namespace PROTOCOL.GAME
 		public char[] szGuildName;
 	}
 
+	/// <summary>
+	/// A mine of the status list: which mine, its troops on each side, the time left and the guilds
+	/// attacking and holding it.
+	/// </summary>
 	public struct MINE_GUILD_CURRENTSTATUS_INFO
 	{
+		public long i64MineID;
+		public short i16MineDataID;
+		public byte ui8MineGrade;
+		public byte byAttackMilitaryCount;
+		public byte byDefenceMilitaryCount;
+		public long i64LeftTime;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
+		public char[] szAttackGuildName;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
+		public char[] szDefenceGuildName;
 	}
 
+	/// <summary>
+	/// The mine a search found.
+	/// </summary>
 	public struct MINE_INFO
 	{
+		public long i64MineID;
+		public short i16MineDataID;
+		public byte ui8MineGrade;
 	}
 
+	/// <summary>
+	/// A troop at a mine: its user and the soldiers it lines up.
+	/// </summary>
 	public struct MINE_MILITARY_USER_SOLINFO
 	{
+		public long i64PersonID;
+		public byte ui8MilitaryUnique;
+		public short i16CharLevel;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
+		public char[] szCharName;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 5)]
+		public MINE_BATCH_SOLINFO[] SolInfo;
 	}
 
 	public class MINE_RURRYNOTIFY_NFY_SUB

@@ -1,9 +1,11 @@
 using System.Collections.Generic;
+using PROTOCOL;
 using PROTOCOL.GAME;
 using UnityForms;
 
 /// <summary>
-/// The guild's mine status list: a row per mine of the page the server sent, the page, the
+/// The guild's mine status list: a row per mine of the page the server sent (the mine, its grade,
+/// the attacking and the holding guild with their troop counts, the time left), the page, the
 /// player's mine join count and the time of the next join count given.
 /// </summary>
 public class MineGuildCurrentStatusInfoDlg : Form
@@ -59,11 +61,17 @@ public class MineGuildCurrentStatusInfoDlg : Form
 	{
 		this.m_lbPage.SetText(string.Format("{0}/{1}", i32Page, i32TotalCount));
 		this.m_nlbMine.Clear();
-		for (int i = 0; i < this.m_kInfoList.Count; i++)
+		foreach (MINE_GUILD_CURRENTSTATUS_INFO kInfo in this.m_kInfoList)
 		{
 			NewListItem item = new NewListItem(this.m_nlbMine.ColumnNum, true, string.Empty);
-			item.SetListItemData(0, (i + 1).ToString());
-			item.Data = this.m_kInfoList[i];
+			item.SetListItemData(0, BASE_MINE_DATA.GetMineName(kInfo.ui8MineGrade, kInfo.i16MineDataID));
+			item.SetListItemData(1, kInfo.ui8MineGrade.ToString());
+			item.SetListItemData(2, TKString.NEWString(kInfo.szAttackGuildName));
+			item.SetListItemData(3, kInfo.byAttackMilitaryCount.ToString());
+			item.SetListItemData(4, TKString.NEWString(kInfo.szDefenceGuildName));
+			item.SetListItemData(5, kInfo.byDefenceMilitaryCount.ToString());
+			item.SetListItemData(6, PublicMethod.ConvertTime(kInfo.i64LeftTime));
+			item.Data = kInfo;
 			this.m_nlbMine.Add(item);
 		}
 		this.m_nlbMine.RepositionItems();

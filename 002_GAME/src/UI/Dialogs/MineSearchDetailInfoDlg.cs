@@ -1,13 +1,17 @@
 using GAME;
+using PROTOCOL;
 using PROTOCOL.GAME;
 using UnityForms;
 
 /// <summary>
-/// A searched mine in detail: the guild holding it and its troops, a row per troop as the server
-/// sent them; starting from here lines up the player's troops for that mine.
+/// A searched mine in detail: the mine, the guild holding it and its troops, a row per troop as the
+/// server sent them (the user, level, soldier count and fight power); starting from here lines up
+/// the player's troops for that mine.
 /// </summary>
 public class MineSearchDetailInfoDlg : Form
 {
+	private Label m_lbMineName;
+
 	private Label m_lbGuildName;
 
 	private Label m_lbMode;
@@ -26,6 +30,7 @@ public class MineSearchDetailInfoDlg : Form
 
 	public override void SetComponent()
 	{
+		this.m_lbMineName = base.GetControl("LB_MineName") as Label;
 		this.m_lbGuildName = base.GetControl("LB_GuildName") as Label;
 		this.m_lbMode = base.GetControl("LB_Mode") as Label;
 		this.m_nlbMilitary = base.GetControl("NLB_Military") as NewListBox;
@@ -38,8 +43,9 @@ public class MineSearchDetailInfoDlg : Form
 	{
 		this.m_i64GuildID = i64GuildID;
 		this.m_kMilitarySolInfo = kMilitarySolInfo;
+		this.m_lbMineName.SetText(BASE_MINE_DATA.GetMineName(kMineInfo.ui8MineGrade, kMineInfo.i16MineDataID));
 		this.m_lbGuildName.SetText(strGuildName);
-		this.m_lbMode.SetText(((int)eMode).ToString());
+		this.m_lbMode.SetText(eMode.ToString());
 		this.RollBackBattlePos();
 	}
 
@@ -49,11 +55,24 @@ public class MineSearchDetailInfoDlg : Form
 	public void RollBackBattlePos()
 	{
 		this.m_nlbMilitary.Clear();
-		for (int i = 0; i < this.m_kMilitarySolInfo.Length; i++)
+		foreach (MINE_MILITARY_USER_SOLINFO kInfo in this.m_kMilitarySolInfo)
 		{
+			int nSolCount = 0;
+			long i64FightPower = 0L;
+			foreach (MINE_BATCH_SOLINFO kSol in kInfo.SolInfo)
+			{
+				if (kSol != null && kSol.i32Kind > 0)
+				{
+					nSolCount++;
+					i64FightPower += kSol.nFightPower;
+				}
+			}
 			NewListItem item = new NewListItem(this.m_nlbMilitary.ColumnNum, true, string.Empty);
-			item.SetListItemData(0, (i + 1).ToString());
-			item.Data = this.m_kMilitarySolInfo[i];
+			item.SetListItemData(0, TKString.NEWString(kInfo.szCharName));
+			item.SetListItemData(1, kInfo.i16CharLevel.ToString());
+			item.SetListItemData(2, nSolCount.ToString());
+			item.SetListItemData(3, ANNUALIZED.Convert(i64FightPower));
+			item.Data = kInfo;
 			this.m_nlbMilitary.Add(item);
 		}
 		this.m_nlbMilitary.RepositionItems();
