@@ -311,4 +311,15 @@ public class GuildTests
 		Assert.Contains(" Copper Mine Defeat 30", Forms.DescribeShown());
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void TheBattleInfoListsTheUsersTheBattleSent()
+	{
+		Forms.CloseAllExcepts();
+		Script("GS_BATTLE_KINGSWAR_CHARINFO_NFY nKingsWarCharinfoCount=2", "+ BATTLE_KINGSWAR_CHARINFO i16Level=30 ui8SolCount=5 szCharName=Me", "+ BATTLE_KINGSWAR_CHARINFO i16Level=25 ui8SolCount=3 szCharName=Ally");
+		Script("GS_BATTLE_MINE_CHARINFO_ACK nMineCharinfoCount=1", "+ BATTLE_MINE_CHARINFO i16Level=40 ui8SolCount=4 szCharName=Guard");
+		Assert.Contains("NLB_CharInfo [NewListBox] (2) Me 30 5 | Ally 25 3", Forms.DescribeShown());
+		Assert.Contains("NLB_CharInfo [NewListBox] (1) Guard 40 4", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
 }

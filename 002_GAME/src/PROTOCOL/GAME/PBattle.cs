@@ -3,12 +3,26 @@ using GAME;
 
 namespace PROTOCOL.GAME
 {
+	/// <summary>
+	/// A user in the kings war battle: level, soldiers brought and name.
+	/// </summary>
 	public struct BATTLE_KINGSWAR_CHARINFO
 	{
+		public short i16Level;
+		public byte ui8SolCount;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
+		public char[] szCharName;
 	}
 
+	/// <summary>
+	/// A user in the mine battle: level, soldiers brought and name.
+	/// </summary>
 	public struct BATTLE_MINE_CHARINFO
 	{
+		public short i16Level;
+		public byte ui8SolCount;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
+		public char[] szCharName;
 	}
 
 	public class BATTLE_SOLDIER_INFO

@@ -14,6 +14,6 @@ public class Battle_Mine_CharinfoDlg : KingsWar_Battle_Charinfo_DLG
 
 	public void Set(BATTLE_MINE_CHARINFO kInfo)
 	{
-		this.AddRow(kInfo);
+		this.AddRow(kInfo.szCharName, kInfo.i16Level, kInfo.ui8SolCount, kInfo);
 	}
 }

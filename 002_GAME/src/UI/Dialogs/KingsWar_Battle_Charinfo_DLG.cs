@@ -2,8 +2,8 @@ using PROTOCOL.GAME;
 using UnityForms;
 
 /// <summary>
-/// The kings war battle's character info, one row per record the battle sent; the names can be
-/// hidden. The mine battle's info window is the same list on its own layout.
+/// The kings war battle's character info, one row per user the battle sent (name, level, soldiers);
+/// the name label can be hidden. The mine battle's info window is the same list on its own layout.
 /// </summary>
 public class KingsWar_Battle_Charinfo_DLG : Form
 {
@@ -25,13 +25,18 @@ public class KingsWar_Battle_Charinfo_DLG : Form
 
 	public void Set(BATTLE_KINGSWAR_CHARINFO kInfo)
 	{
-		this.AddRow(kInfo);
+		this.AddRow(kInfo.szCharName, kInfo.i16Level, kInfo.ui8SolCount, kInfo);
 	}
 
-	protected void AddRow(object kInfo)
+	/// <summary>
+	/// A row per user: name, level and the soldiers brought.
+	/// </summary>
+	protected void AddRow(char[] szCharName, short i16Level, byte ui8SolCount, object kInfo)
 	{
 		NewListItem item = new NewListItem(this.m_nlbCharInfo.ColumnNum, true, string.Empty);
-		item.SetListItemData(0, (this.m_nlbCharInfo.Count + 1).ToString());
+		item.SetListItemData(0, TKString.NEWString(szCharName));
+		item.SetListItemData(1, i16Level.ToString());
+		item.SetListItemData(2, ui8SolCount.ToString());
 		item.Data = kInfo;
 		this.m_nlbCharInfo.Add(item);
 		this.m_nlbCharInfo.RepositionItems();
