@@ -322,4 +322,24 @@ public class GuildTests
 		Assert.Contains("NLB_CharInfo [NewListBox] (1) Guard 40 4", Forms.DescribeShown());
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void BackFromAMinesLineUpTheLobbyAsksOnceForTheMineStatusItCameFrom()
+	{
+		StageTests.InLobby();
+		while (!StageHelper.CommonTasks.IsEndOfPrework)
+		{
+			StageSystem.Update();
+		}
+		MineManager kMine = NrTSingleton<MineManager>.Instance;
+		kMine.Send_GS_MINE_GUILD_CURRENTSTATUS_INFO_GET_REQ(2, 3, 77L);
+		Script("GS_MINE_MILITARY_GET_ACK i64MineID=501 m_nMineGrade=1 i32MilitaryCount=0");
+		kMine.Send_GS_MINE_GUILD_CURRENTSTATUS_INFO_GET_REQ(1, 1, 0L);
+		// The lobby's task once its loading has ended, as on each entry.
+		GS_MINE_GUILD_CURRENTSTATUS_INFO_GET_REQ kReq = ManagerTests.SentPacket<GS_MINE_GUILD_CURRENTSTATUS_INFO_GET_REQ>(eGAME_PACKET_ID.GS_MINE_GUILD_CURRENTSTATUS_INFO_GET_REQ, () => StageHelper.CommonTasks.WaitGoToBattleWorld().MoveNext());
+		Assert.Equal(2, kReq.i8SearchMode);
+		Assert.Equal(1, kReq.i8Page);
+		Assert.Equal(77L, kReq.i64GuildID);
+		Assert.Equal(2, kMine.m_eLastSearchMode);
+	}
 }

@@ -66,13 +66,17 @@ public static class StageHelper
 			yield return true;
 		}
 
-		/// <summary>Runs beside the stage until its loading has finished.</summary>
+		/// <summary>
+		/// Runs beside the stage until its loading has finished, then goes back to the mine the
+		/// line-up or battle came from (the reserved mine status search).
+		/// </summary>
 		public static IEnumerator WaitGoToBattleWorld()
 		{
 			while (!IsEndOfPrework)
 			{
 				yield return true;
 			}
+			NrTSingleton<MineManager>.Instance.SendReserveSceneChangePacket();
 		}
 	}
 

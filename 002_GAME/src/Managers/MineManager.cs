@@ -3,7 +3,8 @@ using PROTOCOL;
 using PROTOCOL.GAME;
 
 /// <summary>
-/// Mines of the guild: the last search of the mine status list (mode and guild).
+/// Mines of the guild: the last search of the mine status list (mode and guild) and the one to
+/// make again when the game is back from a mine's line-up or battle.
 /// </summary>
 public class MineManager
 {
@@ -11,6 +12,8 @@ public class MineManager
 	public byte m_eLastSearchMode = 1;
 	public long m_lastSearchGuildID = 0;
 	private byte m_i8LastSearchPage = 1;
+	private bool m_bReserveSceneChange;
+	private GS_MINE_GUILD_CURRENTSTATUS_INFO_GET_REQ m_kReserveSceneChangePacket;
 
 	private MineManager()
 	{
@@ -36,11 +39,28 @@ public class MineManager
 	}
 
 	/// <summary>
-	/// After the line-up for a mine is sent the game goes back to the mine list (nothing of the
-	/// reservation is read back).
+	/// The mine status search (its mode and guild) that the line-up for a mine came from: once the
+	/// game is back from the line-up or the battle, it is asked for again (SendReserveSceneChangePacket).
 	/// </summary>
 	public void SetReserveSceneChangePacket(byte i8MineGrade, long i64MineID, long i64GuildID, byte eSearchMode, bool bMilitary)
 	{
+		m_bReserveSceneChange = true;
+		m_kReserveSceneChangePacket.i8SearchMode = eSearchMode;
+		m_kReserveSceneChangePacket.i8Page = 1;
+		m_kReserveSceneChangePacket.i64GuildID = i64GuildID;
+	}
+
+	/// <summary>
+	/// Back from the mine's line-up or battle: the reserved status search goes once.
+	/// </summary>
+	public void SendReserveSceneChangePacket()
+	{
+		if (!m_bReserveSceneChange)
+		{
+			return;
+		}
+		m_bReserveSceneChange = false;
+		Send_GS_MINE_GUILD_CURRENTSTATUS_INFO_GET_REQ(m_kReserveSceneChangePacket.i8SearchMode, m_kReserveSceneChangePacket.i8Page, m_kReserveSceneChangePacket.i64GuildID);
 	}
 
 	/// <summary>Closes the mine windows so they are built again from fresh data.</summary>
