@@ -51,6 +51,12 @@ public class GuildTests
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWGUILD_AGIT_LEVEL_ACK, kAgit);
 	}
 
+	/// <summary>A packet and its records as the server stand-in's script writes them.</summary>
+	private static void Script(string strLine, params string[] arRecord)
+	{
+		LobbyTests.Dispatch(GameServer.PacketText.Build(strLine, arRecord));
+	}
+
 	private static void Click(string strControl, G_ID eOpens)
 	{
 		Assert.True(Forms.ClickControl(strControl), strControl);
@@ -236,5 +242,104 @@ public class GuildTests
 		kBack.m_nMode = 1;
 		Assert.Equal(2, ManagerTests.SentPacket<GS_KINGSWAR_CASTLE_STATE_INFO_REQ>(eGAME_PACKET_ID.GS_KINGSWAR_CASTLE_STATE_INFO_REQ, () => LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MILITARY_BACKMOVE_ACK, kBack)).i16CastleDataID);
 		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheAgitAsksForItsStorageLogAndFundHistoryShowsTheirRowsListsTheContributionTableAndTakesTheWeeksReward()
+	{
+		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_NEWGUILD_FUND_USE_HISTORY_GET_REQ, () => Forms.ShowForm(G_ID.AGIT_MAIN_DLG));
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_NEWGUILD_INVEN_OPEN_REQ, () => Forms.ClickControl("BT_Inven"));
+		Script("GS_NEWGUILD_FUND_USE_HISTORY_GET_ACK i16Count=1", "+ NEWGUILD_FUND_USE_INFO i64Time=1700000000 i64UseFund=250000 szCharName=Me");
+		Script("GS_NEWGUILD_ITEM_LOG_ACK bIsReset=true i8Count=1", "+ GS_NEWGUILD_ITEM_LOG_ACK_SUB i64Time=1700000000 i32ItemUnique=70001 i32ItemNum=3 szCharName=Sub");
+		Assert.Contains(" Me 250,000", Forms.DescribeShown());
+		Assert.Contains(" Sub Iron Ore 3", Forms.DescribeShown());
+		Assert.Contains("NLB_ContributeReward [NewListBox] (1) 1 1000 10", Forms.DescribeShown());
+
+		Script("GS_NEWGUILD_CHANGE_GUILD_CONTRIBUTE_LEVEL_ACK i8ContributeLevel=3");
+		Assert.Equal(3, ManagerTests.SentPacket<GS_NEWGUILD_GUILD_CONTRIBUTE_REWARD_REQ>(eGAME_PACKET_ID.GS_NEWGUILD_GUILD_CONTRIBUTE_REWARD_REQ, () => Forms.ClickControl("BT_ContributeReward")).i8ContributeRewardLevel);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheMerchantListsItsGoodsAndBuysThePickedOne()
+	{
+		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
+		Script("GS_NEWGUILD_AGIT_MERCHANT_INFO_ACK i16Count=2", "+ AGIT_MERCHANT_SUB_INFO i32ItemUnique=70001 i32ItemNum=10 i64PriceGold=50000", "+ AGIT_MERCHANT_SUB_INFO i32ItemUnique=70002 i32ItemNum=1 i64PriceGold=120000");
+		Assert.Contains("NLB_MerchantItem [NewListBox] (2) Iron Ore 10 50,000 | Gem Dust 1 120,000", Forms.DescribeShown());
+		Assert.True(Forms.ClickControl("NLB_MerchantItem:1"));
+		Assert.Equal(70002, ManagerTests.SentPacket<GS_NEWGUILD_AGIT_NPC_USE_REQ>(eGAME_PACKET_ID.GS_NEWGUILD_AGIT_NPC_USE_REQ, () => Forms.ClickControl("BT_Buy")).i32ItemUnique);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void WarIsDeclaredOnThePickedGuildAndTheAcceptedDeclarationCanBeCancelled()
+	{
+		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
+		Script("GS_DECLAREWAR_LIST_ACK i16Count=2 strTargetGuildName=Wolves", "+ GUILD_NAME strGuildName=Bears", "+ GUILD_NAME strGuildName=Hawks");
+		Assert.True(Forms.ClickControl("NLB_DeclareWar:1"));
+		GS_DECLAREWAR_SET_TARGET_REQ kReq = ManagerTests.SentPacket<GS_DECLAREWAR_SET_TARGET_REQ>(eGAME_PACKET_ID.GS_DECLAREWAR_SET_TARGET_REQ, () => Forms.ClickControl("BT_DeclareWar"));
+		Assert.Equal("Hawks", TKString.NEWString(kReq.strEnemyGuildName));
+		Assert.False(Forms.ClickControl("BT_DeclareWarCancel"));
+
+		Script("GS_DECLAREWAR_SET_TARGET_ACK i32Result=0 i64GuildID=55 strEnemyGuildName=Hawks");
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_DECLAREWAR_CANCEL_REQ, () => Forms.ClickControl("BT_DeclareWarCancel"));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheMineWindowsShowTheRecordsOfTheirReplies()
+	{
+		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE);
+		Script("GS_MINE_GUILD_CURRENTSTATUS_INFO_GET_ACK bType=0 i32InfoCount=1 i32Page=1 i32TotalCount=1",
+			"+ MINE_GUILD_CURRENTSTATUS_INFO i16MineDataID=1 ui8MineGrade=1 byAttackMilitaryCount=2 byDefenceMilitaryCount=3 i64LeftTime=3725 szAttackGuildName=Lions szDefenceGuildName=Wolves");
+		Assert.Contains("NLB_Mine [NewListBox] (1) Copper Mine 1 Lions 2 Wolves 3 01:02:05", Forms.DescribeShown());
+
+		Script("GS_MINE_SEARCH_ACK i32Result=0 i64GuildID=77 i32SolListCount=1 i32MineInfoCount=1 m_nMode=1 szGuildName=Wolves", "+ MINE_INFO i16MineDataID=1 ui8MineGrade=1",
+			"+ MINE_MILITARY_USER_SOLINFO i16CharLevel=40 szCharName=Guard SolInfo.0.i32Kind=1 SolInfo.0.nFightPower=5000 SolInfo.1.i32Kind=2 SolInfo.1.nFightPower=4000");
+		Assert.Equal("Copper Mine", ColosseumTests.LabelText(G_ID.MINE_SEARCH_DETAIL_INFO_DLG, "LB_MineName"));
+		Assert.Equal("SEARCH", ColosseumTests.LabelText(G_ID.MINE_SEARCH_DETAIL_INFO_DLG, "LB_Mode"));
+		Assert.Contains("NLB_Military [NewListBox] (1) Guard 40 2 9,000", Forms.DescribeShown());
+
+		Forms.LoadForm(G_ID.MINE_RECORD_DLG);
+		Script("GS_MINE_BATTLE_RESULT_LIST_ACK i32Count=2", "+ MINE_BATTLE_RESULT_INFO i32ItemUnique=70001 i32ItemNum=5 i16MineDataID=1 bWin=true szEnemyGuildName=Wolves",
+			"+ MINE_BATTLE_RESULT_INFO i16MineDataID=1 bIsHiddenName=true szEnemyGuildName=Bears");
+		Assert.Contains(" Copper Mine Victory Wolves Iron Ore 5 | ", Forms.DescribeShown());
+		Assert.DoesNotContain("Bears", Forms.DescribeShown());
+		Script("GS_MINE_BATTLE_RESULT_GUILDWAR_LIST_ACK i32Count=1", "+ MINE_BATTLE_RESULT_GUILDWAR_INFO i32GildWarPoint=30 i16MineDataID=1 bWin=false");
+		Assert.Contains(" Copper Mine Defeat 30", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheBattleInfoListsTheUsersTheBattleSent()
+	{
+		Forms.CloseAllExcepts();
+		Script("GS_BATTLE_KINGSWAR_CHARINFO_NFY nKingsWarCharinfoCount=2", "+ BATTLE_KINGSWAR_CHARINFO i16Level=30 ui8SolCount=5 szCharName=Me", "+ BATTLE_KINGSWAR_CHARINFO i16Level=25 ui8SolCount=3 szCharName=Ally");
+		Script("GS_BATTLE_MINE_CHARINFO_ACK nMineCharinfoCount=1", "+ BATTLE_MINE_CHARINFO i16Level=40 ui8SolCount=4 szCharName=Guard");
+		Assert.Contains("NLB_CharInfo [NewListBox] (2) Me 30 5 | Ally 25 3", Forms.DescribeShown());
+		Assert.Contains("NLB_CharInfo [NewListBox] (1) Guard 40 4", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void BackFromAMinesLineUpTheLobbyAsksOnceForTheMineStatusItCameFrom()
+	{
+		StageTests.InLobby();
+		while (!StageHelper.CommonTasks.IsEndOfPrework)
+		{
+			StageSystem.Update();
+		}
+		MineManager kMine = NrTSingleton<MineManager>.Instance;
+		kMine.Send_GS_MINE_GUILD_CURRENTSTATUS_INFO_GET_REQ(2, 3, 77L);
+		Script("GS_MINE_MILITARY_GET_ACK i64MineID=501 m_nMineGrade=1 i32MilitaryCount=0");
+		kMine.Send_GS_MINE_GUILD_CURRENTSTATUS_INFO_GET_REQ(1, 1, 0L);
+		// The lobby's task once its loading has ended, as on each entry.
+		GS_MINE_GUILD_CURRENTSTATUS_INFO_GET_REQ kReq = ManagerTests.SentPacket<GS_MINE_GUILD_CURRENTSTATUS_INFO_GET_REQ>(eGAME_PACKET_ID.GS_MINE_GUILD_CURRENTSTATUS_INFO_GET_REQ, () => StageHelper.CommonTasks.WaitGoToBattleWorld().MoveNext());
+		Assert.Equal(2, kReq.i8SearchMode);
+		Assert.Equal(1, kReq.i8Page);
+		Assert.Equal(77L, kReq.i64GuildID);
+		Assert.Equal(2, kMine.m_eLastSearchMode);
 	}
 }

@@ -104,7 +104,8 @@ public enum eMINE_TUTORIAL_STEP
 }
 public enum eMineSearchDetailInfo_Mode
 {
-
+	INFO,
+	SEARCH
 }
 public enum eMINESEARCHOCCUPIE
 {
