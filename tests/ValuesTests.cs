@@ -352,4 +352,36 @@ public class ValuesTests
 		kAdventure.CloseRepeatBattle();
 		Forms.CloseAllExcepts();
 	}
+
+	[Fact]
+	public void ASortieRefusedWhileTheArmyMovesSaysSoInTheKingsWar()
+	{
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY);
+		Forms.CloseAllExcepts();
+		// The number the mine's sortie reply shows Notify 1221 for.
+		LobbyTests.Dispatch(GameServer.PacketText.Build("GS_KINGSWAR_CHALLENGE_ACK i32Result=9103", new string[0]));
+		Assert.Contains("The army is moving and cannot attack.", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void AnExplorationRewardAfterTheDailyResetSaysTheTimeHasPassed()
+	{
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY);
+		Forms.CloseAllExcepts();
+		// The number the guild boss reward shows Notify 915 for.
+		LobbyTests.Dispatch(GameServer.PacketText.Build("GS_NEWEXPLORATION_NFY i32Result=40", new string[0]));
+		Assert.Contains("The reward time has passed.", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void AQuestCompletedWithAFullInventorySaysItWasNotCompleted()
+	{
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY);
+		Forms.CloseAllExcepts();
+		LobbyTests.Dispatch(GameServer.PacketText.Build("GS_QUEST_COMPLETE_ACK Result=31", new string[0]));
+		Assert.Contains("The inventory is full, so the quest could not be completed.", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
 }
