@@ -18,6 +18,12 @@ public class ItemTests
 		get { return NrTSingleton<FormsManager>.Instance; }
 	}
 
+	/// <summary>The windows name their items and tabs from the tables and texts that the start loads.</summary>
+	public ItemTests()
+	{
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+	}
+
 	/// <summary>The server's item notify, through its handler.</summary>
 	internal static void GmItem(long i64ItemID, int nUnique, int nNum, int nPosType, int nPos, int nLock = 0)
 	{
