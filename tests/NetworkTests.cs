@@ -1,7 +1,10 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using PROTOCOL;
 using PROTOCOL.GAME;
@@ -148,6 +151,19 @@ public class NetworkTests : IDisposable
 		Application.persistentDataPath = strDir;
 		StringWriter log = new StringWriter();
 		GameServer.StandInServer server = new GameServer.StandInServer(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "login.txt")), "wait GS_LOAD_COMPLETED_REQ\nGS_GMCOMMAND_CMONEY_NFY i64NewMoney=1400", log);
+		// The stand-in on free ports of its own (other runs on the machine may hold Network.txt's), put where the
+		// client reads its settings (kept per file on first read, which an earlier test may have made).
+		TcpListener kLogin = new TcpListener(IPAddress.Loopback, 0), kGame = new TcpListener(IPAddress.Loopback, 0);
+		kLogin.Start();
+		kGame.Start();
+		Dictionary<string, string> kPorts = new Dictionary<string, string>();
+		kPorts["LoginServerIP"] = kPorts["GameServerIP"] = "127.0.0.1";
+		kPorts["LoginServerPort"] = ((IPEndPoint)kLogin.LocalEndpoint).Port.ToString();
+		kPorts["GameServerPort"] = ((IPEndPoint)kGame.LocalEndpoint).Port.ToString();
+		kLogin.Stop();
+		kGame.Stop();
+		IDictionary kSettings = (IDictionary)typeof(NetworkSettings).GetField("s_kFiles", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		kSettings["Network"] = kPorts;
 		server.Start(NetworkSettings.LoginServerIP, NetworkSettings.LoginServerPort, NetworkSettings.GameServerIP, NetworkSettings.GameServerPort);
 		StageSystem.Clear();
 		GameObject goMain = new GameObject("NmMainFrameWork");
@@ -174,6 +190,7 @@ public class NetworkTests : IDisposable
 		{
 			UnityEngine.Object.DestroyImmediate(goMain);
 			server.Stop();
+			kSettings.Remove("Network");
 		}
 	}
 }
