@@ -202,6 +202,7 @@ public class BattleTests
 	public void TheMineDetailsSavedLineUpsOpenForTheMine()
 	{
 		Forms.CloseAllExcepts();
+		StageTests.InLobby();
 		SoldierBatch.SOLDIER_BATCH_MODE = eSOLDIER_BATCH_MODE.MODE_NONE;
 		Forms.LoadForm(G_ID.MINE_SEARCH_DETAIL_INFO_DLG);
 		Assert.True(Forms.ClickControl("BT_SaveSolList"));

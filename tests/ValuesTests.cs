@@ -193,6 +193,7 @@ public class ValuesTests
 	[Fact]
 	public void TheAdventureResultNamesASoldierByItsKind()
 	{
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
 		NpcTests.MyCharWithKinds();
 		SoldierTests.Soldiers(new[] { ModelTests.Soldier(501, NkSoldierInfo.SOLPOS_BATTLE, 1, 2, 10) });
 		GS_BATTLE_ADVENTURE_RESULT_NFY kResult = new GS_BATTLE_ADVENTURE_RESULT_NFY();
