@@ -105,8 +105,8 @@ public class BattleTests
 	public void TheResultShowsThePacketsSoldiersItemsAndOutcomeOnceTheResultEffectHasPlayed()
 	{
 		InBattle();
-		Assert.NotNull(Battle.BATTLE.ResultEffect);
 		Frame();
+		Assert.NotNull(Battle.BATTLE.ResultEffect);
 		GS_BABELABYSS_RESULT_NFY kResult = new GS_BABELABYSS_RESULT_NFY();
 		kResult.i8NumSoldiers = 1;
 		kResult.i16NumItems = 1;
@@ -154,6 +154,9 @@ public class BattleTests
 		StageTests.InLobby();
 		AdventureResult(0);
 		Assert.DoesNotContain("NewListBox_SolGetEXP", Forms.DescribeShown());
+		// The cards' effect loads on a later frame, and then the pick notice shows.
+		Frame();
+		Assert.Contains("Label_Notify [Label]", Forms.DescribeShown());
 		GameObject goCard = GameObject.Find("FX_REWARD/card2");
 		Assert.NotNull(goCard);
 		Assert.Equal(5, ManagerTests.SentPacket<GS_BATTLE_SREWARD_REQ>(eGAME_PACKET_ID.GS_BATTLE_SREWARD_REQ, () => goCard.SendMessage("OnMouseUpAsButton")).m_nRewardUnique);

@@ -224,6 +224,8 @@ public class ColosseumTests
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_MATCH_ACK, kMatch);
 		StageSystem.Update();
 		Assert.IsType<StageNewColosseumBattle>(StageSystem.CurrentStage);
+		// The battle's result effect loads on a later frame.
+		EngineHost.Frame(0.03f);
 		Assert.False(Forms.IsShow(G_ID.NEWCOLOSSEUM_MATCH_NOTIFY_DLG));
 		Assert.False(Forms.IsShow(G_ID.LOBBY_DLG));
 		Assert.False(Forms.IsShow(G_ID.GENCO_MAIN));

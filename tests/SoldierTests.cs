@@ -106,13 +106,16 @@ public class SoldierTests
 	[Fact]
 	public void TheWingsRoomShowsTheLeadersWingsAndItsExperienceWindowSendsTheStepsChosen()
 	{
-		// Worn wings level 1, own wings level 1 (sub data 1 * 100000 + 1).
+		// In the lobby, where frames run as they do there. Worn wings level 1, own wings level 1 (sub data 1 * 100000 + 1).
+		StageTests.InLobby();
 		HasSoldiers(100001);
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableCharFly(CDefinePath.CHAR_FLY)));
 		ItemTests.GmItem(701, NrTSingleton<NrCharFlyTableManager>.Instance.GetExpMaterialUnique(), 5, 4, 0);
 
 		CharFlyDlg kRoom = Forms.LoadForm(G_ID.CHAR_FLY_DLG) as CharFlyDlg;
 		kRoom.Init();
+		// The hero's bundle loads on a later frame.
+		EngineHost.Frame(0.03f);
 		Assert.Contains("LB_LvNum [Label] Lv 1", Forms.DescribeShown());
 		Assert.Contains("LB_Change [Label] Equipped", Forms.DescribeShown());
 

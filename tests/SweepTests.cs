@@ -140,7 +140,11 @@ public class SweepTests
 			try
 			{
 				Form kForm = kForms.LoadForm(eID);
-				EngineHost.Frame(0.03f);
+				// A window that waits for its downloads shows a few frames later (effects, then textures).
+				for (int i = 0; i < 3; i++)
+				{
+					EngineHost.Frame(0.03f);
+				}
 				if (!kForms.DescribeShown().Contains("== " + kType.Name + " "))
 				{
 					kFaults.Add(eID + " not shown");
@@ -194,6 +198,8 @@ public class SweepTests
 						LoadMyChar();
 					}
 					int nRead = Dispatch(nType, arBody);
+					// What the handler asked to download comes on the next frame, while its window is open.
+					EngineHost.Frame(0.03f);
 					if (nRead != arBody.Length)
 					{
 						kFaults.Add(strName + " read " + nRead + " of " + arBody.Length);

@@ -24,12 +24,15 @@ public class UiFrameworkTests
 	public void AbyssFloorRowsHaveEveryColumnAndTheChallengeFloorShowsItsNoticeAndEffects()
 	{
 		Forms.CloseAllExcepts();
+		StageTests.InLobby();
 		BabelAbyss_Info kInfo = new BabelAbyss_Info();
 		kInfo.m_nFloor = 10;
 		NrTSingleton<BabelAbyssManager>.Instance.AddBabelAbyssInfo(kInfo);
 		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.BabelAbyssClearFloor = 2;
 		BabelAbyss_MainDlg dlg = Forms.LoadForm(G_ID.BABELABYSS_MAIN_DLG) as BabelAbyss_MainDlg;
 		dlg.SetInfo();
+		// The floor effects load on a later frame.
+		EngineHost.Frame(0.03f);
 
 		NewListBox list = dlg.GetControl("NewListBox_floor") as NewListBox;
 		Assert.True(list.Count >= 2);
@@ -148,11 +151,13 @@ public class UiFrameworkTests
 	public void AnAttachedEffectIsBlankArtWhoseLookupsAnswerAndWhoseAnimationEndsAtOnce()
 	{
 		Forms.CloseAllExcepts();
+		StageTests.InLobby();
 		Form form = Forms.LoadForm(G_ID.MSGBOX_DLG);
 		DrawTexture icon = form.GetControl("DT_MileageNoti") as DrawTexture;
 		List<GameObject> loaded = new List<GameObject>();
 		icon.AddEffectLoadDelegate(delegate(string key, IUIObject control, GameObject effect, object param) { loaded.Add(effect); });
 		Forms.RequestAttachUIEffect("ui/mythicraid/fx_myth_raid_treasure_chest_mobile", icon, icon.GetSize(), null);
+		EngineHost.Frame(0.03f);
 
 		// control > effect > its part > that part's part, which carries the animation.
 		Transform effect = icon.transform.GetChild(0);

@@ -112,29 +112,33 @@ public class NkEffectManager : NrTSingleton<NkEffectManager>
 		{
 			return 0u;
 		}
+		// The id is given now; the unit is made when the effect's bundle has loaded (a reservation waits for it).
+		uint uiID = ++m_uiLastID;
 		TsBundle.WWWItem kItem = CreateWItem(strEffectCode);
 		kItem.SetItemType(TsBundle.ItemType.EFFECT);
+		kItem.SetCallback(delegate(TsBundle.WWWItem wItem, object obj)
+		{
+			GameObject goPrefab = wItem.mainAsset as GameObject;
+			if (goPrefab == null)
+			{
+				return;
+			}
+			GameObject goEffect = (GameObject)Object.Instantiate(goPrefab);
+			goEffect.name = strEffectCode;
+			if (goTarget != null)
+			{
+				goEffect.transform.parent = goTarget.transform;
+				goEffect.transform.localPosition = Vector3.zero;
+			}
+			else
+			{
+				goEffect.transform.position = vPosition;
+			}
+			NkEffectUnit kUnit = new NkEffectUnit(uiID, goEffect, kCallBack);
+			kUnit.EffectName = strEffectCode;
+			m_kUnits.Add(uiID, kUnit);
+		}, null);
 		TsImmortal.bundleService.RequestDownloadCoroutine(kItem, TsBundle.DownGroup.RUNTIME, false);
-		GameObject goPrefab = kItem.mainAsset as GameObject;
-		if (goPrefab == null)
-		{
-			return 0u;
-		}
-		GameObject goEffect = (GameObject)Object.Instantiate(goPrefab);
-		goEffect.name = strEffectCode;
-		if (goTarget != null)
-		{
-			goEffect.transform.parent = goTarget.transform;
-			goEffect.transform.localPosition = Vector3.zero;
-		}
-		else
-		{
-			goEffect.transform.position = vPosition;
-		}
-		uint uiID = ++m_uiLastID;
-		NkEffectUnit kUnit = new NkEffectUnit(uiID, goEffect, kCallBack);
-		kUnit.EffectName = strEffectCode;
-		m_kUnits.Add(uiID, kUnit);
 		return uiID;
 	}
 

@@ -110,8 +110,11 @@ public class Battle : MonoBehaviour
 		s_kBattle = this;
 		TsBundle.WWWItem kItem = NkEffectManager.CreateWItem("FX_BATTLE_RESULT");
 		kItem.SetItemType(TsBundle.ItemType.EFFECT);
+		kItem.SetCallback(delegate(TsBundle.WWWItem wItem, object obj)
+		{
+			ResultEffect = wItem.mainAsset as GameObject;
+		}, null);
 		TsImmortal.bundleService.RequestDownloadCoroutine(kItem, TsBundle.DownGroup.RUNTIME, false);
-		ResultEffect = kItem.mainAsset as GameObject;
 	}
 
 	private void OnDestroy()

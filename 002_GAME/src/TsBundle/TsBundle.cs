@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -65,7 +66,7 @@ namespace TsBundle
 	}
 
 	/// <summary>
-	/// One asset to download. Here a download completes at once: the asset is the file under
+	/// One asset to download. Its download completes on a later frame: the asset is the file under
 	/// Resources when there is one, otherwise a blank placeholder (a texture for texture requests,
 	/// a GameObject for anything else).
 	/// </summary>
@@ -126,15 +127,19 @@ namespace TsBundle
 			m_kCallbackParam = kParam;
 		}
 
-		internal void Complete()
+		/// <summary>Completes the download, then runs the callback and parameter set when it was asked for.</summary>
+		internal IEnumerator Download()
 		{
+			PostProcPerItem kCallback = m_kCallback;
+			object kParam = m_kCallbackParam;
+			yield return null;
 			if (m_kBundle == null)
 			{
 				m_kBundle = new AssetBundle(LoadAsset());
 			}
-			if (m_kCallback != null)
+			if (kCallback != null)
 			{
-				m_kCallback(this, m_kCallbackParam);
+				kCallback(this, kParam);
 			}
 		}
 
@@ -236,9 +241,15 @@ namespace TsBundle
 		}
 	}
 
-	/// <summary>The download service: a request completes at once and runs the item's callback.</summary>
+	/// <summary>The download service: each request runs as a coroutine that completes on a later frame, as a download does.</summary>
 	public class Service
 	{
+		private class Runner : MonoBehaviour
+		{
+		}
+
+		private Runner m_kRunner;
+
 		public void RequestDownloadCoroutine(WWWItem kItem)
 		{
 			RequestDownloadCoroutine(kItem, DownGroup.DEFAULT, true);
@@ -246,7 +257,13 @@ namespace TsBundle
 
 		public void RequestDownloadCoroutine(WWWItem kItem, DownGroup eGroup, bool bUnloadAfterPostProcess)
 		{
-			kItem.Complete();
+			if (m_kRunner == null)
+			{
+				GameObject go = new GameObject("TsBundle.Service");
+				Object.DontDestroyOnLoad(go);
+				m_kRunner = go.AddComponent<Runner>();
+			}
+			m_kRunner.StartCoroutine(kItem.Download());
 		}
 	}
 }

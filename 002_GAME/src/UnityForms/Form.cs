@@ -173,6 +173,11 @@ namespace UnityForms
 
 		public virtual void Show()
 		{
+			// A closed form's objects are gone (the engine refuses them), so a late callback can't bring it back.
+			if (this.m_bClosed)
+			{
+				return;
+			}
 			this.m_bVisible = true;
 			this.m_Panel.gameObject.SetActive(true);
 			NrTSingleton<FormsManager>.Instance.OnFormShown(this);

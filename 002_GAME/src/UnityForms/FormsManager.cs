@@ -311,17 +311,21 @@ namespace UnityForms
 		private void AttachEffect(TsBundle.WWWItem item, string effectKey, AutoSpriteControlBase control, Vector2 size, object param)
 		{
 			item.SetItemType(TsBundle.ItemType.EFFECT);
-			TsImmortal.bundleService.RequestDownloadCoroutine(item, TsBundle.DownGroup.UI, false);
-			GameObject prefab = item.mainAsset as GameObject;
-			if (prefab == null)
+			item.SetCallback(delegate(TsBundle.WWWItem done, object obj)
 			{
-				return;
-			}
-			GameObject effect = (GameObject)UnityEngine.Object.Instantiate(prefab);
-			effect.name = NrTSingleton<UIDataManager>.Instance.AttachEffectKeyName;
-			effect.transform.parent = control.transform;
-			effect.transform.localPosition = new Vector3(size.x / 2f, -size.y / 2f, -1f);
-			control.OnEffectLoaded(effectKey, effect, param);
+				GameObject prefab = done.mainAsset as GameObject;
+				// The control may have gone with its form while the bundle loaded.
+				if (prefab == null || control == null)
+				{
+					return;
+				}
+				GameObject effect = (GameObject)UnityEngine.Object.Instantiate(prefab);
+				effect.name = NrTSingleton<UIDataManager>.Instance.AttachEffectKeyName;
+				effect.transform.parent = control.transform;
+				effect.transform.localPosition = new Vector3(size.x / 2f, -size.y / 2f, -1f);
+				control.OnEffectLoaded(effectKey, effect, param);
+			}, param);
+			TsImmortal.bundleService.RequestDownloadCoroutine(item, TsBundle.DownGroup.UI, false);
 		}
 
 		public MsgBoxUI ShowMessageBox(string title, string message, eMsgType type, YesDelegate yes = null, object param = null)
