@@ -191,26 +191,6 @@ public class ValuesTests
 	}
 
 	[Fact]
-	public void TheAdventureResultNamesASoldierByItsKind()
-	{
-		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
-		NpcTests.MyCharWithKinds();
-		SoldierTests.Soldiers(new[] { ModelTests.Soldier(501, NkSoldierInfo.SOLPOS_BATTLE, 1, 2, 10) });
-		GS_BATTLE_ADVENTURE_RESULT_NFY kResult = new GS_BATTLE_ADVENTURE_RESULT_NFY();
-		kResult.i32QuestUnique = 10101;
-		kResult.ui8SoldierCount = 1;
-		kResult.ui8WinAlly = 1;
-		kResult.arrSpecialRewardIndex = new byte[5];
-		GS_BATTLE_NEWRESULT_SOLDIER kSol = new GS_BATTLE_NEWRESULT_SOLDIER();
-		kSol.SolID = 501;
-		kSol.CharKind = 2;
-		kSol.i16Level = 11;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_ADVENTURE_RESULT_NFY, kResult, kSol);
-		Assert.Contains("NewListBox_SolGetEXP [NewListBox] (1) Archer ", Forms.DescribeShown());
-		Forms.CloseAllExcepts();
-	}
-
-	[Fact]
 	public void OnlyALegionThatGaveUpIsNotedSoInItsDetail()
 	{
 		Forms.CloseAllExcepts();
@@ -333,18 +313,25 @@ public class ValuesTests
 	}
 
 	[Fact]
-	public void ARepeatBattlesResultLoadsTheNextBattleWhileTheRoomCanOpen()
+	public void ARepeatBattlesResultNamesItsSoldiersByKindAndLoadsTheNextBattleWhileTheRoomCanOpen()
 	{
 		AdventureReady();
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_CHARINFO);
 		AdventureManager kAdventure = NrTSingleton<AdventureManager>.Instance;
 		kAdventure.RoomInfo.eBattleType = eADVENTURE_BATTLE_TYPE.REPEAT_COUNT_BATTLE;
 		kAdventure.RoomInfo.i32QuestUnique = 10101;
 		kAdventure.RoomInfo.i32BattleCount = 2;
 		GS_BATTLE_ADVENTURE_RESULT_NFY kResult = new GS_BATTLE_ADVENTURE_RESULT_NFY();
 		kResult.i32QuestUnique = 10101;
+		kResult.ui8SoldierCount = 1;
 		kResult.ui8WinAlly = 1;
 		kResult.arrSpecialRewardIndex = new byte[5];
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_ADVENTURE_RESULT_NFY, kResult);
+		GS_BATTLE_NEWRESULT_SOLDIER kSol = new GS_BATTLE_NEWRESULT_SOLDIER();
+		kSol.SolID = 501;
+		kSol.CharKind = 2;
+		kSol.i16Level = 11;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_ADVENTURE_RESULT_NFY, kResult, kSol);
+		Assert.Contains("NewListBox_SolGetEXP [NewListBox] (1) Archer ", Forms.DescribeShown());
 		Battle_Adventure_ResultDlg kDlg = Forms.GetForm(G_ID.BATTLE_ADVENTURE_NESULT_REPEATE_DLG) as Battle_Adventure_ResultDlg;
 		kDlg.IsSceneChange = true;	// as the stage system flags it
 		kDlg.Update();
