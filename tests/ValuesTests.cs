@@ -342,7 +342,7 @@ public class ValuesTests
 	}
 
 	[Fact]
-	public void ASortieRefusedWhileTheArmyMovesSaysSoInTheKingsWar()
+	public void TheResultNumbersTheHandlersCompareShowTheTextsTheirNamesShow()
 	{
 		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY);
 		Forms.CloseAllExcepts();
@@ -350,23 +350,9 @@ public class ValuesTests
 		LobbyTests.Dispatch(GameServer.PacketText.Build("GS_KINGSWAR_CHALLENGE_ACK i32Result=9103", new string[0]));
 		Assert.Contains("The army is moving and cannot attack.", Forms.DescribeShown());
 		Forms.CloseAllExcepts();
-	}
-
-	[Fact]
-	public void AnExplorationRewardAfterTheDailyResetSaysTheTimeHasPassed()
-	{
-		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY);
-		Forms.CloseAllExcepts();
 		// The number the guild boss reward shows Notify 915 for.
 		LobbyTests.Dispatch(GameServer.PacketText.Build("GS_NEWEXPLORATION_NFY i32Result=40", new string[0]));
 		Assert.Contains("The reward time has passed.", Forms.DescribeShown());
-		Forms.CloseAllExcepts();
-	}
-
-	[Fact]
-	public void AQuestCompletedWithAFullInventorySaysItWasNotCompleted()
-	{
-		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY);
 		Forms.CloseAllExcepts();
 		LobbyTests.Dispatch(GameServer.PacketText.Build("GS_QUEST_COMPLETE_ACK Result=31", new string[0]));
 		Assert.Contains("The inventory is full, so the quest could not be completed.", Forms.DescribeShown());
