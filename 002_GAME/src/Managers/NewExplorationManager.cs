@@ -143,16 +143,22 @@ public class NewExplorationManager
 	/// <summary>Resets a day: the last one the reset table prices.</summary>
 	public sbyte GetMaxResetCount()
 	{
+		return (sbyte)MaxOfTable<NEWEXPLORATION_RESETINFO>((NEWEXPLORATION_RESETINFO kInfo) => kInfo.m_nResetCount);
+	}
+
+	/// <summary>The largest value of a table's column, 0 for an empty table.</summary>
+	private static int MaxOfTable<T>(System.Func<T, int> kColumn) where T : NrTableData
+	{
 		int iMax = 0;
-		ICollection kRows = NrTSingleton<NrBaseTableManager>.Instance.GetResource_Col<NEWEXPLORATION_RESETINFO>();
+		ICollection kRows = NrTSingleton<NrBaseTableManager>.Instance.GetResource_Col<T>();
 		if (kRows != null)
 		{
-			foreach (NEWEXPLORATION_RESETINFO kInfo in kRows)
+			foreach (T kRow in kRows)
 			{
-				iMax = System.Math.Max(iMax, kInfo.m_nResetCount);
+				iMax = System.Math.Max(iMax, kColumn(kRow));
 			}
 		}
-		return (sbyte)iMax;
+		return iMax;
 	}
 
 	/// <summary>The floor the current run has cleared (the sub data the reset and end answers store); 0 before the first.</summary>
@@ -161,31 +167,16 @@ public class NewExplorationManager
 		return (MyCharInfo == null) ? 0 : (int)MyCharInfo.GetCharSubData(GAME.eCHAR_SUBDATA.NEWEXPLORATION_PLAY_FLOOR);
 	}
 
-	/// <summary>The top floor of the floor table.</summary>
-	private int GetLastFloor()
-	{
-		int iLast = 0;
-		ICollection kRows = NrTSingleton<NrBaseTableManager>.Instance.GetResource_Col<NEWEXPLORATION_INFO>();
-		if (kRows != null)
-		{
-			foreach (NEWEXPLORATION_INFO kInfo in kRows)
-			{
-				iLast = System.Math.Max(iLast, kInfo.m_nFloor);
-			}
-		}
-		return iLast;
-	}
-
 	/// <summary>No floor cleared in the current run yet.</summary>
 	public bool DoNotPlay()
 	{
 		return GetPlayFloor() <= 0;
 	}
 
-	/// <summary>The run cleared the top floor: its end reward waits.</summary>
+	/// <summary>The run cleared the top floor of the floor table: its end reward waits.</summary>
 	public bool CanGetEndReward()
 	{
-		int iLast = GetLastFloor();
+		int iLast = MaxOfTable<NEWEXPLORATION_INFO>((NEWEXPLORATION_INFO kInfo) => kInfo.m_nFloor);
 		return 0 < iLast && iLast <= GetPlayFloor();
 	}
 
