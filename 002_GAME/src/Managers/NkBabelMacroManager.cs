@@ -104,7 +104,10 @@ public class NkBabelMacroManager
 			}
 			break;
 		case eBABEL_MACRO_STATUS.eBABEL_MACRO_STATUS_CHECK_INJURY:
-			AddInjuredBatchSoldiers();
+			foreach (long i64SolID in BabelTower_FunctionDlg.GetInjurySolIDs())
+			{
+				SetRequestInjury(i64SolID);
+			}
 			SetStatus((m_lstInjurySolID.Count > 0) ? eBABEL_MACRO_STATUS.eBABEL_MACRO_STATUS_WAIT_CURE : eBABEL_MACRO_STATUS.eBABEL_MACRO_STATUS_BATTLE_START);
 			break;
 		case eBABEL_MACRO_STATUS.eBABEL_MACRO_STATUS_WAIT_CURE:
@@ -172,19 +175,6 @@ public class NkBabelMacroManager
 		}
 		short i16Entered = NrTSingleton<BabelTowerManager>.Instance.GetEnterFloorType();
 		return (i16Entered > 0) ? i16Entered : (short)1;
-	}
-
-	private void AddInjuredBatchSoldiers()
-	{
-		SoldierBatch kBatch = SoldierBatch.SOLDIERBATCH;
-		for (int i = 0; kBatch != null && i < kBatch.GetBabelTowerTotalBatchInfoCount(); i++)
-		{
-			long i64SolID = kBatch.GetBabelTowerSolIDFromIndex(i);
-			if (!IsCured(i64SolID))
-			{
-				SetRequestInjury(i64SolID);
-			}
-		}
 	}
 
 	/// <summary>Not an own soldier, or not injured.</summary>

@@ -84,7 +84,7 @@ public class BabelLobbyUserListDlg : Form
 	/// </summary>
 	public void CheckInjurySoldierList()
 	{
-		this.m_lbInjuryCount.SetText(BabelTower_FunctionDlg.GetInjurySolCount().ToString());
+		this.m_lbInjuryCount.SetText(BabelTower_FunctionDlg.GetInjurySolIDs().Count.ToString());
 	}
 
 	private void OnClickKick(IUIObject obj)

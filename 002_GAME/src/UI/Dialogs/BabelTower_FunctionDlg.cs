@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityForms;
 
 /// <summary>
@@ -31,28 +32,30 @@ public class BabelTower_FunctionDlg : Form
 
 	public void CheckInjurySoldier()
 	{
-		this.m_lbInjuryCount.SetText(GetInjurySolCount().ToString());
+		this.m_lbInjuryCount.SetText(GetInjurySolIDs().Count.ToString());
 	}
 
 	/// <summary>
-	/// The own placed soldiers that are injured (the lobby's user list shows the count too).
+	/// The own placed soldiers that are injured (the lobby's user list shows their count too, the
+	/// repeat run waits for their cure).
 	/// </summary>
-	public static int GetInjurySolCount()
+	public static List<long> GetInjurySolIDs()
 	{
-		int nInjury = 0;
+		List<long> lstSolID = new List<long>();
 		SoldierBatch kBatch = SoldierBatch.SOLDIERBATCH;
 		if (kBatch != null)
 		{
 			for (int i = 0; i < kBatch.GetBabelTowerTotalBatchInfoCount(); i++)
 			{
-				NkSoldierInfo kSol = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetSoldierInfoBySolID(kBatch.GetBabelTowerSolIDFromIndex(i));
+				long i64SolID = kBatch.GetBabelTowerSolIDFromIndex(i);
+				NkSoldierInfo kSol = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetSoldierInfoBySolID(i64SolID);
 				if (kSol != null && kSol.IsInjuryStatus())
 				{
-					nInjury++;
+					lstSolID.Add(i64SolID);
 				}
 			}
 		}
-		return nInjury;
+		return lstSolID;
 	}
 
 	private void OnClickChat(IUIObject obj)
