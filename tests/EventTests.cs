@@ -38,20 +38,33 @@ public class EventTests
 		return kData;
 	}
 
-	/// <summary>The server's events: a text page and an event list (unique 6) whose running event walks to the wedding NPC.</summary>
-	private static void ServerEvents()
+	/// <summary>The hub's pages the server names.</summary>
+	private static void EventPages(params NEW_EVENTINFO_DATA[] arPage)
 	{
 		GS_NEWEVENTINFO_NFY kNew = new GS_NEWEVENTINFO_NFY();
-		kNew.i16Count = 2;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEVENTINFO_NFY, kNew, NewEvent(1, 0, 5, 3466), NewEvent(2, (byte)NewEventMain_DLG.eNEWEVENT_TYPE.EVENT_DLG, 6, 672));
+		kNew.i16Count = (short)arPage.Length;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEVENTINFO_NFY, kNew, arPage);
+	}
+
+	/// <summary>The server's running event of a type, listed on the event list of unique 6.</summary>
+	private static void CurrentEvent(eBUNNING_EVENT eType, int nTitleText)
+	{
 		GS_GET_EVENT_INFO_ACK kAck = new GS_GET_EVENT_INFO_ACK();
 		kAck.m_nCount = 1;
 		kAck.m_nEventMode = (int)eEVENT_INFO_MODE.EVENTINFO_MODE_CURRENTEVENT;
 		GS_GET_CURRENT_EVENT_LIST_ACK kEvent = new GS_GET_CURRENT_EVENT_LIST_ACK();
-		kEvent.m_nEventType = (int)eBUNNING_EVENT.EVENT_MOVE_NPC_1;
+		kEvent.m_nEventType = (int)eType;
 		kEvent.m_nMaxLimitCount = -1;
+		kEvent.m_nTitleText = nTitleText;
 		kEvent.m_i16NewEventUnique = 6;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_GET_EVENT_INFO_ACK, kAck, kEvent);
+	}
+
+	/// <summary>The server's events: a text page and an event list (unique 6) whose running event walks to the wedding NPC.</summary>
+	private static void ServerEvents()
+	{
+		EventPages(NewEvent(1, 0, 5, 3466), NewEvent(2, (byte)NewEventMain_DLG.eNEWEVENT_TYPE.EVENT_DLG, 6, 672));
+		CurrentEvent(eBUNNING_EVENT.EVENT_MOVE_NPC_1, 0);
 	}
 
 	[Fact]
@@ -237,9 +250,7 @@ public class EventTests
 	public void AnAttendanceEventInTheHubOpensItsWindowWithTheTablesDaysAndSendsItsRewardRequest()
 	{
 		LoggedIn(ManagerTests.Limit(eCONTENTSLIMIT.LIMIT_EVENTS, 1), ManagerTests.Limit(eCONTENTSLIMIT.EVENT_ATTENDANCE, 1));
-		GS_NEWEVENTINFO_NFY kNew = new GS_NEWEVENTINFO_NFY();
-		kNew.i16Count = 1;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEVENTINFO_NFY, kNew, NewEvent(1, (byte)NewEventMain_DLG.eNEWEVENT_TYPE.EVENT_DLG, 6, 672));
+		EventPages(NewEvent(1, (byte)NewEventMain_DLG.eNEWEVENT_TYPE.EVENT_DLG, 6, 672));
 		GS_GET_EVENT_INFO_ACK kAll = new GS_GET_EVENT_INFO_ACK();
 		kAll.m_nCount = 1;
 		kAll.m_nEventMode = (int)eEVENT_INFO_MODE.EVENTINFO_MODE_ALLEVENT;
@@ -248,15 +259,7 @@ public class EventTests
 		kState.m_nLimitCount = -1;
 		kState.m_nRewardCount = 1;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_GET_EVENT_INFO_ACK, kAll, kState);
-		GS_GET_EVENT_INFO_ACK kAck = new GS_GET_EVENT_INFO_ACK();
-		kAck.m_nCount = 1;
-		kAck.m_nEventMode = (int)eEVENT_INFO_MODE.EVENTINFO_MODE_CURRENTEVENT;
-		GS_GET_CURRENT_EVENT_LIST_ACK kEvent = new GS_GET_CURRENT_EVENT_LIST_ACK();
-		kEvent.m_nEventType = (int)eBUNNING_EVENT.EVENT_ATTENDANCE;
-		kEvent.m_nMaxLimitCount = -1;
-		kEvent.m_nTitleText = 9222;
-		kEvent.m_i16NewEventUnique = 6;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_GET_EVENT_INFO_ACK, kAck, kEvent);
+		CurrentEvent(eBUNNING_EVENT.EVENT_ATTENDANCE, 9222);
 		Forms.LoadForm(G_ID.LOBBY_DLG);
 		Assert.True(Forms.ClickControl("Btn_Event"));
 		Assert.True(Forms.ClickControl("ListBox_NewEventList:0"));
@@ -320,9 +323,7 @@ public class EventTests
 	public void TheEventChallengeListsTheTablesChallengesAndAFinishedOneSendsItsRewardRequest()
 	{
 		LoggedIn(ManagerTests.Limit(eCONTENTSLIMIT.LIMIT_EVENTS, 1));
-		GS_NEWEVENTINFO_NFY kNew = new GS_NEWEVENTINFO_NFY();
-		kNew.i16Count = 1;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEVENTINFO_NFY, kNew, NewEvent(1, (byte)NewEventMain_DLG.eNEWEVENT_TYPE.CHALLENGE_DLG, 5, 9223));
+		EventPages(NewEvent(1, (byte)NewEventMain_DLG.eNEWEVENT_TYPE.CHALLENGE_DLG, 5, 9223));
 		Forms.LoadForm(G_ID.LOBBY_DLG);
 		Assert.True(Forms.ClickControl("Btn_Event"));
 		Assert.True(Forms.ClickControl("ListBox_NewEventList:0"));
