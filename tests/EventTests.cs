@@ -272,42 +272,28 @@ public class EventTests
 		PublicMethod.SERVERTIME = i64ServerTime;
 		int iNext = SendPacket.HEADER_SIZE + System.BitConverter.ToInt32(arSent, 0);
 		Assert.Equal((int)eGAME_PACKET_ID.GS_CHARACTER_REWARD_EVENT_ATTENDANCE_REQ, System.BitConverter.ToInt32(arSent, iNext + 4));
+		GS_CHARACTER_REWARD_EVENT_ATTENDANCE_REQ kReq = new NkDeserializePacket(arSent, iNext + SendPacket.HEADER_SIZE).GetPacket<GS_CHARACTER_REWARD_EVENT_ATTENDANCE_REQ>();
 		Assert.True(Forms.IsShow(G_ID.EVENT_ATTENDANCE_DLG));
 		Assert.Contains("Label_ItemName01 [Label] Iron Ore x1", Forms.DescribeShown());
 		Assert.Contains("Label_ItemName07 [Label] Iron Ore x5", Forms.DescribeShown());
 
-		// Once the last day is reached the hub no longer lists the attendance.
+		// The server answers with the reward type asked for: the reply's branch shows the reward and keeps the day.
+		GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK kReward = new GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK();
+		kReward.i8RewardType = kReq.i8RewardType;
+		kReward.i32ItemUnique = 70001;
+		kReward.i32ItemNum = 1;
+		kReward.i8Seq = 1;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK, kReward);
+		Assert.True(Forms.IsShow(G_ID.GET_ITEM_DLG));
+		Assert.Contains("NLB_Item [NewListBox] (1) Iron Ore 1", Forms.DescribeShown());
 		NrMyCharInfo kMyCharInfo = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo;
+		Assert.Equal(1, kMyCharInfo.LastEventAttendanceInfo.i8Seq);
+
+		// Once the last day is reached the hub no longer lists the attendance.
 		kMyCharInfo.LastEventAttendanceInfo.i8Seq = 7;
 		(Forms.GetForm(G_ID.NEW_EVENTINFO_DLG) as NewEventInfo_DLG).Refresh_EventInfo();
 		Assert.Contains("nlb_newevent [NewListBox] (0)", Forms.DescribeShown());
 		kMyCharInfo.LastEventAttendanceInfo = new EVENT_ATTENDANCE();
-		NrTSingleton<ContentsLimitManager>.Instance.Clear();
-		Forms.CloseAllExcepts();
-	}
-
-	[Fact]
-	public void TheDailyAttendancesRewardRequestIsAnsweredOnTheBranchThatShowsTheReward()
-	{
-		LoggedIn(ManagerTests.Limit(eCONTENTSLIMIT.EVENT_ATTENDANCE, 1));
-		long i64ServerTime = PublicMethod.SERVERTIME;
-		PublicMethod.SERVERTIME = 1700000000;
-		byte[] arSent = ManagerTests.Sent(eGAME_PACKET_ID.GS_CHARACTER_GET_EVENT_ATTENDANCE_REQ, () => (Forms.LoadForm(G_ID.EVENT_ATTENDANCE_DLG) as EventAttendanceDlg).InitializeEventInfo(eBUNNING_EVENT.EVENT_ATTENDANCE));
-		PublicMethod.SERVERTIME = i64ServerTime;
-		int iNext = SendPacket.HEADER_SIZE + System.BitConverter.ToInt32(arSent, 0);
-		GS_CHARACTER_REWARD_EVENT_ATTENDANCE_REQ kReq = new NkDeserializePacket(arSent, iNext + SendPacket.HEADER_SIZE).GetPacket<GS_CHARACTER_REWARD_EVENT_ATTENDANCE_REQ>();
-
-		// The server answers with the reward type asked for.
-		GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK kAck = new GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK();
-		kAck.i8RewardType = kReq.i8RewardType;
-		kAck.i32ItemUnique = 70001;
-		kAck.i32ItemNum = 1;
-		kAck.i8Seq = 1;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK, kAck);
-		Assert.True(Forms.IsShow(G_ID.GET_ITEM_DLG));
-		Assert.Contains("NLB_Item [NewListBox] (1) Iron Ore 1", Forms.DescribeShown());
-		Assert.Equal(1, NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.LastEventAttendanceInfo.i8Seq);
-		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.LastEventAttendanceInfo = new EVENT_ATTENDANCE();
 		NrTSingleton<ContentsLimitManager>.Instance.Clear();
 		Forms.CloseAllExcepts();
 	}
