@@ -47,6 +47,23 @@ public class LobbyTests
 		Assert.Equal(header.size, NrReceiveGame.Receive_GamePacket(btBuffer, nHeaderSize, header));
 	}
 
+	/// <summary>What kRun prints on the console (the stand-ins' lines).</summary>
+	private static string Printed(Action kRun)
+	{
+		TextWriter kOut = Console.Out;
+		StringWriter kLog = new StringWriter();
+		Console.SetOut(kLog);
+		try
+		{
+			kRun();
+		}
+		finally
+		{
+			Console.SetOut(kOut);
+		}
+		return kLog.ToString();
+	}
+
 	[Fact]
 	public void TheLobbysChatButtonSwapsTheMainChatForTheDockedOne()
 	{
@@ -126,18 +143,7 @@ public class LobbyTests
 		Assert.Equal((int)BillingManager.eBillingType, NrTSingleton<NkClientLogic>.Instance.GetStoreType());
 
 		kMall.SetTradeItem(Product(9301, ItemMallItemManager.MONEY_CASH), ItemMallItemManager.eItemMall_SellType.ITEMMALL);
-		TextWriter kOut = Console.Out;
-		StringWriter kLog = new StringWriter();
-		Console.SetOut(kLog);
-		try
-		{
-			Dispatch(eGAME_PACKET_ID.GS_ITEMMALL_CHECK_CAN_TRADE_ACK, new GS_ITEMMALL_CHECK_CAN_TRADE_ACK());
-		}
-		finally
-		{
-			Console.SetOut(kOut);
-		}
-		Assert.Contains("purchase of product_9301 : not paid", kLog.ToString());
+		Assert.Contains("purchase of product_9301 : not paid", Printed(() => Dispatch(eGAME_PACKET_ID.GS_ITEMMALL_CHECK_CAN_TRADE_ACK, new GS_ITEMMALL_CHECK_CAN_TRADE_ACK())));
 		Assert.Null(kStore.m_RecoveryItem);
 		Assert.False(kMall.Trading);
 		Assert.False(NrTSingleton<NrMainSystem>.Instance.m_bIsBilling);
@@ -260,23 +266,16 @@ public class LobbyTests
 	public void TheQuestionAndPurchaseRulesButtonsOpenTheirPagesOnTheWebHost()
 	{
 		Forms.CloseAllExcepts();
-		TextWriter kOut = Console.Out;
-		StringWriter kLog = new StringWriter();
-		Console.SetOut(kLog);
-		try
+		string strLog = Printed(() =>
 		{
 			Forms.LoadForm(G_ID.POPUPSHOP_BANNER_TODAYBUY_DLG);
 			Assert.True(Forms.ClickControl("BTN_BuyRule"));
 			CustomerCenterDlg kCenter = Forms.LoadForm(G_ID.CUSTOMER_CENTER_DLG) as CustomerCenterDlg;
 			Assert.True(Forms.ClickControl("BT_03"));
 			kCenter.SetOTP("k1", "Hero");
-		}
-		finally
-		{
-			Console.SetOut(kOut);
-		}
-		Assert.Contains("[OpenURL] http://127.0.0.1/customer/policy.aspx", kLog.ToString());
-		Assert.Contains("[OpenURL] http://127.0.0.1/customer/question.aspx?otp=k1&CharacterName=Hero&Category=1", kLog.ToString());
+		});
+		Assert.Contains("[OpenURL] http://127.0.0.1/customer/policy.aspx", strLog);
+		Assert.Contains("[OpenURL] http://127.0.0.1/customer/question.aspx?otp=k1&CharacterName=Hero&Category=1", strLog);
 		Forms.CloseAllExcepts();
 	}
 }
