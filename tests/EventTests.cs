@@ -38,20 +38,33 @@ public class EventTests
 		return kData;
 	}
 
-	/// <summary>The server's events: a text page and an event list (unique 6) whose running event walks to the wedding NPC.</summary>
-	private static void ServerEvents()
+	/// <summary>The hub's pages the server names.</summary>
+	private static void EventPages(params NEW_EVENTINFO_DATA[] arPage)
 	{
 		GS_NEWEVENTINFO_NFY kNew = new GS_NEWEVENTINFO_NFY();
-		kNew.i16Count = 2;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEVENTINFO_NFY, kNew, NewEvent(1, 0, 5, 3466), NewEvent(2, (byte)NewEventMain_DLG.eNEWEVENT_TYPE.EVENT_DLG, 6, 672));
+		kNew.i16Count = (short)arPage.Length;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEVENTINFO_NFY, kNew, arPage);
+	}
+
+	/// <summary>The server's running event of a type, listed on the event list of unique 6.</summary>
+	private static void CurrentEvent(eBUNNING_EVENT eType, int nTitleText)
+	{
 		GS_GET_EVENT_INFO_ACK kAck = new GS_GET_EVENT_INFO_ACK();
 		kAck.m_nCount = 1;
 		kAck.m_nEventMode = (int)eEVENT_INFO_MODE.EVENTINFO_MODE_CURRENTEVENT;
 		GS_GET_CURRENT_EVENT_LIST_ACK kEvent = new GS_GET_CURRENT_EVENT_LIST_ACK();
-		kEvent.m_nEventType = (int)eBUNNING_EVENT.EVENT_MOVE_NPC_1;
+		kEvent.m_nEventType = (int)eType;
 		kEvent.m_nMaxLimitCount = -1;
+		kEvent.m_nTitleText = nTitleText;
 		kEvent.m_i16NewEventUnique = 6;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_GET_EVENT_INFO_ACK, kAck, kEvent);
+	}
+
+	/// <summary>The server's events: a text page and an event list (unique 6) whose running event walks to the wedding NPC.</summary>
+	private static void ServerEvents()
+	{
+		EventPages(NewEvent(1, 0, 5, 3466), NewEvent(2, (byte)NewEventMain_DLG.eNEWEVENT_TYPE.EVENT_DLG, 6, 672));
+		CurrentEvent(eBUNNING_EVENT.EVENT_MOVE_NPC_1, 0);
 	}
 
 	[Fact]
@@ -237,9 +250,7 @@ public class EventTests
 	public void AnAttendanceEventInTheHubOpensItsWindowWithTheTablesDaysAndSendsItsRewardRequest()
 	{
 		LoggedIn(ManagerTests.Limit(eCONTENTSLIMIT.LIMIT_EVENTS, 1), ManagerTests.Limit(eCONTENTSLIMIT.EVENT_ATTENDANCE, 1));
-		GS_NEWEVENTINFO_NFY kNew = new GS_NEWEVENTINFO_NFY();
-		kNew.i16Count = 1;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEVENTINFO_NFY, kNew, NewEvent(1, (byte)NewEventMain_DLG.eNEWEVENT_TYPE.EVENT_DLG, 6, 672));
+		EventPages(NewEvent(1, (byte)NewEventMain_DLG.eNEWEVENT_TYPE.EVENT_DLG, 6, 672));
 		GS_GET_EVENT_INFO_ACK kAll = new GS_GET_EVENT_INFO_ACK();
 		kAll.m_nCount = 1;
 		kAll.m_nEventMode = (int)eEVENT_INFO_MODE.EVENTINFO_MODE_ALLEVENT;
@@ -248,15 +259,7 @@ public class EventTests
 		kState.m_nLimitCount = -1;
 		kState.m_nRewardCount = 1;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_GET_EVENT_INFO_ACK, kAll, kState);
-		GS_GET_EVENT_INFO_ACK kAck = new GS_GET_EVENT_INFO_ACK();
-		kAck.m_nCount = 1;
-		kAck.m_nEventMode = (int)eEVENT_INFO_MODE.EVENTINFO_MODE_CURRENTEVENT;
-		GS_GET_CURRENT_EVENT_LIST_ACK kEvent = new GS_GET_CURRENT_EVENT_LIST_ACK();
-		kEvent.m_nEventType = (int)eBUNNING_EVENT.EVENT_ATTENDANCE;
-		kEvent.m_nMaxLimitCount = -1;
-		kEvent.m_nTitleText = 9222;
-		kEvent.m_i16NewEventUnique = 6;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_GET_EVENT_INFO_ACK, kAck, kEvent);
+		CurrentEvent(eBUNNING_EVENT.EVENT_ATTENDANCE, 9222);
 		Forms.LoadForm(G_ID.LOBBY_DLG);
 		Assert.True(Forms.ClickControl("Btn_Event"));
 		Assert.True(Forms.ClickControl("ListBox_NewEventList:0"));
@@ -269,42 +272,28 @@ public class EventTests
 		PublicMethod.SERVERTIME = i64ServerTime;
 		int iNext = SendPacket.HEADER_SIZE + System.BitConverter.ToInt32(arSent, 0);
 		Assert.Equal((int)eGAME_PACKET_ID.GS_CHARACTER_REWARD_EVENT_ATTENDANCE_REQ, System.BitConverter.ToInt32(arSent, iNext + 4));
+		GS_CHARACTER_REWARD_EVENT_ATTENDANCE_REQ kReq = new NkDeserializePacket(arSent, iNext + SendPacket.HEADER_SIZE).GetPacket<GS_CHARACTER_REWARD_EVENT_ATTENDANCE_REQ>();
 		Assert.True(Forms.IsShow(G_ID.EVENT_ATTENDANCE_DLG));
 		Assert.Contains("Label_ItemName01 [Label] Iron Ore x1", Forms.DescribeShown());
 		Assert.Contains("Label_ItemName07 [Label] Iron Ore x5", Forms.DescribeShown());
 
-		// Once the last day is reached the hub no longer lists the attendance.
+		// The server answers with the reward type asked for: the reply's branch shows the reward and keeps the day.
+		GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK kReward = new GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK();
+		kReward.i8RewardType = kReq.i8RewardType;
+		kReward.i32ItemUnique = 70001;
+		kReward.i32ItemNum = 1;
+		kReward.i8Seq = 1;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK, kReward);
+		Assert.True(Forms.IsShow(G_ID.GET_ITEM_DLG));
+		Assert.Contains("NLB_Item [NewListBox] (1) Iron Ore 1", Forms.DescribeShown());
 		NrMyCharInfo kMyCharInfo = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo;
+		Assert.Equal(1, kMyCharInfo.LastEventAttendanceInfo.i8Seq);
+
+		// Once the last day is reached the hub no longer lists the attendance.
 		kMyCharInfo.LastEventAttendanceInfo.i8Seq = 7;
 		(Forms.GetForm(G_ID.NEW_EVENTINFO_DLG) as NewEventInfo_DLG).Refresh_EventInfo();
 		Assert.Contains("nlb_newevent [NewListBox] (0)", Forms.DescribeShown());
 		kMyCharInfo.LastEventAttendanceInfo = new EVENT_ATTENDANCE();
-		NrTSingleton<ContentsLimitManager>.Instance.Clear();
-		Forms.CloseAllExcepts();
-	}
-
-	[Fact]
-	public void TheDailyAttendancesRewardRequestIsAnsweredOnTheBranchThatShowsTheReward()
-	{
-		LoggedIn(ManagerTests.Limit(eCONTENTSLIMIT.EVENT_ATTENDANCE, 1));
-		long i64ServerTime = PublicMethod.SERVERTIME;
-		PublicMethod.SERVERTIME = 1700000000;
-		byte[] arSent = ManagerTests.Sent(eGAME_PACKET_ID.GS_CHARACTER_GET_EVENT_ATTENDANCE_REQ, () => (Forms.LoadForm(G_ID.EVENT_ATTENDANCE_DLG) as EventAttendanceDlg).InitializeEventInfo(eBUNNING_EVENT.EVENT_ATTENDANCE));
-		PublicMethod.SERVERTIME = i64ServerTime;
-		int iNext = SendPacket.HEADER_SIZE + System.BitConverter.ToInt32(arSent, 0);
-		GS_CHARACTER_REWARD_EVENT_ATTENDANCE_REQ kReq = new NkDeserializePacket(arSent, iNext + SendPacket.HEADER_SIZE).GetPacket<GS_CHARACTER_REWARD_EVENT_ATTENDANCE_REQ>();
-
-		// The server answers with the reward type asked for.
-		GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK kAck = new GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK();
-		kAck.i8RewardType = kReq.i8RewardType;
-		kAck.i32ItemUnique = 70001;
-		kAck.i32ItemNum = 1;
-		kAck.i8Seq = 1;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_REWARD_EVENT_ATTENDANCE_ACK, kAck);
-		Assert.True(Forms.IsShow(G_ID.GET_ITEM_DLG));
-		Assert.Contains("NLB_Item [NewListBox] (1) Iron Ore 1", Forms.DescribeShown());
-		Assert.Equal(1, NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.LastEventAttendanceInfo.i8Seq);
-		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.LastEventAttendanceInfo = new EVENT_ATTENDANCE();
 		NrTSingleton<ContentsLimitManager>.Instance.Clear();
 		Forms.CloseAllExcepts();
 	}
@@ -320,9 +309,7 @@ public class EventTests
 	public void TheEventChallengeListsTheTablesChallengesAndAFinishedOneSendsItsRewardRequest()
 	{
 		LoggedIn(ManagerTests.Limit(eCONTENTSLIMIT.LIMIT_EVENTS, 1));
-		GS_NEWEVENTINFO_NFY kNew = new GS_NEWEVENTINFO_NFY();
-		kNew.i16Count = 1;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEVENTINFO_NFY, kNew, NewEvent(1, (byte)NewEventMain_DLG.eNEWEVENT_TYPE.CHALLENGE_DLG, 5, 9223));
+		EventPages(NewEvent(1, (byte)NewEventMain_DLG.eNEWEVENT_TYPE.CHALLENGE_DLG, 5, 9223));
 		Forms.LoadForm(G_ID.LOBBY_DLG);
 		Assert.True(Forms.ClickControl("Btn_Event"));
 		Assert.True(Forms.ClickControl("ListBox_NewEventList:0"));
