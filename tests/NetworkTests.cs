@@ -1,10 +1,8 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using PROTOCOL;
 using PROTOCOL.GAME;
@@ -151,8 +149,8 @@ public class NetworkTests : IDisposable
 		Application.persistentDataPath = strDir;
 		StringWriter log = new StringWriter();
 		GameServer.StandInServer server = new GameServer.StandInServer(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "login.txt")), "wait GS_LOAD_COMPLETED_REQ\nGS_GMCOMMAND_CMONEY_NFY i64NewMoney=1400", log);
-		// The stand-in on free ports of its own (other runs on the machine may hold Network.txt's), put where the
-		// client reads its settings (kept per file on first read, which an earlier test may have made).
+		// The stand-in on free ports of its own (other runs on the machine may hold Network.txt's), given to the
+		// client's settings.
 		TcpListener kLogin = new TcpListener(IPAddress.Loopback, 0), kGame = new TcpListener(IPAddress.Loopback, 0);
 		kLogin.Start();
 		kGame.Start();
@@ -162,8 +160,7 @@ public class NetworkTests : IDisposable
 		kPorts["GameServerPort"] = ((IPEndPoint)kGame.LocalEndpoint).Port.ToString();
 		kLogin.Stop();
 		kGame.Stop();
-		IDictionary kSettings = (IDictionary)typeof(NetworkSettings).GetField("s_kFiles", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-		kSettings["Network"] = kPorts;
+		NetworkSettings.Use("Network", kPorts);
 		server.Start(NetworkSettings.LoginServerIP, NetworkSettings.LoginServerPort, NetworkSettings.GameServerIP, NetworkSettings.GameServerPort);
 		StageSystem.Clear();
 		GameObject goMain = new GameObject("NmMainFrameWork");
@@ -190,7 +187,7 @@ public class NetworkTests : IDisposable
 		{
 			UnityEngine.Object.DestroyImmediate(goMain);
 			server.Stop();
-			kSettings.Remove("Network");
+			NetworkSettings.Use("Network", null);
 		}
 	}
 }

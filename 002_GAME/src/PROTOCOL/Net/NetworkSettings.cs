@@ -52,6 +52,22 @@ public static class NetworkSettings
 		get { return GetValue("PolicyPage", "Service"); }
 	}
 
+	/// <summary>
+	/// Values that stand in for a settings file's (null: the file's again), as for a server stand-in on ports
+	/// of its own.
+	/// </summary>
+	internal static void Use(string file, Dictionary<string, string> values)
+	{
+		if (values == null)
+		{
+			s_kFiles.Remove(file);
+		}
+		else
+		{
+			s_kFiles[file] = values;
+		}
+	}
+
 	private static string GetValue(string key, string file = "Network")
 	{
 		Dictionary<string, string> kValues;
