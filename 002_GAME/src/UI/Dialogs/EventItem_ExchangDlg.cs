@@ -19,13 +19,12 @@ public class EventItem_ExchangDlg : Form
 	}
 
 	/// <summary>
-	/// The list shows at once; the limits the server sends redraw it through ShowUI.
+	/// The list is drawn when it shows (Show); the limits the server sends redraw it through ShowUI.
 	/// </summary>
 	public override void SetComponent()
 	{
 		this.m_nlbItem = (base.GetControl("NLB_Item") as NewListBox);
 		base.SetScreenCenter();
-		this.ShowUI();
 		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_EXCHANGE_EVENTITEM_LIMITCOUNT_INFO_REQ, new GS_EXCHANGE_EVENTITEM_LIMITCOUNT_INFO_REQ());
 	}
 
