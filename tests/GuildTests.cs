@@ -317,9 +317,13 @@ public class GuildTests
 	{
 		Forms.CloseAllExcepts();
 		Script("GS_BATTLE_KINGSWAR_CHARINFO_NFY nKingsWarCharinfoCount=2", "+ BATTLE_KINGSWAR_CHARINFO i16Level=30 ui8SolCount=5 szCharName=Me", "+ BATTLE_KINGSWAR_CHARINFO i16Level=25 ui8SolCount=3 szCharName=Ally");
+		Assert.True(Forms.GetForm(G_ID.KINGSWAR_BATTLE_CHARINFO_DLG) is KingsWar_Battle_Charinfo_DLG);
 		Script("GS_BATTLE_MINE_CHARINFO_ACK nMineCharinfoCount=1", "+ BATTLE_MINE_CHARINFO i16Level=40 ui8SolCount=4 szCharName=Guard");
-		Assert.Contains("NLB_CharInfo [NewListBox] (2) Me 30 5 | Ally 25 3", Forms.DescribeShown());
-		Assert.Contains("NLB_CharInfo [NewListBox] (1) Guard 40 4", Forms.DescribeShown());
+		string strShown = Forms.DescribeShown();
+		Assert.Contains("== KingsWar_Battle_Charinfo_DLG KINGSWAR_BATTLE_CHARINFO_DLG", strShown);
+		Assert.Contains("NLB_CharInfo [NewListBox] (2) Me 30 5 | Ally 25 3", strShown);
+		Assert.Contains("NLB_CharInfo [NewListBox] (1) Guard 40 4", strShown);
+		Assert.DoesNotContain("LB_Name", strShown);
 		Forms.CloseAllExcepts();
 	}
 

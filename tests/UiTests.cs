@@ -109,21 +109,6 @@ public class UiTests
 	}
 
 	[Fact]
-	public void TheKingsWarBattleInfoPacketOpensItsWindowWithARowPerRecord()
-	{
-		Forms.CloseAllExcepts();
-		GS_BATTLE_KINGSWAR_CHARINFO_NFY kInfo = new GS_BATTLE_KINGSWAR_CHARINFO_NFY();
-		kInfo.nKingsWarCharinfoCount = 2;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_KINGSWAR_CHARINFO_NFY, kInfo, new BATTLE_KINGSWAR_CHARINFO(), new BATTLE_KINGSWAR_CHARINFO());
-		Assert.True(Forms.GetForm(G_ID.KINGSWAR_BATTLE_CHARINFO_DLG) is KingsWar_Battle_Charinfo_DLG);
-		string strShown = Forms.DescribeShown();
-		Assert.Contains("== KingsWar_Battle_Charinfo_DLG KINGSWAR_BATTLE_CHARINFO_DLG", strShown);
-		Assert.Contains("NLB_CharInfo [NewListBox] (2)", strShown);
-		Assert.DoesNotContain("LB_Name", strShown);
-		Forms.CloseAllExcepts();
-	}
-
-	[Fact]
 	public void TheRecruitsTimeShopButtonOpensTheTimeShopWhichAsksAndShowsItsLimits()
 	{
 		NpcTests.MyCharWithKinds();
