@@ -268,107 +268,118 @@ public class ArtifactsToolTip : Form
 				NrTSingleton<EventConditionHandler>.Instance.ButtonClick.Value.Set(((G_ID)this.WindowID).ToString(), button.gameObject.name);
 				NrTSingleton<EventConditionHandler>.Instance.ButtonClick.OnTrigger();
 			}
-			bool flag = false;
-			GAME.ITEM item = this.m_cItem;
-			if (item == null)
+			if (!ArtifactsToolTip.ConfirmItemBreak(this.m_cItem))
 			{
 				return;
-			}
-			// Locked items are refused with a notice before any break data is looked up.
-			if (this.m_cItem.IsLock())
-			{
-				Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("1210"), SYSTEM_MESSAGE_TYPE.HELP_MESSAGE);
-				return;
-			}
-			GAME.eITEM_PART itemPartByItemUnique = NrTSingleton<ItemManager>.Instance.GetItemPartByItemUnique(item.m_nItemUnique);
-			// Only equipment, scroll and use parts can be broken; any other part returns silently.
-			switch (itemPartByItemUnique)
-			{
-			case GAME.eITEM_PART.eITEM_PART_EQIP:
-			case GAME.eITEM_PART.eITEM_PART_SCROLL:
-			case GAME.eITEM_PART.eITEM_PART_USE:
-				flag = true;
-				break;
-			}
-			if (!flag)
-			{
-				return;
-			}
-			// Quality level 1000 items are never broken here and get no message.
-			if (NrTSingleton<ItemManager>.Instance.GetItemQuailtyLevel(item.m_nItemUnique) == 1000)
-			{
-				return;
-			}
-			// Items sitting in a socket must be removed first; the player is told so.
-			if (NrTSingleton<ItemSocketManager>.Instance.IsItemSocketEquip(item))
-			{
-				Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("826"), SYSTEM_MESSAGE_TYPE.HELP_MESSAGE);
-				return;
-			}
-			ITEMINFO itemInfo = NrTSingleton<ItemManager>.Instance.GetItemInfo(item.m_nItemUnique);
-			if (itemInfo == null)
-			{
-				return;
-			}
-			if (itemInfo.IsItemATB(68719476736L))
-			{
-				return;
-			}
-			// Artifact-flagged items use artifact break tables keyed by the grade in option slot
-			// 2; other items use the generic rank table below.
-			if (itemInfo.IsItemATB(137438953472L))
-			{
-				// A grade outside byte range would wrap in this cast.
-				ARTIFACT_BREAK artifactBreakData = NrTSingleton<ArtifactsManager>.Instance.GetArtifactBreakData((byte)item.m_nOption[2]);
-				if (artifactBreakData == null)
-				{
-					base.Close();
-					return;
-				}
-				int i32MinNum = artifactBreakData.i32MinNum;
-				int i32MaxNum = artifactBreakData.i32MaxNum;
-				ItemSellDlg itemSellDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MESSETERIDL) as ItemSellDlg;
-				if (itemSellDlg != null)
-				{
-					itemSellDlg.SetArtifactBreak(item, artifactBreakData.i32GetItemUnique, i32MinNum, i32MaxNum);
-				}
-			}
-			else
-			{
-				ITEM_BREAK item_BREAK = NrTSingleton<Item_Break_Manager>.Instance.Get_RankData((int)itemInfo.m_nQualityLevel, 6);
-				if (item_BREAK == null)
-				{
-					base.Close();
-					return;
-				}
-				int num = 0;
-				// Option slots 5 and 9 are summed as extra yield steps. For example base 3 to 5
-				// with 2 per step and a sum of 4 gives 11 to 13.
-				num = (int)item.m_nOption[5];
-				num += (int)item.m_nOption[9];
-				int itemNum_Min = item_BREAK.i32ItemNum_Min + num * item_BREAK.i32Skill_increase_itemnum;
-				int itemNum_Max = item_BREAK.i32ItemNum_Max + num * item_BREAK.i32Skill_increase_itemnum;
-				ItemSellDlg itemSellDlg2 = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MESSETERIDL) as ItemSellDlg;
-				if (itemSellDlg2 != null)
-				{
-					itemSellDlg2.SetItemBreak(item, item_BREAK.i32ItemUnique, itemNum_Min, itemNum_Max);
-				}
-				// The challenge quest inventory, if open, is told the maximum yield only.
-				Inventory_Dlg_ChallengeQuest inventory_Dlg_ChallengeQuest = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEM_DLG) as Inventory_Dlg_ChallengeQuest;
-				if (inventory_Dlg_ChallengeQuest != null)
-				{
-					inventory_Dlg_ChallengeQuest.SetBreakItem(item_BREAK.i32ItemUnique, itemNum_Max);
-				}
-			}
-			// The inventory is told about the break for both artifact and normal items, after the
-			// sell dialog has been set up.
-			Inventory_Dlg inventory_Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.INVENTORY_DLG) as Inventory_Dlg;
-			if (inventory_Dlg != null)
-			{
-				inventory_Dlg.AddBreakItem(item);
 			}
 		}
 		base.Close();
+	}
+
+	/// <summary>
+	/// Gives an owned item to the break confirmation (ItemSellDlg) and picks it in the inventory; also
+	/// the item tooltip's and the inventory's break. False when the item is refused (the tooltip stays
+	/// open), true when the break started or its data is missing (the tooltip closes).
+	/// </summary>
+	public static bool ConfirmItemBreak(GAME.ITEM item)
+	{
+		bool flag = false;
+		if (item == null)
+		{
+			return false;
+		}
+		// Locked items are refused with a notice before any break data is looked up.
+		if (item.IsLock())
+		{
+			Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("1210"), SYSTEM_MESSAGE_TYPE.HELP_MESSAGE);
+			return false;
+		}
+		GAME.eITEM_PART itemPartByItemUnique = NrTSingleton<ItemManager>.Instance.GetItemPartByItemUnique(item.m_nItemUnique);
+		// Only equipment, scroll and use parts can be broken; any other part returns silently.
+		switch (itemPartByItemUnique)
+		{
+		case GAME.eITEM_PART.eITEM_PART_EQIP:
+		case GAME.eITEM_PART.eITEM_PART_SCROLL:
+		case GAME.eITEM_PART.eITEM_PART_USE:
+			flag = true;
+			break;
+		}
+		if (!flag)
+		{
+			return false;
+		}
+		// Quality level 1000 items are never broken here and get no message.
+		if (NrTSingleton<ItemManager>.Instance.GetItemQuailtyLevel(item.m_nItemUnique) == 1000)
+		{
+			return false;
+		}
+		// Items sitting in a socket must be removed first; the player is told so.
+		if (NrTSingleton<ItemSocketManager>.Instance.IsItemSocketEquip(item))
+		{
+			Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("826"), SYSTEM_MESSAGE_TYPE.HELP_MESSAGE);
+			return false;
+		}
+		ITEMINFO itemInfo = NrTSingleton<ItemManager>.Instance.GetItemInfo(item.m_nItemUnique);
+		if (itemInfo == null)
+		{
+			return false;
+		}
+		if (itemInfo.IsItemATB(68719476736L))
+		{
+			return false;
+		}
+		// Artifact-flagged items use artifact break tables keyed by the grade in option slot
+		// 2; other items use the generic rank table below.
+		if (itemInfo.IsItemATB(137438953472L))
+		{
+			// A grade outside byte range would wrap in this cast.
+			ARTIFACT_BREAK artifactBreakData = NrTSingleton<ArtifactsManager>.Instance.GetArtifactBreakData((byte)item.m_nOption[2]);
+			if (artifactBreakData == null)
+			{
+				return true;
+			}
+			int i32MinNum = artifactBreakData.i32MinNum;
+			int i32MaxNum = artifactBreakData.i32MaxNum;
+			ItemSellDlg itemSellDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MESSETERIDL) as ItemSellDlg;
+			if (itemSellDlg != null)
+			{
+				itemSellDlg.SetArtifactBreak(item, artifactBreakData.i32GetItemUnique, i32MinNum, i32MaxNum);
+			}
+		}
+		else
+		{
+			ITEM_BREAK item_BREAK = NrTSingleton<Item_Break_Manager>.Instance.Get_RankData((int)itemInfo.m_nQualityLevel, 6);
+			if (item_BREAK == null)
+			{
+				return true;
+			}
+			int num = 0;
+			// Option slots 5 and 9 are summed as extra yield steps. For example base 3 to 5
+			// with 2 per step and a sum of 4 gives 11 to 13.
+			num = (int)item.m_nOption[5];
+			num += (int)item.m_nOption[9];
+			int itemNum_Min = item_BREAK.i32ItemNum_Min + num * item_BREAK.i32Skill_increase_itemnum;
+			int itemNum_Max = item_BREAK.i32ItemNum_Max + num * item_BREAK.i32Skill_increase_itemnum;
+			ItemSellDlg itemSellDlg2 = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MESSETERIDL) as ItemSellDlg;
+			if (itemSellDlg2 != null)
+			{
+				itemSellDlg2.SetItemBreak(item, item_BREAK.i32ItemUnique, itemNum_Min, itemNum_Max);
+			}
+			// The challenge quest inventory, if open, is told the maximum yield only.
+			Inventory_Dlg_ChallengeQuest inventory_Dlg_ChallengeQuest = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEM_DLG) as Inventory_Dlg_ChallengeQuest;
+			if (inventory_Dlg_ChallengeQuest != null)
+			{
+				inventory_Dlg_ChallengeQuest.SetBreakItem(item_BREAK.i32ItemUnique, itemNum_Max);
+			}
+		}
+		// The inventory is told about the break for both artifact and normal items, after the
+		// sell dialog has been set up.
+		Inventory_Dlg inventory_Dlg = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.INVENTORY_DLG) as Inventory_Dlg;
+		if (inventory_Dlg != null)
+		{
+			inventory_Dlg.AddBreakItem(item);
+		}
+		return true;
 	}
 
 	/// <summary>

@@ -341,7 +341,7 @@ public class Inventory_Dlg : Form
 	/// </summary>
 	protected void OnClickItemBreak(IUIObject obj)
 	{
-		ItemTooltipDlg.ConfirmItemBreak(this.GetSelectItem());
+		ArtifactsToolTip.ConfirmItemBreak(this.GetSelectItem());
 	}
 
 	protected void OnClickPagePrev(IUIObject obj)

@@ -126,66 +126,12 @@ public class ItemTooltipDlg : Form
 		this.IsItemSocketUsed = false;
 	}
 
+	/// <summary>The item goes to the break confirmation as the artifact tooltip's does.</summary>
 	private void ClickItemBreak(IUIObject obj)
 	{
-		if (ItemTooltipDlg.ConfirmItemBreak(this.m_Item))
+		if (ArtifactsToolTip.ConfirmItemBreak(this.m_Item))
 		{
 			base.Close();
 		}
-	}
-
-	/// <summary>
-	/// Opens the break confirmation for an owned item (as the artifact tooltip does for items that
-	/// are no artifact) and picks it in the inventory; false when the item can't be broken down.
-	/// </summary>
-	public static bool ConfirmItemBreak(ITEM item)
-	{
-		if (item == null)
-		{
-			return false;
-		}
-		if (item.IsLock())
-		{
-			Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("1210"), SYSTEM_MESSAGE_TYPE.HELP_MESSAGE);
-			return false;
-		}
-		eITEM_PART part = NrTSingleton<ItemManager>.Instance.GetItemPartByItemUnique(item.m_nItemUnique);
-		if (part != eITEM_PART.eITEM_PART_EQIP && part != eITEM_PART.eITEM_PART_SCROLL && part != eITEM_PART.eITEM_PART_USE)
-		{
-			return false;
-		}
-		if (NrTSingleton<ItemSocketManager>.Instance.IsItemSocketEquip(item))
-		{
-			Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("826"), SYSTEM_MESSAGE_TYPE.HELP_MESSAGE);
-			return false;
-		}
-		ITEMINFO itemInfo = NrTSingleton<ItemManager>.Instance.GetItemInfo(item.m_nItemUnique);
-		if (itemInfo == null || itemInfo.m_nQualityLevel == 1000 || itemInfo.IsItemATB(68719476736L))
-		{
-			return false;
-		}
-		ITEM_BREAK itemBreak = NrTSingleton<Item_Break_Manager>.Instance.Get_RankData(itemInfo.m_nQualityLevel, 6);
-		if (itemBreak == null)
-		{
-			return false;
-		}
-		int num = item.m_nOption[5] + item.m_nOption[9];
-		int itemNumMax = itemBreak.i32ItemNum_Max + num * itemBreak.i32Skill_increase_itemnum;
-		ItemSellDlg itemSellDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MESSETERIDL) as ItemSellDlg;
-		if (itemSellDlg != null)
-		{
-			itemSellDlg.SetItemBreak(item, itemBreak.i32ItemUnique, itemBreak.i32ItemNum_Min + num * itemBreak.i32Skill_increase_itemnum, itemNumMax);
-		}
-		Inventory_Dlg_ChallengeQuest questInventory = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.ITEM_DLG) as Inventory_Dlg_ChallengeQuest;
-		if (questInventory != null)
-		{
-			questInventory.SetBreakItem(itemBreak.i32ItemUnique, itemNumMax);
-		}
-		Inventory_Dlg inventory = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.INVENTORY_DLG) as Inventory_Dlg;
-		if (inventory != null)
-		{
-			inventory.AddBreakItem(item);
-		}
-		return true;
 	}
 }
