@@ -69,19 +69,11 @@ public class ItemSellDlg : Form
 			this.Close();
 			return;
 		}
-		ItemSellDlg.SendItemBreak(this.m_kBreakItem);
-		this.Close();
-	}
-
-	/// <summary>
-	/// Asks the server to break the item down (also the inventory's break button, per picked item).
-	/// </summary>
-	public static void SendItemBreak(ITEM kItem)
-	{
 		GS_DISASSEMBLEITEM_REQ kReq = new GS_DISASSEMBLEITEM_REQ();
-		kReq.i64ItemID = kItem.m_nItemID;
-		kReq.i32PosType = kItem.m_nPosType;
-		kReq.i32ItemPos = kItem.m_nItemPos;
+		kReq.i64ItemID = this.m_kBreakItem.m_nItemID;
+		kReq.i32PosType = this.m_kBreakItem.m_nPosType;
+		kReq.i32ItemPos = this.m_kBreakItem.m_nItemPos;
 		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_DISASSEMBLEITEM_REQ, kReq);
+		this.Close();
 	}
 }
