@@ -117,14 +117,6 @@ public class Inventory_Dlg : Form
 		return this.m_nCurrentTap + (int)eITEM_POSTYPE.ITEM_POSTYPE_BAG;
 	}
 
-	public int CurrentPage
-	{
-		get
-		{
-			return this.m_nCurrentPage;
-		}
-	}
-
 	/// <summary>Shows a page (from 1) of the current tab.</summary>
 	public void SetPage(int page)
 	{
