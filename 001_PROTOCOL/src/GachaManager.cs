@@ -356,7 +356,7 @@ public class BoxGachaInfo
 	/// Counts only entries that have a positive item, amount and count, so placeholder or empty
 	/// slots add nothing. For counts 3, 0 and 5, the total is 8.
 	/// </summary>
-	int GetTotalGachaCount()
+	public int GetTotalGachaCount()
 	{
 		if( RewardItemList.Count <= 0 )
 			return 0;
@@ -379,7 +379,7 @@ public class BoxGachaInfo
 		return ReturnValue;
 	}
 	
-	void AddGachaRewardInfo(BoxGachaRewardInfo RewardInfo)
+	public void AddGachaRewardInfo(BoxGachaRewardInfo RewardInfo)
 	{
 		if( IsRewardInfo(RewardInfo) == true )
 			return;

@@ -280,8 +280,8 @@ public class ItemMallDlg : Form
 	}
 
 	/// <summary>
-	/// The box being played; its total of draws is what its rewards' counts add up to (as
-	/// BoxGachaInfo counts it), the rewards having come before in the same reply.
+	/// The box being played; its total of draws is what BoxGachaInfo counts of its rewards, which
+	/// came before in the same reply.
 	/// </summary>
 	public void SetNowBoxGachaInfo(byte gachaIndex, byte gachaState, int nowSelectNum, long gachaStartTime, int[] needItemUnique, int[] needItemNum, int readyTime, int refreshTime)
 	{
@@ -292,17 +292,13 @@ public class ItemMallDlg : Form
 		info.i64GachaStartTime = gachaStartTime;
 		Array.Copy(needItemUnique, info.i32NeedItemUnique, NowBoxGachaInfo.MAX_NEED_ITEM);
 		Array.Copy(needItemNum, info.i32NeedItemNum, NowBoxGachaInfo.MAX_NEED_ITEM);
+		BoxGachaInfo boxGachaInfo = new BoxGachaInfo();
 		List<BoxGachaRewardInfo> rewards;
 		if (this.m_BoxGachaRewardInfo.TryGetValue(gachaIndex, out rewards))
 		{
-			foreach (BoxGachaRewardInfo reward in rewards)
-			{
-				if (reward.i32RewardItemUnique > 0 && reward.i32RewardItemNum > 0 && reward.i32GachaCount > 0)
-				{
-					info.i32TotalSelectNum += reward.i32GachaCount;
-				}
-			}
+			rewards.ForEach(boxGachaInfo.AddGachaRewardInfo);
 		}
+		info.i32TotalSelectNum = boxGachaInfo.GetTotalGachaCount();
 		info.i32ReadyTime = readyTime;
 		info.i32RefreshTime = refreshTime;
 		this.m_NowBoxGachaInfo = info;
