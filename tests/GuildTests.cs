@@ -281,6 +281,8 @@ public class GuildTests
 		GS_DECLAREWAR_SET_TARGET_REQ kReq = ManagerTests.SentPacket<GS_DECLAREWAR_SET_TARGET_REQ>(eGAME_PACKET_ID.GS_DECLAREWAR_SET_TARGET_REQ, () => Forms.ClickControl("BT_DeclareWar"));
 		Assert.Equal("Hawks", TKString.NEWString(kReq.strEnemyGuildName));
 		Assert.False(Forms.ClickControl("BT_DeclareWarCancel"));
+		Script("GS_DECLAREWAR_SET_TARGET_ACK i32Result=9560 i64GuildID=55 bDaclareDay=1 bDaclareHour=20 bDaclareMin=0 bDeclareWarStartDay=3 bDeclareWarStartHour=21 bDeclareWarStartMin=30 strEnemyGuildName=Hawks");
+		Assert.Contains("from Monday 20:00 to Wednesday 21:30", Forms.DescribeShown());
 
 		Script("GS_DECLAREWAR_SET_TARGET_ACK i32Result=0 i64GuildID=55 strEnemyGuildName=Hawks");
 		ManagerTests.Sent(eGAME_PACKET_ID.GS_DECLAREWAR_CANCEL_REQ, () => Forms.ClickControl("BT_DeclareWarCancel"));

@@ -7,11 +7,11 @@ namespace PROTOCOL.GAME
 		public int i32Result;
 		public long i64GuildID;
 		public int bDaclareDay;
-		public bool bDaclareHour;
-		public bool bDaclareMin;
+		public byte bDaclareHour;
+		public byte bDaclareMin;
 		public int bDeclareWarStartDay;
-		public bool bDeclareWarStartHour;
-		public bool bDeclareWarStartMin;
+		public byte bDeclareWarStartHour;
+		public byte bDeclareWarStartMin;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
 		public char[] strEnemyGuildName;
 	}
@@ -28,11 +28,11 @@ namespace PROTOCOL.GAME
 		public int i32Result;
 		public long i64GuildID;
 		public int bDaclareDay;
-		public bool bDaclareHour;
-		public bool bDaclareMin;
+		public byte bDaclareHour;
+		public byte bDaclareMin;
 		public int bDeclareWarStartDay;
-		public bool bDeclareWarStartHour;
-		public bool bDeclareWarStartMin;
+		public byte bDeclareWarStartHour;
+		public byte bDeclareWarStartMin;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
 		public char[] strEnemyGuildName;
 	}
