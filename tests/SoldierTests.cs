@@ -171,7 +171,7 @@ public class SoldierTests
 	}
 
 	[Fact]
-	public void MythEvolutionListsTheGuidesSoldiersThatHaveAStepLeft()
+	public void MythEvolutionListsTheGuidesSoldiersThatHaveAStepLeftAndImmortalityAsksForAnImmortalEvolution()
 	{
 		HasSoldiers(0);
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableMythEvolution()));
@@ -194,6 +194,13 @@ public class SoldierTests
 		kKnight.i32CharKind = 2;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLGUIDE_INFO_ACK, kAck, kKnight, kGoblin);
 		Assert.Contains("NLB_SolList [NewListBox] (2) Archer 5 3 | Archer 7 3", Forms.DescribeShown());
+
+		// Its evolve button asks for the picked archer's immortal evolution, the other archer the material.
+		Assert.True(Forms.ClickControl("NLB_SolList:0"));
+		Assert.True(Forms.ClickControl("BT_Evolution"));
+		byte[] arSent = ManagerTests.Sent(eGAME_PACKET_ID.GS_ADVENT_IMMORTAL_REQ, delegate { Assert.True(Forms.ClickControl("BTN_OK")); });
+		Assert.Equal(102L, BitConverter.ToInt64(arSent, SendPacket.HEADER_SIZE));
+		Assert.Equal(103L, BitConverter.ToInt64(arSent, SendPacket.HEADER_SIZE + 8));
 		Forms.CloseAllExcepts();
 	}
 

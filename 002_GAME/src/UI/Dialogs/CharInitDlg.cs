@@ -105,21 +105,26 @@ public class CharInitDlg : Form
 		}
 	}
 
-	/// <summary>
-	/// The picked soldier becomes immortal with another own soldier of its kind as the material;
-	/// the check window closes itself when there is none.
-	/// </summary>
 	private void OnClickImmortal(IUIObject obj)
 	{
 		if (this.m_SelectedSol == null)
 		{
 			return;
 		}
-		NkSoldierInfo kMaterial = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetSolList().Find((NkSoldierInfo s) => s.GetCharKind() == this.m_SelectedSol.GetCharKind() && s.GetSolID() != this.m_SelectedSol.GetSolID());
+		CharInitDlg.OpenImmortalCheck(this.m_SelectedSol);
+	}
+
+	/// <summary>
+	/// The soldier becomes immortal with another own soldier of its kind as the material;
+	/// the check window closes itself when there is none.
+	/// </summary>
+	public static void OpenImmortalCheck(NkSoldierInfo kBaseSol)
+	{
+		NkSoldierInfo kMaterial = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetSolList().Find((NkSoldierInfo s) => s.GetCharKind() == kBaseSol.GetCharKind() && s.GetSolID() != kBaseSol.GetSolID());
 		ImmortalEvolutionCheck_Dlg dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOL_EVOLUTION_CHECK_IMMORTAL_DLG) as ImmortalEvolutionCheck_Dlg;
 		if (dlg != null)
 		{
-			dlg.Set(this.m_SelectedSol.GetSolID(), (kMaterial == null) ? 0L : kMaterial.GetSolID());
+			dlg.Set(kBaseSol.GetSolID(), (kMaterial == null) ? 0L : kMaterial.GetSolID());
 		}
 	}
 

@@ -26,6 +26,8 @@ public class Myth_Evolution_Main_DLG : Form
 
 	protected NkSoldierInfo m_BaseSol;
 
+	private eVIEW m_eView;
+
 	private List<int> m_MythSolKinds = new List<int>();
 
 	private List<NkSoldierInfo> m_SolList = new List<NkSoldierInfo>();
@@ -87,6 +89,7 @@ public class Myth_Evolution_Main_DLG : Form
 
 	private void SetView(eVIEW eView)
 	{
+		this.m_eView = eView;
 		this.m_lbTitle.Text = eView.ToString();
 		this.m_SolList.Clear();
 		this.m_nlbSolList.Clear();
@@ -129,11 +132,16 @@ public class Myth_Evolution_Main_DLG : Form
 		this.SetBaseSol(obj.Data as NkSoldierInfo);
 	}
 
-	/// <summary>The check for the picked soldier's myth evolution.</summary>
+	/// <summary>The check for the picked soldier's myth evolution, or in the immortality view its immortal evolution.</summary>
 	private void OnClickEvolution(IUIObject obj)
 	{
 		if (this.m_BaseSol == null)
 		{
+			return;
+		}
+		if (this.m_eView == eVIEW.IMMORTALITY)
+		{
+			CharInitDlg.OpenImmortalCheck(this.m_BaseSol);
 			return;
 		}
 		Myth_Evolution_Check_DLG dlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MYTH_EVOLUTION_CHECK_DLG) as Myth_Evolution_Check_DLG;
