@@ -244,7 +244,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void TheExplorationWindowShowsTheResetsLeftAndTheWaitingTreasureFromTheCharacterDataAndSendsItsResetAndRankRewardRequests()
+	public void TheExplorationWindowAsksForItsRankAndShowsTheResetsLeftAndTheWaitingTreasureFromTheCharacterDataAndSendsItsResetAndRankRewardRequests()
 	{
 		Forms.CloseAllExcepts();
 		StageTests.InLobby();
@@ -258,7 +258,7 @@ public class BattleTests
 		kFloor.nSubDataType = (int)eCHAR_SUBDATA.NEWEXPLORATION_PLAY_FLOOR;
 		kFloor.nSubDataValue = 2;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_SUBDATA_ACK, kSubData, kFloor);
-		Forms.LoadForm(G_ID.NEWEXPLORATION_MAIN_DLG);
+		ManagerTests.Sent(eGAME_PACKET_ID.GS_NEWEXPLORATION_RANK_GET_REQ, () => Forms.LoadForm(G_ID.NEWEXPLORATION_MAIN_DLG));
 		int iMax = NrTSingleton<NewExplorationManager>.Instance.GetMaxResetCount();
 		Assert.True(0 < iMax);
 		Assert.Equal(iMax + "/" + iMax, ColosseumTests.LabelText(G_ID.NEWEXPLORATION_MAIN_DLG, "LB_ResetCount"));

@@ -34,6 +34,10 @@ namespace PROTOCOL.GAME
 		public byte i8SubFloor;
 	}
 
+	public struct GS_NEWEXPLORATION_RANK_GET_REQ
+	{
+	}
+
 	public struct GS_NEWEXPLORATION_RANK_LIST_GET_ACK
 	{
 		public byte i8ListCount;

@@ -1,4 +1,6 @@
 using System.Collections;
+using PROTOCOL;
+using PROTOCOL.GAME;
 using UnityForms;
 
 /// <summary>
@@ -52,6 +54,7 @@ public class NewExplorationMainDlg : Form
 		this.SetFloorList();
 		this.SetTreasureAllGetBnt();
 		base.SetScreenCenter();
+		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_NEWEXPLORATION_RANK_GET_REQ, new GS_NEWEXPLORATION_RANK_GET_REQ());
 	}
 
 	/// <summary>
