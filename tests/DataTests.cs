@@ -7,6 +7,7 @@ using System.Text;
 using GAME;
 using PROTOCOL;
 using PROTOCOL.GAME;
+using PROTOCOL.GAME.ID;
 using TsLibs;
 using UnityEngine;
 using UnityForms;
@@ -151,6 +152,39 @@ public class DataTests
 		kForms.LoadForm(G_ID.BABELTOWERHIDDEN_DLG);
 		Assert.Contains("Label_first_reward [Label] Iron Ore x5", kForms.DescribeShown());
 		kForms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void TheSaleNoticeTheImmortalCostsTheChinaVipTextsAndTheOreProductsSayWhatTheirLinesPass()
+	{
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY);
+		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
+		kForms.CloseAllExcepts();
+		// The sale's count is the gold it brought.
+		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_Money = 5000;
+		GS_SELLITEM_ACK kSell = new GS_SELLITEM_ACK();
+		kSell.m_lMoney = 5150;
+		kSell.m_SellItemUnique = 10001;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SELLITEM_ACK, kSell);
+		Assert.Contains("Sold Healing Herb for 150 gold.", kForms.DescribeShown());
+		kForms.CloseAllExcepts();
+
+		// Every immortal constant the code reads has a row.
+		Assert.All(Enumerable.Range(1, (int)eIMMORTAL_CONSTANT.IMMORTAL_CONSTANT_END - 1), x => Assert.NotEqual(0, NrTSingleton<ImmortalConstantManager>.Instance.GetConstValue((eIMMORTAL_CONSTANT)x)));
+
+		(kForms.LoadForm(G_ID.CHINA_VIPINFO_DLG) as China_VipInfo_DLG).Set_Level(0, false);
+		string strShown = kForms.DescribeShown();
+		Assert.Contains("NLB_VIPBtn [NewListBox] (11) VIP 0 | VIP 1 | ", strShown);
+		Assert.Contains("Label_VIPState [Label] VIP 0 has no perks.", strShown);
+		kForms.CloseAllExcepts();
+
+		// The ore products are named after the ore they sell.
+		foreach (long i64Idx in new long[] { 1, 2 })
+		{
+			ITEM_MALL_ITEM kItem = NrTSingleton<ItemMallItemManager>.Instance.GetItem(i64Idx);
+			Assert.Equal(NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique((int)kItem.m_nItemUnique), NrTSingleton<NrTextMgr>.Instance.GetTextFromItem(kItem.m_strTextKey));
+		}
 	}
 
 	// The row types a table's parse builds: the NrTableData it constructs or hands to ParseDataFromNDT_ForHelper.

@@ -84,7 +84,7 @@ public class ItemTests
 	public void APressedItemShowsItsTooltipWhoseBreakConfirmedAloneIsSentAndALockedOneIsRefused()
 	{
 		OpenInventory();
-		NrTSingleton<NrTextMgr>.Instance.AddText(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY, "1210", "locked items stay");
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY);
 		GmItem(601, 10001, 1, 1, 4, 1);
 		GmItem(602, 10002, 1, 2, 0);
 		Inventory_Dlg kDlg = Forms.GetForm(G_ID.INVENTORY_DLG) as Inventory_Dlg;
@@ -93,7 +93,7 @@ public class ItemTests
 		Assert.Empty(kDlg.BreakItemList);
 		Assert.Equal(0, ManagerTests.SentPacket<GS_ITEM_LOCK_REQ>(eGAME_PACKET_ID.GS_ITEM_LOCK_REQ, () => Forms.ClickControl("BT_Lock")).i32Lock);
 		Assert.True(Forms.ClickControl("BT_Break"));
-		Assert.Contains("locked items stay", Forms.DescribeShown());
+		Assert.Contains("A locked item cannot be broken down.", Forms.DescribeShown());
 		Assert.False(Forms.IsShow(G_ID.MESSETERIDL));
 
 		// Another tab's item pressed before is not broken with the one confirmed.
