@@ -141,6 +141,15 @@ public class EventTests
 		Assert.True(Forms.ClickControl("nlb_newevent:0:" + (int)EVENTLIST.COLUMN_BUTTON_02));
 		Assert.True(Forms.IsShow(G_ID.NPC_TALK_DLG));
 
+		// The second move-NPC event's button walks to the event trader, whose entry opens its exchange.
+		CurrentEvent(eBUNNING_EVENT.EVENT_MOVE_NPC_2, 0);
+		kNpc.MakeCharInfo.CharKind = 6137;
+		kNpc.MakeCharInfo.CharUnique = 62;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MAKE_CHAR_NFY, kNpc);
+		Assert.True(Forms.ClickControl("nlb_newevent:0:" + (int)EVENTLIST.COLUMN_BUTTON_02));
+		Assert.True(Forms.ClickControl("LB_Menu:0"));
+		Assert.Equal(6137, Forms.GetForm(G_ID.EVENTITEM_EXCHANGE_DLG).p_nSelectIndex);
+
 		Assert.True(Forms.ClickControl("Btn_Event"));
 		Forms.Update();
 		Assert.False(Forms.IsForm(G_ID.NEWEVENT_MAIN_DLG));
