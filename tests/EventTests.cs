@@ -47,7 +47,7 @@ public class EventTests
 	}
 
 	/// <summary>The server's running event of a type, listed on the event list of unique 6.</summary>
-	private static void CurrentEvent(eBUNNING_EVENT eType, int nTitleText)
+	private static void CurrentEvent(eBUNNING_EVENT eType, int nTitleText, int nMoveNPC = 0)
 	{
 		GS_GET_EVENT_INFO_ACK kAck = new GS_GET_EVENT_INFO_ACK();
 		kAck.m_nCount = 1;
@@ -57,6 +57,7 @@ public class EventTests
 		kEvent.m_nMaxLimitCount = -1;
 		kEvent.m_nTitleText = nTitleText;
 		kEvent.m_i16NewEventUnique = 6;
+		kEvent.m_nMoveNPC = nMoveNPC;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_GET_EVENT_INFO_ACK, kAck, kEvent);
 	}
 
@@ -64,7 +65,7 @@ public class EventTests
 	private static void ServerEvents()
 	{
 		EventPages(NewEvent(1, 0, 5, 3466), NewEvent(2, (byte)NewEventMain_DLG.eNEWEVENT_TYPE.EVENT_DLG, 6, 672));
-		CurrentEvent(eBUNNING_EVENT.EVENT_MOVE_NPC_1, 0);
+		CurrentEvent(eBUNNING_EVENT.EVENT_MOVE_NPC_1, 0, 6131);
 	}
 
 	[Fact]
@@ -141,8 +142,8 @@ public class EventTests
 		Assert.True(Forms.ClickControl("nlb_newevent:0:" + (int)EVENTLIST.COLUMN_BUTTON_02));
 		Assert.True(Forms.IsShow(G_ID.NPC_TALK_DLG));
 
-		// The second move-NPC event's button walks to the event trader, whose entry opens its exchange.
-		CurrentEvent(eBUNNING_EVENT.EVENT_MOVE_NPC_2, 0);
+		// When the server names the event trader for the event, its button walks there, and the trader's entry opens its exchange.
+		CurrentEvent(eBUNNING_EVENT.EVENT_MOVE_NPC_1, 0, 6137);
 		kNpc.MakeCharInfo.CharKind = 6137;
 		kNpc.MakeCharInfo.CharUnique = 62;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MAKE_CHAR_NFY, kNpc);

@@ -51,6 +51,12 @@ public class NrTable_BurnningEvent_Manager
 		kInfo.m_nRewardCount = nRewardCount;
 		kInfo.m_i16NewEventUnique = i16NewEventUnique;
 		this.m_kEventInfo.Add(kInfo);
+		// The hub's "go to NPC" reads the row: the server's NPC for the event goes there.
+		BUNNING_EVENT_INFO kRow = this.GetValue((eBUNNING_EVENT)nEventType);
+		if (kRow != null && nMoveNPC != 0)
+		{
+			kRow.m_MoveNPC = nMoveNPC;
+		}
 		this.m_nWeek = nWeek;
 	}
 
