@@ -289,6 +289,29 @@ public class ItemTests
 	}
 
 	[Fact]
+	public void TheBountyNpcsJewelExchangeOpensWithItsFirstRowPricedAndItsConfirmOn()
+	{
+		Forms.CloseAllExcepts();
+		NkUserInventory.GetInstance().Clear();
+		GmItem(701, 70001, 12, 1, 0);
+		GS_NEWBOUNTYHUNT_INFO_GET_ACK kInfo = new GS_NEWBOUNTYHUNT_INFO_GET_ACK();
+		kInfo.i16BountyHuntPage = 1;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWBOUNTYHUNT_INFO_GET_ACK, kInfo);
+		Forms.LoadForm(G_ID.NEWBOUNTY_DLG);
+		Assert.True(Forms.ClickControl("BT_NPC"));
+		// Row 0 (5 iron ore for a gem dust) is chosen and priced against the 12 owned, no tap needed.
+		string strShown = Forms.DescribeShown();
+		Assert.Contains("Label_text2 [Label] 5/12", strShown);
+		Assert.Contains("TextField_Count [TextField] 1", strShown);
+		Assert.True(Forms.ClickControl("Button_confirm"));
+		GS_EXCHANGE_JEWELRY_REQ kReq = ManagerTests.SentPacket<GS_EXCHANGE_JEWELRY_REQ>(eGAME_PACKET_ID.GS_EXCHANGE_JEWELRY_REQ, () => Forms.ClickControl("BT_OK"));
+		Assert.Equal(70002, kReq.nItemUnique);
+		Assert.Equal(1, kReq.nSelectNum);
+		Forms.CloseAllExcepts();
+		NkUserInventory.GetInstance().Clear();
+	}
+
+	[Fact]
 	public void TheCostumeRoomListsThePlayersCharactersOfItsKindStrongestFirst()
 	{
 		Forms.CloseAllExcepts();

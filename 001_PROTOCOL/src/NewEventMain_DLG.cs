@@ -223,7 +223,9 @@ public class NewEventMain_DLG : Form
             m_nlbEventList.Add(item);
         }
 
-        m_nlbEventList.SetSelectedItem(0);
+        // Only marks row 0 (Click_EventList would show it): the reward handlers call this to
+        // refresh the markers, and Set_EventList shows the first event itself.
+        m_nlbEventList.SelectedItem = m_nlbEventList.GetItem(0);
         m_nlbEventList.RepositionItems();
     }
 
@@ -441,8 +443,8 @@ public class NewEventMain_DLG : Form
         m_eChallegeType = _eType;
 
         // The row index equals the list index because regular events fill the first rows in the
-        // same order.
-        m_nlbEventList.SetSelectedItem(iChallegeIndex);
+        // same order. The row is only marked: the event is shown once, below, with the tab.
+        m_nlbEventList.SelectedItem = m_nlbEventList.GetItem(iChallegeIndex);
         m_pCurEventInfo = m_lstEventInfo[iChallegeIndex];
         Init_EventInfo();
     }

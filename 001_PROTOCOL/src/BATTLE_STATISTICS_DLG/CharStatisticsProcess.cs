@@ -382,8 +382,8 @@ namespace BATTLE_STATISTICS_DLG
 			}
 			m_Owner.m_nlbCharList.RepositionItems();
 
-			// On a non-empty list the first hero is selected and shown at once. m_SelectedKindData
-			// is not set here, so clicking that same hero refreshes the view again.
+			// On a non-empty list the first hero is selected and shown at once. The selection runs
+			// OnClick_CharStatistics, which keeps that hero as m_SelectedKindData.
 			if( 0 < m_dataList.Count )
 			{
 				((UIScrollList)m_Owner.m_nlbCharList).SetSelectedItem(0);

@@ -110,9 +110,16 @@ public class UIScrollList : AutoSpriteControlBase
 		return this.m_SelectedItem;
 	}
 
+	/// <summary>
+	/// Selects the row from code; as a press does, the list's delegate runs (not the row's own).
+	/// </summary>
 	public void SetSelectedItem(int index)
 	{
 		this.m_SelectedItem = this.GetItem(index);
+		if (this.m_SelectedItem != null && this.changeDelegate != null)
+		{
+			this.changeDelegate(this);
+		}
 	}
 
 	public void ScrollListTo(float pos)

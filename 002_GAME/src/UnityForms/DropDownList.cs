@@ -59,7 +59,7 @@ namespace UnityForms
 		{
 			if (base.GetItem(index) != null)
 			{
-				base.SetSelectedItem(index);
+				this.m_SelectedItem = base.GetItem(index);
 			}
 		}
 
