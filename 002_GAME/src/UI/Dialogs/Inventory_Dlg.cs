@@ -402,10 +402,6 @@ public class Inventory_Dlg : Form
 			}
 			return;
 		}
-		ItemTooltipDlg itemTooltipDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ITEM_TOOLTIP_DLG) as ItemTooltipDlg;
-		if (itemTooltipDlg != null)
-		{
-			itemTooltipDlg.Set_Tooltip((G_ID)base.WindowID, slot.c_oItem);
-		}
+		Protocol_Item.Item_ShowItemInfo((G_ID)base.WindowID, slot.c_oItem);
 	}
 }
