@@ -18,7 +18,6 @@ public class Myth_Evolution_Main_DLG_ChallengeQuest : Myth_Evolution_Main_DLG
 	{
 		NrPersonInfoUser kPersonInfo = NrTSingleton<NkCharManager>.Instance.GetCharPersonInfo(1);
 		base.SetBaseSol((kPersonInfo == null) ? null : kPersonInfo.GetLeaderSoldierInfo());
-		this.m_btEvolution.Visible = true;
 		this.m_btEvolution.SetValueChangedDelegate(new EZValueChangedDelegate(this.OnClickEvolution));
 	}
 
