@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Server addresses from Resources/Settings/Network.txt, web and data hosts from Resources/Settings/Service.txt
-/// (key=value lines). These win over any address the tables or the service-area info name.
+/// Server addresses from Resources/Settings/Network.txt, web and data hosts and the customer pages' paths from
+/// Resources/Settings/Service.txt (key=value lines). These win over any address the tables or the service-area info name.
 /// </summary>
 public static class NetworkSettings
 {
