@@ -21,7 +21,7 @@ public class BattleTests
 	}
 
 	/// <summary>In an exploration's battle (its line-up, with the battle's object).</summary>
-	private static void InBattle()
+	internal static void InBattle()
 	{
 		Forms.CloseAllExcepts();
 		StageTests.InLobby();
@@ -173,6 +173,8 @@ public class BattleTests
 	[Fact]
 	public void TheSoldierWindowsArtifactButtonOffersItsKindsArtifactsAndOnceEquippedOpensTheArtifactWindow()
 	{
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(COMMON_CONSTANT_Manager.GetInstance()));
 		Forms.CloseAllExcepts();
 		StageTests.InLobby();
 		SoldierTests.Soldiers(new[] { ModelTests.Soldier(501, 1, 0, 2, 10) });
@@ -194,10 +196,17 @@ public class BattleTests
 		SOL_ARTIFACTSINFO kInfo = new SOL_ARTIFACTSINFO();
 		kInfo.i64SolID = 501;
 		kInfo.i32ArtifactsUnique = 1;
-		kInfo.i8ArtifactsLevel = 1;
+		kInfo.i8ArtifactsLevel = 2;
 		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetSoldierInfoBySolID(501).SetArtifactData(kInfo);
 		Assert.True(Forms.ClickControl("BT_Artifact"));
 		Assert.True(Forms.IsShow(G_ID.ARTIFACTS_DLG));
+
+		// The upgrade of a grade's top level names its cost, the grades it steps between and its chance.
+		Assert.True(Forms.ClickControl("BT_UpGrade"));
+		string strShown = Forms.DescribeShown();
+		Assert.Contains("LB_Notice05 [Label] Upgrade needs Iron Ore x1.", strShown);
+		Assert.Contains("LB_Notice04 [Label] Grade D -> C", strShown);
+		Assert.Contains("LB_AddPercentComment [Label] Base chance 100%", strShown);
 		Forms.CloseAllExcepts();
 	}
 

@@ -87,59 +87,15 @@ public class DataTests
 	}
 
 	[Fact]
-	public void TheArtifactUpgradeOfAGradesTopLevelOpensWithItsCostGradesAndChance()
-	{
-		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
-		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(COMMON_CONSTANT_Manager.GetInstance()));
-		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
-		kForms.CloseAllExcepts();
-		StageTests.InLobby();
-		SoldierTests.Soldiers(new[] { ModelTests.Soldier(501, 1, 0, 2, 10) });
-		SOL_ARTIFACTSINFO kInfo = new SOL_ARTIFACTSINFO();
-		kInfo.i64SolID = 501;
-		kInfo.i32ArtifactsUnique = 1;
-		kInfo.i8ArtifactsLevel = 2;
-		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetSoldierInfoBySolID(501).SetArtifactData(kInfo);
-		kForms.LoadForm(G_ID.SOL_MILITARY_GROUP_RENEW_DLG);
-		Assert.True(kForms.ClickControl("NLB_SolList:0"));
-		Assert.True(kForms.ClickControl("BT_Artifact"));
-		Assert.True(kForms.ClickControl("BT_UpGrade"));
-		string strShown = kForms.DescribeShown();
-		Assert.Contains("LB_Notice05 [Label] Upgrade needs Iron Ore x1.", strShown);
-		Assert.Contains("LB_Notice04 [Label] Grade D -> C", strShown);
-		Assert.Contains("LB_AddPercentComment [Label] Base chance 100%", strShown);
-		kForms.CloseAllExcepts();
-	}
-
-	[Fact]
 	public void TheTimeDungeonLineUpPlacesOneSoldierOfEachKindUpToItsMaximum()
 	{
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
-		NpcTests.MyCharWithKinds();
-		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetReadySolList().Clear();
-		SoldierTests.Soldiers(new[] { ModelTests.Soldier(101, NkSoldierInfo.SOLPOS_BATTLE, 0, 1, 10), ModelTests.Soldier(102, 0, 0, 2, 5), ModelTests.Soldier(103, 0, 0, 2, 7) });
+		SoldierTests.HasSoldiers(0);
 		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
 		kForms.LoadForm(G_ID.TIMEDUNGEON_MAIN_DLG);
 		Assert.True(kForms.ClickControl("BT_SolPlase"));
 		Assert.True(kForms.ClickControl("Btn_AutoGrid"));
 		Assert.Contains("LB_SolCount02 [Label] Soldiers 2/6", kForms.DescribeShown());
-		kForms.CloseAllExcepts();
-	}
-
-	[Fact]
-	public void TheMythSkillWindowsListTheLeadersSkillsAndNameTheKindsOwn()
-	{
-		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
-		NpcTests.MyCharWithKinds();
-		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetReadySolList().Clear();
-		SoldierTests.Soldiers(new[] { ModelTests.Soldier(101, NkSoldierInfo.SOLPOS_BATTLE, 0, 1, 10), ModelTests.Soldier(102, 0, 0, 2, 5) });
-		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
-		kForms.LoadForm(G_ID.CHAR_INIT_DLG);
-		Assert.True(kForms.ClickControl("BT_MythSkill"));
-		Assert.Contains("NLB_HeroMythskill [NewListBox] (2) Holy Blade", kForms.DescribeShown());
-		Assert.True(kForms.ClickControl("NLB_SolList:1"));
-		Assert.True(kForms.ClickControl("BT_DemigodSkill"));
-		Assert.Contains("LB_skillname [Label] Arrow Storm", kForms.DescribeShown());
 		kForms.CloseAllExcepts();
 	}
 

@@ -150,6 +150,8 @@ public class EventTests
 		Assert.True(Forms.ClickControl("nlb_newevent:0:" + (int)EVENTLIST.COLUMN_BUTTON_02));
 		Assert.True(Forms.ClickControl("LB_Menu:0"));
 		Assert.Equal(6137, Forms.GetForm(G_ID.EVENTITEM_EXCHANGE_DLG).p_nSelectIndex);
+		NewListBox kGoods = Forms.GetForm(G_ID.EVENTITEM_EXCHANGE_DLG).GetControl("NLB_Item") as NewListBox;
+		Assert.Equal(new object[] { 3 }, kGoods.GetItems().ConvertAll(kRow => kRow.Data).ToArray());
 
 		Assert.True(Forms.ClickControl("Btn_Event"));
 		Forms.Update();

@@ -16,7 +16,7 @@ public class GuildTests
 		get { return NrTSingleton<NewGuildManager>.Instance; }
 	}
 
-	internal static NEWGUILD_MEMBER_INFO Member(long i64PersonID, NEWGUILD_RANK eRank, string strName)
+	private static NEWGUILD_MEMBER_INFO Member(long i64PersonID, NEWGUILD_RANK eRank, string strName)
 	{
 		NEWGUILD_MEMBER_INFO kInfo = new NEWGUILD_MEMBER_INFO();
 		kInfo.i64PersonID = i64PersonID;
@@ -33,7 +33,7 @@ public class GuildTests
 	}
 
 	/// <summary>The tables read, the own character as the login loads it, in guild 55 with an agit of level 2; the given members.</summary>
-	internal static void InGuild(params NEWGUILD_MEMBER_INFO[] arMember)
+	private static void InGuild(params NEWGUILD_MEMBER_INFO[] arMember)
 	{
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
 		SweepTests.LoadMyChar();
@@ -227,13 +227,14 @@ public class GuildTests
 		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
 		Forms.ShowForm(G_ID.KINGSWAR_MAIN_DLG);
 		LobbyTests.Dispatch(GameServer.PacketText.Build("GS_KINGSWAR_CASTLE_STATE_INFO_ALL_ACK i64WarEndLeftTime=3725 ui8TimeState=1"
-			+ " CastleInfoList.0.i16CastleDataID=1 CastleInfoList.0.DefenceGuildInfo.i64GuildID=77"
+			+ " CastleInfoList.0.i16CastleDataID=1 CastleInfoList.0.DefenceGuildInfo.i64GuildID=55 CastleInfoList.0.AttackGuildInfo.i64GuildID=78"
 			+ " CastleInfoList.1.i16CastleDataID=2 CastleInfoList.1.DefenceGuildInfo.i64GuildID=78 CastleInfoList.1.AttackGuildInfo.i64GuildID=55", new string[0]));
 		KingsWar_Main_DLG kMain = Forms.GetForm(G_ID.KINGSWAR_MAIN_DLG) as KingsWar_Main_DLG;
 		kMain.Update();
 		Assert.Equal(78L, kMain.GetCastleData(2).DefenceGuildInfo.i64GuildID);
 		Assert.Equal(55L, kMain.GetCastleData(2).AttackGuildInfo.i64GuildID);
 		Assert.Contains("DT_ConditionMark02 [DrawTexture] Win_I_KingsWarIconGuild02", Forms.DescribeShown());
+		Assert.Contains("DT_ConditionMark01 [DrawTexture] Win_I_KingsWarIconGuild02", Forms.DescribeShown());
 		Assert.Contains("LB_Time [Label] 01:02:0", Forms.DescribeShown());
 		Click("BT_BattleCondition", G_ID.KINGSWAR_CONDITION_DLG);
 

@@ -264,6 +264,7 @@ public class ItemTests
 	{
 		Forms.CloseAllExcepts();
 		NrTSingleton<NrTextMgr>.Instance.AddText(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE, "2544", "{itemname} x{count}");
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(COMMON_CONSTANT_Manager.GetInstance()));
 		ItemMallDlg kMall = Forms.LoadForm(G_ID.ITEMMALL_DLG) as ItemMallDlg;
 		kMall.SetShowType(eITEMMALL_TYPE.ITEMMALL_TYPE_BOX);
 		Assert.False(Forms.IsForm(G_ID.BOXGACHA_DLG));
@@ -285,6 +286,7 @@ public class ItemTests
 		Assert.Contains("Btn_First_Summon [Button] 4", Forms.DescribeShown());
 		Assert.Contains("3/7", Forms.DescribeShown());
 		Assert.Contains(" x9", Forms.DescribeShown());
+		Assert.EndsWith("0/10", ColosseumTests.LabelText(G_ID.BOXGACHA_DLG, "LB_todaycount"));
 		Forms.CloseAllExcepts();
 	}
 

@@ -41,7 +41,7 @@ public class NpcTests
 		kCharManager.SetChar(kMe, false, false);
 	}
 
-	private static void Stand(int i32CharKind, short i16CharUnique)
+	internal static void Stand(int i32CharKind, short i16CharUnique)
 	{
 		GS_MAKE_CHAR_NFY kNpc = new GS_MAKE_CHAR_NFY();
 		kNpc.MakeCharInfo = new GAME.NEW_MAKECHAR_INFO();

@@ -18,7 +18,7 @@ public class SoldierTests
 	/// The own character (kinds and interface texts read) with three soldiers from GS_SOLDIERS_NFY:
 	/// the leader knight 101 (its wings sub data given) and archers 102 and 103 ready, all of grade 2.
 	/// </summary>
-	private static void HasSoldiers(int i32WingsSubData)
+	internal static void HasSoldiers(int i32WingsSubData)
 	{
 		NpcTests.MyCharWithKinds();
 		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE);
@@ -43,6 +43,7 @@ public class SoldierTests
 	[Fact]
 	public void TheSoldierButtonListsTheOwnSoldiersAndOpensTheScreensOfThePickedOne()
 	{
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
 		HasSoldiers(0);
 		Forms.LoadForm(G_ID.LOBBY_DLG);
 		Assert.True(Forms.ClickControl("Btn_Soldier"));
@@ -67,8 +68,10 @@ public class SoldierTests
 
 		Assert.True(Forms.ClickControl("BT_MythSkill"));
 		Assert.True(Forms.IsShow(G_ID.HEROMYTHSKILLLIST_DLG));
+		Assert.Contains("NLB_HeroMythskill [NewListBox] (2) Holy Blade", Forms.DescribeShown());
 		Assert.True(Forms.ClickControl("BT_DemigodSkill"));
 		Assert.True(Forms.IsShow(G_ID.DLG_SOLDIER_DEMIGODSKILLUPDATE));
+		Assert.Contains("LB_skillname [Label] Arrow Storm", Forms.DescribeShown());
 		Forms.CloseAllExcepts();
 	}
 
@@ -144,6 +147,7 @@ public class SoldierTests
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableCharFly(CDefinePath.CHAR_FLY)));
 		CharFlyDlg kRoom = Forms.LoadForm(G_ID.CHAR_FLY_DLG) as CharFlyDlg;
 		kRoom.Init();
+		Assert.Contains("NLB_WingsList [NewListBox] (3) Lv.1 | Lv.2 | Lv.3", Forms.DescribeShown());
 		Assert.Contains("LB_LvNum [Label] \n", Forms.DescribeShown());
 		Assert.True(Forms.ClickControl("Btn_EXPUP"));
 		Assert.True(Forms.ClickControl("Btn_Plus"));

@@ -59,19 +59,4 @@ public class TextTests
 		Assert.Contains("The wedding attendance reward was already taken.", kForms.DescribeShown());
 		kForms.CloseAllExcepts();
 	}
-
-	[Fact]
-	public void TheInventoryFullResultsSayWhichInventoryIsFull()
-	{
-		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_NOTIFY);
-		FormsManager kForms = NrTSingleton<FormsManager>.Instance;
-		kForms.CloseAllExcepts();
-		// The numbers that the mine, friend and mall handlers compare their results with.
-		NrReceiveGame.NewExplorationErrMessage(31);
-		Assert.Contains("The inventory is full.", kForms.DescribeShown());
-		kForms.CloseAllExcepts();
-		NrReceiveGame.NewExplorationErrMessage(77);
-		Assert.Contains("The material inventory is full.", kForms.DescribeShown());
-		kForms.CloseAllExcepts();
-	}
 }

@@ -110,19 +110,6 @@ public class UiFrameworkTests
 	}
 
 	[Fact]
-	public void TheWingsRoomsRowsShowTheirLevelInTheColumnTheLayoutMakesALabel()
-	{
-		Forms.CloseAllExcepts();
-		NpcTests.MyCharWithKinds();
-		SoldierTests.Soldiers(new[] { ModelTests.Soldier(101, NkSoldierInfo.SOLPOS_BATTLE, 0, 1, 10) });
-		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableCharFly(CDefinePath.CHAR_FLY)));
-		CharFlyDlg kRoom = Forms.LoadForm(G_ID.CHAR_FLY_DLG) as CharFlyDlg;
-		kRoom.Init();
-		Assert.Contains("NLB_WingsList [NewListBox] (3) Lv.1 | Lv.2 | Lv.3", Forms.DescribeShown());
-		Forms.CloseAllExcepts();
-	}
-
-	[Fact]
 	public void MessageBoxOkRunsItsHandlerWhileTheBoxIsStillOpenAndClosesItNextFrame()
 	{
 		Forms.CloseAllExcepts();

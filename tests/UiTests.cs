@@ -135,11 +135,7 @@ public class UiTests
 	/// <summary>Walks to the NPC of the kind standing on the map and picks the entry of its talk.</summary>
 	private static void Talk(int i32CharKind, short i16CharUnique, int iEntry)
 	{
-		GS_MAKE_CHAR_NFY kNpc = new GS_MAKE_CHAR_NFY();
-		kNpc.MakeCharInfo = new GAME.NEW_MAKECHAR_INFO();
-		kNpc.MakeCharInfo.CharKind = i32CharKind;
-		kNpc.MakeCharInfo.CharUnique = i16CharUnique;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MAKE_CHAR_NFY, kNpc);
+		NpcTests.Stand(i32CharKind, i16CharUnique);
 		NrTSingleton<NkQuestManager>.Instance.NPCAutoMove(i32CharKind);
 		Assert.True(Forms.ClickControl("LB_Menu:" + iEntry));
 	}
@@ -148,7 +144,6 @@ public class UiTests
 	public void NpcMenusOpenTheExchangesAndTheMerchantTheyName()
 	{
 		NpcTests.MyCharWithKinds();
-		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTable_EventExchangeTable(CDefinePath.EVENT_EXCHANGE_TABLE_PATH)));
 		NrTSingleton<ContentsLimitManager>.Instance.Clear();
 		GS_CONTENTSLIMIT_ACK kLimits = new GS_CONTENTSLIMIT_ACK();
 		kLimits.i16Count = 1;
@@ -159,15 +154,11 @@ public class UiTests
 		Assert.True(Forms.GetForm(G_ID.EXCHANGE_WEDDING_DLG) is Exchange_WeddingDLG);
 		Assert.True(Forms.IsShow(G_ID.EXCHANGE_WEDDING_DLG));
 
-		// The event trader lists its own exchanges, not the time shop's.
-		Talk(6137, 61, 0);
-		NewListBox kGoods = Forms.GetForm(G_ID.EVENTITEM_EXCHANGE_DLG).GetControl("NLB_Item") as NewListBox;
-		Assert.Equal(new object[] { 3 }, kGoods.GetItems().ConvertAll(kRow => kRow.Data).ToArray());
-
 		// The agit merchant asks for its goods; their answer fills the window it opened.
 		ManagerTests.Sent(eGAME_PACKET_ID.GS_NEWGUILD_AGIT_MERCHANT_INFO_REQ, () => Talk(6141, 62, 0));
 		Form kMerchant = Forms.GetForm(G_ID.AGIT_MERCHANT_DLG);
 		Assert.True(kMerchant is Agit_MerchantDlg && kMerchant.Visible);
+		NrTSingleton<ContentsLimitManager>.Instance.Clear();
 		Forms.CloseAllExcepts();
 	}
 

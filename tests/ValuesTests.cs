@@ -223,33 +223,9 @@ public class ValuesTests
 	}
 
 	[Fact]
-	public void TheMagicBoxShowsTheDailyLimitOfTheConstantsTable()
-	{
-		Forms.CloseAllExcepts();
-		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE);
-		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(COMMON_CONSTANT_Manager.GetInstance()));
-		ItemMallDlg kMall = Forms.LoadForm(G_ID.ITEMMALL_DLG) as ItemMallDlg;
-		kMall.SetShowType(eITEMMALL_TYPE.ITEMMALL_TYPE_BOX);
-		GS_GACHA_INFO_ACK kAck = new GS_GACHA_INFO_ACK();
-		kAck.i8GachaIndex = 1;
-		kAck.i32NeedItemNum = new int[] { 4, 0 };
-		kAck.i8RewardDataCount = 1;
-		BoxGachaRewardInfo kReward = new BoxGachaRewardInfo();
-		kReward.i8RewardIndex = 1;
-		kReward.i32RewardItemUnique = 70101;
-		kReward.bIsJackpot = true;
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_GACHA_INFO_ACK, kAck, kReward);
-		Assert.EndsWith("0/10", ColosseumTests.LabelText(G_ID.BOXGACHA_DLG, "LB_todaycount"));
-		Forms.CloseAllExcepts();
-	}
-
-	[Fact]
 	public void TheOldColosseumsWaitActsInTheRoomItsBattleInfoNames()
 	{
-		Forms.CloseAllExcepts();
-		StageTests.InLobby();
-		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK, new GS_NEWEXPLORATION_STAGE_CHALLENGE_ACK());
-		StageSystem.Update();
+		BattleTests.InBattle();
 		GS_BATTLE_INFO_NFY kInfo = new GS_BATTLE_INFO_NFY();
 		kInfo.eBattleRoomType = eBATTLE_ROOMTYPE.COLOSSEUM;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_BATTLE_INFO_NFY, kInfo);
@@ -300,19 +276,6 @@ public class ValuesTests
 	}
 
 	[Fact]
-	public void ACastleMyGuildDefendsUnderAttackKeepsItsMarkOnTheKingsWarMap()
-	{
-		Forms.CloseAllExcepts();
-		GuildTests.InGuild(GuildTests.Member(1001, NEWGUILD_RANK.MASTER, "Me"));
-		Forms.ShowForm(G_ID.KINGSWAR_MAIN_DLG);
-		LobbyTests.Dispatch(GameServer.PacketText.Build("GS_KINGSWAR_CASTLE_STATE_INFO_ALL_ACK i64WarEndLeftTime=3725 ui8TimeState=1"
-			+ " CastleInfoList.0.i16CastleDataID=1 CastleInfoList.0.DefenceGuildInfo.i64GuildID=55 CastleInfoList.0.AttackGuildInfo.i64GuildID=78", new string[0]));
-		(Forms.GetForm(G_ID.KINGSWAR_MAIN_DLG) as KingsWar_Main_DLG).Update();
-		Assert.Contains("DT_ConditionMark01 [DrawTexture] Win_I_KingsWarIconGuild02", Forms.DescribeShown());
-		Forms.CloseAllExcepts();
-	}
-
-	[Fact]
 	public void ARepeatBattlesResultNamesItsSoldiersByKindAndLoadsTheNextBattleWhileTheRoomCanOpen()
 	{
 		AdventureReady();
@@ -353,6 +316,13 @@ public class ValuesTests
 		// The number the guild boss reward shows Notify 915 for.
 		LobbyTests.Dispatch(GameServer.PacketText.Build("GS_NEWEXPLORATION_NFY i32Result=40", new string[0]));
 		Assert.Contains("The reward time has passed.", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+		// The numbers that the mine, friend and mall handlers compare their results with.
+		NrReceiveGame.NewExplorationErrMessage(31);
+		Assert.Contains("The inventory is full.", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+		NrReceiveGame.NewExplorationErrMessage(77);
+		Assert.Contains("The material inventory is full.", Forms.DescribeShown());
 		Forms.CloseAllExcepts();
 		LobbyTests.Dispatch(GameServer.PacketText.Build("GS_QUEST_COMPLETE_ACK Result=31", new string[0]));
 		Assert.Contains("The inventory is full, so the quest could not be completed.", Forms.DescribeShown());
