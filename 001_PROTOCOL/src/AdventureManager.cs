@@ -743,12 +743,12 @@ public class AdventureManager : NrTSingleton<AdventureManager>
         {
             // 부분 업뎃중일 때 전체영웅모집에 대한 예외처리
             char[] charQuestUnique = _RoomInfo.i32QuestUnique.ToString().ToCharArray();
-            if (charQuestUnique[0] < 1)
+            if (charQuestUnique[0] < '1')
             {
                 Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("761"));
                 return false;
             }
-            else if (charQuestUnique[2] < 1)
+            else if (charQuestUnique[2] < '1')
             {
                 Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("761"));
                 return false;
