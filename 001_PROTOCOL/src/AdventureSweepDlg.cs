@@ -104,9 +104,9 @@ public class AdventureSweepDlg : Form
     {
         UpdateMaxSweepBattleCount();
 
-		// Jumps back to the new maximum unless the current pick exceeds it; in that case the pick
-		// and its label are left as they are.
-		if(m_i32CurSweepBattleCount <= m_i32MaxSweepBattleCount)
+		// Brings the pick down to the new maximum when it exceeds it; a pick that still fits is
+		// left as it is.
+		if(m_i32CurSweepBattleCount > m_i32MaxSweepBattleCount)
 		{
 			UpdateSweepBattleCountLabel(m_i32MaxSweepBattleCount);
 		}
