@@ -105,11 +105,16 @@ public class AlchemyElementSol
 
 	public void SetElementSolInfo(eALCHEMY_TYPE eType, NkSoldierInfo kSolInfo)
 	{
-		// On rejection only the stored soldier is cleared. ElementOK, the name and the image keep
-		// their previous state.
+		// On rejection the stored soldier and ElementOK are cleared, and the slot shows its empty
+		// state.
 		if (!NrTSingleton<DemigodManager>.Instance.Enable_AlchemyElementSoldier(eType, kSolInfo, m_i32LimitCharKind, m_i8LimitGrade, m_i16LimitLevel))
 		{
 			m_kElementSolInfo = null;
+			m_bElementOK = false;
+			m_bIsSpecialSoldier = false;
+			m_dtElementSoldierIMG.DeleteMat();
+			m_dtElementSoldierIMG.SetTexture("Win_T_ItemEmpty");
+			m_lbElementSoldierName.SetText(NrTSingleton<NrCharKindInfoManager>.Instance.GetName(m_i32LimitCharKind));
 			return;
 		}
 
@@ -125,6 +130,8 @@ public class AlchemyElementSol
 		if (!NrTSingleton<DemigodManager>.Instance.Enable_AlchemySpecialElementSoldier(eType, kSolInfo))
 		{
 			m_kElementSolInfo = null;
+			m_bElementOK = false;
+			m_bIsSpecialSoldier = false;
 			return;
 		}
 

@@ -361,6 +361,10 @@ public class DemigodAlchemy_DLG : Form
 
 		m_arrElementSolInfo[nIndex].SetElementSpecialSolInfo(eALCHEMY_TYPE.eALCHEMY_TYPE_DEMIGOD, kElementSolInfo);
 
+		// A refused soldier leaves the slot empty and not special, so it is not counted.
+		if(m_arrElementSolInfo[nIndex].IsSpecialSoldier() == false)
+			m_nCurSpecialSoldierCount--;
+
 		Check_AlchemyEnable();
 	}
 
