@@ -942,7 +942,11 @@ public class ArenaBattleFormationDlg : Form
 
 	private void EndProduction()
 	{
-		m_BattleEffect.SetActive(false);
+		m_EndEffectStartTime = 0.0f;
+		if (null != m_BattleEffect)
+		{
+			m_BattleEffect.SetActive(false);
+		}
 
 		for (int i = Data.ContentLayerMin; i <= Data.ContentLayerMax; ++i)
 		{
@@ -985,6 +989,10 @@ public class ArenaBattleFormationDlg : Form
 			{
 				return true;
 			}
+		}
+		else if (0.0f != m_EndEffectStartTime)
+		{
+			return true;
 		}
 
 		return false;
