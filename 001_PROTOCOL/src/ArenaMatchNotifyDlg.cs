@@ -139,9 +139,10 @@ public class ArenaMatchNotifyDlg : Form
         if (this.m_MatchPacket == null)
         {
             this.MatchEnd();
+            return;
         }
-        // The list still opens when the match packet is null, because MatchEnd above only closes
-        // this dialog, and SetData ignores a null packet.
+        // The list opens only when a match packet has been set; otherwise MatchEnd above closes
+        // this dialog.
         ArenaEnemySelectDlg arenaEnemySelectDlg = NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.ARENA_ENEMY_SELECT_DLG) as ArenaEnemySelectDlg;
         if (arenaEnemySelectDlg != null)
         {
