@@ -236,6 +236,8 @@ public class ArenaRewardDlg : Form
 		for(int i = RewardDataList.Count - 1; i >=0; --i)
 		{
 			ARENA_RANK_DATA pGradeData = NrTSingleton<NrTable_ARENARANK_Helper>.Instance.GetDataByGrade((int)RewardDataList[i].RANK);
+			if(null == pGradeData)
+				continue;
 			int resultData = RewardDataList[i].POINT; // 기준 포인트 정보가 넘어오는데 서버가 원하는 수치로 넘겨주지 않고 있어 클라에서 보정
 			// Apart from grade 1, a row with MAX_RATE 100 always takes the table point for its
 			// grade, whatever the packet sent.
