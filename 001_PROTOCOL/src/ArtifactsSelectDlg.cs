@@ -89,10 +89,9 @@ public class ArtifactsSelectDlg : Form
 		List<GAME.ITEM> list = NkUserInventory.instance.GetItems(this.m_i32ArtifactUnique);
 		foreach(GAME.ITEM item in list)
 		{
-			// The first item with a count of zero or less ends the loop, so no later items are
-			// added and RepositionItems is not called.
+			// Items with a count of zero or less are skipped.
 			if ( item.m_nItemNum <= 0 )
-				return ;
+				continue ;
 
 			NewListItem newItem = new NewListItem(m_NewListBox.ColumnNum, true);
 
