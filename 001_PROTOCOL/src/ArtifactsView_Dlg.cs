@@ -105,6 +105,7 @@ public class ArtifactsView_Dlg : Form
 	{
 		// Closing restores game input mode.
 		NkInputManager.IsInputMode = true;
+		HideLight();
 		
 		base.OnClose();
 	}
