@@ -350,8 +350,8 @@ namespace BATTLE_STATISTICS_DLG
 
 			string strCharName = string.Empty;
 			string strCostumeName = NrTSingleton<NrCharCostumeTableManager>.Instance.GetCostumeName( data.i32CostumeUnique );
-			// The name is read without a null check, unlike in CreateCharStatisticsItem.
-			string charnameColor = NrTSingleton<UIDataManager>.Instance.GetString(NrTSingleton<CTextParser>.Instance.GetTextColor( "1106" ), pCharKindInfo.GetName());
+			// The name falls back to empty when the kind is missing from the kind table.
+			string charnameColor = NrTSingleton<UIDataManager>.Instance.GetString(NrTSingleton<CTextParser>.Instance.GetTextColor( "1106" ), ( null != pCharKindInfo ) ? pCharKindInfo.GetName() : string.Empty);
 			NrTSingleton<CTextParser>.Instance.ReplaceParam( ref strCharName, NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("3637"), "charname", charnameColor, "costumename", strCostumeName );
 			m_Owner.m_lbCharName.SetFlashLabel( strCharName );
 		}
