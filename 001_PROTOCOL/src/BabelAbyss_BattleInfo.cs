@@ -166,12 +166,16 @@ public class BabelAbyss_BattleInfo : Form
         kNetStartPacket.i32RoomIndex = SoldierBatch.BABELABYSSINFO.GetRoomIndex();
         kNetStartPacket.i16Floor = SoldierBatch.BABELABYSSINFO.GetFloor();
         clTempBattlePos[] TempBattlePosInfo = SoldierBatch.SOLDIERBATCH.GetTempBattlePosInfo();
-        // Copies only the first five entries of the placement array into the packet, while the
-        // count above scanned all 15.
-        for (int i = 0; i < 5; i++)
+        // Copies the valid entries from all 15 placement slots into the packet's five places, as
+        // the count above scanned all 15.
+        int nPacketIdx = 0;
+        for (int i = 0; i < 15 && nPacketIdx < 5; i++)
         {
-            kNetStartPacket.i64SolID[i] = TempBattlePosInfo[i].m_nSolID;
-            kNetStartPacket.i8BattlePos[i] = TempBattlePosInfo[i].m_nBattlePos;
+            if (!IsValidBattlePos(TempBattlePosInfo[i]))
+                continue;
+            kNetStartPacket.i64SolID[nPacketIdx] = TempBattlePosInfo[i].m_nSolID;
+            kNetStartPacket.i8BattlePos[nPacketIdx] = TempBattlePosInfo[i].m_nBattlePos;
+            nPacketIdx++;
         }
 
         #region 편성 조합 버프 계산
