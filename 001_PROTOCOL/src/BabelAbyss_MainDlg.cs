@@ -313,7 +313,7 @@ public class BabelAbyss_MainDlg : Form
 	/// <summary>
 	/// Rebuilds every row from floor 1. A row holds LIST_FLOOR_COUNT floors and lastFloor /
 	/// LIST_FLOOR_COUNT rows are built, so a lastFloor of 50 gives 10 rows. Each call restarts the
-	/// tower BGM and replaces any effect holder named "ReadyEffecet".
+	/// tower BGM and replaces any other effect holder named "ReadyEffecet".
 	/// </summary>
 	public void ShowList()
 	{
@@ -323,7 +323,7 @@ public class BabelAbyss_MainDlg : Form
 		bool bEvenLine = true;
 		TsAudioManager.Instance.AudioContainer.RequestAudioClip( "BGM", "CHAOSTOWER", "START", new TsBundle.PostProcPerItem(NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay), string.Empty , true);
 		GameObject readyEffecet = GameObject.Find("ReadyEffecet");
-		if (readyEffecet != null)
+		if (readyEffecet != null && readyEffecet != m_BabelEffect)
 		{
 			GameObject.Destroy(readyEffecet);
 		}
@@ -771,8 +771,9 @@ public class BabelAbyss_MainDlg : Form
 		}
 		
 		short lastFloor = NrTSingleton<BabelAbyssManager>.Instance.GetLastFloor();
-		// Walks floors from lastFloor downward to find the row of the guided floor. With lastFloor
-		// 50 and guided floor 48, i is 10 at the match, so the index is 0.
+		// Walks floors from lastFloor downward to find the row of the guided floor. Rows run from
+		// floor 1 as ShowList builds them, so with lastFloor 50 and guided floor 48, i is 10 at
+		// the match and the index is 9.
 		short r_FloorCount = (short)(lastFloor / LIST_FLOOR_COUNT);
 		
 		for( short i=r_FloorCount;  i>0; i-- )
@@ -781,7 +782,8 @@ public class BabelAbyss_MainDlg : Form
 			{
 				if(lastFloor == m_nGuideFloor)
 				{
-					m_nSelectindex = (short)(r_FloorCount-i);
+					m_nSelectindex = (short)(i-1);
+					i = 0;
 					break;
 				}
 				lastFloor--;
@@ -841,7 +843,8 @@ public class BabelAbyss_MainDlg : Form
 			
 			UI_UIGuide guide = FormsManager.Instance.GetForm((G_ID)m_nWinID) as UI_UIGuide;
 			
-			guide.CloseUI = true;
+			if (null != guide)
+				guide.CloseUI = true;
 		}
 		
 		_GuideItem = null;
