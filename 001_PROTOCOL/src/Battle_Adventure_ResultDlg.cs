@@ -981,7 +981,10 @@ public class Battle_Adventure_ResultDlg : Form
         if (0 > m_i32SpecialRewardSelectIndex || ConstData.i32MaxSpecialRewardCount <= m_i32SpecialRewardSelectIndex)
             bIsError = false;
 
-        SREWARD_PRODUCT Product = BattleSpecialReward.m_sRewardProduct[m_i32SpecialRewardReceiveIndex];
+        SREWARD_PRODUCT Product = null;
+
+        if (null != BattleSpecialReward && 0 <= m_i32SpecialRewardReceiveIndex && ConstData.i32MaxSpecialRewardCount > m_i32SpecialRewardReceiveIndex)
+            Product = BattleSpecialReward.m_sRewardProduct[m_i32SpecialRewardReceiveIndex];
 
         if (null == Product)
             bIsError = false;
@@ -1283,18 +1286,22 @@ public class Battle_Adventure_ResultDlg : Form
 
         if (null == _Item.GetSafeBundle())
             Flag = false;
-
-        if (null == _Item.GetSafeBundle().mainAsset)
+        else if (null == _Item.GetSafeBundle().mainAsset)
             Flag = false;
 
-        GameObject objMainAsset = _Item.GetSafeBundle().mainAsset as GameObject;
+        GameObject objMainAsset = (Flag) ? _Item.GetSafeBundle().mainAsset as GameObject : null;
 
         if (null == objMainAsset)
             Flag = false;
 
-        m_objSpecialRewardItem = Object.Instantiate(objMainAsset) as GameObject;
+        m_objSpecialRewardItem = (Flag) ? Object.Instantiate(objMainAsset) as GameObject : null;
         if (null == m_objSpecialRewardItem)
             Flag = false;
+        if (false == Flag)
+        {
+            OnClickSpecialRewardExit(null);
+            return;
+        }
         NkUtil.SetAllChildLayer(m_objSpecialRewardItem, GUICamera.UILayer);
         Vector3 v3Pos = GetEffectUIPos(new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f));
         m_objSpecialRewardItem.transform.position = v3Pos;
