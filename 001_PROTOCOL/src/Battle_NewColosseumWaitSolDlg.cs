@@ -278,9 +278,9 @@ public class Battle_NewColosseumWaitSolDlg : Form
 	/// </summary>
 	private Battle_NewColosseumWaitSolData GetDragBattleWaitSolData()
 	{
-		// The result is cast to byte, so a negative difference wraps to a large value instead of
-		// staying below zero.
-		byte ui8ShowMaxWaitSolCount = (byte)(m_WaitSolDataArr.Length - m_ui8SoldierCallCount - 1);
+		// The result is kept as int, so a negative difference stays below zero and ends the
+		// search.
+		int ui8ShowMaxWaitSolCount = m_WaitSolDataArr.Length - m_ui8SoldierCallCount - 1;
 
 		if (0 >= ui8ShowMaxWaitSolCount)
 			return null;
