@@ -246,6 +246,7 @@ public class Battle_NewResultDlg : Form
 			{
 				m_OpenTime = Time.realtimeSinceStartup;
 				m_dtWinLose.Visible = true;
+				m_CloseDlg = true;
 			}
 
 			m_NewChildDlg._LinkBasicData();
