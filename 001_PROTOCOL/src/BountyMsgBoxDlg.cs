@@ -172,6 +172,11 @@ public class BountyMsgBoxDlg : Form
 			reqItemNum = (int)kNewBountyResetInfo.i32NeedItemNumCnt;
 		}
 
+		// 이벤트 감안
+		float ratio = NrTSingleton<EventLimitManager>.Instance.GetEventPlayeTimeProportion(eEVENTLIMIT.BATTLE_BOUNTY_CHARGE_ITEM);
+		ratio = (ratio > 0.0f) ? (float)(ratio * 0.01) : 1.0f;
+		reqItemNum = (int)Mathf.Round(reqItemNum * ratio);
+
 		if (nClearNum >= nMaxNum)
 		{
 			m_btBtn_Ok.SetEnabled(false);
