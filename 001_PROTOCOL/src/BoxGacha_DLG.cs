@@ -356,6 +356,7 @@ public class BoxGacha_DLG : UnityForms.Form
         if (eGACHA_BOXGACHASTATE.PLAY != m_NowBoxGachaInfo.eGachaState)
         {
             Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("658"), SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
+            return;
         }
 
         int itemCount = NkUserInventory.GetInstance().GetItemCnt(m_NowBoxGachaInfo.i32NeedItemUnique[itemtype]);
