@@ -546,9 +546,8 @@ public class CardOpendlg : Form
 
 
         m_solinfo = solinfo;
-        // m_solArray is sized by iSolCount but filled over solArray.Length. If solArray is longer
-        // than iSolCount, the copy runs past the end of m_solArray. The swap also needs at least
-        // 11 slots whenever solArray reaches index 2 or 10.
+        // m_solArray is sized by iSolCount and filled from at most that many entries of solArray.
+        // The swap below is applied only when there are more than 10 slots.
         m_solArray = new GAME.SOLDIER_INFO[iSolCount] ;
 
         
@@ -556,8 +555,8 @@ public class CardOpendlg : Form
         // Slots 2 and 10 are swapped when copying, so the incoming eleventh entry lands in slot 2
         // and the incoming third entry lands in slot 10. Slot 2 is the card that gets special
         // handling in UpdateCardOpenTime and OnClickAllOpen.
-        for (int i = 0; i < solArray.Length; i++) {
-            if (i == 2)
+        for (int i = 0; i < solArray.Length && i < iSolCount; i++) {
+            if (i == 2 && iSolCount > 10)
                 m_solArray[10] = solArray[i];
             else if (i == 10)
                 m_solArray[2] = solArray[i];
@@ -738,9 +737,9 @@ public class CardOpendlg : Form
 
 
                         bAudiCheck = false;
-                        // The state stays PLAYMAIN. If the animation is still stopped on the next
-                        // frame, this block runs again.
+                        // The state moves on to PLAYLOOP, so this block runs only once.
                         SetSolInfo();
+                        eBUNDLEDOWN = CardOpendlg.eBUNDLEDOWNSTATE.eBUNDLE_PLAYLOOP;
                     }
                 }
             }
@@ -1348,10 +1347,9 @@ public class CardOpendlg : Form
 					NrTSingleton<UIImageBundleManager>.Instance.AddTexture(imageKey, loadTexture);
 				}
 			}
-			// The count is lowered only when the bundle has a main asset. A failed load leaves it
-			// above zero and holds Update in PLAYMAIN.
-			m_i32LoadBundleCount -= 1;
 		}
+		// The count is lowered for every finished request, whether or not it loaded.
+		m_i32LoadBundleCount -= 1;
     }
 
 
