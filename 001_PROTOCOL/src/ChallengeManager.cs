@@ -345,7 +345,7 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 	public ChallengeTable GetRecommendChallengeIndex( int i32Index )
 	{
 		if( m_kRecommand.Count < 0 )	return null;
-		if( m_kRecommand.Count <= i32Index+1 )	return null;
+		if( m_kRecommand.Count <= i32Index )	return null;
 		
 		return m_kRecommand[i32Index];
 	}
@@ -1245,7 +1245,7 @@ public class ChallengeManager : NrTSingleton<ChallengeManager>
 		foreach( ChallengeTable pChallenge in pTable.Values )
 		{
 			challengeData = userChalengeInfo.GetUserChallengeInfo( (byte)ChallengeType, pChallenge.m_nUnique );
-			if( challengeData != null )
+			if( challengeData != null && challengeData.ui8GetReward == 1 )
 				i32TotalCount++;
 		}
         
