@@ -252,6 +252,13 @@ public class Challenge_Renewal_DLG : UnityForms.Form
         // early.
         SetNoticeText(type);
 
+        if (m_eCurrentType == ChallengeManager.TYPE.CHALLENGE_RECOMMEND)
+        {
+            m_NLB_MissionList.SetReUseScrollDelegate(ChangeRecommendChallengeInfo);
+            SetRecommandToolBarData();
+            return;
+        }
+
         SetReuseCallback();
 
         // Only types 1 to 6 build a list here. Any other type returns with the previous list
@@ -283,10 +290,12 @@ public class Challenge_Renewal_DLG : UnityForms.Form
         short cnt = 0;
         foreach (ChallengeTable data in challengeList.Values)
         {
+            if (IsLimitChallengeInfo(data)) continue;
+
             NewListItem item = null;
-            // Same placeholder rule as in SetToolBarChangeData. Here cnt counts raw dictionary
-            // entries, while GetChallengeListItem counts only entries that pass
-            // IsLimitChallengeInfo.
+            // Same placeholder rule as in SetToolBarChangeData. Hidden entries are skipped above,
+            // so cnt counts only entries that pass IsLimitChallengeInfo, as GetChallengeListItem
+            // does.
             if (true == m_NLB_MissionList.IsReUseListItemsExcced())
             {
                 item = new NewListItem(m_NLB_MissionList.ColumnNum, true, string.Empty);
@@ -1367,6 +1376,8 @@ public class Challenge_Renewal_DLG : UnityForms.Form
             }
         }
 
+        m_listChallengeData.RemoveAll(IsLimitChallengeInfo);
+
         m_NLB_MissionList.Clear();
         short cnt = 0;
         foreach (ChallengeTable data in m_listChallengeData)
@@ -1388,8 +1399,8 @@ public class Challenge_Renewal_DLG : UnityForms.Form
             cnt++;
             if (item == null) continue;
 
-            // Entries hidden by IsLimitChallengeInfo are kept in m_listChallengeData but not added
-            // to the list box.
+            // Entries hidden by IsLimitChallengeInfo were removed from m_listChallengeData above,
+            // so list box rows line up with its positions.
             if (IsLimitChallengeInfo(data)) continue;
 
             item.Data = (object)data.m_nUnique;
