@@ -276,7 +276,6 @@ public class CustomerCenterDlg : Form
 					szAppVersion = NrTSingleton<NrPlatform>.Instance.APP_VERSION_IOS;
 				}
 
-				NrTSingleton<NkClientLogic>.Instance.RequestOTPAuthKey(eOTPRequestType.REQUEST_CUSTOMER_REPLY);
 				// HpOS is sent empty on iPhone. The device model and OS strings can contain
 				// spaces, which the EscapeUriString call below escapes.
 				string strURL = string.Format("{0}://{1}/customer/auth.aspx?otp={2}&GameVer={3}&HpType={4}&HpOS={5}&CharacterName={6}&image=Y"
