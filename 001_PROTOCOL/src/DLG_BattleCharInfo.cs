@@ -112,21 +112,26 @@ public class DLG_BattleCharInfo : Form
 			nLastDataSolID = (Int64)m_slActiveBuff.Data;
 
 		BATTLESKILL_BASE pkBaseSkill = null;
-		// For the same char, the list is rebuilt only when a slot holds a skill not yet listed.
+		// For the same char, the list is rebuilt only when a slot holds a skill not yet listed,
+		// or a listed skill is no longer held.
 		if(m_SelectBattleChar.GetSolID() == nLastDataSolID )
 		{
+			System.Collections.Generic.HashSet<int> setCurrent = new System.Collections.Generic.HashSet<int>();
 			for(int i=0; i < 30; ++i)
 			{
 				pkBaseSkill = NrTSingleton<BattleSkill_Manager>.Instance.GetBattleSkillBase(m_SelectBattleChar.m_BattleSkillBufData[i].BSkillBufSkillUnique);
 				if(pkBaseSkill == null)
 					continue;
 
+				setCurrent.Add(pkBaseSkill.m_nSkillUnique);
 				if(m_dicActiveBuff.ContainsKey(pkBaseSkill.m_nSkillUnique) == false)
 				{
 					PrintActiveBuff(m_SelectBattleChar.GetSolID() );
-					break;
+					return;
 				}
 			}
+			if(setCurrent.Count != m_dicActiveBuff.Count)
+				PrintActiveBuff(m_SelectBattleChar.GetSolID() );
 		}
 		else
 		{
@@ -150,8 +155,8 @@ public class DLG_BattleCharInfo : Form
 			if(pkBaseSkill == null)
 				continue;
 
-			// Two slots holding the same skill unique would make Add throw.
-			m_dicActiveBuff.Add(pkBaseSkill.m_nSkillUnique, pkBaseSkill.m_strTextKey);
+			// Two slots holding the same skill unique are listed once.
+			m_dicActiveBuff[pkBaseSkill.m_nSkillUnique] = pkBaseSkill.m_strTextKey;
 		}
 			
 		// Set ActiveBuff
