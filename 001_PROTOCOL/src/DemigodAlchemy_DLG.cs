@@ -252,6 +252,8 @@ public class DemigodAlchemy_DLG : Form
 
 		m_lbNeedGold.SetText(ANNUALIZED.Convert(m_kCurAlchemyInfo.i64NeedMoney));
 
+		m_btnNeedItem.Data = m_kCurAlchemyInfo.i32NeedItemUnique;
+
 		// A unique of zero or less means the recipe needs no item, so the icon is blanked.
 		if(m_kCurAlchemyInfo.i32NeedItemUnique <= 0)
 		{
