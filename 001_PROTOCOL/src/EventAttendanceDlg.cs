@@ -420,7 +420,7 @@ public class EventAttendanceDlg : Form
 			for (byte i = 0; i < m_ItemTotalCount; ++i)
 			{
 				// 마지막 출석한 시퀀스의 다음 번호를 체크한다.
-				if(i8CurrentSeq == m_ItemInfoArr[i].EventAttendanceObject.Sequence)
+				if(m_ItemInfoArr[i].EventAttendanceObject != null && i8CurrentSeq == m_ItemInfoArr[i].EventAttendanceObject.Sequence)
 				{
 					pkCheckItemInfo = m_ItemInfoArr[i];
 					break;
