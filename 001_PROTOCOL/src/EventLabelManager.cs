@@ -30,12 +30,12 @@ public class EventLabelManager : NrTSingleton<EventLabelManager>
     #region MessageInfo
 
     /// <summary>
-    /// Returns the last entry of the given type. If none matches, idx stays 0, so the first entry
-    /// in the queue is returned.
+    /// Returns the last entry of the given type. If none matches, idx stays past the end, so null
+    /// is returned.
     /// </summary>
     private MessageInfo GetMessageInfo(MessageInfo.eEventMessageType eType)
     {
-        int idx = 0;
+        int idx = GetMessageListCount();
         for (int i = 0; i < GetMessageListCount(); ++i)
         {
             if (m_MessageList[i].EventMessageType == eType)
