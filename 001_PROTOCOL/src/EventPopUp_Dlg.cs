@@ -198,7 +198,7 @@ public class EventPopUp_Dlg : Form
 				// claiming.
 				btn.RemoveValueChangedDelegate(ClickChallengeGetReward);
 			}
-			btn.controlIsEnabled = true;
+			btn.controlIsEnabled = (nData != 1105);
 		}
 
 		else if( enumType == ChallengeManager.E_CHALLENGEREWARD.eRECEIVERREWARD )
