@@ -106,14 +106,14 @@ public class ExchangeJewelryDlg : Form
             m_DrawTexture_DrawTexture22.Visible = false;
         }
         //Init
+        // Zeroed before the list is built so the owned count starts at zero until ClickList reads
+        // it; the first selection raised by the list then sets it.
+        m_nTicketNum = 0;
         InitSelectItem();
         Show_ExchangeList();
 
         SetShowLayer((int)ECOMMON_UI_TYPE.BACK, false);
         SetScreenCenter();
-        // Zeroed after the list is built so the owned count starts at zero until ClickList reads
-        // it; the first selection raised by the list may already have set it.
-        m_nTicketNum = 0;
         Set_UserItemNum();
         Set_Title();
     }
@@ -330,9 +330,10 @@ public class ExchangeJewelryDlg : Form
 
         InputDlg.SetCallback(OnInputNumber, null, OnCloseInputNumber);
 
-        // The number pad is bounded by the field's MaxValue, which ClickList sets in received
-        // items, while OnInputNumber treats the entered number as an exchange count.
-        long lMax = m_tfSellNum.MaxValue;
+        // The number pad is bounded in exchanges (owned / cost), since OnInputNumber treats the
+        // entered number as an exchange count.
+        JewelryTable jewelry = m_itSelectItem.Data as JewelryTable;
+        long lMax = (jewelry != null) ? m_nTicketNum / jewelry.m_nNeedNum : m_tfSellNum.MaxValue;
         long lMin = 1;
 
         InputDlg.SetMinMax(lMin, lMax);
