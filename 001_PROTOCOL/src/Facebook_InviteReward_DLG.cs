@@ -188,7 +188,7 @@ public class Facebook_InviteReward_DLG : Form
         int cnt = 0;
         foreach (FACEBOOK_INVITEREWARD_INFO info in rewardNdt)
         {
-            if (info.nInviteCount <= rewardCount)
+            if (cnt < rewardCount)
             {
                 aRewardItem[cnt].GetCheck().Visible = true;
             }
