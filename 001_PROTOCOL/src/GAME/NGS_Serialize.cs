@@ -55,6 +55,7 @@ namespace GAME
 
 		public void Set(SOLDIER_BATTLESKILL_INFO pkBattleSkill)
 		{
+			SolID = pkBattleSkill.SolID;
 			for (int i = 0; i < 6; i++)
 				BattleSkillData[i].Set(ref pkBattleSkill.BattleSkillData[i]);
 		}
