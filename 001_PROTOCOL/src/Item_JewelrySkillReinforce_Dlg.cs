@@ -669,6 +669,7 @@ public class Item_JewelrySkillReinforce_Dlg : Form
 				}
 			}
 		}
+		this.m_NLB_JewelList.RepositionItems();
 		// Removing both handlers before adding one keeps exactly one click handler on the shared
 		// list, whatever tab was shown before.
 		this.m_NLB_JewelList.RemoveValueChangedDelegate(new EZValueChangedDelegate(this.OnClickJewelryIList_Inven));
