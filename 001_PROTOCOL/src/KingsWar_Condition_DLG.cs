@@ -299,6 +299,7 @@ public class KingsWar_Condition_DLG : UnityForms.Form
                 // while its side has fewer than 9 troops. A guild that has already joined always
                 // gets it.
                 bool enableAttack = true;
+                bool troopBusy = false;
 
                 if ((int)ENUM_CODE.ENUM_LEGION_MILITARY_ATTACK == iter.byMilitaryState 
                     || (int)ENUM_CODE.ENUM_LEGION_MILITARY_READY == iter.byMilitaryState
@@ -307,6 +308,7 @@ public class KingsWar_Condition_DLG : UnityForms.Form
                     )
                 {
                     enableAttack = false;
+                    troopBusy = true;
 
                     cell.SetListItemData((int)KingsWar_Condition_LIST.COMMITBUTTON, string.Empty);
                     cell.SetListItemData((int)KingsWar_Condition_LIST.COMMITTEXTBOX, strMilitaryCount);
@@ -331,11 +333,14 @@ public class KingsWar_Condition_DLG : UnityForms.Form
                 UIBaseInfoLoader kLoader = NrTSingleton<UIImageInfoManager>.Instance.FindUIImageDictionary("Win_B_NewTileBtnBlue");
                 cell.SetListItemData2((int)KingsWar_Condition_LIST.ATTACKTROOP_BATCH, NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("3912"));
                 cell.SetListItemData((int)KingsWar_Condition_LIST.ATTACKTROOP_BATCH, kLoader, iter,OnClickMilitaryBatch);
-                // In the EMPLOYED and DEFAULT states the status text goes in COMMITBUTTON and
+                // Otherwise, in the EMPLOYED and DEFAULT states the status text goes in COMMITBUTTON and
                 // COMMITTEXTBOX is cleared. UpdateTime later swaps them depending on the troop
                 // state.
-                cell.SetListItemData((int)KingsWar_Condition_LIST.COMMITBUTTON, strMilitaryCount);
-                cell.SetListItemData((int)KingsWar_Condition_LIST.COMMITTEXTBOX, string.Empty);
+                if (false == troopBusy)
+                {
+                    cell.SetListItemData((int)KingsWar_Condition_LIST.COMMITBUTTON, strMilitaryCount);
+                    cell.SetListItemData((int)KingsWar_Condition_LIST.COMMITTEXTBOX, string.Empty);
+                }
             }
 			else if((int)ENUM_CODE.KINGSWAR_STATUS_TYPE_OCCUPANCY == iter.byCurrentStatusType)
 			{
