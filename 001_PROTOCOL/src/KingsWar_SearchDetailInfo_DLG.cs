@@ -346,9 +346,9 @@ public class KingsWar_SearchDetailInfo_DLG : Form
     }
     public void AddUserInfo(KINGSWAR_MILITARY_USERINFO userInfo)
     {
-        // Accepts batch indexes 0 to 9. The icon arrays hold only nine entries, so index 9 would
-        // be out of range wherever the squad is drawn.
-        if (userInfo == null || userInfo.ui8BatchIndex < 0 || userInfo.ui8BatchIndex > 9)
+        // Accepts batch indexes 0 to 8. The icon arrays hold only nine entries, so a higher index
+        // would be out of range wherever the squad is drawn.
+        if (userInfo == null || userInfo.ui8BatchIndex < 0 || userInfo.ui8BatchIndex >= 9)
         {
             return;
         }
