@@ -779,6 +779,7 @@ public class Kingswar_Control_DLG : UnityForms.Form
     public void ClearAwardList()
     {
         m_listAward.Clear();
+        m_dicAwardCount.Clear();
     }
 
     /// <summary>
