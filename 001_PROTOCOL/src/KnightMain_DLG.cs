@@ -127,6 +127,7 @@ public class KnightMain_DLG : UnityForms.Form
 				m_lbKnightLV.SetText(string.Empty);
 			}
 
+			m_pKnightInfo = null;
 			m_itKnightIMG.Visible = false;
 			m_lbStat.SetText(string.Empty);
 
