@@ -367,7 +367,7 @@ public partial class LobbyMain_DLG : Form
     /// <summary>
     /// Spreads the lobby over screens larger than the form. Example: camera 1600 x 1080, form 1280
     /// x 960. x_size is 320, so the right-side layers move 160 right. y_size is 120, so BOOKMARK
-    /// moves 110 toward the bottom and every other layer 60. A width difference of at most 10, or a
+    /// moves 110 toward the bottom and every other layer but BG 60. A width difference of at most 10, or a
     /// height difference under 10, is ignored.
     /// </summary>
     void Set_LayerLocation()
@@ -389,9 +389,9 @@ public partial class LobbyMain_DLG : Form
             return;
         }
 
-        // Every layer, BG included, shifts by half the extra height to stay centred. BOOKMARK
-        // shifts all but 10 so it stays near the bottom edge.
-        for (int nIndex = 0; nIndex < (int)eLOBBY_MAIN_LAYERS.MAX; nIndex++)
+        // Every layer but BG, which SetComponent already centres, shifts by half the extra height
+        // to stay centred. BOOKMARK shifts all but 10 so it stays near the bottom edge.
+        for (int nIndex = (int)eLOBBY_MAIN_LAYERS.BOOKMARK; nIndex < (int)eLOBBY_MAIN_LAYERS.MAX; nIndex++)
         {
             if (nIndex == (int)eLOBBY_MAIN_LAYERS.BOOKMARK)
             {
