@@ -114,9 +114,9 @@ public partial class LobbyMain_DLG : Form
 
     void Click_WorldMove(IUIObject Obj)
     {
-  	    // CharWarpRequest(0) is sent on every click. The wedding check below is a separate if, so
-  	    // on map 12 MoveWorld is followed by the mode 1 warp unless 12 is also the wedding room
-  	    // index.
+  	    // CharWarpRequest(0) is sent on every click. The wedding check below is chained with else,
+  	    // so on map 12 only MoveWorld runs and neither the wedding entry nor the mode 1 warp
+  	    // follows.
   	    NrTSingleton<NkClientLogic>.Instance.CharWarpRequest( 0 );
 
         int nMapIndex = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_kCharMapInfo.MapIndex;
@@ -126,7 +126,7 @@ public partial class LobbyMain_DLG : Form
         }
 
         // 웨딩
-        if (nMapIndex == CWeddingRoom.WEDDING_ROOM_MAP_IDX)
+        else if (nMapIndex == CWeddingRoom.WEDDING_ROOM_MAP_IDX)
         {
             if (CWeddingSystem.Instance.GetWeddingRoom().IsWeddingRoomValid())
             {
