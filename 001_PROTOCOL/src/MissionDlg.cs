@@ -868,6 +868,14 @@ public class MissionDlg : Form
             // index.
             m_eMode = (GAME.eMISSIONMODE)(m_UserMissionData.GetMissionType() - 1);
             m_TBToolBar.SetSelectTabIndex((int)m_eMode);
+
+            if (m_eMode == GAME.eMISSIONMODE.weeklyMode)
+            {
+                m_i8CurrentPage = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_i8WeekDay;
+
+                if (m_i8CurrentPage == 0)
+                    m_i8CurrentPage = 7;
+            }
         }
 
         InitUiReward();
@@ -889,6 +897,12 @@ public class MissionDlg : Form
 
         m_i8CurrentPage = 1;
 
+        // The tab is taken from the given mission's type. The page is then set by InitUiReward
+        // from the mission's page group; on the weekly tab it stays on today's page.
+        m_UserMissionData = UserData;
+        m_eMode =  (GAME.eMISSIONMODE)(m_UserMissionData.GetMissionType() - 1);        // 유저 미션의 타입에 맞게 UI 모드 설정
+        m_TBToolBar.SetSelectTabIndex((int)m_eMode);
+
         // 주간미션이면 오늘 미션 ..
         if (m_eMode == GAME.eMISSIONMODE.weeklyMode)
         {
@@ -897,12 +911,6 @@ public class MissionDlg : Form
             if (m_i8CurrentPage == 0)
                 m_i8CurrentPage = 7;
         }
-
-        // The tab is taken from the given mission's type. The page is then set by InitUiReward
-        // from the mission's page group; on the weekly tab it stays on today's page.
-        m_UserMissionData = UserData;
-        m_eMode =  (GAME.eMISSIONMODE)(m_UserMissionData.GetMissionType() - 1);        // 유저 미션의 타입에 맞게 UI 모드 설정
-        m_TBToolBar.SetSelectTabIndex((int)m_eMode);
 
         InitUiReward();
         ShowData();
