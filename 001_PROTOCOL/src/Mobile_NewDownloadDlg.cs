@@ -165,10 +165,11 @@ public class Mobile_NewDownloadDlg : Form
 	{
 		// The index is indexed straight into the list, so it must be inside the movie list range
 		// or the call throws.
-		if (NrTSingleton<NrTableMovieUrlManager>.Instance.GetMovieList() != null)
+		if (NrTSingleton<NrTableMovieUrlManager>.Instance.GetMovieList() == null)
 		{
-			PlayMovieNum = movieIndex;
+			return;
 		}
+		PlayMovieNum = movieIndex;
 		string protocolRootPath = TsBundle.Option.GetProtocolRootPath((TsBundle.Protocol)1);
 		string movieURL = string.Format("{0}GameDrama/", protocolRootPath);
 		NmMainFrameWork.PlayMovieURL(movieURL + NrTSingleton<NrTableMovieUrlManager>.Instance.GetMovieList()[movieIndex].m_strMovieUrl + ".mp4", true, false);
