@@ -139,7 +139,7 @@ public class NewBountyManager : NrTSingleton<NewBountyManager>
                 // 03:00: still valid.
                 if (TimeBossKind.Day != TimeDueDate.Day)
                 {
-                    if (TimeBossKind.Hour >= 6 && TimeDueDate.Hour >= 6)
+                    if (TimeBossKind.Hour < 6 || TimeDueDate.Hour >= 6)
                     {
                         bCheck = false;
                     }
