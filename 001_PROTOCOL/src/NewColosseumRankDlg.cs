@@ -457,6 +457,7 @@ public class NewColosseumRankDlg : Form
             "Count",
             winRate.ToString()
         });
+        lbWinningRate.Hide(false);
         lbWinningRate.SetText(text);
         NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new object[]
         {
