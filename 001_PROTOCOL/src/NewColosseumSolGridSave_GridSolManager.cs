@@ -137,8 +137,8 @@ public class NewColosseumGridSolData
             return;
         }
 
-        // Only READY soldiers open the skill panel and start a drag.
-        if (eNEWCOLOSSEUM_BATCH_TYPE.READY != ColoSol.BatchType)
+        // Only BATTLE soldiers placed in the grid open the skill panel and start a drag.
+        if (eNEWCOLOSSEUM_BATCH_TYPE.BATTLE != ColoSol.BatchType)
         {
             return;
         }
