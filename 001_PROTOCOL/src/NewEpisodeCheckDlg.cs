@@ -807,9 +807,9 @@ public class NewEpisodeCheckDlg : Form
 			return;
 		}
 		
-		// In hard mode the repeat count comes only from the remaining hard plays, clamped at 0
-		// (e.g. 5 allowed, 2 played = 3). It replaces the morale-based count above, which then
-		// only acts as the entry gate.
+		// In hard mode the repeat count is also capped by the remaining hard plays, clamped at 0
+		// (e.g. 5 allowed, 2 played = 3). The smaller of that and the morale-based count above
+		// is used.
 		if( GAME.eADVENTURE_MODE.HARD == m_eCurrentAdventureMode )
 		{
 			int nAvailableNum = 0, nMaxPlayCount = 0;
@@ -818,7 +818,7 @@ public class NewEpisodeCheckDlg : Form
 			nAvailableNum		= nMaxPlayCount - kMyChar.GetPlayerAdventure_PlayCount( (byte)m_eCurrentAdventureMode, m_CurrentAdventureInfo.questGroupUnique );
 			nAvailableNum		= Math.Max(0, nAvailableNum);
 
-			nMaxNum = nAvailableNum;
+			nMaxNum = Math.Min(nMaxNum, nAvailableNum);
 		}
 
 		// 최대 반복 횟수
