@@ -565,15 +565,15 @@ public class NewEventChallenge_DLG : Form
 			else
 			{
 				// Tiered challenges count as received when ui8GetReward equals this tier's goal.
-				// They count as claimable while ui8GetReward is below the current value. For
-				// example, with a tier goal of 10, a claim mark of 5 and a value of 7, the row is
-				// claimable.
+				// They count as claimable while ui8GetReward is below the current value and the
+				// value has reached this tier's goal. For example, with a tier goal of 10, a claim
+				// mark of 5 and a value of 7, the row is not claimable.
 				if (chdata.ui8GetReward == table.m_kRewardInfo[(int)nIndex].m_nConditionCount)
 				{
 					t_Date = NrTSingleton<CTextParser>.Instance.GetTextColor("1105") + t_Date;
 					eReward = ChallengeManager.E_CHALLENGEREWARD.eRECEIVERREWARD;
 				}
-				else if (chdata.ui8GetReward < chdata.i16ChallengeValue)
+				else if (chdata.ui8GetReward < chdata.i16ChallengeValue && chdata.i16ChallengeValue >= table.m_kRewardInfo[(int)nIndex].m_nConditionCount)
 				{
 					t_Date = NrTSingleton<CTextParser>.Instance.GetTextColor("1105") + t_Date;
 					eReward = ChallengeManager.E_CHALLENGEREWARD.eREWARD;
@@ -1255,7 +1255,7 @@ public class NewEventChallenge_DLG : Form
 
 	/// <summary>
 	/// Maps a visible row to the position among non-null entries. It applies level and 5000
-	/// filtering but not the guild rule for 6000. Returns 0 when nothing matches.
+	/// filtering and the guild rule for 6000. Returns 0 when nothing matches.
 	/// </summary>
 	int GetChallengeDataIndexByListBoxIndex(ChallengeManager.TYPE tabType, int iListBoxIndex)
 	{
@@ -1279,6 +1279,10 @@ public class NewEventChallenge_DLG : Form
 
 			// 일일 카드용 챌린지 제외시키기
 			if (data.m_nUnique == 5000)
+				continue;
+
+			// 보급지원 신청 안한 길드 체크
+			if (data.m_nUnique == 6000 && NrTSingleton<NewGuildManager>.Instance.IsNewbieGuild())
 				continue;
 
 			if (iListBoxIndex == j)
