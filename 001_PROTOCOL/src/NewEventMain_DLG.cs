@@ -115,14 +115,25 @@ public class NewEventMain_DLG : Form
         Add_PeriodEvent();
     }
     /// <summary>
-    /// Refreshes only the period-event rows. The regular events and the current selection are left
-    /// as they are.
+    /// Refreshes the period-event rows. The regular rows are rebuilt from the same events, and the
+    /// current event and a selected regular row are kept.
     /// </summary>
     public void Init_EventList2()
     {
         if (null != m_dlgPeriodEvent)
         {
             m_dlgPeriodEvent.SetInit();
+        }
+
+        System.Object selData = (null != m_nlbEventList.SelectedItem) ? m_nlbEventList.SelectedItem.Data : null;
+        m_nlbEventList.Clear();
+        if (0 < m_lstEventInfo.Count)
+        {
+            Set_EventTitle();
+            if (selData is int)
+            {
+                m_nlbEventList.SelectedItem = m_nlbEventList.GetItem((int)selData);
+            }
         }
 
         Add_PeriodEvent();
