@@ -311,8 +311,8 @@ public class NewGuildInventory
 	}
 
 	/// <summary>
-	/// Presence and slot range are checked here, but the quantity compared against nItemNum is read
-	/// from NkUserInventory.
+	/// Presence, slot range and the quantity compared against nItemNum are all read from guild
+	/// storage.
 	/// </summary>
 	public bool IsHaveItem(int nItemUnique, int nItemNum)
 	{
@@ -332,7 +332,7 @@ public class NewGuildInventory
 		if (InvenSize <= nItemPos)
 			return false;
 
-		nInvenItemCount = NkUserInventory.GetInstance().GetItemCnt(nItemUnique);
+		nInvenItemCount = GetItemCnt(nItemUnique);
 		if (nInvenItemCount < nItemNum)
 			return false;
 
