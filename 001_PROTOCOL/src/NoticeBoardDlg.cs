@@ -144,6 +144,10 @@ public class NoticeBoardDlg : Form
             SetISelectmage();
 
         }
+        else
+        {
+            SetISelectmage();
+        }
 
         if (dicNoticeData.ContainsKey((int)NOTICE_TYPE.NOTICE))
         {
@@ -392,10 +396,15 @@ public class NoticeBoardDlg : Form
     //이벤트보드일때 처리
     private void SetISelectmage()
     {
-        if (!string.IsNullOrEmpty(m_SelectData.strImgURL))
+        if (m_SelectData != null && !string.IsNullOrEmpty(m_SelectData.strImgURL))
         {
             string strImgURL = WWW.UnEscapeURL(m_SelectData.strImgURL);
             Teldetec.Memory.WebFileCache.RequestRGBAImageWebFile(strImgURL, ReqWebUserImageCallback, null);
+        }
+        else
+        {
+            m_bRequestLoading = false;
+            NkInputManager.IsInputMode = true;
         }
     }
 
