@@ -281,9 +281,8 @@ public class NrKnightsManager : NrTSingleton<NrKnightsManager>
 
 		float fValue = 0.0f;
 
-		// Reads the stored m_i64MainSolID, not the i64MainSolID argument, which is only checked to
-		// be positive.
-		NkSoldierInfo pkMainSold = pkPersonInfoUser.GetSoldierInfoFromSolID(m_i64MainSolID);
+		// Reads the soldier given by the i64MainSolID argument.
+		NkSoldierInfo pkMainSold = pkPersonInfoUser.GetSoldierInfoFromSolID(i64MainSolID);
 		if( pkMainSold != null )
 		{
 			fValue = pkMainSold.GetKnightsUnityIncreasePer(i8EffectType);
