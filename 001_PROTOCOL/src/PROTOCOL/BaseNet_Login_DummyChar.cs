@@ -76,13 +76,14 @@ namespace PROTOCOL
                 index += HeaderSize;
                 WantReceiveBufferSize = PROTOCOL.BaseNet_Login_DummyChar.Receive_GamePacket_DummyChar(btBuffer, index, header, m_DummyChar);
 
-                // The handler read a different byte count, so later offsets cannot be trusted. The
-                // rest of the buffer is dropped and index stays at this body's start.
+                // The handler read a different byte count, so its read count cannot be trusted. The
+                // body is skipped by header.size and the remaining bytes are left for the next call.
                 if (header.size != WantReceiveBufferSize)
                 {
                     UnityEngine.Debug.LogWarning("Err :Receive_GamePacket Not Match  : " + header.type + "Detail-SizeInfo:" + header.size + " != " + WantReceiveBufferSize);
                     WantReceiveBufferSize = (int)header.size;
-                    // 이후 버퍼는 전부 버림.
+                    // 이 패킷의 본문만 건너뜀.
+                    index += WantReceiveBufferSize;
                     break;
                 }
 
