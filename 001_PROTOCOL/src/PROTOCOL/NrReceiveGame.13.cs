@@ -149,6 +149,7 @@ namespace PROTOCOL
 								{
 									NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("1168"),
 									"targetname",
+									NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(packet.m_nItemUnique),
 									"count",
 									packet.m_shPara1
 								});
