@@ -75,6 +75,7 @@ namespace PROTOCOL
             NrTSingleton<CTextParser>.Instance.ReplaceParam(ref sText, tText,
                 "targetname1", TKString.NEWString(kRecvCmd.szWinGuildName),
                 "targetname2", TKString.NEWString(kRecvCmd.szLoseGuildName));
+            Main_UI_SystemMessage.ADDMessage(sText);
         }
 
         public static void GS_MINE_JOIN_COUNT_GET_NFY(NkDeserializePacket kDeserializePacket)
