@@ -149,10 +149,10 @@ namespace PROTOCOL
 					//월드 데이트 완료시점에서
 					if( kAddData.m_nEventType == (int)eBUNNING_EVENT.QUEST_DOUBLE_REWARD ||  kAddData.m_nEventType == (int)eBUNNING_EVENT.TODAY_HERO ||  kAddData.m_nEventType == (int)eBUNNING_EVENT.WORLD_START_EVENT)
 					{
-						// A missing character info returns from the whole handler, so any later
-						// records and the dialog and lobby updates after the loop are skipped.
+						// A missing character info skips only this record's alarm; later records
+						// and the dialog and lobby updates after the loop still run.
 						NrMyCharInfo charInfo = NrTSingleton<NkCharManager>.Instance.GetMyCharInfo();
-						if( charInfo == null ) return;
+						if( charInfo == null ) continue;
 
 						bool bWorldData = false;
 						// A detail value of 0 or less means no quest group is checked, so the
