@@ -278,7 +278,7 @@ namespace PROTOCOL
                     sInfo = CWeddingSystem.Instance.CoupleCharInfoChange(sInfo);
                     // 웨딩모션,모습 클라에서 정의 후 변환 끝
 
-                    if (sInfo.PersonID == kChar.GetPersonID())
+                    if (kChar != null && sInfo.PersonID == kChar.GetPersonID())
                     {
                         CWeddingSystem.Instance.GetWeddingRoom().SetChangeCharKind(nCharKind);
                         
