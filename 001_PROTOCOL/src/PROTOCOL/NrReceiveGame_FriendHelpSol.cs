@@ -311,9 +311,10 @@ namespace PROTOCOL
                                     Main_UI_SystemMessage.ADDMessage(str2, SYSTEM_MESSAGE_TYPE.FRIEND_ATATCHED_MSG);
                                 }
                                 // A separate VIP bonus notice is shown only when VIP exp content
-                                // is off and the VIP count is positive. The name comes from the
-                                // VIP item if there is one, otherwise from the base item.
-                                if (!NrTSingleton<ContentsLimitManager>.Instance.IsVipExp() && (gs_friend_helpsol_unset_ack.i32VipItemNum > 0))
+                                // is off, the VIP count is positive and an item id is given. The
+                                // name comes from the VIP item if there is one, otherwise from the
+                                // base item.
+                                if (!NrTSingleton<ContentsLimitManager>.Instance.IsVipExp() && (gs_friend_helpsol_unset_ack.i32VipItemNum > 0) && ((gs_friend_helpsol_unset_ack.i32VipItemUnique > 0) || (gs_friend_helpsol_unset_ack.i32ItemUnique > 0)))
                                 {
                                     int num3 = gs_friend_helpsol_unset_ack.i32VipItemUnique;
                                     int num4 = gs_friend_helpsol_unset_ack.i32VipItemNum;
@@ -324,13 +325,6 @@ namespace PROTOCOL
                                     }
                                     else
                                     {
-                                        if (gs_friend_helpsol_unset_ack.i32ItemUnique <= 0)
-                                        {
-                                            // This return also skips the cleanup that follows:
-                                            // zeroing exp, clearing MyHelpSol and the friend link,
-                                            // and every dialog refresh.
-                                            return;
-                                        }
                                         str4 = NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(gs_friend_helpsol_unset_ack.i32ItemUnique);
                                     }
                                     textFormat = NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("779");
