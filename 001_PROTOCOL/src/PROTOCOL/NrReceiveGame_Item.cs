@@ -16,30 +16,34 @@ namespace PROTOCOL
 			PROTOCOL.GAME.GS_EXCHANGE_EVENTITEM_LIMITCOUNT_INFO_ACK kPacket =
 				kDeserializePacket.GetPacket<PROTOCOL.GAME.GS_EXCHANGE_EVENTITEM_LIMITCOUNT_INFO_ACK>();
 
+			List<ITEM_EXCHANGE_LIMIT> kLimits = new List<ITEM_EXCHANGE_LIMIT>();
+			for (int i = 0; i < kPacket.i16Count; i++)
+			{
+				kLimits.Add(kDeserializePacket.GetPacket<ITEM_EXCHANGE_LIMIT>());
+			}
+
 			EventItem_ExchangDlg form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.EVENTITEM_EXCHANGE_DLG) as EventItem_ExchangDlg;
 
 			if (form != null)
 			{
-				// Entries are only read while the dialog exists, so when it is closed they stay
-				// unread in the stream.
+				// The entries read above are handed to the dialog.
 				for (int i = 0; i < kPacket.i16Count; i++)
 				{
-					ITEM_EXCHANGE_LIMIT pPacket = kDeserializePacket.GetPacket<ITEM_EXCHANGE_LIMIT>();
+					ITEM_EXCHANGE_LIMIT pPacket = kLimits[i];
 					form.AddLimitData(pPacket);
 				}
 
 				form.ShowUI();
 			}
 
-			// When both dialogs are open, the second loop reads a further i16Count entries past
-			// the ones the first loop already read.
+			// When both dialogs are open, each gets the same entries read above.
 			TimeShopExChange_DLG form2 = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.TIMESHOPEXCHANGE_DLG) as TimeShopExChange_DLG;
 
 			if (form2 != null)
 			{
 				for (int i = 0; i < kPacket.i16Count; i++)
 				{
-					ITEM_EXCHANGE_LIMIT limit = kDeserializePacket.GetPacket<ITEM_EXCHANGE_LIMIT>();
+					ITEM_EXCHANGE_LIMIT limit = kLimits[i];
 					form2.AddLimitData(limit.i32EventUnique, limit.i32ExchangeLimit);
 				}
 			}
