@@ -186,7 +186,8 @@ namespace PROTOCOL // 주의 : PROTOCOL 네임 스페이스 수정
                             if (0 >= packet.EquipItem[i].m_nItemID)
                                 continue;
 
-                            soldierInfo.SetItem(packet.EquipItem[i]);
+                            if (soldierInfo != null)
+                                soldierInfo.SetItem(packet.EquipItem[i]);
                         }
 
                         // 기사단 슬롯
@@ -207,10 +208,12 @@ namespace PROTOCOL // 주의 : PROTOCOL 네임 스페이스 수정
 
                         // The equipment-received flag is set after the items are placed, so later
                         // code that checks it sees the full set.
-                        soldierInfo.SetReceivedEquipItem(true);
+                        if (soldierInfo != null)
+                            soldierInfo.SetReceivedEquipItem(true);
 
                         // 병사 능력치 갱신
-                        soldierInfo.UpdateSoldierStatInfo();
+                        if (soldierInfo != null)
+                            soldierInfo.UpdateSoldierStatInfo();
                     }
 
                     // 메시지 보여주기
