@@ -224,6 +224,8 @@ public class PlayerAchievement_Manager : NrTSingleton<PlayerAchievement_Manager>
 	{
 		foreach( PlayerAchieveInfo info in mHash_AchieveMent.Values )
 		{
+			if( info.mLimitList == null )
+				continue;
 			foreach( PlayerAchievement_Limit limit in info.mLimitList )
 			{
 				if( limit.mLimitContent != contenttype )
@@ -245,6 +247,8 @@ public class PlayerAchievement_Manager : NrTSingleton<PlayerAchievement_Manager>
 	{
 		foreach( PlayerAchieveInfo info in mHash_AchieveMent.Values )
 		{
+			if( info.mLimitList == null )
+				continue;
 			foreach( PlayerAchievement_Limit limit in info.mLimitList )
 			{
 				if( limit.mLimitContent != contenttype )
