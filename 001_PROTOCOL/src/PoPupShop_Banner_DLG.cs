@@ -113,6 +113,8 @@ public class PoPupShop_Banner_DLG : Form
 			m_DT_MoneyType.SetTexture( uiBaseInfoLoader );
 			
 			m_LB_Price.SetText( ItemMallItemManager.GetCashPrice( kItemData ) );
+			m_DT_MoneyType.Visible	= true;
+			m_LB_Price.Visible		= true;
 
 			// Only groups 50 and 51 change the rules link text. Other groups keep the label as it
 			// is.
