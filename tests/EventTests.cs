@@ -216,7 +216,7 @@ public class EventTests
 		kUsed.i8Count = 2;
 		kUsed.i64FriendSolID = new long[] { 501, 502, 0 };
 		GS_ARENA_PERSON_GRADE_GET_REQ kReq = ManagerTests.SentPacket<GS_ARENA_PERSON_GRADE_GET_REQ>(eGAME_PACKET_ID.GS_ARENA_PERSON_GRADE_GET_REQ, () => LobbyTests.Dispatch(eGAME_PACKET_ID.GS_RECOMMAND_BATTLEUSE_FRIENDLIST_NFY, kUsed));
-		Assert.Equal(new long[] { 501, 502, 0 }, kReq.i32TagetPersonIDs);
+		Assert.Equal(new long[] { 2002, 3003, 0 }, kReq.i32TagetPersonIDs);
 		Assert.False(Forms.IsShow(G_ID.RECOMMANDFRIEND_DLG));
 
 		GS_ARENA_PERSON_GRADE_GET_ACK kGrades = new GS_ARENA_PERSON_GRADE_GET_ACK();

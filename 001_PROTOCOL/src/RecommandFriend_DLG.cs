@@ -355,6 +355,8 @@ public class RecommandFriend_DLG : Form
 		for (int i = 0; i < m_lsti64UseSolList.Count; i++)
 		{
 			pFriendInfo = kMyCharInfo.m_kFriendInfo.Get_RecommandFriendInfoBySolID(m_lsti64UseSolList[i]);
+			if (pFriendInfo == null)
+				continue;
 			if (NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_kFriendInfo.IsFriend(pFriendInfo.nPersonID))
 			{
 				NrTSingleton<CTextParser>.Instance.ReplaceParam(ref text, new string[] { NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("432"), "targetname", TKString.NEWString(pFriendInfo.szName) });
@@ -388,8 +390,13 @@ public class RecommandFriend_DLG : Form
 		GS_ARENA_PERSON_GRADE_GET_REQ arenaPersonGradeReq = new GS_ARENA_PERSON_GRADE_GET_REQ();
 		arenaPersonGradeReq.lastweek = true;
 		arenaPersonGradeReq.param = 2;
+		NrMyCharInfo kMyCharInfo = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo;
 		for (int i = 0; i < m_lsti64UseSolList.Count; i++)
-			arenaPersonGradeReq.i32TagetPersonIDs[i] = m_lsti64UseSolList[i];
+		{
+			USER_FRIEND_INFO pFriendInfo = (kMyCharInfo != null) ? kMyCharInfo.m_kFriendInfo.Get_RecommandFriendInfoBySolID(m_lsti64UseSolList[i]) : null;
+			if (pFriendInfo != null)
+				arenaPersonGradeReq.i32TagetPersonIDs[i] = pFriendInfo.nPersonID;
+		}
 		SendPacket.GetInstance().SendObject(eGAME_PACKET_ID.GS_ARENA_PERSON_GRADE_GET_REQ, arenaPersonGradeReq);
 	}
 
