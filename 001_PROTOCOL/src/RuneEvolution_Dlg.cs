@@ -1551,9 +1551,8 @@ public class RuneEvolution_Dlg : UnityForms.Form
 
 		//서버아이템 확인 ( 1 )
 		pItemInfo = NkUserInventory.GetInstance().GetFirstItemByUnique( reinforceInfo.nNeedItem_Unique[0] );
-		// Checks only the first stack of the material found, not the total across all stacks, so
-		// materials split over several stacks can be reported as short.
-		if ( pItemInfo == null || (pItemInfo != null && Mathf.Round( reinforceInfo.nNeedItem_num[0] * nProportion ) > pItemInfo.m_nItemNum) )
+		// Checks the total of the material across all stacks, not only the first stack found.
+		if ( pItemInfo == null || (pItemInfo != null && Mathf.Round( reinforceInfo.nNeedItem_num[0] * nProportion ) > NkUserInventory.GetInstance().GetItemCnt( reinforceInfo.nNeedItem_Unique[0] )) )
 		{
 			pInfo = NrTSingleton<ItemManager>.Instance.GetItemInfo( this.MATERIAL_UNIQUE_1 );
 			NrTSingleton<CTextParser>.Instance.ReplaceParam( ref strText, NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify( "213" ), "targetname", NrTSingleton<NrTextMgr>.Instance.GetTextFromItem( pInfo.m_strTextKey ) );	// 신비의 아이템이 부족합니다.
@@ -1565,7 +1564,7 @@ public class RuneEvolution_Dlg : UnityForms.Form
 		{
 			//서버아이템 확인 ( 2 )
 			pItemInfo = NkUserInventory.GetInstance().GetFirstItemByUnique( reinforceInfo.nNeedItem_Unique[1] );
-			if ( pItemInfo == null || (pItemInfo != null && Mathf.Round( reinforceInfo.nNeedItem_num[1] * nProportion ) > pItemInfo.m_nItemNum) )
+			if ( pItemInfo == null || (pItemInfo != null && Mathf.Round( reinforceInfo.nNeedItem_num[1] * nProportion ) > NkUserInventory.GetInstance().GetItemCnt( reinforceInfo.nNeedItem_Unique[1] )) )
 			{
 				pInfo = NrTSingleton<ItemManager>.Instance.GetItemInfo( this.MATERIAL_UNIQUE_2 );
 				NrTSingleton<CTextParser>.Instance.ReplaceParam( ref strText, NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify( "213" ), "targetname", NrTSingleton<NrTextMgr>.Instance.GetTextFromItem( pInfo.m_strTextKey ) );	// 신비의 가루가 부족합니다.
@@ -1580,7 +1579,7 @@ public class RuneEvolution_Dlg : UnityForms.Form
 			if (m_CB_01.IsChecked() )
 			{
 				pItemInfo = NkUserInventory.GetInstance().GetFirstItemByUnique(reinforceInfo.nProtectitem_Unique);
-				if (pItemInfo == null || (pItemInfo != null && Mathf.Round(reinforceInfo.nProtectitem_num * nProportion) > pItemInfo.m_nItemNum))
+				if (pItemInfo == null || (pItemInfo != null && Mathf.Round(reinforceInfo.nProtectitem_num * nProportion) > NkUserInventory.GetInstance().GetItemCnt(reinforceInfo.nProtectitem_Unique)))
 				{
 					pInfo = NrTSingleton<ItemManager>.Instance.GetItemInfo(this.MATERIAL_UNIQUE_3);
 					NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strText, NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("213"), "targetname", NrTSingleton<NrTextMgr>.Instance.GetTextFromItem(pInfo.m_strTextKey));
