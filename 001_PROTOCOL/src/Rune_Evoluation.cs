@@ -458,6 +458,12 @@ public class RuneEvolution_Progress_Dlg : UnityForms.Form
                 }
             }
 
+            if (m_SelectItem == null)
+            {
+                ShowCloseButton(true);
+                return;
+            }
+
             GAME.ITEM WishItem = new GAME.ITEM();
             WishItem.Set(m_SelectItem);
             string param = string.Empty;
