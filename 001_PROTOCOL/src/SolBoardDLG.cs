@@ -190,8 +190,8 @@ public class SolBoardDLG : Form
 		if (listCostumeInfoData == null)
 			return null;
 
-		// Uses the first costume in the table list for the portrait and the name.
-		return listCostumeInfoData[0];
+		// Uses the last costume in the table list for the portrait and the name.
+		return listCostumeInfoData[listCostumeInfoData.Count - 1];
 	}
 
 	public static string GetSolNameWithCostume(NrCharKindInfo charKindInfo, int grade, int costumeUnique)

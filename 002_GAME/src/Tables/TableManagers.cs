@@ -255,7 +255,7 @@ public class NrCharCostumeTableManager
 		return NrTSingleton<NrBaseTableManager>.Instance.GetResource<CharCostumeInfo_Data>(i32CostumeUnique.ToString());
 	}
 
-	/// <summary>The costumes of a hero kind in table order; null when it has none (callers test for null, then take [0]).</summary>
+	/// <summary>The costumes of a hero kind in table order; null when it has none (callers test for null).</summary>
 	public List<CharCostumeInfo_Data> GetCostumeDataList(string strCharCode)
 	{
 		List<CharCostumeInfo_Data> kList = new List<CharCostumeInfo_Data>();
