@@ -193,8 +193,8 @@ public class SolBoard_DetailDlg : Form
 		newListItem.SetListItemData(2, TKString.NEWString(ACK.szCharName), null, null, null, true, default(SpriteText.Font_Effect));
 		newListItem.SetListItemData(3, replaceText, null, null, null, true, default(SpriteText.Font_Effect));
 		newListItem.SetListItemData(4, this.GetTime(ACK.i64RegDate), null, null, null, true, default(SpriteText.Font_Effect));
-		newListItem.SetListItemData(8, ACK.i32RecommendCount.ToString(), null, null, null, true, default(SpriteText.Font_Effect));
-		newListItem.SetListItemData(9, ACK.i32CommentCount.ToString(), null, null, null, true, default(SpriteText.Font_Effect));
+		newListItem.SetListItemData(LIST_LIKE_LABEL_NUM, ACK.i32RecommendCount.ToString(), null, null, null, true, default(SpriteText.Font_Effect));
+		newListItem.SetListItemData(8, ACK.i32CommentCount.ToString(), null, null, null, true, default(SpriteText.Font_Effect));
 		newListItem.SetListItemData(12, TKString.NEWString(ACK.szText), null, null, null, true, default(SpriteText.Font_Effect));
 		this.m_nlbColComment.Add(newListItem);
 	}
