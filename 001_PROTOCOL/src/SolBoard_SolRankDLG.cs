@@ -117,7 +117,7 @@ public class SolBoard_SolRankDLG : Form
 		this.m_nlbSolRank.Add(newListItem);
 	}
 	/// <summary>
-	/// Returns the first costume listed for the character code, or null when the table has no list
+	/// Returns the last costume listed for the character code, or null when the table has no costume
 	/// for it.
 	/// </summary>
 	private CharCostumeInfo_Data GetLastCostumeData(string CharCode)
@@ -127,7 +127,7 @@ public class SolBoard_SolRankDLG : Form
 		{
 			return null;
 		}
-		return costumeDataList[0];
+		return costumeDataList[costumeDataList.Count - 1];
 	}
 	public void Send_GS_SOLBOARD_SOLRANK_GET_REQ()
 	{
