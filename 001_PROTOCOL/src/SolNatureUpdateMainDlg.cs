@@ -418,9 +418,9 @@ public class SolNatureUpdateMainDlg : Form
 			lr.SetPosition( 0, new Vector3( (float)list[i].m_i32IconX + DT_MAINICONTEXTURE.GetSize().x/2.0f,(float)list[i].m_i32IconY - DT_MAINICONTEXTURE.GetSize().y/2.0f,tempButtonIcon.transform.localPosition.z + fDepthValue));
 			lr.SetPosition( 1, new Vector3( (float)data.m_i32IconX + DT_MAINICONTEXTURE.GetSize().x/2.0f,(float)data.m_i32IconY - DT_MAINICONTEXTURE.GetSize().y/2.0f,tempButtonIcon.transform.localPosition.z + fDepthValue));
 
-			// The start ID is the 1-based list position, not list[i].m_i32SlotID;
+			// The start ID is list[i].m_i32SlotID;
 			// LineTextureComplete matches it against slot IDs.
-			AddLineList(new tLineInfo(lr,i+1,list[i].m_i32Condition));
+			AddLineList(new tLineInfo(lr,list[i].m_i32SlotID,list[i].m_i32Condition));
 		}
 		for (int i = 0; i < m_arrSpecialNatureUpdateSlot.Length; ++i)
 		{
@@ -545,6 +545,9 @@ public class SolNatureUpdateMainDlg : Form
 		{
 			// A special slot stays locked (close mark and disabled background shown) while its
 			// level condition is above the summed trait levels.
+			if (null == m_arrSpecialNatureUpdateSlot[i] || null == m_arrSpecialNatureUpdateSlot[i].SpecialData)
+				continue;
+
 			bool bIsEnable = (m_arrSpecialNatureUpdateSlot[i].SpecialData.i32Condition > i32NatureUpdateLevelSum);
 
 			m_arrSpecialNatureUpdateSlot[i].Close.Visible		= bIsEnable;
@@ -804,7 +807,7 @@ public class SolNatureUpdateMainDlg : Form
 			int id = (int)_param;
 			for(int i = 0 ; i < m_LineList.Count ; ++i)
 			{
-				// Lines are keyed by iStartSlotID, which is i+1 from the build loop, while the
+				// Lines are keyed by iStartSlotID, the slot ID from the build loop, and the
 				// callback param is the slot ID; both must match for the texture to apply.
 				if(m_LineList[i].iStartSlotID == id)
 				{
