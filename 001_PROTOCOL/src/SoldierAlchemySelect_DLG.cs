@@ -84,10 +84,16 @@ public class SoldierAlchemySelect_DLG : Form
 			// Set before the empty check, so a blank slot's button carries null and its click is
 			// ignored.
 			m_btnSolSlot.Data = kSolInfo;
+			Transform effect = m_itSolIMG.transform.FindChild(NrTSingleton<UIDataManager>.Instance.AttachEffectKeyName);
+			if (null != effect)
+			{
+				UnityEngine.Object.DestroyImmediate(effect.gameObject);
+			}
 			if (kSolInfo == null || kSolInfo.GetCharKind() <= 0)
 			{
 				m_itSolIMG.SetTexture("Win_T_ItemEmpty");
 				m_dtSolGrade.SetTexture("Win_T_ItemEmpty");
+				m_DT_Solclose.Visible = false;
 				return;
 			}
 
