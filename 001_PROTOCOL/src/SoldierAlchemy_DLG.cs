@@ -415,10 +415,9 @@ public class SoldierAlchemy_DLG : Form
             return;
         }
 
-        // Only slots 0 to 3 can be filled here, although the screen builds five slots and
-        // Init_ElementSoldierInfo walks all five. A soldier offered for slot 4 is dropped without
-        // any message.
-        if (nIndex < 0 || nIndex >= 4)
+        // Any of the five slots that the screen builds and Init_ElementSoldierInfo walks can be
+        // filled here. An index outside them is dropped without any message.
+        if (nIndex < 0 || nIndex >= m_arrElementSolInfo.Length)
         {
             return;
         }
