@@ -229,6 +229,9 @@ public partial class SoldierBatchDlg : Form
                         case eCONDITION_RESULT.eCONDITION_RESULT_NONE:
                             bApply = true;
                             break;
+                        default:
+                            bApply = false;
+                            break;
                     }
 
                     // Returns true even when the drop is refused. Here true means the drop was
