@@ -215,7 +215,7 @@ public class SoldierBatch_SmartMilitary : SoldierBatch_SlotBatch
     {
         LoadSlotSoldierInfoList(eBatchMode, bAllLoad);
 
-        List<NkSoldierInfo> listReturnSol = null;
+        List<NkSoldierInfo> listReturnSol = new List<NkSoldierInfo>();
 
         if (eBatchMode == eSOLDIER_BATCH_MODE.MODE_MYSOLDIER)
         {
