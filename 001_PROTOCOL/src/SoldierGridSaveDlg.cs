@@ -1129,10 +1129,9 @@ public class SoldierGridSaveDlg : Form
 			if ( iCnt < iMaxGrid && iCnt < m_CurrentInfo.GetCurrentData().m_iSolBatchMaxCount
 				&& m_CurrentInfo.IsCanSoldierBatch( Soldierlist[i] ) == GAME.eCanNotBatchResult.OK )
 			{	
-				// In plunder mode IsCheckLevel is queried with the list index i, not with the slot
-				// count, and when it returns false the soldier goes through SoldierSwapProcess
-				// instead of a direct placement.
-				if( SoldierBatch.SOLDIER_BATCH_MODE == eSOLDIER_BATCH_MODE.MODE_PLUNDER && this.IsCheckLevel( i ) == false )
+				// In plunder mode IsCheckLevel is queried with the slot count, and when it returns
+				// false the soldier goes through SoldierSwapProcess instead of a direct placement.
+				if( SoldierBatch.SOLDIER_BATCH_MODE == eSOLDIER_BATCH_MODE.MODE_PLUNDER && this.IsCheckLevel( iCnt ) == false )
 				{
 					if( !m_CurrentInfo.SoldierSwapProcess( Soldierlist[i], iCnt ) )
 					{
