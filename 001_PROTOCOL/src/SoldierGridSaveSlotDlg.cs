@@ -116,7 +116,7 @@ public class SoldierGridSaveSlotDlg : Form
                 // An empty current slot moves the choice on to the next index, and the check
                 // repeats on the next pass. For example, with slots 0 and 1 empty and current 0,
                 // the loop ends at 2. Reaching the last index while still empty sets isFull.
-                if (m_iCurrentIndex >= SoldierBatch.GetSlotMax())
+                if (m_iCurrentIndex >= SoldierBatch.GetSlotMax() - 1)
                 {
                     isFull = true;
                 }
