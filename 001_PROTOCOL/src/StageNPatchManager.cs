@@ -425,6 +425,9 @@ public class StageNPatchManager : NrTSingleton<StageNPatchManager>
 						_isWifiOK = true;
 						return Launcher.Task.TaskResult.RETURN;
 					}
+				} else {
+					_isWifiOK = true;
+					return Launcher.Task.TaskResult.RETURN;
 				}
 
 				_isShowMsgBox = true;
