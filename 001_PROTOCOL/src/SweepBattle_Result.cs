@@ -411,9 +411,13 @@ public class SweepBattle_Result : Form
 				continue;
 			}
 
-			// Unlike the normal tab, there is no null check here. The soldier info is used below
+			// As in the normal tab, a missing soldier info is skipped. The soldier info is used below
 			// for max level, grade and percent.
 			NkSoldierInfo soldierinfo = NrTSingleton<NkCharManager>.Instance.GetCharSoldierInfo(1, pinfo.SolID);
+			if (null == soldierinfo)
+			{
+				continue;
+			}
 			NkListSolInfo listinfo = new NkListSolInfo();
 			listinfo.SolInjuryStatus = pinfo.bInjury;
 			listinfo.ExPlusGrade = pinfo.ExPlusGrade;
