@@ -634,6 +634,8 @@ public class ArenaResultDlg : Form
 		for(int i = RewardDataList.Count - 1 ; i >= 0 ; --i)
 		{
 			ARENA_RANK_DATA RankData = NrTSingleton<NrTable_ARENARANK_Helper>.Instance.GetDataByGrade(RewardDataList[i].RANK);
+			if(null == RankData)
+				continue;
 			
 			int ArenaPoint = RewardDataList[i].POINT;
 			
