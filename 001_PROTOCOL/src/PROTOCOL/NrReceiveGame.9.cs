@@ -120,7 +120,7 @@ partial class NrReceiveGame
 		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_Money =sPacket.i64TotalMoney;
 		if( NrTSingleton<ContentsLimitManager>.Instance.IsVipExp() == false )
 		{
-			if (sPacket.i32VipItemNum > 0)
+			if (sPacket.i32VipItemNum > 0 && (sPacket.i32VipItemUnique > 0 || sPacket.i32ItemUnique > 0))
 			{
 				int iTempItemUnique = sPacket.i32VipItemUnique;
 				int iItemCount = sPacket.i32VipItemNum;
@@ -129,15 +129,9 @@ partial class NrReceiveGame
 				{
 					strVipItemname = NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique( iTempItemUnique );
 				}
-				else if( sPacket.i32ItemUnique > 0 )
-				{
-					strVipItemname = NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique( sPacket.i32ItemUnique );
-				}
 				else
 				{
-					// With no VIP item and no base item to name, the method returns here. That
-					// skips the bookmark and screen refresh below.
-					return;
+					strVipItemname = NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique( sPacket.i32ItemUnique );
 				}
 				
 				kString = NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("779");
