@@ -179,6 +179,41 @@ public class ValuesTests
 	}
 
 	[Fact]
+	public void AHardRepeatAsksForNoMoreBattlesThanTheMoraleAllows()
+	{
+		AdventureReady();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(COMMON_CONSTANT_Manager.GetInstance()));
+		// Normal mode all cleared; 10 points pay for one hard battle of 10101, five hard plays are left.
+		GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY kStars = new GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY();
+		kStars.i32ClearStar = 1;
+		kStars.i32QuestGroupUnique = 10201;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY, kStars);
+		kStars.i32QuestGroupUnique = 10202;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY, kStars);
+		GS_CHARACTER_ADVENTURE_POINT_NFY kPoint = new GS_CHARACTER_ADVENTURE_POINT_NFY();
+		kPoint.i32Point = 10;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_ADVENTURE_POINT_NFY, kPoint);
+		AdventureDlg.SetAdventurePage(0);
+		NrTSingleton<AdventureManager>.Instance.SetLastPlayAdventureMode(eADVENTURE_MODE.NORMAL);
+		Forms.LoadForm(G_ID.LOBBY_DLG);
+		Assert.True(Forms.ClickControl("Btn_AdventureStory"));
+		Assert.True(Forms.ClickControl("BT_Mode"));
+		Assert.True(Forms.ClickControl("NLB_Stage:0"));
+		GS_CHARACTER_ADVENTURE_REQ kReq = ManagerTests.SentPacket<GS_CHARACTER_ADVENTURE_REQ>(eGAME_PACKET_ID.GS_CHARACTER_ADVENTURE_REQ, () => Forms.ClickControl("BT_repeat_Battle"));
+		Assert.Equal((byte)eADVENTURE_MODE.HARD, kReq.ui8Difficulty);
+		Assert.Equal(1, kReq.i32BattleCount);
+
+		NrTSingleton<AdventureManager>.Instance.CloseRepeatBattle();
+		NrTSingleton<AdventureManager>.Instance.RoomInfo.ui8Difficulty = (byte)eADVENTURE_MODE.NORMAL;
+		NrTSingleton<AdventureManager>.Instance.SetLastPlayAdventureMode(eADVENTURE_MODE.NORMAL);
+		kStars.i32ClearStar = 0;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY, kStars);
+		kStars.i32QuestGroupUnique = 10201;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY, kStars);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
 	public void TheAbyssNamesTheWeaponItsRowLimits()
 	{
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
