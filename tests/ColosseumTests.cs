@@ -242,6 +242,7 @@ public class ColosseumTests
 	[Fact]
 	public void TheLineUpSaveSendsThePlacedBattleSoldiersInAttackOrderWithTheirPositions()
 	{
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
 		NpcTests.MyCharWithKinds();
 		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadTableData(new NrTableNewColosseumConstant()));
 		GAME.SOLDIER_INFO[] arSol = { ModelTests.Soldier(11, NkSoldierInfo.SOLPOS_BATTLE, 0, 1, 10), ModelTests.Soldier(12, 0, 0, 3, 11), ModelTests.Soldier(13, 0, 0, 4, 12) };
@@ -257,11 +258,43 @@ public class ColosseumTests
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_BATCH_GET_ACK, kAck, kSlot);
 
 		Forms.LoadForm(G_ID.NEWCOLOSSEUM_SOLGRIDSAVE_DLG);
+		// A placed soldier's face opens its skill panel (its kind's attack info is a base table) and
+		// starts its drag, which follows the UI camera.
+		if (GameObject.Find("UI Camera") == null)
+		{
+			new GameObject("UI Camera").AddComponent<Camera>();
+		}
+		Assert.False(Forms.GetForm(G_ID.NEWCOLOSSEUM_SOLGRIDSAVE_DLG).GetControl("LB_CharName").Visible);
+		Assert.True(Forms.ClickControl("DT_3x3SolFace_02"));
+		Assert.True(Forms.GetForm(G_ID.NEWCOLOSSEUM_SOLGRIDSAVE_DLG).GetControl("LB_CharName").Visible);
 		NEWCOLOSSEUM_BATCH_DATA kSent = ManagerTests.SentPacket<GS_NEWCOLOSSEUM_BATCH_SET_REQ>(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_BATCH_SET_REQ, () => Forms.ClickControl("Btn_Save")).BatchData;
 		Assert.Equal(new long[] { 12, 11, 0 }, kSent.i64BattleSolID);
 		Assert.Equal(new byte[] { 5, 2, 0 }, kSent.ui8BattleSolPosition);
 		Assert.Equal(new byte[] { 1, 2, 0 }, kSent.ui8BattleSolAttackOrder);
 		Assert.Equal(13, kSent.i64WaitSolID[0]);
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void ARankingRowTakenOverByAPlayerWithBattlesShowsItsWinRate()
+	{
+		Forms.CloseAllExcepts();
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		Forms.LoadForm(G_ID.NEW_COLOSSEUM_RANK_DLG);
+		// Rank 2 comes first, without battles; the page before it then puts rank 1, with a win and a
+		// loss, into the first row.
+		foreach (short i16Battles in new short[] { 0, 1 })
+		{
+			NEWCOLOSSEUM_RANK_LIST_INFO kRank = new NEWCOLOSSEUM_RANK_LIST_INFO();
+			kRank.i32Rank = 2 - i16Battles;
+			kRank.i16WinCount = kRank.i16LoesCount = i16Battles;
+			GS_NEWCOLOSSEUM_RANK_LIST_GET_ACK kAck = new GS_NEWCOLOSSEUM_RANK_LIST_GET_ACK();
+			kAck.i8ListCount = 1;
+			LobbyTests.Dispatch(eGAME_PACKET_ID.GS_NEWCOLOSSEUM_RANK_LIST_GET_ACK, kAck, kRank);
+		}
+		NewListBox kList = Forms.GetForm(G_ID.NEW_COLOSSEUM_RANK_DLG).GetControl("NLB_NewColosseumRankList") as NewListBox;
+		Assert.True(kList.GetItem(0).GetElement(4).Visible);
+		Assert.False(kList.GetItem(1).GetElement(4).Visible);
 		Forms.CloseAllExcepts();
 	}
 
