@@ -46,6 +46,16 @@ public class DataTests
 		NrTSingleton<MissionManager>.Instance.GetMissionOpenUi(3);
 		Assert.True(kForms.IsShow(G_ID.RUNEEVOLUTION_DLG));
 		Assert.Contains("NLB_RuneInvenList [NewListBox] (2)", kForms.DescribeShown());
+
+		// Level 2 asks for two powders and 2,000 gold: two stacks of one powder are enough to start the upgrade.
+		GmItem(2, 70001, 0);
+		GmItem(3, 70001, 0);
+		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_Money = 2000;
+		Assert.True(kForms.ClickControl("NLB_RuneInvenList:0"));
+		Assert.True(kForms.ClickControl("Button_confirm"));
+		Assert.DoesNotContain("Not enough", kForms.DescribeShown());
+		// The upgrade's effect has started: its confirm is off until the request goes out.
+		Assert.False((kForms.GetForm(G_ID.RUNEEVOLUTION_DLG).GetControl("Button_confirm") as Button).controlIsEnabled);
 		kForms.CloseAllExcepts();
 		NkUserInventory.GetInstance().Clear();
 	}

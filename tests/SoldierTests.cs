@@ -103,6 +103,13 @@ public class SoldierTests
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIER_NATUREUPDATE_SET_ACK, kAck);
 		Assert.Contains("Label_level [Label] Nature Lv 2", Forms.DescribeShown());
 		Assert.Contains("LB_goldNum [Label] Gold: 40,000", Forms.DescribeShown());
+
+		// An upgrade reply while the trait window is closed: the window its handler loads shows the new gold.
+		Forms.CloseAllExcepts();
+		kAck.i32NatureLevel = 3;
+		kAck.i64AfterGold = 30000;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIER_NATUREUPDATE_SET_ACK, kAck);
+		Assert.Contains("LB_goldNum [Label] Gold: 30,000", Forms.DescribeShown());
 		Forms.CloseAllExcepts();
 	}
 
@@ -209,6 +216,32 @@ public class SoldierTests
 	}
 
 	[Fact]
+	public void TheDemigodAlchemyShowsTheItemItNeedsAndASoldierItRefusesLeavesItsSlotEmpty()
+	{
+		Assert.True(NrTSingleton<TableDataLoad>.Instance.LoadBaseTables());
+		HasSoldiers(0);
+		// No arena line-up holds the knight.
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_SOLDIER_BATCH_GET_ACK, new GS_ARENA_SOLDIER_BATCH_GET_ACK());
+		GAME.SOLDIER_INFO kKnight = ModelTests.Soldier(104, 0, 0, 1, 10);
+		kKnight.Grade = 1;
+		Soldiers(new[] { kKnight });
+		GS_SOLGUIDE_INFO_ACK kAck = new GS_SOLGUIDE_INFO_ACK();
+		kAck.i8ElementType = (byte)SolGuide_Dlg.AWAKEN_ELEMENT.ALCHEMY_DEMIGOD;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLGUIDE_INFO_ACK, kAck);
+		Assert.Contains("DT_Solimage_1 [DrawTexture] SMALL/1/1", Forms.DescribeShown());
+
+		Assert.True(Forms.ClickControl("BT_iteminfo"));
+		Assert.Contains("IT_Item [ItemTexture] item/70001", Forms.DescribeShown());
+		Forms.CloseForm(G_ID.ITEM_TOOLTIP_DLG);
+
+		// The leader is offered for the knight's slot but is in the line-up: the slot stands empty.
+		Assert.True(Forms.ClickControl("DT_Solimage_1"));
+		Assert.True(Forms.ClickControl("NLB_SolList:0"));
+		Assert.Contains("DT_Solimage_1 [DrawTexture] Win_T_ItemEmpty", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
 	public void TheEvolveButtonAsksForThePickedSoldiersMythEvolutionAndTheReplyShowsTheOldAndNewGrade()
 	{
 		HasSoldiers(0);
@@ -228,6 +261,27 @@ public class SoldierTests
 		kEvolved.i8Grade = 3;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MYTH_EVOLUTION_SOL_ACK, kEvolved);
 		Assert.Contains("LB_Grade [Label] 3 -> 4", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
+	public void ALikedPostShowsItsNewLikesBesideItsCommentCount()
+	{
+		ColosseumTests.LoadTexts(NrTextMgr.eTEXTMGR.eTEXTMGR_INTERFACE);
+		(Forms.LoadForm(G_ID.SOLBOARD_DETAIL_DLG) as SolBoard_DetailDlg).SetInfo(2, 12);
+		GS_SOLBOARD_TALK_DETAIL_GET_ACK kPost = new GS_SOLBOARD_TALK_DETAIL_GET_ACK();
+		kPost.i16CharLevel = 30;
+		kPost.i32CommentCount = 3;
+		kPost.i32RecommendCount = 4;
+		kPost.szCharName = new char[21];
+		kPost.szText = new char[129];
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLBOARD_TALK_DETAIL_GET_ACK, kPost);
+		GS_SOLBOARD_TALK_LIKE_SET_ACK kLike = new GS_SOLBOARD_TALK_LIKE_SET_ACK();
+		kLike.i64TalkID = 12;
+		kLike.i32RecommendCount = 5;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLBOARD_TALK_LIKE_SET_ACK, kLike);
+		// The post's row: its comment count, then its likes as the like reply gives them.
+		Assert.Contains("NLB_SolComment [NewListBox] (1) Lv 30 3 5", Forms.DescribeShown());
 		Forms.CloseAllExcepts();
 	}
 
