@@ -213,8 +213,8 @@ public class EventTests
 		kFriends.arrFriendList = new USER_FRIEND_INFO[] { Friend(2002, "Juliet", 501), Friend(3003, "Romeo", 502), Friend(0, string.Empty, 0) };
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_RECOMMAND_FRIEND_SET_ACK, kFriends);
 		GS_RECOMMAND_BATTLEUSE_FRIENDLIST_NFY kUsed = new GS_RECOMMAND_BATTLEUSE_FRIENDLIST_NFY();
-		kUsed.i8Count = 2;
-		kUsed.i64FriendSolID = new long[] { 501, 502, 0 };
+		kUsed.i8Count = 3;
+		kUsed.i64FriendSolID = new long[] { 501, 502, 503 };
 		GS_ARENA_PERSON_GRADE_GET_REQ kReq = ManagerTests.SentPacket<GS_ARENA_PERSON_GRADE_GET_REQ>(eGAME_PACKET_ID.GS_ARENA_PERSON_GRADE_GET_REQ, () => LobbyTests.Dispatch(eGAME_PACKET_ID.GS_RECOMMAND_BATTLEUSE_FRIENDLIST_NFY, kUsed));
 		Assert.Equal(new long[] { 2002, 3003, 0 }, kReq.i32TagetPersonIDs);
 		Assert.False(Forms.IsShow(G_ID.RECOMMANDFRIEND_DLG));
@@ -228,6 +228,11 @@ public class EventTests
 		Assert.Contains("NLB_FriendList [NewListBox] (2)", strShown);
 		Assert.Matches("Win_I_Arena03 [^|]*Juliet", strShown);
 		Assert.Matches("Win_I_Arena02 [^|]*Romeo", strShown);
+
+		// The helper whose soldier is no recommended friend's (503) is passed over when all are added.
+		GS_RECOMMAND_FRIEND_ALL_APPLY_REQ kApply = ManagerTests.SentPacket<GS_RECOMMAND_FRIEND_ALL_APPLY_REQ>(eGAME_PACKET_ID.GS_RECOMMAND_FRIEND_ALL_APPLY_REQ, () => Forms.ClickControl("Btn_AddAllFriend"));
+		Assert.Equal("Juliet", TKString.NEWString(kApply.szRecommandFriendName[0]));
+		Assert.Equal("Romeo", TKString.NEWString(kApply.szRecommandFriendName[1]));
 		NrTSingleton<ContentsLimitManager>.Instance.Clear();
 		Forms.CloseAllExcepts();
 	}

@@ -258,6 +258,14 @@ public class LobbyTests
 		Dispatch(eGAME_PACKET_ID.GS_FRIEND_HELPSOL_REWARD_GET_ALL_ACK, kAck);
 		Assert.Contains("You got 100 gold and Iron Ore x2.", Forms.DescribeShown());
 		Assert.True(NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_kFriendInfo.GetFriend(3002).bIsGetReward);
+		Assert.True(Forms.IsShow(G_ID.COMMUNITYUI_DLG));
+
+		// Gold with a VIP share and no item to name it: the friends window comes back all the same.
+		kAck.i32ItemUnique = 0;
+		kAck.i32ItemNum = 0;
+		kAck.i32VipItemNum = 1;
+		Dispatch(eGAME_PACKET_ID.GS_FRIEND_HELPSOL_REWARD_GET_ALL_ACK, kAck);
+		Assert.True(Forms.IsShow(G_ID.COMMUNITYUI_DLG));
 		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.m_kFriendInfo.GetFriendList().Clear();
 		Forms.CloseAllExcepts();
 	}
