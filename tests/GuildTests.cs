@@ -246,6 +246,17 @@ public class GuildTests
 	}
 
 	[Fact]
+	public void TheKingsWarControlCountsTheAwardsGivenOnceWhenTheirListComesAgain()
+	{
+		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));
+		Kingswar_Control_DLG kControl = Forms.LoadForm(G_ID.KINGSWAR_CONTROL) as Kingswar_Control_DLG;
+		Script("GS_KINGSWAR_REWARD_AWARD_LIST_GET_ACK i8Count=1", "+ KINGSWAR_REWARD_AWARD_INFO i64PersonID=2002 bAwardType=1");
+		Script("GS_KINGSWAR_REWARD_AWARD_LIST_GET_ACK i8Count=1", "+ KINGSWAR_REWARD_AWARD_INFO i64PersonID=2002 bAwardType=1");
+		Assert.EndsWith(" 1 / 10", kControl.m_ddlistAwardType.DescribeText());
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
 	public void TheAgitAsksForItsStorageLogAndFundHistoryShowsTheirRowsListsTheContributionTableAndTakesTheWeeksReward()
 	{
 		InGuild(Member(1001, NEWGUILD_RANK.MASTER, "Me"));

@@ -255,6 +255,18 @@ public class ItemTests
 		Forms.LoadForm(G_ID.ITEMMALL_DLG);
 		Assert.False(Forms.IsForm(G_ID.POPUPSHOP_BANNER_TODAYBUY_DLG));
 		PlayerPrefs.DeleteKey("ItemMallBannerStop_0");
+
+		// A product banner after an image-only one shows its price with its buy button.
+		Product(9804, (int)eITEMMALL_TYPE.ITEMMALL_TYPE_PACK, ItemMallItemManager.MONEY_GOLD);
+		ITEMMALL_BANNER kProduct = new ITEMMALL_BANNER();
+		kProduct.m_i64Banner_ItemShopUnique = 9804;
+		PoPupShop_Banner_DLG kBannerDlg = Forms.LoadForm(G_ID.POPUPSHOP_BANNER_TODAYBUY_DLG) as PoPupShop_Banner_DLG;
+		kBannerDlg.SetItemMallBannerData(new List<ITEMMALL_BANNER> { kBanner, kProduct });
+		Assert.DoesNotContain("LB_Price", Forms.DescribeShown());
+		Assert.True(Forms.ClickControl("BTN_Close"));
+		Assert.Contains("BTN_Buy", Forms.DescribeShown());
+		Assert.Contains("LB_Price [Label] 30", Forms.DescribeShown());
+		Forms.CloseAllExcepts();
 		NrTSingleton<ItemMallPoPupShopManager>.Instance.InitItemMallBannerData();
 		Forms.CloseAllExcepts();
 	}
@@ -287,6 +299,19 @@ public class ItemTests
 		Assert.Contains("3/7", Forms.DescribeShown());
 		Assert.Contains(" x9", Forms.DescribeShown());
 		Assert.EndsWith("0/10", ColosseumTests.LabelText(G_ID.BOXGACHA_DLG, "LB_todaycount"));
+
+		// With the tickets owned a summon asks for confirmation, but not while the box is out of play.
+		NkUserInventory.GetInstance().Clear();
+		GmItem(702, 70002, 5, 1, 0);
+		Assert.True(Forms.ClickControl("Btn_First_Summon"));
+		Assert.True(Forms.IsShow(G_ID.MSGBOX_DLG));
+		Forms.CloseForm(G_ID.MSGBOX_DLG);
+		kAck.i8GachaState = 1;
+		kAck.i8RewardDataCount = 0;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_GACHA_INFO_ACK, kAck);
+		Assert.True(Forms.ClickControl("Btn_First_Summon"));
+		Assert.False(Forms.IsShow(G_ID.MSGBOX_DLG));
+		NkUserInventory.GetInstance().Clear();
 		Forms.CloseAllExcepts();
 	}
 

@@ -128,6 +128,12 @@ public class UiTests
 		kLimit.i32ExchangeLimit = 3;
 		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_EXCHANGE_EVENTITEM_LIMITCOUNT_INFO_ACK, kAck, kLimit);
 		Assert.Contains("10    3/5", Forms.DescribeShown());
+
+		// With the event trader's exchange open too, both read the same limits.
+		Forms.LoadForm(G_ID.EVENTITEM_EXCHANGE_DLG);
+		kLimit.i32ExchangeLimit = 4;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_EXCHANGE_EVENTITEM_LIMITCOUNT_INFO_ACK, kAck, kLimit);
+		Assert.Contains("10    4/5", Forms.DescribeShown());
 		NrTSingleton<ContentsLimitManager>.Instance.Clear();
 		Forms.CloseAllExcepts();
 	}
