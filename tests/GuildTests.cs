@@ -323,6 +323,8 @@ public class GuildTests
 		Assert.DoesNotContain("Bears", Forms.DescribeShown());
 		Script("GS_MINE_BATTLE_RESULT_GUILDWAR_LIST_ACK i32Count=1", "+ MINE_BATTLE_RESULT_GUILDWAR_INFO i32GildWarPoint=30 i16MineDataID=1 bWin=false");
 		Assert.Contains(" Copper Mine Defeat 30", Forms.DescribeShown());
+		Script("GS_MINE_BATTLE_NOTIFY_NFY szWinGuildName=Lions szLoseGuildName=Wolves");
+		Assert.Contains("Lions attacked Wolves's mine.", Forms.DescribeShown());
 		Forms.CloseAllExcepts();
 	}
 
