@@ -2,7 +2,7 @@ using UnityForms;
 using Xunit;
 
 /// <summary>Layer data of the layouts and name keys of the table rows, as the forms read them.</summary>
-public class DataFixTests
+public class FormDataTests
 {
 	private static FormsManager Forms
 	{
