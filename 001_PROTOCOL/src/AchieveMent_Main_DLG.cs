@@ -232,7 +232,7 @@ public class AchieveMent_Main_DLG : Form
 		this.ShowLayerType(1);
 		// 0 is not one of the tree types; it marks that no skill tree is selected, which turns off
 		// the highlight handling in SetActiveSkillGroup.
-		this.m_eSkillType = (ePLAYERSKILL_GROUPTYPE)0;
+		this.m_eSkillType = ePLAYERSKILL_GROUPTYPE.NONE;
 		// Asks the server for play time only (bTimeOnly); the reply fills the labels later through
 		// SetTimeData.
 		GS_SERVER_CHARINFO_REQ gS_SERVER_CHARINFO_REQ = new GS_SERVER_CHARINFO_REQ();
@@ -262,7 +262,7 @@ public class AchieveMent_Main_DLG : Form
 
 	private void OnButtonPlayerAchieveMent(IUIObject obj)
 	{
-		this.m_eSkillType = (ePLAYERSKILL_GROUPTYPE)0;
+		this.m_eSkillType = ePLAYERSKILL_GROUPTYPE.NONE;
 		this.ShowLayerType(1);
 	}
 
@@ -286,7 +286,7 @@ public class AchieveMent_Main_DLG : Form
 
 	private void OnButtonPlayerSkillEffect(IUIObject obj)
 	{
-		this.m_eSkillType = (ePLAYERSKILL_GROUPTYPE)0;
+		this.m_eSkillType = ePLAYERSKILL_GROUPTYPE.NONE;
 		this.ShowLayerType(3);
 		this.ShowSkillEffect();
 	}
@@ -1066,7 +1066,7 @@ public class AchieveMent_Main_DLG : Form
 	/// </summary>
 	private void SetActiveSkillGroup()
 	{
-		if (this.m_eSkillType == (ePLAYERSKILL_GROUPTYPE)0)
+		if (this.m_eSkillType == ePLAYERSKILL_GROUPTYPE.NONE)
 		{
 			return;
 		}

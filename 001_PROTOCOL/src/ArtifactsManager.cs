@@ -327,9 +327,9 @@ public class ArtifactsManager : NrTSingleton<ArtifactsManager>
     public GAME.eARTIFACTS_GRADE GetArtifactGrade(int ArtifactUnique, byte ArtifactLevel)
     {
         if (!IsArtifactBaseData(ArtifactUnique))
-            return (GAME.eARTIFACTS_GRADE)0;
+            return GAME.eARTIFACTS_GRADE.MIN;
         if (!IsArtifactDetailData(ArtifactLevel))
-            return (GAME.eARTIFACTS_GRADE)0;
+            return GAME.eARTIFACTS_GRADE.MIN;
 
         return GetArtifactDetailData(ArtifactLevel).eArtifactGrade;
     }

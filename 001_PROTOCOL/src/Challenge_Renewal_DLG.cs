@@ -31,11 +31,11 @@ public class Challenge_Renewal_DLG : UnityForms.Form
         UIBaseFileManager uiBaseFileManager = NrTSingleton<UIBaseFileManager>.Instance;
         UnityForms.Form form = this;
         form.TopMost = true;
-        uiBaseFileManager.LoadFileAll(ref form, "QuestList/DLG_RenewalChallenge", (G_ID)553, true);
+        uiBaseFileManager.LoadFileAll(ref form, "QuestList/DLG_RenewalChallenge", G_ID.CHALLENGE_RENEWAL_DLG, true);
 
         ShowBlackBG(0.5f);
 
-        ArtifactsDlg dlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)614) as ArtifactsDlg;
+        ArtifactsDlg dlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.ARTIFACTS_DLG) as ArtifactsDlg;
         if (null != dlg)
         {
             dlg.ShowHideChar(false);
@@ -104,7 +104,7 @@ public class Challenge_Renewal_DLG : UnityForms.Form
 
     public override void OnClose()
     {
-        ArtifactsDlg dlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)614) as ArtifactsDlg;
+        ArtifactsDlg dlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.ARTIFACTS_DLG) as ArtifactsDlg;
         if (null != dlg)
         {
             dlg.ShowHideChar(true);
@@ -716,9 +716,9 @@ public class Challenge_Renewal_DLG : UnityForms.Form
         // switches tabs, but only if it is not already shown. Any other target closes this dialog.
         if (strType == GAME.eChallenge_OpenUi.eDaily.ToString())
         {
-            if (!NrTSingleton<UnityForms.FormsManager>.Instance.IsShow((G_ID)553))
+            if (!NrTSingleton<UnityForms.FormsManager>.Instance.IsShow(G_ID.CHALLENGE_RENEWAL_DLG))
             {
-                Challenge_Renewal_DLG pkForm = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm((G_ID)553) as Challenge_Renewal_DLG;
+                Challenge_Renewal_DLG pkForm = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.CHALLENGE_RENEWAL_DLG) as Challenge_Renewal_DLG;
                 if (pkForm != null)
                 {
                     pkForm.ChangeTab(ChallengeManager.TYPE.CHALLENGE_DAILY);
@@ -727,9 +727,9 @@ public class Challenge_Renewal_DLG : UnityForms.Form
         }
         else if (strType == GAME.eChallenge_OpenUi.eWeekly.ToString())
         {
-            if (!NrTSingleton<UnityForms.FormsManager>.Instance.IsShow((G_ID)553))
+            if (!NrTSingleton<UnityForms.FormsManager>.Instance.IsShow(G_ID.CHALLENGE_RENEWAL_DLG))
             {
-                Challenge_Renewal_DLG pkForm = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm((G_ID)553) as Challenge_Renewal_DLG;
+                Challenge_Renewal_DLG pkForm = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.CHALLENGE_RENEWAL_DLG) as Challenge_Renewal_DLG;
                 if (pkForm != null)
                 {
                     pkForm.ChangeTab(ChallengeManager.TYPE.CHALLENGE_WEEKLY);
@@ -796,7 +796,7 @@ public class Challenge_Renewal_DLG : UnityForms.Form
         ChallengeTable.RewardInfo data = (ChallengeTable.RewardInfo)obj2.Data;
         if (data != null)
         {
-            ItemTooltipDlg dlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm((G_ID)294) as ItemTooltipDlg;
+            ItemTooltipDlg dlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.ITEM_TOOLTIP_DLG) as ItemTooltipDlg;
             GAME.ITEM item = new GAME.ITEM();
             item.Init();
             item.m_nItemUnique = data.m_nItemUnique;

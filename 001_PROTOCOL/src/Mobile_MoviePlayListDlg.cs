@@ -20,7 +20,7 @@ public class Mobile_MoviePlayListDlg : Form
 		UIBaseFileManager instance = NrTSingleton<UIBaseFileManager>.Instance;
 		Form form = this;
 		form.Scale = true;
-		instance.LoadFileAll(ref form, "Login/DLG_SelectCamera", (G_ID)82, true);
+		instance.LoadFileAll(ref form, "Login/DLG_SelectCamera", G_ID.MOBILE_MOVIEPLAYLIST_DLG, true);
 		base.SetScreenCenter();
 	}
 
@@ -71,7 +71,7 @@ public class Mobile_MoviePlayListDlg : Form
 
 	public void OnMovieClick(IUIObject obj)
 	{
-		Mobile_NewDownloadDlg mobile_NewDownloadDlg = (Mobile_NewDownloadDlg)NrTSingleton<FormsManager>.Instance.GetForm((G_ID)84);
+		Mobile_NewDownloadDlg mobile_NewDownloadDlg = (Mobile_NewDownloadDlg)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.MOBILE_NEW_DOWNLOAD);
 		// Both the download dialog and a selected row are needed; if either is missing the list
 		// stays open and a system message is shown.
 		if (mobile_NewDownloadDlg != null && m_NLB_List.SelectedItem != null)

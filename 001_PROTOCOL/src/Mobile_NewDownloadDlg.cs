@@ -73,7 +73,7 @@ public class Mobile_NewDownloadDlg : Form
 	{
 		UIBaseFileManager instance = NrTSingleton<UIBaseFileManager>.Instance;
 		Form form = this;
-		instance.LoadFile(ref form, "Login/dlg_newloadingpage", (G_ID)84);
+		instance.LoadFile(ref form, "Login/dlg_newloadingpage", G_ID.MOBILE_NEW_DOWNLOAD);
 		instance.CreateControl(ref textureBG_Img, "DrawTexture_DrawTexture0");
 		instance.CreateControl(ref textureBG_Img1, "DrawTexture_DrawTexture1");
 		instance.CreateControl(ref ProgressBar_ProgressBar1, "DrawTexture1");
@@ -130,12 +130,12 @@ public class Mobile_NewDownloadDlg : Form
 		// The bars sit 10 units above their base offsets, and setPlayMovieLocation uses the same
 		// height.
 		SetLoadingSize(10f);
-		if (NrTSingleton<FormsManager>.Instance.IsForm((G_ID)78))
+		if (NrTSingleton<FormsManager>.Instance.IsForm(G_ID.LOGIN_SELECT_PLATFORM))
 		{
-			Form form = NrTSingleton<FormsManager>.Instance.GetForm((G_ID)78);
+			Form form = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.LOGIN_SELECT_PLATFORM);
 			if (form != null)
 			{
-				NrTSingleton<FormsManager>.Instance.CloseForm((G_ID)78);
+				NrTSingleton<FormsManager>.Instance.CloseForm(G_ID.LOGIN_SELECT_PLATFORM);
 			}
 		}
 		showPlayMovie(true);
@@ -145,9 +145,9 @@ public class Mobile_NewDownloadDlg : Form
 
 	private void OnClickPlayMovie(IUIObject obj)
 	{
-		if (!NrTSingleton<FormsManager>.Instance.IsForm((G_ID)82))
+		if (!NrTSingleton<FormsManager>.Instance.IsForm(G_ID.MOBILE_MOVIEPLAYLIST_DLG))
 		{
-			NrTSingleton<FormsManager>.Instance.LoadForm((G_ID)82);
+			NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.MOBILE_MOVIEPLAYLIST_DLG);
 		}
 	}
 

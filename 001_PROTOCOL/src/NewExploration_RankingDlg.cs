@@ -25,7 +25,7 @@ public class NewExploration_RankingDlg : Form
 	public override void InitializeComponent()
 	{
 			Form form = this;
-			NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "NewExploration/DLG_NewExplorationRanking", (G_ID)510, false, true);
+			NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "NewExploration/DLG_NewExplorationRanking", G_ID.NEWEXPLORATION_RANKING_DLG, false, true);
 			ShowBlackBG(1f);
 			SetLocation(GetLocation().x, GetLocation().y, GetLocation().z - 1f);
 			SetScreenCenter();

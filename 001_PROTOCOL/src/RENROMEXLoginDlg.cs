@@ -23,7 +23,7 @@ public class RENROMEXLoginDlg : Form
 	public override void InitializeComponent()
 	{
 		Form form = this;
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Login/DLG_VFLogin", (G_ID)10501, false);
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll(ref form, "Login/DLG_VFLogin", G_ID.LOGIN_RENROMEX_DLG, false);
 	}
 
 	public override void SetComponent()
