@@ -50,7 +50,7 @@ public class Battle_NewColosseumBatchTeamManager
 		NrMyCharInfo kMyCharInfo = NrTSingleton<NkCharManager>.Instance.GetMyCharInfo();
 		if (m_MyTeamDlg != null)
 		{
-			m_MyTeamDlg.Initialize(m_lstDemiGodInfo, NrTSingleton<NkCharManager>.Instance.GetCharPersonInfo(1).GetCharName(), (byte)kMyCharInfo.NewColosseumGrade, eMyAlly, true);
+			m_MyTeamDlg.Initialize(m_lstDemiGodInfo, NrTSingleton<NkCharManager>.Instance.GetCharPersonInfo(1).GetCharName(), kMyCharInfo.NewColosseumGrade, eMyAlly, true);
 			m_MyTeamDlg.SetBattleInfo(kInfo);
 			m_MyTeamDlg.SetSoldierData();
 		}

@@ -343,7 +343,7 @@ public class ContentsLimitData
 
 	public bool IsElementKind(int value)
 	{
-		return HasValue((long)value);
+		return HasValue(value);
 	}
 
 	public bool IsEventAttendance()
@@ -363,7 +363,7 @@ public class ContentsLimitData
 
 	public bool IsExpeditionLevel(int value)
 	{
-		return HasValue((long)value);
+		return HasValue(value);
 	}
 
 	public bool IsExpeditionLimit()
@@ -663,12 +663,12 @@ public class ContentsLimitData
 
 	public bool IsLimitMythRaid_Contant(int value)
 	{
-		return HasValue((long)value);
+		return HasValue(value);
 	}
 
 	public bool IsLimitMythRaid_REWARD(int value)
 	{
-		return HasValue((long)value);
+		return HasValue(value);
 	}
 
 	public bool IsLimitNatureHidden()
@@ -758,7 +758,7 @@ public class ContentsLimitData
 
 	public bool IsMineApply(short value)
 	{
-		return !HasValue((long)value);
+		return !HasValue(value);
 	}
 
 	public bool IsMineLimit()
@@ -788,7 +788,7 @@ public class ContentsLimitData
 
 	public bool IsNPCLimit(int value)
 	{
-		return HasValue((long)value);
+		return HasValue(value);
 	}
 
 	public bool IsNewBounty()
@@ -823,7 +823,7 @@ public class ContentsLimitData
 
 	public bool IsNewbieGuildMineLimit(byte value)
 	{
-		return !HasValue((long)value);
+		return !HasValue(value);
 	}
 
 	public bool IsNormalEventLimit()
@@ -848,7 +848,7 @@ public class ContentsLimitData
 
 	public bool IsQuestAccept(int value)
 	{
-		return !HasValue((long)value);
+		return !HasValue(value);
 	}
 
 	public bool IsQuestTalkSkip()
@@ -893,12 +893,12 @@ public class ContentsLimitData
 
 	public bool IsShopProduct(long value)
 	{
-		return !HasValue((long)value);
+		return !HasValue(value);
 	}
 
 	public bool IsShopTab(int value)
 	{
-		return !HasValue((long)value);
+		return !HasValue(value);
 	}
 
 	public bool IsShowFriendInviteButton()
@@ -913,7 +913,7 @@ public class ContentsLimitData
 
 	public bool IsSolCharKindinfo(int value)
 	{
-		return HasValue((long)value);
+		return HasValue(value);
 	}
 
 	public bool IsSolCombinationLimit()
@@ -923,7 +923,7 @@ public class ContentsLimitData
 
 	public bool IsSolGuide_Season(int value)
 	{
-		return HasValue((long)value);
+		return HasValue(value);
 	}
 
 	public bool IsSoldierNatureUpdateLimit()
@@ -933,7 +933,7 @@ public class ContentsLimitData
 
 	public bool IsSoldierRecruit(int value)
 	{
-		return HasValue((long)value);
+		return HasValue(value);
 	}
 
 	public bool IsSpecialRecruit()
@@ -953,7 +953,7 @@ public class ContentsLimitData
 
 	public bool IsTicketSell(int value)
 	{
-		return !HasValue((long)value);
+		return !HasValue(value);
 	}
 
 	public bool IsTimeShop()
@@ -993,7 +993,7 @@ public class ContentsLimitData
 
 	public bool IsValidMineGrade(byte value)
 	{
-		return !HasValue((long)value);
+		return !HasValue(value);
 	}
 
 	public bool IsVipBabelLimit()
@@ -1018,7 +1018,7 @@ public class ContentsLimitData
 
 	public bool IsWarpMap(int value)
 	{
-		return !HasValue((long)value);
+		return !HasValue(value);
 	}
 
 	public bool IsWedding()
@@ -1033,7 +1033,7 @@ public class ContentsLimitData
 
 	public bool IsWorldMapMove(int value)
 	{
-		return !HasValue((long)value);
+		return !HasValue(value);
 	}
 
 	public bool IsXpsPromotion()

@@ -127,10 +127,10 @@ public class NkSoldierInfo
 	public void Set(GAME.SOLDIER_INFO kInfo)
 	{
 		m_i64SolID = kInfo.SolID;
-		m_ui8SolPosType = (byte)kInfo.SolPosType;
-		m_ui8SolPosIndex = (byte)kInfo.SolPosIndex;
-		m_i32SolStatus = (int)kInfo.SolStatus;
-		m_ui8MilitaryUnique = (byte)kInfo.MilitaryUnique;
+		m_ui8SolPosType = kInfo.SolPosType;
+		m_ui8SolPosIndex = kInfo.SolPosIndex;
+		m_i32SolStatus = kInfo.SolStatus;
+		m_ui8MilitaryUnique = kInfo.MilitaryUnique;
 		m_i16BattlePos = (short)kInfo.BattlePos;
 		m_i32CharKind = kInfo.CharKind;
 		m_ui8Grade = kInfo.Grade;
@@ -251,7 +251,7 @@ public class NkSoldierInfo
 	public int GetSeason()
 	{
 		NrCharKindInfo kInfo = GetCharKindInfo();
-		return (kInfo == null) ? 0 : (int)kInfo.GetSeason(m_ui8Grade);
+		return (kInfo == null) ? 0 : kInfo.GetSeason(m_ui8Grade);
 	}
 
 	public bool IsDemiGod()

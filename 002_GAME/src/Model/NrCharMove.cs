@@ -101,7 +101,7 @@ public class NrCharMove
 	/// </summary>
 	public Vector3 FindFirstPath(int nMapIndex, short x, short y, bool bAddPath)
 	{
-		Vector3 vPos = new Vector3((float)x, 0f, (float)y);
+		Vector3 vPos = new Vector3(x, 0f, y);
 		if (bAddPath)
 			m_NavPath.Add(vPos);
 		return vPos;

@@ -35,7 +35,7 @@ public class NrCharUser : NrCharBase
 		kLeader.Init();
 		kLeader.SetSolID(kInfo.SolID);
 		kLeader.SetCharKind(kInfo.CharKind);
-		kLeader.SetLevel((short)kInfo.Level);
+		kLeader.SetLevel(kInfo.Level);
 		kLeader.SetSolPosType(NkSoldierInfo.SOLPOS_BATTLE);
 		m_kShapeInfo.nFaceCharKind = kInfo.CharKind;
 		m_kShapeInfo.nFaceCharSolID = kInfo.SolID;

@@ -392,7 +392,7 @@ public class NrMyCharInfo
 		NkSoldierInfo kSolInfo = GetFaceSolInfo();
 		if (kSolInfo == null || !kSolInfo.IsArtifact())
 			return 0;
-		return (byte)kSolInfo.GetArtifactInfo().i8ArtifactsParam;
+		return kSolInfo.GetArtifactInfo().i8ArtifactsParam;
 	}
 
 	// ================================================================ character data

@@ -28,9 +28,9 @@ public class ImageView : UIScrollList
 	/// </summary>
 	public void SetImageView(int columns, int rows, int cellWidth, int cellHeight, int spaceX, int spaceY, int viewHeight)
 	{
-		this.LineHeight = (float)cellHeight;
-		this.itemSpacing = (float)spaceY;
-		this.viewableArea = new UnityEngine.Vector2((float)(columns * (cellWidth + spaceX)), (float)viewHeight);
+		this.LineHeight = cellHeight;
+		this.itemSpacing = spaceY;
+		this.viewableArea = new UnityEngine.Vector2(columns * (cellWidth + spaceX), viewHeight);
 	}
 
 	/// <summary>

@@ -93,7 +93,7 @@ public class UIScrollList : AutoSpriteControlBase
 
 	public void SetColumnRect(int column, int x, int y, int w, int h, SpriteText.Anchor_Pos anchor = SpriteText.Anchor_Pos.Upper_Left, float fontSize = 0f)
 	{
-		this.SetColumnRect(column, new Rect((float)x, (float)y, (float)w, (float)h));
+		this.SetColumnRect(column, new Rect(x, y, w, h));
 	}
 
 	public UIListItemContainer GetItem(int index)

@@ -34,7 +34,7 @@ namespace UnityForms
 
 		public void SetTexture2D(Texture2D tex)
 		{
-			this.SetTexture((Texture)tex);
+			this.SetTexture(tex);
 		}
 
 		public void SetTextureFromBundle(string path)

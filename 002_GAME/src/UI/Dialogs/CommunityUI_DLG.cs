@@ -170,14 +170,14 @@ public class CommunityUI_DLG : Form
 	private void OnClickGetReward(IUIObject obj)
 	{
 		GS_FRIEND_HELPSOL_REWARD_GET_REQ kReq = new GS_FRIEND_HELPSOL_REWARD_GET_REQ();
-		kReq.i64FriendPersonID = (long)((IEZDragDrop)obj).Data;
+		kReq.i64FriendPersonID = (long)obj.Data;
 		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_FRIEND_HELPSOL_REWARD_GET_REQ, kReq);
 	}
 
 	private void OnClickGiveReward(IUIObject obj)
 	{
 		GS_FRIEND_HELPSOL_REWARD_GIVE_TO_FRIEND_REQ kReq = new GS_FRIEND_HELPSOL_REWARD_GIVE_TO_FRIEND_REQ();
-		kReq.i64FriendPersonID = (long)((IEZDragDrop)obj).Data;
+		kReq.i64FriendPersonID = (long)obj.Data;
 		SendPacket.GetInstance().SendObject(PROTOCOL.GAME.ID.eGAME_PACKET_ID.GS_FRIEND_HELPSOL_REWARD_GIVE_TO_FRIEND_REQ, kReq);
 	}
 

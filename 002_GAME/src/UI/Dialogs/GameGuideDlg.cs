@@ -40,7 +40,7 @@ public class GameGuideDlg : Form
 
 	private void OnClickGuide(IUIObject obj)
 	{
-		GameGuideInfo kGuide = ((IEZDragDrop)obj).Data as GameGuideInfo;
+		GameGuideInfo kGuide = obj.Data as GameGuideInfo;
 		this.Close();
 		if (kGuide != null)
 		{

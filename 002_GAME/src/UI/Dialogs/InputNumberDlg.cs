@@ -79,7 +79,7 @@ public class InputNumberDlg : Form
 
 	private void OnClickDigit(IUIObject obj)
 	{
-		long digit = (long)(int)obj.Data;
+		long digit = (int)obj.Data;
 		long next = this.m_lNum * 10L + digit;
 		this.SetNum((next > this.m_lMax || next < 0L) ? this.m_lMax : next);
 	}

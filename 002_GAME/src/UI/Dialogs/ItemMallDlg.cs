@@ -196,7 +196,7 @@ public class ItemMallDlg : Form
 	/// </summary>
 	private void OnClickBuy(IUIObject obj)
 	{
-		ITEM_MALL_ITEM kItem = ((IEZDragDrop)obj).Data as ITEM_MALL_ITEM;
+		ITEM_MALL_ITEM kItem = obj.Data as ITEM_MALL_ITEM;
 		ItemMallItemManager kManager = NrTSingleton<ItemMallItemManager>.Instance;
 		if (kItem == null || kManager.Trading || !kManager.IsBuyCountLimit(kItem) || !kManager.CanBuyItemByHeartsOrGold_Notify(kItem))
 		{

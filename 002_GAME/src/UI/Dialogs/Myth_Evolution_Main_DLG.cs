@@ -104,7 +104,7 @@ public class Myth_Evolution_Main_DLG : Form
 			item.Data = kSolInfo;
 			item.SetListItemData(0, kSolInfo.GetName());
 			item.SetListItemData(1, kSolInfo.GetLevel().ToString());
-			item.SetListItemData(2, ((int)kSolInfo.GetGrade() + 1).ToString());
+			item.SetListItemData(2, (kSolInfo.GetGrade() + 1).ToString());
 			this.m_nlbSolList.Add(item);
 		}
 		this.m_nlbSolList.RepositionItems();

@@ -41,7 +41,7 @@ public class Myth_Legend_Info_DLG : Form
 	/// </summary>
 	public void ElementSolSuccess(GAME.SOLDIER_INFO kSolInfo)
 	{
-		this.m_lbResult.Text = string.Format("{0} {1}", NrTSingleton<NrCharKindInfoManager>.Instance.GetName(kSolInfo.CharKind), (int)kSolInfo.Grade + 1);
+		this.m_lbResult.Text = string.Format("{0} {1}", NrTSingleton<NrCharKindInfoManager>.Instance.GetName(kSolInfo.CharKind), kSolInfo.Grade + 1);
 		this.InitSetCharKind(kSolInfo.CharKind);
 	}
 

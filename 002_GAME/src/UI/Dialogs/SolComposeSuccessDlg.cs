@@ -44,7 +44,7 @@ public class SolComposeSuccessDlg : Form
 	public void SetData(byte i8OldGrade, short i16OldLevel, long i64AddExp, NkSoldierInfo kSolInfo)
 	{
 		this.m_lbSolName.Text = kSolInfo.GetName();
-		this.m_lbGrade.Text = string.Format("{0} -> {1}", (int)i8OldGrade + 1, (int)kSolInfo.GetGrade() + 1);
+		this.m_lbGrade.Text = string.Format("{0} -> {1}", i8OldGrade + 1, kSolInfo.GetGrade() + 1);
 		this.m_lbLevel.Text = string.Format("{0} -> {1}", i16OldLevel, kSolInfo.GetLevel());
 		this.m_lbAddExp.Text = i64AddExp.ToString();
 		this.m_lbEvolutionExp.Text = string.Empty;

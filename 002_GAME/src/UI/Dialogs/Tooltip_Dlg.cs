@@ -20,7 +20,7 @@ public class Tooltip_Dlg : Form
 	/// </summary>
 	public static int GetOptionValue(ITEM item, int baseValue, int optionKind)
 	{
-		int abilityRate = (int)NrTSingleton<Item_Makerank_Manager>.Instance.GetItemAblility((byte)item.m_nOption[2]);
+		int abilityRate = NrTSingleton<Item_Makerank_Manager>.Instance.GetItemAblility((byte)item.m_nOption[2]);
 		return Tooltip_Dlg.GetOptionValue(abilityRate, baseValue);
 	}
 }
