@@ -171,11 +171,11 @@ public class ArtifactsGuide_Dlg : Form
 			while (enumerator.MoveNext())
 			{
 				int current = enumerator.Current;
-				if (num < (int)(this.bCurrentPage * 27))
+				if (num < this.bCurrentPage * 27)
 				{
 					num++;
 				}
-				else if (num >= (int)((this.bCurrentPage + 1) * 27))
+				else if (num >= (this.bCurrentPage + 1) * 27)
 				{
 					break;
 				}

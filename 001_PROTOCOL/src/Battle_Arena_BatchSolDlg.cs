@@ -392,10 +392,10 @@ public class Battle_Arena_BatchSolDlg : Form
 
 		for(int i=0; i<GameDefine.ARNEA_BATCH_SOLDIER; ++i)
 		{
-			if( i64SolID != SolBatchData.SOLDIER_DATA[(int)i].i64SolID)
+			if( i64SolID != SolBatchData.SOLDIER_DATA[i].i64SolID)
 				continue;
 
-			byte index = SolBatchData.SOLDIER_DATA[(int)i].ui8AttackOrder;
+			byte index = SolBatchData.SOLDIER_DATA[i].ui8AttackOrder;
 
 			// The byte can never be below 0, so only the upper bound actually filters anything.
 			if(0 > index || GameDefine.ARNEA_BATCH_SOLDIER <= index)

@@ -244,7 +244,7 @@ public class Battle_Arena_Control_TopDlg : Form
         int i32CharKind = (int)obj.Data;
         if (i32CharKind > 0)
         {
-            NkBattleChar cBattleChar = NrTSingleton<NkBattleCharManager>.Instance.GetCharByKind_Ally((int)i32CharKind, eBATTLE_ALLY.TARGET);
+            NkBattleChar cBattleChar = NrTSingleton<NkBattleCharManager>.Instance.GetCharByKind_Ally(i32CharKind, eBATTLE_ALLY.TARGET);
             if (cBattleChar != null)
             {
                 if (cBattleChar != null)

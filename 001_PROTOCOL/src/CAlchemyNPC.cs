@@ -18,7 +18,7 @@ public class CAlchemyNPC : CNpcUI
 			m_kMenu[index].strMenu = NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("1645");
 			m_kMenu[index].byMenuType = NPC_UI.E_NPC_UI_TYPE.E_NPC_UI_TYPE_COMMON;
 			m_kMenu[index].strIconPath = "NPC_I_QuestI11";
-			SetUIID(index, (G_ID)G_ID.DLG_ALCHEMY);
+			SetUIID(index, G_ID.DLG_ALCHEMY);
 
 			++index;
 		}
@@ -29,7 +29,7 @@ public class CAlchemyNPC : CNpcUI
 			m_kMenu[index].strMenu = NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("4551");
 			m_kMenu[index].byMenuType = NPC_UI.E_NPC_UI_TYPE.E_NPC_UI_TYPE_COMMON;
 			m_kMenu[index].strIconPath = "NPC_I_QuestI11";
-			SetUIID(index, (G_ID)G_ID.DEMIGOD_ALCHEMY_DLG);
+			SetUIID(index, G_ID.DEMIGOD_ALCHEMY_DLG);
 		}
 	}
 
@@ -41,7 +41,7 @@ public class CAlchemyNPC : CNpcUI
 		// Slots whose id is not above NONE open nothing and leave the talk window open.
 		if (G_ID.NONE < m_nUI[nSelect])
 		{
-			NpcTalkUI_DLG dlgTalk = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.GetForm((G_ID)G_ID.NPC_TALK_DLG);
+			NpcTalkUI_DLG dlgTalk = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NPC_TALK_DLG);
 
 			if (null != dlgTalk)
 			{

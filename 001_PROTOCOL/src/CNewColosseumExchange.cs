@@ -16,6 +16,6 @@ public class CNewColosseumExchange : CNpcUI
 		m_kMenu[0].byMenuType = NPC_UI.E_NPC_UI_TYPE.E_NPC_UI_TYPE_COMMON;
 		m_kMenu[0].strMenu = NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("2596");
 		m_kMenu[0].strIconPath = "NPC_I_QuestI11";
-		SetUIID(0, (G_ID)G_ID.NEW_COLOSSEUMZEUS_EXCHANGE_DLG);
+		SetUIID(0, G_ID.NEW_COLOSSEUMZEUS_EXCHANGE_DLG);
 	}
 }

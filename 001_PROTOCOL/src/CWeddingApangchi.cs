@@ -18,7 +18,7 @@ public class CWeddingApangchi : CNpcUI
 		m_kMenu[1].strMenu = NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("4437");
 		m_kMenu[1].byMenuType = NPC_UI.E_NPC_UI_TYPE.E_NPC_UI_TYPE_COMMON;
 		m_kMenu[1].strIconPath = "NPC_I_QuestI11";
-		SetUIID(1, (G_ID)G_ID.EXCHANGE_WEDDING_DLG);
+		SetUIID(1, G_ID.EXCHANGE_WEDDING_DLG);
 	}
 
 	public override void OpenUI(int nSelect)
@@ -29,7 +29,7 @@ public class CWeddingApangchi : CNpcUI
 
 		base.OpenUI(nSelect);
 
-		NpcTalkUI_DLG dlgTalk = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.GetForm((G_ID)G_ID.NPC_TALK_DLG);
+		NpcTalkUI_DLG dlgTalk = (NpcTalkUI_DLG)NrTSingleton<FormsManager>.Instance.GetForm(G_ID.NPC_TALK_DLG);
 
 		// The talk window is closed whichever screen opens next.
 		if (null != dlgTalk)

@@ -198,7 +198,7 @@ public class ItemGachaManager : NrTSingleton<ItemGachaManager>
 
                 // Records with a unique of 0 or below are still read, which keeps the reader
                 // aligned, but they are left out of the result list.
-                if (0 >= (int)ItemGachaUniqueData.i32ItemUnique)
+                if (0 >= ItemGachaUniqueData.i32ItemUnique)
                     continue;
 
                 ItemGachaData.Add(ItemGachaUniqueData);

@@ -573,7 +573,7 @@ public class KingsWar_Main_DLG : Form
 			 if (m_DT_Castle[i] == null)
 				isBeforelock[i] = false;
 			else
-				isBeforelock[i] = (bool)m_DT_Castle[i].Visible;
+				isBeforelock[i] = m_DT_Castle[i].Visible;
 		}
 
 		foreach (KINGSWAR_CASTLE_STATE castleData in m_CastleData.Values)

@@ -323,15 +323,15 @@ public void	ShowUIGuideFix( string param1, string param2, int winID, string para
 		// units lower in Z than the control.
 		string[] coordinate		= param3.Split(',');
 		
-		parentsPosX = (float)float.Parse(coordinate[0]);
+		parentsPosX = float.Parse(coordinate[0]);
 		parentsPosY = float.Parse(coordinate[1]);
 	}
 
 	_Touch.transform.position	= new Vector3(pControl.transform.position.x - parentsPosX, pControl.transform.position.y - parentsPosY, pControl.transform.position.z - 3);
 	
 	// 파라메타로 넘어온 좌표 값들을 대입해준다.
-	float x		= (float)float.Parse(betweenArr[2]);
-	float y		= (float)float.Parse(betweenArr[3]);
+	float x		= float.Parse(betweenArr[2]);
+	float y		= float.Parse(betweenArr[3]);
 
 	_Touch.transform.eulerAngles = new Vector3(x, y , _Touch.transform.eulerAngles.z);
 	

@@ -391,12 +391,12 @@ public partial class LobbyMain_DLG : Form
 		{
 			if (crtBtn != null)
 			{
-				crtBtn.Data = (string)strText;
+				crtBtn.Data = strText;
 			}
 
 			if (crtBtn2 != null)
 			{
-				crtBtn2.Data = (string)strText;
+				crtBtn2.Data = strText;
 			}
 		}
 

@@ -113,8 +113,8 @@ public class NewBountyMain : Form
 		m_btNextPage.AddValueChangedDelegate(OnClickChangePage);
 		m_btPrevPage.AddValueChangedDelegate(OnClickChangePage);
 		// These are the page steps added in OnClickChangePage.
-		m_btNextPage.data = (int)1;
-		m_btPrevPage.data = (int)-1;
+		m_btNextPage.data = 1;
+		m_btPrevPage.data = -1;
 
 		m_btNPC = GetControl("BT_NPC") as Button;
 		m_btNPC.AddValueChangedDelegate(OnClickNPC);

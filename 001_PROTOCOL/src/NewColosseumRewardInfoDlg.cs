@@ -240,7 +240,7 @@ public class NewColosseumRewardInfoDlg : UnityForms.Form
 		byte ui8MinGrade = (byte)GAME.eNEWCOLOSSEUM_GRADE.BRONZE_I;
 
 		// The byte counter cannot wrap past 255 as long as DIAMOND stays below the byte maximum.
-		for (byte i = ui8MinGrade; i <= (byte)ui8MaxGrade; ++i)
+		for (byte i = ui8MinGrade; i <= ui8MaxGrade; ++i)
 		{
 			NEWCOLOSSEUM_GRADE_DATA GradeData = NrTSingleton<NewColosseumManager>.Instance.GetGradeDataByGrade((GAME.eNEWCOLOSSEUM_GRADE)i);
 			if (AvaliableManager.IsNullptr(GradeData) == true)

@@ -24,7 +24,7 @@ public class NewGuild_Fund_MsgBoxDlg : Form
     Label m_lbCanGetGuildCoin;
 
     int m_CurFundCount = 0;
-    long m_FundDonation = (int)1000000;
+    long m_FundDonation = 1000000;
 
     int m_MaxFundCount = MAX_FUND_COUNT;
 

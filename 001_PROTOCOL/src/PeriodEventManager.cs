@@ -70,7 +70,7 @@ public class PeriodEventManager : NrTSingleton<PeriodEventManager>
             if (m_ListRankControlData[i].m_i32RankUnique != _i8Type)
                 continue;
 
-            return (RANK_CONTROL_DATA)m_ListRankControlData[i];
+            return m_ListRankControlData[i];
         }
 
         return null;
@@ -117,7 +117,7 @@ public class PeriodEventManager : NrTSingleton<PeriodEventManager>
             if (m_ListPeriodEventData[i].m_i8Type != _i8Type)
                 continue;
 
-            return (PERIOD_EVENT_DATA)m_ListPeriodEventData[i];
+            return m_ListPeriodEventData[i];
         }
 
         return null;
@@ -169,7 +169,7 @@ public class PeriodEventManager : NrTSingleton<PeriodEventManager>
         {
             if (m_dicPeriodEventRewardData[_i8Type][i].m_i8index == _i8Index)
             {
-                return (PERIOD_EVENT_REWARD_DATA)m_dicPeriodEventRewardData[_i8Type][i];
+                return m_dicPeriodEventRewardData[_i8Type][i];
             }
         }
 

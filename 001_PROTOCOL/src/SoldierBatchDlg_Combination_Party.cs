@@ -356,7 +356,7 @@ public partial class SoldierBatchDlg : Form
 
 		m_btnStart.Visible = false;
 
-		NrCharKindInfo charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo((int)m_MonsterInfoData.i32CharKind);
+		NrCharKindInfo charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(m_MonsterInfoData.i32CharKind);
 		if (null != charKindInfo)
 		{
 			DrawTexture drawTexture = GetControl("DrawTexture_character") as DrawTexture;
@@ -421,7 +421,7 @@ public partial class SoldierBatchDlg : Form
 		ePARTY_INFO_TYPE ePartyInfoType = GetPartyInfoType(_eBatchMode);
 		for (int i = 0; i < m_PartyInfoData.GetMaxCount(); ++i)
 		{
-			PartyUserControl kPartyInfoUIData = m_PartyInfoData.GetControl((int)i);
+			PartyUserControl kPartyInfoUIData = m_PartyInfoData.GetControl(i);
 			if (null == kPartyInfoUIData)
 				continue;
 
@@ -521,7 +521,7 @@ public partial class SoldierBatchDlg : Form
 
 		for (int i = 0; i < m_PartyInfoData.GetMaxCount(); ++i)
 		{
-			PartyUserData kData = m_PartyInfoData.GetData((int)i);
+			PartyUserData kData = m_PartyInfoData.GetData(i);
 			if (null == kData)
 				continue;
 
@@ -549,7 +549,7 @@ public partial class SoldierBatchDlg : Form
 		m_i32ReflashIDX = _i32IDX;
 		for (int i = 0; i < m_PartyInfoData.GetMaxCount(); ++i)
 		{
-			PartyUserControl kPartyInfoUIData = m_PartyInfoData.GetControl((int)i);
+			PartyUserControl kPartyInfoUIData = m_PartyInfoData.GetControl(i);
 			if (null == kPartyInfoUIData)
 				continue;
 
@@ -562,7 +562,7 @@ public partial class SoldierBatchDlg : Form
 		if (m_i32ReflashIDX == -1)
 			return;
 
-		PartyUserControl kPartyInfoUIData = m_PartyInfoData.GetControl((int)m_i32ReflashIDX);
+		PartyUserControl kPartyInfoUIData = m_PartyInfoData.GetControl(m_i32ReflashIDX);
 		if (null == kPartyInfoUIData)
 			return;
 
@@ -584,11 +584,11 @@ public partial class SoldierBatchDlg : Form
 
 		for (int i = 0; i < m_PartyInfoData.GetMaxCount(); ++i)
 		{
-			PartyUserData kData = m_PartyInfoData.GetData((int)i);
+			PartyUserData kData = m_PartyInfoData.GetData(i);
 			if (null == kData)
 				continue;
 
-			PartyUserControl kPartyInfoUIData = m_PartyInfoData.GetControl((int)i);
+			PartyUserControl kPartyInfoUIData = m_PartyInfoData.GetControl(i);
 			if (null == kPartyInfoUIData)
 				continue;
 

@@ -56,7 +56,7 @@ public partial class SoldierBatchDlg : Form
 		/// Stays INVALID_GRID_IDX (-1) until Initialize assigns the real index. GetClone does not
 		/// set it.
 		/// </summary>
-		public int i32IDX = (int)ConstData.INVALID_GRID_IDX;
+		public int i32IDX = ConstData.INVALID_GRID_IDX;
 		public bool IsBatch()
 		{
             // A grid counts as occupied whenever the frame carries any Data object. GetSolInfo
@@ -210,7 +210,7 @@ public partial class SoldierBatchDlg : Form
     {
         public long i64BatchPersonID = 0;
         public NkSoldierInfo SolInfo = new NkSoldierInfo();
-        public int i32GridIDX = (int)ConstData.INVALID_GRID_IDX;
+        public int i32GridIDX = ConstData.INVALID_GRID_IDX;
 
         public BatchSolData()
         {
@@ -471,7 +471,7 @@ public partial class SoldierBatchDlg : Form
         public sbyte i8SlotType  = 0;
         public bool bIsReady     = false;
         public char[] arrCharName = new char[21];
-        public long[] arrETC  = new long[(int)ConstData.MAX_PARTY_ETC_DATA_COUNT];
+        public long[] arrETC  = new long[ConstData.MAX_PARTY_ETC_DATA_COUNT];
 
         public PartyUserData()
         {

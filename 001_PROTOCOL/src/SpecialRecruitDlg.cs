@@ -1892,7 +1892,7 @@ public class SpecialRecruitDlg : Form
 	private void ClickNormalRecruitToolTip(IUIObject obj)
 	{
 		long id = (long)((IEZDragDrop)obj).Data;
-		GAME.ITEM kItem = NkUserInventory.instance.GetItemFromItemID((System.Int64)id);
+		GAME.ITEM kItem = NkUserInventory.instance.GetItemFromItemID(id);
 		if (kItem == null)
 		{
 			return;
@@ -2750,7 +2750,7 @@ public class SpecialRecruitDlg : Form
 			return;
 		}
 
-		SolSlotData SSD = SolSlotData.GetSolSlotData((int)sellInfo.i32CharKind,
+		SolSlotData SSD = SolSlotData.GetSolSlotData(sellInfo.i32CharKind,
 			sellInfo.i8Grade);
 
 		SolDetail_Info_Dlg dlg = (SolDetail_Info_Dlg)NrTSingleton<FormsManager>.Instance.LoadForm(G_ID.SOLDETAIL_INFO_DLG);

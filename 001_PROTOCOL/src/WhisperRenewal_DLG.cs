@@ -371,7 +371,7 @@ public class WhisperRenewal_DLG : Form
 			string str	= string.Empty;
 			NrTSingleton<CTextParser>.Instance.ReplaceParam( ref str, 
 				NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("4153"), 
-				"count1", (int)whisperUserList.Count, 
+				"count1", whisperUserList.Count, 
 				"count2", NrTDefine.MAX_WHISPER_USER_COUNT );
 			
 			m_lbWhisperNum.SetText( str );

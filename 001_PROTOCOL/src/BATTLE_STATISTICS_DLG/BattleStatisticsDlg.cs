@@ -45,7 +45,7 @@ public class BattleStatisticsDlg	: Form
 		Form targetForm = this;
 		
 		base.Scale = true;
-		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll( ref targetForm, "statistics/DLG_statistics",(G_ID)( G_ID.STATISTICS_DLG ),false,true);
+		NrTSingleton<UIBaseFileManager>.Instance.LoadFileAll( ref targetForm, "statistics/DLG_statistics",G_ID.STATISTICS_DLG,false,true);
 		ShowBlackBG(0.5f);
 		SetScreenCenter();
 		base.Draggable = false;

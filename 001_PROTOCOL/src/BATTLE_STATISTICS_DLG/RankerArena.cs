@@ -160,7 +160,7 @@ namespace BATTLE_STATISTICS_DLG
                         NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("672"), "Count", iWinrate);
             item.SetListItemData(2, strWinRate);
 
-            CharCostumeInfo_Data CharCostumeInfo = NrTSingleton<NrCharCostumeTableManager>.Instance.GetCostumeData((int)data.i32FaceCostumeUnique);
+            CharCostumeInfo_Data CharCostumeInfo = NrTSingleton<NrCharCostumeTableManager>.Instance.GetCostumeData(data.i32FaceCostumeUnique);
             NrCharKindInfo charKindInfo = NrTSingleton<NrCharKindInfoManager>.Instance.GetCharKindInfo(data.i32FaceCharKind);
             if (charKindInfo != null)
             {

@@ -21,7 +21,7 @@ namespace PROTOCOL
 			// sent after both success and failure.
 			NrTSingleton<NkQuestManager>.Instance.Request = false;
 
-			GS_QUEST_COMPLETE_ACK rev = (GS_QUEST_COMPLETE_ACK)kDeserializePacket.GetPacket<GS_QUEST_COMPLETE_ACK>();
+			GS_QUEST_COMPLETE_ACK rev = kDeserializePacket.GetPacket<GS_QUEST_COMPLETE_ACK>();
 			NkQuestManager kQuestManager = NrTSingleton<NkQuestManager>.Instance;
 
 			// Results other than 31, 77 and 809 show no message, but the NPC dialog still closes.
@@ -253,7 +253,7 @@ namespace PROTOCOL
 		#region 퀘스트 리스트 응답
 		public static void GS_CURRENT_QUEST_NFY(NkDeserializePacket kDeserializePacket)
 		{
-			GS_CURRENT_QUEST_NFY rev = (GS_CURRENT_QUEST_NFY)kDeserializePacket.GetPacket<GS_CURRENT_QUEST_NFY>();
+			GS_CURRENT_QUEST_NFY rev = kDeserializePacket.GetPacket<GS_CURRENT_QUEST_NFY>();
 			NkQuestManager kQuestManager = NrTSingleton<NkQuestManager>.Instance;
 			if (kQuestManager != null)
 			{
@@ -265,7 +265,7 @@ namespace PROTOCOL
 	            // entries, in order, with nothing read in between.
 	            for (int index = 0; index < rev.i8QuestCount; index++)
 	            {
-	                USER_CURRENT_QUEST_INFO_PACKET questList = (USER_CURRENT_QUEST_INFO_PACKET)kDeserializePacket.GetPacket<USER_CURRENT_QUEST_INFO_PACKET>();
+	                USER_CURRENT_QUEST_INFO_PACKET questList = kDeserializePacket.GetPacket<USER_CURRENT_QUEST_INFO_PACKET>();
 	                kQuestManager.AddCurrentQuest(questList); 
 	            }
 				NrTSingleton<NkQuestManager>.Instance.SortCurrentQuest();
@@ -277,7 +277,7 @@ namespace PROTOCOL
 		// 로그인시 한번 받는 패킷.
 		public static void GS_COMPLETED_QUEST_NFY(NkDeserializePacket kDeserializePacket)
 		{
-	        GS_COMPLETED_QUEST_NFY rev = (GS_COMPLETED_QUEST_NFY)kDeserializePacket.GetPacket<GS_COMPLETED_QUEST_NFY>();
+	        GS_COMPLETED_QUEST_NFY rev = kDeserializePacket.GetPacket<GS_COMPLETED_QUEST_NFY>();
 	        NkQuestManager kQuestManager = NrTSingleton<NkQuestManager>.Instance;
 
 			if (kQuestManager != null)
@@ -288,7 +288,7 @@ namespace PROTOCOL
 
 	            for (int index = 0; index < rev.i8QuestCount; index++)
 	            {
-	                USER_QUEST_COMPLETE_INFO questList = (USER_QUEST_COMPLETE_INFO)kDeserializePacket.GetPacket<USER_QUEST_COMPLETE_INFO>();
+	                USER_QUEST_COMPLETE_INFO questList = kDeserializePacket.GetPacket<USER_QUEST_COMPLETE_INFO>();
 	                kQuestManager.AddCompleteQuest(questList);
 	            }
 
@@ -313,14 +313,14 @@ namespace PROTOCOL
 		// 퀘스트 완료후 응답되는 패킷.
 		public static void GS_COMPLETED_QUEST_SINGLE_NFY(NkDeserializePacket kDeserializePacket)
 		{
-			GS_COMPLETED_QUEST_SINGLE_NFY rev = (GS_COMPLETED_QUEST_SINGLE_NFY)kDeserializePacket.GetPacket<GS_COMPLETED_QUEST_SINGLE_NFY>();
+			GS_COMPLETED_QUEST_SINGLE_NFY rev = kDeserializePacket.GetPacket<GS_COMPLETED_QUEST_SINGLE_NFY>();
 			NkQuestManager kQuestManager = NrTSingleton<NkQuestManager>.Instance;
 
 			if (kQuestManager != null)
 			{
 				for (int index = 0; index < rev.i8QuestCount; index++)
 				{
-					USER_QUEST_COMPLETE_INFO info = (USER_QUEST_COMPLETE_INFO)kDeserializePacket.GetPacket<USER_QUEST_COMPLETE_INFO>();
+					USER_QUEST_COMPLETE_INFO info = kDeserializePacket.GetPacket<USER_QUEST_COMPLETE_INFO>();
 
 					// Each entry resets a group that is already known, so the group must exist
 					// locally.
@@ -355,7 +355,7 @@ namespace PROTOCOL
 		#region 퀘스트 진행 값 갱신 받는다.
 		public static void GS_UPDATE_COMPLETED_QUEST_NFY(NkDeserializePacket kDeserializePacket)
 		{
-			GS_UPDATE_COMPLETED_QUEST_NFY rev = (GS_UPDATE_COMPLETED_QUEST_NFY)kDeserializePacket.GetPacket<GS_UPDATE_COMPLETED_QUEST_NFY>();
+			GS_UPDATE_COMPLETED_QUEST_NFY rev = kDeserializePacket.GetPacket<GS_UPDATE_COMPLETED_QUEST_NFY>();
 			NkQuestManager kQuestManager = NrTSingleton<NkQuestManager>.Instance;
 			if (kQuestManager != null)
 			{
@@ -368,7 +368,7 @@ namespace PROTOCOL
 		#region 퀘스트 진행 값 갱신 받는다.
 		public static void GS_QUEST_PARAM_UPDATE_NFY(NkDeserializePacket kDeserializePacket)
 		{
-			GS_QUEST_PARAM_UPDATE_NFY rev = (GS_QUEST_PARAM_UPDATE_NFY)kDeserializePacket.GetPacket<GS_QUEST_PARAM_UPDATE_NFY>();
+			GS_QUEST_PARAM_UPDATE_NFY rev = kDeserializePacket.GetPacket<GS_QUEST_PARAM_UPDATE_NFY>();
 			// The packet carries exactly three parameter values, one for each condition slot, and
 			// every slot gets a new object before it is filled.
 			QUEST_CONDITION[] cond = new QUEST_CONDITION[3];
@@ -410,7 +410,7 @@ namespace PROTOCOL
 		/// </summary>
 		public static void GS_QUEST_CANCLE_ACK(NkDeserializePacket kDeserializePacket)
 		{
-			GS_QUEST_CANCLE_ACK rev = (GS_QUEST_CANCLE_ACK)kDeserializePacket.GetPacket<GS_QUEST_CANCLE_ACK>();
+			GS_QUEST_CANCLE_ACK rev = kDeserializePacket.GetPacket<GS_QUEST_CANCLE_ACK>();
 			NkQuestManager kQuestManager = NrTSingleton<NkQuestManager>.Instance;
 			if (kQuestManager != null)
 			{
@@ -471,7 +471,7 @@ namespace PROTOCOL
 		/// </summary>
 		public static void GS_QUEST_GROUP_RESET_ACK(NkDeserializePacket kDeserializePacket)
 		{
-			GS_QUEST_GROUP_RESET_ACK rev = (GS_QUEST_GROUP_RESET_ACK)kDeserializePacket.GetPacket<GS_QUEST_GROUP_RESET_ACK>();
+			GS_QUEST_GROUP_RESET_ACK rev = kDeserializePacket.GetPacket<GS_QUEST_GROUP_RESET_ACK>();
 			CQuestGroup group = NrTSingleton<NkQuestManager>.Instance.GetQuestGroupByGroupUnique(rev.i32GroupUnique);
 			// A group that is not known locally is ignored, and nothing is refreshed.
 			if (group == null)
@@ -511,7 +511,7 @@ namespace PROTOCOL
 			// checked.
 			NrTSingleton<NkQuestManager>.Instance.Request = false;
 
-			GS_SKIPQUEST_ACK rev = (GS_SKIPQUEST_ACK)kDeserializePacket.GetPacket<GS_SKIPQUEST_ACK>();
+			GS_SKIPQUEST_ACK rev = kDeserializePacket.GetPacket<GS_SKIPQUEST_ACK>();
 			NkQuestManager kQuestManager = NrTSingleton<NkQuestManager>.Instance;
 
 	        if (rev.Result != 0)
@@ -675,7 +675,7 @@ namespace PROTOCOL
 		#region 동일 액트 않의 스테이지 전부 클리어시 별 개수 수신부
 		public static void GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY(NkDeserializePacket kDeserializePacket)
 		{
-			GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY rev = (GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY)kDeserializePacket.GetPacket<GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY>();
+			GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY rev = kDeserializePacket.GetPacket<GS_CHARACTER_ADVENTURE_CLEARSTAR_NFY>();
 
 			// Any result other than success is ignored without a message.
 			if (rev.i32Result != (int)PROTOCOL.RESULT_CODE.RESULT_SUCCESS_00)
@@ -711,7 +711,7 @@ namespace PROTOCOL
 		#region 스테이지 2챕터 이후 별 개수 받은 이후 응답부
 		public static void GS_CHARACTER_ADVENTURE_STAR_REWARD_ACK(NkDeserializePacket kDeserializePacket)
 		{
-			GS_CHARACTER_ADVENTURE_STAR_REWARD_ACK rev = (GS_CHARACTER_ADVENTURE_STAR_REWARD_ACK)kDeserializePacket.GetPacket<GS_CHARACTER_ADVENTURE_STAR_REWARD_ACK>();
+			GS_CHARACTER_ADVENTURE_STAR_REWARD_ACK rev = kDeserializePacket.GetPacket<GS_CHARACTER_ADVENTURE_STAR_REWARD_ACK>();
 
 			if (rev.i32Result == (int)PROTOCOL.RESULT_CODE.RESULT_SUCCESS_00)
 			{

@@ -139,7 +139,7 @@ namespace PROTOCOL
 			// Compared against the local DateTime.Now; 10,000,000 ticks make one second and the
 			// division truncates toward zero. A due time 90.7 seconds ahead gives 90, and a past
 			// time gives a negative value.
-			long _remain = (long)(tm.Ticks - LateTimeDateTime.Ticks) / 10000000;
+			long _remain = (tm.Ticks - LateTimeDateTime.Ticks) / 10000000;
 
 			return _remain;
 		}

@@ -189,7 +189,7 @@ namespace PROTOCOL
 			// of being set.
 			if (gS_NEWGUILD_ITEM_SET_ACK.kItem.m_nItemUnique > 0)
 			{
-				inven.SetInfo(gS_NEWGUILD_ITEM_SET_ACK.kItem, (int)gS_NEWGUILD_ITEM_SET_ACK.i32SetType);
+				inven.SetInfo(gS_NEWGUILD_ITEM_SET_ACK.kItem, gS_NEWGUILD_ITEM_SET_ACK.i32SetType);
 			}
 			else
 			{

@@ -386,7 +386,7 @@ namespace PROTOCOL
 
             for (int i = 0, max = pData.iNumCharInfo; i < max; ++i)
             {
-                Battle.BATTLE.DoGS_BF_CHARINFO_NFY( (GS_BF_CHARINFO_NFY)kDeserializePacket.GetPacket<GS_BF_CHARINFO_NFY>() );
+                Battle.BATTLE.DoGS_BF_CHARINFO_NFY( kDeserializePacket.GetPacket<GS_BF_CHARINFO_NFY>() );
             }
         }
 
@@ -396,7 +396,7 @@ namespace PROTOCOL
 
             for( int i = 0; i < PacketData.iNumCharInfo; ++i )
             {
-                GS_BF_NEW_CHARINFO_NFY Packet = (GS_BF_NEW_CHARINFO_NFY)kDeserializePacket.GetPacket<GS_BF_NEW_CHARINFO_NFY>();
+                GS_BF_NEW_CHARINFO_NFY Packet = kDeserializePacket.GetPacket<GS_BF_NEW_CHARINFO_NFY>();
 
                 Battle.BATTLE.DoGS_BF_NEW_CHARINFO_NFY(Packet);
 

@@ -120,7 +120,7 @@ namespace PROTOCOL
 				if (SoldierInfo == null)
 					continue;
 
-				SoldierInfo.SetSolSubData((int)SolSubData.m_i32SubDataType, SolSubData.m_i64SubDataValue);
+				SoldierInfo.SetSolSubData(SolSubData.m_i32SubDataType, SolSubData.m_i64SubDataValue);
 			}
 
 			for (int i = 0; i < kPacket.i32KnightCount; ++i)

@@ -297,7 +297,7 @@ namespace PROTOCOL
 
 			if (kItem != null)
 			{
-				kItem.m_nDurability = (int)recv.i32Durability;
+				kItem.m_nDurability = recv.i32Durability;
 			}
 
 			NkUserInventory.GetInstance().Inventory_Refresh(recv.i8PosType, recv.i16PosItem);

@@ -55,7 +55,7 @@ partial class NrReceiveGame
 			return;
 		}
 
-		if (sPacket.i32ItemNum == (int)0 && sPacket.i32VipItemNum == (int)0 && sPacket.i64GiveMoney == 0L)
+		if (sPacket.i32ItemNum == 0 && sPacket.i32VipItemNum == 0 && sPacket.i64GiveMoney == 0L)
 			return;
 
 		string kString = string.Empty;

@@ -209,7 +209,7 @@ namespace PROTOCOL
 
 				NkSoldierInfo kSoldierInfo = NrTSingleton<NkCharManager>.Instance.GetCharSoldierInfo(1, kPacket.i64SolID);
 				if (kSoldierInfo != null)
-					kSoldierInfo.SetSolSubData((short)NrSoldierSubData.eSub_LIMITBREAK_INDEX, (long)kPacket.i64SubDataValue);
+					kSoldierInfo.SetSolSubData((short)NrSoldierSubData.eSub_LIMITBREAK_INDEX, kPacket.i64SubDataValue);
 
 				// Assumes the own character info is present; unlike other handlers here, this path
 				// has no null check before GetReadySolList.

@@ -442,7 +442,7 @@ namespace PROTOCOL
 
             switch(kRecvPacket.i32Result)
             {
-                case (int)R_SUCCESS:
+                case R_SUCCESS:
                     {
                         TsAudioManager.Instance.AudioContainer.RequestAudioClip("UI_SFX", "GUILD", "ACCEPT", new TsBundle.PostProcPerItem(global::NrAudioClipDownloaded.OnEventAudioClipDownloadedImmedatePlay));
 
@@ -494,26 +494,26 @@ namespace PROTOCOL
                     }
                     break;                
                 // R_FAIL_ITEM shows no message.
-                case (int)R_FAIL_ITEM:
+                case R_FAIL_ITEM:
                     break;
-                case (int)R_FAIL_CREATE_TOO_LOW_VIP_LEVEL:
+                case R_FAIL_CREATE_TOO_LOW_VIP_LEVEL:
                     {
                         Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("377"), SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
                     }
                     break;
 
-                case (int)R_FAIL_CREATE_TOO_LOW_CHARLEVEL:
+                case R_FAIL_CREATE_TOO_LOW_CHARLEVEL:
                     {
                         Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("91"), SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
                     }   
                     break;
-                case (int)R_FAIL_NOT_USEABLE_GUILDNAME:
+                case R_FAIL_NOT_USEABLE_GUILDNAME:
                     {
                         Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("89"), SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
                     }   
                     break;
 
-                case (int)R_FAIL_CREATE_CONFLICT_GUILDNAME:
+                case R_FAIL_CREATE_CONFLICT_GUILDNAME:
                     {
                         Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("90"), SYSTEM_MESSAGE_TYPE.IMPORTANT_MSG);
                     }   
@@ -537,7 +537,7 @@ namespace PROTOCOL
 
             switch(kRecvPacket.i32Result)
             {
-                case (int)R_SUCCESS:
+                case R_SUCCESS:
                     {
                         // The guild state, the dialogs, the membership and the agit are cleared,
                         // then the guild icon is hidden. After that the name tag is reset.
@@ -554,20 +554,20 @@ namespace PROTOCOL
                         kCharUser.SetUserGuildName();
                     }
                     break;
-                case (int)R_FAIL_ALREADY_HAVE_GUILD:
+                case R_FAIL_ALREADY_HAVE_GUILD:
                     {
                         Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("30"));
                     }
                     break;
 
                 // Both codes share the same notice.
-                case (int)R_FAIL_NOT_EXIST_GUILDNAME:
-                case (int)R_FAIL_INVALID_GUILD_INDEX:
+                case R_FAIL_NOT_EXIST_GUILDNAME:
+                case R_FAIL_INVALID_GUILD_INDEX:
                     {
                         Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("701"));
                     }
                     break;
-                case (int)R_FAIL_CREATE_NOT_DELETE_GUILD_ENOUGH_TIME_TO_CREATE_AFTER_DISMISS:
+                case R_FAIL_CREATE_NOT_DELETE_GUILD_ENOUGH_TIME_TO_CREATE_AFTER_DISMISS:
                     {
                         Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("989"));
                     }
@@ -586,7 +586,7 @@ namespace PROTOCOL
 
             switch (kRecvPacket.i32Result)
             {
-                case (int)R_SUCCESS:
+                case R_SUCCESS:
                     {
                         // The notice is stored in the manager even when the admin menu is closed.
                         // The menu is refreshed only while it is showing.
@@ -623,7 +623,7 @@ namespace PROTOCOL
 
             switch (kRecvPacket.i32Result)
             {
-                case (int)R_SUCCESS:
+                case R_SUCCESS:
                     {
                         NrTSingleton<NewGuildManager>.Instance.AddApplicantInfo(kRecvPacket.ApplicantInfo);
                         
@@ -636,7 +636,7 @@ namespace PROTOCOL
                     }
                     break;
 
-                case (int)R_FAIL_GUILD_APPLY_ALREADY_JOIN_GUILD:
+                case R_FAIL_GUILD_APPLY_ALREADY_JOIN_GUILD:
                     {
                         string strMsg = string.Empty;
                         string strTemp = NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("97");
@@ -647,7 +647,7 @@ namespace PROTOCOL
                     }
                     break;
 
-                case (int)R_FAIL_NEWGUILD_JOIN_CONDITION:
+                case R_FAIL_NEWGUILD_JOIN_CONDITION:
                        {
                             Main_UI_SystemMessage.ADDMessage(NrTSingleton<NrTextMgr>.Instance.GetTextFromNotify("1156"), SYSTEM_MESSAGE_TYPE.NOT_IMPORTANT_MSG);
                        }

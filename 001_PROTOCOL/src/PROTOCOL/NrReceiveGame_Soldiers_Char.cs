@@ -380,7 +380,7 @@ namespace PROTOCOL
 			List<NkSoldierInfo> list = new List<NkSoldierInfo>();
 			int index = 0;
 			NrMyCharInfo kMyCharInfo = NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo;
-			for (int i = 0; i < (int)packet.i32UpdateCount; i++)
+			for (int i = 0; i < packet.i32UpdateCount; i++)
 			{
 				global::GAME.SOLDIER_UPDATE_INFO updateInfo = kDeserializePacket.GetPacket<global::GAME.SOLDIER_UPDATE_INFO>();
 				// The same CharUnique is looked up for every record. If it is missing, every

@@ -489,7 +489,7 @@ namespace PROTOCOL
         #region 용병 조합기능 응답 /////////////////////////////////////////////////////////////////////////////
         public static void GS_SELECTTICKET_SOL_ACK(NkDeserializePacket kDeserializePacket)
         {
-            GAME.GS_SELECTTICKET_SOL_ACK ack = (GAME.GS_SELECTTICKET_SOL_ACK)kDeserializePacket.GetPacket<GAME.GS_SELECTTICKET_SOL_ACK>();
+            GAME.GS_SELECTTICKET_SOL_ACK ack = kDeserializePacket.GetPacket<GAME.GS_SELECTTICKET_SOL_ACK>();
 
             // Only failures are reported, shown as the generic notice text followed by the raw
             // result code. Success needs no client-side update here.
@@ -504,7 +504,7 @@ namespace PROTOCOL
         #region 용병 비기 관련
         public static void GS_PLAYERACHIEVEMENTPOINT_SET_ACK(NkDeserializePacket kDeserializePacket)
         {
-            GAME.GS_PLAYERACHIEVEMENTPOINT_SET_ACK ack = (GAME.GS_PLAYERACHIEVEMENTPOINT_SET_ACK)kDeserializePacket.GetPacket<GAME.GS_PLAYERACHIEVEMENTPOINT_SET_ACK>();
+            GAME.GS_PLAYERACHIEVEMENTPOINT_SET_ACK ack = kDeserializePacket.GetPacket<GAME.GS_PLAYERACHIEVEMENTPOINT_SET_ACK>();
 
             // Result 10 counts as a success variant: all learned player skills were reset. Local
             // skills are deleted before the points are reapplied. Any other non-zero result is
