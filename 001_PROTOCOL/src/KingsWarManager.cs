@@ -125,8 +125,7 @@ public class KingsWarManager : NrTSingleton<KingsWarManager>
 		{
 			return string.Empty;
 		}
-		string textFromInterface = NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface(castleInfo.DetailData.m_CastleNameUnique);
-		return textFromInterface;
+		return NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface(castleInfo.DetailData.m_CastleNameUnique);
 	}
 
 	/// <summary>

@@ -166,8 +166,7 @@ namespace CostumeRoomDlg
 		/// <summary>The picked character shows the costume (shown on, saved when the room closes).</summary>
 		public virtual void OnCostumeWearBtn(IUIObject obj)
 		{
-			IEZDragDrop dragDrop = obj as IEZDragDrop;
-			CharCostumeInfo_Data costumeData = (dragDrop == null) ? null : dragDrop.Data as CharCostumeInfo_Data;
+			CharCostumeInfo_Data costumeData = (obj == null) ? null : obj.Data as CharCostumeInfo_Data;
 			if (costumeData == null)
 			{
 				return;
