@@ -31,11 +31,11 @@ public class Challenge_Renewal_DLG : UnityForms.Form
         UIBaseFileManager uiBaseFileManager = NrTSingleton<UIBaseFileManager>.Instance;
         UnityForms.Form form = this;
         form.TopMost = true;
-        uiBaseFileManager.LoadFileAll(ref form, "QuestList/DLG_RenewalChallenge", (G_ID)553, true);
+        uiBaseFileManager.LoadFileAll(ref form, "QuestList/DLG_RenewalChallenge", G_ID.CHALLENGE_RENEWAL_DLG, true);
 
         ShowBlackBG(0.5f);
 
-        ArtifactsDlg dlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)614) as ArtifactsDlg;
+        ArtifactsDlg dlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.ARTIFACTS_DLG) as ArtifactsDlg;
         if (null != dlg)
         {
             dlg.ShowHideChar(false);
@@ -104,7 +104,7 @@ public class Challenge_Renewal_DLG : UnityForms.Form
 
     public override void OnClose()
     {
-        ArtifactsDlg dlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm((G_ID)614) as ArtifactsDlg;
+        ArtifactsDlg dlg = NrTSingleton<UnityForms.FormsManager>.Instance.GetForm(G_ID.ARTIFACTS_DLG) as ArtifactsDlg;
         if (null != dlg)
         {
             dlg.ShowHideChar(true);
@@ -252,6 +252,13 @@ public class Challenge_Renewal_DLG : UnityForms.Form
         // early.
         SetNoticeText(type);
 
+        if (m_eCurrentType == ChallengeManager.TYPE.CHALLENGE_RECOMMEND)
+        {
+            m_NLB_MissionList.SetReUseScrollDelegate(ChangeRecommendChallengeInfo);
+            SetRecommandToolBarData();
+            return;
+        }
+
         SetReuseCallback();
 
         // Only types 1 to 6 build a list here. Any other type returns with the previous list
@@ -283,10 +290,12 @@ public class Challenge_Renewal_DLG : UnityForms.Form
         short cnt = 0;
         foreach (ChallengeTable data in challengeList.Values)
         {
+            if (IsLimitChallengeInfo(data)) continue;
+
             NewListItem item = null;
-            // Same placeholder rule as in SetToolBarChangeData. Here cnt counts raw dictionary
-            // entries, while GetChallengeListItem counts only entries that pass
-            // IsLimitChallengeInfo.
+            // Same placeholder rule as in SetToolBarChangeData. Hidden entries are skipped above,
+            // so cnt counts only entries that pass IsLimitChallengeInfo, as GetChallengeListItem
+            // does.
             if (true == m_NLB_MissionList.IsReUseListItemsExcced())
             {
                 item = new NewListItem(m_NLB_MissionList.ColumnNum, true, string.Empty);
@@ -707,9 +716,9 @@ public class Challenge_Renewal_DLG : UnityForms.Form
         // switches tabs, but only if it is not already shown. Any other target closes this dialog.
         if (strType == GAME.eChallenge_OpenUi.eDaily.ToString())
         {
-            if (!NrTSingleton<UnityForms.FormsManager>.Instance.IsShow((G_ID)553))
+            if (!NrTSingleton<UnityForms.FormsManager>.Instance.IsShow(G_ID.CHALLENGE_RENEWAL_DLG))
             {
-                Challenge_Renewal_DLG pkForm = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm((G_ID)553) as Challenge_Renewal_DLG;
+                Challenge_Renewal_DLG pkForm = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.CHALLENGE_RENEWAL_DLG) as Challenge_Renewal_DLG;
                 if (pkForm != null)
                 {
                     pkForm.ChangeTab(ChallengeManager.TYPE.CHALLENGE_DAILY);
@@ -718,9 +727,9 @@ public class Challenge_Renewal_DLG : UnityForms.Form
         }
         else if (strType == GAME.eChallenge_OpenUi.eWeekly.ToString())
         {
-            if (!NrTSingleton<UnityForms.FormsManager>.Instance.IsShow((G_ID)553))
+            if (!NrTSingleton<UnityForms.FormsManager>.Instance.IsShow(G_ID.CHALLENGE_RENEWAL_DLG))
             {
-                Challenge_Renewal_DLG pkForm = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm((G_ID)553) as Challenge_Renewal_DLG;
+                Challenge_Renewal_DLG pkForm = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.CHALLENGE_RENEWAL_DLG) as Challenge_Renewal_DLG;
                 if (pkForm != null)
                 {
                     pkForm.ChangeTab(ChallengeManager.TYPE.CHALLENGE_WEEKLY);
@@ -787,7 +796,7 @@ public class Challenge_Renewal_DLG : UnityForms.Form
         ChallengeTable.RewardInfo data = (ChallengeTable.RewardInfo)obj2.Data;
         if (data != null)
         {
-            ItemTooltipDlg dlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm((G_ID)294) as ItemTooltipDlg;
+            ItemTooltipDlg dlg = NrTSingleton<UnityForms.FormsManager>.Instance.LoadForm(G_ID.ITEM_TOOLTIP_DLG) as ItemTooltipDlg;
             GAME.ITEM item = new GAME.ITEM();
             item.Init();
             item.m_nItemUnique = data.m_nItemUnique;
@@ -1367,6 +1376,8 @@ public class Challenge_Renewal_DLG : UnityForms.Form
             }
         }
 
+        m_listChallengeData.RemoveAll(IsLimitChallengeInfo);
+
         m_NLB_MissionList.Clear();
         short cnt = 0;
         foreach (ChallengeTable data in m_listChallengeData)
@@ -1388,8 +1399,8 @@ public class Challenge_Renewal_DLG : UnityForms.Form
             cnt++;
             if (item == null) continue;
 
-            // Entries hidden by IsLimitChallengeInfo are kept in m_listChallengeData but not added
-            // to the list box.
+            // Entries hidden by IsLimitChallengeInfo were removed from m_listChallengeData above,
+            // so list box rows line up with its positions.
             if (IsLimitChallengeInfo(data)) continue;
 
             item.Data = (object)data.m_nUnique;

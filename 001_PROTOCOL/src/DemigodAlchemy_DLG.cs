@@ -252,6 +252,8 @@ public class DemigodAlchemy_DLG : Form
 
 		m_lbNeedGold.SetText(ANNUALIZED.Convert(m_kCurAlchemyInfo.i64NeedMoney));
 
+		m_btnNeedItem.Data = m_kCurAlchemyInfo.i32NeedItemUnique;
+
 		// A unique of zero or less means the recipe needs no item, so the icon is blanked.
 		if(m_kCurAlchemyInfo.i32NeedItemUnique <= 0)
 		{
@@ -360,6 +362,10 @@ public class DemigodAlchemy_DLG : Form
 			m_nCurSpecialSoldierCount++;
 
 		m_arrElementSolInfo[nIndex].SetElementSpecialSolInfo(eALCHEMY_TYPE.eALCHEMY_TYPE_DEMIGOD, kElementSolInfo);
+
+		// A refused soldier leaves the slot empty and not special, so it is not counted.
+		if(m_arrElementSolInfo[nIndex].IsSpecialSoldier() == false)
+			m_nCurSpecialSoldierCount--;
 
 		Check_AlchemyEnable();
 	}
