@@ -179,6 +179,23 @@ public class ArenaTests
 	}
 
 	[Fact]
+	public void TheBattleResultShowsTheNextGradesPointThatItsRewardInfoRequestBringsBack()
+	{
+		LoggedIn();
+		BattleTests.InBattle();
+		EngineHost.Frame(0.1f);
+		GS_ARENA_RESULT_ACK kResult = new GS_ARENA_RESULT_ACK();
+		kResult.i8NumSoldiers = 1;
+		kResult.i32Point = 700;
+		GS_ARENA_GET_REWARDINFO_ACK kReward = new GS_ARENA_GET_REWARDINFO_ACK();
+		// The server answers with the param it was asked for.
+		kReward.param = ManagerTests.SentPacket<GS_ARENA_GET_REWARDINFO_REQ>(eGAME_PACKET_ID.GS_ARENA_GET_REWARDINFO_REQ, () => LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_RESULT_ACK, kResult, new GS_BATTLE_RESULT_SOLDIER())).param;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_ARENA_GET_REWARDINFO_ACK, kReward);
+		Assert.Equal("300 points to go", ColosseumTests.LabelText(G_ID.DLG_PVP_BATTLE_RESULT, "LB_TargetPointInfo"));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
 	public void TheGradeInfoButtonOpensTheGradeList()
 	{
 		InArena(3);

@@ -59,7 +59,7 @@ public enum eARENA_TEAM_TYPE
 }
 public enum eArenaParam
 {
-	Arena
+	Arena = 2
 }
 public enum eAT2CharMoveType
 {
