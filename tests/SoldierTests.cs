@@ -286,6 +286,17 @@ public class SoldierTests
 	}
 
 	[Fact]
+	public void AReleasedKnightWhoseMainHeroIsNotHeldStillReturnsToTheReadyList()
+	{
+		HasSoldiers(0);
+		GS_SOLDIER_KNIGHTS_RELEASE_ACK kAck = new GS_SOLDIER_KNIGHTS_RELEASE_ACK();
+		kAck.i64MainSolID = 999;
+		kAck.SoldierInfo = ModelTests.Soldier(104, 0, 0, 2, 7);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_SOLDIER_KNIGHTS_RELEASE_ACK, kAck);
+		Assert.NotNull(NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetReadySolList().GetSolInfo(104));
+	}
+
+	[Fact]
 	public void TheSoldierGroupMissionOpensTheSoldierGroupWindow()
 	{
 		HasSoldiers(0);

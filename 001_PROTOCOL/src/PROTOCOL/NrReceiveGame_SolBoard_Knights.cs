@@ -543,7 +543,8 @@ namespace PROTOCOL
                         mainSolInfo.ReleaseKnightInfo(kAck.i8SlotIndex, kAck.SoldierInfo.SolID);
                     }
                     NrTSingleton<NrKnightsManager>.Instance.Remove_KnightsSoldierInfo(kAck.SoldierInfo.SolID);
-                    mainSolInfo.UpdateSoldierStatInfo();
+                    if (mainSolInfo != null)
+                        mainSolInfo.UpdateSoldierStatInfo();
 
                     int i = 0;
                     // The skill record covers every battle skill group, from 0 up to, but not
