@@ -120,8 +120,7 @@ namespace PROTOCOL
                         dlg2.Refresh();
                 }
 
-                // Fetched again under the same form id, but as a different window type. Each cast
-                // succeeds only for the matching type.
+                // The soldier detail window, under its own form id, shows the soldier again too.
                 SolDetailinfoDlg kSolDetail = NrTSingleton<FormsManager>.Instance.GetForm(G_ID.SOL_DETAIL_INFO_DLG) as SolDetailinfoDlg;
                 if (kSolDetail != null)
                 {
