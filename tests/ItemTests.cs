@@ -316,6 +316,23 @@ public class ItemTests
 	}
 
 	[Fact]
+	public void AMagicBoxOutOfPlayWithNoRewardsListedOpensAndItsDetailClicks()
+	{
+		Forms.CloseAllExcepts();
+		ItemMallDlg kMall = Forms.LoadForm(G_ID.ITEMMALL_DLG) as ItemMallDlg;
+		kMall.SetShowType(eITEMMALL_TYPE.ITEMMALL_TYPE_BOX);
+		GS_GACHA_INFO_ACK kAck = new GS_GACHA_INFO_ACK();
+		kAck.i8GachaIndex = 2;
+		kAck.i8GachaState = 1;
+		kAck.i32NeedItemNum = new int[] { 4, 6 };
+		kAck.i32NeedItemUnique = new int[] { 70002, 70003 };
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_GACHA_INFO_ACK, kAck);
+		Assert.True(Forms.IsShow(G_ID.BOXGACHA_DLG));
+		Assert.True(Forms.ClickControl("Btn_Detail"));
+		Forms.CloseAllExcepts();
+	}
+
+	[Fact]
 	public void TheBountyNpcsJewelExchangeOpensWithItsFirstRowPricedAndItsConfirmOn()
 	{
 		Forms.CloseAllExcepts();

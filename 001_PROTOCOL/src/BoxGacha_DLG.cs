@@ -227,21 +227,25 @@ public class BoxGacha_DLG : UnityForms.Form
         m_LB_Count.SetText(strValue);
 
         BoxGachaRewardInfo jp = GetBoxGachaJackpotRewardInfo(m_NowBoxGachaInfo.i8BoxGachaIndex);
-        NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strValue
-                                                                ,NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("2544")
-                                                                ,"itemname",NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(jp.i32RewardItemUnique)
-                                                                ,"count",jp.i32RewardItemNum);
-
-        m_LB_BestItemName.SetText(strValue);
-
-        UIBaseInfoLoader kImageInfo = NrTSingleton<UnityForms.UIImageInfoManager>.Instance.FindUIImageDictionary("Win_B_RenewalMythSkill");
-        if (null != kImageInfo)
+        // A box whose reward list is empty or has no jackpot shows none.
+        if (null != jp)
         {
-            m_DT_ItemImgFrame.SetTexture(kImageInfo);
-        }
+            NrTSingleton<CTextParser>.Instance.ReplaceParam(ref strValue
+                                                                    ,NrTSingleton<NrTextMgr>.Instance.GetTextFromInterface("2544")
+                                                                    ,"itemname",NrTSingleton<ItemManager>.Instance.GetItemNameByItemUnique(jp.i32RewardItemUnique)
+                                                                    ,"count",jp.i32RewardItemNum);
 
-        m_IT_ItemImg.SetItemTexture(jp.i32RewardItemUnique);
-        m_IT_ItemImg.Visible = true;
+            m_LB_BestItemName.SetText(strValue);
+
+            UIBaseInfoLoader kImageInfo = NrTSingleton<UnityForms.UIImageInfoManager>.Instance.FindUIImageDictionary("Win_B_RenewalMythSkill");
+            if (null != kImageInfo)
+            {
+                m_DT_ItemImgFrame.SetTexture(kImageInfo);
+            }
+
+            m_IT_ItemImg.SetItemTexture(jp.i32RewardItemUnique);
+            m_IT_ItemImg.Visible = true;
+        }
 
         // The effect parent is created once per dialog, so later data refreshes do not request the
         // effect again. It must exist before the request, because OnJackpotItemEffect reparents
@@ -501,6 +505,9 @@ public class BoxGacha_DLG : UnityForms.Form
     private void OnClickDetail(IUIObject obj)
     {
         m_NLB_DetailList.Clear();
+        if (false == m_DicBoxGachaInfo.ContainsKey(m_NowBoxGachaInfo.i8BoxGachaIndex))
+            return;
+
       	List<BoxGachaRewardInfo> item = m_DicBoxGachaInfo[m_NowBoxGachaInfo.i8BoxGachaIndex];
 		if (null == item)
         {
@@ -566,6 +573,9 @@ public class BoxGacha_DLG : UnityForms.Form
     /// </summary>
     private BoxGachaRewardInfo  GetBoxGachaJackpotRewardInfo(byte GachaIndex)
     {
+        if (false == m_DicBoxGachaInfo.ContainsKey(GachaIndex))
+            return null;
+
         foreach (BoxGachaRewardInfo rewardInfo in m_DicBoxGachaInfo[GachaIndex])
         {
             if (0 >= rewardInfo.i32RewardItemUnique)
