@@ -1,3 +1,4 @@
+using System.Linq;
 using PROTOCOL;
 using PROTOCOL.GAME;
 using PROTOCOL.GAME.ID;
@@ -66,5 +67,48 @@ public class StageTests
 		EngineHost.Frame(0.03f);
 		Assert.IsType<StageLobby>(StageSystem.CurrentStage);
 		Assert.Null(SoldierBatch.SOLDIERBATCH);
+	}
+
+	/// <summary>In the myth raid's line-up, the own character leading (with a mate when i64Mate is set); the soldiers ready and slot 0 saved with arSlot.</summary>
+	private static SoldierBatch_SlotBatch InMythRaid(long i64Mate, GAME.SOLDIER_INFO[] arSol, params long[] arSlot)
+	{
+		if (NmMainFrameWork.GetMainFrameWork() == null)
+		{
+			// Only to run the slot batch's coroutines: the game is not started.
+			new GameObject("NmMainFrameWork").AddComponent<NmMainFrameWork>().enabled = false;
+		}
+		InLobby();
+		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetReadySolList().Clear();
+		SoldierTests.Soldiers(arSol);
+		NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetReadySolList().SetBattleSol_CombatPower();
+		GS_MYTHRAID_GOLOBBY_ACK kLobby = new GS_MYTHRAID_GOLOBBY_ACK();
+		kLobby.nLeaderPersonID = 1001;
+		for (int i = 0; i < 4; i++)
+		{
+			kLobby.stMythRaidPersonInfo[i].szCharName = new char[21];
+		}
+		kLobby.stMythRaidPersonInfo[0].nPartyPersonID = 1001;
+		kLobby.stMythRaidPersonInfo[1].nPartyPersonID = i64Mate;
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MYTHRAID_GOLOBBY_ACK, kLobby);
+		StageSystem.Update();
+		for (int i = 0; i < SoldierBatch_SlotBatch.GetMaxGrid(eSOLDIER_BATCH_MODE.MODE_MYTHRAID); i++)
+		{
+			PlayerPrefs.SetString(SoldierBatch_SlotBatch.GetPlayerPrefsString(eSOLDIER_BATCH_MODE.MODE_MYTHRAID, 0, i), (i < arSlot.Length ? arSlot[i] : 0L).ToString());
+		}
+		return SoldierBatch.SOLDIERBATCH.SLOTBATCH;
+	}
+
+	private static bool Placed(long i64SolID)
+	{
+		return SoldierBatch.SOLDIERBATCH.GetTempBattlePosInfo().Any(kPos => kPos.m_nSolID == i64SolID);
+	}
+
+	[Fact]
+	public void AMythRaidSlotSavingASoldierInTwoGridsPlacesHimOnceAndKeepsHim()
+	{
+		InMythRaid(0L, new[] { ModelTests.Soldier(901, 0, 0, 1, 10) }, 901, 901);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MYTHRAID_BATTLEPOS_REFLASH_ACK, new GS_MYTHRAID_BATTLEPOS_REFLASH_ACK());
+		Assert.True(Placed(901));
+		Assert.Equal(901, NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetSoldierInfoBySolID(901).GetSolID());
 	}
 }

@@ -942,8 +942,8 @@ public class SoldierBatch_SlotBatch
 	}
 
 	/// <summary>
-	/// Duplicate IDs within the slot are cleared by calling Init on the later entries, which
-	/// changes those soldier info objects themselves. With more than one party, soldiers below the
+	/// Duplicate IDs within the slot are dropped from the later grids, leaving the soldier itself
+	/// as it is. With more than one party, soldiers below the
 	/// fight power cutoff are dropped. For myth raid, each notice is shown at most once per load.
 	/// </summary>
 	private void LoadSlotBatch(int index)
@@ -972,7 +972,7 @@ public class SoldierBatch_SlotBatch
 
 				if (soldierInfo[i].GetSolID() == soldierInfo[j].GetSolID())
 				{
-					soldierInfo[j].Init();
+					soldierInfo[j] = null;
 				}
 			}
 		}
