@@ -111,4 +111,16 @@ public class StageTests
 		Assert.True(Placed(901));
 		Assert.Equal(901, NrTSingleton<NkCharManager>.Instance.m_kMyCharInfo.GetSoldierInfoBySolID(901).GetSolID());
 	}
+
+	[Fact]
+	public void APartyMythRaidSlotOfThirteenKeepsItsTwelveStrongest()
+	{
+		GAME.SOLDIER_INFO[] arSol = Enumerable.Range(1, 13).Select(i => ModelTests.Soldier(900 + i, 0, 0, 1, (short)(10 + i))).ToArray();
+		InMythRaid(1002L, arSol, arSol.Select(kSol => kSol.SolID).ToArray()).ClickSlotBatch(0);
+		for (int i = 0; i < 3; i++)
+		{
+			EngineHost.Frame(0.03f);
+		}
+		Assert.True(Placed(909));
+	}
 }

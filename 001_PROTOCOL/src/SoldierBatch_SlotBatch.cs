@@ -1092,7 +1092,8 @@ public class SoldierBatch_SlotBatch
 
 	/// <summary>
 	/// Keeps each soldier in its original grid when its total fight power is at or above the value
-	/// at sorted index nMaxBatchCount (ascending). For example, with powers [5,1,9,3] and a max of
+	/// at sorted index Count - nMaxBatchCount (ascending): the nMaxBatchCount strongest, and any
+	/// that tie the cutoff. For example, with powers [5,1,9,3] and a max of
 	/// 2, the sorted list is [1,3,5,9], the cutoff is 5, and 5 and 9 are kept. If the count does
 	/// not exceed the max, the cutoff is 0 and everyone is kept.
 	/// </summary>
@@ -1114,7 +1115,7 @@ public class SoldierBatch_SlotBatch
 		int nMaxBatchCount = SoldierBatch_AutoBatchTool.GetMaxBatchCount(SoldierBatch.SOLDIER_BATCH_MODE);
 
 		if (sortList.Count > nMaxBatchCount)
-			dummy = sortList[nMaxBatchCount];
+			dummy = sortList[sortList.Count - nMaxBatchCount];
 
 		for (int i = 0; i < pkSol.Length; ++i)
 		{
