@@ -113,6 +113,19 @@ public class StageTests
 	}
 
 	[Fact]
+	public void AMythRaidLineUpAsItsSlotSavedItStartsWithoutAskingToSaveWithLargeSoldierIds()
+	{
+		InMythRaid(0L, new[] { ModelTests.Soldier(5000000001L, 0, 0, 1, 10) }, 5000000001L);
+		LobbyTests.Dispatch(eGAME_PACKET_ID.GS_MYTHRAID_BATTLEPOS_REFLASH_ACK, new GS_MYTHRAID_BATTLEPOS_REFLASH_ACK());
+		bool bStarted = false;
+		SoldierBatch.SOLDIERBATCH.SLOTBATCH.CheckSlotStartBattle(delegate { bStarted = true; });
+		EngineHost.Frame(0.03f);
+		EngineHost.Frame(0.03f);
+		Assert.True(bStarted);
+		Assert.False(NrTSingleton<FormsManager>.Instance.IsShow(G_ID.MSGBOX_DLG));
+	}
+
+	[Fact]
 	public void APartyMythRaidSlotOfThirteenKeepsItsTwelveStrongest()
 	{
 		GAME.SOLDIER_INFO[] arSol = Enumerable.Range(1, 13).Select(i => ModelTests.Soldier(900 + i, 0, 0, 1, (short)(10 + i))).ToArray();

@@ -925,8 +925,8 @@ public class SoldierBatch_SlotBatch
 		for (int i = 0; i < maxGrid; i++)
 		{
 			string newSolIDString = PlayerPrefs.GetString(GetPlayerPrefsString(SoldierBatch.SOLDIER_BATCH_MODE, index, i), "0");
-			int newSolID = 0;
-			int.TryParse(newSolIDString, out newSolID);
+			long newSolID = 0;
+			long.TryParse(newSolIDString, out newSolID);
 			NkSoldierInfo aboutMySol = charPersonInfoUser.GetSoldierInfoBySolID(newSolID);
 			NkSoldierInfo soldierinfo = myCharInfo.GetReadySolList().GetSolInfo( newSolID );
 			if (oldSolID[i] == newSolID)
