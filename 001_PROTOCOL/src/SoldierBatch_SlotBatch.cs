@@ -925,8 +925,8 @@ public class SoldierBatch_SlotBatch
 		for (int i = 0; i < maxGrid; i++)
 		{
 			string newSolIDString = PlayerPrefs.GetString(GetPlayerPrefsString(SoldierBatch.SOLDIER_BATCH_MODE, index, i), "0");
-			int newSolID = 0;
-			int.TryParse(newSolIDString, out newSolID);
+			long newSolID = 0;
+			long.TryParse(newSolIDString, out newSolID);
 			NkSoldierInfo aboutMySol = charPersonInfoUser.GetSoldierInfoBySolID(newSolID);
 			NkSoldierInfo soldierinfo = myCharInfo.GetReadySolList().GetSolInfo( newSolID );
 			if (oldSolID[i] == newSolID)
@@ -942,8 +942,8 @@ public class SoldierBatch_SlotBatch
 	}
 
 	/// <summary>
-	/// Duplicate IDs within the slot are cleared by calling Init on the later entries, which
-	/// changes those soldier info objects themselves. With more than one party, soldiers below the
+	/// Duplicate IDs within the slot are dropped from the later grids, leaving the soldier itself
+	/// as it is. With more than one party, soldiers below the
 	/// fight power cutoff are dropped. For myth raid, each notice is shown at most once per load.
 	/// </summary>
 	private void LoadSlotBatch(int index)
@@ -972,7 +972,7 @@ public class SoldierBatch_SlotBatch
 
 				if (soldierInfo[i].GetSolID() == soldierInfo[j].GetSolID())
 				{
-					soldierInfo[j].Init();
+					soldierInfo[j] = null;
 				}
 			}
 		}
@@ -1092,7 +1092,8 @@ public class SoldierBatch_SlotBatch
 
 	/// <summary>
 	/// Keeps each soldier in its original grid when its total fight power is at or above the value
-	/// at sorted index nMaxBatchCount (ascending). For example, with powers [5,1,9,3] and a max of
+	/// at sorted index Count - nMaxBatchCount (ascending): the nMaxBatchCount strongest, and any
+	/// that tie the cutoff. For example, with powers [5,1,9,3] and a max of
 	/// 2, the sorted list is [1,3,5,9], the cutoff is 5, and 5 and 9 are kept. If the count does
 	/// not exceed the max, the cutoff is 0 and everyone is kept.
 	/// </summary>
@@ -1114,7 +1115,7 @@ public class SoldierBatch_SlotBatch
 		int nMaxBatchCount = SoldierBatch_AutoBatchTool.GetMaxBatchCount(SoldierBatch.SOLDIER_BATCH_MODE);
 
 		if (sortList.Count > nMaxBatchCount)
-			dummy = sortList[nMaxBatchCount];
+			dummy = sortList[sortList.Count - nMaxBatchCount];
 
 		for (int i = 0; i < pkSol.Length; ++i)
 		{
