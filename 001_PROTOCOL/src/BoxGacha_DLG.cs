@@ -505,10 +505,8 @@ public class BoxGacha_DLG : UnityForms.Form
     private void OnClickDetail(IUIObject obj)
     {
         m_NLB_DetailList.Clear();
-        if (false == m_DicBoxGachaInfo.ContainsKey(m_NowBoxGachaInfo.i8BoxGachaIndex))
-            return;
-
-      	List<BoxGachaRewardInfo> item = m_DicBoxGachaInfo[m_NowBoxGachaInfo.i8BoxGachaIndex];
+      	List<BoxGachaRewardInfo> item = null;
+        m_DicBoxGachaInfo.TryGetValue(m_NowBoxGachaInfo.i8BoxGachaIndex, out item);
 		if (null == item)
         {
 			return;
